@@ -1,0 +1,97 @@
+using DevExpress.Xpo;
+using QUADETOR.Communication;
+
+namespace QUADETOR.Structures.SMP
+{
+    /// <summary>
+    /// Maximum timing block, same 18-byte layout as SmpInfoTimes but with sub-command 4.
+    /// </summary>
+    [NonPersistent]
+    public class SmpInfoTimesMax : QuadetorStructure
+    {
+        private ushort _TimeAD;
+        private ushort _TimeCalculation;
+        private ushort _TimePowerS;
+        private ushort _TimeDisplay;
+        private ushort _TimeUserSet;
+        private ushort _TimeErase;
+        private ushort _TimeComm;
+
+        /// <summary>
+        /// IMPLICIT
+        /// </summary>
+        public SmpInfoTimesMax(ByteArray structure)
+        {
+            fromByteArray(structure);
+        }
+        public SmpInfoTimesMax() : base() { }
+        public SmpInfoTimesMax(ByteArray structure, Session session)
+            :
+            base(session)
+        {
+            fromByteArray(structure);
+        }
+
+        public ushort TimeAD
+        {
+            get { return _TimeAD; }
+            set { _TimeAD = value; }
+        }
+
+        public ushort TimeCalculation
+        {
+            get { return _TimeCalculation; }
+            set { _TimeCalculation = value; }
+        }
+
+        public ushort TimePowerS
+        {
+            get { return _TimePowerS; }
+            set { _TimePowerS = value; }
+        }
+
+        public ushort TimeDisplay
+        {
+            get { return _TimeDisplay; }
+            set { _TimeDisplay = value; }
+        }
+
+        public ushort TimeUserSet
+        {
+            get { return _TimeUserSet; }
+            set { _TimeUserSet = value; }
+        }
+
+        public ushort TimeErase
+        {
+            get { return _TimeErase; }
+            set { _TimeErase = value; }
+        }
+
+        public ushort TimeComm
+        {
+            get { return _TimeComm; }
+            set { _TimeComm = value; }
+        }
+
+        #region construct from/to ByteArray
+        public override void fromByteArray(ByteArray structure)
+        {
+            ByteArray.checkNullAndLength(structure, ClassInfo.FullName, 18);
+            // The leading 32-bit value must be 4, which separates this block from the ordinary
+            // timing block.
+            if (structure.read_u32_BE() != 4)
+                throw new InvalidStructureException(ClassInfo.FullName, structure);
+            TimeAD = structure.read_u16_BE();
+            TimeCalculation = structure.read_u16_BE();
+            TimePowerS = structure.read_u16_BE();
+            TimeDisplay = structure.read_u16_BE();
+            TimeUserSet = structure.read_u16_BE();
+            TimeErase = structure.read_u16_BE();
+            TimeComm = structure.read_u16_BE();
+        }
+
+        #endregion
+    }
+
+}
