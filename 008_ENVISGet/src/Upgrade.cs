@@ -70,8 +70,8 @@ namespace ENVIS.Get
                 Console.WriteLine("Reset to upgrade nand");
                 // If the NAND update reset is refused, a Fini reset is sent instead. The loader's
                 // answer then decides whether to go on.
-                if (!devM.ResetCmd(SmpDevice.SmpResetCodes.UpdateNand))
-                    devM.ResetCmd(SmpDevice.SmpResetCodes.Fini);
+                if (!devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND2))
+                    devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND);
 
                 // The loader must answer state 1 before the header is sent, state 2 after it, and
                 // state 3 means it rejected the image.
@@ -215,7 +215,7 @@ namespace ENVIS.Get
                 Console.WriteLine("Upgrade FW - WRITE FROM NAND");
                 // After WriteFromNand the device installs the image and restarts, so the link is
                 // dropped and the wait covers the restart.
-                if (devM.ResetCmd(SmpDevice.SmpResetCodes.WriteFromNand))
+                if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND_RESET))
                 {
                     Console.WriteLine("Disconnect");
                     devM.Disconnect(false);

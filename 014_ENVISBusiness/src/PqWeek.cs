@@ -35,7 +35,7 @@ namespace ENVIS.Business
     #endregion
 
     private bool KalendarniTyden;
-    private ReportInterval interval;
+    private ENVIS.Model.ReportInterval interval;
     #region class TActRec
     private class TActRec
     {
@@ -128,14 +128,14 @@ namespace ENVIS.Business
     }
 
     float Fnom = 50;//nominalni frekvence ze Simonu
-    TWeekStatus.Esource Vsource = TWeekStatus.Esource.unknown;
+    TWeekStatus.Esource Vsource = TWeekStatus.Esource.None;
 
     /// <summary>
     /// Přidá data za jeden simonovský zápis do balíku. Starý Simon
     /// </summary>
     private void AddToRec(SmpArchivePQMainDB d)
     {
-      Vsource = TWeekStatus.Esource.Archive2300;
+      Vsource = TWeekStatus.Esource.PQ;
 
       if (d.conf != null && d.conf.pqSetting != null && pqSet != d.conf.pqSetting)
       {
@@ -219,7 +219,7 @@ namespace ENVIS.Business
     /// </summary>
     private void AddToRec(SmpSimonMainDBBase d)
     {
-      Vsource = TWeekStatus.Esource.SmpSimon;
+      Vsource = TWeekStatus.Esource.Main;
 
       AR.CasPoslednihoZaznamu = d.key.TimeLocal;
       if (AR.CasPrvnihoZaznamu == DateTime.MinValue)
@@ -605,7 +605,7 @@ namespace ENVIS.Business
           return ui16;
         }
       }
-      Vsource = TWeekStatus.Esource.UNI;
+      Vsource = TWeekStatus.Esource.Universal;
 
       DateTime gt = d.Time;
       DateTime LocalTime = gt.ToLocalTime();
@@ -1169,7 +1169,7 @@ namespace ENVIS.Business
         this.KalendarniTyden = KalendarniTyden;
         int TaskID = 0;
         OKv = new TWeekStatus.OKvalues();
-        Vsource = TWeekStatus.Esource.unknown;
+        Vsource = TWeekStatus.Esource.None;
         pqSet = null;
         if (data == null) return;
         IEnumerator i = data.GetEnumerator();
@@ -1242,7 +1242,7 @@ namespace ENVIS.Business
         log.Error(ex.Message);
       }
     }
-    private void CreateWSlist(IEnumerable data, ReportInterval interval)
+    private void CreateWSlist(IEnumerable data, ENVIS.Model.ReportInterval interval)
     {
       try
       {
@@ -1253,16 +1253,16 @@ namespace ENVIS.Business
         this.interval = interval;
         int TaskID = 0;
         OKv = new TWeekStatus.OKvalues();
-        Vsource = TWeekStatus.Esource.unknown;
+        Vsource = TWeekStatus.Esource.None;
         pqSet = null;
         if (data == null) return;
         IEnumerator i = data.GetEnumerator();
         DateTime prevInterval = DateTime.MinValue;
 
         #region simon
-        // Continuous and endless intervals collect every record into one period and never call
-        // ARtoWS inside the loop; the single closing call below produces the only entry.
-        if (interval.Value == ReportIntervalEnum.Continuous || interval.Value == ReportIntervalEnum.Endless)
+        // The all-data interval collects every record into one period and never calls ARtoWS
+        // inside the loop; the single closing call below produces the only entry.
+        if (interval.Value == ReportIntervalEnum.AllData)
         {
           while (i.MoveNext())
           {
@@ -1445,7 +1445,7 @@ namespace ENVIS.Business
     /// <summary>
     /// Spustí rutinu pro vyhodnocení dat. Kterýkoliv typ dat mu lze předat. 
     /// </summary>
-    public static PqStatistics PqWeekCalculateStatistics(IEnumerable data, ReportInterval interval, SmpPqSettings UserSetting, ProgressChangedEventHandler Progress, IList<UniConfig> confsUNI)
+    public static PqStatistics PqWeekCalculateStatistics(IEnumerable data, ENVIS.Model.ReportInterval interval, SmpPqSettings UserSetting, ProgressChangedEventHandler Progress, IList<UniConfig> confsUNI)
     {
       PqWeek pq = new PqWeek();
       pq.confsUNI = confsUNI;

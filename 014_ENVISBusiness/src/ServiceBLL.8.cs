@@ -83,7 +83,7 @@ namespace ENVIS.Business
             if (wi.toFile)
                 typUlozeni = Cbw_download_Archive.EtypUkladani.Soubor;
             else
-                typUlozeni = Cbw_download_Archive.EtypUkladani.nikam;
+                typUlozeni = Cbw_download_Archive.EtypUkladani.Databaze;
 
             var bw2 = new Cbw_download_Archive(typUlozeni, di);
 
@@ -264,7 +264,7 @@ namespace ENVIS.Business
 
                                 if ((newData == null) || (newData.Count + dr.EmptyRecords + dr.BadRecords) != wi.StepSize)
                                 {
-                                    log.Error(GlobalTR.DeviceIsNotAnsweringCorrectly);
+                                    log.Error(Resources.Translation.DeviceIsNotAnsweringCorrectly);
                                     Thread.Sleep(200);
                                     tries--;
                                     BadDeviceCom--;
@@ -275,7 +275,7 @@ namespace ENVIS.Business
                                     {
                                         if (TryAgainSkipBadRecordsSkipWholeArchiveQuestion != null)
                                         {
-                                            switch (TryAgainSkipBadRecordsSkipWholeArchiveQuestion(GlobalTR.DeviceIsNotAnsweringCorrectly, GlobalTR.DownloadSameRecordsAgainSkipAllBadArchivesOrSkipCurrentArchive))
+                                            switch (TryAgainSkipBadRecordsSkipWholeArchiveQuestion(Resources.Translation.DeviceIsNotAnsweringCorrectly, Resources.Translation.TryAgainDownloadSameRecordsSkipAllBadArchivesOrSkipCurrentArchive))
                                             {
                                                 // 0 retries the same block with three fresh tries. 1
                                                 // accepts bad records for all later blocks. 2
@@ -555,7 +555,7 @@ namespace ENVIS.Business
             }
 
             string s1 = ((CIdentificationI)di.ident.Identifycation).GetDeviceTypeString(false) + ",   " +
-                          GlobalTR.DevNumber + ": " +
+                          Resources.Translation.DevNumber + ": " +
                           di.ident.DeviceNo.ToString();
 
             #endregion
@@ -589,7 +589,7 @@ namespace ENVIS.Business
             maxoperations = almanac.list.Count + 2;
 
             MainSummary.Caption = s1 + "\n" +
-                                  GlobalTR.Operation + " " + (curoperation + 1) + "/" + maxoperations;
+                                  Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations;
             wia.Worker.ReportProgress(0, (object)MainSummary);
 
             // Create temp folder
@@ -621,7 +621,7 @@ namespace ENVIS.Business
                         // on.
                         if (tryAgainQuestionDelegate != null)
                         {
-                            if (tryAgainQuestionDelegate(GlobalTR.Question, GlobalTR.ErrorWithTemporaryFolderTryAgain))
+                            if (tryAgainQuestionDelegate(Resources.Translation.Question, GlobalTR.ErrorWithTemporaryFolderTryAgain))
                             { TryAgain = true; }
                             else
                             {
@@ -657,7 +657,7 @@ namespace ENVIS.Business
                 }
 
                 MainSummary.Caption = s1 + "\n" +
-                                      GlobalTR.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
+                                      Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
                 wia.Worker.ReportProgress(0, (object)MainSummary);
 
                 DownloadAndSaveSmpArchive(
@@ -705,7 +705,7 @@ namespace ENVIS.Business
                     MainSummary.OperationsCompleted++;
                 }
                 MainSummary.Caption = s1 + "\n" +
-                                      GlobalTR.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
+                                      Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
                 wia.Worker.ReportProgress(0, (object)MainSummary);
 
                 if (wia.Worker.CancellationPending)
@@ -716,12 +716,12 @@ namespace ENVIS.Business
             #endregion
 
             #region Compress files
-            MainSummary.Caption = s1 + "\n" + GlobalTR.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + GlobalTR.Compressing + ": " + System.IO.Path.GetFileName(wia.FolderPath);
+            MainSummary.Caption = s1 + "\n" + Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + Resources.Translation.Compresing + ": " + System.IO.Path.GetFileName(wia.FolderPath);
             wia.Worker.ReportProgress(0, (object)MainSummary);
 
             summary = new DownloadProgressSummary(1, di.dowMan);
             summary.TT_Enabled = true;
-            summary.Caption = GlobalTR.Compressing + ":" + System.IO.Path.GetFileName(wia.FolderPath);
+            summary.Caption = Resources.Translation.Compresing + ":" + System.IO.Path.GetFileName(wia.FolderPath);
             wia.Worker.ReportProgress(0, (object)summary);
 
             #region Compress files
@@ -742,7 +742,7 @@ namespace ENVIS.Business
                         log.Error(ex.Message, ex);
                         if (tryAgainQuestionDelegate != null)
                         {
-                            if (tryAgainQuestionDelegate(GlobalTR.Question, GlobalTR.ErrorWhileCompressingTryAgain))
+                            if (tryAgainQuestionDelegate(Resources.Translation.Question, GlobalTR.ErrorWhileCompressingTryAgain))
                             { TryAgain = true; }
                             else
                             {
@@ -770,7 +770,7 @@ namespace ENVIS.Business
                         log.Error(ex.Message, ex);
                         if (tryAgainQuestionDelegate != null)
                         {
-                            if (tryAgainQuestionDelegate(GlobalTR.Question, GlobalTR.ErrorWithTemporaryFolderTryAgain))
+                            if (tryAgainQuestionDelegate(Resources.Translation.Question, GlobalTR.ErrorWithTemporaryFolderTryAgain))
                             { TryAgain = true; }
                             else
                             {
@@ -790,7 +790,7 @@ namespace ENVIS.Business
             curoperation++;
 
             MainSummary.Caption = s1 + "\n" +
-                                  GlobalTR.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + GlobalTR.Finished;
+                                  Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + GlobalTR.Finished;
             wia.Worker.ReportProgress(0, (object)MainSummary);
         }
 
@@ -826,7 +826,7 @@ namespace ENVIS.Business
             }
 
             string s1 = ((CIdentificationI)di.ident.Identifycation).GetDeviceTypeString(false) + ",   "
-                + GlobalTR.DevNumber + ": " + di.ident.DeviceNo.ToString();
+                + Resources.Translation.DevNumber + ": " + di.ident.DeviceNo.ToString();
 
             #endregion
 
@@ -859,7 +859,7 @@ namespace ENVIS.Business
             maxoperations = almanac.list.Count + 1;
 
             MainSummary.Caption = s1 + "\n" +
-                                  GlobalTR.Operation + " " + (curoperation + 1) + "/" + maxoperations;
+                                  Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations;
             wia.Worker.ReportProgress(0, (object)MainSummary);
 
 
@@ -872,7 +872,7 @@ namespace ENVIS.Business
 
                 {
                     MainSummary.Caption = s1 + "\n" +
-                                          GlobalTR.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
+                                          Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
                     wia.Worker.ReportProgress(0, (object)MainSummary);
 
                     DownloadAndSaveSmpArchive(
@@ -900,7 +900,7 @@ namespace ENVIS.Business
                     curoperation++;
 
                     MainSummary.Caption = s1 + "\n" +
-                                          GlobalTR.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
+                                          Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
                     if (AllArchive)
                     {
                         if (cAr == 0)

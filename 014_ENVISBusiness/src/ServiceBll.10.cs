@@ -1,6 +1,4 @@
 using DevExpress.Xpo;
-using ENVIS.Business.DevExpressCustomizations;
-using ENVIS.Business.SMP;
 using ENVIS.DAL.Exceptions;
 using ENVIS.Model;
 using QUADETOR.Communication;
@@ -19,7 +17,6 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
-using ENVIS.Business.BLL;
 using ENVIS.DAL;
 
 namespace ENVIS.Business
@@ -56,7 +53,7 @@ namespace ENVIS.Business
             // IOException.
             if (di.ident == null)
             {
-                dow.Result = DownloadManager.EDownloadResul.CannotDownload;
+                dow.Result = DownloadManager.EDownloadResul.DownloadError;
                 return;
             }
 
@@ -120,7 +117,7 @@ namespace ENVIS.Business
             // line.
             log.Info("Save Act Time: " + sw_store_data_only.Elapsed.ToString());
             log.Info("Save Act All Time: " + all_sw.Elapsed.ToString());
-            dow.Result = DownloadManager.EDownloadResul.Finished;
+            dow.Result = DownloadManager.EDownloadResul.Completed_OK;
         }
 
         /// <summary>
@@ -146,7 +143,7 @@ namespace ENVIS.Business
 
             if (diSMY.identY == null)
             {
-                dow.Result = DownloadManager.EDownloadResul.CannotDownload;
+                dow.Result = DownloadManager.EDownloadResul.DownloadError;
                 return;
             }
 
@@ -163,7 +160,7 @@ namespace ENVIS.Business
             }
 
             dow.downloadReport.RecordsStored++;
-            dow.Result = DownloadManager.EDownloadResul.Finished;
+            dow.Result = DownloadManager.EDownloadResul.Completed_OK;
         }
 
         /// <summary>
@@ -238,7 +235,7 @@ namespace ENVIS.Business
             }
             if (diSMMAS.ASCdata.Konec) return;
             diSMMAS.ScanMode();
-            diSMMAS.ASCdata.dow.Result = DownloadManager.EDownloadResul.Finished;
+            diSMMAS.ASCdata.dow.Result = DownloadManager.EDownloadResul.Completed_OK;
         }
 
         /// <summary>
@@ -249,7 +246,7 @@ namespace ENVIS.Business
         {
             try
             {
-                DownloadManager.EDownloadResul Result = DownloadManager.EDownloadResul.ReadingIdentifyError;
+                DownloadManager.EDownloadResul Result = DownloadManager.EDownloadResul.NotStarted;
                 Session s = CreateSession(serverName, databaseName, userId, password, ref Result, true, -1);
                 InstrumentProfile ip = new InstrumentProfile(s, dataS);
 
@@ -270,7 +267,7 @@ namespace ENVIS.Business
         {
             try
             {
-                DownloadManager.EDownloadResul Result = DownloadManager.EDownloadResul.ReadingIdentifyError;
+                DownloadManager.EDownloadResul Result = DownloadManager.EDownloadResul.NotStarted;
                 Session s = CreateSession(serverName, databaseName, userId, password, ref Result, true, -1);
                 EnvisBusiness busineessToStoreData = ((EnvisBusiness)devM.envisBusiness);
                 devM.e_uds = busineessToStoreData.GetUJaltaro(name, s);
@@ -377,7 +374,7 @@ namespace ENVIS.Business
                 return;
             }
 
-            dow.Result = DownloadManager.EDownloadResul.Finished;
+            dow.Result = DownloadManager.EDownloadResul.Completed_OK;
         }
 
         public void DownloadAndSaveKWZArchive(object sender, DoWorkEventArgs e)
@@ -466,7 +463,7 @@ namespace ENVIS.Business
                 return;
             }
 
-            dow.Result = DownloadManager.EDownloadResul.Finished;
+            dow.Result = DownloadManager.EDownloadResul.Completed_OK;
         }
 
         public void DownloadAndSaveZPAArchive(object sender, DoWorkEventArgs e)
@@ -556,7 +553,7 @@ namespace ENVIS.Business
                 return;
             }
 
-            dow.Result = DownloadManager.EDownloadResul.Finished;
+            dow.Result = DownloadManager.EDownloadResul.Completed_OK;
         }
 
         public void DownloadAndSaveNZRArchive(object sender, DoWorkEventArgs e)
@@ -678,7 +675,7 @@ namespace ENVIS.Business
                 return;
             }
 
-            dow.Result = DownloadManager.EDownloadResul.Finished;
+            dow.Result = DownloadManager.EDownloadResul.Completed_OK;
         }
     }
 }

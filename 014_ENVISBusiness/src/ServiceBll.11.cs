@@ -56,28 +56,28 @@ namespace ENVIS.Business
         mName = (devM.envisBusiness as EnvisBusiness).AddMeasName(mName);
         if (mName == null)
         {
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
 
         NRCconfig nrcConf = devM.GetData<NRCconfig>();
         if (nrcConf == null)
         {
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
         NRCConfigDB nrcConfDB = new NRCConfigDB(nrcConf.toByteArray(), dm.session);
         nrcConfDB = (devM.envisBusiness as EnvisBusiness).AddConfigs(nrcConfDB) as NRCConfigDB;
         if (nrcConfDB == null)
         {
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
 
         NRCstatus nrcStatus = devM.GetData<NRCstatus>();
         if (nrcStatus == null)
         {
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
         // The status record links to the measurement name and configuration just stored. Its
@@ -105,11 +105,11 @@ namespace ENVIS.Business
         dm.summary1.Caption = "NRC Error";
         if (dm.bw != null)
           dm.bw.ReportProgress(0, dm.summary1);
-        dm.Result = DownloadManager.EDownloadResul.Error;
+        dm.Result = DownloadManager.EDownloadResul.UndefinedError;
         return;
       }
 
-      dm.Result = DownloadManager.EDownloadResul.Success;
+      dm.Result = DownloadManager.EDownloadResul.Completed_OK;
     }
     #endregion NRC
 
@@ -142,28 +142,28 @@ namespace ENVIS.Business
         mName = (devM.envisBusiness as EnvisBusiness).AddMeasName(mName);
         if (mName == null)
         {
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
 
         SMCconfig smdConf = devM.GetData<SMCconfig>();
         if (smdConf == null)
         {
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
         SMCConfigDB smdConfDB = new SMCConfigDB(smdConf.toByteArray(), dm.session);
         smdConfDB = (devM.envisBusiness as EnvisBusiness).AddConfigs(smdConfDB) as SMCConfigDB;
         if (smdConfDB == null)
         {
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
 
         SMCActData smdStatus = devM.GetData<SMCActData>();
         if (smdStatus == null)
         {
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
 
@@ -187,11 +187,11 @@ namespace ENVIS.Business
         dm.summary1.Caption = "SMD Error";
         if (dm.bw != null)
           dm.bw.ReportProgress(0, dm.summary1);
-        dm.Result = DownloadManager.EDownloadResul.Error;
+        dm.Result = DownloadManager.EDownloadResul.UndefinedError;
         return;
       }
 
-      dm.Result = DownloadManager.EDownloadResul.Success;
+      dm.Result = DownloadManager.EDownloadResul.Completed_OK;
     }
     #endregion SMD
     #endregion SMP
@@ -234,7 +234,7 @@ namespace ENVIS.Business
         if (mName == null)
         {
           log.Error("mName == NULL in DownloadAndSaveUniversalArchive");
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
 
@@ -242,14 +242,14 @@ namespace ENVIS.Business
         if (data == null)
         {
           log.Error("data == NULL in DownloadAndSaveUniversalArchive");
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
         UniversalArchiveBase dataDB = data as UniversalArchiveBase;
         if (dataDB == null)
         {
           log.Error("dataDB == NULL in DownloadAndSaveUniversalArchive");
-          dm.Result = DownloadManager.EDownloadResul.Error;
+          dm.Result = DownloadManager.EDownloadResul.UndefinedError;
           return;
         }
 
@@ -258,7 +258,7 @@ namespace ENVIS.Business
         dataDB.key.measName = mName;
         dataDB.key.Time = downloadTime;
 
-        if ((devM.envisBusiness as EnvisBusiness).AddXPliteObject(data))
+        if ((devM.envisBusiness as EnvisBusiness).AddXPliteObject(dataDB))
           dm.downloadReport.RecordsStored++;
         else
           dm.downloadReport.BadRecords++;
@@ -277,11 +277,11 @@ namespace ENVIS.Business
         dm.summary1.Caption = "UNIVERSAL Error";
         if (dm.bw != null)
           dm.bw.ReportProgress(0, dm.summary1);
-        dm.Result = DownloadManager.EDownloadResul.Error;
+        dm.Result = DownloadManager.EDownloadResul.UndefinedError;
         return;
       }
 
-      dm.Result = DownloadManager.EDownloadResul.Success;
+      dm.Result = DownloadManager.EDownloadResul.Completed_OK;
     }
 
     public void DownloadAndSaveRESTArchive(Object sender, DoWorkEventArgs e)
@@ -296,7 +296,7 @@ namespace ENVIS.Business
 
       if (dm.downloadItem == null)
         dm.downloadItem = new CDownloadItem();
-      dm.downloadItem.sStatus = GlobalTR.Downloading;
+      dm.downloadItem.sStatus = Resources.Translation.Downloading;
       dm.downloadItem.sProgress = "";
       dm.downloadItem.vProgress = 0.0f;
       dm.downloadItem.eStatus = CDownloadItem.Estatus.Processing;
@@ -411,7 +411,7 @@ namespace ENVIS.Business
         }
 
         dm.UseLastTasklist = false;
-        dm.Result = DownloadManager.EDownloadResul.Success;
+        dm.Result = DownloadManager.EDownloadResul.Completed_OK;
         if (dm.SkipDownload)
         {
           // A skip request replaces the success result with the skip reason.
@@ -456,12 +456,12 @@ namespace ENVIS.Business
         #endregion
         if (bw != null)
           bw.ReportProgress(0, dm);
-        dm.Result = DownloadManager.EDownloadResul.Error;
+        dm.Result = DownloadManager.EDownloadResul.UndefinedError;
         return;
       }
       // This runs only on the normal path and replaces the result set above. If no archive was
       // downloaded, even a skip reason becomes Error.
-      dm.Result = countArchiveDownloaded > 0 ? DownloadManager.EDownloadResul.Success : DownloadManager.EDownloadResul.Error;
+      dm.Result = countArchiveDownloaded > 0 ? DownloadManager.EDownloadResul.Completed_OK : DownloadManager.EDownloadResul.UndefinedError;
     }
 
     /// <summary>

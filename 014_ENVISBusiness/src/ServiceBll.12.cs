@@ -335,7 +335,7 @@ namespace ENVIS.Business
                 sb.AppendLine("Users Count in " + sw.Elapsed);
                 sw.Reset();
                 sw.Start();
-                var uInput = new TupleC<string,string,string,string,string>(ENVISUser, ENVISPassword, null, "_AD", Resources.GlobalTR.ActiveDirectoryLogin);
+                var uInput = new TupleC<string,string,string,string,string>(ENVISUser, ENVISPassword, null, "_AD", global::Resources.GlobalTR.ActiveDirectoryLogin);
                 // With no users, the first sign-in creates the first administrator. The loop
                 // repeats until the user is created or a form is cancelled.
                 if (uc <= 0)
@@ -442,14 +442,14 @@ namespace ENVIS.Business
                     {
                         if (v != 0)
                         {
-                            msg = Resources.GlobalTR.UserIsDeactiveted;
+                            msg = global::Resources.GlobalTR.UserIsDeactiveted;
                             return Guid.Empty;
                         }
                     }
                     if (r.Values[0] is Guid i)
                         return i;
                 }
-                msg = string.Format(Resources.GlobalTR.User0DoesNotExistInDatabase1, ENVISUser, db);
+                msg = string.Format(global::Resources.GlobalTR.User0DoesNotExistInDatabase1, ENVISUser, db);
             }
             catch (SchemaCorrectionNeededException ex)
             {
@@ -590,14 +590,14 @@ namespace ENVIS.Business
                     {
                         if (v != 0)
                         {
-                            msg = Resources.GlobalTR.UserIsDeactiveted;
+                            msg = global::Resources.GlobalTR.UserIsDeactiveted;
                             return Guid.Empty;
                         }
                     }
                     if (r.Values[0] is Guid i)
                         return i;
                 }
-                msg = Resources.GlobalTR.BadUserNameOrPassword;
+                msg = global::Resources.GlobalTR.BadUserNameOrPassword;
             }
             catch (SchemaCorrectionNeededException ex)
             {
@@ -670,7 +670,7 @@ namespace ENVIS.Business
 
                 Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
                 var viewRoot = new Guid("6e3d016e-64c5-4a84-8eac-4bbe0946214b");
-                var perms = $"IF NOT EXISTS (SELECT 1 FROM dbo.ENVPermission WHERE Id='{viewRoot}') INSERT INTO dbo.ENVPermission(Id,Name,Note) VALUES('{viewRoot}','{Resources.GlobalTR.ViewRoot}',null)\r\n" + 
+                var perms = $"IF NOT EXISTS (SELECT 1 FROM dbo.ENVPermission WHERE Id='{viewRoot}') INSERT INTO dbo.ENVPermission(Id,Name,Note) VALUES('{viewRoot}','{(global::Resources.GlobalTR.ViewRoot)}',null)\r\n" + 
                     string.Join("\r\n", UniDataStore.Permission.All.Where(a=> a.Id!= viewRoot).Select(a => BuildPermissionScript(a)));
 
                 // Restores the caller's culture before any SQL is run.

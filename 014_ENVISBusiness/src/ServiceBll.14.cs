@@ -337,7 +337,7 @@ namespace ENVIS.Business
     #region ArchiveDownloadTaskList
     public class ArchiveDownloadTaskList
     {
-      public string Caption = GlobalTR.Progress;
+      public string Caption = Resources.Translation.Progress;
       public AbstractChannel Channel;
       public byte DeviceAddress;
       public ServiceBll service;

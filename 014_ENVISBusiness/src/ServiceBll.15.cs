@@ -119,6 +119,93 @@ namespace ENVIS.Business
 
                 return false;
             }
+
+            /// <summary>
+            /// Worker started by Cbw_download_UkladaniDoDatabaze.SaveRecord3. It stores the queued
+            /// archives in order until the download is over (CloseWhenAllIsDone) and the queue is
+            /// empty, then sets KonecAsynchronous. Main-archive records outside the empty intervals
+            /// of the database are already stored and are skipped. Oscillogram, PQ trend and raw
+            /// records go through their combiners as in Cbw_download_UkladaniDoSouboru.SaveRecord5.
+            /// </summary>
+            public void AsynchronousStoreToDB(object state)
+            {
+                AsynchronousOperationStarted = true;
+                try
+                {
+                    while (true)
+                    {
+                        QUADETOR.Structures.SMP.SmpArchiveBase archive = null;
+                        lock (archiveList)
+                        {
+                            LastCount = archiveList.Count;
+                            if (PoziceArchiveList < archiveList.Count)
+                                archive = archiveList[PoziceArchiveList++];
+                            else if (CloseWhenAllIsDone)
+                                break;
+                        }
+                        if (archive == null)
+                        {
+                            Thread.Sleep(10);
+                            continue;
+                        }
+                        Store(archive);
+                        Refresh++;
+                    }
+                    // A null input flushes what each combiner still holds.
+                    if (CombPQTrend != null)
+                        Save(CombPQTrend.Add((SmpArchivePqEventTrendArchiveDB)null));
+                    if (CombPQOsc != null)
+                        Save(CombPQOsc.Add((SmpArchivePqOscilogramDB)null));
+                    if (CombRaw != null)
+                        Save(CombRaw.Add(null, DevInfo.mName, DevInfo.configs));
+                }
+                catch (Exception ex)
+                {
+                    log.Error("AsynchronousStoreToDB", ex);
+                }
+                finally
+                {
+                    KonecAsynchronous = true;
+                }
+            }
+
+            private void Store(QUADETOR.Structures.SMP.SmpArchiveBase archive)
+            {
+                if (archive is SmpArchiveMain)
+                {
+                    if (DevInfo.MainEmptyIntervals != null && !InsideEmptyIntervals((archive as SmpArchiveMain).Time))
+                        return;
+                    Save(ModelFunc.ArchiveToArchiveDB(archive, DevInfo.configs, DevInfo.mName));
+                }
+                else if (archive is SmpArchivePqOscilogram)
+                {
+                    if (CombPQOsc == null)
+                        CombPQOsc = new PQOscilogramCombiner();
+                    Save(CombPQOsc.Add(archive as SmpArchivePqOscilogram, DevInfo.mName, DevInfo.configs));
+                }
+                else if (archive is SmpArchivePqEventTrendArchive)
+                {
+                    if (CombPQTrend == null)
+                        CombPQTrend = new PQTrendCombiner();
+                    Save(CombPQTrend.Add(archive as SmpArchivePqEventTrendArchive, DevInfo.mName, DevInfo.configs));
+                }
+                else if (archive is SmpArchiveVLNY)
+                {
+                    if (CombRaw == null)
+                        CombRaw = new RawDataCombiner();
+                    Save(CombRaw.Add(archive as SmpArchiveVLNY, DevInfo.mName, DevInfo.configs));
+                }
+                else
+                    Save(ModelFunc.ArchiveToArchiveDB(archive, DevInfo.configs, DevInfo.mName));
+            }
+
+            private void Save(object record)
+            {
+                if (record == null)
+                    return;
+                if (!DevInfo.bllToStoreData.AddXPliteObject(record as XPLiteObject))
+                    log.Debug("Can't store " + record);
+            }
         }
 
 
@@ -341,7 +428,7 @@ namespace ENVIS.Business
                                     field.SetValue(obj, Convert.ChangeType(f, MUDS.Props[n].Type));
                                     break;
                                 }
-                            case QUADETOR.Lib.PropBuildDesc.EConversionType.float_BE:
+                            case QUADETOR.Lib.PropBuildDesc.EConversionType.float_be:
                                 {
                                     f = (float)ba.read_float_BE();
 
@@ -359,7 +446,7 @@ namespace ENVIS.Business
 
                                     break;
                                 }
-                            case QUADETOR.Lib.PropBuildDesc.EConversionType.float_intel:
+                            case QUADETOR.Lib.PropBuildDesc.EConversionType.float_nbe:
                                 {
                                     f = (float)ba.read_float();
 
@@ -576,7 +663,7 @@ namespace ENVIS.Business
                         {
                             TryAgain = false;
                             counter = 0;
-                            if (tryAgainQuestionDelegate != null && tryAgainQuestionDelegate(Resources.GlobalTR.Question, Resources.GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
+                            if (tryAgainQuestionDelegate != null && tryAgainQuestionDelegate(Resources.Translation.Question, global::Resources.GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
                                 TryAgain = true;
                         }
                     }
@@ -637,7 +724,7 @@ namespace ENVIS.Business
                     {
                         TryAgain = false;
                         if(tryAgainQuestionDelegate != null)
-                        if (tryAgainQuestionDelegate(Resources.GlobalTR.Question, Resources.GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
+                        if (tryAgainQuestionDelegate(Resources.Translation.Question, global::Resources.GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
                             TryAgain = true;
                     }
 

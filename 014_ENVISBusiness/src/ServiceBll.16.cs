@@ -510,7 +510,7 @@ namespace ENVIS.Business
                 {
                     MessageQuadetorShort m = MessageQuadetorShort.getArchive(devM.deviceUrl.deviceAddress, 0, (uint)rec, 4);
 
-                    List<MessageQuadetorShort> mr = devM.cm.communicate(m);
+                    List<MessageQuadetorShort> mr = devM.cm.communicate(m, new CommunicationControl());
                     if (mr == null || mr.Count != 1 || mr[0] == null)
                     {
                         return QUADETORTime.QuadetorInvalidTime;
@@ -1098,7 +1098,7 @@ namespace ENVIS.Business
                             {
                                 NepovedenaStazeni++;
                             }
-                            if (ServiceBll.tryAgainQuestionDelegate != null && ServiceBll.tryAgainQuestionDelegate(GlobalTR.Question, GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
+                            if (ServiceBll.tryAgainQuestionDelegate != null && ServiceBll.tryAgainQuestionDelegate(Resources.Translation.Question, GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
                             {
                                 zkusitZnovu = true;
                             }

@@ -428,7 +428,7 @@ public partial class ServiceBll
 						{
 							NepovedenaStazeni++;
 						}
-						if (ServiceBll.tryAgainQuestionDelegate != null && ServiceBll.tryAgainQuestionDelegate(GlobalTR.Question, GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
+						if (ServiceBll.tryAgainQuestionDelegate != null && ServiceBll.tryAgainQuestionDelegate(Resources.Translation.Question, GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
 						{
 							retry = true;
 						}
@@ -457,7 +457,7 @@ public partial class ServiceBll
 					{
 						retry = false;
 						attempts = 0;
-						if (ServiceBll.tryAgainQuestionDelegate != null && ServiceBll.tryAgainQuestionDelegate(GlobalTR.Question, GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
+						if (ServiceBll.tryAgainQuestionDelegate != null && ServiceBll.tryAgainQuestionDelegate(Resources.Translation.Question, GlobalTR.ErrorWithCommunicationCancelWillStopDownloadArchiveTryAgain))
 						{
 							retry = true;
 						}
@@ -532,7 +532,7 @@ public partial class ServiceBll
 					if (smlmnConfig[i] == null)
 					{
 						mName.Add(null);
-						smlmnConfigDB.Add(null);
+						this.smlmnConfigDB.Add(null);
 						continue;
 					}
 					SetDevice(i);
@@ -593,7 +593,7 @@ public partial class ServiceBll
 				{
 					if (smlmnConfig[i] == null)
 					{
-						smlmnConfigDB.Add(null);
+						this.smlmnConfigDB.Add(null);
 						continue;
 					}
 					SetDevice(i);
@@ -963,7 +963,7 @@ public partial class ServiceBll
 				// Reads a single archive record; the timestamp is the big-endian u32 at byte 8 of
 				// the reply.
 				MessageQuadetorShort message = MessageQuadetorShort.getArchive(devM.deviceUrl.deviceAddress, 0, (uint)rec, 4);
-				List<MessageQuadetorShort> list = devM.cm.communicate(message);
+				List<MessageQuadetorShort> list = devM.cm.communicate(message, new CommunicationControl());
 				// Any failed, missing or extra reply gives QuadetorInvalidTime instead of an exception,
 				// so callers must check for that value.
 				if (list == null || list.Count != 1 || list[0] == null)

@@ -155,7 +155,7 @@ namespace ENVIS.Business
                             uni = lc[i].uni;
                         if (lc[i].typ == QUADETOR.Lib.UniversalPacketManager.EConfig.IdConfigs)
                             uniIdconfigs = lc[i].uni;
-                        if (lc[i].typ == QUADETOR.Lib.UniversalPacketManager.EConfig.Act)
+                        if (lc[i].typ == QUADETOR.Lib.UniversalPacketManager.EConfig.ActData)
                             uniAct = lc[i].uni;
                     }
 
@@ -200,12 +200,12 @@ namespace ENVIS.Business
                     }
                     else
                     {
-                        DownloadManager.EDownloadResul res = DownloadManager.EDownloadResul.OK;
+                        DownloadManager.EDownloadResul res = DownloadManager.EDownloadResul.Completed_OK;
                         if (p.s == null)
                             p.s = ServiceBll.serviceBll.CreateSession(p.DBserverName, p.DBdatabaseName, p.DBuserId, p.DBpassword, ref res, true);
                         // If no session can be created, p.s is cleared so that the next call tries
                         // to connect again.
-                        if (res != DownloadManager.EDownloadResul.OK)
+                        if (res != DownloadManager.EDownloadResul.Completed_OK)
                         {
                             p.s = null;
                             return;

@@ -224,7 +224,7 @@ namespace ENVIS.Business {
 						if (dsss.status[ij].reason == ENVIS.Model.Reason.notdefined) {
 							continue;
 						}
-						if (dsss.status[ij].reason == ENVIS.Model.Reason.Okay) {
+						if (dsss.status[ij].reason == ENVIS.Model.Reason.OK) {
 							continue;
 						}
 						if (dsss.status[ij].reason == ENVIS.Model.Reason.ArchiveRecordMissing) {
@@ -289,7 +289,7 @@ namespace ENVIS.Business {
 				if (man.downloadItem == null) {
 					man.downloadItem = new CDownloadItem();
 				}
-				man.downloadItem.sStatus = GlobalTR.Downloading;
+				man.downloadItem.sStatus = Resources.Translation.Downloading;
 				man.downloadItem.sProgress = "";
 				man.downloadItem.vProgress = 0f;
 				man.downloadItem.eStatus = CDownloadItem.Estatus.Idle;
@@ -330,26 +330,26 @@ namespace ENVIS.Business {
 						devM.uniMaxArchTime = new UniversalConfigs(devM);
 						devM.uniMinArchTime = new UniversalConfigs(devM);
 
-						if (OkMM && devM.uniMaxArch.UpdateConfig(UniversalConfigs.EDataType.SMP_Max_vysledek) == false) {
-							if (devM.uniMaxArch.UpdateConfig(UniversalConfigs.EDataType.SMP_Max_vysledek) == false) {
+						if (OkMM && devM.uniMaxArch.UpdateConfig(UniversalConfigs.EDataType.MaxData) == false) {
+							if (devM.uniMaxArch.UpdateConfig(UniversalConfigs.EDataType.MaxData) == false) {
 								OkMM = false;
 							}
 						}
 
-						if (OkMM && devM.uniMaxArchTime.UpdateConfig(UniversalConfigs.EDataType.SMP_Max_cas_vysledek) == false) {
-							if (devM.uniMaxArchTime.UpdateConfig(UniversalConfigs.EDataType.SMP_Max_cas_vysledek) == false) {
+						if (OkMM && devM.uniMaxArchTime.UpdateConfig(UniversalConfigs.EDataType.MaxDataT) == false) {
+							if (devM.uniMaxArchTime.UpdateConfig(UniversalConfigs.EDataType.MaxDataT) == false) {
 								OkMM = false;
 							}
 						}
 
-						if (OkMM && devM.uniMinArch.UpdateConfig(UniversalConfigs.EDataType.SMP_Min_vysledek) == false) {
-							if (devM.uniMinArch.UpdateConfig(UniversalConfigs.EDataType.SMP_Min_vysledek) == false) {
+						if (OkMM && devM.uniMinArch.UpdateConfig(UniversalConfigs.EDataType.MinData) == false) {
+							if (devM.uniMinArch.UpdateConfig(UniversalConfigs.EDataType.MinData) == false) {
 								OkMM = false;
 							}
 						}
 
-						if (OkMM && devM.uniMinArchTime.UpdateConfig(UniversalConfigs.EDataType.SMP_Min_cas_vysledek) == false) {
-							if (devM.uniMinArchTime.UpdateConfig(UniversalConfigs.EDataType.SMP_Min_cas_vysledek) == false) {
+						if (OkMM && devM.uniMinArchTime.UpdateConfig(UniversalConfigs.EDataType.MinDataT) == false) {
+							if (devM.uniMinArchTime.UpdateConfig(UniversalConfigs.EDataType.MinDataT) == false) {
 								OkMM = false;
 							}
 						}
@@ -432,7 +432,7 @@ namespace ENVIS.Business {
 							}
 							SomeArchiveGood = true;
 							if (GoodArchiveOnStart) {
-								man.downloadItem.sStatus = GlobalTR.Downloading;
+								man.downloadItem.sStatus = Resources.Translation.Downloading;
 								man.downloadItem.eStatus = CDownloadItem.Estatus.Idle;
 								man.Result = DownloadManager.EDownloadResul.Running;
 								if (bw != null) {
@@ -553,7 +553,7 @@ namespace ENVIS.Business {
 									}
 								}
 								if (EmptyIntervals.Count == 0) {
-									man.Result = DownloadManager.EDownloadResul.TaskOk;
+									man.Result = DownloadManager.EDownloadResul.Completed_OK;
 									man.downloadItem.sStatus = DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString();
 									man.downloadItem.eStatus = neco = CDownloadItem.Estatus.Downloaded;
 									if (bw != null) {
@@ -751,7 +751,7 @@ namespace ENVIS.Business {
 
 					man.UseLastTasklist = false;
 
-					man.Result = DownloadManager.EDownloadResul.TaskOk;
+					man.Result = DownloadManager.EDownloadResul.Completed_OK;
 
 					if (man.SkipDownload) {
 						man.Result = man.GetSkipReasson();
@@ -796,8 +796,8 @@ namespace ENVIS.Business {
 						bw.ReportProgress(0, man);
 					}
 
-					man.downloadReport.RecordsStored = store.d.ArchiveDownloaded;
-					man.downloadReport.BadRecords = store.d.BadDownload;
+					man.downloadReport.RecordsStored = store.AllArchivesItem.ArchiveDownloaded;
+					man.downloadReport.BadRecords = store.AllArchivesItem.BadDownload;
 				}
 				catch (Exception ex) {
 					log.Error(ex);
@@ -815,7 +815,7 @@ namespace ENVIS.Business {
 						Win32Exception win32Exception = ex as Win32Exception;
 						if (win32Exception != null) {
 							if ((win32Exception.NativeErrorCode == 112) || (win32Exception.NativeErrorCode == 39)) {
-								man.Result = DownloadManager.EDownloadResul.DBDiskFull;
+								man.Result = DownloadManager.EDownloadResul.DBFullDisk;
 
 								if (man.downloadItem != null) {
 									man.downloadItem.sStatus = GlobalTR.DBDiskIsFull;

@@ -123,7 +123,7 @@ namespace ENVIS.Business
                 {
                     // Keys with these types only switch on the set handling below. They never
                     // become instant columns themselves.
-                    if (pair.Value.Atype == QUADETOR.Structures.UniversalConfigs.InfoDataDownload.EActType.P3)//Act3_Harm
+                    if (pair.Value.Atype == QUADETOR.Structures.UniversalConfigs.InfoDataDownload.EActType.Harm)//Act3_Harm
                     {
                         mm_exist = true;
                     }
@@ -503,11 +503,11 @@ namespace ENVIS.Business
                                     string uu = mm_act.list[j].list[i].unit;
                                     // Time quantities become uint columns with unit "ts", and
                                     // their own unit is ignored. Boolean quantities get no unit.
-                                    if (mm_act.list[j].list[i].type == Aset.Etype.TIME)
+                                    if (mm_act.list[j].list[i].type == Aset.Etype.timeValue)
                                     {
                                         par = new UniPropDesc(typeof(uint), nn.Item3, "ts", nn.Item1, nn.Item2);
                                     }
-                                    else if (mm_act.list[j].list[i].type == Aset.Etype.BOOL)
+                                    else if (mm_act.list[j].list[i].type == Aset.Etype.binaryValue)
                                     {
                                         par = new UniPropDesc(typeof(bool), nn.Item3, "", nn.Item1, nn.Item2);
                                     }

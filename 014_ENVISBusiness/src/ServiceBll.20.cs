@@ -15,9 +15,8 @@ using System.Data;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using QUADETOR.CommunicationManagement;
-using QUADETOR.Structures.UniversalConfigs;
+using static QUADETOR.Structures.UniversalConfigs;
 using MMR = ENVIS.Model;
-using ENVIS.Resources;
 
 namespace ENVIS.Business
 {
@@ -124,11 +123,11 @@ namespace ENVIS.Business
                     // fewer than archCnt records remain, one reply of the remaining count is sent.
                     if (start_pos + replyCnt * archCnt > stop_pos + 1)
                     {
-                        replyCnt = (stop_pos - start_pos + 1) / archCnt;
+                        replyCnt = (byte)((stop_pos - start_pos + 1) / archCnt);
                         if (replyCnt == 0)
                             {
                                 replyCnt = 1;
-                                archCnt = stop_pos - start_pos + 1;
+                                archCnt = (ushort)(stop_pos - start_pos + 1);
                             }
                     }
                     if (archCnt == 0)
@@ -140,7 +139,7 @@ namespace ENVIS.Business
                     store.Store(AP, rq, ba, cs);
                     // The address always advances by the full request, even when some records
                     // failed. Failures are counted in BadDownload, not retried.
-                    start_pos += replyCnt * archCnt;
+                    start_pos += (uint)(replyCnt * archCnt);
                     dowMan.DownloadedSize += archCnt * replyCnt * AP.Len;
                     int ba_cnt = 0;
                     if (ba != null)
@@ -151,7 +150,7 @@ namespace ENVIS.Business
                     var deltaTimer = DateTime.Now - timer;
                     timer = DateTime.Now;
 
-                    l += replyCnt * archCnt * (uint)AP.Len;
+                    l += (uint)(replyCnt * archCnt * AP.Len);
                     // The displayed speed is recomputed about every 3 s from the bytes requested
                     // in that window. For example, 30720 bytes over 3 s gives 10.0 kB/s.
                     if ((DateTime.Now - updatetime).TotalSeconds > 3)
@@ -715,9 +714,9 @@ namespace ENVIS.Business
             
             public class StoreList
             {
-                public ArchiveProcessor AP;
+                public ArchiveProcessor Processor;
                 public int Archive;
-                public List<SortedRec> sr;
+                public List<SortedRec> Records;
                 public System.IO.Stream stream;
                 public int Len;
                 /// <summary>

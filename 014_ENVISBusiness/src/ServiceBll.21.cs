@@ -235,7 +235,7 @@ namespace ENVIS.Business
               // without a download item ends in the catch block.
               downloadManager.downloadItem.sStatus = "Stoped by user";
               downloadManager.downloadItem.eStatus = CDownloadItem.Estatus.estatus_Stop;
-              downloadManager.Result = DownloadManager.EDownloadResul.DownloadCancelled; //abort download
+              downloadManager.Result = DownloadManager.EDownloadResul.StopedByUser; //abort download
               return false;
             }
             UniConfig ucfg = null;
@@ -525,7 +525,7 @@ namespace ENVIS.Business
                 string ResultMSG;
                 envisFacade.ExportData(backgroundWorker,ec, smpAll, smpAll, ds, SAT,
                   null,null,null,
-                  ReportInterval.AllData,0,0,0,false,false,0,0,false,
+                  ENVIS.Model.ReportInterval.AllData,0,0,0,false,false,0,0,false,
                   false,out ResultMSG,
                   (a)=>{ if (firstFile == null) firstFile = a; });
                 log.Debug("ResultMSG=" + ResultMSG);
@@ -576,7 +576,7 @@ namespace ENVIS.Business
               System.ComponentModel.Win32Exception w32Ex = x as System.ComponentModel.Win32Exception;
               if (w32Ex != null) {
                 if (w32Ex.NativeErrorCode == 112 || w32Ex.NativeErrorCode == 39) {
-                    downloadManager.Result = DownloadManager.EDownloadResul.DBDiskIsFullDB2;
+                    downloadManager.Result = DownloadManager.EDownloadResul.DBFullDisk;
                   if (downloadManager.downloadItem != null) {
                     downloadManager.downloadItem.sStatus = GlobalTR.DBDiskIsFull;
                   }
@@ -585,7 +585,7 @@ namespace ENVIS.Business
               }
               if (x is SqlException ex) {
                 if (ex.Number >= 1101 && ex.Number <= 1105) {
-                  downloadManager.Result = DownloadManager.EDownloadResul.DBIsFull;
+                  downloadManager.Result = DownloadManager.EDownloadResul.DBFull;
                   if (downloadManager.downloadItem != null) {
                     downloadManager.downloadItem.sStatus = GlobalTR.DBIsFull;
                   }
@@ -644,7 +644,7 @@ namespace ENVIS.Business
           SqlConnection conn = null;
           try {
             downloadManager.Result = DownloadManager.EDownloadResul.DbError;
-            downloadManager.downloadItem.sStatus = GlobalTR.DatabaseError;
+            downloadManager.downloadItem.sStatus = Resources.Translation.DatabaseError;
             downloadManager.downloadItem.eStatus = CDownloadItem.Estatus.estatus_Error;
             string ConnectionString = BwSession.ConnectionString;
             int initB = ConnectionString.IndexOf("Initial Catalog=");
@@ -662,8 +662,8 @@ namespace ENVIS.Business
               cmd.Parameters.AddWithValue("@name", databaseName);
               String response = cmd.ExecuteScalar() as String;
               if ((response == null) || (response == String.Empty)) {
-                  downloadManager.downloadItem.sStatus = GlobalTR.DatabaseDoesNotExist;
-                downloadManager.Result = DownloadManager.EDownloadResul.DatabaseNotExist;
+                  downloadManager.downloadItem.sStatus = Resources.Translation.DatabaseDoesNotExist;
+                downloadManager.Result = DownloadManager.EDownloadResul.DBNoExist;
                 return;
               }
             }

@@ -88,7 +88,7 @@ namespace ENVIS.Business
                 int index = -1;
                 foreach (KeyValuePair<string, UniversalConfigs.InfoDataDownload> item in dict)
                 {
-                    if (item.Value.Atype == UniversalConfigs.InfoDataDownload.EActType.MMACT)
+                    if (item.Value.Atype == UniversalConfigs.InfoDataDownload.EActType.MM)
                     {
                         mmUse = true;
                     }
@@ -311,12 +311,12 @@ namespace ENVIS.Business
                                     else
                                     {
                                         u = mm_act.list[i].list[j].unit;
-                                        if (mm_act.list[i].list[j].type == Aset.Etype.Time)
+                                        if (mm_act.list[i].list[j].type == Aset.Etype.timeValue)
                                         {
                                             // Time values are stored as UInt32 with the unit "ts".
                                             prop = new UniPropDesc(typeof(UInt32), gn.Item3, "ts", gn.Item1, gn.Item2);
                                         }
-                                        else if (mm_act.list[i].list[j].type == Aset.Etype.Alarm)
+                                        else if (mm_act.list[i].list[j].type == Aset.Etype.binaryValue)
                                         {
                                             prop = new UniPropDesc(typeof(bool), gn.Item3, "", gn.Item1, gn.Item2);
                                         }
@@ -481,7 +481,7 @@ namespace ENVIS.Business
             // session.
             UniArchiveBase ua = Activator.CreateInstance(t, s) as UniArchiveBase;
             ua.Time = DateTime.Now.ToUniversalTime();
-            UniversalConfigs.InfoData[] lInfoData = data.lInfoData;
+            UniversalConfigs.InfoData[] lInfoData = data.lInfoData.ToArray();
             TupleC<string, string, string, string, bool> gn;
             int index = data.GetConfIC("MM");
             if (index != -1)
@@ -503,7 +503,7 @@ namespace ENVIS.Business
                         if (pde != null)
                         {
                             val = arr_act[act];
-                            if (ai.type == Aset.Etype.Alarm)
+                            if (ai.type == Aset.Etype.binaryValue)
                             {
                                 // The float is rounded to an unsigned integer, and the alarm's bit
                                 // is tested. For example, 5.0 with bit 2 gives 5 & 4, which is
@@ -525,7 +525,7 @@ namespace ENVIS.Business
                         }
                         // Alarm items advance the position only on the last bit of a shared value.
                         // All other items use one value each.
-                        if (ai.type == Aset.Etype.Alarm)
+                        if (ai.type == Aset.Etype.binaryValue)
                         {
                             if (ai.lastbit)
                             {

@@ -199,7 +199,7 @@ namespace ENVIS.Business
 			if (actData == null)
 			{
                 log.Error("GetData return NULL in DownloadModbus");
-				dowMan.Result = DownloadManager.EDownloadResul.GENERAL_ERROR;
+				dowMan.Result = DownloadManager.EDownloadResul.UndefinedError;
 				return;
 			}
 			var uac = new UniversalConfigs.ArchiveProcessor();
@@ -228,11 +228,11 @@ namespace ENVIS.Business
 			ss.list = new List<UniversalArchiveDownloader.StoreList>();
 			ss.list.Add(item);
 			ss.Finish();
-			// A result other than UNKNOWN_ERROR means an earlier step already set an outcome,
+			// A result other than Running means an earlier step already set an outcome,
 			// which is kept.
-			if (dowMan.Result == DownloadManager.EDownloadResul.UNKNOWN_ERROR) // otherwise something bad happened
+			if (dowMan.Result == DownloadManager.EDownloadResul.Running) // otherwise something bad happened
 			{
-				dowMan.Result = DownloadManager.EDownloadResul.SUCCESS;
+				dowMan.Result = DownloadManager.EDownloadResul.Completed_OK;
 			}
 			// Exactly one live snapshot is stored per call.
 			dowMan.downloadReport.RecordsStored = 1;
@@ -302,7 +302,7 @@ namespace ENVIS.Business
 			var uc = new UniversalConfigs(devM);
             if (!uc.UpdateConfig(dataType))
             {
-                if (dataType == UniversalConfigs.EDataType.Act) { devM.ListOfActData = null; } else { devM.ListOfAvgData = null; }
+                if (dataType == UniversalConfigs.EDataType.ActData) { devM.ListOfActData = null; } else { devM.ListOfAvgData = null; }
                 return null;
             }
             int ic = uc.GetConfIC("Message");
@@ -313,7 +313,7 @@ namespace ENVIS.Business
             object dict = null;
             // Calling the converter with null inputs only fills the caption and unit dictionary
             // used to look up names below.
-            if (dataType == UniversalConfigs.EDataType.Act)
+            if (dataType == UniversalConfigs.EDataType.ActData)
             {
                 ConvertActData(null, null, null, null, ref dict);
             }
@@ -328,10 +328,10 @@ namespace ENVIS.Business
 				// Config blocks with other names leave nGroup at zero and add no items, though
 				// "El" is still scanned for "EFF".
 				nGroup = 0;
-				if (ic1.name == "Act") nGroup = InfoDataDownload.EActType.et_ACTIVE;
-				if (ic1.name == "Harm") nGroup = InfoDataDownload.EActType.et_HARM;
-				if (ic1.name == "MM") { nGroup = InfoDataDownload.EActType.et_MAXMIN; haveMM = true; }
-				if (ic1.name == "Device") nGroup = InfoDataDownload.EActType.et_DEV;
+				if (ic1.name == "Act") nGroup = InfoDataDownload.EActType.Act;
+				if (ic1.name == "Harm") nGroup = InfoDataDownload.EActType.Harm;
+				if (ic1.name == "MM") { nGroup = InfoDataDownload.EActType.MM; haveMM = true; }
+				if (ic1.name == "Device") nGroup = InfoDataDownload.EActType.Device;
                 if (ic1.name == "El")
                 {
                     foreach (var item1 in ic1.lDataInfo)
@@ -358,7 +358,7 @@ namespace ENVIS.Business
 								Unit = pd.Unit,
 								Category = nGroup
 							};
-							if (nGroup == InfoDataDownload.EActType.et_HARM)
+							if (nGroup == InfoDataDownload.EActType.Harm)
 							{
 								actLst.MaxHarm = id.pb;
 								// The harmonic flag array is fixed at 144 entries, with orders 1
@@ -375,31 +375,31 @@ namespace ENVIS.Business
 			if (haveEMI)
 			{
 				item = new ActDictList.ActDictItem("EMI", "EMI");
-				item.Category = InfoDataDownload.EActType.et_EMI;
+				item.Category = InfoDataDownload.EActType.EMI;
 				actLst.list.Add(item);
 			}
             if (haveEMIE)
             {
                 item = new ActDictList.ActDictItem("EMIE", "EMIE");
-                item.Category = InfoDataDownload.EActType.et_EMI;
+                item.Category = InfoDataDownload.EActType.EMI;
                 actLst.list.Add(item);
             }
 			if (haveMM)
 			{
 				item = new ActDictList.ActDictItem("MM", "MM");
-				item.Category = InfoDataDownload.EActType.et_MAXMIN;
+				item.Category = InfoDataDownload.EActType.MM;
 				actLst.list.Add(item);
 			}
 			if (actLst.list.Count == 0)
 			{
                 // For live data both cached lists are cleared; for averaged data only the averaged
                 // list is.
-                if (dataType == UniversalConfigs.EDataType.Act) { devM.ListOfActData = null; }
+                if (dataType == UniversalConfigs.EDataType.ActData) { devM.ListOfActData = null; }
                 devM.ListOfAvgData = null;
                 return null;
 			}
 
-			if (dataType == UniversalConfigs.EDataType.Act)
+			if (dataType == UniversalConfigs.EDataType.ActData)
             {
                 devM.ListOfActData = actLst;
             }

@@ -73,39 +73,39 @@ namespace ENVIS.Business
                     devM.uniMax = new UniversalConfigs(dowMan.devM);
                     devM.uniMin = new UniversalConfigs(dowMan.devM);
 
-                    if (!devM.uniAvg.UpdateConfig(UniversalConfigs.EDataType.AVERAGE))
+                    if (!devM.uniAvg.UpdateConfig(UniversalConfigs.EDataType.AvgData))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         devM.uniAvg = devM.uniMax = devM.uniMin = null;
                         return;
                     }
                     // The "Message" block holds the configuration change counter, so it has to be
                     // read before the counter is stored for later comparison.
                     int config = devM.uniAvg.GetConfIC("Message");
-                    if (!devM.uniAvg.UpdateConfig(UniversalConfigs.EDataType.AVERAGE, config))
+                    if (!devM.uniAvg.UpdateConfig(UniversalConfigs.EDataType.AvgData, config))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         devM.uniAvg = devM.uniMax = devM.uniMin = null;
                         return;
                     }
                     dowMan.devM.uniAvgcfgChange = devM.uniAvg.GetValue<byte>(config, "Cnfgchange", 0);
                     // The universal config is read here because the MM and EMI lists built below
                     // are derived from it.
-                    if (!devM.uni.UpdateConfig(UniversalConfigs.EDataType.UNIVERSAL))
+                    if (!devM.uni.UpdateConfig(UniversalConfigs.EDataType.Config))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         devM.uniAvg = devM.uniMax = devM.uniMin = null;
                         return;
                     }
-                    if (!devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MAX))
+                    if (!devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MaxData))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         devM.uniAvg = devM.uniMax = devM.uniMin = null;
                         return;
                     }
-                    if (!devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MIN))
+                    if (!devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MinData))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         devM.uniAvg = devM.uniMax = devM.uniMin = null;
                         return;
                     }
@@ -124,9 +124,9 @@ namespace ENVIS.Business
                     UniversalConfigs cfg = devM.uniAvg;
 
                     int config = cfg.GetConfIC("Message");
-                    if (!cfg.UpdateConfig(UniversalConfigs.EDataType.AVERAGE, config))
+                    if (!cfg.UpdateConfig(UniversalConfigs.EDataType.AvgData, config))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         return;
                     }
                     // -1 means the counter could not be read. It is compared as int here, although
@@ -144,30 +144,30 @@ namespace ENVIS.Business
                         devM.uniMax.lInfoData.Clear();
                         devM.uniMin.lInfoConfig.Clear();
                         devM.uniMin.lInfoData.Clear();
-                        if (!cfg.UpdateConfig(UniversalConfigs.EDataType.AVERAGE))
+                        if (!cfg.UpdateConfig(UniversalConfigs.EDataType.AvgData))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
                         config = cfg.GetConfIC("Message");
-                        if (!devM.uniAvg.UpdateConfig(UniversalConfigs.EDataType.AVERAGE, config))
+                        if (!devM.uniAvg.UpdateConfig(UniversalConfigs.EDataType.AvgData, config))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
-                        if (!devM.uni.UpdateConfig(UniversalConfigs.EDataType.UNIVERSAL))
+                        if (!devM.uni.UpdateConfig(UniversalConfigs.EDataType.Config))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
-                        if (!devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MAX))
+                        if (!devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MaxData))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
-                        if (!devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MIN))
+                        if (!devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MinData))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
                         // The flag is only set here; the dictionary is rebuilt below, after the
@@ -191,28 +191,28 @@ namespace ENVIS.Business
                     if (devM.uniAvgDict != null)
                     {
                         if (dowMan.Avg)
-                            cfg.UpdateConfig(UniversalConfigs.EDataType.AVERAGE, devM.uniAvgDict);
+                            cfg.UpdateConfig(UniversalConfigs.EDataType.AvgData, devM.uniAvgDict);
                         if (dowMan.Max)
-                            devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MAX, devM.uniAvgDict);
+                            devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MaxData, devM.uniAvgDict);
                         if (dowMan.Min)
-                            devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MIN, devM.uniAvgDict);
+                            devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MinData, devM.uniAvgDict);
                     }
                     else
                     {
                         config = cfg.GetConfIC("Act");
-                        if (dowMan.Avg && !devM.uniAvg.UpdateConfig(UniversalConfigs.EDataType.AVERAGE, config))
+                        if (dowMan.Avg && !devM.uniAvg.UpdateConfig(UniversalConfigs.EDataType.AvgData, config))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
-                        if (dowMan.Max && !devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MAX, config))
+                        if (dowMan.Max && !devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MaxData, config))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
-                        if (dowMan.Min && !devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MIN, config))
+                        if (dowMan.Min && !devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MinData, config))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
                     }
@@ -224,23 +224,23 @@ namespace ENVIS.Business
                 devM.uniAct = new UniversalConfigs(dowMan.devM);
                 UniversalConfigs cfg = devM.uniAct;
 
-                if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ACT))
+                if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ActData))
                 {
-                    dowMan.Result = EDownloadResul.ERROR;
+                    dowMan.Result = EDownloadResul.UndefinedError;
                     devM.uniAct = null;
                     return;
                 }
                 int config = cfg.GetConfIC("Message");
-                if (!devM.uniAct.UpdateConfig(UniversalConfigs.EDataType.ACT, config))
+                if (!devM.uniAct.UpdateConfig(UniversalConfigs.EDataType.ActData, config))
                 {
-                    dowMan.Result = EDownloadResul.ERROR;
+                    dowMan.Result = EDownloadResul.UndefinedError;
                     devM.uniAct = null;
                     return;
                 }
                 dowMan.devM.uniActcfgChange = cfg.GetValue<byte>(config, "Cnfgchange", 0);
-                if (!devM.uni.UpdateConfig(UniversalConfigs.EDataType.UNIVERSAL))
+                if (!devM.uni.UpdateConfig(UniversalConfigs.EDataType.Config))
                 {
-                    dowMan.Result = EDownloadResul.ERROR;
+                    dowMan.Result = EDownloadResul.UndefinedError;
                     devM.uniAct = null;
                     return;
                 }
@@ -270,9 +270,9 @@ namespace ENVIS.Business
                 UniversalConfigs cfg = devM.uniAct;
 
                 int config = cfg.GetConfIC("Message");
-                if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ACT, config))
+                if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ActData, config))
                 {
-                    dowMan.Result = EDownloadResul.ERROR;
+                    dowMan.Result = EDownloadResul.UndefinedError;
                     return;
                 }
                 int cfgChange = cfg.GetValue<int>(config, "Cnfgchange", -1);
@@ -283,20 +283,20 @@ namespace ENVIS.Business
                 {
                     cfg.lInfoConfig.Clear();
                     cfg.lInfoData.Clear();
-                    if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ACT))
+                    if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ActData))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         return;
                     }
                     config = cfg.GetConfIC("Message");
-                    if (!devM.uniAct.UpdateConfig(UniversalConfigs.EDataType.ACT, config))
+                    if (!devM.uniAct.UpdateConfig(UniversalConfigs.EDataType.ActData, config))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         return;
                     }
-                    if (!devM.uni.UpdateConfig(UniversalConfigs.EDataType.UNIVERSAL))
+                    if (!devM.uni.UpdateConfig(UniversalConfigs.EDataType.Config))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         return;
                     }
                     devM.UpdateuniActDict = true;
@@ -317,19 +317,19 @@ namespace ENVIS.Business
                     // and "Harm" blocks are read in full, and the EMI list is built again against
                     // the missing dictionary.
                     if (devM.uniActDict != null)
-                        cfg.UpdateConfig(UniversalConfigs.EDataType.ACT, devM.uniActDict);
+                        cfg.UpdateConfig(UniversalConfigs.EDataType.ActData, devM.uniActDict);
                     else
                     {
                         config = cfg.GetConfIC("Act");
-                        if (!devM.uniAct.UpdateConfig(UniversalConfigs.EDataType.ACT, config))
+                        if (!devM.uniAct.UpdateConfig(UniversalConfigs.EDataType.ActData, config))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
                         config = cfg.GetConfIC("Harm");
-                        if (!devM.uniAct.UpdateConfig(UniversalConfigs.EDataType.ACT, config))
+                        if (!devM.uniAct.UpdateConfig(UniversalConfigs.EDataType.ActData, config))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
                         devM.uniActEMI = ActData.GetListEMI(devM.uni, devM.uniActDict);
@@ -341,16 +341,16 @@ namespace ENVIS.Business
                     // Values are read from the "El" block; when the device also provides "EFF",
                     // the "Act" block is refreshed as well, because EFF rows are converted from it
                     // below.
-                    if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ACT, cfg.GetConfIC("El")))
+                    if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ActData, cfg.GetConfIC("El")))
                     {
-                        dowMan.Result = EDownloadResul.ERROR;
+                        dowMan.Result = EDownloadResul.UndefinedError;
                         return;
                     }
                     if ((devM.uniAct.GetValue<byte[]>(devM.uniAct.GetConfIC("El"), "EFF") != null))
                     {
-                        if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ACT, cfg.GetConfIC("Act")))
+                        if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ActData, cfg.GetConfIC("Act")))
                         {
-                            dowMan.Result = EDownloadResul.ERROR;
+                            dowMan.Result = EDownloadResul.UndefinedError;
                             return;
                         }
                     }
@@ -485,7 +485,7 @@ namespace ENVIS.Business
 
             // An OK result at this point is reported as NoData, while an ERROR result is left
             // unchanged.
-            if (dowMan.Result == EDownloadResul.OK)
+            if (dowMan.Result == EDownloadResul.Completed_OK)
                 dowMan.Result = EDownloadResul.NoData;
             // Records stored are reported as 1 however many rows were written.
             if (dowMan.downloadReport != null)
@@ -512,7 +512,7 @@ namespace ENVIS.Business
                     et = EArchiveType.ACTUAL;
                 if (!AP.Initialize2(devM.uniAvg.lInfoArchiveC, devM.uniAvg.lInfoArchiveD, et, devM.uni))
                 {
-                    dowMan.Result = EDownloadResul.ERROR;
+                    dowMan.Result = EDownloadResul.UndefinedError;
                     return false;
                 }
             }
@@ -520,7 +520,7 @@ namespace ENVIS.Business
             {
                 if (!AP.Initialize2(devM.uniAct.lInfoArchiveC, devM.uniAct.lInfoArchiveD, et, devM.uni))
                 {
-                    dowMan.Result = EDownloadResul.ERROR;
+                    dowMan.Result = EDownloadResul.UndefinedError;
                     return false;
                 }
             }
@@ -593,7 +593,7 @@ namespace ENVIS.Business
             {
                 if (!_devM.Connect(false))
                 {
-                    dowMan.Result = DownloadManager.EDownloadResul.NoConnection;
+                    dowMan.Result = DownloadManager.EDownloadResul.NotConnected;
                     // On failure the worker is started again, so the caller still gets its
                     // completion path with the failure result.
                     if (dowMan.bw != null)
@@ -623,7 +623,7 @@ namespace ENVIS.Business
         {
             try
             {
-                DownloadManager.EDownloadResul ires = EDownloadResul.OK;
+                DownloadManager.EDownloadResul ires = EDownloadResul.Completed_OK;
                 Session session = CreateSession(serverName, databaseName, userId, password, ref ires, true);
 
                 SmpObjectDB objekt = new SmpObjectDB(devM.notebookSMP.objekt, session);

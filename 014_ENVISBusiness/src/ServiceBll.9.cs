@@ -69,12 +69,12 @@ namespace ENVIS.Business
                     bw.ReportProgress(0, DownLoadInfoSummaryERROR);
                 }
 
-                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.DEVICE_ERROR_CONNECTION;
+                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.NotConnected;
                 return;
             }
 
             string strExtraInfo = ((CIdentificationI)devInfoSMY.identDB.Identifycation).GetDeviceTypeString(true) + ",   "
-                + GlobalTR.DevNumber + ": " + devInfoSMY.identY.DeviceNo.ToString();
+                + Resources.Translation.DevNumber + ": " + devInfoSMY.identY.DeviceNo.ToString();
             int Index = 0, IndexMax;
 
             long strideNewArchivePART = 0;
@@ -127,7 +127,7 @@ namespace ENVIS.Business
                 IndexMax = listAr_old.list.Count + 1;
             }
 
-            DownLoadInfoSummary.Caption = strExtraInfo + "\n" + GlobalTR.Operation + " " + (Index + 1).ToString() + "/" + IndexMax.ToString();
+            DownLoadInfoSummary.Caption = strExtraInfo + "\n" + Resources.Translation.Operation + " " + (Index + 1).ToString() + "/" + IndexMax.ToString();
             if (bw != null)
             {
                 bw.ReportProgress(0, DownLoadInfoSummary);
@@ -174,13 +174,13 @@ namespace ENVIS.Business
                             // and the download goes on with a folder that may be missing.
                             if (tryAgainQuestionDelegate != null)
                             {
-                                if (tryAgainQuestionDelegate(GlobalTR.Question, GlobalTR.ErrorWithTemporaryFolderTryAgain))
+                                if (tryAgainQuestionDelegate(Resources.Translation.Question, GlobalTR.ErrorWithTemporaryFolderTryAgain))
                                 {
                                     repeat = true;
                                 }
                                 else
                                 {
-                                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.OUTPUTFILE_ERROR;
+                                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.ProblemWithFile;
                                     return;
                                 }
                             }
@@ -210,7 +210,7 @@ namespace ENVIS.Business
                     strArchiveNovy = fileNameOrginal;
                 }
 
-                DownLoadInfoSummary.Caption = strExtraInfo + "\n" + GlobalTR.Operation + " " + (Index + 1).ToString() + "/" + IndexMax.ToString() + " - " + listAr_old.list[i].ArchiveName;
+                DownLoadInfoSummary.Caption = strExtraInfo + "\n" + Resources.Translation.Operation + " " + (Index + 1).ToString() + "/" + IndexMax.ToString() + " - " + listAr_old.list[i].ArchiveName;
                 if (bw != null)
                 {
                     bw.ReportProgress(0, DownLoadInfoSummary);
@@ -249,7 +249,7 @@ namespace ENVIS.Business
                     DownLoadInfoSummary.OperationsCompleted += (int)(1);
                 }
 
-                DownLoadInfoSummary.Caption = strExtraInfo + "\n" + GlobalTR.Operation + " " + (Index + 1).ToString() + "/" + IndexMax.ToString() + " - " + listAr_old.list[i].ArchiveName;
+                DownLoadInfoSummary.Caption = strExtraInfo + "\n" + Resources.Translation.Operation + " " + (Index + 1).ToString() + "/" + IndexMax.ToString() + " - " + listAr_old.list[i].ArchiveName;
                 if (bw != null)
                 {
                     bw.ReportProgress(0, DownLoadInfoSummary);
@@ -269,7 +269,7 @@ namespace ENVIS.Business
 
             if (bw.CancellationPending)
             {
-                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.CANCELED;
+                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.StopedByUser;
                 // A cancelled directory download leaves no partial zip behind, the temporary
                 // folder is deleted.
                 if (dMan.DestStahovani == EDestinationStahovani.TO_DIRECTORY)
@@ -281,8 +281,8 @@ namespace ENVIS.Business
 
             if (dMan.DestStahovani == EDestinationStahovani.TO_DIRECTORY)
             {
-                DownLoadInfoSummary.Caption = strExtraInfo + "\n" + GlobalTR.Operation + " " + (Index + 1).ToString()
-                    + "/" + IndexMax.ToString() + " - " + GlobalTR.Compressing + ": " + System.IO.Path.GetFileName(fileNameOrginal);
+                DownLoadInfoSummary.Caption = strExtraInfo + "\n" + Resources.Translation.Operation + " " + (Index + 1).ToString()
+                    + "/" + IndexMax.ToString() + " - " + Resources.Translation.Compresing + ": " + System.IO.Path.GetFileName(fileNameOrginal);
                 if (bw != null)
                 {
                     bw.ReportProgress(0, DownLoadInfoSummary);
@@ -290,7 +290,7 @@ namespace ENVIS.Business
 
                 DownLoadInfoSummaryERROR = new DownloadProgressSummary(1, dMan);
                 DownLoadInfoSummaryERROR.TT_Enabled = true;
-                DownLoadInfoSummaryERROR.Caption = GlobalTR.Compressing + ":" + System.IO.Path.GetFileName(fileNameOrginal);
+                DownLoadInfoSummaryERROR.Caption = Resources.Translation.Compresing + ":" + System.IO.Path.GetFileName(fileNameOrginal);
 
                 if (bw != null)
                 {
@@ -314,13 +314,13 @@ namespace ENVIS.Business
                             log.Error(exc.Message, exc);
                             if (tryAgainQuestionDelegate != null)
                             {
-                                if (tryAgainQuestionDelegate(GlobalTR.Question, GlobalTR.ErrorWhileCompressingTryAgain))
+                                if (tryAgainQuestionDelegate(Resources.Translation.Question, GlobalTR.ErrorWhileCompressingTryAgain))
                                 {
                                     repeat = true;
                                 }
                                 else
                                 {
-                                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.OUTPUTFILE_ERROR;
+                                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.ProblemWithFile;
                                     DeleteFolder(dMan, TempPath);
                                     return;
                                 }
@@ -340,7 +340,7 @@ namespace ENVIS.Business
                 DownLoadInfoSummary.OperationsCompleted += 1;
                 Index += 1;
 
-                DownLoadInfoSummary.Caption = strExtraInfo + "\n" + GlobalTR.Operation + " " + (Index + 1).ToString() + "/" + IndexMax.ToString() + " - " + GlobalTR.Finished;
+                DownLoadInfoSummary.Caption = strExtraInfo + "\n" + Resources.Translation.Operation + " " + (Index + 1).ToString() + "/" + IndexMax.ToString() + " - " + GlobalTR.Finished;
                 if (bw != null)
                 {
                     bw.ReportProgress(0, DownLoadInfoSummary);
@@ -361,7 +361,7 @@ namespace ENVIS.Business
                 }
             }
 
-            dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.OK;
+            dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.Completed_OK;
             return;
         }
 
@@ -387,7 +387,7 @@ namespace ENVIS.Business
             Session session = dMan.session;
 
             DownLoadInfoSummary.TT_Enabled = true;
-            DownLoadInfoSummary.Caption = GlobalTR.DownloadingInformation;
+            DownLoadInfoSummary.Caption = Resources.Translation.DownloadingInformation;
 
             if (bw != null)
             {
@@ -569,13 +569,13 @@ namespace ENVIS.Business
                     if (listInterval.Count == 0)
                     {
                         DownLoadInfoSummary.OperationsCompleted += 1;
-                        DownLoadInfoSummary.Caption = GlobalTR.AllDataAreDownloaded;
+                        DownLoadInfoSummary.Caption = Resources.Translation.AllDataAreDownloaded;
                         if (bw != null)
                         {
                             bw.ReportProgress(0, DownLoadInfoSummary);
                         }
 
-                        dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.OK;
+                        dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.Completed_OK;
 
                         return;
                     }
@@ -617,7 +617,7 @@ namespace ENVIS.Business
                     }
 
                     DownLoadInfoSummary.OperationsCompleted += 1;
-                    DownLoadInfoSummary.Caption = GlobalTR.ArchiveDownload;
+                    DownLoadInfoSummary.Caption = Resources.Translation.ArchiveDownload;
                     bw.ReportProgress(0, DownLoadInfoSummary);
 
                     if (dMan.Stop)
@@ -628,7 +628,7 @@ namespace ENVIS.Business
                     taskList.SetTaskListToStart();
                     bw_download_DoWork_Archive_SMY(bw, new System.ComponentModel.DoWorkEventArgs(taskList));
 
-                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.OK;
+                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.Completed_OK;
                     return;
                 }
                 if (dMan.TypStahovani == EZpusobStahovani.BY_RECORDS)
@@ -658,7 +658,7 @@ namespace ENVIS.Business
 
                 if (TimeDefProfilData == null)
                 {
-                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.DEVICE_ERROR_CONNECTION;
+                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.NotConnected;
                     return;
                 }
                 // A profile time before the year 2000 is taken as invalid data and the download of
@@ -689,7 +689,7 @@ namespace ENVIS.Business
 
                 if (TimeFullProfilData == null)
                 {
-                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.DEVICE_ERROR_CONNECTION;
+                    dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.NotConnected;
                     return;
                 }
                 if (TimeFullProfilData.TimeFullProfil.Year >= 2000)
@@ -714,7 +714,7 @@ namespace ENVIS.Business
                 ARFND.MaxRec = 1;
             }
             DownLoadInfoSummary.OperationsCompleted += 1;
-            DownLoadInfoSummary.Caption = GlobalTR.ArchiveDownload;
+            DownLoadInfoSummary.Caption = Resources.Translation.ArchiveDownload;
             if (bw != null)
             {
                 bw.ReportProgress(0, DownLoadInfoSummary);
@@ -743,7 +743,7 @@ namespace ENVIS.Business
 
                 taskList.SetTaskListToStart();
                 bw_download_DoWork_Archive_SMY(bw, new System.ComponentModel.DoWorkEventArgs(taskList));
-                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.OK;
+                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.Completed_OK;
                 return;
             }
 
@@ -760,7 +760,7 @@ namespace ENVIS.Business
 
             bw_download_DoWork_Archive_SMY(bw, new System.ComponentModel.DoWorkEventArgs(taskList));
 
-            dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.OK;
+            dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.Completed_OK;
 
         }
 
@@ -883,7 +883,7 @@ namespace ENVIS.Business
                             // differs from the task's step size.
                             if (records == null || records.Count != wIn.StepSize)
                             {
-                                log.Error(GlobalTR.DeviceIsNotAnsweringCorrectly);
+                                log.Error(Resources.Translation.DeviceIsNotAnsweringCorrectly);
                                 Thread.Sleep(1000);
                                 attempts--;
                                 if (attempts == 0 && !skipBadRecords && TryAgainSkipBadRecordsSkipWholeArchiveQuestion != null)
@@ -892,7 +892,7 @@ namespace ENVIS.Business
                                     // with three new attempts, 1 skips all further bad batches
                                     // without asking, 2 skips this batch, and 3 skips bad batches
                                     // and also ends the current archive.
-                                    switch (TryAgainSkipBadRecordsSkipWholeArchiveQuestion(GlobalTR.DeviceIsNotAnsweringCorrectly, GlobalTR.DownloadSameRecordsAgainSkipAllBadArchivesOrSkipCurrentArchive))
+                                    switch (TryAgainSkipBadRecordsSkipWholeArchiveQuestion(Resources.Translation.DeviceIsNotAnsweringCorrectly, Resources.Translation.TryAgainDownloadSameRecordsSkipAllBadArchivesOrSkipCurrentArchive))
                                     {
                                         case 0:
                                             attempts = 3;
@@ -1094,7 +1094,7 @@ namespace ENVIS.Business
 
             if (Device.identY == null)
             {
-                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.DEVICE_ERROR_CONNECTION;
+                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.NotConnected;
                 return;
             }
             if (Device.mName == null)
@@ -1110,7 +1110,7 @@ namespace ENVIS.Business
             }
 
 
-            dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.OK;
+            dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.Completed_OK;
 
         }
 
@@ -1140,7 +1140,7 @@ namespace ENVIS.Business
 
             if (Device.identY == null)
             {
-                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.DEVICE_ERROR_CONNECTION;
+                dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.NotConnected;
                 return;
             }
             if (Device.mName == null)
@@ -1160,7 +1160,7 @@ namespace ENVIS.Business
                 return;
             }
 
-            dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.OK;
+            dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.Completed_OK;
 
         }
         #endregion

@@ -74,7 +74,7 @@ namespace ENVIS.Business
 
 
 
-            public void Set(SMP.SmpIdentify ident, string tRVystupniText, QUADETOR.Lib.DeviceManager devM)
+            public void Set(QUADETOR.Structures.SMP.SmpIdentify ident, string tRVystupniText, QUADETOR.Lib.DeviceManager devM)
             {
                 InitDB();
                 time = DateTime.Now;
@@ -93,7 +93,7 @@ namespace ENVIS.Business
                     LastZip = zip;
                     try
                     {
-                        devId = new Guid(devM.uni.GetValue<byte[]>(device, "GUID", new byte[16]));
+                        devId = new Guid(devM.uni.GetValue<byte[]>(1, "GUID", new byte[16]));
                         DBds?.SaveDeviceByIdent(devId, ident, 0xFFFF, DBs);
                     }
                     catch (Exception) { }
@@ -134,7 +134,7 @@ namespace ENVIS.Business
                 DBInitialized = true;
                 try
                 {
-                    DownloadManager.EDownloadResul pripojeni = DownloadManager.EDownloadResul.scanError;
+                    DownloadManager.EDownloadResul pripojeni = DownloadManager.EDownloadResul.NotStarted;
                     DBs = serviceBll.CreateSession(server, db, sqlUser, sqlPsw, ref pripojeni, false, 2);
                     if (DBs == null)
                     {

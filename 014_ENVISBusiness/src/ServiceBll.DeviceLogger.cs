@@ -101,7 +101,7 @@ namespace ENVIS.Business
                 {
                     if (session == null)
                     {
-                        DownloadManager.EDownloadResul res = DownloadManager.EDownloadResul.scanError;
+                        DownloadManager.EDownloadResul res = DownloadManager.EDownloadResul.NotStarted;
                         session = serviceBll.CreateSession(Server, DB, SqlUser, SqlPsw, ref res, false, -1);
                     }
                     if (session != null)
@@ -205,7 +205,7 @@ namespace ENVIS.Business
                     bool online = lastOnline;
                     if (online)
                     {
-                        UniDataStoreDB.MacState mac = UniDataStoreDB.MacState.MacFound;
+                        UniDataStoreDB.MacState mac = UniDataStoreDB.MacState.Existing;
                         long res = 0;
                         try
                         {
@@ -227,15 +227,15 @@ namespace ENVIS.Business
                                 // The range reported by the database is not usable; the registry
                                 // range is marked used up and the loop goes on to the next range
                                 // or a new reservation.
-                                case UniDataStoreDB.MacState.MacFromNowhere:
+                                case UniDataStoreDB.MacState.RangeIsFULL:
                                     RegENVIS.writeLongS("Calibrator", "MACActFrom", to + 1);
                                     continue;
-                                case UniDataStoreDB.MacState.MacDevNoExists:
+                                case UniDataStoreDB.MacState.DeviceNotExist:
                                     throw new Exception("Zarizeni neexistuje v DB");
-                                case UniDataStoreDB.MacState.MacFound: return res;
+                                case UniDataStoreDB.MacState.Existing: return res;
                                 // The device already had a MAC (same CPU id, or same type and
                                 // serial number); it is reused and only logged.
-                                case UniDataStoreDB.MacState.MacFromSameCPUID:
+                                case UniDataStoreDB.MacState.FromSameCPUID:
                                     try
                                     {
                                         dataStore.SaveDeviceLog(device, user, "MAC set from same CPUID: " + res, 0, 0, session);
@@ -247,7 +247,7 @@ namespace ENVIS.Business
                                     }
                                     return res;
 
-                                case UniDataStoreDB.MacState.MacFromSameSN:
+                                case UniDataStoreDB.MacState.FromSameDevType:
                                     try
                                     {
                                         dataStore.SaveDeviceLog(device, user, "MAC set from same devType,PropsType,SN: " + res, 0, 0, session);
@@ -259,7 +259,7 @@ namespace ENVIS.Business
                                     }
                                     return res;
 
-                                case UniDataStoreDB.MacState.MacFromNextAdress:
+                                case UniDataStoreDB.MacState.New:
                                     // A fresh address was issued; the local cursor moves past it.
                                     cur = res + 1;
                                     RegENVIS.writeLongS("Calibrator", "MACActFrom", cur);
@@ -332,7 +332,7 @@ namespace ENVIS.Business
                         mac = (long)f4.MAC;
                     }
 
-                SMP.SmpIdentify i = c.ident;
+                QUADETOR.Structures.SMP.SmpIdentify i = c.ident;
                 int devNo = (int)i.DeviceNo;
                 int devType = i.Identifycation.deviceType;
                 int propsType = (int)i.Identifycation.propsType;

@@ -7,7 +7,6 @@ using QUADETOR.Types;
 using ENVIS.DAL;
 using QUADETOR.Lib;
 using QUADETOR.Types.Delegates;
-using ENVIS.Resources;
 using QUADETOR.DATABLOCS;
 using ENVIS.Model.DB;
 

@@ -175,14 +175,14 @@ namespace ENVIS.Business
                 DbInformation dbi = getDbInformation();
                 if (dbi == null)
                 {
-                    return Resources.GlobalTR.DBInfoErrorWhileReadingDatabaseDetails;
+                    return Resources.Translation.DBInfoErrorWhileReadingDatabaseDetails;
                 }
                 string lastBackup = null;
                 // A backup time equal to DateTime.MinValue or to the device's invalid-time value
                 // is reported as never backed up.
                 if (dbi.lastBackupTime == DateTime.MinValue || dbi.lastBackupTime == QUADETORTime.QuadetorInvalidTime)
                 {
-                    lastBackup = Resources.GlobalTR.Never;
+                    lastBackup = global::Resources.GlobalTR.Never;
                 }
                 else
                 {
@@ -190,11 +190,11 @@ namespace ENVIS.Business
                 }
                 // A null user name is shown as an empty string, and free space is printed with up
                 // to three decimals, e.g. 1234.5678 becomes 1234.568.
-                return string.Format(Resources.GlobalTR.SQLServer01UserName2Database3FreeSpace4MbCreated47C3F343, dbi.serverName, dbi.serverProduct, dbi.userName == null ? "" : dbi.userName, dbi.databaseName, dbi.spaceAvailable.ToString("0.###"), dbi.createDate.ToString("F"), lastBackup);
+                return string.Format(global::Resources.GlobalTR.SQLServer01UserName2Database3FreeSpace4MbCreated47C3F343, dbi.serverName, dbi.serverProduct, dbi.userName == null ? "" : dbi.userName, dbi.databaseName, dbi.spaceAvailable.ToString("0.###"), dbi.createDate.ToString("F"), lastBackup);
             }
             catch
             {
-                return Resources.GlobalTR.DBInfoErrorWhileReadingDatabaseDetails;
+                return Resources.Translation.DBInfoErrorWhileReadingDatabaseDetails;
             }
         }
 

@@ -47,7 +47,7 @@ namespace ENVIS.DAL {
             WriteHead(stream, measName, new ArchDescriptionDB(archNum, measName.identifyDB));
         }
 
-        public void WriteConfig(QuadetorStructure[] configs) {
+        public void WriteConfig(params QuadetorStructure[] configs) {
             this.configs = new Hashtable();
             bw.Write((Int32)configs.Length);
             for (int i = 0; i < configs.Length; i++) {

@@ -950,7 +950,7 @@ namespace ENVIS.DAL
             Byte deviceAddress = deviceUrl.deviceAddress;
             return _GetSmyData(commChanel, deviceAddress, typ, InputData);
         }
-        public QuadetorStructure _GetSmyData(QUADETOR.Communication.AbstractChannel commChanel, byte deviceAddress, System.Type typ, Object InputData)
+        public QuadetorStructure _GetSmyData(QUADETOR.Communication.AbstractChannel commChanel, byte deviceAddress, System.Type typ, Object InputData = null)
         {
             lock (commChanel)
             {

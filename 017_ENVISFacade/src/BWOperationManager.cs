@@ -2,7 +2,6 @@ using DevExpress.XtraBars.Docking;
 using System.Windows.Forms;
 using System.ComponentModel;
 using QUADETOR.Types;
-using QUADETOR.Progress;
 namespace ENVIS.Facade
 {
     /// <summary>

@@ -12,11 +12,7 @@ using System.Reflection;
 using QUADETOR;
 using QUADETOR.Types;
 using QUADETOR.Structures;
-using QUADETOR.Structures.Instruments;
-using QUADETOR.Structures.PA;
-using QUADETOR.Structures.SMO;
 using QUADETOR.Structures.SMP;
-using EnumNamesLib;
 
 using ENVIS.Model;
 using DevExpress.Xpo;
@@ -1179,7 +1175,7 @@ namespace ENVIS.Facade
 			SmpArchiveTypes[] archives = new SmpArchiveTypes[20];
 			for (int aNum = 0; aNum < 20; aNum++)
 				archives[aNum] = (SmpArchiveTypes)aNum;
-			Export.ExportArch(file, EFileType.quadetorUisFile, null, archives, null, null, records, records, this, bw, EFileOperation.Write);
+			Export.ExportArch(file, EFileType.CEA, null, archives, null, null, records, records, this, bw, EFileOperation.Overwrite);
 			
 			return true;
 		}
@@ -1317,6 +1313,16 @@ namespace ENVIS.Facade
 			}
 			
 			return set;
+		}
+
+		/// <summary>
+		/// Stores the setting object; XPO inserts or updates its row by the Name key. It is saved
+		/// in the given session, or in the default one.
+		/// </summary>
+		public void SaveSetting<T>(T status, object session) where T : SettingBase
+		{
+			Session _s = session as Session;
+			(_s ?? _DefaultSession).Save(status);
 		}
 
 		public List<T> LoadSettingsNewer<T>(string Name, DateTime Newer, object session) where T : SettingBase

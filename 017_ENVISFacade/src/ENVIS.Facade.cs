@@ -19,6 +19,7 @@ using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using DevExpress.XtraEditors;
 using System.Runtime.InteropServices;
+using ReportInterval = ENVIS.Model.ReportInterval;
 
 namespace ENVIS.Facade
 {
@@ -1035,57 +1036,57 @@ namespace ENVIS.Facade
                 {
                     case ServiceBll.DBError.OK:
                         return true;
-                    case ServiceBll.DBError.NOT_INITIALIZED:
+                    case ServiceBll.DBError.IsNotInitialized:
                         return ShowIsNotInitialized();
-                    case ServiceBll.DBError.MIXED_DB:
+                    case ServiceBll.DBError.MixedDB:
                         return ShowMixedDB(addInfo);
-                    case ServiceBll.DBError.NO_ENVIS:
+                    case ServiceBll.DBError.NoEnvisDB:
                         return ShowNoEnvisDB();
-                    case ServiceBll.DBError.OLDER_DB:
+                    case ServiceBll.DBError.DbIsOlder:
                         return ShowDBIsOlder(addInfo);
-                    case ServiceBll.DBError.SOFTWARE_OLDER:
+                    case ServiceBll.DBError.SoftwareIsOlder:
                         return ShowSoftwareIsOlder(addInfo);
-                    case ServiceBll.DBError.NO_PERMISSIONS:
+                    case ServiceBll.DBError.NoPermission:
                         return ShowNoPermission((string)addInfo);
-                    case ServiceBll.DBError.NO_READ_PERMISSIONS:
+                    case ServiceBll.DBError.NoReadPermission:
                         return ShowNoReadPermission((string)addInfo);
-                    case ServiceBll.DBError.FILESTREAM_DB:
+                    case ServiceBll.DBError.FileStreamDB:
                         return ShowFileStreamDB(addInfo);
-                    case ServiceBll.DBError.FILESTREAM_UNSUPPORTED:
+                    case ServiceBll.DBError.FileStreamUnsupport:
                         return ShowFileStreamUnsupport();
-                    case ServiceBll.DBError.FILESTREAM_DISABLED:
+                    case ServiceBll.DBError.FileStreamDisabled:
                         return ShowFileStreamDisabled(addInfo as QUADETOR.Types.TupleC<bool>);
-                    case ServiceBll.DBError.FILESTREAM_STATE_ERROR:
+                    case ServiceBll.DBError.FileStreamGetStateError:
                         return ShowFileStreamGetStateError();
-                    case ServiceBll.DBError.FILESTREAM_ERROR:
+                    case ServiceBll.DBError.FileStreamError:
                         return ShowFileStreamError();
-                    case ServiceBll.DBError.GET_SERVICE_PERMISSIONS_ERROR:
+                    case ServiceBll.DBError.NoPermissionService:
                         return ShowNoPermsService();
-                    case ServiceBll.DBError.CANT_ADD_SERVICE_PERMISSIONS:
+                    case ServiceBll.DBError.CantAddPermissionService:
                         return ShowCantAddPermsService();
-                    case ServiceBll.DBError.WRONG_DB_FORMAT:
+                    case ServiceBll.DBError.CheckDB:
                         return CheckDB();
-                    case ServiceBll.DBError.MOVEDATATOCS:
+                    case ServiceBll.DBError.MoveDataToFS:
                         return MoveDataToFS((long)addInfo);
-                    case ServiceBll.DBError.CREATE_USER:
+                    case ServiceBll.DBError.CreateUser:
                         return CreateUser((QUADETOR.Types.TupleC<string, string, string, string, string>)addInfo);
-                    case ServiceBll.DBError.SELECT_USER:
+                    case ServiceBll.DBError.SelectUser:
                         return SelectUser((QUADETOR.Types.TupleC<string, string, string, string, string>)addInfo);
-                    case ServiceBll.DBError.SAVE_KRED:
+                    case ServiceBll.DBError.SaveKredenc:
                         return SaveKredenc((QUADETOR.Types.TupleC<string, string, string, string, string>)addInfo);
-                    case ServiceBll.DBError.NO_BETA:
+                    case ServiceBll.DBError.NoBeta:
                         return NoBeta();
-                    case ServiceBll.DBError.UPDATE_CLR_FAILED:
+                    case ServiceBll.DBError.UpdateProceduresFailed:
                         return ShowUpdateProceduresFailed();
-                    case ServiceBll.DBError.UNEXPECTED_ERROR:
+                    case ServiceBll.DBError.Unexpected:
                         return ShowUnexpected((Exception)addInfo);
-                    case ServiceBll.DBError.NEED_MULTIUSER:
+                    case ServiceBll.DBError.SingleUser:
                         return ShowSingleUser();
-                    case ServiceBll.DBError.MULTIUSER_FAILED:
+                    case ServiceBll.DBError.MultiUserFailed:
                         return MultiUserFailed((Exception)addInfo);
-                    case ServiceBll.DBError.MIXED_SCHEMA_DB:
+                    case ServiceBll.DBError.MixedSchemaDB:
                         return ShowMixedSchemaDB(addInfo);
-                    case ServiceBll.DBError.OTHER_SCHEMA_DB:
+                    case ServiceBll.DBError.OtherSchemaDB:
                         return ShowOtherSchemaDB(addInfo);
                 }
                 return false;

@@ -68,18 +68,18 @@ namespace ENVIS.Facade
 
 		private void Translate()
 		{
-			this.Text = Resources.GlobalTR.CalculatedEnergy;
-			bndActive.Caption = Resources.GlobalTR.ActiveEnergy;
-			bndReactive.Caption = Resources.GlobalTR.ReactiveEnergy;
-			btnCalculate.Text = Resources.GlobalTR.Calculate;
-			colCapacitive.Caption = Resources.GlobalTR.Capacitive;
-			colExport.Caption = Resources.GlobalTR.Export;
-			colImport.Caption = Resources.GlobalTR.Import;
-			colInductive.Caption = Resources.GlobalTR.Inductive;
-			dpSetting.Text = Resources.GlobalTR.Setting;
-			dpTariff.Text = Resources.GlobalTR.Tariffs;
-			chkUserDefined.Properties.Caption = Resources.GlobalTR.UserDefinedTariffs;
-			sbClose.Text = Resources.GlobalTR.Close;
+			this.Text = global::Resources.GlobalTR.CalculatedEnergy;
+			bndActive.Caption = global::Resources.GlobalTR.ActiveEnergy;
+			bndReactive.Caption = global::Resources.GlobalTR.ReactiveEnergy;
+			btnCalculate.Text = global::Resources.GlobalTR.Calculate;
+			colCapacitive.Caption = global::Resources.GlobalTR.Capacitive;
+			colExport.Caption = global::Resources.GlobalTR.Export;
+			colImport.Caption = global::Resources.GlobalTR.Import;
+			colInductive.Caption = global::Resources.GlobalTR.Inductive;
+			dpSetting.Text = global::Resources.GlobalTR.Setting;
+			dpTariff.Text = global::Resources.GlobalTR.Tariffs;
+			chkUserDefined.Properties.Caption = global::Resources.GlobalTR.UserDefinedTariffs;
+			sbClose.Text = global::Resources.GlobalTR.Close;
 		}
 
 		public EnergyForm()
@@ -145,10 +145,10 @@ namespace ENVIS.Facade
 		{
 			// Returns null, after a warning, when there is no record or no profile data. Callers
 			// must handle a null form.
-			if (record == null) { AdvancedMessageBox.Show(parent, Resources.GlobalTR.ThereIsNoDataToCalculateEnergy, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1); return null; }
+			if (record == null) { AdvancedMessageBox.Show(parent, global::Resources.GlobalTR.ThereIsNoDataToCalculateEnergy, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1); return null; }
 			ArchDescriptionDB desc = ArchDescriptionDB.CreateArchiveDescription((byte)SmpArchiveTypes.Profile, record.identifyDB);
 
-			if (ds.GetDateRange(record, desc, record.Session) == null) { AdvancedMessageBox.Show(parent, Resources.GlobalTR.ThereIsNoDataToCalculateEnergy, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1); return null; }
+			if (ds.GetDateRange(record, desc, record.Session) == null) { AdvancedMessageBox.Show(parent, global::Resources.GlobalTR.ThereIsNoDataToCalculateEnergy, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1); return null; }
 
 			byte[] tariffs = null;
 			// Only this archive type gets a device tariff table. Otherwise tariffs stays null and
@@ -294,9 +294,9 @@ namespace ENVIS.Facade
 				{
 					lblWarning.Appearance.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
 					pbWarning.Image = System.Drawing.SystemIcons.Warning.ToBitmap();
-					lblWarning.Text = Resources.GlobalTR.InputDataContainedMoreThanOneInstrumentConfiguration;
+					lblWarning.Text = global::Resources.GlobalTR.InputDataContainedMoreThanOneInstrumentConfiguration;
 					if (el.isDelta && el.isStar)
-						lblWarning.Text += Resources.GlobalTR.SinglePhaseAndThreePhaseValuesDoNotCorrespondPartOfTheDataIsMeasuredWithDeltaWiriE20B781A;
+						lblWarning.Text += global::Resources.GlobalTR.SinglePhaseAndThreePhaseValuesDoNotCorrespondPartOfTheDataIsMeasuredWithDeltaWiriE20B781A;
 				}
 
 				pb.Visible = false;
@@ -310,11 +310,11 @@ namespace ENVIS.Facade
 				{
 					if (el.Q != null)
 					{
-						AddRowST(Resources.GlobalTR.Num3Phase, total, el.P[0], el.Q[0]);
+						AddRowST(global::Resources.GlobalTR.Num3Phase, total, el.P[0], el.Q[0]);
 						int iP = el.P.Length;
 						for (int p = 1; p < iP; p++)
-							AddRowST(Resources.GlobalTR.Phase + " " + p.ToString(), total, el.P[p], el.Q[p]);
-						AddRowsTarifs(Resources.GlobalTR.Tariff, total, el.P[0], el.Q[0]);
+							AddRowST(global::Resources.GlobalTR.Phase + " " + p.ToString(), total, el.P[p], el.Q[p]);
+						AddRowsTarifs(global::Resources.GlobalTR.Tariff, total, el.P[0], el.Q[0]);
 					}
 				}else
 					if (el.SetsExist == null)
@@ -323,15 +323,15 @@ namespace ENVIS.Facade
 						// quantities are import, export, inductive and capacitive. Phases 0–2 are
 						// single phases and 3 is the three-phase total. Example: inductive for
 						// phase 2 is 2*4 + 1 = 9.
-						total.Add(new JALTAROData(Resources.GlobalTR.Phase + " 1", el.TotSum[0], el.TotSum[4], el.TotSum[8], el.TotSum[12]));
-						total.Add(new JALTAROData(Resources.GlobalTR.Phase + " 2", el.TotSum[1], el.TotSum[5], el.TotSum[9], el.TotSum[13]));
-						total.Add(new JALTAROData(Resources.GlobalTR.Phase + " 3", el.TotSum[2], el.TotSum[6], el.TotSum[10], el.TotSum[14]));
-						total.Add(new JALTAROData(Resources.GlobalTR.Num3Phase, el.TotSum[3], el.TotSum[7], el.TotSum[11], el.TotSum[15]));
+						total.Add(new JALTAROData(global::Resources.GlobalTR.Phase + " 1", el.TotSum[0], el.TotSum[4], el.TotSum[8], el.TotSum[12]));
+						total.Add(new JALTAROData(global::Resources.GlobalTR.Phase + " 2", el.TotSum[1], el.TotSum[5], el.TotSum[9], el.TotSum[13]));
+						total.Add(new JALTAROData(global::Resources.GlobalTR.Phase + " 3", el.TotSum[2], el.TotSum[6], el.TotSum[10], el.TotSum[14]));
+						total.Add(new JALTAROData(global::Resources.GlobalTR.Num3Phase, el.TotSum[3], el.TotSum[7], el.TotSum[11], el.TotSum[15]));
 						// TotSumT uses the same quantity stride of 4, but the slot within it is
 						// the tariff, and only tariffs 1–3 are shown.
-						total.Add(new JALTAROData(Resources.GlobalTR.Tariff + " 1", el.TotSumT[0], el.TotSumT[4], el.TotSumT[8], el.TotSumT[12]));
-						total.Add(new JALTAROData(Resources.GlobalTR.Tariff + " 2", el.TotSumT[1], el.TotSumT[5], el.TotSumT[9], el.TotSumT[13]));
-						total.Add(new JALTAROData(Resources.GlobalTR.Tariff + " 3", el.TotSumT[2], el.TotSumT[6], el.TotSumT[10], el.TotSumT[14]));
+						total.Add(new JALTAROData(global::Resources.GlobalTR.Tariff + " 1", el.TotSumT[0], el.TotSumT[4], el.TotSumT[8], el.TotSumT[12]));
+						total.Add(new JALTAROData(global::Resources.GlobalTR.Tariff + " 2", el.TotSumT[1], el.TotSumT[5], el.TotSumT[9], el.TotSumT[13]));
+						total.Add(new JALTAROData(global::Resources.GlobalTR.Tariff + " 3", el.TotSumT[2], el.TotSumT[6], el.TotSumT[10], el.TotSumT[14]));
 					}
 					else
 					{
@@ -343,14 +343,14 @@ namespace ENVIS.Facade
 							{
 								// The NaN values mark a feeder heading row. It is drawn gray with
 								// empty cells by the custom draw and display-text handlers.
-								total.Add(new JALTAROData(Resources.GlobalTR.Feeder + (i + 1).ToString(), double.NaN, double.NaN, double.NaN, double.NaN));
-								total.Add(new JALTAROData(Resources.GlobalTR.Phase + " 1", el.TotSum[offset + 0], el.TotSum[offset + 4], el.TotSum[offset + 8], el.TotSum[offset + 12]));
-								total.Add(new JALTAROData(Resources.GlobalTR.Phase + " 2", el.TotSum[offset + 1], el.TotSum[offset + 5], el.TotSum[offset + 9], el.TotSum[offset + 13]));
-								total.Add(new JALTAROData(Resources.GlobalTR.Phase + " 3", el.TotSum[offset + 2], el.TotSum[offset + 6], el.TotSum[offset + 10], el.TotSum[offset + 14]));
-								total.Add(new JALTAROData(Resources.GlobalTR.Num3Phase, el.TotSum[offset + 3], el.TotSum[offset + 7], el.TotSum[offset + 11], el.TotSum[offset + 15]));
-								total.Add(new JALTAROData(Resources.GlobalTR.Tariff + " 1", el.TotSumT[offset + 0], el.TotSumT[offset + 4], el.TotSumT[offset + 8], el.TotSumT[offset + 12]));
-								total.Add(new JALTAROData(Resources.GlobalTR.Tariff + " 2", el.TotSumT[offset + 1], el.TotSumT[offset + 5], el.TotSumT[offset + 9], el.TotSumT[offset + 13]));
-								total.Add(new JALTAROData(Resources.GlobalTR.Tariff + " 3", el.TotSumT[offset + 2], el.TotSumT[offset + 6], el.TotSumT[offset + 10], el.TotSumT[offset + 14]));
+								total.Add(new JALTAROData(global::Resources.GlobalTR.Feeder + (i + 1).ToString(), double.NaN, double.NaN, double.NaN, double.NaN));
+								total.Add(new JALTAROData(global::Resources.GlobalTR.Phase + " 1", el.TotSum[offset + 0], el.TotSum[offset + 4], el.TotSum[offset + 8], el.TotSum[offset + 12]));
+								total.Add(new JALTAROData(global::Resources.GlobalTR.Phase + " 2", el.TotSum[offset + 1], el.TotSum[offset + 5], el.TotSum[offset + 9], el.TotSum[offset + 13]));
+								total.Add(new JALTAROData(global::Resources.GlobalTR.Phase + " 3", el.TotSum[offset + 2], el.TotSum[offset + 6], el.TotSum[offset + 10], el.TotSum[offset + 14]));
+								total.Add(new JALTAROData(global::Resources.GlobalTR.Num3Phase, el.TotSum[offset + 3], el.TotSum[offset + 7], el.TotSum[offset + 11], el.TotSum[offset + 15]));
+								total.Add(new JALTAROData(global::Resources.GlobalTR.Tariff + " 1", el.TotSumT[offset + 0], el.TotSumT[offset + 4], el.TotSumT[offset + 8], el.TotSumT[offset + 12]));
+								total.Add(new JALTAROData(global::Resources.GlobalTR.Tariff + " 2", el.TotSumT[offset + 1], el.TotSumT[offset + 5], el.TotSumT[offset + 9], el.TotSumT[offset + 13]));
+								total.Add(new JALTAROData(global::Resources.GlobalTR.Tariff + " 3", el.TotSumT[offset + 2], el.TotSumT[offset + 6], el.TotSumT[offset + 10], el.TotSumT[offset + 14]));
 							}
 							// The offset advances even for feeders that do not exist, so feeder i
 							// always starts at i*16.
@@ -364,7 +364,7 @@ namespace ENVIS.Facade
 			catch (Exception ex)
 			{
 				log.Error(ex);
-				AdvancedMessageBox.Show(this, Resources.GlobalTR.AnErrorOccurred + ":\r\n" + QUADETORConvert.GetExceptionMsg(ex), Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+				AdvancedMessageBox.Show(this, global::Resources.GlobalTR.AnErrorOccurred + ":\r\n" + QUADETORConvert.GetExceptionMsg(ex), global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 			}
 		}
 

@@ -32,28 +32,28 @@ namespace ENVIS.Facade
         
         private void Translate()
         {
-            bndConversionRate.Caption = " " + Resources.GlobalTR.ConversionRate;
-            bndShow.Caption = Resources.GlobalTR.Show;
+            bndConversionRate.Caption = " " + global::Resources.GlobalTR.ConversionRate;
+            bndShow.Caption = global::Resources.GlobalTR.Show;
 			cbCharts.Properties.Items.Clear();
-			cbCharts.Properties.Items.AddRange(new object[] { Resources.GlobalTR.WithoutCharts, string.Format( Resources.GlobalTR.Num0ChartPerPage_1, 1), string.Format(Resources.GlobalTR.Num0ChartPerPage_2, 2), string.Format(Resources.GlobalTR.Num0ChartPerPage_2, 3) });
+			cbCharts.Properties.Items.AddRange(new object[] { global::Resources.GlobalTR.WithoutCharts, string.Format( global::Resources.GlobalTR.Num0ChartPerPage_1, 1), string.Format(global::Resources.GlobalTR.Num0ChartPerPage_2, 2), string.Format(global::Resources.GlobalTR.Num0ChartPerPage_2, 3) });
 			// The default is two charts per page, index 2.
 			cbCharts.SelectedIndex = 2;
-            colConvType.Caption = Resources.GlobalTR.Type;
-            colCurrency.Caption = Resources.GlobalTR.Currency;
-            colEnabled.Caption = Resources.GlobalTR.Show;
-            colEnergy.Caption = Resources.GlobalTR.Energy;
-            colMoney.Caption = Resources.GlobalTR.Costs;
-            colTariff1.Caption = string.Format(Resources.GlobalTR.Tariff0, 1);
-            colTariff2.Caption = string.Format(Resources.GlobalTR.Tariff0, 2);
-            colTariff3.Caption = string.Format(Resources.GlobalTR.Tariff0, 3);
-            colTariff4.Caption = string.Format(Resources.GlobalTR.Tariff0, 4);
-            colTariff5.Caption = string.Format(Resources.GlobalTR.Tariff0, 5);
-            colTariff6.Caption = string.Format(Resources.GlobalTR.Tariff0, 6);
-            colTariff7.Caption = string.Format(Resources.GlobalTR.Tariff0, 7);
-            colTariff8.Caption = string.Format(Resources.GlobalTR.Tariff0, 8);
-            colUnit.Caption = Resources.GlobalTR.Unit;
-            chkTables.Properties.Caption = Resources.GlobalTR.Tables;
-			chkTotalDetail.Properties.Caption = Resources.GlobalTR.SummaryColumn;
+            colConvType.Caption = global::Resources.GlobalTR.Type;
+            colCurrency.Caption = global::Resources.GlobalTR.Currency;
+            colEnabled.Caption = global::Resources.GlobalTR.Show;
+            colEnergy.Caption = global::Resources.GlobalTR.Energy;
+            colMoney.Caption = global::Resources.GlobalTR.Costs;
+            colTariff1.Caption = string.Format(global::Resources.GlobalTR.Tariff0, 1);
+            colTariff2.Caption = string.Format(global::Resources.GlobalTR.Tariff0, 2);
+            colTariff3.Caption = string.Format(global::Resources.GlobalTR.Tariff0, 3);
+            colTariff4.Caption = string.Format(global::Resources.GlobalTR.Tariff0, 4);
+            colTariff5.Caption = string.Format(global::Resources.GlobalTR.Tariff0, 5);
+            colTariff6.Caption = string.Format(global::Resources.GlobalTR.Tariff0, 6);
+            colTariff7.Caption = string.Format(global::Resources.GlobalTR.Tariff0, 7);
+            colTariff8.Caption = string.Format(global::Resources.GlobalTR.Tariff0, 8);
+            colUnit.Caption = global::Resources.GlobalTR.Unit;
+            chkTables.Properties.Caption = global::Resources.GlobalTR.Tables;
+			chkTotalDetail.Properties.Caption = global::Resources.GlobalTR.SummaryColumn;
 			riCB.Items.Clear();
 			riCB.Items.AddRange(new object[] { "Wh", "kWh", "MWh", "GWh", "TWh" });
         }
@@ -79,7 +79,7 @@ namespace ENVIS.Facade
         {
             get
             {
-                return Resources.GlobalTR.EnergyConsumption;
+                return global::Resources.GlobalTR.EnergyConsumption;
             }
         }
 
@@ -256,7 +256,7 @@ namespace ENVIS.Facade
             e.Info.ImageIndex = -1;
             if (e.Info.Kind == DevExpress.Utils.Drawing.IndicatorKind.Header)
             {
-                e.Info.DisplayText = Resources.GlobalTR.Quantity;
+                e.Info.DisplayText = global::Resources.GlobalTR.Quantity;
             }
             else if (e.Info.Kind == DevExpress.Utils.Drawing.IndicatorKind.Footer)
             {

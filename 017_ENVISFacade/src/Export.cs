@@ -13,6 +13,8 @@ using QUADETOR.Lib;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
+using ReportInterval = ENVIS.Model.ReportInterval;
+using ReportIntervalEnum = ENVIS.Model.ReportIntervalEnum;
 
 namespace ENVIS.Facade
 {
@@ -195,8 +197,8 @@ namespace ENVIS.Facade
 								else
 								{
 									if (window != null)
-										AdvancedMessageBox.Show(window, string.Format(Resources.GlobalTR.Plugin0DoesNotSupportSelectedArchives, pluginS),
-											Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+										AdvancedMessageBox.Show(window, string.Format(global::Resources.GlobalTR.Plugin0DoesNotSupportSelectedArchives, pluginS),
+											global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 									return false;
 								}
 							}
@@ -204,8 +206,8 @@ namespace ENVIS.Facade
 						if (ep == null)
 						{
 							if (window != null)
-								AdvancedMessageBox.Show(window, string.Format(Resources.GlobalTR.Plugin0WasNotFound, exportConfig.Plugin),
-									Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+								AdvancedMessageBox.Show(window, string.Format(global::Resources.GlobalTR.Plugin0WasNotFound, exportConfig.Plugin),
+									global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 							return false;
 						}
 					}
@@ -418,8 +420,8 @@ namespace ENVIS.Facade
 								if (cluster)
 								{
 									panelExport.Text = pCount == rCount ?
-										Resources.GlobalTR.SelectMainArchiveQuantities :
-										Resources.GlobalTR.SelectMainArchiveQuantities + $" ({string.Format(Resources.GlobalTR.Only0Of1, pCount, rCount)})";
+										global::Resources.GlobalTR.SelectMainArchiveQuantities :
+										global::Resources.GlobalTR.SelectMainArchiveQuantities + $" ({string.Format(global::Resources.GlobalTR.Only0Of1, pCount, rCount)})";
 									if (panelExport.ShowDialog(cluster, null, null, window) != DialogResult.OK)
 										return false;
 								}
@@ -490,8 +492,8 @@ namespace ENVIS.Facade
 			{
 				log.Error("Error in exportArchive", exc);
 				AdvancedMessageBox.Show(
-					Resources.GlobalTR.AnUnexpectedErrorOccurredDuringExportingFile,
-					Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+					global::Resources.GlobalTR.AnUnexpectedErrorOccurredDuringExportingFile,
+					global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 			}
 			return false;
 		}
@@ -808,7 +810,7 @@ namespace ENVIS.Facade
 			// instead of showing boxes.
 			if (string.IsNullOrEmpty(fName))
 			{
-				ResultMessage = Resources.GlobalTR.FileNameIsEmpty;
+				ResultMessage = global::Resources.GlobalTR.FileNameIsEmpty;
 				return null;
 			}
 			if (Props != null)
@@ -818,7 +820,7 @@ namespace ENVIS.Facade
 			}
 			if (arch == null || arch.Length < 1)
 			{
-				ResultMessage = Resources.GlobalTR.NoQuantitiesOrArchivesAreSelected;
+				ResultMessage = global::Resources.GlobalTR.NoQuantitiesOrArchivesAreSelected;
 				return null;
 			}
 			EFileType fileType = EFileType.CEA;
@@ -862,13 +864,13 @@ namespace ENVIS.Facade
 							}
 						if (!eq)
 							break;
-						ResultMessage = string.Format(Resources.GlobalTR.Plugin0DoesNotSupportSelectedArchives, pluginS);
+						ResultMessage = string.Format(global::Resources.GlobalTR.Plugin0DoesNotSupportSelectedArchives, pluginS);
 						return null;
 					}
 				}
 				if (ep == null)
 				{
-					ResultMessage = string.Format(Resources.GlobalTR.Plugin0WasNotFound, exportConfig.Plugin);
+					ResultMessage = string.Format(global::Resources.GlobalTR.Plugin0WasNotFound, exportConfig.Plugin);
 					return null;
 				}
 			}
@@ -957,7 +959,7 @@ namespace ENVIS.Facade
 				if (Recs.Count > 0)
 					return Export.ConvertFilename(fileName, Recs[0], tB, tE, arch);
 				// A group without records must hold at least one object, or Objekts[0] throws.
-				return Export.ConvertFilename(fileName, Objekts[0], Resources.GlobalTR.NA, tB, tE, arch);
+				return Export.ConvertFilename(fileName, Objekts[0], global::Resources.GlobalTR.NA, tB, tE, arch);
 			}
 		}
 
@@ -1658,7 +1660,7 @@ namespace ENVIS.Facade
 						SmpArchiveTypes[] archs = r.Archives;
 						string arch;
 						if (archs == null || archs.Length < 1)
-							arch = Resources.GlobalTR.NA;
+							arch = global::Resources.GlobalTR.NA;
 						else
 							arch = ArchDescriptionDB.GetName((byte)archs[0]);
 						if (isDivByFile)
@@ -1750,8 +1752,8 @@ namespace ENVIS.Facade
 						{
 							wi.parentForm.Invoke(new System.Windows.Forms.MethodInvoker(() =>
 							{
-								AdvancedMessageBox.Show(wi.parentForm, string.Format(Resources.GlobalTR.ExportOfRecordsInto0IsLimitedInThisUnregisteredVersionOfPluginPleaseAppl595C31BC, plugin.GetType().Name),
-									Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+								AdvancedMessageBox.Show(wi.parentForm, string.Format(global::Resources.GlobalTR.ExportOfRecordsInto0IsLimitedInThisUnregisteredVersionOfPluginPleaseAppl595C31BC, plugin.GetType().Name),
+									global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 							}));
 						}
 						return true;
@@ -1785,17 +1787,17 @@ namespace ENVIS.Facade
 					string fil = file;
 					f.Invoke(new System.Windows.Forms.MethodInvoker(() =>
 					{
-						using (AdvancedMessageBox ww = new AdvancedMessageBox(Resources.GlobalTR.Warning, string.Format(Resources.GlobalTR.File0AlreadyExistsOverwrite, fil),
+						using (AdvancedMessageBox ww = new AdvancedMessageBox(global::Resources.GlobalTR.Warning, string.Format(global::Resources.GlobalTR.File0AlreadyExistsOverwrite, fil),
 						MessageBoxIcon.Warning,
 						true, false,
-						DialogResult.OK, Resources.GlobalTR.Rename,
-						DialogResult.Yes, Resources.GlobalTR.Overwrite,
-						DialogResult.Cancel, Resources.GlobalTR.Cancel,
+						DialogResult.OK, global::Resources.GlobalTR.Rename,
+						DialogResult.Yes, global::Resources.GlobalTR.Overwrite,
+						DialogResult.Cancel, global::Resources.GlobalTR.Cancel,
 						DialogResult.None, null,
 						DialogResult.None, null))
 						{
 							ww.Checked = false;
-							ww.SetCheckEditText(Resources.GlobalTR.DoTheSelectedActionForAllOtherFiles);
+							ww.SetCheckEditText(global::Resources.GlobalTR.DoTheSelectedActionForAllOtherFiles);
 							var r = ww.ShowDialog(f);
 							if (r == DialogResult.OK)
 							{
@@ -1851,7 +1853,7 @@ namespace ENVIS.Facade
 		public static List<RecsAndObjects> GetFileGroups(DateRange range, ref string fileName, SmpMeasNameDB[] Records, IInstrumentList[] Objekts,
 			SmpArchiveTypes[] archs, IExportPlugin plugin, EFileType fileType, bool compress, out bool divByArchs)
 		{
-			string recPath = Resources.GlobalTR.NA;
+			string recPath = global::Resources.GlobalTR.NA;
 			if (Records != null)
 			{
 				if (Records.Length == 1)
@@ -2040,7 +2042,7 @@ namespace ENVIS.Facade
 		{
 			// The progress form owns the worker and is the parent form, so overwrite prompts and
 			// ratio dialogs are shown for this path.
-			FormMultiProgress fmp = new FormMultiProgress(Resources.GlobalTR.Export, new DoWorkEventHandler(bw_DoWorkExport), Resources.GlobalTR.Rows, Resources.GlobalTR.Intervals, Resources.GlobalTR.Groups);
+			FormMultiProgress fmp = new FormMultiProgress(global::Resources.GlobalTR.Export, new DoWorkEventHandler(bw_DoWorkExport), global::Resources.GlobalTR.Rows, global::Resources.GlobalTR.Intervals, global::Resources.GlobalTR.Groups);
 			fmp.Show();
 			fmp.bw.RunWorkerAsync(new WIFile(
 				fileName, record, objekts, archList, dr, ds, fileType, config, arc, iExport, Props, division, aggregation, aggPQ, aggJaltaro,
@@ -2607,7 +2609,7 @@ namespace ENVIS.Facade
 							log.Error(e);
 						}
 					};
-					bw.ReportProgress(0, Resources.GlobalTR.Compressing);
+					bw.ReportProgress(0, global::Resources.GlobalTR.Compressing);
 					if (rootGroup != null && !bw.CancellationPending)
 					{
 						zipStorage.Store(rootGroup, ds.DataStore, session2 as DevExpress.Xpo.Session);
@@ -3835,7 +3837,7 @@ namespace ENVIS.Facade
 		/// </summary>
 		private static void Compress(string zip, string dir, BackgroundWorker bw, bool Heslo)
 		{
-			bw.ReportProgress(0, Resources.GlobalTR.Compressing);
+			bw.ReportProgress(0, global::Resources.GlobalTR.Compressing);
 			FastZip fastZip = new FastZip();
 			if (Heslo)
 			{

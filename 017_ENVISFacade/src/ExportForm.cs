@@ -37,64 +37,64 @@ namespace ENVIS.Facade
 
 		private void Translate()
 		{
-			this.Text = Resources.GlobalTR.ExportSetting;
-			gcType.Text = Resources.GlobalTR.Type;
-			gcSetting.Text = Resources.GlobalTR.Setting;
+			this.Text = global::Resources.GlobalTR.ExportSetting;
+			gcType.Text = global::Resources.GlobalTR.Type;
+			gcSetting.Text = global::Resources.GlobalTR.Setting;
 
 			eCsvDecSeparator.Properties.Items.AddRange(new object[] { ",", "." });
 			eCsvDecSeparator.SelectedIndex = 0;
-			eCsvDecSeparator.ToolTip = Resources.GlobalTR.SetDecimalSeparatorInExportedFilexlscsv;
+			eCsvDecSeparator.ToolTip = global::Resources.GlobalTR.SetDecimalSeparatorInExportedFilexlscsv;
 			eCsvNumber.Properties.Items.AddRange(new object[] { "", "#.000", "#.00", "#.0", "#", "#.###", "#.##", "#.#", "#,#.#" });
-			eCsvNumber.ToolTip = Resources.GlobalTR.SetNumberFormatInExportedFilexlscsv;
+			eCsvNumber.ToolTip = global::Resources.GlobalTR.SetNumberFormatInExportedFilexlscsv;
 			eXlsNumber.Properties.Items.AddRange(new object[] { "", "#.000", "#.00", "#.0", "#", "#.###", "#.##", "#.#", "#,#.#" });
-			eXlsNumber.ToolTip = Resources.GlobalTR.SetNumberFormatInExportedFilexlscsv;
-			eCsvSeparator.Properties.Items.AddRange(new object[] { ";", ",", Resources.GlobalTR.Tabulator });
+			eXlsNumber.ToolTip = global::Resources.GlobalTR.SetNumberFormatInExportedFilexlscsv;
+			eCsvSeparator.Properties.Items.AddRange(new object[] { ";", ",", global::Resources.GlobalTR.Tabulator });
 			eCsvSeparator.SelectedIndex = 0;
-			eCsvSeparator.ToolTip = Resources.GlobalTR.ThisCharIsUsedToSeparateTwoColumnsInCsvOrTextFile;
+			eCsvSeparator.ToolTip = global::Resources.GlobalTR.ThisCharIsUsedToSeparateTwoColumnsInCsvOrTextFile;
 
-			eXlsTime.ToolTip = Resources.GlobalTR.SetTimeFormatInExportedFilexlscsv;
-			eCsvTime.ToolTip = Resources.GlobalTR.SetTimeFormatInExportedFilexlscsv;
-			lCsvNumS.ToolTip = string.Format(Resources.GlobalTR.ShowNumber0InSelectedFormat, "-1234.123456");
-			lXlsNumS.ToolTip = string.Format(Resources.GlobalTR.ShowNumber0InSelectedFormat, "-1234.123456");
-			lCsvTimeS.Text = Resources.GlobalTR.Time;
-			lCsvTimeS.ToolTip = Resources.GlobalTR.ShowActualTimeInSelectedFormat;
-			lXlsTimeS.Text = Resources.GlobalTR.Time;
-			lXlsTimeS.ToolTip = Resources.GlobalTR.ShowActualTimeInSelectedFormat;
+			eXlsTime.ToolTip = global::Resources.GlobalTR.SetTimeFormatInExportedFilexlscsv;
+			eCsvTime.ToolTip = global::Resources.GlobalTR.SetTimeFormatInExportedFilexlscsv;
+			lCsvNumS.ToolTip = string.Format(global::Resources.GlobalTR.ShowNumber0InSelectedFormat, "-1234.123456");
+			lXlsNumS.ToolTip = string.Format(global::Resources.GlobalTR.ShowNumber0InSelectedFormat, "-1234.123456");
+			lCsvTimeS.Text = global::Resources.GlobalTR.Time;
+			lCsvTimeS.ToolTip = global::Resources.GlobalTR.ShowActualTimeInSelectedFormat;
+			lXlsTimeS.Text = global::Resources.GlobalTR.Time;
+			lXlsTimeS.ToolTip = global::Resources.GlobalTR.ShowActualTimeInSelectedFormat;
 
-			lcCsvDecSeparator.Text = Resources.GlobalTR.DecimalSeparator + ":";
-			lcCsvDecSeparator.OptionsToolTip.ToolTip = Resources.GlobalTR.SetDecimalSeparatorInExportedFilexlscsv;
-			lcCsvNumber.Text = Resources.GlobalTR.NumberFormat + ":";
-			lcCsvNumber.OptionsToolTip.ToolTip = Resources.GlobalTR.SetNumberFormatInExportedFilexlscsv;
-			lcXlsNumber.Text = Resources.GlobalTR.NumberFormat + ":";
-			lcXlsNumber.OptionsToolTip.ToolTip = Resources.GlobalTR.SetNumberFormatInExportedFilexlscsv;
+			lcCsvDecSeparator.Text = global::Resources.GlobalTR.DecimalSeparator + ":";
+			lcCsvDecSeparator.OptionsToolTip.ToolTip = global::Resources.GlobalTR.SetDecimalSeparatorInExportedFilexlscsv;
+			lcCsvNumber.Text = global::Resources.GlobalTR.NumberFormat + ":";
+			lcCsvNumber.OptionsToolTip.ToolTip = global::Resources.GlobalTR.SetNumberFormatInExportedFilexlscsv;
+			lcXlsNumber.Text = global::Resources.GlobalTR.NumberFormat + ":";
+			lcXlsNumber.OptionsToolTip.ToolTip = global::Resources.GlobalTR.SetNumberFormatInExportedFilexlscsv;
 
-			lcCsvTimeZone.Text = Resources.GlobalTR.TimeZone + ":";
-			lcXlsTimeZone.Text = Resources.GlobalTR.TimeZone + ":";
-			lcCsvDaylightSaving.Text = Resources.GlobalTR.DaylightSaving + ":";
-			lcXlsDaylightSaving.Text = Resources.GlobalTR.DaylightSaving + ":";
-			lcCsvEmpty.Text = Resources.GlobalTR.EmptyValue + ":";
-			lcCsvUndefined.Text = Resources.GlobalTR.UndefinedValue + ":";
-			lcXlsEmpty.Text = Resources.GlobalTR.EmptyValue + ":";
-			lcXlsUndefined.Text = Resources.GlobalTR.UndefinedValue + ":";
-			lcCsvSeparator.Text = Resources.GlobalTR.Separator + ":";
-			lcCsvSeparator.OptionsToolTip.ToolTip = Resources.GlobalTR.ThisCharIsUsedToSeparateTwoColumnsInCsvOrTextFile;
+			lcCsvTimeZone.Text = global::Resources.GlobalTR.TimeZone + ":";
+			lcXlsTimeZone.Text = global::Resources.GlobalTR.TimeZone + ":";
+			lcCsvDaylightSaving.Text = global::Resources.GlobalTR.DaylightSaving + ":";
+			lcXlsDaylightSaving.Text = global::Resources.GlobalTR.DaylightSaving + ":";
+			lcCsvEmpty.Text = global::Resources.GlobalTR.EmptyValue + ":";
+			lcCsvUndefined.Text = global::Resources.GlobalTR.UndefinedValue + ":";
+			lcXlsEmpty.Text = global::Resources.GlobalTR.EmptyValue + ":";
+			lcXlsUndefined.Text = global::Resources.GlobalTR.UndefinedValue + ":";
+			lcCsvSeparator.Text = global::Resources.GlobalTR.Separator + ":";
+			lcCsvSeparator.OptionsToolTip.ToolTip = global::Resources.GlobalTR.ThisCharIsUsedToSeparateTwoColumnsInCsvOrTextFile;
 
-			lcXlsTime.Text = Resources.GlobalTR.TimeFormat + ":";
-			lcXlsTime.OptionsToolTip.ToolTip = Resources.GlobalTR.SetTimeFormatInTables;
-			lcCsvTime.Text = Resources.GlobalTR.TimeFormat + ":";
-			lcCsvTime.OptionsToolTip.ToolTip = Resources.GlobalTR.SetTimeFormatInTables;
+			lcXlsTime.Text = global::Resources.GlobalTR.TimeFormat + ":";
+			lcXlsTime.OptionsToolTip.ToolTip = global::Resources.GlobalTR.SetTimeFormatInTables;
+			lcCsvTime.Text = global::Resources.GlobalTR.TimeFormat + ":";
+			lcCsvTime.OptionsToolTip.ToolTip = global::Resources.GlobalTR.SetTimeFormatInTables;
 
-			lcFileName.Text = Resources.GlobalTR.FileName + ":";
-			lcPath.Text = Resources.GlobalTR.Path + ":";
-			lcXlsHeader.Text = Resources.GlobalTR.Header + ":";
-			lcCsvHeader.Text = Resources.GlobalTR.Header + ":";
-			btnCancel.Text = Resources.GlobalTR.Cancel;
-			btnOK.Text = Resources.GlobalTR.OK;
-			btnSaveAs.Text = Resources.GlobalTR.SaveAs;
-			btnSaveAs.ToolTip = Resources.GlobalTR.SavesAsNewSetting;
-			btnSaveChanges.Text = Resources.GlobalTR.SaveChanges;
-			btnSaveChanges.ToolTip = Resources.GlobalTR.SavesChangesToSelectedSetting;
-			chkCreateEmptyFiles.Text = Resources.GlobalTR.CreateEmptyFiles;
+			lcFileName.Text = global::Resources.GlobalTR.FileName + ":";
+			lcPath.Text = global::Resources.GlobalTR.Path + ":";
+			lcXlsHeader.Text = global::Resources.GlobalTR.Header + ":";
+			lcCsvHeader.Text = global::Resources.GlobalTR.Header + ":";
+			btnCancel.Text = global::Resources.GlobalTR.Cancel;
+			btnOK.Text = global::Resources.GlobalTR.OK;
+			btnSaveAs.Text = global::Resources.GlobalTR.SaveAs;
+			btnSaveAs.ToolTip = global::Resources.GlobalTR.SavesAsNewSetting;
+			btnSaveChanges.Text = global::Resources.GlobalTR.SaveChanges;
+			btnSaveChanges.ToolTip = global::Resources.GlobalTR.SavesChangesToSelectedSetting;
+			chkCreateEmptyFiles.Text = global::Resources.GlobalTR.CreateEmptyFiles;
 
 			eXlsMax.Properties.Items.Clear();
 			eXlsMax.Properties.Items.AddRange(new object[] { 10000, 20000, 50000, 65534 });
@@ -122,15 +122,15 @@ namespace ENVIS.Facade
 
 			lcPath.OptionsToolTip.ToolTip = lcFileName.OptionsToolTip.ToolTip = lblFilenameExample.OptionsToolTip.ToolTip =
 			lcXlsHeader.OptionsToolTip.ToolTip = lcCsvHeader.OptionsToolTip.ToolTip =
-			bePath.ToolTip = cbFileName.ToolTip = eCsvHeader.ToolTip = eXlsHeader.ToolTip = Resources.GlobalTR.DTNDdMMYyHhMmSsUserFormatedActualTime;
+			bePath.ToolTip = cbFileName.ToolTip = eCsvHeader.ToolTip = eXlsHeader.ToolTip = global::Resources.GlobalTR.DTNDdMMYyHhMmSsUserFormatedActualTime;
 
-			lcCsvBOM.Text = Resources.GlobalTR.AddBOMBytes + ":";
-			lcCsvBOM.OptionsToolTip.ToolTip = Resources.GlobalTR.AddedBOMBytesInTheFileHelpsSomeWindowsApplicationsIncludingOfficeAppsToChoose;
-			lcCsvEmptyColumns.Text = Resources.GlobalTR.AddEmptyColumns + ":";
-			lcXlsEmptyColumns.Text = Resources.GlobalTR.AddEmptyColumns + ":";
-			chkCompress.Text = Resources.GlobalTR.Compress;
+			lcCsvBOM.Text = global::Resources.GlobalTR.AddBOMBytes + ":";
+			lcCsvBOM.OptionsToolTip.ToolTip = global::Resources.GlobalTR.AddedBOMBytesInTheFileHelpsSomeWindowsApplicationsIncludingOfficeAppsToChoose;
+			lcCsvEmptyColumns.Text = global::Resources.GlobalTR.AddEmptyColumns + ":";
+			lcXlsEmptyColumns.Text = global::Resources.GlobalTR.AddEmptyColumns + ":";
+			chkCompress.Text = global::Resources.GlobalTR.Compress;
 
-			lcXlsMax.Text = Resources.GlobalTR.MaximumXLSRows + ":";
+			lcXlsMax.Text = global::Resources.GlobalTR.MaximumXLSRows + ":";
 
 			eCsvEmpty.Properties.Items.AddRange(new object[] { "", "NULL", "-", "- -" });
 			eCsvUndefined.Properties.Items.AddRange(new object[] { "", "NaN", "-", "- -" });
@@ -253,8 +253,8 @@ namespace ENVIS.Facade
 		private void InitTimezones()
 		{
 			var tzis = TimeZoneInfo.GetSystemTimeZones();
-			eCsvTimeZone.Properties.Items.Add(Resources.GlobalTR.SystemDefined);
-			eXlsTimeZone.Properties.Items.Add(Resources.GlobalTR.SystemDefined);
+			eCsvTimeZone.Properties.Items.Add(global::Resources.GlobalTR.SystemDefined);
+			eXlsTimeZone.Properties.Items.Add(global::Resources.GlobalTR.SystemDefined);
 			foreach (TimeZoneInfo tzi in tzis)
 			{
 				eCsvTimeZone.Properties.Items.Add(tzi);
@@ -597,7 +597,7 @@ namespace ENVIS.Facade
 			catch
 			{
 				lbl.Appearance.Options.UseForeColor = true;
-				lbl.Text = Resources.GlobalTR.IncorrectFormat;
+				lbl.Text = global::Resources.GlobalTR.IncorrectFormat;
 			}
 		}
 		private void btnSaveChanges_Click(object sender, EventArgs e)
@@ -667,7 +667,7 @@ namespace ENVIS.Facade
 			}
 			catch
 			{
-				lCsvTimeS.Text = Resources.GlobalTR.IncorrectFormat;
+				lCsvTimeS.Text = global::Resources.GlobalTR.IncorrectFormat;
 				lCsvTimeS.Appearance.Options.UseForeColor = true;
 			}
 			try
@@ -685,7 +685,7 @@ namespace ENVIS.Facade
 			}
 			catch
 			{
-				lXlsTimeS.Text = Resources.GlobalTR.IncorrectFormat;
+				lXlsTimeS.Text = global::Resources.GlobalTR.IncorrectFormat;
 				lXlsTimeS.Appearance.Options.UseForeColor = true;
 			}
 
@@ -762,7 +762,7 @@ namespace ENVIS.Facade
 			if (btnSaveChanges.Enabled)
 			{
 				DialogResult result = AdvancedMessageBox.Show(this,
-					string.Format(Resources.GlobalTR.DoYouWantToSaveChangesTo0, "'" + cfgName + "'"), Resources.GlobalTR.Save,
+					string.Format(global::Resources.GlobalTR.DoYouWantToSaveChangesTo0, "'" + cfgName + "'"), global::Resources.GlobalTR.Save,
 					MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 				if (result == DialogResult.Yes)
 				{

@@ -15,7 +15,7 @@ using Resources;
 using System.Windows.Forms;
 using DevExpress.Xpo;
 using log4net;
-using ENVIS.DAL.CeaReader;
+using static ENVIS.DAL.CeaReader;
 using QUADETOR.Lib;
 using ENVIS.DAL;
 using System.ComponentModel;

@@ -13,28 +13,15 @@ using DevExpress.XtraBars;
 using DevExpress.XtraCharts;
 using DevExpress.XtraReports.UI;
 
-using QUADETOR.AtmosphericParameters;
-using QUADETOR.OS;
-using QUADETOR.WinAPI;
-using QUADETOR.Grid;
-using QUADETOR.ClientComm;
-using QUADETOR.Info;
-using QUADETOR.DataEngine;
-using QUADETOR.ErrorHandling;
 using QUADETOR.GUILib;
 using QUADETOR.Lib;
-using QUADETOR.MathematicsAprox;
 using QUADETOR.Structures;
-using QUADETOR.Structures.ENVIS;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
-using QUADETOR.Structures.Power;
-using QUADETOR.Report;
 
 using Meziantou.Framework.Win32;
 
 using ENVIS.Model;
-using E_14;
 
 namespace ENVIS.Facade
 {

@@ -24,7 +24,7 @@ namespace ENVIS.Facade
 			this.panel = new PanelControl();
 			this.pb = new MarqueeProgressBarControl();
 			this.barManager1 = new BarManager(this.components);
-			this.bar1 = new Bar();
+			this.bar1 = new DevExpress.XtraBars.Bar();
 			this.BZoomMinus = new BarButtonItem();
 			this.BZoomPlus = new BarButtonItem();
 			this.BScaleToDefault = new BarButtonItem();
@@ -122,14 +122,14 @@ namespace ENVIS.Facade
 			// 
 			// barManager1
 			// 
-			this.barManager1.Bars.AddRange(new Bar[] {
+			this.barManager1.Bars.AddRange(new DevExpress.XtraBars.Bar[] {
 			this.bar1});
 			this.barManager1.DockControls.Add(this.barDockControlTop);
 			this.barManager1.DockControls.Add(this.barDockControlBottom);
 			this.barManager1.DockControls.Add(this.barDockControlLeft);
 			this.barManager1.DockControls.Add(this.barDockControlRight);
 			this.barManager1.Form = this;
-			this.barManager1.Items.AddRange(new BarItem[] {
+			this.barManager1.Items.AddRange(new DevExpress.XtraBars.BarItem[] {
 			this.BZoomPlus,
 			this.BZoomMinus,
 			this.BLeft,

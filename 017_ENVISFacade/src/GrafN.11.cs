@@ -45,7 +45,6 @@ using DevExpress.XtraGrid.Views.Label;
 using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 
-using QUADETOR.Data;
 using ENVIS.Model;
 using ZedGraph;
 using ResGraphics;

@@ -9,12 +9,9 @@ using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraTreeList.Nodes;
 
-using QUADETOR.ErrorHandling;
 using QUADETOR.GUILib;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
-using QUADETOR.Structures.ENVIS;
-using QUADETOR.Structures.Power;
 using QUADETOR.Types;
 
 using Meziantou.Framework.Win32;
@@ -22,7 +19,6 @@ using Meziantou.Framework.Win32;
 using ENVIS.Model;
 
 using ZedGraph;
-using ENVIS.Business.Export.Report;
 namespace ENVIS.Facade
 {
     public partial class GrafN : XtraUserControl
@@ -343,7 +339,7 @@ namespace ENVIS.Facade
                 string s = null;
                 if (SmpArchivePQEventDB.eventTypeTable == null || !SmpArchivePQEventDB.eventTypeTable.TryGetValue(type, out s))
                 {
-                    s = Resources.GlobalTR.UndefinedType;
+                    s = global::Resources.GlobalTR.UndefinedType;
                 }
                 DateTime d1 = XDate.XLDateToDateTime(t1);
                 DateTime d2 = XDate.XLDateToDateTime(t2);
@@ -352,17 +348,6 @@ namespace ENVIS.Facade
                     QUADETORConvert.TimeSpanToString(d2 - d1),
                     QUADETORConvert.DoubleToString(Val, GridFunctions.Digits),
                     QUADETORConvert.DoubleToString(ValPerc, GridFunctions.Digits));
-            }
-        }
-
-        class RecArch
-        {
-            public int arch;
-            public SmpMeasNameDB rec;
-            public RecArch(SmpMeasNameDB rec, int arch)
-            {
-                this.rec = rec;
-                this.arch = arch;
             }
         }
 

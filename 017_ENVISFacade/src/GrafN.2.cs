@@ -3,8 +3,6 @@ using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using ENVIS.BusinessLayer;
-using ENVIS.Facade.Service;
 using ENVIS.Model;
 using QUADETOR.GUILib;
 using QUADETOR.Lib;
@@ -107,7 +105,7 @@ namespace ENVIS.Facade
             }
             GraphPane gp = ZedGraf.GraphPane;
             gp.XAxis.Type = AxisType.Date;
-            gp.XAxis.ScaleFormatEvent += new Axis.ScaleFormatHandler(XAxis_ScaleFormatEvent);
+            gp.XAxis.ScaleFormatEvent += ZedGraphExtras.Format(XAxis_ScaleFormatEvent);
 
             gp.XAxis.Scale.FormatAuto = true;
             gp.XAxis.Title.Text = GlobalTR.Time;
@@ -407,7 +405,7 @@ namespace ENVIS.Facade
                 ax.Title.Text = "[IO]";
                 ax.Title.IsVisible = false;
                 ax.Scale.TextLabels = null;
-                ax.ScaleFormatEvent += new Axis.ScaleFormatHandler(Graf_ScaleFormatEventIO);
+                ax.ScaleFormatEvent += ZedGraphExtras.Format(Graf_ScaleFormatEventIO);
                 ax.Scale.BaseTic = 0;
                 ax.MinSpace = 56;
             }
@@ -421,7 +419,7 @@ namespace ENVIS.Facade
                 ax.MajorGrid.DashOn = 2;
                 ax.MajorGrid.DashOff = 2;
                 ax.MajorGrid.IsZeroLine = false;
-                ax.ScaleFormatEvent += new Axis.ScaleFormatHandler(Graf_ScaleFormatEventIOn);
+                ax.ScaleFormatEvent += ZedGraphExtras.Format(Graf_ScaleFormatEventIOn);
             }
             else if (jednotka == "(COS)")
             {
@@ -429,7 +427,7 @@ namespace ENVIS.Facade
                 ((GapLabel)ax.Title).Gap = -0.4f;
                 ax.MajorGrid.DashOn = 2;
                 ax.MajorGrid.DashOff = 2;
-                ax.ScaleFormatEvent += new Axis.ScaleFormatHandler(Graf_ScaleFormatEventCos);
+                ax.ScaleFormatEvent += ZedGraphExtras.Format(Graf_ScaleFormatEventCos);
                 ax.MajorGrid.IsZeroLine = false;
             }
 
@@ -438,7 +436,7 @@ namespace ENVIS.Facade
                 ((GapLabel)ax.Title).Gap = -0.4f;
                 ax.MajorGrid.DashOn = 2;
                 ax.MajorGrid.DashOff = 2;
-                ax.ScaleFormatEvent += new Axis.ScaleFormatHandler(ax_ScaleFormatEventSeconds);
+                ax.ScaleFormatEvent += ZedGraphExtras.Format(ax_ScaleFormatEventSeconds);
             }
             else
             {
@@ -446,9 +444,9 @@ namespace ENVIS.Facade
                 ax.MajorGrid.DashOn = 2;
                 ax.MajorGrid.DashOff = 2;
                 if (jednotka == "(PF)")
-                    ax.ScaleFormatEvent += new Axis.ScaleFormatHandler(Graf_ScaleFormatEventPF);
+                    ax.ScaleFormatEvent += ZedGraphExtras.Format(Graf_ScaleFormatEventPF);
                 else
-                    ax.ScaleFormatEvent += new Axis.ScaleFormatHandler(Graf_ScaleFormatEvent);
+                    ax.ScaleFormatEvent += ZedGraphExtras.Format(Graf_ScaleFormatEvent);
                 ax.ScaleTitleEvent += new Axis.ScaleTitleEventHandler(Graf_ScaleTitleEvent);
             }
         }

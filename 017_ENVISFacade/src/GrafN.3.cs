@@ -16,15 +16,9 @@ using DevExpress.XtraGrid.Columns;
 using QUADETOR.Types;
 
 using ENVIS.Model;
-using ENVIS.ReportsDT;
-using ENVIS.Facade.Controls;
-using QUADETOR.Report;
-using ENVIS.Report;
 using DevExpress.Utils.Drawing;
 using QUADETOR.Lib;
-using ENVIS.Business.XPO.DevEx.Sqlite;
 using System.Linq;
-using QUADETOR.Types.Datasource;
 
 using System.Diagnostics;
 using DevExpress.XtraReports.Design;

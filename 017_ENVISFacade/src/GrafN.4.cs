@@ -13,7 +13,6 @@ using ZedGraph;
 using DevExpress.XtraEditors;
 using log4net;
 using QUADETOR;
-using ENVIS.Model.Klas;
 
 namespace ENVIS.Facade
 {

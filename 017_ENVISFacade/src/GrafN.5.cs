@@ -262,7 +262,7 @@ namespace ENVIS.Facade {
          gp.Legend.Fill.Color = ZedGraf.cBack;
          gp.Legend.Fill.Type = FillType.Solid;
          gp.Legend.FontSpec.FontColor = ZedGraf.cFore;
-         gp.XAxis.ScaleFormatEvent += XAxis_ScaleFormatEvent;
+         gp.XAxis.ScaleFormatEvent += ZedGraphExtras.Format(XAxis_ScaleFormatEvent);
          gp.XAxis.Scale.FormatAuto = true;
 
          gp.IsBoundedRanges = bounded;
@@ -406,11 +406,11 @@ namespace ENVIS.Facade {
                   }
                } else if ( BPaneSeparateRecords.Down ) {
                   SmpMeasNameDB mn = Data.measName;
-                  int col = Data.collectionNum;
+                  int colNum = Data.collectionNum;
                   foreach ( GraphPane gp in ZedGraf.MasterPane.PaneList ) {
                      foreach ( CurveItem ici in gp.CurveList ) {
                         CurveData cd = ici.Tag as CurveData;
-                        if ( cd != null && cd.measName == mn && cd.collectionNum == col ) {
+                        if ( cd != null && cd.measName == mn && cd.collectionNum == colNum ) {
                            if ( FindYaxe( gp, newuserNAme ) ) {
                               goto cs;
                            }
@@ -432,11 +432,11 @@ namespace ENVIS.Facade {
                   }
                } else if ( BPaneSeparateAxisRecords.Down ) {
                   SmpMeasNameDB mn = Data.measName;
-                  int col = Data.collectionNum;
+                  int colNum = Data.collectionNum;
                   foreach ( GraphPane gp in ZedGraf.MasterPane.PaneList ) {
                      foreach ( CurveItem ici in gp.CurveList ) {
                         CurveData cd = ici.Tag as CurveData;
-                        if ( cd != null && cd.measName == mn && cd.collectionNum == col ) {
+                        if ( cd != null && cd.measName == mn && cd.collectionNum == colNum ) {
                            if ( FindYaxe( gp, newuserNAme ) ) {
                               goto cs;
                            }

@@ -18,7 +18,6 @@ using DevExpress.Xpo;
 using QUADETOR.Types;
 using QUADETOR.Structures;
 using ENVIS.Model;
-using ENVIS.Model.Registry;
 using QUADETOR.Structures.SMP;
 using QUADETOR.GUILib;
 

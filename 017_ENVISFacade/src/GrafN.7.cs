@@ -160,8 +160,8 @@ namespace ENVIS.Facade
                         eventInfo[j].SetProp(col);
                     }
                     propEventTime = PropertyDescEx.GetByName2("Time_Start Time_C", col);
-                    evTypeFunc = col.GetField("Type").GetFieldGetDelegate<byte>();
-                    evPhaseFunc = col.GetField("Phase").GetFieldGetDelegate<byte>();
+                    evTypeFunc = FieldAcces.GetFieldGetDelegate<byte>(col.GetField("Type"));
+                    evPhaseFunc = FieldAcces.GetFieldGetDelegate<byte>(col.GetField("Phase"));
                     prevCol = col;
                 }
                 byte Typ = evPhaseFunc((QuadetorStructure)arch);

@@ -8,15 +8,13 @@ using System.Windows.Forms;
 
 using ZedGraph;
 
+using QUADETOR;
 using QUADETOR.Lib;
-using QUADETOR.Models;
 using QUADETOR.Types;
 using QUADETOR.GUILib;
-using QUADETOR.Geography;
 
 using ENVIS.DAL;
 using ENVIS.Model;
-using ENVIS.Model.UserControls;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
@@ -749,14 +747,14 @@ namespace ENVIS.Facade
 
                 List<CurveData> cds = new List<CurveData>();
                 foreach (GraphPane gp in ZedGraf.MasterPane.PaneList)
-                    foreach (CurveItem c in gp.CurveList)
+                    foreach (CurveItem ci in gp.CurveList)
                     {
-                        CurveData cd = c.Tag as CurveData;
+                        CurveData cd = ci.Tag as CurveData;
                         // Only curves whose legend label is visible are saved, and their
                         // measurement is looked up in dmeas. That lookup works only if every such
                         // curve also appears in grInfo.curves; otherwise it throws
                         // KeyNotFoundException.
-                        if (cd != null && c.Label.IsVisible)
+                        if (cd != null && ci.Label.IsVisible)
                             cds.Add(cd);
                     }
 

@@ -8,10 +8,8 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors;
-using GUI_Lib;
 using QUADETOR;
 using QUADETOR.GUILib;
-using QUADETOR.GUILib.GraphMaker;
 using QUADETOR.Lib;
 using Resources;
 using ENVIS.Model;
@@ -366,7 +364,7 @@ namespace ENVIS.Facade
 
         private IContainer components;
         private BarManager barManager1;
-        private Bar bar1;
+        private DevExpress.XtraBars.Bar bar1;
         private BarButtonItem BZoomPlus;
         private BarButtonItem BZoomMinus;
         private BarDockControl barDockControlTop;

@@ -12,11 +12,9 @@ using QUADETOR;
 using QUADETOR.Structures.SMP;
 using System.Drawing.Drawing2D;
 using ENVIS.DAL;
-using QUADETOR.Structures.SMP.DT;
 using System.Xml.Serialization;
 using DevExpress.XtraCharts;
 using DevExpress.XtraGrid;
-using QUADETOR.Structures.SMP.AnalyzedDataProperties;
 using DevExpress.Xpo;
 
 namespace ENVIS.Facade
@@ -147,7 +145,7 @@ namespace ENVIS.Facade
             }
 
             var g1 = new GrafN(GI1, null, miop, g.DS, false, false, false, false, null, null,session,false,true,null,int.MaxValue,
-                GraphStackyType.None,0) 
+                GraphStackyType.No,0) 
                 { StackType = GraphStackyType.No};
             g1.MaxGraf(new Margin() { All = 0, Top = 0, Left = 28 }, true, false, true, true);
 

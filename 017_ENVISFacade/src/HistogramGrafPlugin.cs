@@ -13,7 +13,6 @@ using QUADETOR.Structures.SMP;
 using System.Drawing.Drawing2D;
 using ENVIS.DAL;
 using DevExpress.Xpo;
-using QUADETOR.Structures.SMP.AnalyzedDataProperties;
 
 namespace ENVIS.Facade
 {

@@ -7,6 +7,7 @@ using DevExpress.XtraReports.UI;
 using QUADETOR.Structures;
 using QUADETOR.GUILib.TT.Reports;
 using ENVIS.Model;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 
 namespace ENVIS.Facade
 {

@@ -13,7 +13,6 @@ using DevExpress.Xpo;
 
 using QUADETOR;
 using QUADETOR.Lib;
-using QUADETOR.Lib.Uni;
 using QUADETOR.GUILib;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
@@ -291,8 +290,8 @@ namespace ENVIS.Facade
                         UG = false;
                     if (DBGVer > 1)
                     {
-                        var Result = AdvancedMessageBox.Show(Resources.GlobalTR.FileIsNewerThanSoftwarePleaseUpdateSoftware,
-                                                             Resources.GlobalTR.Warning, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                        var Result = AdvancedMessageBox.Show(global::Resources.GlobalTR.FileIsNewerThanSoftwarePleaseUpdateSoftware,
+                                                             global::Resources.GlobalTR.Warning, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                         if (Result == DialogResult.OK)
                         {
                             UG = false;
@@ -357,7 +356,7 @@ namespace ENVIS.Facade
 
                 if (WithProgressBar)
                 {
-                    import.formProgress = new FormProgress(Resources.GlobalTR.Import, bw_DoWorkUNI);
+                    import.formProgress = new FormProgress(global::Resources.GlobalTR.Import, bw_DoWorkUNI);
                     import.formProgress.bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
                     import.formProgress.AutoClose = false;
                     import.formProgress.additionalInfo = " (" + Path.GetFileName(fileName) + ")";
@@ -374,7 +373,7 @@ namespace ENVIS.Facade
                 uds.Finish();
             
                 // OLD Version.
-                import.formProgress = new FormProgress(Resources.GlobalTR.Import, bw_DoWork);
+                import.formProgress = new FormProgress(global::Resources.GlobalTR.Import, bw_DoWork);
                 import.formProgress.bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
                 import.formProgress.AutoClose = false;
                 
@@ -387,13 +386,13 @@ namespace ENVIS.Facade
             catch (UnauthorizedAccessException ex)
             {
                 log.Error(ex);
-                AdvancedMessageBox.Show(ex.Message, Resources.GlobalTR.Error, MessageBoxButtons.OK,
+                AdvancedMessageBox.Show(ex.Message, global::Resources.GlobalTR.Error, MessageBoxButtons.OK,
                                                  MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
             catch (IOException ex)
             {
                 log.Error(ex);
-                AdvancedMessageBox.Show(ex.Message, Resources.GlobalTR.Error, MessageBoxButtons.OK,
+                AdvancedMessageBox.Show(ex.Message, global::Resources.GlobalTR.Error, MessageBoxButtons.OK,
                                          MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
             catch (SqlExecutionErrorException sex)
@@ -404,8 +403,8 @@ namespace ENVIS.Facade
                         log.Debug("Unexpected SQL exception", sex);
     
                 Debug.WriteLine(sex.ToString());
-                AdvancedMessageBox.Show(Resources.GlobalTR.AnSQLErrorOccurredWhileImportingData,
-                                         Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning,
+                AdvancedMessageBox.Show(global::Resources.GlobalTR.AnSQLErrorOccurredWhileImportingData,
+                                         global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning,
                                          MessageBoxDefaultButton.Button1);
                 if (import != null)
                     import.Close();
@@ -414,8 +413,8 @@ namespace ENVIS.Facade
             {
                 log.Fatal("Unexpected exception.", ex);
                 Debug.WriteLine(ex.ToString());
-                AdvancedMessageBox.Show(Resources.GlobalTR.AnErrorOccurredWhileImportingDataFileMayBeCorrupted,
-                                         Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error,
+                AdvancedMessageBox.Show(global::Resources.GlobalTR.AnErrorOccurredWhileImportingDataFileMayBeCorrupted,
+                                         global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error,
                                          MessageBoxDefaultButton.Button1);
                 if (import != null)
                     import.Close();
@@ -443,8 +442,8 @@ namespace ENVIS.Facade
 
                         if (import.Fail)
                         {
-                            AdvancedMessageBox.Show(import.formProgress, Resources.GlobalTR.WhenImportingAnErrorOccurred + "\r\n\r\n" + import.FailMessage, 
-                                                    Resources.GlobalTR.Error,
+                            AdvancedMessageBox.Show(import.formProgress, global::Resources.GlobalTR.WhenImportingAnErrorOccurred + "\r\n\r\n" + import.FailMessage, 
+                                                    global::Resources.GlobalTR.Error,
                                                     MessageBoxButtons.OK, MessageBoxIcon.Error,
                                                     MessageBoxDefaultButton.Button1);
                             import.formProgress.DoClosing(true);
@@ -482,8 +481,8 @@ namespace ENVIS.Facade
                     log.Debug("Unexpected SQL exception", sex);
 
                 Debug.WriteLine(sex.ToString());
-                AdvancedMessageBox.Show(Resources.GlobalTR.AnSQLErrorOccurredWhileImportingData,
-                                         Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning,
+                AdvancedMessageBox.Show(global::Resources.GlobalTR.AnSQLErrorOccurredWhileImportingData,
+                                         global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning,
                                          MessageBoxDefaultButton.Button1);
                 if (import != null)
                     import.Close();
@@ -492,8 +491,8 @@ namespace ENVIS.Facade
             {
                 log.Fatal("Unexpected exception.", ex);
                 Debug.WriteLine(ex.ToString());
-                AdvancedMessageBox.Show(Resources.GlobalTR.AnErrorOccurredWhileImportingDataFileMayBeCorrupted,
-                                         Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error,
+                AdvancedMessageBox.Show(global::Resources.GlobalTR.AnErrorOccurredWhileImportingDataFileMayBeCorrupted,
+                                         global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error,
                                          MessageBoxDefaultButton.Button1);
                 if (import != null)
                     import.Close();
@@ -604,7 +603,7 @@ namespace ENVIS.Facade
             uds.GetUsersCount();
 
             UniDataStore.GroupInfo rg;
-            List<User> Users;
+            List<UniDataStore.User> Users;
             rg = uds.GetGroupInfos(Guid.Empty, filter, import.Session, out Users);
             if ((rg?.Subgroups != null) && (rg != null) && (rg.Subgroups.Count > 0))
                 return ds.Import(rg.Subgroups, new MessagesImport(import.formProgress), uds, null, import.Session);

@@ -11,7 +11,6 @@ using DevExpress.XtraReports.UI;
 using ENVIS.Facade;
 using ENVIS.Model;
 using QUADETOR;
-using QUADETOR.Date;
 using QUADETOR.GUILib.TT;
 using QUADETOR.GUILib.TT.Reports;
 using Resources;

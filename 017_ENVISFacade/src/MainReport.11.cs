@@ -2,23 +2,23 @@ using DevExpress.Xpo;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.Drawing;
 using DevExpress.XtraReports.UI;
-using ENVIS.Lib.Print;
 using ENVIS.Model;
+using QUADETOR;
 using QUADETOR.GUILib;
 using QUADETOR.GUILib.TT.Reports;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
-using OPChart;
-using PrumerneHodnoty;
+using static ENVIS.Facade.PrumerneHodnoty;
 using Resources;
-using Select;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using ZedGraph;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 namespace ENVIS.Facade {
 	public partial class MainReport : IDisposable {
 		#region[JALTARO]

@@ -24,15 +24,12 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraCharts.Localization;
 using ZedGraph;
 using System.Xml.Serialization;
-using QUADETOR.Lib.DT.Imports.IEC61850_2007;
 using DevExpress.XtraReports.Parameters;
 using System.Diagnostics.CodeAnalysis;
 using QUADETOR.GUILib.TT.Reports;
-using QUADETOR.Lib.Timer;
-using GUI;
 using QUADETOR.GUILib;
-using GUI.Report;
-using GUI.Tree;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 
 namespace ENVIS.Facade
 {
@@ -203,7 +200,7 @@ namespace ENVIS.Facade
         /// </summary>
         private void AddDISDIPTable(uint[,] data, XRPanel panel, ref float y)
         {
-            panel.Controls.Add(Report_UT.CreateLabel(Resources.GlobalTR.VoltageEventsInDISDIPTable, DevExpress.XtraPrinting.TextAlignment.MiddleCenter, ref y));
+            panel.Controls.Add(Report_UT.CreateLabel(global::Resources.GlobalTR.VoltageEventsInDISDIPTable, DevExpress.XtraPrinting.TextAlignment.MiddleCenter, ref y));
 
             Report_UT tb = new Report_UT(13, 10, 1.19f);
             tb.Table.LocationF=new DevExpress.Utils.PointFloat(0,y);
@@ -216,11 +213,11 @@ namespace ENVIS.Facade
             tb.Table.Rows[0].Cells[0].BorderWidth = 1;
             tb.Table.Rows[0].Cells[0].BackColor = Color.Transparent;
             tb.MergeCells(1, 0, 9);
-            tb.SetText(1, Resources.GlobalTR.Overvoltage);
+            tb.SetText(1, global::Resources.GlobalTR.Overvoltage);
             tb.Table.Rows[1].Cells[0].TextAlignment = DevExpress.XtraPrinting.TextAlignment.MiddleCenter;
             SetTable(tb, data, 2, 0, "U>200", "160<U≤200", "140<U≤160", "120<U≤140", "110<U≤120");
             tb.MergeCells(7, 0, 9);
-            tb.SetText(7, Resources.GlobalTR.Undervoltage);
+            tb.SetText(7, global::Resources.GlobalTR.Undervoltage);
             tb.Table.Rows[7].Cells[0].TextAlignment = DevExpress.XtraPrinting.TextAlignment.MiddleCenter;
             SetTable(tb, data, 8, 5, "85≤U<90", "70≤U<85", "40≤U<70", "5≤U<40", "U<5");
             y += tb.Table.SizeF.Height + 5;

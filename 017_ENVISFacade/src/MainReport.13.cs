@@ -13,7 +13,6 @@ using DevExpress.Xpo;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using ENVIS.Model;
-using ExtString;
 using Resources;
 
 namespace ENVIS.Facade

@@ -17,6 +17,7 @@ namespace ENVIS.Facade
 	using QUADETOR.Structures;
 	using QUADETOR.Structures.SMP;
 	using QUADETOR.Types;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 
 	public partial class MainReport:IDisposable {
 		
@@ -146,10 +147,10 @@ namespace ENVIS.Facade
 				}
 				// With the setting panel the worker runs bw_DoWorkShow, otherwise bw_DoWork gets
 				// the form as its argument.
-				this.pr = new FormProgress(Resources.GlobalTR.CreatingReport , new DoWorkEventHandler(bw_DoWorkShow), "");
+				this.pr = new FormProgress(global::Resources.GlobalTR.CreatingReport , new DoWorkEventHandler(bw_DoWorkShow), "");
 			}
 			else
-				this.pr = new FormProgress(Resources.GlobalTR.CreatingReport , new DoWorkEventHandler(bw_DoWork), "");
+				this.pr = new FormProgress(global::Resources.GlobalTR.CreatingReport , new DoWorkEventHandler(bw_DoWork), "");
 			
 			BackgroundWorker bw = pr.bw;
 			bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
@@ -341,7 +342,7 @@ namespace ENVIS.Facade
 		}
 		
 		private void ShowMessageNoData() {
-			QUADETOR.GUILib.AdvancedMessageBox.Show(DM!=null?DM.Form:null, Resources.GlobalTR.ThereAreNoMainArchiveData, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+			QUADETOR.GUILib.AdvancedMessageBox.Show(DM!=null?DM.Form:null, global::Resources.GlobalTR.ThereAreNoMainArchiveData, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 		}
 		
 		// * help
@@ -390,7 +391,7 @@ namespace ENVIS.Facade
 			
 			
 			// ** no choosing of wizards -> direct progress
-			this.pr = new FormProgress(Resources.GlobalTR.CreatingReport , new DoWorkEventHandler(bw_DoWorkEREPORTER), "");
+			this.pr = new FormProgress(global::Resources.GlobalTR.CreatingReport , new DoWorkEventHandler(bw_DoWorkEREPORTER), "");
 			
 			BackgroundWorker bw = pr.bw;
 			bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);

@@ -14,8 +14,6 @@ using DevExpress.XtraPrinting.Lines;
 using DevExpress.XtraPrinting.Preview;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraReports.UserDesigner;
-using ENVIS.DAL.SqlClient;
-using ENVIS.Lib.TT.Reports.Xpo;
 using ENVIS.Model;
 using QUADETOR.GUILib.TT.Reports;
 using QUADETOR.Structures;
@@ -30,8 +28,9 @@ using DevExpress.DocumentView.Controls;
 using System.Drawing.Drawing2D;
 using System.Resources;
 using QUADETOR.Lib.DT;
-using ENVIS.Facade.Properties;
 using DevExpress.XtraEditors.CodedUISupport;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 
 namespace ENVIS.Facade
 {

@@ -7,7 +7,6 @@ using System.Drawing;
 using DevExpress.Utils;
 using DevExpress.XtraPrinting;
 using QUADETOR.Structures;
-using QUADETOR.ExtensionTools;
 using Resources;
 using ENVIS.Model;
 using Meziantou.Framework.Win32;

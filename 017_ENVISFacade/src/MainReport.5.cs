@@ -11,11 +11,8 @@ using QUADETOR.Structures.SMP;
 using QUADETOR.GUILib.TT.Reports;
 using Resources;
 using System.Windows.Forms;
-using Environmental.DataStore;
-using QUADETOR.CRC;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
-using QUADETOR.SupportedDevices;
 using DevExpress.Data;
 using ZedGraph;
 using ENVIS.Model;
@@ -23,14 +20,12 @@ using log4net;
 using System.ComponentModel;
 using QUADETOR.Types;
 using QUADETOR.GUILib;
-using ENVIS.Forms;
 using DevExpress.Drawing;
-using QUADETOR.CRC.Tables;
 using DevExpress.XtraTreeList;
 using DevExpress.Utils;
 using System.Drawing.Drawing2D;
-using ENVIS.DataStore;
 using DevExpress.XtraEditors;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 using MeasurementAlarmEventDatasource = ENVIS.Model.MeasurementAlarmEventDatasource;
 
 namespace ENVIS.Facade

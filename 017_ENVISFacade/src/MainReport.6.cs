@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using QUADETOR;
 using QUADETOR.GUILib;
 using QUADETOR.GUILib.TT.Reports;
 using Resources;

@@ -16,6 +16,7 @@ using System.ComponentModel;
 using DevExpress.XtraPrinting;
 using DevExpress.Data;
 using Microsoft.Data.SqlClient;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 
 namespace ENVIS.Facade
 {
@@ -809,7 +810,7 @@ namespace ENVIS.Facade
                         if (!first)
                         {
                             first = true;
-                            xRLabelReportNadpis = Report_UT.CreateLabel(Resources.GlobalTR.StatisticalAnalysis, TextAlignment.MiddleCenter, ref sy);
+                            xRLabelReportNadpis = Report_UT.CreateLabel(global::Resources.GlobalTR.StatisticalAnalysis, TextAlignment.MiddleCenter, ref sy);
                             report.AddLabelBM(xRLabelReportNadpis, null);
                         }
 
@@ -861,12 +862,12 @@ namespace ENVIS.Facade
                                 // value above.
                                 Report_UT item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "U [" + jednotka + "V]", "1", "2", "3", "4");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 0;
@@ -893,12 +894,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "ULL [" + jednotka + "V]", "12", "23", "31");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 4;
@@ -939,12 +940,12 @@ namespace ENVIS.Facade
 
                                 Report_UT item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/Urms [" + jednotka + "V]", "1", "2", "3", "4");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7460;
@@ -964,12 +965,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/ULLrms [" + jednotka + "V]", "12", "23", "31");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7464;
@@ -1006,12 +1007,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/Udc [" + jednotka + "V]", "1", "2", "3", "4");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7467;
@@ -1031,12 +1032,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/ULLdc [" + jednotka + "V]", "12", "23", "31");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7471;
@@ -1071,12 +1072,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/Uac [" + jednotka + "V]", "1", "2", "3", "4");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7474;
@@ -1096,12 +1097,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/ULLac [" + jednotka + "V]", "12", "23", "31");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7478;
@@ -1124,12 +1125,12 @@ namespace ENVIS.Facade
                             // percent.
                             Report_UT itemU = new Report_UT(6, 5, rulerD);
                             itemU.SetText(0, "THDU [%]", "1", "2", "3", "4");
-                            itemU.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                            itemU.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                            itemU.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                            itemU.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                            itemU.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                            itemU.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                             itemU.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                            itemU.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                            itemU.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                            itemU.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                            itemU.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                             itemU.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                             o = 11;
@@ -1179,12 +1180,12 @@ namespace ENVIS.Facade
 
                                 Report_UT item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "I [" + jednotka + "A]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + "4");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7;
@@ -1223,12 +1224,12 @@ namespace ENVIS.Facade
 
                                 Report_UT item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/Irms [" + jednotka + "A]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + "4");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7481;
@@ -1259,12 +1260,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/Idc [" + jednotka + "A]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + "4");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7545;
@@ -1296,12 +1297,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/Iac [" + jednotka + "A]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + "4");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7609;
@@ -1323,12 +1324,12 @@ namespace ENVIS.Facade
 
                             Report_UT itemI = new Report_UT(6, 5, rulerD);
                             itemI.SetText(0, "THDI [%]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + "4", "", "");
-                            itemI.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                            itemI.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                            itemI.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                            itemI.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                            itemI.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                            itemI.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                             itemI.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                            itemI.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                            itemI.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                            itemI.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                            itemI.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                             itemI.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                             o = 15;
@@ -1410,12 +1411,12 @@ namespace ENVIS.Facade
                             {
                                 Report_UT item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "P [" + jednotka + "W]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + p3s);
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 19;
@@ -1448,12 +1449,12 @@ namespace ENVIS.Facade
                             {
                                 Report_UT item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "DC/Prms [" + jednotka + "W]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + "4");
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 7673;
@@ -1477,12 +1478,12 @@ namespace ENVIS.Facade
                             {
                                 Report_UT item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "Pfh [" + jednotka + "W]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + p3s);
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 44;
@@ -1511,12 +1512,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "Q [" + jednotka + "var]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + p3s);
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 23;
@@ -1545,12 +1546,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "Qfh [" + jednotka + "var]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + p3s);
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 48;
@@ -1579,12 +1580,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "S [" + jednotka + "VA]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + p3s);
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 27;
@@ -1613,12 +1614,12 @@ namespace ENVIS.Facade
 
                                 item = new Report_UT(6, 5, rulerD);
                                 item.SetText(0, "D [" + jednotka + "VA]", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + p3s);
-                                item.SetText(1, Resources.GlobalTR.Average, "", "", "", "");
-                                item.SetText(2, Resources.GlobalTR.Minimum, "", "", "", "");
-                                item.SetText(3, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(1, global::Resources.GlobalTR.Average, "", "", "", "");
+                                item.SetText(2, global::Resources.GlobalTR.Minimum, "", "", "", "");
+                                item.SetText(3, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[3].Cells[0].TextAlignment = TextAlignment.MiddleRight;
-                                item.SetText(4, Resources.GlobalTR.Maximum, "", "", "", "");
-                                item.SetText(5, Resources.GlobalTR.Time, "", "", "", "");
+                                item.SetText(4, global::Resources.GlobalTR.Maximum, "", "", "", "");
+                                item.SetText(5, global::Resources.GlobalTR.Time, "", "", "", "");
                                 item.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
                                 o = 31;
@@ -1652,7 +1653,7 @@ namespace ENVIS.Facade
                             // min or max.
                             Report_UT item = new Report_UT(2, 5, rulerD);
                             item.SetText(0, "PF []", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + p3s);
-                            item.SetText(1, Resources.GlobalTR.Average, "", "", "", "");
+                            item.SetText(1, global::Resources.GlobalTR.Average, "", "", "", "");
                             o = 35;
 
                             SetCells2(item, 1f, 1, prumerneHodnoty.sum[o]);
@@ -1672,7 +1673,7 @@ namespace ENVIS.Facade
 
                             item = new Report_UT(2, 5, rulerD);
                             item.SetText(0, "cos φ []", vybranyCiast + "1", vybranyCiast + "2", vybranyCiast + "3", vybranyCiast + p3s);
-                            item.SetText(1, Resources.GlobalTR.Average, "", "", "", "");
+                            item.SetText(1, global::Resources.GlobalTR.Average, "", "", "", "");
 
                             o = 39;
 
@@ -1834,13 +1835,13 @@ namespace ENVIS.Facade
                 // a "no data" message instead of an empty section.
                 if (!first)
                 {
-                    errsMsgs.Add(Resources.GlobalTR.StatisticalAnalysis + "\r\n" + Resources.GlobalTR.ThereIsNoRequiredDataToCreateReport);
+                    errsMsgs.Add(global::Resources.GlobalTR.StatisticalAnalysis + "\r\n" + global::Resources.GlobalTR.ThereIsNoRequiredDataToCreateReport);
                 }
             }
             catch (Exception ex)
             {
                 log.Error(ex);
-                errsMsgs.Add(Resources.GlobalTR.StatisticalAnalysis + "\r\n" + Resources.GlobalTR.AnErrorOccurred);
+                errsMsgs.Add(global::Resources.GlobalTR.StatisticalAnalysis + "\r\n" + global::Resources.GlobalTR.AnErrorOccurred);
             }
         }
     }

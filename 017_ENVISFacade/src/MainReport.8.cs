@@ -9,13 +9,8 @@ using ENVIS.DAL;
 
 using QUADETOR;
 using QUADETOR.Controls;
-using QUADETOR.GUILib.RP;
-using QUADETOR.GUILib.RP.Reports;
 using QUADETOR.GUILib.TT.Reports;
-using QUADETOR.GUILib.TT.Charts;
-using QUADETOR.GUILib.UI;
 using QUADETOR.Lib.DT;
-using QUADETOR.Lib.OB;
 
 using DevExpress.XtraCharts;
 using DevExpress.XtraReports.UI;

@@ -5,11 +5,9 @@ using System.Linq;
 using DevExpress.XtraReports.UI;
 using QUADETOR.GUILib.TT;
 using QUADETOR.GUILib.TT.Reports;
-using QUADETOR.GUILib.TT.Tables;
 using DevExpress.XtraEditors;
 using DevExpress.XtraCharts;
 using System.Windows.Forms;
-using QUADETOR.Bound;
 using DevExpress.XtraPrinting;
 using QUADETOR;
 

@@ -4,7 +4,7 @@ using System.Drawing;
 
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
-using static PrumerneHodnoty;
+using static ENVIS.Facade.PrumerneHodnoty;
 using QUADETOR.GUILib;
 
 using DevExpress.XtraReports.UI;
@@ -12,7 +12,7 @@ using DevExpress.Utils;
 using DevExpress.XtraPrinting;
 using QUADETOR.GUILib.TT.Reports;
 using QUADETOR.Structures;
-using GL = Resources.GlobalTR;
+using GL = global::Resources.GlobalTR;
 
 namespace ENVIS.Facade
 {

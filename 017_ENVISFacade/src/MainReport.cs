@@ -8,7 +8,7 @@ using Types = QUADETOR.Types;
 using QUADETOR.GUILib;
 using QUADETOR.Structures.SMP;
 using ENVIS.Model;
-using ENVIS.Facade.Export;
+using static ENVIS.Facade.Export;
 using Resources;
 using DevExpress.XtraReports.UI;
 using System.Threading;
@@ -25,9 +25,8 @@ using log4net;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.Control;
 using DevExpress.XtraBars;
-using QUADETOR.GUILib.Controls;
-using QUADETOR.Types.Templates;
 using System.Xml.XPath;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 
 namespace ENVIS.Facade
 {

@@ -181,7 +181,7 @@ namespace ENVIS.Facade
                                         table = Report_UT.AddReport(MasterReport, false, false, ref y);
                                         panel = AddPanel(table, ref last1, ref y1);
                                         doneSomething = true;
-                                        labelOrg = Report_UT.CreateLabel(Resources.GlobalTR.ComplianceReport, DevExpress.XtraPrinting.TextAlignment.MiddleCenter, ref y1);
+                                        labelOrg = Report_UT.CreateLabel(global::Resources.GlobalTR.ComplianceReport, DevExpress.XtraPrinting.TextAlignment.MiddleCenter, ref y1);
                                         labelOrg.Bookmark = labelOrg.Text;
                                         labelOrg.BookmarkParent = null;
                                         panel.Controls.Add(labelOrg);
@@ -212,10 +212,10 @@ namespace ENVIS.Facade
                                         bool isSet4 = pqSetup.cType >= 0;
                                         //setup
                                         table2 = new Report_UT(isSet4 ? 5 : 4, 2, 190, true, 1.6f, Report_UT.HeaderColor);
-                                        table2.SetText(rowN++, Resources.GlobalTR.Quantity, Resources.GlobalTR.Value);
-                                        table2.SetText(rowN++, Resources.GlobalTR.Archive, QUADETOR.Structures.SMP.SmpArchiveBase.archiveNames[(PQsource == 0) ? 0 : 4]);
+                                        table2.SetText(rowN++, global::Resources.GlobalTR.Quantity, global::Resources.GlobalTR.Value);
+                                        table2.SetText(rowN++, global::Resources.GlobalTR.Archive, QUADETOR.Structures.SMP.SmpArchiveBase.archiveNames[(PQsource == 0) ? 0 : 4]);
                                         if (isSet4)
-                                            table2.SetText(rowN++, Resources.GlobalTR.ConnectionType, QUADETOR.GUILib.GridFunctions.GetCTyp(pqSetup.cType, "- - -"));
+                                            table2.SetText(rowN++, global::Resources.GlobalTR.ConnectionType, QUADETOR.GUILib.GridFunctions.GetCTyp(pqSetup.cType, "- - -"));
                                         float nom_u = values.pqSet.NomU;
                                         PrumerneHodnoty.EPQValues val_u = values.Ull ? ENVIS.Facade.PrumerneHodnoty.EPQValues.ULL : ENVIS.Facade.PrumerneHodnoty.EPQValues.U;
                                         // For line-to-line values the nominal voltage is
@@ -232,20 +232,20 @@ namespace ENVIS.Facade
                                         // For example, 22000 V could print as "22kV".
                                         string nomText = QUADETOR.Types.QUADETORConvert.GetPrefixUnit("V", nom_u, ref mult);
                                         nomText = (nom_u * mult).ToString("0.#") + nomText;
-                                        table2.SetText(rowN++, Resources.GlobalTR.NominalVoltage + (values.Ull ? " LL" : " LN"), nomText);
-                                        table2.SetText(rowN++, Resources.GlobalTR.NominalFrequency, pqSetup.NomF.ToString() + "Hz");
+                                        table2.SetText(rowN++, global::Resources.GlobalTR.NominalVoltage + (values.Ull ? " LL" : " LN"), nomText);
+                                        table2.SetText(rowN++, global::Resources.GlobalTR.NominalFrequency, pqSetup.NomF.ToString() + "Hz");
                                         table2.Table.LocationFloat = new DevExpress.Utils.PointFloat(460, y1);
                                         panel.Controls.Add(table2.Table);
 
                                         // duration, aggregation, frequency, unbalance
                                         table2 = new Report_UT(6, 3, 455, true, 1, Report_UT.HeaderColor);
-                                        table2.SetText(0, Resources.GlobalTR.Quantity, Resources.GlobalTR.Limits, Resources.GlobalTR.Values + " (" + Resources.GlobalTR.OutOfLimits + ")");
+                                        table2.SetText(0, global::Resources.GlobalTR.Quantity, global::Resources.GlobalTR.Limits, global::Resources.GlobalTR.Values + " (" + global::Resources.GlobalTR.OutOfLimits + ")");
                                         TimeSpan measured = end - start;
                                         TimeSpan expected = last - first;
                                         // Rounds to the nearest whole second. For example, 3599.6
                                         // s becomes 3600 s.
                                         TimeSpan measuredRounded = new TimeSpan((long)(measured.TotalSeconds + 0.5) * TimeSpan.TicksPerSecond);
-                                        table2.SetText(1, Resources.GlobalTR.MeasureDuration, Interval.ToString(), measuredRounded.ToString());
+                                        table2.SetText(1, global::Resources.GlobalTR.MeasureDuration, Interval.ToString(), measuredRounded.ToString());
                                         // The duration is flagged when the measured time is off
                                         // from the interval length by more than about 5%. For
                                         // example, an expected 7 days is flagged below about 6.67
@@ -254,22 +254,22 @@ namespace ENVIS.Facade
                                             table2.Table.Rows[1].Cells[2].BackColor = errColor;
                                         if (values.PQinterval.TotalMinutes == 0)
                                         {
-                                            table2.SetText(2, Resources.GlobalTR.AggregationInterval, Resources.GlobalTR.Min, Resources.GlobalTR.NoAggregation);
+                                            table2.SetText(2, global::Resources.GlobalTR.AggregationInterval, global::Resources.GlobalTR.Min, global::Resources.GlobalTR.NoAggregation);
                                             table2.Table.Rows[2].Cells[2].BackColor = errColor;
                                         }
                                         else
-                                            table2.SetText(2, Resources.GlobalTR.AggregationInterval, Resources.GlobalTR.Min, values.PQinterval.TotalMinutes.ToString());
+                                            table2.SetText(2, global::Resources.GlobalTR.AggregationInterval, global::Resources.GlobalTR.Min, values.PQinterval.TotalMinutes.ToString());
                                         // Band limits are stored in hundredths of a percent of
                                         // nominal, with 10000 meaning 100%. A high band of 10100
                                         // prints as +1%, and a low band of 9900 prints as -1%.
-                                        table2.SetText(3, Resources.GlobalTR.Frequency + " 99.5%",
+                                        table2.SetText(3, global::Resources.GlobalTR.Frequency + " 99.5%",
                                             string.Format("{0}Hz +{1:0.##}% -{2:0.##}%", pqSetup.NomF, (pqSetup.f_mostHighBand - 10000) / 100f, (10000 - pqSetup.f_mostLowBand) / 100f),
                                             float.IsNaN(values.PQ[0].Err95) ? "- - -" : string.Format("{0:0.##}%", values.PQ[0].Err95));
                                         // The share of values out of limits is flagged above 0.5%
                                         // for the 99.5% row, and above zero for the 100% row.
                                         if (values.PQ[0].Err95 > 0.5)
                                             table2.Table.Rows[3].Cells[2].BackColor = errColor;
-                                        table2.SetText(4, Resources.GlobalTR.Frequency + " 100%",
+                                        table2.SetText(4, global::Resources.GlobalTR.Frequency + " 100%",
                                             string.Format("{0}Hz +{1:0.##}% -{2:0.##}%", pqSetup.NomF, (pqSetup.f_allHighBand - 10000) / 100f, (10000 - pqSetup.f_allLowBand) / 100f),
                                             float.IsNaN(values.PQ[0].Err100) ? "- - -" : string.Format("{0:0.##}%", values.PQ[0].Err100));
                                         if (values.PQ[0].Err100 > 0f)
@@ -277,9 +277,9 @@ namespace ENVIS.Facade
                                         // Unbalance uses PQ index 4. Its share out of limits is
                                         // flagged above 5%.
                                         if (float.IsNaN(values.PQ[4].Err95))
-                                            table2.SetText(5, Resources.GlobalTR.Unbalance + " 95%", string.Format("{0:0.##}%", pqSetup.UNB_U_mostLimit / 100f), "- - -", "- - -", "- - -");
+                                            table2.SetText(5, global::Resources.GlobalTR.Unbalance + " 95%", string.Format("{0:0.##}%", pqSetup.UNB_U_mostLimit / 100f), "- - -", "- - -", "- - -");
                                         else
-                                            table2.SetText(5, Resources.GlobalTR.Unbalance + " 95%", string.Format("{0:0.##}%", pqSetup.UNB_U_mostLimit / 100f), Perc95ToStrMinV(values.PQ[4], "0.##"));
+                                            table2.SetText(5, global::Resources.GlobalTR.Unbalance + " 95%", string.Format("{0:0.##}%", pqSetup.UNB_U_mostLimit / 100f), Perc95ToStrMinV(values.PQ[4], "0.##"));
                                         if (values.PQ[4].Err95 > 5f)
                                             table2.Table.Rows[5].Cells[2].BackColor = errColor;
                                         table2.used = true;
@@ -293,24 +293,24 @@ namespace ENVIS.Facade
                                             rows += 24;
                                         table2 = new Report_UT(rows, 5, 650, true, 0.77f, Report_UT.HeaderColor);
                                         table2.SetColumnWeight(1, 1.09f);
-                                        table2.SetText(0, Resources.GlobalTR.Quantity, Resources.GlobalTR.Limits, "L1", "L2", "L3");
+                                        table2.SetText(0, global::Resources.GlobalTR.Quantity, global::Resources.GlobalTR.Limits, "L1", "L2", "L3");
                                         // Index val_u switches between the line-to-line and
                                         // line-to-neutral voltage sets, to match the nominal
                                         // voltage printed.
                                         if (float.IsNaN(values.PQ[(int)val_u].Err95))
-                                            table2.SetText(1, Resources.GlobalTR.Voltage + " 95%", string.Format(nomText + " +{0:0.##}% -{1:0.##}%", (pqSetup.U_mostHighBand - 10000) / 100f, (10000 - pqSetup.U_mostLowBand) / 100f), "- - -", "- - -", "- - -");
+                                            table2.SetText(1, global::Resources.GlobalTR.Voltage + " 95%", string.Format(nomText + " +{0:0.##}% -{1:0.##}%", (pqSetup.U_mostHighBand - 10000) / 100f, (10000 - pqSetup.U_mostLowBand) / 100f), "- - -", "- - -", "- - -");
                                         else
-                                            SetRow95U(values, table2, 1, Resources.GlobalTR.Voltage + " 95%", string.Format(nomText + "+{0:0.##}%-{1:0.##}%", (pqSetup.U_mostHighBand - 10000) / 100f, (10000 - pqSetup.U_mostLowBand) / 100f), val_u, "0.#");
+                                            SetRow95U(values, table2, 1, global::Resources.GlobalTR.Voltage + " 95%", string.Format(nomText + "+{0:0.##}%-{1:0.##}%", (pqSetup.U_mostHighBand - 10000) / 100f, (10000 - pqSetup.U_mostLowBand) / 100f), val_u, "0.#");
                                         if (float.IsNaN(values.PQ[(int)val_u].Err100))
-                                            table2.SetText(2, Resources.GlobalTR.Voltage + " 100%", string.Format(nomText + " +{0:0.##}% -{1:0.##}%", (pqSetup.U_allHighBand - 10000) / 100f, (10000 - pqSetup.U_allLowBand) / 100f), "- - -", "- - -", "- - -");
+                                            table2.SetText(2, global::Resources.GlobalTR.Voltage + " 100%", string.Format(nomText + " +{0:0.##}% -{1:0.##}%", (pqSetup.U_allHighBand - 10000) / 100f, (10000 - pqSetup.U_allLowBand) / 100f), "- - -", "- - -", "- - -");
                                         else
-                                            SetRow100U(values, table2, 2, Resources.GlobalTR.Voltage + " 100%", string.Format(nomText + "+{0:0.##}%-{1:0.##}%", (pqSetup.U_allHighBand - 10000) / 100f, (10000 - pqSetup.U_allLowBand) / 100f), val_u, "0.#");
+                                            SetRow100U(values, table2, 2, global::Resources.GlobalTR.Voltage + " 100%", string.Format(nomText + "+{0:0.##}%-{1:0.##}%", (pqSetup.U_allHighBand - 10000) / 100f, (10000 - pqSetup.U_allLowBand) / 100f), val_u, "0.#");
                                         // Flicker uses PQ indices 10..12 (L1..L3). The row is
                                         // hidden when L1 has no value.
                                         if (float.IsNaN(values.PQ[10].Err95))
                                             table2.Table.Rows[3].Visible = false;
                                         else
-                                            table2.SetText(3, Resources.GlobalTR.Flicker + " Plt 95%", string.Format("{0:0.##}", pqSetup.Plt_mostLimit / 100f), Perc95ToStrMinV(values.PQ[10], "0.00"), Perc95ToStrMinV(values.PQ[11], "0.00"), Perc95ToStrMinV(values.PQ[12], "0.00"));
+                                            table2.SetText(3, global::Resources.GlobalTR.Flicker + " Plt 95%", string.Format("{0:0.##}", pqSetup.Plt_mostLimit / 100f), Perc95ToStrMinV(values.PQ[10], "0.00"), Perc95ToStrMinV(values.PQ[11], "0.00"), Perc95ToStrMinV(values.PQ[12], "0.00"));
                                         if (values.PQ[10].Err95 > 5f)
                                             table2.Table.Rows[3].Cells[2].BackColor = errColor;
                                         if (values.PQ[11].Err95 > 5f)
@@ -323,7 +323,7 @@ namespace ENVIS.Facade
                                         {
                                             XRTableCell cell = table2.Table.Rows[3].Cells[1];
                                             cell.BackColor = warnColor;
-                                            cell.Text = cell.Text + " (" + Resources.GlobalTR.CustomSetting + ")";
+                                            cell.Text = cell.Text + " (" + global::Resources.GlobalTR.CustomSetting + ")";
                                         }
                                         // THD for L1..L3 is indices 7..9, reached through the THD
                                         // enum in SetRow95.
@@ -360,7 +360,7 @@ namespace ENVIS.Facade
                                             List<XRTableRow> toRemove = new List<XRTableRow>();
                                             for (int h = 2; h <= 25; h++)
                                             {
-                                                string harmName = string.Format(Resources.GlobalTR.Num0Harm, h) + " 95%";
+                                                string harmName = string.Format(global::Resources.GlobalTR.Num0Harm, h) + " 95%";
                                                 string harmLimit = string.Format("{0:0.##}%", pqSetup.harm_Limit[h - 1] / 100f);
                                                 // A harmonic with no value on any phase is recorded
                                                 // in harms and removed from the table. Its text is
@@ -460,7 +460,7 @@ namespace ENVIS.Facade
                                                 missing += "THD, ";
                                             if ((nonw & 64) != 0)
                                             {
-                                                missing = missing + Resources.GlobalTR.Harmonics + " (";
+                                                missing = missing + global::Resources.GlobalTR.Harmonics + " (";
                                                 // Lists harmonic orders from harms. Only bits 2..25
                                                 // can be set.
                                                 for (int i = 0; i < 26; i++)
@@ -475,7 +475,7 @@ namespace ENVIS.Facade
                                             // Drops the final ", " separator.
                                             if (missing.Length > 1)
                                                 missing = missing.Substring(0, missing.Length - 2);
-                                            table2.SetText(0, Resources.GlobalTR.TheAnalysedRecordDoesNotContainValuesForTheFollowingRequiredQuantities + ": " + missing);
+                                            table2.SetText(0, global::Resources.GlobalTR.TheAnalysedRecordDoesNotContainValuesForTheFollowingRequiredQuantities + ": " + missing);
                                         }
                                         // Each device block ends with a new panel, so the next
                                         // block starts fresh.
@@ -491,7 +491,7 @@ namespace ENVIS.Facade
                                 table = Report_UT.AddReport(MasterReport, false, false, ref y);
                                 panel = AddPanel(table, ref last1, ref y1);
                                 doneSomething = true;
-                                labelOrg = Report_UT.CreateLabel(Resources.GlobalTR.ComplianceReport, DevExpress.XtraPrinting.TextAlignment.MiddleCenter, ref y1);
+                                labelOrg = Report_UT.CreateLabel(global::Resources.GlobalTR.ComplianceReport, DevExpress.XtraPrinting.TextAlignment.MiddleCenter, ref y1);
                                 labelOrg.Bookmark = labelOrg.Text;
                                 labelOrg.BookmarkParent = null;
                                 panel.Controls.Add(labelOrg);
@@ -528,7 +528,7 @@ namespace ENVIS.Facade
                                         AddDISDIPTable(empty, panel, ref y1);
                                     }
                                     else
-                                        panel.Controls.Add(Report_UT.CreateLabel(Resources.GlobalTR.VoltageEvents + ": " + Resources.GlobalTR.NoEventsHaveBeenFound, DevExpress.XtraPrinting.TextAlignment.MiddleCenter, ref y1));
+                                        panel.Controls.Add(Report_UT.CreateLabel(global::Resources.GlobalTR.VoltageEvents + ": " + global::Resources.GlobalTR.NoEventsHaveBeenFound, DevExpress.XtraPrinting.TextAlignment.MiddleCenter, ref y1));
                                 else
                                     AddDISDIPTable(data.table, panel, ref y1);
                             }
@@ -549,13 +549,13 @@ namespace ENVIS.Facade
                 }
                 if (!doneSomething)
                 {
-                    errsMsgs.Add(Resources.GlobalTR.ComplianceReport + "\r\n" + Resources.GlobalTR.ThereIsNoRequiredDataToCreateReport);
+                    errsMsgs.Add(global::Resources.GlobalTR.ComplianceReport + "\r\n" + global::Resources.GlobalTR.ThereIsNoRequiredDataToCreateReport);
                 }
             }
             catch (Exception e)
             {
                 log.Error(e);
-                errsMsgs.Add(Resources.GlobalTR.ComplianceReport + "\r\n" + Resources.GlobalTR.AnErrorOccurred);
+                errsMsgs.Add(global::Resources.GlobalTR.ComplianceReport + "\r\n" + global::Resources.GlobalTR.AnErrorOccurred);
             }
         }
 
@@ -568,8 +568,8 @@ namespace ENVIS.Facade
             if (PercentileSet == null || PercentileSet.Length < 6)
                 return;
             Report_UT table = new Report_UT(8, 2, 650, true, .302f, Report_UT.HeaderColor);
-            table.SetText(0, Resources.GlobalTR.Quantity, Resources.GlobalTR.Description);
-            table.SetText(1, Resources.GlobalTR.Frequency, "% " + Resources.GlobalTR.Values + " (" + Resources.GlobalTR.OutOfLimits + ")");
+            table.SetText(0, global::Resources.GlobalTR.Quantity, global::Resources.GlobalTR.Description);
+            table.SetText(1, global::Resources.GlobalTR.Frequency, "% " + global::Resources.GlobalTR.Values + " (" + global::Resources.GlobalTR.OutOfLimits + ")");
             for (int i = 0; i < 6; i++)
                 table.SetText(i + 2, PercentileSet[i].NameTranslated, GetPQDesc(PercentileSet[i]));
             table.Table.LocationFloat = new DevExpress.Utils.PointFloat(0, yy);

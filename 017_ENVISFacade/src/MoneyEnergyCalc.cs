@@ -4,6 +4,8 @@ using ENVIS.Model;
 using QUADETOR.Structures;
 using System.Collections;
 using QUADETOR.Types;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 
 namespace ENVIS.Facade
 {

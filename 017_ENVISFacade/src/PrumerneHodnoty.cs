@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ENVIS.Model;
 using System.Reflection;
+using QUADETOR;
 using QUADETOR.Structures;
 using QUADETOR.Lib;
 using ENVIS.Business;
@@ -13,6 +14,8 @@ using DevExpress.Xpo;
 using ENVIS.DAL;
 using QUADETOR.Types;
 using Resources;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 
 namespace ENVIS.Facade
 {

@@ -8,6 +8,7 @@ using QUADETOR.Types;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ZedGraph;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 
 namespace ENVIS.Facade
 {

@@ -30,7 +30,7 @@ namespace ENVIS.Facade
 
         public XlsCsvDataOutput(string FileName, bool zip, EFileType fileType, ExportConfig config)
         {
-            if (fileType == EFileType.Cea)
+            if (fileType == EFileType.CEA)
             {
                 throw new NotSupportedException("FileType Cea is not supported!");
             }

@@ -15,7 +15,7 @@ namespace ENVIS.Model
         {
             if (s == 0)
             {
-                return Resources.GlobalTR.NoAggregation;
+                return global::Resources.GlobalTR.NoAggregation;
             }
             else
             {

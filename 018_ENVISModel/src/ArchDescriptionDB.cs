@@ -196,7 +196,7 @@ namespace ENVIS.Model
 
 			if ( devType.isDeviceType( new EDeviceType[] { EDeviceType.SMP, EDeviceType.SMP130 } ) )
 			{
-				switch ( archNum )
+				switch ( (ushort)archNum )
 				{
 					case (ushort)SmpArchiveTypes.Main: return typeof( SmpArchiveMainDB );
 					case (ushort)SmpArchiveTypes.Log:
@@ -582,7 +582,7 @@ namespace ENVIS.Model
 		/// </summary>
 		public bool isContinuous()
 		{
-			switch ( this.ArchNum )
+			switch ( (ushort)this.ArchNum )
 			{
 				case (ushort)SmpArchiveTypes.Main:
 					return true;

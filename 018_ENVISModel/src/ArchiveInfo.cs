@@ -7,7 +7,7 @@ namespace ENVIS.Model
     /// Describes one archive by its record count, its date range and an optional name. Tag holds
     /// any caller object.
     /// </summary>
-    public class ArchiveInfo
+    public partial class ArchiveInfo
     {
         public object Tag;
         public String Name;

@@ -15,8 +15,8 @@ namespace ENVIS.Model
         static public List<BetaRow> BetaFncs = new List<BetaRow>()
         {
             new BetaRow("Dashboard3","Dashboard app"),
-            new BetaRow("Users&Groups", Resources.GlobalTR.AddsUserFoldersAndRolesWithCustomizableFunctionsToSQLBackedProjects),
-            new BetaRow("Schematic View", Resources.GlobalTR.VisualizeTopologyOfTheMeasuredSystem),
+            new BetaRow("Users&Groups", global::Resources.GlobalTR.AddsUserFoldersAndRolesWithCustomizableFunctionsToSQLBackedProjects),
+            new BetaRow("Schematic View", global::Resources.GlobalTR.VisualizeTopologyOfTheMeasuredSystem),
         };
         /// <summary>
         /// Fixed instances compared by reference; only these three exist because the constructor is
@@ -31,9 +31,9 @@ namespace ENVIS.Model
             {
                 return Text;
             }
-            static public readonly State Disabled = new State(0, Resources.GlobalTR.Disabled);
-            static public readonly State Enabled = new State(1, Resources.GlobalTR.Enabled);
-            static public readonly State CurrentRun = new State(2, Resources.GlobalTR.CurrentRun);
+            static public readonly State Disabled = new State(0, global::Resources.GlobalTR.Disabled);
+            static public readonly State Enabled = new State(1, global::Resources.GlobalTR.Enabled);
+            static public readonly State CurrentRun = new State(2, global::Resources.GlobalTR.CurrentRun);
         }
         public virtual State Use { get; set; }
         public virtual string Name { get; set; }
@@ -43,7 +43,7 @@ namespace ENVIS.Model
             {
                 // Only this key gets a translated name; the others show the key itself.
                 if (Name == "Users&Groups")
-                    return Resources.GlobalTR.UsersFolders;
+                    return global::Resources.GlobalTR.UsersFolders;
                 return Name;
             }
         }

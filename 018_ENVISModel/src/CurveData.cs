@@ -121,6 +121,13 @@ namespace ENVIS.Model
 
         public byte GraphType;
 
+        /// <summary>Values of GraphType.</summary>
+        public static class GR_TYPE
+        {
+            public const byte Normal = 0;
+            public const byte CBEMA = 1;
+        }
+
         /// <summary>
         /// pro Jaltaro mraky
         /// </summary>

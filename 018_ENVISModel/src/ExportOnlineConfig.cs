@@ -172,10 +172,10 @@ namespace ENVIS.Model
             {
                 switch (arch)
                 {
-                    case 255: return Resources.GlobalTR.All;
-                    case 254: return Resources.GlobalTR.MainData;
-                    case 253: return Resources.GlobalTR.ElectricityMeter;
-                    case 252: return Resources.GlobalTR.Avg;
+                    case 255: return global::Resources.GlobalTR.All;
+                    case 254: return global::Resources.GlobalTR.MainData;
+                    case 253: return global::Resources.GlobalTR.ElectricityMeter;
+                    case 252: return global::Resources.GlobalTR.Avg;
                     default: return ArchDescriptionDB.GetName(arch);
                 }
             }
@@ -206,23 +206,23 @@ namespace ENVIS.Model
                 List<string> details = new List<string>();
                 if (Main)
                 {
-                    details.Add(Resources.GlobalTR.MainData);
+                    details.Add(global::Resources.GlobalTR.MainData);
                 }
                 if (Harmonics)
                 {
-                    details.Add(Resources.GlobalTR.Harmonics);
+                    details.Add(global::Resources.GlobalTR.Harmonics);
                 }
                 if (MM)
                 {
-                    details.Add(Resources.GlobalTR.ModbusMaster);
+                    details.Add(global::Resources.GlobalTR.ModbusMaster);
                 }
                 if (Min)
                 {
-                    details.Add(Resources.GlobalTR.Min);
+                    details.Add(global::Resources.GlobalTR.Min);
                 }
                 if (Max)
                 {
-                    details.Add(Resources.GlobalTR.Max);
+                    details.Add(global::Resources.GlobalTR.Max);
                 }
                 return string.Join(", ", details);
             }
@@ -230,11 +230,11 @@ namespace ENVIS.Model
             // language and a label contained in another also matches.
             set
             {
-                Main = value.Contains(Resources.GlobalTR.MainData);
-                Harmonics = value.Contains(Resources.GlobalTR.Harmonics);
-                MM = value.Contains(Resources.GlobalTR.ModbusMaster);
-                Min = value.Contains(Resources.GlobalTR.Min);
-                Max = value.Contains(Resources.GlobalTR.Max);
+                Main = value.Contains(global::Resources.GlobalTR.MainData);
+                Harmonics = value.Contains(global::Resources.GlobalTR.Harmonics);
+                MM = value.Contains(global::Resources.GlobalTR.ModbusMaster);
+                Min = value.Contains(global::Resources.GlobalTR.Min);
+                Max = value.Contains(global::Resources.GlobalTR.Max);
             }
         }
         public DateTime From;
@@ -620,9 +620,9 @@ namespace ENVIS.Model
             {
                 switch (Value)
                 {
-                    case RepeatUpdateE.None: return Resources.GlobalTR.None;
-                    case RepeatUpdateE.Repeatedly: return Resources.GlobalTR.Repeat;
-                    case RepeatUpdateE.Once: return Resources.GlobalTR.Once;
+                    case RepeatUpdateE.None: return global::Resources.GlobalTR.None;
+                    case RepeatUpdateE.Repeatedly: return global::Resources.GlobalTR.Repeat;
+                    case RepeatUpdateE.Once: return global::Resources.GlobalTR.Once;
                     default: return Value.ToString();
                 }
             }

@@ -1,7 +1,7 @@
 namespace ENVIS.Model {
     using System.Text;
     using DevExpress.Xpo;
-    using QUADETOR.Structures.KWZ.UniversalElmeterData;
+    using static QUADETOR.Structures.KWZ.UniversalElmeterData;
     using System.Xml.Serialization;
 
     public class InstrumentProfile : XPLiteObject {

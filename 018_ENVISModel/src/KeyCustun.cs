@@ -68,5 +68,7 @@ namespace ENVIS.Model
         BAD_BA_Time2 = 0xE,
         BAD_BA_Len = 0xF,
         BAD_BA_SUM = 0x10,
+        ArchiveRecordMissing = 0x11,
+        notdefined = 0xFF,
     }
 }

@@ -36,7 +36,7 @@ namespace ENVIS.Model
             Plugin = typeof(PluginCollection.NULLPLUGIN);
             FileLocation = file;
             SetFileVersion();
-            Description = Resources.GlobalTR.OldVersionReinstallThePluginWithNewSupportedRevision;
+            Description = global::Resources.GlobalTR.OldVersionReinstallThePluginWithNewSupportedRevision;
         }
 
         public PluginInfo(Type typ)
@@ -614,7 +614,7 @@ namespace ENVIS.Model
                                 {
                                     pInf = new PluginInfo(tp);
                                     if (tpBase == typeof(SkinBase))
-                                        pInf.Description = Resources.GlobalTR.SpecialGraphicalUserInterfaceExtensionsSkins;
+                                        pInf.Description = global::Resources.GlobalTR.SpecialGraphicalUserInterfaceExtensionsSkins;
                                     inter.Add(pInf);
                                     Log.Info(string.Format("Plugin \"{0}\"({1}) was added.\r\n\t Location:{2} Enabled:{3}",
                                         pInf.Name,pInf.ToString(),Plugin,pInf.Enabled));

@@ -111,7 +111,7 @@ namespace ENVIS.Model
                 log.Error("Unexpected", ex);
             }
         }
-        public void AddRecentDB(string Server, string Database, string userName, string eUser, SmpMeasNameDB record)
+        public void AddRecentDB(string Server, string Database, string userName, string eUser, SmpMeasNameDB record = null)
         {
             try
             {
@@ -157,7 +157,7 @@ namespace ENVIS.Model
             if (File == null) return;
             Remove("F" + File);
         }
-        public void RemoveDB(string server, string database, string userName, string eUser, SmpMeasNameDB record)
+        public void RemoveDB(string server, string database, string userName = null, string eUser = null, SmpMeasNameDB record = null)
         {
             try
             {

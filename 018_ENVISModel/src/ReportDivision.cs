@@ -19,7 +19,7 @@ namespace ENVIS.Model
             ReportIntervalEnum val = interval.Value;
             // Only these interval kinds are cut on UTC boundaries; every other kind is cut on
             // local-time boundaries.
-            byUTC = val==ReportIntervalEnum.mesDay || val == ReportIntervalEnum.mes || val == ReportIntervalEnum.weekReport || val == ReportIntervalEnum.month;
+            byUTC = val==ReportIntervalEnum.Day || val == ReportIntervalEnum.Month || val == ReportIntervalEnum.Week || val == ReportIntervalEnum.Month;
         }
 
         public bool IsNext(DateTime time, DateTime prevTime, uint period)

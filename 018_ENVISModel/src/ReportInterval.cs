@@ -26,7 +26,17 @@ namespace ENVIS.Model
 		Minute15,
 		Hour2,
 		Hour4, 
-		Hour8
+		Hour8,
+		Month2,
+		Month6,
+		Year2,
+		Year5,
+		Year10,
+		Year25,
+		Minute5,
+		Minute30,
+		EXPORTED,
+		CONFIGHT
 	}
 	public class ReportInterval
 	{

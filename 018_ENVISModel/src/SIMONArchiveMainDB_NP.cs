@@ -16,7 +16,7 @@ using QUADETOR.Securety;
     [NonPersistent]
     public class SIMONArchiveMainDB_NP : SIMONArchiveMainDB
     {
-        public SIMONArchiveMainDB_NP(ByteArray data, SmpConfigsDB configs, Session session, SmpMeasNameDB measName, QuadetorModels.ClassInfos clasInfo, bool[] isSet)
+        public SIMONArchiveMainDB_NP(ByteArray data, SmpConfigsDB configs, Session session, SmpMeasNameDB measName, ClassInfos clasInfo, bool[] isSet)
             : base(data, configs, session, measName, clasInfo, false, isSet, true)
         {
         }

@@ -1,6 +1,4 @@
 using System;
-using PCUG=QUADETOR.PortClasses.Units;
-using PCC=QUADETOR.PortClasses.Common;
 using System.IO.Ports;
 using DevExpress.Xpo;
 using QUADETOR.Structures;

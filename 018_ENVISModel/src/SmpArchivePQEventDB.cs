@@ -5,7 +5,7 @@ using QUADETOR.Types;
 using QUADETOR.Lib;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Structures;
-using ENVIS.Resources;
+using Resources;
 using System.Collections.Generic;
 using QUADETOR.Structures.SMP_XML.Archive;
 

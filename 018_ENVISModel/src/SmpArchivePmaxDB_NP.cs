@@ -3,7 +3,7 @@ namespace ENVIS.Model {
     using DevExpress.Xpo;
     using QUADETOR.Structures.SMP;
     using QUADETOR.Types;
-    using QUADETOR.Structures.KWZ.UniversalElmeterData;
+    using static QUADETOR.Structures.KWZ.UniversalElmeterData;
 
     /// <summary>
     /// Same as SmpArchivePmaxDB, but marked NonPersistent so instances are built from byte data and

@@ -207,13 +207,13 @@ namespace ENVIS.Model
                     case 1:
                     case 2:
                     case 3:
-                        return (ph + 1) + "." + Resources.GlobalTR.Phase;
+                        return (ph + 1) + "." + global::Resources.GlobalTR.Phase;
                     case 14:
-                        return Resources.GlobalTR.RCS;
+                        return global::Resources.GlobalTR.RCS;
                     case 15:
-                        return Resources.GlobalTR.User;
+                        return global::Resources.GlobalTR.User;
                     default:
-                        return Resources.GlobalTR.NA;
+                        return global::Resources.GlobalTR.NA;
                 }
             }
         }

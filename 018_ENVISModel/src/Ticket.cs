@@ -195,7 +195,7 @@ namespace ENVIS.Model
             }
             string record = null;
             if (Graph != null)
-                record = Resources.GlobalTR.Graph + ", ";
+                record = global::Resources.GlobalTR.Graph + ", ";
             if ((object)Record != null)
                 record = record + Record.ToString() + ", " + ArchDescriptionDB.GetName(Archive) + ", ";
             return record + time + C + Status.GetString();
@@ -203,14 +203,14 @@ namespace ENVIS.Model
 
         public override string ToString()
         {
-            return "\r\n\r\n" + Resources.GlobalTR.Author + ": " + User + " " + Time.ToLocalTime().ToString(TimeFormat) + "\r\n\r\n" + Message;
+            return "\r\n\r\n" + global::Resources.GlobalTR.Author + ": " + User + " " + Time.ToLocalTime().ToString(TimeFormat) + "\r\n\r\n" + Message;
         }
 
         public void AppendLine(StringBuilder sb, bool simpleText)
         {
             sb.AppendLine(Title);
             sb.AppendLine(GetAdvText(simpleText));
-            sb.Append(Resources.GlobalTR.Author).Append(": ").Append(User).Append(" ").AppendLine(Time.ToLocalTime().ToString(TimeFormat));
+            sb.Append(global::Resources.GlobalTR.Author).Append(": ").Append(User).Append(" ").AppendLine(Time.ToLocalTime().ToString(TimeFormat));
             sb.AppendLine(Message);
             sb.AppendLine("──────────────────────────────────────────────");
         }
@@ -253,17 +253,17 @@ namespace ENVIS.Model
 
         public override string ToString()
         {
-            return Resources.GlobalTR.Author + ": " + User + " " + Time.ToLocalTime().ToString(Ticket.TimeFormat) + "\r\n"
-                + Message + (Status == TicketStatus.All ? "" : "\r\n" + string.Format(Resources.GlobalTR.StateChangeTo0, Status.GetString()));
+            return global::Resources.GlobalTR.Author + ": " + User + " " + Time.ToLocalTime().ToString(Ticket.TimeFormat) + "\r\n"
+                + Message + (Status == TicketStatus.All ? "" : "\r\n" + string.Format(global::Resources.GlobalTR.StateChangeTo0, Status.GetString()));
         }
 
         public void AppendLine(StringBuilder sb, bool simpleText)
         {
-            sb.Append("  ").Append(Resources.GlobalTR.Author).Append(": ").Append(User).Append(" ").AppendLine(Time.ToLocalTime().ToString(Ticket.TimeFormat));
+            sb.Append("  ").Append(global::Resources.GlobalTR.Author).Append(": ").Append(User).Append(" ").AppendLine(Time.ToLocalTime().ToString(Ticket.TimeFormat));
             sb.Append("  ").AppendLine(Message);
             // A status line is written only when the comment changed the state.
             if (Status != TicketStatus.All)
-                sb.AppendFormat(Resources.GlobalTR.StateChangeTo0, Status.GetString()).AppendLine();
+                sb.AppendFormat(global::Resources.GlobalTR.StateChangeTo0, Status.GetString()).AppendLine();
             sb.AppendLine("  ────────────────────────────────────────────");
         }
     }
@@ -278,15 +278,15 @@ namespace ENVIS.Model
             switch (s)
             {
                 case TicketStatus.New:
-                    return Resources.GlobalTR.New;
+                    return global::Resources.GlobalTR.New;
                 case TicketStatus.Active:
-                    return Resources.GlobalTR.Active;
+                    return global::Resources.GlobalTR.Active;
                 case TicketStatus.Fixed:
-                    return Resources.GlobalTR.Fixed;
+                    return global::Resources.GlobalTR.Fixed;
                 case TicketStatus.Closed:
-                    return Resources.GlobalTR.Closed;
+                    return global::Resources.GlobalTR.Closed;
                 case TicketStatus.All:
-                    return Resources.GlobalTR.All;
+                    return global::Resources.GlobalTR.All;
                 default:
                     return null;
             }

@@ -9,8 +9,6 @@ using DA_Classes;
 using QUADETOR.Types;
 using QUADETOR.Structures;
 using System.Data.SqlTypes;
-using ENVIS.Export;
-using static QUADETOR.Structures.qSec.qBufReader;
 using QUADETOR.DataAccess;
 
 namespace ENVIS.Model

@@ -29,7 +29,7 @@ namespace ENVIS.Model
         private SmpMeasNameDB Record;
         DateTime curIntStart = DateTime.MinValue;
         DateTime curIntEnd = DateTime.MinValue;
-        QUADETOR.Structures.ReportInterval ri;
+        ReportInterval ri;
         private UniDataStore ds;
         private Session s;
         private object txContext;
@@ -50,9 +50,9 @@ namespace ENVIS.Model
             time = time.AddMilliseconds(-1);
             switch (ri.Value)
             {
-                case ReportIntervalEnum.OneMinute:
-                case ReportIntervalEnum.HalfHour:
-                case ReportIntervalEnum.OneHour:
+                case ReportIntervalEnum.Minute:
+                case ReportIntervalEnum.Minute30:
+                case ReportIntervalEnum.Hour:
                     // Intervals shorter than a day are aligned directly on the UTC time. Local
                     // offsets do not move their edges.
                     start = ri.GetStartOfInterval(time);
@@ -166,7 +166,7 @@ namespace ENVIS.Model
 
         }
         protected static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(UniAppender));
-        public UniAppender(SmpMeasNameDB Record, UniArchiveDefinition uad, byte ArchID, uint period, UniDataStore ds, Session s, int RemoveBytes,bool directFS)
+        public UniAppender(SmpMeasNameDB Record, UniArchiveDefinition uad, byte ArchID, uint period, UniDataStore ds, Session s, int RemoveBytes = 0,bool directFS = true)
         {
            this.directFS = directFS;
 

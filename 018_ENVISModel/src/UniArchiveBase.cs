@@ -79,13 +79,13 @@ namespace ENVIS.Model
     /// </summary>
     public static string GetLog(ushort key)
     {
-      return SmpArchiveLogDB.eventTypeTable != null && SmpArchiveLogDB.eventTypeTable.ContainsKey(key) ? (string) SmpArchiveLogDB.eventTypeTable[key] : Resources.GlobalTR.UndefinedType + "(0x" + key.ToString("X4") + ")";
+      return SmpArchiveLogDB.eventTypeTable != null && SmpArchiveLogDB.eventTypeTable.ContainsKey(key) ? (string) SmpArchiveLogDB.eventTypeTable[key] : global::Resources.GlobalTR.UndefinedType + "(0x" + key.ToString("X4") + ")";
     }
 
     public static string GetVEType(byte val)
     {
       string vaType;
-      return SmpArchivePQEventDB.eventTypeTable != null && SmpArchivePQEventDB.eventTypeTable.TryGetValue(val, out vaType) ? vaType : Resources.GlobalTR.UndefinedType + "(0x" + val.ToString("X2") + ")";
+      return SmpArchivePQEventDB.eventTypeTable != null && SmpArchivePQEventDB.eventTypeTable.TryGetValue(val, out vaType) ? vaType : global::Resources.GlobalTR.UndefinedType + "(0x" + val.ToString("X2") + ")";
     }
 
     /// <summary>
@@ -521,7 +521,7 @@ namespace ENVIS.Model
     public static string GetFlow(ulong val)
     {
       bool hasOverflow = false;
-      string overflow = Resources.GlobalTR.Overflow + ":";
+      string overflow = global::Resources.GlobalTR.Overflow + ":";
       uint high = (uint) (val >> 32);
       if ((high & 1U) == 1U)
       {
@@ -585,7 +585,7 @@ namespace ENVIS.Model
       }
       uint low = (uint) (val & uint.MaxValue);
       bool hasUnderflow = false;
-      string underflow = Resources.GlobalTR.Underflow + ":";
+      string underflow = global::Resources.GlobalTR.Underflow + ":";
       if ((low & 1U) == 1U)
       {
         underflow += "U1,";
@@ -669,7 +669,7 @@ namespace ENVIS.Model
       int pos = flow.IndexOf(label);
       if (pos == -1)
       {
-        label = Resources.GlobalTR.Overflow + ":";
+        label = global::Resources.GlobalTR.Overflow + ":";
         pos = flow.IndexOf(label);
       }
       if (pos >= 0)
@@ -752,7 +752,7 @@ namespace ENVIS.Model
       pos = flow.IndexOf(label);
       if (pos == -1)
       {
-        label = Resources.GlobalTR.Underflow + ":";
+        label = global::Resources.GlobalTR.Underflow + ":";
         pos = flow.IndexOf(label);
       }
       if (pos >= 0)

@@ -262,7 +262,6 @@ END";
         }
 
         static bool secondTryUG = true;
-        public delegate SmpMeasNameDB SaveRecordD(SmpMeasNameDB record);
         public enum MacState
         {
 

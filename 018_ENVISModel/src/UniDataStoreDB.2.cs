@@ -308,7 +308,7 @@ namespace ENVIS.Model {
                 //if empty then trying measName virtual arch
                 if(objekt is SmpMeasNameDB) {
                     SmpMeasNameDB rec=objekt as SmpMeasNameDB;
-                    if (rec.identifyDB.PropsTypeDB == LogTypeDB.DB) {
+                    if (rec.identifyDB.PropsTypeDB == QUADETOR.Lib.EPropsType.Virtual) {
                         VirtualArchKey key = new VirtualArchKey();
                         key.ArchID = arch;
                         key.measName = rec;
@@ -451,7 +451,7 @@ namespace ENVIS.Model {
 
             if (objekt is SmpMeasNameDB) {
                 SmpMeasNameDB rec = objekt as SmpMeasNameDB;
-                if (rec.identifyDB.PropsTypeDB == LogTypeDB.DB) {
+                if (rec.identifyDB.PropsTypeDB == QUADETOR.Lib.EPropsType.Virtual) {
                     VirtualArchKey key = new VirtualArchKey();
                     key.ArchID = arch;
                     key.measName = rec;

@@ -22,7 +22,6 @@ namespace ENVIS.Model
   /// </summary>
   public partial class UniDataStoreDB : UniDataStore
   {
-    public Session s;
     /// <summary>
     /// Returns true when at least one DState of archive arch overlaps range. The key path chosen
     /// depends on the level of objekt: measurement, identify or object. For any other type crit

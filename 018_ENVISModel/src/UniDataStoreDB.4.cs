@@ -162,7 +162,7 @@ namespace ENVIS.Model
 								// Status 1 is a deactivated account and raises an exception, even
 								// though LastLogin has already been updated.
 								if (b == (Byte)1)
-									throw new Exception(Resources.GlobalTR.UserIsDeactiveted);
+									throw new Exception(global::Resources.GlobalTR.UserIsDeactiveted);
 							}
 							v = dr[0];
 							return v is Guid id ? id : Guid.Empty;

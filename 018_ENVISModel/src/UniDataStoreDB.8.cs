@@ -180,13 +180,13 @@ public partial class UniDataStoreDB : UniDataStore
 		// An unknown user, or a NULL Root, gives Guid.Empty.
 		return command.ExecuteScalar() is Guid g ? g : Guid.Empty;
 	}
-	public override void ChangeUserRoleForGroup(Guid gGroup, IEnumerable<(Guid userId, Guid roleId)> remove, IEnumerable<(Guid userId, Guid roleId)> add, Session session)
+	public override void ChangeUserRoleForGroup(Guid gGroup, IEnumerable<(Guid gUser, Guid gRole)> remove, IEnumerable<(Guid gUser, Guid gRole)> add, Session session)
 	{
 		CT(session, out SqlConnection c, out SqlTransaction t);
 		// Both lists use the same row shape (group, user, role); gm renders the role ID, and the
 		// MERGE matches a NULL role against a NULL role so plain memberships also match.
-		var removeText = remove != null ? string.Join(",", remove.Select(a => $"(@g,'{a.userId}',{gm(a.roleId)})")) : null;
-		var addText = add != null ? string.Join(",", add.Select(a => $"(@g,'{a.userId}',{gm(a.roleId)})")) : null;
+		var removeText = remove != null ? string.Join(",", remove.Select(a => $"(@g,'{a.gUser}',{gm(a.gRole)})")) : null;
+		var addText = add != null ? string.Join(",", add.Select(a => $"(@g,'{a.gUser}',{gm(a.gRole)})")) : null;
 		string query;
 		// Nothing to add or remove means no round trip at all.
 		if (string.IsNullOrEmpty(removeText))
@@ -322,7 +322,7 @@ END", c, t);
 		state = (MacState)d.GetInt32(0);
 		var m = d.GetInt64(1);
 		// Only states above NotSet return the MAC; others return -1.
-		return state > MacState.NotSet ? m : -1;
+		return state > MacState.DeviceNotExist ? m : -1;
 	}
 	/// <summary>
 	/// Reserves Count consecutive addresses after the highest range end handed out so far, starting

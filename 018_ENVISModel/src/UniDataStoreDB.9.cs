@@ -154,7 +154,7 @@ END ELSE SELECT @ux,@nt", cn, trn);
             isNewZakazka = false;
             CT(session, out var cn, out var trn);
             try {
-                if (range is ReportIntervalEnum rie && rie == ReportIntervalEnum.Manualni) range = null;
+                if (range is ReportIntervalEnum rie && rie == ReportIntervalEnum.Custom) range = null;
                 string where = null;
                 if (deviceName != null) where = deviceName == "[NULL]" ? "d.Name is null" : "d.Name like @n";
                 if (txt != null) {
@@ -169,9 +169,11 @@ END ELSE SELECT @ux,@nt", cn, trn);
                     if (where != null) where += " and ";
                     where += zakazkaName == "[NULL]" ? "z.CisloZakazky is null" : "z.CisloZakazky like @z";
                 }
-                gp(SN, "SN");
-                gp(Severity, "Severity");
-                gp(Priority, "Priority");
+                var wb = new bi { where = where };
+                gp(SN, "SN", ref wb);
+                gp(Severity, "Severity", ref wb);
+                gp(Priority, "Priority", ref wb);
+                where = wb.where;
                 string cj = null, bk = null;
                 if (file != null) {
                     cj = "JOIN @files f ON f.RowTime=r.Time ";
@@ -183,9 +185,9 @@ END ELSE SELECT @ux,@nt", cn, trn);
                 if (range is ReportIntervalEnum ri) {
                     xy = where == null ? "SELECT TOP 1 Time FROM dbo.ENVDevLog ORDER BY Time DESC" : "SELECT TOP 1 r.Time FROM dbo.ENVDevLog r JOIN dbo.ENVDevice d ON r.DeviceId=d.Id JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id " + bk + "WHERE " + where + " ORDER BY r.Time DESC";
                     xy = "DECLARE @t datetime2=(" + xy + ");";
-                    if (ri == ReportIntervalEnum.Den) xy += "DECLARE @f datetime2=DATEADD(DAY, -1, @t);";
-                    else if (ri == ReportIntervalEnum.Tyden) xy += "DECLARE @f datetime2=DATEADD(WEEK, -1, @t);";
-                    else if (ri == ReportIntervalEnum.Mesic) xy += "DECLARE @f datetime2=DATEADD(MONTH, -1, @t);";
+                    if (ri == ReportIntervalEnum.Day) xy += "DECLARE @f datetime2=DATEADD(DAY, -1, @t);";
+                    else if (ri == ReportIntervalEnum.Week) xy += "DECLARE @f datetime2=DATEADD(WEEK, -1, @t);";
+                    else if (ri == ReportIntervalEnum.Month) xy += "DECLARE @f datetime2=DATEADD(MONTH, -1, @t);";
                     else xy = null;
                 }
                 if (range is QUADETOR.Types.DateRange || range is ReportIntervalEnum) {
@@ -285,17 +287,17 @@ END ELSE SELECT @ux,@nt", cn, trn);
             c.Parameters.Add("@o", SqlDbType.Int).Value = lastOrg;
             int l = lastZakazka, k = lastOrg;
             using var r = c.ExecuteReader();
-            var T = new Dictionary<int, Organizace>();
+            var T = new Dictionary<int, ENVIS.Model.Organizace>();
             while (r.Read()) {
                 k = (int)r[0];
-                Organizace.Add(k, new Organizace(k, r[1] as string));
+                Organizace.Add(k, new ENVIS.Model.Organizace(k, r[1] as string));
             }
             if (r.NextResult()) {
                 while (r.Read()) {
-                    Organizace o;
+                    ENVIS.Model.Organizace o;
                     if (r[2] is int oi) {
                         if (!Organizace.TryGetValue(oi, out o) && !T.TryGetValue(oi, out o)) {
-                            o = new Organizace(oi, null);
+                            o = new ENVIS.Model.Organizace(oi, null);
                             T.Add(oi, o);
                         }
                     } else o = null;

@@ -140,8 +140,8 @@ namespace ENVIS.Model
                     var ai = new ArchiveInfo()
                     {
                         Name = archObj.measName,
-                        ID = new ArchiveID(a.group, a.recID),
-                        Filter = a.ToArchiveFilter(),
+                        ID = new ArchiveID(a.groupId, a.recID),
+                        Filter = a.Clone(),
                         RecObject = archObj,
                     };
                     gi.AddArch(ai);
@@ -336,8 +336,6 @@ namespace ENVIS.Model
                         {
                             if (role.Users == null)
                                 continue;
-                            var rl = new GroupRole() { Role = role.ID };
-                            aa.Roles.Add(rl);
                             foreach (var user in role.Users)
                             {
                                 // A role user is listed only if it exists in Users. Its clone is
@@ -345,7 +343,7 @@ namespace ENVIS.Model
                                 if (!CopyUser(user, usersI, out var uu))
                                     continue;
 
-                                rl.Users.Add(user);
+                                (aa.Roles ??= new List<RoleUser>()).Add(new RoleUser(role.ID, uu));
                             }
                         }
                     if (group.ConfigIDs != null)
@@ -376,13 +374,13 @@ namespace ENVIS.Model
                             {
                                 // An archflag of 255 lets the filter through whatever archive
                                 // indexes were requested.
-                                fts = fts.Where(ft => ft.archflag == 255 || archs.Contains(ft.archIdx));
+                                fts = fts.Where(ft => ft.arch == 255 || archs.Contains(ft.arch));
                                 if (range != null)
                                 {
                                     // Keeps a filter when its time span overlaps the requested
                                     // range, with both ends inclusive.
-                                    fts = fts.Where(ft => ft.archTime.MinTim <= range.Tim2 && ft.archTime.MaxTim >= range.Tim1 &&
-                                                ft.archTime.MaxTim >= range.Tim1);
+                                    fts = fts.Where(ft => ft.archTime.DateMin <= range.DateMax && ft.archTime.DateMax >= range.DateMin &&
+                                                ft.archTime.DateMax >= range.DateMin);
                                 }
                             }
                         }
@@ -398,8 +396,8 @@ namespace ENVIS.Model
                             var ai = new ArchiveInfo()
                             {
                                 Name = rec?.measName,
-                                ID = new ArchiveID(ft.group, ft.recID),
-                                Filter = ft.ToArchiveFilter(),
+                                ID = new ArchiveID(ft.groupId, ft.recID),
+                                Filter = ft.Clone(),
                                 RecObject = rec,
                             };
 
@@ -441,7 +439,7 @@ namespace ENVIS.Model
                         {
                             var b = read_group(a);
 
-                            aa.AddGroup(b);
+                            aa.AddSubGroup(b);
 
                             // read_group always stores the subgroup's ID before it returns, so a
                             // link is recorded for every subgroup read here.

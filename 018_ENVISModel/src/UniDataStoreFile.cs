@@ -118,7 +118,7 @@ namespace ENVIS.Model
                 SmpMeasNameDB rec = objekt as SmpMeasNameDB;
                 // A virtual archive holds no data of its own, so only its first used record and
                 // archive are checked. Any further used records are not looked at.
-                if (rec.identifyDB.PropsTypeDB == SmpIdentifyDB.Typ.TahVirtual)
+                if (rec.identifyDB.PropsTypeDB == EPropsType.Virtual)
                 {
                     VirtualArch varch = this.GetVirtualArchive(rec, arch, rec.Session);
                     return varch != null && varch.UsedRecs != null && varch.UsedRecs.Count > 0 &&

@@ -142,6 +142,13 @@ namespace ENVIS.Model
         }
 
         /// <summary>
+        /// Property named Group_SubGroup_UserName with no info bits.
+        /// </summary>
+        public UniPropDesc(Type Type, string UserName, string Unit, string Group, string SubGroup = null, float mul = 1f)
+            : this(Type, UserName, Unit, Group, SubGroup, mul, DataTypeEnum.Custom, 0, 0, 0)
+        { }
+
+        /// <summary>
         /// Required for XML deserialization. 
         /// </summary>
         public UniPropDesc(){}
@@ -851,7 +858,7 @@ namespace ENVIS.Model
         /// Returns the total size, the size of one element and the value type; for scalars the
         /// first two are equal. Example: a float[] with len 10 gives (40, 4, float).
         /// </summary>
-        public override (int lenBytes, int rangeSize, Type retType) GetLenFromType()
+        public override (int DBused, int DataOffset, Type type) GetLenFromType()
         {
             if (Type == typeof(long)) // signed 64 integer
                 return (8, 8, typeof(double));

@@ -898,6 +898,14 @@ namespace ENVIS.Model
                 list.Add(identT.Identify);
         }
 
+        /// <summary>
+        /// Every record of the tree.
+        /// </summary>
+        public SmpMeasNameDB[] GetRecord()
+        {
+            return GetRecord((SmpObjectDB)null);
+        }
+
         public SmpMeasNameDB[] GetRecord(SmpObjectDB objekt)
         {
             if (Objekts == null)

@@ -107,7 +107,7 @@ namespace QUADETOR.GUILib
                         g.InterpolationMode = InterpolationMode.HighQualityBicubic;
                         g.DrawIcon(SystemIcons.Warning, new Rectangle(8, 0, 24, 24));
                         xp.Image = b;
-                        xp.Tooltip = Resources.GlobalTR.ConfigurationInThisTabHasBeenModifiedButNotWrittenToTheInstrument;
+                        xp.Tooltip = global::Resources.GlobalTR.ConfigurationInThisTabHasBeenModifiedButNotWrittenToTheInstrument;
                         st.Stop();
                     }
                     else

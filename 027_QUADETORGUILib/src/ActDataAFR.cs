@@ -188,13 +188,13 @@ namespace QUADETOR.GUILib
         {
             get {
                 switch (Typ >> 5) {
-                    case 0: return Resources.GlobalTR.MicrocontrollerStart;
-                    case 1: return Resources.GlobalTR.NormalSystemVoltage;
-                    case 2: return Resources.GlobalTR.Activation;
-                    case 3: return Resources.GlobalTR.DCActivation;
-                    case 4: return Resources.GlobalTR.Overtemperature;
-                    case 5: return Resources.GlobalTR.LowSystemVoltage;
-                    case 7: if (Typ >= 254) return Resources.GlobalTR.TopOfRecord; else return Resources.GlobalTR.OffLowMikrocontrolerSupplyVoltage;
+                    case 0: return global::Resources.GlobalTR.MicrocontrollerStart;
+                    case 1: return global::Resources.GlobalTR.NormalSystemVoltage;
+                    case 2: return global::Resources.GlobalTR.Activation;
+                    case 3: return global::Resources.GlobalTR.DCActivation;
+                    case 4: return global::Resources.GlobalTR.Overtemperature;
+                    case 5: return global::Resources.GlobalTR.LowSystemVoltage;
+                    case 7: if (Typ >= 254) return global::Resources.GlobalTR.TopOfRecord; else return global::Resources.GlobalTR.OffLowMikrocontrolerSupplyVoltage;
                     default: return "N/A";
                 }
             }
@@ -205,13 +205,13 @@ namespace QUADETOR.GUILib
             {
                 switch (PrevTyp >> 5)
                 {
-                    case 0: return Resources.GlobalTR.MicrocontrollerStart;
-                    case 1: return Resources.GlobalTR.NormalSystemVoltage;
-                    case 2: return Resources.GlobalTR.Activation;
-                    case 3: return Resources.GlobalTR.DCActivation;
-                    case 4: return Resources.GlobalTR.Overtemperature;
-                    case 5: return Resources.GlobalTR.LowSystemVoltage;
-                    case 7: if (PrevTyp >= 254) return Resources.GlobalTR.TopOfRecord; else return Resources.GlobalTR.OffLowMikrocontrolerSupplyVoltage;
+                    case 0: return global::Resources.GlobalTR.MicrocontrollerStart;
+                    case 1: return global::Resources.GlobalTR.NormalSystemVoltage;
+                    case 2: return global::Resources.GlobalTR.Activation;
+                    case 3: return global::Resources.GlobalTR.DCActivation;
+                    case 4: return global::Resources.GlobalTR.Overtemperature;
+                    case 5: return global::Resources.GlobalTR.LowSystemVoltage;
+                    case 7: if (PrevTyp >= 254) return global::Resources.GlobalTR.TopOfRecord; else return global::Resources.GlobalTR.OffLowMikrocontrolerSupplyVoltage;
                     default: return "N/A";
                 }
             }
@@ -227,11 +227,11 @@ namespace QUADETOR.GUILib
                 switch (ResetSrc)
                 {
                     case 0: return "No reset ~!!!";
-                    case 1: return "Power-on reset (" + Resources.GlobalTR.NormalStart + ")";
-                    case 2: return "External reset (" + Resources.GlobalTR.AfterProgramming + ")";
-                    case 4: return "Brown-out reset (" + Resources.GlobalTR.NormalStart + ")";
+                    case 1: return "Power-on reset (" + global::Resources.GlobalTR.NormalStart + ")";
+                    case 2: return "External reset (" + global::Resources.GlobalTR.AfterProgramming + ")";
+                    case 4: return "Brown-out reset (" + global::Resources.GlobalTR.NormalStart + ")";
                     case 5: return "Power-on + Brown-out reset";
-                    case 8: return "Watchdog reset (" + Resources.GlobalTR.AbnormalSituation + ")";
+                    case 8: return "Watchdog reset (" + global::Resources.GlobalTR.AbnormalSituation + ")";
                     default: return "0x" + ResetSrc.ToString("X2");
                 }
             }

@@ -62,7 +62,7 @@ namespace QUADETOR.GUILib
 
         private void Translate()
         {
-            checkEdit.Properties.Caption = Resources.GlobalTR.ShowThisMessageAgain;
+            checkEdit.Properties.Caption = global::Resources.GlobalTR.ShowThisMessageAgain;
         }
 
         /// <summary>
@@ -126,19 +126,19 @@ namespace QUADETOR.GUILib
             switch (buttons)
             {
                 case MessageBoxButtons.OK:
-                    buttonText1 = Resources.GlobalTR.OK;
+                    buttonText1 = global::Resources.GlobalTR.OK;
                     buttonDialogResult1 = DialogResult.OK;
                     break;
                 case MessageBoxButtons.OKCancel:
-                    buttonText1 = Resources.GlobalTR.OK;
-                    buttonText2 = Resources.GlobalTR.Cancel;
+                    buttonText1 = global::Resources.GlobalTR.OK;
+                    buttonText2 = global::Resources.GlobalTR.Cancel;
                     buttonDialogResult1 = DialogResult.OK;
                     buttonDialogResult2 = DialogResult.Cancel;
                     break;
                 case MessageBoxButtons.AbortRetryIgnore:
-                    buttonText1 = Resources.GlobalTR.Abort;
-                    buttonText2 = Resources.GlobalTR.Retry;
-                    buttonText3 = Resources.GlobalTR.Ignore;
+                    buttonText1 = global::Resources.GlobalTR.Abort;
+                    buttonText2 = global::Resources.GlobalTR.Retry;
+                    buttonText3 = global::Resources.GlobalTR.Ignore;
                     buttonDialogResult1 = DialogResult.Abort;
                     buttonDialogResult2 = DialogResult.Retry;
                     buttonDialogResult3 = DialogResult.Ignore;
@@ -146,23 +146,23 @@ namespace QUADETOR.GUILib
                     closeBox = false;
                     break;
                 case MessageBoxButtons.YesNoCancel:
-                    buttonText1 = Resources.GlobalTR.Yes;
-                    buttonText2 = Resources.GlobalTR.No;
-                    buttonText3 = Resources.GlobalTR.Cancel;
+                    buttonText1 = global::Resources.GlobalTR.Yes;
+                    buttonText2 = global::Resources.GlobalTR.No;
+                    buttonText3 = global::Resources.GlobalTR.Cancel;
                     buttonDialogResult1 = DialogResult.Yes;
                     buttonDialogResult2 = DialogResult.No;
                     buttonDialogResult3 = DialogResult.Cancel;
                     break;
                 case MessageBoxButtons.YesNo:
-                    buttonText1 = Resources.GlobalTR.Yes;
-                    buttonText2 = Resources.GlobalTR.No;
+                    buttonText1 = global::Resources.GlobalTR.Yes;
+                    buttonText2 = global::Resources.GlobalTR.No;
                     buttonDialogResult1 = DialogResult.Yes;
                     buttonDialogResult2 = DialogResult.No;
                     closeBox = false;
                     break;
                 case MessageBoxButtons.RetryCancel:
-                    buttonText1 = Resources.GlobalTR.Retry;
-                    buttonText2 = Resources.GlobalTR.Cancel;
+                    buttonText1 = global::Resources.GlobalTR.Retry;
+                    buttonText2 = global::Resources.GlobalTR.Cancel;
                     buttonDialogResult1 = DialogResult.Retry;
                     buttonDialogResult2 = DialogResult.Cancel;
                     break;

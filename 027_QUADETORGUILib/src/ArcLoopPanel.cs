@@ -56,37 +56,37 @@ namespace QUADETOR.GUILib
         /// </summary> 
         private void Translate()
         {
-            this.ActDataTab.Text = Resources.GlobalTR.DownloadActualData;
-            this.AllDataTab.Text = Resources.GlobalTR.AllArchives;
-            this.AscTab.Text = Resources.GlobalTR.GPRSAutoScan;
-            this.BTN_SvAsNew.Text = Resources.GlobalTR.SaveAsNew;
-            this.colAvg.Caption = Resources.GlobalTR.Avg;
-            this.colMinMax.Caption = Resources.GlobalTR.MinMax;
-            this.colQuant.Caption = Resources.GlobalTR.ArchiveQuantity;
-            this.DownArcTab.Text = Resources.GlobalTR.DownloadArchive;
-            this.FromRecTab.Text = Resources.GlobalTR.FromRec;
-            this.FromTimeTab.Text = Resources.GlobalTR.FromTime;
-            this.checkEdit1.Properties.Caption = Resources.GlobalTR.MainData;
-            this.checkEdit2.Properties.Caption = Resources.GlobalTR.Harmonics;
-            this.checkEdit3.Properties.Caption = Resources.GlobalTR.ModbusMaster;
-            this.checkEdit4.Properties.Caption = Resources.GlobalTR.Min;
-            this.checkEdit5.Properties.Caption = Resources.GlobalTR.Max;
-            this.checkEdit6.Text = Resources.GlobalTR.Advanced;
-            this.label3.Text = Resources.GlobalTR.Timeout;
-            this.label4.Text = Resources.GlobalTR.Minutes;
-            this.label6.Text = Resources.GlobalTR.StoreToDBEvery;
-            this.label7.Text = Resources.GlobalTR.DataToDownload;
-            this.labelControl1.Text = Resources.GlobalTR.Object;
-            this.labelControl2.Text = Resources.GlobalTR.RecordName;
-            this.OperPShowBtn.Text = Resources.GlobalTR.ShowTableOfOperations;
-            this.SendBtn.Text = Resources.GlobalTR.Set;
-            this.TB_DownMethodTab_ArcPatching.Text = Resources.GlobalTR.ArchivePatching;
-            this.TB_DownMethodTab_ArcPatching.Tooltip = Resources.GlobalTR.PatchesMissingPartsOfSelectedArchivesInSelectedDatabaseInOneTask;
-            this.teConfIdentifyMeasName.EditValue = Resources.GlobalTR.Default;
-            this.teConfIdentifyObject.EditValue = Resources.GlobalTR.Default;
-            this.toDBPage.Text = Resources.GlobalTR.StoreTo + ":";
-            this.WaitLbl.Text = Resources.GlobalTR.PleaseWait;
-            this.btnOK.Text = Resources.GlobalTR.OK;
+            this.ActDataTab.Text = global::Resources.GlobalTR.DownloadActualData;
+            this.AllDataTab.Text = global::Resources.GlobalTR.AllArchives;
+            this.AscTab.Text = global::Resources.GlobalTR.GPRSAutoScan;
+            this.BTN_SvAsNew.Text = global::Resources.GlobalTR.SaveAsNew;
+            this.colAvg.Caption = global::Resources.GlobalTR.Avg;
+            this.colMinMax.Caption = global::Resources.GlobalTR.MinMax;
+            this.colQuant.Caption = global::Resources.GlobalTR.ArchiveQuantity;
+            this.DownArcTab.Text = global::Resources.GlobalTR.DownloadArchive;
+            this.FromRecTab.Text = global::Resources.GlobalTR.FromRec;
+            this.FromTimeTab.Text = global::Resources.GlobalTR.FromTime;
+            this.checkEdit1.Properties.Caption = global::Resources.GlobalTR.MainData;
+            this.checkEdit2.Properties.Caption = global::Resources.GlobalTR.Harmonics;
+            this.checkEdit3.Properties.Caption = global::Resources.GlobalTR.ModbusMaster;
+            this.checkEdit4.Properties.Caption = global::Resources.GlobalTR.Min;
+            this.checkEdit5.Properties.Caption = global::Resources.GlobalTR.Max;
+            this.checkEdit6.Text = global::Resources.GlobalTR.Advanced;
+            this.label3.Text = global::Resources.GlobalTR.Timeout;
+            this.label4.Text = global::Resources.GlobalTR.Minutes;
+            this.label6.Text = global::Resources.GlobalTR.StoreToDBEvery;
+            this.label7.Text = global::Resources.GlobalTR.DataToDownload;
+            this.labelControl1.Text = global::Resources.GlobalTR.Object;
+            this.labelControl2.Text = global::Resources.GlobalTR.RecordName;
+            this.OperPShowBtn.Text = global::Resources.GlobalTR.ShowTableOfOperations;
+            this.SendBtn.Text = global::Resources.GlobalTR.Set;
+            this.TB_DownMethodTab_ArcPatching.Text = global::Resources.GlobalTR.ArchivePatching;
+            this.TB_DownMethodTab_ArcPatching.Tooltip = global::Resources.GlobalTR.PatchesMissingPartsOfSelectedArchivesInSelectedDatabaseInOneTask;
+            this.teConfIdentifyMeasName.EditValue = global::Resources.GlobalTR.Default;
+            this.teConfIdentifyObject.EditValue = global::Resources.GlobalTR.Default;
+            this.toDBPage.Text = global::Resources.GlobalTR.StoreTo + ":";
+            this.WaitLbl.Text = global::Resources.GlobalTR.PleaseWait;
+            this.btnOK.Text = global::Resources.GlobalTR.OK;
         }
         #endregion Переводы
 
@@ -254,7 +254,7 @@ namespace QUADETOR.GUILib
             }
             if (this.LB_atype.SelectedItem == null)
             {
-                AdvancedMessageBox.Show(Resources.GlobalTR.SelectArchiveType, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                AdvancedMessageBox.Show(global::Resources.GlobalTR.SelectArchiveType, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 
                 return null;
             }
@@ -330,7 +330,7 @@ namespace QUADETOR.GUILib
                     // master. Otherwise no request is built.
                     if (!checkEdit1.Checked && !checkEdit2.Checked && !checkEdit3.Checked)
                     {
-                        AdvancedMessageBox.Show(Resources.GlobalTR.AtLeastOneOfTheActualDataTypeHaveToBeSelected, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                        AdvancedMessageBox.Show(global::Resources.GlobalTR.AtLeastOneOfTheActualDataTypeHaveToBeSelected, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                         
                         return null;
                     }
@@ -369,7 +369,7 @@ namespace QUADETOR.GUILib
                     Mes.bd.ArcDown.OpType = 3;
                     if (!checkEdit1.Checked && !checkEdit4.Checked && !checkEdit5.Checked && !checkEdit3.Checked)
                     {
-                        AdvancedMessageBox.Show(Resources.GlobalTR.AtLeastOneOfTheActualDataTypeHaveToBeSelected, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                        AdvancedMessageBox.Show(global::Resources.GlobalTR.AtLeastOneOfTheActualDataTypeHaveToBeSelected, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                         
                         return null;
                     }
@@ -445,7 +445,7 @@ namespace QUADETOR.GUILib
             // patching.
             if (this.LB_atype.SelectedItems.Count == 0 && this.LB_arctypepatch.SelectedItems.Count == 0)
             {
-                AdvancedMessageBox.Show(Resources.GlobalTR.SelectArchiveType, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);                
+                AdvancedMessageBox.Show(global::Resources.GlobalTR.SelectArchiveType, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);                
                 return Mess;
             }
             if (this.DownMethodTab.SelectedTabPage == this.TB_DownMethodTab_ArcPatching) //Arc Patching
@@ -484,7 +484,7 @@ namespace QUADETOR.GUILib
                     Mes.hd.Req = "ARCLOOP";
                     if (this.LB_atype.SelectedItem == null)
                     {
-                        AdvancedMessageBox.Show(Resources.GlobalTR.SelectArchiveType, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                        AdvancedMessageBox.Show(global::Resources.GlobalTR.SelectArchiveType, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                         
                         return Mess;
                     }
@@ -548,7 +548,7 @@ namespace QUADETOR.GUILib
                         {
                             if (!checkEdit1.Checked && !checkEdit2.Checked && !checkEdit3.Checked)
                             {
-                                AdvancedMessageBox.Show(Resources.GlobalTR.AtLeastOneOfTheActualDataTypeHaveToBeSelected, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                                AdvancedMessageBox.Show(global::Resources.GlobalTR.AtLeastOneOfTheActualDataTypeHaveToBeSelected, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                                 
                                 return Mess;
                             }
@@ -580,7 +580,7 @@ namespace QUADETOR.GUILib
                             Mes.bd.ArcDown.OpType = 3;
                             if (!checkEdit1.Checked && !checkEdit4.Checked && !checkEdit5.Checked && !checkEdit3.Checked)
                             {
-                                AdvancedMessageBox.Show(Resources.GlobalTR.AtLeastOneOfTheActualDataTypeHaveToBeSelected, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                                AdvancedMessageBox.Show(global::Resources.GlobalTR.AtLeastOneOfTheActualDataTypeHaveToBeSelected, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                                 
                                 return null;
                             }
@@ -946,8 +946,8 @@ namespace QUADETOR.GUILib
                             // The message is not set to null here. It goes back to the caller with
                             // Req "ERROR" and the warning text in ServiceMessage.
                             Mes.hd.Req = "ERROR";
-                            Mes.bd.ServiceMessage = Resources.GlobalTR.SelectDBAndSQL;
-                            AdvancedMessageBox.Show(Resources.GlobalTR.SelectDBAndSQL, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                            Mes.bd.ServiceMessage = global::Resources.GlobalTR.SelectDBAndSQL;
+                            AdvancedMessageBox.Show(global::Resources.GlobalTR.SelectDBAndSQL, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                             return Mes;
                         }
                     }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using ZedGraph;
 using QUADETOR.Structures;
-using QUADETOR.Structures.DbReports;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
 using log4net.Config;
@@ -114,8 +113,8 @@ namespace QUADETOR.GUILib {
             IsEnableHZoom = true;
             IsEnableVZoom = false;
 
-            GraphPane.YAxis.ScaleFormatEvent += new Axis.ScaleFormatHandler(YAxis_ScaleFormatEvent);
-            GraphPane.XAxis.ScaleFormatEvent += new Axis.ScaleFormatHandler(XAxis_ScaleFormatEvent);
+            GraphPane.YAxis.ScaleFormatEvent += ZedGraphExtras.Format(YAxis_ScaleFormatEvent);
+            GraphPane.XAxis.ScaleFormatEvent += ZedGraphExtras.Format(XAxis_ScaleFormatEvent);
 
             SetTimeFormat();
             // The time box marks the requested span and stays hidden until SetScale. Its vertical

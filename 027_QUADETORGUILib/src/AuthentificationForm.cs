@@ -21,14 +21,14 @@ namespace QUADETOR.GUILib
         public UInt32 LogedUserPin;
         void Translate()
         {
-            this.Text = Resources.GlobalTR.Login;
-            bCancel.Text = Resources.GlobalTR.Cancel;
-            bLogin.Text = Resources.GlobalTR.SwitchUser;
-            bLogOut.Text = Resources.GlobalTR.Logout;
-            cRemember.Properties.Caption = Resources.GlobalTR.StayLogged;
-            labelControl3.Text = Resources.GlobalTR.PleaseLoginAsAUserOrClickCancelOrPressEscapeToContinueAsACurrentUser;
-            rPassword.Text = Resources.GlobalTR.Password + ":";
-            rUserName.Text = Resources.GlobalTR.UserName + ":";
+            this.Text = global::Resources.GlobalTR.Login;
+            bCancel.Text = global::Resources.GlobalTR.Cancel;
+            bLogin.Text = global::Resources.GlobalTR.SwitchUser;
+            bLogOut.Text = global::Resources.GlobalTR.Logout;
+            cRemember.Properties.Caption = global::Resources.GlobalTR.StayLogged;
+            labelControl3.Text = global::Resources.GlobalTR.PleaseLoginAsAUserOrClickCancelOrPressEscapeToContinueAsACurrentUser;
+            rPassword.Text = global::Resources.GlobalTR.Password + ":";
+            rUserName.Text = global::Resources.GlobalTR.UserName + ":";
         }
         public string RegisterPath = "";
         public string LogedUserName = "";

@@ -222,7 +222,7 @@ namespace QUADETOR.GUILib
                 it.I_rule = 0;
                 if (id == -1)
                 {
-                    AdvancedMessageBox.Show(Resources.GlobalTR.MaximumNumberOfConditionsReached + "\r\n" + string.Format(Resources.GlobalTR.MaximumNumberOf0Is1, Resources.GlobalTR.RCM, RCMc), Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                    AdvancedMessageBox.Show(global::Resources.GlobalTR.MaximumNumberOfConditionsReached + "\r\n" + string.Format(global::Resources.GlobalTR.MaximumNumberOf0Is1, global::Resources.GlobalTR.RCM, RCMc), global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                     // Changing the selection back re-runs the type handling for index 0.
                     cI_State_V.SelectedIndex = 0;
                     return;
@@ -277,7 +277,7 @@ namespace QUADETOR.GUILib
             {
                 if (!this.GetFreeHISTE())
                 {
-                    AdvancedMessageBox.Show(Resources.GlobalTR.MaximumNumberOfConditionsReached, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                    AdvancedMessageBox.Show(global::Resources.GlobalTR.MaximumNumberOfConditionsReached, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     cI_State_V.SelectedIndex = 0;
                     return;
                 }
@@ -483,7 +483,7 @@ namespace QUADETOR.GUILib
         private void bRCMclear_Click(object sender, EventArgs e)
         {
             if (GUI) return;
-            if (AdvancedMessageBox.ShowIfCheck(null, Resources.GlobalTR.Warning, Resources.GlobalTR.AreYouSure, MessageBoxIcon.Exclamation, MessageBoxButtons.OKCancel, "Config_IO_delete_Warning") == DialogResult.Cancel) return;
+            if (AdvancedMessageBox.ShowIfCheck(null, global::Resources.GlobalTR.Warning, global::Resources.GlobalTR.AreYouSure, MessageBoxIcon.Exclamation, MessageBoxButtons.OKCancel, "Config_IO_delete_Warning") == DialogResult.Cancel) return;
 
             if (ConvertActDStoString(SelectedbyString(cI_State_V)) != 9) return;
             if (it.RCM == null) return;

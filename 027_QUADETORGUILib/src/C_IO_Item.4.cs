@@ -4,12 +4,9 @@ using System.Windows.Forms;
 using QUADETOR.Lib;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
-using ENVIS.lib;
 using DevExpress.XtraGrid.Columns;
 using ENVIS.Model;
-using ENVIS.Models.GC;
 using QUADETOR.GUILib.Properties;
-using QUADETOR.Lib.Resources;
 using Meziantou.Framework.Win32;
 using Point = System.Drawing.Point;
 

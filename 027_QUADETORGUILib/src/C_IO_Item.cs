@@ -11,7 +11,7 @@ namespace QUADETOR.GUILib
     {
 		public void SetPbyV()
 		{
-			lblPhase.Text = Resources.GlobalTR.Phase;
+			lblPhase.Text = global::Resources.GlobalTR.Phase;
 			cI_Act_P.Properties.Items.Clear();
 			if (cI_Act_V.SelectedItem == null)
 				return;

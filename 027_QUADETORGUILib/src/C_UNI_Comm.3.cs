@@ -1,12 +1,5 @@
 using System.Windows.Forms;
-using QUADETOR.GUILib.Common;
-using QUADETOR.Model;
-using QUADETOR.Model.Calculate;
-using TORDALIX;
-using QUADETOR.Model.ModelView;
 using DevExpress.XtraEditors.Repository;
-using QUADETOR.Model.Operation;
-using QUADETOR.GUILib.Common.Services;
 using Resources;
 
 namespace QUADETOR.GUILib

@@ -28,11 +28,11 @@ namespace QUADETOR.GUILib {
             string sDefaultPorts = "Default ports\r\nPort    Type    Conf.   Info\r\n25      TCP     Yes     SMTP\r\n53      UDP     No      DNS\r\n68      UDP     No      DHCP client\r\n80      TCP     Yes     HTTP\r\n123     UDP     No      NTP, SNTP\r\n161     UDP     Yes     SNMP\r\n502     TCP     Yes     Modbus\r\n2323    UDP     No      Locator (proprietary)\r\n2404    TCP     No      IEC 104\r\n2101    TCP     Yes     QUADETOR (proprietary)\r\n4001    TCP     Yes     ES modul 1 (proprietary)\r\n4002    TCP     Yes     ES modul 2 (proprietary)";
 
             dxErrorProvider1.SetError(numDefPorts, sDefaultPorts, ErrorType.Information);
-            dxErrorProvider1.SetError(cLocked, Resources.GlobalTR.PinProtected, ErrorType.Information);
+            dxErrorProvider1.SetError(cLocked, global::Resources.GlobalTR.PinProtected, ErrorType.Information);
 
             // A shared hint for the three port boxes: 0 restores the default port and 1 disables
             // it.
-            string ER2 = "0: " + Resources.GlobalTR.ResetToDefaultPort + "\r\n" + "1: " + Resources.GlobalTR.Disable;
+            string ER2 = "0: " + global::Resources.GlobalTR.ResetToDefaultPort + "\r\n" + "1: " + global::Resources.GlobalTR.Disable;
 
             dxErrorProvider1.SetError(num_QuadetorPort, ER2, ErrorType.Information);
             dxErrorProvider1.SetError(num_ModbusPort, ER2, ErrorType.Information);
@@ -187,11 +187,11 @@ namespace QUADETOR.GUILib {
                             lDNSc.ForeColor = Color.Black;
                             lDNSc.Tag = null;
                         } else if ((b & 1) == 0) {
-                            lDNSc.Text = Resources.GlobalTR.SMTPUnreachableClick;
+                            lDNSc.Text = global::Resources.GlobalTR.SMTPUnreachableClick;
                             lDNSc.ForeColor = Color.Red;
                             lDNSc.Tag = 1;
                         } else if (b == 1) {
-                            lDNSc.Text = Resources.GlobalTR.Ready;
+                            lDNSc.Text = global::Resources.GlobalTR.Ready;
                             lDNSc.ForeColor = Color.Black;
                             lDNSc.Tag = 0;
                         } else {
@@ -203,7 +203,7 @@ namespace QUADETOR.GUILib {
                             b -= 1;
                             switch (b) {
                                 case 0:
-                                    lDNSc.Text = Resources.GlobalTR.EmailSended;
+                                    lDNSc.Text = global::Resources.GlobalTR.EmailSended;
                                     lDNSc.ForeColor = Color.Black;
                                     lDNSc.Tag = 0;
                                     break;
@@ -293,9 +293,9 @@ namespace QUADETOR.GUILib {
                     uint cfg = uni.GetValue<uint>(ic, "ENC_cfg", 0);
 
                     if ((cfg & 0xff) == 111) {
-                        lENCpsk.Text = Resources.GlobalTR.KeyIsSet;
+                        lENCpsk.Text = global::Resources.GlobalTR.KeyIsSet;
                     } else {
-                        lENCpsk.Text = Resources.GlobalTR.KeyIsNotSet;
+                        lENCpsk.Text = global::Resources.GlobalTR.KeyIsNotSet;
                     }
 
                     Row tmp3 = dataTable.FirstOrDefault(a => a.Name == "QUADETOR");

@@ -11,8 +11,8 @@ namespace QUADETOR.GUILib
 
     private void Translate()
     {
-      treeListColumn10.Caption = Resources.GlobalTR.ArchiveProperty;
-      treeListColumn11.Caption = Resources.GlobalTR.Value;
+      treeListColumn10.Caption = global::Resources.GlobalTR.ArchiveProperty;
+      treeListColumn11.Caption = global::Resources.GlobalTR.Value;
     }
     public C_UNI_IO_Event()
     {
@@ -32,7 +32,7 @@ namespace QUADETOR.GUILib
 
     public override string GetName()
     {
-      return Resources.GlobalTR.InputOutput;
+      return global::Resources.GlobalTR.InputOutput;
     }
 
     /// <summary>

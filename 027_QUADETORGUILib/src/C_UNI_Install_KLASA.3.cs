@@ -8,7 +8,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using DevExpress.XtraWizard;
 using ENVIS.Business;
-using ENVIS.Business.Uni;
 using ENVIS.Model;
 using log4net;
 using log4net.Repository.Hierarchy;

@@ -184,15 +184,15 @@ namespace QUADETOR.GUILib
           {
             if (cRCT.SelectedIndex == 0)//první volba a tedy nesmazat
               cRCT.Text = "1.0";
-            lRCT.Text = Resources.GlobalTR.MultiplierRCT + ":";
-            lRCTRatio.Text = Resources.GlobalTR.RCTRatio + ":";
+            lRCT.Text = global::Resources.GlobalTR.MultiplierRCT + ":";
+            lRCTRatio.Text = global::Resources.GlobalTR.RCTRatio + ":";
             lRCTlomeno.Text = "/";
             numMTs_RCM.Visible = true;
           }
           else
           {
-            lRCT.Text = Resources.GlobalTR.RCTType + ":";
-            lRCTRatio.Text = Resources.GlobalTR.RCTCurrent + ":";
+            lRCT.Text = global::Resources.GlobalTR.RCTType + ":";
+            lRCTRatio.Text = global::Resources.GlobalTR.RCTCurrent + ":";
             lRCTlomeno.Text = "mA @ 20mA";
             numMTs_RCM.Visible = false;//schová spinedit
           }

@@ -4,14 +4,11 @@ using QUADETOR.GUILib;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using QUADETOR.Communication;
-using ENVIS.Controller;
 using ENVIS.Model;
-using ENVIS.Model.Utils;
 using DevExpress.XtraLayout;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors;
 using System.Windows.Forms;
-using ENVIS.Model.Netput;
 using DevExpress.XtraTreeList.Localization;
 
 namespace QUADETOR.GUILib

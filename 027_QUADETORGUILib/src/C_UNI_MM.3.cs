@@ -264,7 +264,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ee)
             {
-                AdvancedMessageBox.Show(ee.Message, Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                AdvancedMessageBox.Show(ee.Message, global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
             }
         }
         private void bSaveToFile_Click(object sender, EventArgs e)
@@ -308,7 +308,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ee)
             {
-                AdvancedMessageBox.Show(ee.Message, Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                AdvancedMessageBox.Show(ee.Message, global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
             }
         }
         private void bSaveToFileM_Click(object sender, EventArgs e)
@@ -612,7 +612,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception e)
             {
-                AdvancedMessageBox.Show(e.ToString(), Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                AdvancedMessageBox.Show(e.ToString(), global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
             }
             tl.ResumeLayout();
         }

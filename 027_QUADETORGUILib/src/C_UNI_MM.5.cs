@@ -1,6 +1,5 @@
 using System;
 using DevExpress.XtraTreeList;
-using bgTaskManager;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
@@ -8,7 +7,6 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using QUADETOR.Structures;
 using DevExpress.XtraTreeList.Columns;
-using QUADETOR.ConfReader;
 using System.ComponentModel;
 
 // Unified MainMemory Panel

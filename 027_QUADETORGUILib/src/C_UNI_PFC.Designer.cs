@@ -193,9 +193,9 @@ namespace QUADETOR.GUILib
         private DevExpress.XtraEditors.GroupControl GOutputInternal;
         private void Translate()
         {
-            this.TabAlarm.Text = Resources.GlobalTR.Alarms;
-            this.TabBasic.Text = Resources.GlobalTR.Control;
-            this.TabCompens.Text = Resources.GlobalTR.Outputs;
+            this.TabAlarm.Text = global::Resources.GlobalTR.Alarms;
+            this.TabBasic.Text = global::Resources.GlobalTR.Control;
+            this.TabCompens.Text = global::Resources.GlobalTR.Outputs;
            
         }
         private DevExpress.XtraTab.XtraTabPage TabGSC;

@@ -40,7 +40,7 @@ namespace QUADETOR.GUILib
 
         public override string GetName()
         {
-            return Resources.GlobalTR.PFC;
+            return global::Resources.GlobalTR.PFC;
         }
 
         /// <summary>

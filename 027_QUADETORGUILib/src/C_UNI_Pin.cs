@@ -24,8 +24,8 @@ namespace QUADETOR.GUILib
 
         private void Translate()
         {
-            this.Text = Resources.GlobalTR.Pin;
-            this.bPin.Text = Resources.GlobalTR.OK;
+            this.Text = global::Resources.GlobalTR.Pin;
+            this.bPin.Text = global::Resources.GlobalTR.OK;
         }
         public C_UNI_Pin()
         {
@@ -54,7 +54,7 @@ namespace QUADETOR.GUILib
             }
             if (!Result)
             {
-                AdvancedMessageBox.Show(this, Resources.GlobalTR.WrongPin, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1);
+                AdvancedMessageBox.Show(this, global::Resources.GlobalTR.WrongPin, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1);
             }
             tPin.Text = "";
             Close();

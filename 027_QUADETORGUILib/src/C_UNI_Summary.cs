@@ -36,7 +36,7 @@ namespace QUADETOR.GUILib
 
         private void Translate()
         {
-            cValue.Caption = Resources.GlobalTR.Value;
+            cValue.Caption = global::Resources.GlobalTR.Value;
         }
 
         public List<SummaryRow> ListR = new List<SummaryRow>();
@@ -68,7 +68,7 @@ namespace QUADETOR.GUILib
 
         public override string GetName()
         {
-            return Resources.GlobalTR.Summary;
+            return global::Resources.GlobalTR.Summary;
         }
       
         /// <summary>
@@ -115,7 +115,7 @@ namespace QUADETOR.GUILib
                     }
                     catch (Exception ex)
                     {
-                        AdvancedMessageBox.Show(ex.Message, Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, System.Windows.Forms.MessageBoxDefaultButton.Button1);
+                        AdvancedMessageBox.Show(ex.Message, global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                     }
                 }
 

@@ -75,33 +75,33 @@ namespace QUADETOR.GUILib
             // SelectedIndex is saved and restored as that code, so items must not be reordered.
             cbox_Trigger.Properties.Items.AddRange(new string[] {"ΔI2", "U0", "ΔI2 & U0", "ΔI2 | U0"});
             cbox_Trigger.SelectedIndex = 0;
-            label34.Text = Resources.GlobalTR.Mode;
+            label34.Text = global::Resources.GlobalTR.Mode;
 
-            labelControl1.Text = Resources.GlobalTR.Periods;
-            labelControl11.Text = Resources.GlobalTR.PostTrigger + " (t Post)";
-            labelControl13.Text = Resources.GlobalTR.PostTrigger + " (t Post)";
-            labelControl15.Text = Resources.GlobalTR.PreTrigger + " (t Pre)";
-            labelControl17.Text = Resources.GlobalTR.LimitTime + " (t PH I)";
-            labelControl19.Text = Resources.GlobalTR.TimeSlide + "(Δt F1_2)";
-            labelControl20.Text = Resources.GlobalTR.WindowSize + "(N F1_2)";
+            labelControl1.Text = global::Resources.GlobalTR.Periods;
+            labelControl11.Text = global::Resources.GlobalTR.PostTrigger + " (t Post)";
+            labelControl13.Text = global::Resources.GlobalTR.PostTrigger + " (t Post)";
+            labelControl15.Text = global::Resources.GlobalTR.PreTrigger + " (t Pre)";
+            labelControl17.Text = global::Resources.GlobalTR.LimitTime + " (t PH I)";
+            labelControl19.Text = global::Resources.GlobalTR.TimeSlide + "(Δt F1_2)";
+            labelControl20.Text = global::Resources.GlobalTR.WindowSize + "(N F1_2)";
 
-            labelControl24.Text = Resources.GlobalTR.Periods;
-            labelControl25.Text = Resources.GlobalTR.LimitTime + " (t PH U)";
-            labelControl27.Text = "% " + Resources.GlobalTR.Unom;
+            labelControl24.Text = global::Resources.GlobalTR.Periods;
+            labelControl25.Text = global::Resources.GlobalTR.LimitTime + " (t PH U)";
+            labelControl27.Text = "% " + global::Resources.GlobalTR.Unom;
            
-            labelControl29.Text = Resources.GlobalTR.Trigger;
+            labelControl29.Text = global::Resources.GlobalTR.Trigger;
 
             
-            labelControl5.Text = Resources.GlobalTR.TimeSlide + "(Δt F1_2)";
-            labelControl7.Text = Resources.GlobalTR.LimitTime + " (t PH)";
-            labelControl9.Text = Resources.GlobalTR.PreTrigger + " (t Pre)";
-            lblWindowSize.Text = Resources.GlobalTR.WindowSize + "(N F1_2)";
+            labelControl5.Text = global::Resources.GlobalTR.TimeSlide + "(Δt F1_2)";
+            labelControl7.Text = global::Resources.GlobalTR.LimitTime + " (t PH)";
+            labelControl9.Text = global::Resources.GlobalTR.PreTrigger + " (t Pre)";
+            lblWindowSize.Text = global::Resources.GlobalTR.WindowSize + "(N F1_2)";
             
 
-            labelControl34.Text = Resources.GlobalTR.LimitValue + " (ΔI2 PH)";
-            labelControl6.Text = Resources.GlobalTR.LimitValue + " (ΔU2 PH)";
-            labelControl18.Text = Resources.GlobalTR.LimitValue + "(ΔI2 PH)";
-            labelControl26.Text = Resources.GlobalTR.LimitValue + " (U0 PH)";
+            labelControl34.Text = global::Resources.GlobalTR.LimitValue + " (ΔI2 PH)";
+            labelControl6.Text = global::Resources.GlobalTR.LimitValue + " (ΔU2 PH)";
+            labelControl18.Text = global::Resources.GlobalTR.LimitValue + "(ΔI2 PH)";
+            labelControl26.Text = global::Resources.GlobalTR.LimitValue + " (U0 PH)";
 
         }
 

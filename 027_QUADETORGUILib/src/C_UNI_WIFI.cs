@@ -4,15 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using QUADETOR.Communication;
-using QUADETOR.Communication.ComK8055;
-using QUADETOR.Communication.ComDevice;
-using QUADETOR.Communication.ComModBus;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
-using QUADETOR.UserDefinedTypes;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Communication.ComUSB;
-using QUADETOR.Communication.ComHid;
 using Resources;
 
 #endregion

@@ -2,10 +2,7 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using QUADETOR;
-using QUADETOR.Calib;
-using QUADETOR.Calibration;
 using QUADETOR.Structures.Calibrators;
-using QUADETOR.Structures.MI;
 using System.Globalization;
 using System.Runtime;
 using System.Runtime.CompilerServices;
@@ -19,7 +16,7 @@ public partial class Calibration_EN_61557_12 : XtraForm
 	/// Sends one measuring point to whichever source the flags select. The flags are checked in
 	/// order, so basicCalib wins over fluke, and the Meatest commands run only when both are false.
 	/// </summary>
-	public class CmkL
+	public partial class CmkL
 	{
 		public bool basicCalib;
 
@@ -411,7 +408,7 @@ public partial class Calibration_EN_61557_12 : XtraForm
 		}
 	}
 
-	public class CBrno
+	public partial class CBrno
 	{
 		public bool stop;
 

@@ -11,11 +11,7 @@ using QUADETOR.Structures;
 using QUADETOR.Structures.Calibrators;
 using System.Collections.Generic;
 using DevExpress.XtraGrid;
-using QUADETOR.LogHelper;
-using QUADETOR.Controls;
 using ZedGraph;
-using QUADETOR.DockingForms;
-using QUADETOR.Calibration;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraBars.Docking;
@@ -70,29 +66,29 @@ namespace QUADETOR.GUILib
 			ReportLN("Velicina", "Hodnota", "Order", "Avg", "Max", "Min", "Std", "", "U", "I", "Cos/Sin Fi", "", "Velicina", "Hodnota", "avg", "max", "min", "std", "", "L1 – Avg", "Max", "Min", "std", "L2 – Avg", "Max", "Min", "std", "L3 – Avg", "Max", "Min", "std", "L4 – Avg", "Max", "Min", "std", "", "T");
 			ReportLN("");
 			// Each of 45, 50 and 55 Hz is tested at 120% and 50% of Unom.
-			Add_F(50f, f3 * 1.2f, rt: true);
-			Add_F(50f, f3 * 0.5f, rt: true);
-			Add_F(45f, f3 * 1.2f, rt: true);
-			Add_F(45f, f3 * 0.5f, rt: true);
-			Add_F(55f, f3 * 1.2f, rt: true);
-			Add_F(55f, f3 * 0.5f, rt: true);
+			Add_F(50f, f3 * 1.2f, Measure: true);
+			Add_F(50f, f3 * 0.5f, Measure: true);
+			Add_F(45f, f3 * 1.2f, Measure: true);
+			Add_F(45f, f3 * 0.5f, Measure: true);
+			Add_F(55f, f3 * 1.2f, Measure: true);
+			Add_F(55f, f3 * 0.5f, Measure: true);
 			// The 42.5 and 57.5 Hz points pass the cK check box state instead of true.
 			Add_F(42.5f, f3 * 1f, value);
 			Add_F(57.5f, f3 * 1f, value);
 			ReportLN("");
 			// The 150% and 1% points pass the check box state, and the inner four pass true.
 			Add_U(f3 * 1.5f, value);
-			Add_U(f3 * 1.2f, rt: true);
-			Add_U(f3 * 1f, rt: true);
-			Add_U(f3 * 0.5f, rt: true);
-			Add_U(f3 * 0.2f, rt: true);
+			Add_U(f3 * 1.2f, Measure: true);
+			Add_U(f3 * 1f, Measure: true);
+			Add_U(f3 * 0.5f, Measure: true);
+			Add_U(f3 * 0.2f, Measure: true);
 			Add_U(f3 * 0.01f, value);
 			ReportLN("");
 			Add_I(f3, num * 1.5f, value);
-			Add_I(f3, num * 1.2f, rt: true);
-			Add_I(f3, num * 1f, rt: true);
-			Add_I(f3, num * 0.5f, rt: true);
-			Add_I(f3, num * 0.1f, rt: true);
+			Add_I(f3, num * 1.2f, Measure: true);
+			Add_I(f3, num * 1f, Measure: true);
+			Add_I(f3, num * 0.5f, Measure: true);
+			Add_I(f3, num * 0.1f, Measure: true);
 			Add_I(f3, num * 0.01f, value);
 			ReportLN("");
 			// With Inom = 5 A the currents are 6, 5, 0.5, 0.25, 0.1 and 0.05 A, each at 120% and

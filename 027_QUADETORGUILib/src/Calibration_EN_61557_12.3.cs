@@ -2,7 +2,7 @@ using DevExpress.XtraEditors;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
 using QUADETOR.Structures.Calibrators;
-using QUADETOR.Structures.Calibrators.CalibratorsBasic;
+using static QUADETOR.Structures.Calibrators.CalibratorsBasic;
 using System;
 using System.Threading;
 using System.Windows.Forms;

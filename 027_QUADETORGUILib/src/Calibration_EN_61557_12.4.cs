@@ -7,7 +7,6 @@ using System.Resources;
 using System.Globalization;
 using DevExpress.XtraGrid.Columns;
 using QUADETOR.GUILib.Properties;
-using QUADETOR.Registration;
 using System.Data.SqlTypes;
 using QUADETOR.Lib;
 using QUADETOR.GUILib;

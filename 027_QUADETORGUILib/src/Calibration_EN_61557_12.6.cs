@@ -2,27 +2,13 @@ using System;
 using System.Threading;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
-using QUADETOR.Lib; using QUADETOR.Structures.Instruments;using QUADETOR.Structures.Calibrators; using QUADETOR.Structures.State; using QUADETOR.Structures.Interfaces;
-using QUADETOR.Structures.UniversalConfigs;
-using QUADETOR.Structures.StaticJson;
-using QUADETOR.Structures.State.Calibrator_F888x;
-using QUADETOR.Structures.State.Calibrator_F8508;
-using QUADETOR.Structures.State.Calibrator_F8526;
-using QUADETOR.Structures.Log;
-using QUADETOR.Structures.State.Calibrator_Dummy;
-using QUADETOR.Structures.State.ENVIS_PQM700;
-using QUADETOR.Structures.State.ENVIS_Indukcni_PZ;
+using QUADETOR.Lib; using QUADETOR.Structures.Calibrators;
+using static QUADETOR.Structures.UniversalConfigs;
 using DevExpress.XtraCharts;
-using QUADETOR.Lib.Watchers;
-using QUADETOR.Lib.Exceptions;
 using DevExpress.XtraGrid.Export;
-using QUADETOR.GUILib.ReportGenerators.Configurator;
-using QUADETOR.GUILib.ReportGenerators;
 
 namespace QUADETOR.GUILib {
     public partial class Calibration_EN_61557_12 : DevExpress.XtraEditors.XtraForm {
-		public DeviceManager devM;
-
 		/// <summary>
 		/// Worker thread shared by every button on this form. It is replaced only once the previous
 		/// one has ended.
@@ -30,7 +16,6 @@ namespace QUADETOR.GUILib {
 		Thread TClist;
 
         #region Brno
-        CBrno bk;
 
 
         void WBrnoU() {

@@ -1,11 +1,8 @@
 using DevExpress.XtraCharts;
-using ENVIS.Business.COM;
 using QUADETOR.Lib;
-using QUADETOR.Resources;
 using QUADETOR.Structures.Calibrators;
-using QUADETOR.Structures.UniversalConfigs;
+using static QUADETOR.Structures.UniversalConfigs;
 using QUADETOR.Types;
-using ENVIS.Model.Models;
 using log4net;
 using System;
 using System.Threading;
@@ -13,7 +10,6 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
-using QUADETOR.LabDevices;
 
 namespace QUADETOR.GUILib
 {

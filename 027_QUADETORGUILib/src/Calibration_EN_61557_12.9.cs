@@ -6,13 +6,10 @@ namespace QUADETOR.GUILib {
 	using log4net;
 	using System.Threading;
 	using Meziantou.Framework.Win32;
-    using QUADETOR.Structures.RS485;
-    using QUADETOR.Ports;
 	using System;
 	using DevExpress.Xpo;
 	using DevExpress.XtraEditors;
 	using DevExpress.XtraGrid;
-	using QUADETOR.Devices;
 	using DevExpress.XtraGrid.Views.Grid;
 
 	//-----------------------------------------------------------------------------
@@ -599,9 +596,6 @@ namespace QUADETOR.GUILib {
 		}
 		//-------------------------------------------------------------------------
 		public partial class CmkL {
-			public bool basicCalib;
-			public bool fluke;
-			public bool init;
 			public void Set(float f, float U, float I) {
 				Mpoint p = new Mpoint(f, U, U, U, 0, 120, 240, I, I, I, 0, 120, 240);
 				Set(p);                

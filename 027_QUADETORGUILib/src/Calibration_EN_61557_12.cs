@@ -20,7 +20,6 @@ namespace QUADETOR.GUILib
         public MeasureD M;                              // data s merenimi hodnotami
         public UniversalConstants Const;
         bool Stop = false;
-        private Thread TClist;
         bool p4;
         bool DoNotRefresh = false;
         public Row[] data = new Row[300];               // pole radku pro zobrazeni v tabulce

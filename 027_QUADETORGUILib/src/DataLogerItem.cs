@@ -28,7 +28,7 @@ namespace QUADETOR.GUILib
             get {
                 if (pointer > -1)
                 {
-                    return Resources.GlobalTR.Pointer + ": " + pointer;
+                    return global::Resources.GlobalTR.Pointer + ": " + pointer;
                 }
                 else
                 {
@@ -37,23 +37,23 @@ namespace QUADETOR.GUILib
                     switch (Typ >> 5) {
                         case 0:
                             {
-                                string s = Resources.GlobalTR.MicrocontrollerStart;
+                                string s = global::Resources.GlobalTR.MicrocontrollerStart;
                                 switch (Typ & 0x1f) {
                                     case 0: return s + ": No reset ~!!!";
-                                    case 1: return s + ": Power-on reset (" + Resources.GlobalTR.NormalStart + ")";
-                                    case 2: return s + ": External reset (" + Resources.GlobalTR.AfterProgramming + ")";
-                                    case 4: return s + ": Brown-out reset (" + Resources.GlobalTR.NormalStart + ")";
+                                    case 1: return s + ": Power-on reset (" + global::Resources.GlobalTR.NormalStart + ")";
+                                    case 2: return s + ": External reset (" + global::Resources.GlobalTR.AfterProgramming + ")";
+                                    case 4: return s + ": Brown-out reset (" + global::Resources.GlobalTR.NormalStart + ")";
                                     case 5: return s + ": Power-on + Brown-out reset";
-                                    case 8: return s + ": Watchdog reset (" + Resources.GlobalTR.AbnormalSituation + ")";
+                                    case 8: return s + ": Watchdog reset (" + global::Resources.GlobalTR.AbnormalSituation + ")";
                                     default: return s;
                                 }
                             }
-                        case 1: return Resources.GlobalTR.NormalSystemVoltage;
-                        case 2: return Resources.GlobalTR.Activation;
-                        case 3: return Resources.GlobalTR.DCActivation;
-                        case 4: return Resources.GlobalTR.Overtemperature;
-                        case 5: return Resources.GlobalTR.LowSystemVoltage;
-                        case 7: if (Typ >= 254) return Resources.GlobalTR.TopOfRecord; else return Resources.GlobalTR.OffLowMikrocontrolerSupplyVoltage;
+                        case 1: return global::Resources.GlobalTR.NormalSystemVoltage;
+                        case 2: return global::Resources.GlobalTR.Activation;
+                        case 3: return global::Resources.GlobalTR.DCActivation;
+                        case 4: return global::Resources.GlobalTR.Overtemperature;
+                        case 5: return global::Resources.GlobalTR.LowSystemVoltage;
+                        case 7: if (Typ >= 254) return global::Resources.GlobalTR.TopOfRecord; else return global::Resources.GlobalTR.OffLowMikrocontrolerSupplyVoltage;
                         default: return "N/A";
                     }
                 }

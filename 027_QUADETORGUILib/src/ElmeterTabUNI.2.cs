@@ -296,7 +296,7 @@ namespace QUADETOR.GUILib
       }
       if (Q4)
       {
-        if (tc.TimeState == TimeChooser3.ETimeState.Now)
+        if (tc.TimeState == TimeChooser3.ETimeState.aR)
         {
           tcTradE.Segment = TimeChooser2.ETimeSehment.Ted;
           tcTradE.Time = ELA.Time.ToLocalTime();
@@ -315,7 +315,7 @@ namespace QUADETOR.GUILib
       }
       else
       {
-        if (tc.TimeState == TimeChooser3.ETimeState.Now)
+        if (tc.TimeState == TimeChooser3.ETimeState.aR)
         {
           if (F)
           {

@@ -10,7 +10,8 @@ namespace QUADETOR.GUILib
     using QUADETOR.Lib;
     using QUADETOR.Structures;
     using QUADETOR.Structures.SMP;
-    using QUADETOR.Structures.UniversalConfigs;
+    using GlobalTR = global::Resources.GlobalTR;
+    using static QUADETOR.Structures.UniversalConfigs;
     using QUADETOR.Types;
     using log4net;
     using Resources;

@@ -15,10 +15,8 @@ using QUADETOR.Lib;
 using Resources;
 
 using DevExpress.XtraDataLayout;
-using QUADETOR.SP;
 using ENVIS.Model;
 using QUADETOR;
-using QUADETOR.Elmeter;
 
 namespace QUADETOR.GUILib
 {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using QUADETOR.Structures.SMP;
-using ENVIS.Business.ServiceBll;
+using static ENVIS.Business.ServiceBll;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.BandedGrid;
@@ -186,7 +186,7 @@ namespace QUADETOR.GUILib
                 int AV_Int = devM.uni.GetValue<int>(conf, "AV_IntervalP", 0);
 
                 // Only 0 gives Fixed; any other AV_typeP value is shown as Floating.
-                if (AV_type == 0) s5 = Resources.GlobalTR.Fixed; else s5 = Resources.GlobalTR.Floating;
+                if (AV_type == 0) s5 = global::Resources.GlobalTR.Fixed; else s5 = global::Resources.GlobalTR.Floating;
 
                 // Intervals of 60 s or more are shown in whole minutes, truncated: 90 gives "1m"
                 // and 150 gives "2m". From 1 to 59 the seconds are shown as they are. Zero or a
@@ -209,30 +209,30 @@ namespace QUADETOR.GUILib
                 switch (ActDataC.Demand.AV_modeP)
                 {
                     case 1:
-                        s1 = Resources.GlobalTR.Week;
-                        s2 = Resources.GlobalTR.LastWeek;
-                        s3 = Resources.GlobalTR.CurrentWeek;
+                        s1 = global::Resources.GlobalTR.Week;
+                        s2 = global::Resources.GlobalTR.LastWeek;
+                        s3 = global::Resources.GlobalTR.CurrentWeek;
                         break;
                     case 2:
-                        s1 = Resources.GlobalTR.Month;
-                        s2 = Resources.GlobalTR.LastMonth;
-                        s3 = Resources.GlobalTR.CurrentMonth;
+                        s1 = global::Resources.GlobalTR.Month;
+                        s2 = global::Resources.GlobalTR.LastMonth;
+                        s3 = global::Resources.GlobalTR.CurrentMonth;
                         break;
                     case 3:
-                        s1 = Resources.GlobalTR.Quarter;
-                        s2 = Resources.GlobalTR.LastQuarter;
-                        s3 = Resources.GlobalTR.CurrentQuarter;
+                        s1 = global::Resources.GlobalTR.Quarter;
+                        s2 = global::Resources.GlobalTR.LastQuarter;
+                        s3 = global::Resources.GlobalTR.CurrentQuarter;
                         break;
                     case 4:
-                        s1 = Resources.GlobalTR.Year;
-                        s2 = Resources.GlobalTR.LastYear;
-                        s3 = Resources.GlobalTR.CurrentYear;
+                        s1 = global::Resources.GlobalTR.Year;
+                        s2 = global::Resources.GlobalTR.LastYear;
+                        s3 = global::Resources.GlobalTR.CurrentYear;
                         break;
                     case 0:
                     default:
-                        s1 = Resources.GlobalTR.Day;
-                        s2 = Resources.GlobalTR.Yesterday;
-                        s3 = Resources.GlobalTR.Today;
+                        s1 = global::Resources.GlobalTR.Day;
+                        s2 = global::Resources.GlobalTR.Yesterday;
+                        s3 = global::Resources.GlobalTR.Today;
                         break;
                 }
 
@@ -242,9 +242,9 @@ namespace QUADETOR.GUILib
                 GF.Merger.AddMergedCell(0, 1, 1);
                 GF.Merger.AddMergedCell(0, 2, 2);
                 GF.Merger.AddMergedCell(0, 3, 3);
-                GF.SetValue(1, 0, Resources.GlobalTR.LastAverageDemand + " [kW]");
-                GF.SetValue(2, 0, Resources.GlobalTR.ActualAverageDemand + " [kW]");
-                GF.SetValue(3, 0, Resources.GlobalTR.EstimatedDemand + " [kW]");
+                GF.SetValue(1, 0, global::Resources.GlobalTR.LastAverageDemand + " [kW]");
+                GF.SetValue(2, 0, global::Resources.GlobalTR.ActualAverageDemand + " [kW]");
+                GF.SetValue(3, 0, global::Resources.GlobalTR.EstimatedDemand + " [kW]");
                 GF.Merger.AddMergedCell(1, 0, 0);
                 GF.SetValue(0, 1, "1");
                 GF.Merger.AddMergedCell(2, 0, 0);
@@ -264,17 +264,17 @@ namespace QUADETOR.GUILib
                 GF.lines.Add(new QUADETOR.GUILib.TT.MyGridFunctions.Line(
     QUADETOR.GUILib.TT.MyGridFunctions.Line.Type.Horizontal, 0, 7, 4, 7));
                 GF.Merger.AddMergedCell(7, 0, 0);
-                GF.SetValue(0, 7, Resources.GlobalTR.AVGMethod);
+                GF.SetValue(0, 7, global::Resources.GlobalTR.AVGMethod);
                 GF.Merger.AddMergedCell(7, 2, 2);
-                GF.SetValue(2, 7, Resources.GlobalTR.AvgPeriod);
+                GF.SetValue(2, 7, global::Resources.GlobalTR.AvgPeriod);
                 // s4 goes in the value cell next to the period label, and s5 next to the method
                 // label. These are the cells c[3,7] and c[1,7] highlighted below.
                 GF.SetValue(3, 7, s4);
                 GF.SetValue(1, 7, s5);
                 GF.Merger.AddMergedCell(8, 0, 0);
-                GF.SetValue(0, 8, Resources.GlobalTR.ClearTime);
+                GF.SetValue(0, 8, global::Resources.GlobalTR.ClearTime);
                 GF.Merger.AddMergedCell(8, 2, 2);
-                GF.SetValue(2, 8, Resources.GlobalTR.Interval);
+                GF.SetValue(2, 8, global::Resources.GlobalTR.Interval);
                 GF.SetValue(3, 8, s1);
                 GF.Merger.AddMergedCell(9, 0, 1);
                 GF.Merger.AddMergedCell(9, 1, 2);
@@ -287,7 +287,7 @@ namespace QUADETOR.GUILib
                 GF.Merger.AddMergedCell(10, 1, 1);
                 GF.Merger.AddMergedCell(10, 2, 2);
                 GF.Merger.AddMergedCell(10, 3, 3);
-                GF.SetValue(1, 10, Resources.GlobalTR.MaximumDemand + " [kW]");
+                GF.SetValue(1, 10, global::Resources.GlobalTR.MaximumDemand + " [kW]");
                 GF.SetValue(2, 10, s2 + " [kW]");
                 GF.SetValue(3, 10, s3 + " [kW]");
                 // From row 11 each phase takes two rows. Only the first row of each pair has a
@@ -360,69 +360,69 @@ namespace QUADETOR.GUILib
 
         private void Translate()
         {
-            this.bandedGridColumn1.Caption = Resources.GlobalTR.Import;
-            this.bandedGridColumn10.Caption = Resources.GlobalTR.Capacitive;
-            this.bandedGridColumn11.Caption = Resources.GlobalTR.Description;
-            this.bandedGridColumn12.Caption = Resources.GlobalTR.Import;
-            this.bandedGridColumn13.Caption = Resources.GlobalTR.Export;
-            this.bandedGridColumn14.Caption = Resources.GlobalTR.InductiveI;
-            this.bandedGridColumn15.Caption = Resources.GlobalTR.InductiveE;
-            this.bandedGridColumn16.Caption = Resources.GlobalTR.Description;
-            this.bandedGridColumn17.Caption = Resources.GlobalTR.Import;
-            this.bandedGridColumn18.Caption = Resources.GlobalTR.Export;
-            this.bandedGridColumn19.Caption = Resources.GlobalTR.InductiveI;
-            this.bandedGridColumn2.Caption = Resources.GlobalTR.Export;
-            this.bandedGridColumn20.Caption = Resources.GlobalTR.CapacitiveI;
-            this.bandedGridColumn21.Caption = Resources.GlobalTR.InductiveE;
-            this.bandedGridColumn22.Caption = Resources.GlobalTR.CapacitiveE;
-            this.bandedGridColumn23.Caption = Resources.GlobalTR.CapacitiveI;
-            this.bandedGridColumn24.Caption = Resources.GlobalTR.CapacitiveE;
-            this.bandedGridColumn3.Caption = Resources.GlobalTR.Inductive;
-            this.bandedGridColumn4.Caption = Resources.GlobalTR.Capacitive;
-            this.bandedGridColumn5.Caption = Resources.GlobalTR.Description;
-            this.bandedGridColumn6.Caption = Resources.GlobalTR.Description;
-            this.bandedGridColumn7.Caption = Resources.GlobalTR.Import;
-            this.bandedGridColumn8.Caption = Resources.GlobalTR.Export;
-            this.bandedGridColumn9.Caption = Resources.GlobalTR.Inductive;
+            this.bandedGridColumn1.Caption = global::Resources.GlobalTR.Import;
+            this.bandedGridColumn10.Caption = global::Resources.GlobalTR.Capacitive;
+            this.bandedGridColumn11.Caption = global::Resources.GlobalTR.Description;
+            this.bandedGridColumn12.Caption = global::Resources.GlobalTR.Import;
+            this.bandedGridColumn13.Caption = global::Resources.GlobalTR.Export;
+            this.bandedGridColumn14.Caption = global::Resources.GlobalTR.InductiveI;
+            this.bandedGridColumn15.Caption = global::Resources.GlobalTR.InductiveE;
+            this.bandedGridColumn16.Caption = global::Resources.GlobalTR.Description;
+            this.bandedGridColumn17.Caption = global::Resources.GlobalTR.Import;
+            this.bandedGridColumn18.Caption = global::Resources.GlobalTR.Export;
+            this.bandedGridColumn19.Caption = global::Resources.GlobalTR.InductiveI;
+            this.bandedGridColumn2.Caption = global::Resources.GlobalTR.Export;
+            this.bandedGridColumn20.Caption = global::Resources.GlobalTR.CapacitiveI;
+            this.bandedGridColumn21.Caption = global::Resources.GlobalTR.InductiveE;
+            this.bandedGridColumn22.Caption = global::Resources.GlobalTR.CapacitiveE;
+            this.bandedGridColumn23.Caption = global::Resources.GlobalTR.CapacitiveI;
+            this.bandedGridColumn24.Caption = global::Resources.GlobalTR.CapacitiveE;
+            this.bandedGridColumn3.Caption = global::Resources.GlobalTR.Inductive;
+            this.bandedGridColumn4.Caption = global::Resources.GlobalTR.Capacitive;
+            this.bandedGridColumn5.Caption = global::Resources.GlobalTR.Description;
+            this.bandedGridColumn6.Caption = global::Resources.GlobalTR.Description;
+            this.bandedGridColumn7.Caption = global::Resources.GlobalTR.Import;
+            this.bandedGridColumn8.Caption = global::Resources.GlobalTR.Export;
+            this.bandedGridColumn9.Caption = global::Resources.GlobalTR.Inductive;
 
-            this.bCM4Q.Text = Resources.GlobalTR.CurrentMonth;
-            this.bCM6Q.Text = Resources.GlobalTR.CurrentMonth;
-            this.bCW4Q.Text = Resources.GlobalTR.ActualReading;
-            this.bCW6Q.Text = Resources.GlobalTR.ActualReading;
-            this.bLM4Q.Text = Resources.GlobalTR.LastMonth;
-            this.bLM6Q.Text = Resources.GlobalTR.LastMonth;
-            this.bLW4Q.Text = Resources.GlobalTR.LastWeek;
-            this.bLW6Q.Text = Resources.GlobalTR.LastWeek;
-            this.bp4Clear.Text = Resources.GlobalTR.Clear;
-            this.bp6Clear.Text = Resources.GlobalTR.Clear;
-            this.gridBand1.Caption = Resources.GlobalTR.ActiveEnergy + " [kWh]";
-            this.gridBand11.Caption = Resources.GlobalTR.ActiveEnergy + " [kWh]";
-            this.gridBand12.Caption = Resources.GlobalTR.ReactiveEnergy + " [kvarh]";
-            this.gridBand2.Caption = Resources.GlobalTR.ReactiveEnergy + " [kvarh]";
-            this.gridBand5.Caption = Resources.GlobalTR.ActiveEnergy + " [kWh]";
-            this.gridBand6.Caption = Resources.GlobalTR.ReactiveEnergy + " [kvarh]";
-            this.gridBand8.Caption = Resources.GlobalTR.ActiveEnergy + " [kWh]";
-            this.gridBand9.Caption = Resources.GlobalTR.ReactiveEnergy + " [kvarh]";
-            this.groupControl2.Text = Resources.GlobalTR.Phases;
-            this.groupControl3.Text = Resources.GlobalTR.Phases;
-            this.labelControl1.Text = Resources.GlobalTR.From;
-            this.labelControl2.Text = Resources.GlobalTR.To;
-            this.labelControl3.Text = Resources.GlobalTR.From;
-            this.labelControl4.Text = Resources.GlobalTR.To;
-            this.xtraTabPage1.Text = Resources.GlobalTR.TwoquadrantMetering;
-            this.xtraTabPage2.Text = Resources.GlobalTR.FourquadrantMetering;
-            this.xtraTabPage4.Text = Resources.GlobalTR.MeterReading;
-            this.xtraTabPage5.Text = Resources.GlobalTR.Consumptions;
-            this.xtraTabPage6.Text = Resources.GlobalTR.MeterReading;
-            this.xtraTabPage7.Text = Resources.GlobalTR.Consumptions;
+            this.bCM4Q.Text = global::Resources.GlobalTR.CurrentMonth;
+            this.bCM6Q.Text = global::Resources.GlobalTR.CurrentMonth;
+            this.bCW4Q.Text = global::Resources.GlobalTR.ActualReading;
+            this.bCW6Q.Text = global::Resources.GlobalTR.ActualReading;
+            this.bLM4Q.Text = global::Resources.GlobalTR.LastMonth;
+            this.bLM6Q.Text = global::Resources.GlobalTR.LastMonth;
+            this.bLW4Q.Text = global::Resources.GlobalTR.LastWeek;
+            this.bLW6Q.Text = global::Resources.GlobalTR.LastWeek;
+            this.bp4Clear.Text = global::Resources.GlobalTR.Clear;
+            this.bp6Clear.Text = global::Resources.GlobalTR.Clear;
+            this.gridBand1.Caption = global::Resources.GlobalTR.ActiveEnergy + " [kWh]";
+            this.gridBand11.Caption = global::Resources.GlobalTR.ActiveEnergy + " [kWh]";
+            this.gridBand12.Caption = global::Resources.GlobalTR.ReactiveEnergy + " [kvarh]";
+            this.gridBand2.Caption = global::Resources.GlobalTR.ReactiveEnergy + " [kvarh]";
+            this.gridBand5.Caption = global::Resources.GlobalTR.ActiveEnergy + " [kWh]";
+            this.gridBand6.Caption = global::Resources.GlobalTR.ReactiveEnergy + " [kvarh]";
+            this.gridBand8.Caption = global::Resources.GlobalTR.ActiveEnergy + " [kWh]";
+            this.gridBand9.Caption = global::Resources.GlobalTR.ReactiveEnergy + " [kvarh]";
+            this.groupControl2.Text = global::Resources.GlobalTR.Phases;
+            this.groupControl3.Text = global::Resources.GlobalTR.Phases;
+            this.labelControl1.Text = global::Resources.GlobalTR.From;
+            this.labelControl2.Text = global::Resources.GlobalTR.To;
+            this.labelControl3.Text = global::Resources.GlobalTR.From;
+            this.labelControl4.Text = global::Resources.GlobalTR.To;
+            this.xtraTabPage1.Text = global::Resources.GlobalTR.TwoquadrantMetering;
+            this.xtraTabPage2.Text = global::Resources.GlobalTR.FourquadrantMetering;
+            this.xtraTabPage4.Text = global::Resources.GlobalTR.MeterReading;
+            this.xtraTabPage5.Text = global::Resources.GlobalTR.Consumptions;
+            this.xtraTabPage6.Text = global::Resources.GlobalTR.MeterReading;
+            this.xtraTabPage7.Text = global::Resources.GlobalTR.Consumptions;
 
-            this.xtraTabPageD.Text = Resources.GlobalTR.Demand;
-            this.xtraTabPageDp.Text = Resources.GlobalTR.Demand+"+";
-            this.xtraTabPageDm.Text = Resources.GlobalTR.Demand+"-";
+            this.xtraTabPageD.Text = global::Resources.GlobalTR.Demand;
+            this.xtraTabPageDp.Text = global::Resources.GlobalTR.Demand+"+";
+            this.xtraTabPageDm.Text = global::Resources.GlobalTR.Demand+"-";
 
-            this.xtraTabPageD2.Text = Resources.GlobalTR.Demand;
-            this.xtraTabPageDp2.Text = Resources.GlobalTR.Demand+"+";
-            this.xtraTabPageDm2.Text = Resources.GlobalTR.Demand+"-";
+            this.xtraTabPageD2.Text = global::Resources.GlobalTR.Demand;
+            this.xtraTabPageDp2.Text = global::Resources.GlobalTR.Demand+"+";
+            this.xtraTabPageDm2.Text = global::Resources.GlobalTR.Demand+"-";
 
         }
 

@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using QUADETOR.Lib;
-using QUADETOR.Lib.Status;
-using QUADETOR.Elmeter;
 using Resources;
 using DevExpress.XtraEditors;
 

@@ -17,22 +17,22 @@ namespace QUADETOR.GUILib
 
         private void Translate()
         {
-            this.Text = Resources.GlobalTR.Encryption;
-            bCancel.Text = Resources.GlobalTR.Cancel;
-            bDefaultSalt.Text = Resources.GlobalTR.Default + " (UID)";
-            bExport.Text = Resources.GlobalTR.Export;
-            bGenerate.Text = Resources.GlobalTR.Generate;
-            bLoad.Text = Resources.GlobalTR.Load;
-            bUsePSK.Text = Resources.GlobalTR.UsePSK;
-            lCaption.Text = Resources.GlobalTR.PSKWasNotFoundOrIsInvalidEnterThePasswordSelectTheFileWithValidKeyOrEnterThePSKF85F4F0;
-            lKeyFile.Text = Resources.GlobalTR.File + ":";
-            lKeyFileExport.Text = Resources.GlobalTR.File + ":";
-            lPassword.Text = Resources.GlobalTR.Password + ":";
-            lSalt.Text = Resources.GlobalTR.Salt + ":";
-            xtraTabPage1.Text = Resources.GlobalTR.Password;
-            xtraTabPage2.Text = Resources.GlobalTR.FromFile;
-            xtraTabPage3.Text = Resources.GlobalTR.ExportAllPSKToFile; 
-            cSaveKey.Text = Resources.GlobalTR.SavePSKToWindowsCredentialsForAutomaticFutureConnections;
+            this.Text = global::Resources.GlobalTR.Encryption;
+            bCancel.Text = global::Resources.GlobalTR.Cancel;
+            bDefaultSalt.Text = global::Resources.GlobalTR.Default + " (UID)";
+            bExport.Text = global::Resources.GlobalTR.Export;
+            bGenerate.Text = global::Resources.GlobalTR.Generate;
+            bLoad.Text = global::Resources.GlobalTR.Load;
+            bUsePSK.Text = global::Resources.GlobalTR.UsePSK;
+            lCaption.Text = global::Resources.GlobalTR.PSKWasNotFoundOrIsInvalidEnterThePasswordSelectTheFileWithValidKeyOrEnterThePSKF85F4F0;
+            lKeyFile.Text = global::Resources.GlobalTR.File + ":";
+            lKeyFileExport.Text = global::Resources.GlobalTR.File + ":";
+            lPassword.Text = global::Resources.GlobalTR.Password + ":";
+            lSalt.Text = global::Resources.GlobalTR.Salt + ":";
+            xtraTabPage1.Text = global::Resources.GlobalTR.Password;
+            xtraTabPage2.Text = global::Resources.GlobalTR.FromFile;
+            xtraTabPage3.Text = global::Resources.GlobalTR.ExportAllPSKToFile; 
+            cSaveKey.Text = global::Resources.GlobalTR.SavePSKToWindowsCredentialsForAutomaticFutureConnections;
         }
 
         public QUADETOR.Lib.DeviceManager devM;
@@ -66,14 +66,14 @@ namespace QUADETOR.GUILib
         public void Setuid(string _uidt, bool config)
         {
             uidt = _uidt;
-            this.Text = Resources.GlobalTR.EncryptionForUID + ": " + uidt;
+            this.Text = global::Resources.GlobalTR.EncryptionForUID + ": " + uidt;
             tSalt.Text = uidt;
 
             this.config = config; 
 
             if (config)
             {
-                lCaption.Text = Resources.GlobalTR.EnterThePasswordSelectTheFileWithValidKeyOrEnterThePSKManually;
+                lCaption.Text = global::Resources.GlobalTR.EnterThePasswordSelectTheFileWithValidKeyOrEnterThePSKManually;
             }
         }
 
@@ -163,14 +163,14 @@ namespace QUADETOR.GUILib
                var psk = keyFile.ReadString(uidt, "PSK", ""); 
                if(string.IsNullOrEmpty(psk))
                 {
-                    UserMessage(Resources.GlobalTR.KeyNotFound, string.Format(Resources.GlobalTR.PSKForUID0WasNotFoundInSelectedFile, uidt));
+                    UserMessage(global::Resources.GlobalTR.KeyNotFound, string.Format(global::Resources.GlobalTR.PSKForUID0WasNotFoundInSelectedFile, uidt));
                     return;
                 }
                tKey.Text = psk;
             }
             catch (Exception ex)
             {
-                UserMessage(Resources.GlobalTR.ProblematicFile, ex.Message.ToString());
+                UserMessage(global::Resources.GlobalTR.ProblematicFile, ex.Message.ToString());
             }
         }
 
@@ -189,7 +189,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ex)
             {
-                UserMessage(Resources.GlobalTR.ProblematicFile, ex.Message.ToString());
+                UserMessage(global::Resources.GlobalTR.ProblematicFile, ex.Message.ToString());
             }
         }
 

@@ -80,12 +80,12 @@ namespace QUADETOR.GUILib
 
 		private void Translate()
 		{
-			base.Text = Resources.GlobalTR.Progress;
-			labelControl1.Text = Resources.GlobalTR.Downloaded + "/" + Resources.GlobalTR.AllRecords;
-			linkLabel1.Text = Resources.GlobalTR.Open;
-			llOpenFolder.Text = Resources.GlobalTR.ShowInFolder;
-			marqueeProgressBarControl1.EditValue = Resources.GlobalTR.Compressing;
-			simpleButton1.Text = Resources.GlobalTR.Stop;
+			base.Text = global::Resources.GlobalTR.Progress;
+			labelControl1.Text = global::Resources.GlobalTR.Downloaded + "/" + global::Resources.GlobalTR.AllRecords;
+			linkLabel1.Text = global::Resources.GlobalTR.Open;
+			llOpenFolder.Text = global::Resources.GlobalTR.ShowInFolder;
+			marqueeProgressBarControl1.EditValue = global::Resources.GlobalTR.Compressing;
+			simpleButton1.Text = global::Resources.GlobalTR.Stop;
 		}
 
 		public FormProgress()

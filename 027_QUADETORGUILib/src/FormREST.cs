@@ -13,8 +13,6 @@ using ENVIS.Business;
 using QUADETOR.Types;
 using GridIO;
 using System.IO;
-using ENVIS.Business.Exports.PQModule;
-using QUADETOR.Lib.Exports;
 
 namespace QUADETOR.GUILib
 {

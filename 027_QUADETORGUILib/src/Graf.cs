@@ -126,18 +126,18 @@ namespace QUADETOR.GUILib
 		/// </summary>
 		private void Translate()
 		{
-			this.bar1.Text = Resources.GlobalTR.Tools;
-			this.BPageSetup.Caption = Resources.GlobalTR.PageSetup;
-			this.barButtonItem4.Caption = Resources.GlobalTR.UnZoomAll;
-			this.BLeft.Caption = Resources.GlobalTR.MoveLeft;
-			this.BPrint.Caption = Resources.GlobalTR.Print;
-			this.BRight.Caption = Resources.GlobalTR.MoveRight;
-			this.BundoAll.Caption = Resources.GlobalTR.ZoomToOriginal;
-			this.BUndoZoom.Caption = Resources.GlobalTR.UnZoom;
-			this.BZoomMinus.Caption = Resources.GlobalTR.ZoomMINUS;
-			this.BZoomPlus.Caption = Resources.GlobalTR.ZoomPLUS;
-			this.BClear.Caption = Resources.GlobalTR.Clear;
-			this.BUpdate.Caption = Resources.GlobalTR.Update;
+			this.bar1.Text = global::Resources.GlobalTR.Tools;
+			this.BPageSetup.Caption = global::Resources.GlobalTR.PageSetup;
+			this.barButtonItem4.Caption = global::Resources.GlobalTR.UnZoomAll;
+			this.BLeft.Caption = global::Resources.GlobalTR.MoveLeft;
+			this.BPrint.Caption = global::Resources.GlobalTR.Print;
+			this.BRight.Caption = global::Resources.GlobalTR.MoveRight;
+			this.BundoAll.Caption = global::Resources.GlobalTR.ZoomToOriginal;
+			this.BUndoZoom.Caption = global::Resources.GlobalTR.UnZoom;
+			this.BZoomMinus.Caption = global::Resources.GlobalTR.ZoomMINUS;
+			this.BZoomPlus.Caption = global::Resources.GlobalTR.ZoomPLUS;
+			this.BClear.Caption = global::Resources.GlobalTR.Clear;
+			this.BUpdate.Caption = global::Resources.GlobalTR.Update;
 		}
 		#region Set Default Axis functions
 
@@ -220,7 +220,7 @@ namespace QUADETOR.GUILib
 				ax.Title.Text = "[IO]";
 				ax.Title.IsVisible=false;
 				ax.Scale.TextLabels = null;
-				ax.ScaleFormatEvent += this.Graf_ScaleFormatEventIO;
+				ax.ScaleFormatEvent += ZedGraphExtras.Format(this.Graf_ScaleFormatEventIO);
 				ax.Scale.BaseTic = 0;
 				ax.MinSpace = 56;
 			}
@@ -232,7 +232,7 @@ namespace QUADETOR.GUILib
 				ax.MajorGrid.IsVisible = true;
 				ax.MajorGrid.DashOn = 2;
 				ax.MajorGrid.DashOff = 2;
-				ax.ScaleFormatEvent += this.Graf_ScaleFormatEvent;
+				ax.ScaleFormatEvent += ZedGraphExtras.Format(this.Graf_ScaleFormatEvent);
 				ax.ScaleTitleEvent += this.Graf_ScaleTitleEvent;
 			}
 		}
@@ -355,16 +355,16 @@ namespace QUADETOR.GUILib
 					// Axis 0 is the reference for synchronising, so the sync items are disabled on
 					// it.
 					bool enabled = (yAxy != this.ZedGraf.GraphPane.YAxisList[0]);
-					ToolStripItem tsi = menuStrip.Items.Add(Resources.GlobalTR.SynchronizeZero, null, this.SynchronizeZero_Click);
+					ToolStripItem tsi = menuStrip.Items.Add(global::Resources.GlobalTR.SynchronizeZero, null, this.SynchronizeZero_Click);
 					tsi.Tag = yAxy;
 					tsi.Enabled = enabled;
-					tsi = menuStrip.Items.Add(Resources.GlobalTR.SynchronizeAx, null, this.SynchronizeAx_Click);
+					tsi = menuStrip.Items.Add(global::Resources.GlobalTR.SynchronizeAx, null, this.SynchronizeAx_Click);
 					tsi.Tag = yAxy;
 					tsi.Enabled = enabled;
-					menuStrip.Items.Add(Resources.GlobalTR.SynchronizeAllZero, null, this.SynchronizeAllZero_Click).Tag = yAxy;
-					menuStrip.Items.Add(Resources.GlobalTR.SeparateAllAxis, null, this.Separate_Click);
-					menuStrip.Items.Add(Resources.GlobalTR.AutoScaleAll, null, this.AutoScaleAll_Click);
-					menuStrip.Items.Add(Resources.GlobalTR.AutoScale, null, this.AutoScale_Click).Tag = yAxy;
+					menuStrip.Items.Add(global::Resources.GlobalTR.SynchronizeAllZero, null, this.SynchronizeAllZero_Click).Tag = yAxy;
+					menuStrip.Items.Add(global::Resources.GlobalTR.SeparateAllAxis, null, this.Separate_Click);
+					menuStrip.Items.Add(global::Resources.GlobalTR.AutoScaleAll, null, this.AutoScaleAll_Click);
+					menuStrip.Items.Add(global::Resources.GlobalTR.AutoScale, null, this.AutoScale_Click).Tag = yAxy;
 				}
 			}
 			catch (Exception ex)

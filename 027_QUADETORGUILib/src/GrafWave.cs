@@ -32,7 +32,7 @@ namespace QUADETOR.GUILib
 		{
 			InitializeComponent();
 			GrafInit();
-			SetSkinColors();
+			this.SetSkinColors();
 			DoubleBuffered = true;
 		}
 
@@ -61,7 +61,7 @@ namespace QUADETOR.GUILib
 			master_pane.Margin.All = 5f;
 
 			master_pane.Title.IsVisible = true;
-			master_pane.Title.Text = Resources.GlobalTR.TimeOfEvent;
+			master_pane.Title.Text = global::Resources.GlobalTR.TimeOfEvent;
 			master_pane.TitleGap = -0.3f;
 
 			kurzor = new Kurzor[2];
@@ -75,7 +75,7 @@ namespace QUADETOR.GUILib
 				p.XAxis.Title.FontSpec.Size = 12f;
 				p.YAxis.Title.FontSpec.Size = 12f;
 				p.YAxis.Scale.FontSpec.Size = 12f;
-				p.XAxis.Title.Text = Resources.GlobalTR.Time + "[ms]";
+				p.XAxis.Title.Text = global::Resources.GlobalTR.Time + "[ms]";
 				p.XAxis.MajorGrid.IsVisible = true;
 				p.XAxis.MajorGrid.DashOn = 2;
 				p.XAxis.MajorGrid.DashOff = 2;
@@ -163,7 +163,7 @@ namespace QUADETOR.GUILib
 				}
 			}
 			foreach (Kurzor k in kurzor)
-				k.Draw(cFore, cBack);
+				k.Draw(this.cFore, this.cBack);
 		}
 		private bool GrafWave_MouseMoveEvent(ZedGraphControl sender, MouseEventArgs e)
 		{
@@ -302,7 +302,7 @@ namespace QUADETOR.GUILib
 				if (MasterPane[i].CurveList.Count > index)
 				{
 					MasterPane[i].CurveList[index].IsVisible = visible;
-					SetCurveFontSpec(MasterPane[i].CurveList[index], visible ? cFore : cDis);
+					SetCurveFontSpec(MasterPane[i].CurveList[index], visible ? this.cFore : this.cDis);
 				}
 			}
 		}
@@ -320,7 +320,7 @@ namespace QUADETOR.GUILib
 			{
 				curve.Label.FontSpec = new FontSpec();
 				curve.Label.FontSpec.Border.IsVisible = false;
-				curve.Label.FontSpec.Fill.Color = cBack;
+				curve.Label.FontSpec.Fill.Color = this.cBack;
 			}
 			curve.Label.FontSpec.FontColor = fontColor;
 		}
@@ -385,7 +385,7 @@ namespace QUADETOR.GUILib
 			if (MasterPane.PaneList.Count > 1)
 			{
 				// The keys "U" and "I" are how item_CheckedChanged finds these items.
-				ToolStripMenuItem item = new ToolStripMenuItem(Resources.GlobalTR.ShowU, null, null, "U");
+				ToolStripMenuItem item = new ToolStripMenuItem(global::Resources.GlobalTR.ShowU, null, null, "U");
 				item.CheckOnClick = true;
 				item.Checked = ShowU;
 				// Each item is enabled only while the other pane is enabled, and is visible only
@@ -395,7 +395,7 @@ namespace QUADETOR.GUILib
 				item.CheckedChanged += new EventHandler(item_CheckedChanged);
 				menuStrip.Items.Insert(0, item);
 
-				item = new ToolStripMenuItem(Resources.GlobalTR.ShowI, null, null, "I");
+				item = new ToolStripMenuItem(global::Resources.GlobalTR.ShowI, null, null, "I");
 				item.CheckOnClick = true;
 				item.Checked = ShowI;
 				item.Enabled = EnableU;

@@ -1533,7 +1533,7 @@ namespace QUADETOR.GUILib
       {
         if (e.Error != null)
         {
-          AdvancedMessageBox.Show(Resources.GlobalTR.AnErrorOccurredDuringExport, Resources.GlobalTR.Error,
+          AdvancedMessageBox.Show(global::Resources.GlobalTR.AnErrorOccurredDuringExport, global::Resources.GlobalTR.Error,
             MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
           log.Error("Error while GridView Export", e.Error);
         }
@@ -1863,25 +1863,25 @@ namespace QUADETOR.GUILib
         CIdentification ci = dbi.Identifycation;
 
         SmpConfigsDB cfg = config as SmpConfigsDB;
-        AddCfgItem(item, Resources.GlobalTR.Install, toolStrip_Click, rec, cfg.installConfig, null);
-        AddCfgItem(item, Resources.GlobalTR.General, toolStrip_Click, rec, cfg.config, null);
-        AddCfgItem(item, Resources.GlobalTR.Archive, toolStrip_Click, rec, cfg.arcConfig, cfg.installConfig);
-        AddCfgItem(item, Resources.GlobalTR.ElectricityMeter, toolStrip_Click, rec, cfg.jaltaroTarif, cfg.config);        
+        AddCfgItem(item, global::Resources.GlobalTR.Install, toolStrip_Click, rec, cfg.installConfig, null);
+        AddCfgItem(item, global::Resources.GlobalTR.General, toolStrip_Click, rec, cfg.config, null);
+        AddCfgItem(item, global::Resources.GlobalTR.Archive, toolStrip_Click, rec, cfg.arcConfig, cfg.installConfig);
+        AddCfgItem(item, global::Resources.GlobalTR.ElectricityMeter, toolStrip_Click, rec, cfg.jaltaroTarif, cfg.config);        
         if (!ci.isDeviceType(EDeviceType.S, EDeviceType.M))
-          AddCfgItem(item, Resources.GlobalTR.InputOutput, toolStrip_Click, rec, cfg.outputConfig, cfg.installConfig);
+          AddCfgItem(item, global::Resources.GlobalTR.InputOutput, toolStrip_Click, rec, cfg.outputConfig, cfg.installConfig);
         if (ci.isDeviceType(EDeviceType.FB, EDeviceType.SL2, EDeviceType.DL3, EDeviceType.S))
-          AddCfgItem(item, Resources.GlobalTR.PQSettings, toolStrip_Click, rec, cfg.pqSetting, null);
+          AddCfgItem(item, global::Resources.GlobalTR.PQSettings, toolStrip_Click, rec, cfg.pqSetting, null);
         if (ci.isDeviceType(EDeviceType.M))
-          AddCfgItem(item, Resources.GlobalTR.PFC, toolStrip_Click, rec, cfg.novPCType, cfg.installConfig);
+          AddCfgItem(item, global::Resources.GlobalTR.PFC, toolStrip_Click, rec, cfg.novPCType, cfg.installConfig);
       }
       else if (config is SMYConfigs)
       {
         SMYConfigs cfg = config as SMYConfigs;
-        AddCfgItem(item, Resources.GlobalTR.Install, toolStrip_Click, rec, cfg.config, null);
-        AddCfgItem(item, Resources.GlobalTR.Archive, toolStrip_Click, rec, cfg.status, null);
+        AddCfgItem(item, global::Resources.GlobalTR.Install, toolStrip_Click, rec, cfg.config, null);
+        AddCfgItem(item, global::Resources.GlobalTR.Archive, toolStrip_Click, rec, cfg.status, null);
       }
       else
-        AddCfgItem(item, Resources.GlobalTR.General, toolStrip_Click, rec, config as QuadetorStructure, null);
+        AddCfgItem(item, global::Resources.GlobalTR.General, toolStrip_Click, rec, config as QuadetorStructure, null);
 
       item.Enabled = true;
     }

@@ -62,7 +62,7 @@ namespace QUADETOR.GUILib
             GraphPane.Title.Text = "";
             GraphPane.Title.FontSpec.Size = 14;
 
-            GraphPane.XAxis.Title.Text = Resources.GlobalTR.HarmonicsOrder;
+            GraphPane.XAxis.Title.Text = global::Resources.GlobalTR.HarmonicsOrder;
             GraphPane.YAxis.Title.Text = "[" + unit + "]";
 
             GraphPane.XAxis.Type = ZedGraph.AxisType.Linear;
@@ -91,9 +91,9 @@ namespace QUADETOR.GUILib
             this.IsEnableVZoom = true;
 
             this.ZoomEvent += HarmonicGraf_ZoomEvent;
-            GraphPane.YAxis.ScaleFormatEvent += YAxis_ScaleFormatEvent; ;
+            GraphPane.YAxis.ScaleFormatEvent += ZedGraphExtras.Format(YAxis_ScaleFormatEvent); ;
             GraphPane.YAxis.ScaleTitleEvent += YAxis_ScaleTitleEvent;
-            GraphPane.XAxis.ScaleFormatEvent += XAxis_ScaleFormatEvent;
+            GraphPane.XAxis.ScaleFormatEvent += ZedGraphExtras.Format(XAxis_ScaleFormatEvent);
             this.AfterPaintEvent += HarmonicGraf_AfterPaintEvent;
 
             GraphPane.Y2Axis.MinSpace = 50;
@@ -128,7 +128,7 @@ namespace QUADETOR.GUILib
 
             LabelControl l = new LabelControl();
             l.Parent = parent;
-            l.Text = Resources.GlobalTR.NoDisplayableData;
+            l.Text = global::Resources.GlobalTR.NoDisplayableData;
             l.Font = new Font(l.Font.FontFamily, 16, FontStyle.Bold);
             l.Dock = DockStyle.Fill;
             l.AutoSizeMode = LabelAutoSizeMode.None;
@@ -428,7 +428,7 @@ namespace QUADETOR.GUILib
             }
             if (list == null || list.Count <= 0) return;
 
-            li = new ZedGraph.LineItem(Resources.GlobalTR.Limits, list, Color.FromArgb(255, 128, 255, 128), SymbolType.None);
+            li = new ZedGraph.LineItem(global::Resources.GlobalTR.Limits, list, Color.FromArgb(255, 128, 255, 128), SymbolType.None);
             li.IgnoreIfFindPoint = true;
             li.Label.IsVisible = true;
             li.Line.Fill = new Fill(System.Drawing.Color.FromArgb(128, 128, 255, 128));
@@ -492,7 +492,7 @@ namespace QUADETOR.GUILib
         void HarmonicGraf_ContextMenuBuilder(ZedGraph.ZedGraphControl sender, ContextMenuStrip menuStrip, Point mousePt, ZedGraph.ZedGraphControl.ContextMenuObjectState objState)
         {
             // Built anew each time the menu opens, so the tick mirrors the current ScaleH.
-            ToolStripMenuItem sy = new ToolStripMenuItem(Resources.GlobalTR.ScaleByHigherHarmonics);
+            ToolStripMenuItem sy = new ToolStripMenuItem(global::Resources.GlobalTR.ScaleByHigherHarmonics);
             sy.Checked = _ScaleH;
             sy.CheckOnClick = true;
             sy.CheckedChanged += item_CheckedChanged;
@@ -608,7 +608,7 @@ namespace QUADETOR.GUILib
             string txt;
             Rectangle rt;
 
-            using (Brush br = new SolidBrush(cFore))
+            using (Brush br = new SolidBrush(this.cFore))
             using (StringFormat sf = new StringFormat())
             {
 
@@ -634,7 +634,7 @@ namespace QUADETOR.GUILib
                 // The header is drawn only when at least one value was drawn.
                 if (used > 1)
                 {
-                    using (Pen pen = new Pen(cFore))
+                    using (Pen pen = new Pen(this.cFore))
                     using (SolidBrush b = new SolidBrush(Color.FromArgb(50, Color.Gray)))
                     {
                         rt = new Rectangle(x, y, 55, 18);

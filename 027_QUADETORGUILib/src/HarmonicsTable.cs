@@ -46,9 +46,10 @@ namespace QUADETOR.GUILib
         {
             gridControl1.DataSource = null;
         }
-        public void setData(float[][] HarmU, float[][] HarmI, float[][] HarmUhel, float[][] InterHarmU, float[][] InterHarmI, bool[] phaseVisible, bool[] setsVisible, bool even, bool odd)
+        public void setData(float[][] HarmU, float[][] HarmI, float[][] HarmUhel, float[][] InterHarmU, float[][] InterHarmI, bool[] phaseVisible, bool[] setsVisible, bool even, bool odd, bool setBF = false)
         {
             setData(HarmU, HarmI, HarmUhel, InterHarmU, InterHarmI, phaseVisible, setsVisible, even, odd, false, new string[] { "1", "2", "3", "N" });
+            if (setBF) BestFit();
         }
         public void setData(float[][] HarmU, float[][] HarmI, float[][] HarmUhel, float[][] InterHarmU, float[][] InterHarmI, bool[] phaseVisible, bool[] setsVisible, bool even, bool odd, bool percent, string[] phaseStr)
         {
@@ -154,14 +155,14 @@ namespace QUADETOR.GUILib
             advBandedGridView1.BeginUpdate();
             GridBand band = advBandedGridView1.Bands.Add();
             band.Fixed = DevExpress.XtraGrid.Columns.FixedStyle.Left;
-            band.Caption = Resources.GlobalTR.Quantity ;
+            band.Caption = global::Resources.GlobalTR.Quantity ;
             band.AppearanceHeader.FontStyleDelta = FontStyle.Bold;
             band.AppearanceHeader.TextOptions.HAlignment = HorzAlignment.Center;
             GridFunctions.addColumn(band.Columns, "", Color.WhiteSmoke).Width = 40;
             GridFunctions.addColumn(band.Columns, "", Color.WhiteSmoke).Width = 20;
 
             HOrderBand = advBandedGridView1.Bands.Add();
-            HOrderBand.Caption = Resources.GlobalTR.HarmonicsOrder;
+            HOrderBand.Caption = global::Resources.GlobalTR.HarmonicsOrder;
             HOrderBand.AppearanceHeader.FontStyleDelta = FontStyle.Bold;
             HOrderBand.AppearanceHeader.TextOptions.HAlignment = HorzAlignment.Center;
             // For example, Digits=3 gives 28, which is raised to the 30-pixel minimum.

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using ZedGraph;
 using AxisType = ZedGraph.AxisType;
+using BarItem = ZedGraph.BarItem;
 using DevExpress.XtraEditors;
 using System.Drawing.Drawing2D;
 using QUADETOR.Types;
@@ -67,7 +68,7 @@ namespace QUADETOR.GUILib
 
       GraphPane.Title.IsVisible = false;
 
-      GraphPane.YAxis.Title.Text = Resources.GlobalTR.Frequency + " [%]";
+      GraphPane.YAxis.Title.Text = global::Resources.GlobalTR.Frequency + " [%]";
       GraphPane.XAxis.Type = AxisType.Linear;
       GraphPane.XAxis.MinorTic.IsAllTics = false;
       GraphPane.XAxis.MajorGrid.IsVisible = true;
@@ -93,7 +94,7 @@ namespace QUADETOR.GUILib
 
       GraphPane.Y2Axis.MajorTic.IsOpposite = false;
       GraphPane.Y2Axis.MinorTic.IsOpposite = false;
-      GraphPane.Y2Axis.Title.Text = Resources.GlobalTR.CumulativeFrequency + " [%]";
+      GraphPane.Y2Axis.Title.Text = global::Resources.GlobalTR.CumulativeFrequency + " [%]";
       GraphPane.Y2Axis.MajorGrid.IsVisible = true;
       GraphPane.Y2Axis.MajorGrid.Color = Gr;
       GraphPane.Y2Axis.MajorGrid.DashOn = 1;
@@ -134,15 +135,15 @@ namespace QUADETOR.GUILib
       if (!MaxLimit.IsNaNInfinityOrMaxMin()) s += "\r\n High Limit:" + GetValue(MaxLimit, Unit);
       TextObj = new TextObj(s, 0.995f, 0.005f, CoordType.PaneFraction, AlignH.Right, AlignV.Top);
       TextObj.FontSpec.StringAlignment = StringAlignment.Near;
-      TextObj.FontSpec.FontColor = cFore;
-      TextObj.FontSpec.Fill.Color = cBack;
+      TextObj.FontSpec.FontColor = this.cFore;
+      TextObj.FontSpec.Fill.Color = this.cBack;
       GraphPane.GraphObjList.Add(TextObj);
 
       GraphPane.BarSettings.MinBarGap = 0.05f;
       GraphPane.BarSettings.MinClusterGap = 0.1f;
 
       PointValueEvent += new PointValueHandler(Histogram_PointValueEvent);
-      GraphPane.XAxis.ScaleFormatEvent += new Axis.ScaleFormatHandler(XAxis_ScaleFormatEvent);
+      GraphPane.XAxis.ScaleFormatEvent += ZedGraphExtras.Format(XAxis_ScaleFormatEvent);
       GraphPane.XAxis.ScaleTitleEvent += XAxis_ScaleTitleEvent;
       ContextMenuBuilder += new ZedGraph.ZedGraphControl.ContextMenuBuilderEventHandler(Histogram_ContextMenuBuilder);
 

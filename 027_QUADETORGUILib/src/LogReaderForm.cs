@@ -22,19 +22,19 @@ namespace QUADETOR.GUILib
 
 		private void Translate()
 		{
-            Text = Resources.GlobalTR.LogReader;
-            simpleButton1.Text = Resources.GlobalTR.OpenFile;
-            simpleButton2.Text = Resources.GlobalTR.OpenFolder;
-            simpleButton3.Text = Resources.GlobalTR.OpenInEditor;
-            simpleButton4.Text = Resources.GlobalTR.Refresh;
-            simpleButtonClear.Text = Resources.GlobalTR.ClearLog;
+            Text = global::Resources.GlobalTR.LogReader;
+            simpleButton1.Text = global::Resources.GlobalTR.OpenFile;
+            simpleButton2.Text = global::Resources.GlobalTR.OpenFolder;
+            simpleButton3.Text = global::Resources.GlobalTR.OpenInEditor;
+            simpleButton4.Text = global::Resources.GlobalTR.Refresh;
+            simpleButtonClear.Text = global::Resources.GlobalTR.ClearLog;
 
-            colThread.Caption = Resources.GlobalTR.Thread;
-            colTime.Caption = Resources.GlobalTR.Time;
-            colLocation.Caption = Resources.GlobalTR.Location;
-            colDescription.Caption = Resources.GlobalTR.Description;
-            colCnt.Caption = Resources.GlobalTR.Count;
-            colLevel.Caption = Resources.GlobalTR.Level;
+            colThread.Caption = global::Resources.GlobalTR.Thread;
+            colTime.Caption = global::Resources.GlobalTR.Time;
+            colLocation.Caption = global::Resources.GlobalTR.Location;
+            colDescription.Caption = global::Resources.GlobalTR.Description;
+            colCnt.Caption = global::Resources.GlobalTR.Count;
+            colLevel.Caption = global::Resources.GlobalTR.Level;
         }
 
 		/// <summary>
@@ -357,7 +357,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ex)
             {
-                AdvancedMessageBox.Show(ex.Message, Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                AdvancedMessageBox.Show(ex.Message, global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
         }
 
@@ -388,8 +388,8 @@ namespace QUADETOR.GUILib
             try
             {
                 LogFnc.GetLogRollingFileName(log);
-                string DoYouReallyWantToClearLOGFile = string.Format(Resources.GlobalTR.DoYouReallyWantToClearLOGFile0, SelectedLogFile);
-                if (AdvancedMessageBox.Show(this, DoYouReallyWantToClearLOGFile, Resources.GlobalTR.Question, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) != DialogResult.Yes)
+                string DoYouReallyWantToClearLOGFile = string.Format(global::Resources.GlobalTR.DoYouReallyWantToClearLOGFile0, SelectedLogFile);
+                if (AdvancedMessageBox.Show(this, DoYouReallyWantToClearLOGFile, global::Resources.GlobalTR.Question, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) != DialogResult.Yes)
                     return;
 
                 // File.Delete does not throw when the file is already gone.
@@ -401,7 +401,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ex)
             {
-                AdvancedMessageBox.Show(this, Resources.GlobalTR.LogCanTBeClearedBecauseSomeUnhandledException + ":\r\n" + ex.Message, Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                AdvancedMessageBox.Show(this, global::Resources.GlobalTR.LogCanTBeClearedBecauseSomeUnhandledException + ":\r\n" + ex.Message, global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 log.Error("Error - ClearLog", ex);
                 return;
             }

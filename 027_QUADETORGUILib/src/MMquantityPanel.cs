@@ -21,33 +21,33 @@ namespace QUADETOR.GUILib
 		bool GUI=false;
 		void Translate()
 		{
-			gIO.Text = Resources.GlobalTR.Name;
-			labelControl1.Text=Resources.GlobalTR.Type;
-			labelControl11.Text = Resources.GlobalTR.Length+":";
-			labelControl2.Text=Resources.GlobalTR.Value;
-			labelControl3.Text=Resources.GlobalTR.Group;
-			labelControl4.Text=Resources.GlobalTR.Elmeter;
-			labelControl5.Text=Resources.GlobalTR.Phase;
-			labelControl6.Text=Resources.GlobalTR.SubGroup;
-			labelControl8.Text=Resources.GlobalTR.IOBit;
-			labelControl9.Text=Resources.GlobalTR.Name;
+			gIO.Text = global::Resources.GlobalTR.Name;
+			labelControl1.Text=global::Resources.GlobalTR.Type;
+			labelControl11.Text = global::Resources.GlobalTR.Length+":";
+			labelControl2.Text=global::Resources.GlobalTR.Value;
+			labelControl3.Text=global::Resources.GlobalTR.Group;
+			labelControl4.Text=global::Resources.GlobalTR.Elmeter;
+			labelControl5.Text=global::Resources.GlobalTR.Phase;
+			labelControl6.Text=global::Resources.GlobalTR.SubGroup;
+			labelControl8.Text=global::Resources.GlobalTR.IOBit;
+			labelControl9.Text=global::Resources.GlobalTR.Name;
 
 			
-			rgPhase.Properties.Items[0].Description=Resources.GlobalTR.None;
-			rgPhase.Properties.Items[1].Description=string.Format(Resources.GlobalTR.Phase0, 1);
-			rgPhase.Properties.Items[2].Description=string.Format(Resources.GlobalTR.Phase0, 2);
-			rgPhase.Properties.Items[3].Description=string.Format(Resources.GlobalTR.Phase0, 3);
-			rgPhase.Properties.Items[4].Description=Resources.GlobalTR.Num3Phase;
+			rgPhase.Properties.Items[0].Description=global::Resources.GlobalTR.None;
+			rgPhase.Properties.Items[1].Description=string.Format(global::Resources.GlobalTR.Phase0, 1);
+			rgPhase.Properties.Items[2].Description=string.Format(global::Resources.GlobalTR.Phase0, 2);
+			rgPhase.Properties.Items[3].Description=string.Format(global::Resources.GlobalTR.Phase0, 3);
+			rgPhase.Properties.Items[4].Description=global::Resources.GlobalTR.Num3Phase;
 
-			rgSubGroup.Properties.Items[0].Description=Resources.GlobalTR.None;
-			rgSubGroup.Properties.Items[1].Description=Resources.GlobalTR.Avg;
-			rgSubGroup.Properties.Items[2].Description=Resources.GlobalTR.Max;
-			rgSubGroup.Properties.Items[3].Description=Resources.GlobalTR.Min;
-			rgSubGroup.Properties.Items[4].Description=Resources.GlobalTR.MaxTime;
-			rgSubGroup.Properties.Items[5].Description=Resources.GlobalTR.MinTime;
-			rgType.Properties.Items[0].Description=Resources.GlobalTR.Standart;
-			rgType.Properties.Items[1].Description=Resources.GlobalTR.Elmeter;
-			rgType.Properties.Items[2].Description=Resources.GlobalTR.IO;
+			rgSubGroup.Properties.Items[0].Description=global::Resources.GlobalTR.None;
+			rgSubGroup.Properties.Items[1].Description=global::Resources.GlobalTR.Avg;
+			rgSubGroup.Properties.Items[2].Description=global::Resources.GlobalTR.Max;
+			rgSubGroup.Properties.Items[3].Description=global::Resources.GlobalTR.Min;
+			rgSubGroup.Properties.Items[4].Description=global::Resources.GlobalTR.MaxTime;
+			rgSubGroup.Properties.Items[5].Description=global::Resources.GlobalTR.MinTime;
+			rgType.Properties.Items[0].Description=global::Resources.GlobalTR.Standart;
+			rgType.Properties.Items[1].Description=global::Resources.GlobalTR.Elmeter;
+			rgType.Properties.Items[2].Description=global::Resources.GlobalTR.IO;
 		}
 		
 		/// <summary>

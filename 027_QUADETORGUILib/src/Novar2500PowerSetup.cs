@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using DevExpress.XtraEditors;
-using GRes = Resources.GlobalTR;
+using GRes = global::Resources.GlobalTR;
 
 namespace QUADETOR.GUILib
 {

@@ -9,7 +9,6 @@ using DevExpress.XtraCharts.Native;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using QUADETOR;
-using QUADETOR.Types.Polynoms;
 using DevExpress.Charts.Native;
 using QUADETOR.Lib;
 using QUADETOR.Types;
@@ -54,12 +53,12 @@ namespace QUADETOR.GUILib
 
         private void Translate()
         {
-            anticlockwiseToolStripMenuItem.Text = Resources.GlobalTR.Counterclockwise;
-            colAngle.Caption = Resources.GlobalTR.Angle;
-            saveImageAsToolStripMenuItem.Text = Resources.GlobalTR.SaveImageAs;
-            showValuesToolStripMenuItem.Text = Resources.GlobalTR.ShowPointValues;
-            zeroOnRightToolStripMenuItem.Text = Resources.GlobalTR.ZeroOnRight;
-            zeroOnTopToolStripMenuItem.Text = Resources.GlobalTR.ZeroOnTop;
+            anticlockwiseToolStripMenuItem.Text = global::Resources.GlobalTR.Counterclockwise;
+            colAngle.Caption = global::Resources.GlobalTR.Angle;
+            saveImageAsToolStripMenuItem.Text = global::Resources.GlobalTR.SaveImageAs;
+            showValuesToolStripMenuItem.Text = global::Resources.GlobalTR.ShowPointValues;
+            zeroOnRightToolStripMenuItem.Text = global::Resources.GlobalTR.ZeroOnRight;
+            zeroOnTopToolStripMenuItem.Text = global::Resources.GlobalTR.ZeroOnTop;
         }
 
         /// <summary>
@@ -564,7 +563,7 @@ namespace QUADETOR.GUILib
         /// </summary>
         public void SetPhaseOrder(int ph)
         {
-            SetTitle(Resources.GlobalTR.PhaseOrder + ": " + (ph == 0 ? "- -" : ph == -1 ? "1:3:2" : ph == 1 ? "1:2:3" : "?:?:?"));
+            SetTitle(global::Resources.GlobalTR.PhaseOrder + ": " + (ph == 0 ? "- -" : ph == -1 ? "1:3:2" : ph == 1 ? "1:2:3" : "?:?:?"));
         }
 
         /// <summary>

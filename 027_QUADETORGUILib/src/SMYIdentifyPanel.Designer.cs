@@ -198,19 +198,19 @@ namespace QUADETOR.GUILib
         #region Translate
         private void Translate()
         {
-            bConfIdentifyReceive.Text = Resources.GlobalTR.Receive;
-            bConfIdentifyReceive.ToolTip = Resources.GlobalTR.ReadFromDeviceObjectAndRecordName;
-            bConfIdentifySet.Text = Resources.GlobalTR.Send;
-            bConfIdentifySet.ToolTip = Resources.GlobalTR.WriteToDeviceObjectAndRecordName;
-            labelControl10.Text = Resources.GlobalTR.DeviceNumber + ":";
-            labelControl11.Text = Resources.GlobalTR.DeviceAddress + ":";
-            labelControl2.Text = Resources.GlobalTR.Object + ":";
-            labelControl3.Text = Resources.GlobalTR.RecordName + ":";
-            labelControl5.Text = Resources.GlobalTR.SoftwareVersion + ":";
-            labelControl9.Text = Resources.GlobalTR.Identify + ":";
-            lConfIdentifyDN.Text = Resources.GlobalTR.NA;
-            lConfIdentifyIdent.Text = Resources.GlobalTR.NA;
-            lConfIdentifySV.Text = Resources.GlobalTR.NA;
+            bConfIdentifyReceive.Text = global::Resources.GlobalTR.Receive;
+            bConfIdentifyReceive.ToolTip = global::Resources.GlobalTR.ReadFromDeviceObjectAndRecordName;
+            bConfIdentifySet.Text = global::Resources.GlobalTR.Send;
+            bConfIdentifySet.ToolTip = global::Resources.GlobalTR.WriteToDeviceObjectAndRecordName;
+            labelControl10.Text = global::Resources.GlobalTR.DeviceNumber + ":";
+            labelControl11.Text = global::Resources.GlobalTR.DeviceAddress + ":";
+            labelControl2.Text = global::Resources.GlobalTR.Object + ":";
+            labelControl3.Text = global::Resources.GlobalTR.RecordName + ":";
+            labelControl5.Text = global::Resources.GlobalTR.SoftwareVersion + ":";
+            labelControl9.Text = global::Resources.GlobalTR.Identify + ":";
+            lConfIdentifyDN.Text = global::Resources.GlobalTR.NA;
+            lConfIdentifyIdent.Text = global::Resources.GlobalTR.NA;
+            lConfIdentifySV.Text = global::Resources.GlobalTR.NA;
         }
 
         #endregion

@@ -2,8 +2,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 
 using ENVIS.Model;
-using ENVIS.Model.Classes;
-using ENVIS.Bus;
 using Resources;
 
 

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.IO;
 using DevExpress.Xpo;
 using QUADETOR.Lib;
-using QUADETOR.Lib.Controls;
 using QUADETOR.Types;
 using ENVIS.Business;
 using ENVIS.Model;
@@ -17,7 +16,6 @@ using QUADETOR.Structures.Calibrators;
 
 namespace QUADETOR.GUILib {
     public partial class SmpActDataPanel : DevExpress.XtraEditors.XtraUserControl {
-        protected static readonly log4net.ILog log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private void bFluke2_Click(object sender, EventArgs e) {
             if (!FlukeKalibrator.Globls.connected) {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using ENVIS.Model;
 using Meziantou.Framework.Win32;
-using QUADETOR.GUILib.ControlHelper;
 
 namespace QUADETOR.GUILib
 {
@@ -78,35 +77,35 @@ namespace QUADETOR.GUILib
         #region Translate
         private void Translate()
         {
-            this.Text = Resources.GlobalTR.VirtualDeviceConfiguration;
-            btnCancel.Text = Resources.GlobalTR.Cancel;
-            btnEditFunctions.Text = Resources.GlobalTR.EditFunctions;
-            btnOK.Text = Resources.GlobalTR.OK;
+            this.Text = global::Resources.GlobalTR.VirtualDeviceConfiguration;
+            btnCancel.Text = global::Resources.GlobalTR.Cancel;
+            btnEditFunctions.Text = global::Resources.GlobalTR.EditFunctions;
+            btnOK.Text = global::Resources.GlobalTR.OK;
 
-            colArchive.Caption = Resources.GlobalTR.Archive;
-            colArchiveE.Caption = Resources.GlobalTR.Archive;
-            colArchivePQ.Caption = Resources.GlobalTR.Archive;
-            colFunction.Caption = Resources.GlobalTR.Function;
-            colID.Caption = Resources.GlobalTR.ID;
-            colName.Caption = Resources.GlobalTR.Name;
-            colQuant.Caption = Resources.GlobalTR.Quantity;
-            colQuantity.Caption = Resources.GlobalTR.Quantity;
-            colRecord.Caption = Resources.GlobalTR.Record;
-            colRecordE.Caption = Resources.GlobalTR.Record;
-            colRecordPQ.Caption = Resources.GlobalTR.Record;
-            colUnit.Caption = Resources.GlobalTR.Unit;
+            colArchive.Caption = global::Resources.GlobalTR.Archive;
+            colArchiveE.Caption = global::Resources.GlobalTR.Archive;
+            colArchivePQ.Caption = global::Resources.GlobalTR.Archive;
+            colFunction.Caption = global::Resources.GlobalTR.Function;
+            colID.Caption = global::Resources.GlobalTR.ID;
+            colName.Caption = global::Resources.GlobalTR.Name;
+            colQuant.Caption = global::Resources.GlobalTR.Quantity;
+            colQuantity.Caption = global::Resources.GlobalTR.Quantity;
+            colRecord.Caption = global::Resources.GlobalTR.Record;
+            colRecordE.Caption = global::Resources.GlobalTR.Record;
+            colRecordPQ.Caption = global::Resources.GlobalTR.Record;
+            colUnit.Caption = global::Resources.GlobalTR.Unit;
 
-            labelControl1.Text = Resources.GlobalTR.Function + ":";
-            lblName.Text = Resources.GlobalTR.Name + ":";
-            lblParams.Text = Resources.GlobalTR.Parameters + ":";
+            labelControl1.Text = global::Resources.GlobalTR.Function + ":";
+            lblName.Text = global::Resources.GlobalTR.Name + ":";
+            lblParams.Text = global::Resources.GlobalTR.Parameters + ":";
 
             // Index 0 is constant and index 1 is quantity. The popup handlers test SelectedIndex
             // against these values.
-            rgQType.Properties.Items[0].Description = Resources.GlobalTR.Constant;
-            rgQType.Properties.Items[1].Description = Resources.GlobalTR.Quantity;
-            tabJaltaro.Text = Resources.GlobalTR.ElectricityMeter;
-            tabMain.Text = Resources.GlobalTR.Main;
-            tabPQMain.Text = Resources.GlobalTR.PQMain;
+            rgQType.Properties.Items[0].Description = global::Resources.GlobalTR.Constant;
+            rgQType.Properties.Items[1].Description = global::Resources.GlobalTR.Quantity;
+            tabJaltaro.Text = global::Resources.GlobalTR.ElectricityMeter;
+            tabMain.Text = global::Resources.GlobalTR.Main;
+            tabPQMain.Text = global::Resources.GlobalTR.PQMain;
         }
         #endregion
 
@@ -545,7 +544,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ex)
             {
-                AdvancedMessageBox.Show(ex.Message, Resources.GlobalTR.Error,
+                AdvancedMessageBox.Show(ex.Message, global::Resources.GlobalTR.Error,
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Error);
 
@@ -650,7 +649,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ex)
             {
-                AdvancedMessageBox.Show(ex.Message, Resources.GlobalTR.Error,
+                AdvancedMessageBox.Show(ex.Message, global::Resources.GlobalTR.Error,
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Error);
             }

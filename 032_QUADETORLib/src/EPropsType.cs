@@ -33,6 +33,10 @@ namespace QUADETOR.Lib
         /// </summary>
         AFR = 0x1000 * 3,
         /// <summary>
+        /// Decoded together with SMD (CIdentificationI.CreatePropsTypes).
+        /// </summary>
+        SMC_Prinolor = 0x51,
+        /// <summary>
         /// Zero, so a default-initialized value reads as Undefined.
         /// </summary>
         Undefined = 0,

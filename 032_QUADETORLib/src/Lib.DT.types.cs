@@ -8,19 +8,6 @@ namespace QUADETOR.Lib
     public partial class CIdentificationI
     {
         /// <summary>
-        /// When non-empty, this replaces the generated name in GetDeviceTypeString.
-        /// GetExtraShortDeviceTypeString ignores it.
-        /// </summary>
-        public string UserName;
-
-        /// <summary>
-        /// XmlSerializer neither writes nor reads this list. After deserialization it has to be
-        /// filled by other code before any name is built.
-        /// </summary>
-        [XmlIgnore()]
-        public List<EDeviceType> deviceTypes;
-
-        /// <summary>
         /// Only the short part of the first device type with a non-empty short fragment is used.
         /// The loop stops there, so later types never contribute.
         /// </summary>

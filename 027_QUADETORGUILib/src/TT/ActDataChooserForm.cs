@@ -5,7 +5,6 @@ using QUADETOR.Structures.SMP;
 using ENVIS.Business;
 using ENVIS.Model;
 using QUADETOR.Types;
-using QUADETOR.BinLib;
 using QUADETOR.Types.Act;
 using System;
 using System.Collections.Generic;
@@ -29,9 +28,9 @@ namespace QUADETOR.GUILib.TT
 
         private void Translate()
         {
-            Text = Resources.GlobalTR.QuantitySelection;
-            bLoad.Text = Resources.GlobalTR.Load;
-            bTest.Text = Resources.GlobalTR.Test;
+            Text = global::Resources.GlobalTR.QuantitySelection;
+            bLoad.Text = global::Resources.GlobalTR.Load;
+            bTest.Text = global::Resources.GlobalTR.Test;
 
         }
         public ActDataChooserForm()

@@ -27,9 +27,9 @@ namespace QUADETOR.GUILib.TT
 
         private void Translate()
         {
-            Text = Resources.GlobalTR.InstrumentActualData;
+            Text = global::Resources.GlobalTR.InstrumentActualData;
 
-            toolStripMenuItem1.Text = Resources.GlobalTR.Test;
+            toolStripMenuItem1.Text = global::Resources.GlobalTR.Test;
         }
         /// <summary>
         /// Used by the designer. The other constructors go through Init, which calls

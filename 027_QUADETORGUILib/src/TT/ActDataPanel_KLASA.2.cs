@@ -1,6 +1,5 @@
 using ENVIS.Business;
 using ENVIS.Model;
-using QUADETOR.GUILib.TouchTerminal;
 using QUADETOR.Lib;
 using QUADETOR.Types;
 using QUADETOR.Types.MM;
@@ -104,9 +103,9 @@ namespace QUADETOR.GUILib.TT
                 this.AddValRow(gridControlTT1, ref ttrow, 0, "Ti [°C]", 3, QUADETORConvert.DoubleToString(ActDataC.Analog, 3));
             else this.AddValRow(gridControlTT1, ref ttrow, 0, "Ti/Te [°C]", 3, QUADETORConvert.DoubleToString(ActDataC.Analog, 3) + "/" + (ActDataC.Analog2.IsNaNorInfinity() ? "---" : QUADETORConvert.DoubleToString(ActDataC.Analog2, 3)));
 
-            this.AddValRow(gridControlTT1, ref ttrow, 0, Resources.GlobalTR.Underflow, 3, ActDataC.underfl, false, this.IOtoDisplay);
-            this.AddValRow(gridControlTT1, ref ttrow, 0, Resources.GlobalTR.Overflow, 3, ActDataC.overfl, false, this.IOtoDisplay);
-            this.AddValRow(gridControlTT1, ref ttrow, 0, Resources.GlobalTR.Err, 3, ActDataC.errCode, false, this.ErrDisplay);
+            this.AddValRow(gridControlTT1, ref ttrow, 0, global::Resources.GlobalTR.Underflow, 3, ActDataC.underfl, false, this.IOtoDisplay);
+            this.AddValRow(gridControlTT1, ref ttrow, 0, global::Resources.GlobalTR.Overflow, 3, ActDataC.overfl, false, this.IOtoDisplay);
+            this.AddValRow(gridControlTT1, ref ttrow, 0, global::Resources.GlobalTR.Err, 3, ActDataC.errCode, false, this.ErrDisplay);
 
             ttrow = 10;
             this.AddValRow(gridControlTT1, ref ttrow, 2, "UVN [V]", 6, ActDataC.UVN, true);
@@ -155,7 +154,7 @@ namespace QUADETOR.GUILib.TT
             {
             }
             // uint.MaxValue marks flags as not supplied, and no row is added then.
-            if (ActDataC.flags2 != uint.MaxValue) this.AddValRow(gridControlTT1, ref ttrow, 4, Resources.GlobalTR.Flags, 12, UniArchiveBase.GetFlags(ActDataC.flags2));
+            if (ActDataC.flags2 != uint.MaxValue) this.AddValRow(gridControlTT1, ref ttrow, 4, global::Resources.GlobalTR.Flags, 12, UniArchiveBase.GetFlags(ActDataC.flags2));
             #endregion
             // Rows 1–8 follow the eight phase toggles. Row 0 is left as it is.
             for (int i = 0; i < 8; i++) this.gridControlTT1.TT_Rows[i + 1].Visible = this.actPanel.bPhase[i].Checked;
@@ -198,7 +197,7 @@ namespace QUADETOR.GUILib.TT
                 {
                     // With no digital inputs or outputs the IO page is hidden. The remaining
                     // blocks are still written into the grid.
-                    if (this.LcO_DO.Count == 0 && this.LcO_DI.Count == 0)
+                    if (LcO_DO.Count == 0 && LcO_DI.Count == 0)
                     {
                         this.groupControl13.Visible = false;
                         this.groupControl13.Enabled = false;
@@ -207,14 +206,14 @@ namespace QUADETOR.GUILib.TT
                     MyGridFunctions IO = this.gcIO.Tag as MyGridFunctions;
                     string strbuf = "";
                     ttrow = 2;
-                    for (int i = 0; i < this.LcO_DI.Count; i++)
+                    for (int i = 0; i < LcO_DI.Count; i++)
                     {
                         // Input i is bit i of Inputs. Input rows start at grid row 2.
                         IO.SetValue(2, ttrow, ((ActDataC.Inputs & (1u << i)) == 0) ? "$0" : "$1");
                         ttrow++;
                     }
                     int cD = 0;
-                    for (int i = 0; i < this.LcO_DI.Count; i++)
+                    for (int i = 0; i < LcO_DI.Count; i++)
                     {
                         // DIc[i] == DIc[i] is false only for NaN. cD therefore counts counters
                         // that hold a number.
@@ -227,7 +226,7 @@ namespace QUADETOR.GUILib.TT
                         // row.
                         ttrow++;
                         ttrow++;
-                        for (int i = 0; i < this.LcO_DI.Count; i++)
+                        for (int i = 0; i < LcO_DI.Count; i++)
                         {
                             // Only inputs whose bit is set in PCu get a counter row. A NaN counter
                             // is skipped without consuming a row.
@@ -261,7 +260,7 @@ namespace QUADETOR.GUILib.TT
                     {
                         ttrow++;
                         ttrow++;
-                        for (int i = 0; i < this.LcO_DI.Count; i++)
+                        for (int i = 0; i < LcO_DI.Count; i++)
                         {
                             // Frequency rows appear only for inputs whose bit is set in FCu. NaN
                             // and infinity show as "- " followed by the unit.
@@ -270,9 +269,9 @@ namespace QUADETOR.GUILib.TT
                                 string prefix3 = "";
                                 if (float.IsInfinity(ActDataC.DIv[i]) || float.IsNaN(ActDataC.DIv[i]))
                                 {
-                                    strbuf = "- " + this.LcO_DI_FCu[i];
+                                    strbuf = "- " + LcO_DI_FCu[i];
                                 }
-                                else strbuf = Zapamatuj.FloatToString(ActDataC.DIv[i], 3, ref prefix3) + " " + prefix3 + this.LcO_DI_FCu[i];
+                                else strbuf = Zapamatuj.FloatToString(ActDataC.DIv[i], 3, ref prefix3) + " " + prefix3 + LcO_DI_FCu[i];
                                 IO.SetValue(2, ttrow, strbuf);
                                 ttrow++;
                             }
@@ -281,22 +280,22 @@ namespace QUADETOR.GUILib.TT
                     // Outputs go in column 5, starting again at row 2 independently of the inputs
                     // in column 2.
                     ttrow = 2;
-                    for (int i = 0; i < this.LcO_DO.Count; i++)
+                    for (int i = 0; i < LcO_DO.Count; i++)
                     {
                         IO.SetValue(5, ttrow, ((ActDataC.Outputs & (ulong)(1u << i)) == 0) ? "$0" : "$1");
                         ttrow++;
                     }
-                    if (this.LcO_LED.Count > 0)
+                    if (LcO_LED.Count > 0)
                     {
                         // The LED block starts at row 2 when there are no outputs. Otherwise it
                         // begins two rows after the last output.
-                        if (this.LcO_DO.Count == 0) ttrow = 2;
+                        if (LcO_DO.Count == 0) ttrow = 2;
                         else
                         {
                             ttrow++;
                             ttrow++;
                         }
-                        for (int i = 0; i < this.LcO_LED.Count; i++)
+                        for (int i = 0; i < LcO_LED.Count; i++)
                         {
                             // LEDs are read from the top of the low 32 bits downwards: LED 0 is
                             // bit 31, LED 1 is bit 30, and so on.
@@ -308,7 +307,7 @@ namespace QUADETOR.GUILib.TT
                     // all share column 8 from row 2 downwards. ttrow != 2 later means some earlier
                     // block used rows.
                     ttrow = 2;
-                    for (int i = 0; i < this.LcO_AI.Count; i++)
+                    for (int i = 0; i < LcO_AI.Count; i++)
                     {
                         if ((this.AIu & (1 << i)) != 0)
                         {
@@ -317,7 +316,7 @@ namespace QUADETOR.GUILib.TT
                                 strbuf = "";
                                 // Values of 1 or more get 3 digits and smaller ones get 6, so e.g.
                                 // 0.004 keeps its significant digits.
-                                strbuf = QUADETORConvert.DoubleToString(ActDataC.AI[i], ActDataC.AI[i] >= 1 ? 3 : 6) + this.LcO_AIu[i];
+                                strbuf = QUADETORConvert.DoubleToString(ActDataC.AI[i], ActDataC.AI[i] >= 1 ? 3 : 6) + LcO_AIu[i];
                                 IO.SetValue(8, ttrow, strbuf);
                             }
                             catch (Exception ex) { Zapamatuj.ex(ex); }
@@ -331,7 +330,7 @@ namespace QUADETOR.GUILib.TT
                         ttrow++;
                         ttrow++;
                     }
-                    for (int i = 0; i < this.LcO_AO.Count; i++)
+                    for (int i = 0; i < LcO_AO.Count; i++)
                     {
                         if ((this.AOu & (1 << i)) != 0)
                         {

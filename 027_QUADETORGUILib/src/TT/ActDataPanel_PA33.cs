@@ -8,9 +8,9 @@ using QUADETOR.GUILib.TT.Act_Data;
 using QUADETOR.Types;
 using System.Drawing.Drawing2D;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Structures.SMP4;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using ZedGraph;
 
 namespace QUADETOR.GUILib.TT
 {
@@ -23,11 +23,11 @@ namespace QUADETOR.GUILib.TT
         {
             // This replaces the designer's English titles with localized text. It runs after
             // InitializeComponent, so it is not overwritten.
-            groupControl3.Text = Resources.GlobalTR.Power;
-            groupControl8.Text = Resources.GlobalTR.Graphs + " U,I";
-            groupControl9.Text = Resources.GlobalTR.Graphs + " P,Q";
-            xtraTabPage5.Text = Resources.GlobalTR.Graphs + " U,I";
-            xtraTabPage6.Text = Resources.GlobalTR.Graphs + " P,Q";
+            groupControl3.Text = global::Resources.GlobalTR.Power;
+            groupControl8.Text = global::Resources.GlobalTR.Graphs + " U,I";
+            groupControl9.Text = global::Resources.GlobalTR.Graphs + " P,Q";
+            xtraTabPage5.Text = global::Resources.GlobalTR.Graphs + " U,I";
+            xtraTabPage6.Text = global::Resources.GlobalTR.Graphs + " P,Q";
         }
 
         private int BestFit;
@@ -169,8 +169,8 @@ namespace QUADETOR.GUILib.TT
 
             gridControlTT1.TT_Rows[4][0].Set("", -1, false, true, LinearGradientMode.ForwardDiagonal);
             gridControlTT1.TT_Rows[5][0].Set("f[Hz]", -1, false, true, LinearGradientMode.Horizontal);
-            gridControlTT1.TT_Rows[6][0].Set(Resources.GlobalTR.Temp, -1, false, true, LinearGradientMode.Horizontal);
-            gridControlTT1.TT_Rows[7][0].Set(Resources.GlobalTR.Err, -1, false, true, LinearGradientMode.Horizontal);
+            gridControlTT1.TT_Rows[6][0].Set(global::Resources.GlobalTR.Temp, -1, false, true, LinearGradientMode.Horizontal);
+            gridControlTT1.TT_Rows[7][0].Set(global::Resources.GlobalTR.Err, -1, false, true, LinearGradientMode.Horizontal);
 
             gridControlTT1.TT_Rows[4][1].Set("", -1, false, true);
             gridControlTT1.TT_Rows[5][1].Set(this.ActDataC.frekvence, 3, false, false);

@@ -274,7 +274,7 @@ namespace QUADETOR.GUILib.TT
 			var date = ZedGraph.XDate.DateTimeToXLDate(DateTime.Now);
 
 			this.graf1.ZedGraf.GraphPane.CurveList[0].AddPoint(date, value);
-			this.graf1.SetTimeRangeByCurves();
+			this.graf1.SetTimeRangeByCurves(DateTimeKind.Local);
 			if (this.graf1.BUpdate.Checked)
 			{
 				this.graf1.SetXmax();

@@ -67,6 +67,7 @@ namespace QUADETOR.GUILib.TT
             }
             public void Set(object Data) { data = Data; }
             public void Set(object Data, int GroupIndex) { data = Data; group_index = GroupIndex; }
+            public void Set(object Data, int GroupIndex, bool GroupHeader) { data = Data; group_index = GroupIndex; group_header = GroupHeader; }
             public void Set(object Data, int GroupIndex, bool GroupHeader, bool MakeCaption) { data = Data; group_index = GroupIndex; group_header = GroupHeader;  this.MakeCaption = MakeCaption; }
             public void Set(object Data, int GroupIndex, bool GroupHeader, bool MakeCaption, LinearGradientMode LGM) { data = Data; group_index = GroupIndex; group_header = GroupHeader; this.MakeCaption = MakeCaption; this.LGM = LGM; }
             public TT_cell() { }

@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using QUADETOR.TT.CommonMereniaAndSchoduler;
 using Resources;
-using QUADETOR_CommonComponents.DataGridViews;
 
 // Forms TT
 namespace QUADETOR.GUILib.TT

@@ -332,6 +332,30 @@ namespace QUADETOR.Communication
         /// attempt fails before the list is created, and otherwise it is a list that stays empty
         /// when no attempt succeeded.
         /// </summary>
+        /// <summary>
+        /// Sends the bytes as they are, waits sleep ms and returns whatever the port holds then.
+        /// </summary>
+        public override List<MessageRaw> communicate(MessageRaw message, int sleep)
+        {
+            lock (padlock)
+            {
+                if (!isOpen)
+                {
+                    Log.Error("port is closed");
+                    return null;
+                }
+                List<MessageRaw> result = new List<MessageRaw>(1);
+                serialPort.Write(message.bytes, 0, message.bytes.Length);
+                OnData_Sended(new ByteArray(message.bytes));
+                System.Threading.Thread.Sleep(sleep);
+                byte[] buffer = new byte[serialPort.BytesToRead];
+                serialPort.Read(buffer, 0, buffer.Length);
+                OnData_Received(new ByteArray(buffer));
+                result.Add(new MessageRaw(buffer));
+                return result;
+            }
+        }
+
         public override List<MessageQuadetorShort> communicate(MessageQuadetorShort request, CommunicationControl cmControl)
         {
             lock (padlock)

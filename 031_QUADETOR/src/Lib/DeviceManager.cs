@@ -1,7 +1,7 @@
 using QUADETOR;
 using QUADETOR.Communication;
 using QUADETOR.Structures;
-using QUADETOR.Structures.KWZ.UniversalElmeterData;
+using static QUADETOR.Structures.KWZ.UniversalElmeterData;
 using QUADETOR.Structures.MBUS;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Structures.SMY_Z;
@@ -827,7 +827,7 @@ namespace QUADETOR.Lib
                         bool ErrorFlag = false;
                         for (int i = 0; i < e_uds.list.Count; i++)
                         {
-                            if (e_uds.list[i].DataType == DataSource.EDataType.Modbus)
+                            if (e_uds.list[i].DataType == DataSource.EInformation.Modbus)
                             {
                                 ByteArray data = this.devOp.GetModbusData(deviceUrl, e_uds.list[i].fnc, e_uds.list[i].StartAddr, e_uds.list[i].Count);
                                 if (data == null)
@@ -1064,7 +1064,7 @@ namespace QUADETOR.Lib
                         bool ErrorFlag = false;
                         for (int i = 0; i < e_uds.list.Count; i++)
                         {
-                            if (e_uds.list[i].DataType == DataSource.EDataType.Modbus)
+                            if (e_uds.list[i].DataType == DataSource.EInformation.Modbus)
                             {
                                 ByteArray data = this.devOp.GetModbusData(deviceUrl, e_uds.list[i].fnc, e_uds.list[i].StartAddr, e_uds.list[i].Count);
                                 if (data == null)

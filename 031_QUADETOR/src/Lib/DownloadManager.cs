@@ -286,6 +286,16 @@ namespace QUADETOR.Lib
             ArchiveNotExists = 34,
             DBFull = 35,
             DBFullDisk = 36,
+            DeviceNotAnswer = 37,
+            IOException = 38,
+            MEMORY_ERROR = 39,
+            INVALID_DATA = 40,
+            NoData = 41,
+            BadRecordsAreInFile = 42,
+            DownloadFinishedWithErrors = 43,
+            NoDevice = 44,
+            DbError = 45,
+            NoNewRecords = 46,
         }
 
         public EDownloadResul Result;

@@ -1,4 +1,4 @@
-using QUADETOR.Lib.Resources;
+using Resources;
 using QUADETOR.Remoting.Structures;
 
 namespace QUADETOR.Lib

@@ -48,7 +48,7 @@ namespace QUADETOR.Lib {
       /// one. Emitted names carry the index in the list, so entries must never be removed or
       /// reordered.
       /// </summary>
-      public Type Get(bool NP) {
+      public Type Get(bool NP = false) {
          List<TypeBuildDesc> CreatedList2 = NP ? CreatedListNP : CreatedList;
          int cnt1 = CreatedList2.Count;
          for (int iType = 0; iType < cnt1; iType++) {

@@ -1,7 +1,7 @@
 using cab;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Structures.UniversalConfigs;
+using static QUADETOR.Structures.UniversalConfigs;
 using log4net;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using QUADETOR.Lib;
-using QUADETOR.Resources;
+using Resources;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
 

@@ -3519,6 +3519,13 @@ namespace QUADETOR.Structures
             return Etyp.None;
         }
         /// <summary>
+        /// Without a default, a missing value gives default(T).
+        /// </summary>
+        public T GetValue<T>(int ic, string PropName)
+        {
+            return GetValue<T>(ic, PropName, default(T));
+        }
+        /// <summary>
         /// Looks up an item by group and name and converts it to T. An unknown group or name, a
         /// null value or a failed conversion falls back to DefValue, and then to default(T).
         /// </summary>
@@ -3670,6 +3677,13 @@ namespace QUADETOR.Structures
             }
 			return default(T);
 		}
+        /// <summary>
+        /// Without a default, a missing value gives default(T).
+        /// </summary>
+        public T GetValueArray<T>(int ic, string PropName)
+        {
+            return GetValueArray<T>(ic, PropName, default(T));
+        }
         /// <summary>
         /// Returns the array stored under PropName, or else joins PropName_1, PropName_2 and onward
         /// (up to 20 parts, stopping at the first missing one) into a single array.
@@ -3940,6 +3954,10 @@ namespace QUADETOR.Structures
 		/// Marks the group as Changed even when the name is not found, so SetData will request that
 		/// it be applied.
 		/// </summary>
+		public void SetValue(int ic, string PropName, object val)
+		{
+			SetValue<object>(ic, PropName, val);
+		}
 		public void SetValue<T>(int ic, string PropName, object val)
 		{
 			try

@@ -59,7 +59,7 @@ namespace QUADETOR.Structures {
             this.countR = countR;
             this.index = index;
             this.pin = pin;
-            if (dataType == UniversalConfigs.EDataType.LongData){
+            if (dataType == UniversalConfigs.EDataType.Config){
                 this.cmGet = 112; //0x70
                 this.cmSet = 113; //0x71
                 this.cmTyp = 0x00;

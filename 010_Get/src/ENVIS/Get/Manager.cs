@@ -629,10 +629,10 @@ namespace ENVIS.Get
                     devM.dowMan.Dest_Set(ti.FileName, ti.FilterIndex);
                     Console.WriteLine(GlobalTR.TargetFile + ": \t\t" + ti.FileName);
                 }
-                if (ti.DestStahovani == EDestinationStahovani.DataBaza)
+                if (ti.DestStahovani == EDestinationStahovani.DataBase)
                     devM.dowMan.Dest_Set(ti.ser, ti.db, ti.user, ti.pas);
 
-                if (ti.TypStahovani == EZpusobStahovani.TimeSpan)
+                if (ti.TypStahovani == EZpusobStahovani.FromToTime)
                     devM.dowMan.Typ_Set(ti.time1, ti.time2);
                 if (ti.ttl.TotalMinutes > 0)
                     devM.dowMan.StopDownloadAt = DateTime.Now.Add(ti.ttl);
@@ -902,7 +902,7 @@ namespace ENVIS.Get
 
                 // Download result codes: 0 is OK, 1 is no new records, 2 is no records. Other
                 // results leave Result as it was.
-                if (bw.devM.dowMan.Result == DownloadManager.EDownloadResul.Resul_OK)
+                if (bw.devM.dowMan.Result == DownloadManager.EDownloadResul.Completed_OK)
                 {
 					bw.m.Result = 0;
                 }
@@ -1201,7 +1201,7 @@ namespace ENVIS.Get
                 // optional, and without a '/' the server and database stay unset.
                 if (dest.StartsWith("DB:"))
                 {
-                    ti.DestStahovani = EDestinationStahovani.DataBaza;
+                    ti.DestStahovani = EDestinationStahovani.DataBase;
                     dest = dest.Substring(3);
                     //DataBaza sample - user:user@server/database
                     string[] stp = dest.Split(new Char[] { '@' });
@@ -1231,13 +1231,13 @@ namespace ENVIS.Get
                     DownloadManager.EDownloadResul res = DownloadManager.EDownloadResul.SessionFail;
                     object session = ServiceBll.serviceBll.CreateSession(ti.ser, ti.db, ti.user, ti.pas, ref res, true);
                     // Only a connection failure is retried: up to 3 more attempts, 1 s apart.
-                    if (session == null && res == DownloadManager.EDownloadResul.DBConnectingFailed)
+                    if (session == null && res == DownloadManager.EDownloadResul.CannotConnectToDB)
                     {
                         for (int i = 0; i < 3; ++i)
                         {
                             System.Threading.Thread.Sleep(1000);
                             session = ServiceBll.serviceBll.CreateSession(ti.ser, ti.db, ti.user, ti.pas, ref res, true);
-                            if (res != DownloadManager.EDownloadResul.DBConnectingFailed)
+                            if (res != DownloadManager.EDownloadResul.CannotConnectToDB)
                                 break;
                         }
                     }
@@ -1246,7 +1246,7 @@ namespace ENVIS.Get
                         // An authentication failure prompts on the console for the user (if none
                         // was given) and for the password, with no echo. Then one more attempt is
                         // made.
-                        if (res == DownloadManager.EDownloadResul.DBAuthenticationFailed)
+                        if (res == DownloadManager.EDownloadResul.DBLoginFailed)
                         {
                             if (string.IsNullOrEmpty(ti.user))
                             {
@@ -1295,17 +1295,17 @@ namespace ENVIS.Get
         {
             try
             {
-                if (string.IsNullOrEmpty(FindParam("-main", ss)) == false) ti.AddArchive(EArchiveType.Main);
-                if (string.IsNullOrEmpty(FindParam("-log", ss)) == false) ti.AddArchive(EArchiveType.Log);
-                if (string.IsNullOrEmpty(FindParam("-pqmain", ss)) == false) ti.AddArchive(EArchiveType.PQMain);
-                if (string.IsNullOrEmpty(FindParam("-event", ss)) == false) ti.AddArchive(EArchiveType.Event);
-                if (string.IsNullOrEmpty(FindParam("-meter", ss)) == false) ti.AddArchive(EArchiveType.Meter);
-                if (string.IsNullOrEmpty(FindParam("-go", ss)) == false) ti.AddArchive(EArchiveType.GO);
-                if (string.IsNullOrEmpty(FindParam("-mm", ss)) == false) ti.AddArchive(EArchiveType.MM);
+                if (string.IsNullOrEmpty(FindParam("-main", ss)) == false) ti.AddArchive(EArchiveType.MainArchive);
+                if (string.IsNullOrEmpty(FindParam("-log", ss)) == false) ti.AddArchive(EArchiveType.LOG);
+                if (string.IsNullOrEmpty(FindParam("-pqmain", ss)) == false) ti.AddArchive(EArchiveType.PQMainArchive);
+                if (string.IsNullOrEmpty(FindParam("-event", ss)) == false) ti.AddArchive(EArchiveType.PQEvents);
+                if (string.IsNullOrEmpty(FindParam("-meter", ss)) == false) ti.AddArchive(EArchiveType.JaltaroArchive);
+                if (string.IsNullOrEmpty(FindParam("-go", ss)) == false) ti.AddArchive(EArchiveType.VLNYArchive);
+                if (string.IsNullOrEmpty(FindParam("-mm", ss)) == false) ti.AddArchive(EArchiveType.MMArchive);
                 if (string.IsNullOrEmpty(FindParam("-hist", ss)) == false) ti.AddArchive(EArchiveType.HistoryINFO);
                 if (string.IsNullOrEmpty(FindParam("-vdip", ss)) == false) ti.AddArchive(EArchiveType.VD_IP);
-                if (string.IsNullOrEmpty(FindParam("-elog", ss)) == false) ti.AddArchive(EArchiveType.ELog);
-                if (string.IsNullOrEmpty(FindParam("-trend", ss)) == false) ti.AddArchive(EArchiveType.Trend);
+                if (string.IsNullOrEmpty(FindParam("-elog", ss)) == false) ti.AddArchive(EArchiveType.ELOGArchive);
+                if (string.IsNullOrEmpty(FindParam("-trend", ss)) == false) ti.AddArchive(EArchiveType.TrendArchive);
                 
                 String p = FindParam("-rec0=", ss);
                 if (string.IsNullOrEmpty(p) == false)
@@ -1380,7 +1380,7 @@ namespace ENVIS.Get
                 String int_str = FindParam("interval=", ss);
                 if (string.IsNullOrEmpty(int_str) == true)
                 {
-	                ti.TypStahovani = EZpusobStahovani.All;
+	                ti.TypStahovani = EZpusobStahovani.AllData;
                     return true;
                 }
 
@@ -1388,13 +1388,13 @@ namespace ENVIS.Get
                 // unquoted. "all" may be quoted.
                 if (int_str == "FindMissing")
                 {
-	                ti.TypStahovani = EZpusobStahovani.FindMissing;
+	                ti.TypStahovani = EZpusobStahovani.HledatMezery;
 	                return true;
                 }
                 
                 if (int_str == "FromLastInDB")
                 {
-	                ti.TypStahovani = EZpusobStahovani.LastInDB;
+	                ti.TypStahovani = EZpusobStahovani.AutoGetNotUploaded;
 	                return true;
                 }
                 
@@ -1402,7 +1402,7 @@ namespace ENVIS.Get
                 
                 if (int_str == "all")
                 {
-	                ti.TypStahovani = EZpusobStahovani.All;
+	                ti.TypStahovani = EZpusobStahovani.AllData;
 	                return true;
                 }
 
@@ -1417,7 +1417,7 @@ namespace ENVIS.Get
                     {
                         t1 = new DateTime(t1.Year, t1.Month, t1.Day,
                             t1.Hour, t1.Minute, 0);
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 		                return true;
@@ -1426,7 +1426,7 @@ namespace ENVIS.Get
                     {
                         t1 = new DateTime(t1.Year, t1.Month, t1.Day,
                             t1.Hour, 0, 0);
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 			            return true;
@@ -1434,7 +1434,7 @@ namespace ENVIS.Get
                     if (int_str.Contains("day") == true)
                     {
                         t1 = DateTime.Today;
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 			            return true;
@@ -1447,7 +1447,7 @@ namespace ENVIS.Get
                         if (DayOfweek < 0) DayOfweek += 7;
 
                         t1 = DateTime.Now.AddDays(-1 * DayOfweek).Date;
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 				        return true;
@@ -1455,7 +1455,7 @@ namespace ENVIS.Get
                     if (int_str.Contains("month") == true)
                     {
                         t1 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 			            return true;
@@ -1463,7 +1463,7 @@ namespace ENVIS.Get
                     if (int_str.Contains("year") == true)
                     {
                         t1 = new DateTime(DateTime.Now.Year, 1, 1);
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 			            return true;
@@ -1479,7 +1479,7 @@ namespace ENVIS.Get
                             t1.Hour, t1.Minute, 0).AddMinutes(-1);
                         t2 = new DateTime(t2.Year, t2.Month, t2.Day,
                             t2.Hour, t2.Minute, 0);
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 			            return true;
@@ -1490,7 +1490,7 @@ namespace ENVIS.Get
                             t1.Hour, 0, 0).AddHours(-1);
                         t2 = new DateTime(t2.Year, t2.Month, t2.Day,
                             t2.Hour, 0, 0);
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 			            return true;
@@ -1499,7 +1499,7 @@ namespace ENVIS.Get
                     {
                         t1 = DateTime.Today.AddDays(-1);
                         t2 = DateTime.Today;
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 			            return true;
@@ -1512,7 +1512,7 @@ namespace ENVIS.Get
                         // Last week runs from the Monday before the current week's Monday to that
                         // Monday.
                         t1 = t2.AddDays(-7);
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 				        return true;
@@ -1522,7 +1522,7 @@ namespace ENVIS.Get
                         t2 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
                         t1 = t2.AddMonths(-1);
                         t2 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 			            return true;
@@ -1532,7 +1532,7 @@ namespace ENVIS.Get
                         t2 = new DateTime(DateTime.Now.Year, 1, 1);
                         t1 = t2.AddYears(-1);
                         t2 = new DateTime(DateTime.Now.Year, 1, 1);
-                        ti.TypStahovani = EZpusobStahovani.TimeSpan;
+                        ti.TypStahovani = EZpusobStahovani.FromToTime;
                         ti.time1 = t1;
                         ti.time2 = t2;
 			            return true;
@@ -1549,7 +1549,7 @@ namespace ENVIS.Get
 		            {
 			            t2 = DateTime.Parse(int_strp[1]);
 		            }
-		            ti.TypStahovani = EZpusobStahovani.TimeSpan;
+		            ti.TypStahovani = EZpusobStahovani.FromToTime;
 		            ti.time1 = t1;
 		            ti.time2 = t2;
                     return true;

@@ -13,7 +13,7 @@ namespace ENVIS.Get
             // Assembly resolving and logging are set up before anything else runs, so that later
             // steps can load their libraries and write to the log.
             AssemblyResolve.AddResolve();
-            AssemblyResolve.SetupLog4Net("e_get", VersionInformation.AssemblyVersion);
+            AssemblyResolve.SetupLog4Net("e_get", VersionInformation.AssemblyVersion, false);
             return Bottom(args);
         }
         /// <summary>

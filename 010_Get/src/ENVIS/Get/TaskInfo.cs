@@ -40,11 +40,11 @@ namespace ENVIS.Get
         /// <summary>
         /// Zpusob stahovani
         /// </summary>
-        public EZpusobStahovani TypStahovani = EZpusobStahovani.FULL_DOWNLOAD;
+        public EZpusobStahovani TypStahovani = EZpusobStahovani.AllData;
         /// <summary>
         /// Kam se to stahne
         /// </summary>
-        public QUADETOR.Types.EDestinationStahovani DestStahovani = EDestinationStahovani.SINGLE_FILE;
+        public QUADETOR.Types.EDestinationStahovani DestStahovani = EDestinationStahovani.File;
         /// <summary>
         /// Filtr
         /// </summary>

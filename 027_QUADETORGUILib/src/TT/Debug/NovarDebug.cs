@@ -334,7 +334,7 @@ namespace QUADETOR.GUILib.TT.Debug
         UpdateData();
       if((state==null)||(stype==null)||(eestype==null)||(ctype==null))
       {
-        AdvancedMessageBox.Show(Resources.GlobalTR.CommunicationError, Resources.GlobalTR.Error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
+        AdvancedMessageBox.Show(global::Resources.GlobalTR.CommunicationError, global::Resources.GlobalTR.Error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
         return;
       }
       if(debug==null)

@@ -1,5 +1,5 @@
 using QUADETOR.Communication;
-using QUADETOR.Structures.UniversalConfigs;
+using static QUADETOR.Structures.UniversalConfigs;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

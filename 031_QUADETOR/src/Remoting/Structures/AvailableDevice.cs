@@ -2,6 +2,7 @@ using QUADETOR.Communication;
 using QUADETOR.Lib;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
+using QUADETOR.Types.Act;
 
 using System;
 using System.Xml.Serialization;
@@ -143,7 +144,7 @@ namespace QUADETOR.Remoting.Structures
         {
             if (_LicenseKey != null)
             {
-                return QUADETOR.Remoting.ResClients.Fce.LicenseKeyToString(_LicenseKey);
+                return QUADETOR.Remoting.Structures.Fce.LicenseKeyToString(_LicenseKey);
             }
             return string.Empty;
         }

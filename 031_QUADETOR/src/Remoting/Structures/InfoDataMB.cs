@@ -1,4 +1,4 @@
-using QUADETOR.Structures.UniversalConfigs;
+using static QUADETOR.Structures.UniversalConfigs;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -22,6 +22,14 @@ namespace QUADETOR.Structures.MBUS
         public MBUSmeters(ByteArray ba)
         { fromByteArray(ba); }
 
+        /// <summary>
+        /// The device only sends this block; it is never written back.
+        /// </summary>
+        public override ByteArray toByteArray()
+        {
+            throw new System.NotSupportedException("Read-only device block.");
+        }
+
         public override void fromByteArray(ByteArray ba)
         {
             decodedData = new MBUSdecoder();

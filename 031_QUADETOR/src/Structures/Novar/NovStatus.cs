@@ -276,59 +276,59 @@ namespace QUADETOR.Structures.Novar
                 ushort bits = AlarmSigActive;
                 if ((bits & 1) == 1)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.Undercurrent);
+                    als.Add(Resources.GlobalTR.Undercurrent);
                 }
                 if ((bits & 2) == 2)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.Overcurrent);
+                    als.Add(Resources.GlobalTR.Overcurrent);
                 }
                 if ((bits & 4) == 4)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.VoltageFailure);
+                    als.Add(Resources.GlobalTR.VoltageFailure);
                 }
                 if ((bits & 8) == 8)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.Undervoltage);
+                    als.Add(Resources.GlobalTR.Undervoltage);
                 }
                 if ((bits & 0x10) == 16)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.Overvoltage);
+                    als.Add(Resources.GlobalTR.Overvoltage);
                 }
                 if ((bits & 0x20) == 32)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.THDIOverLimit);
+                    als.Add(Resources.GlobalTR.THDIOverLimit);
                 }
                 if ((bits & 0x40) == 64)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.THDUOverLimit);
+                    als.Add(Resources.GlobalTR.THDUOverLimit);
                 }
                 if ((bits & 0x80) == 128)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.CHLOverLimit);
+                    als.Add(Resources.GlobalTR.CHLOverLimit);
                 }
                 if ((bits & 0x100) == 256)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.CompensationError);
+                    als.Add(Resources.GlobalTR.CompensationError);
                 }
                 if ((bits & 0x200) == 512)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.Export);
+                    als.Add(Resources.GlobalTR.Export);
                 }
                 if ((bits & 0x400) == 1024)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.SwitchingLimitExceeded);
+                    als.Add(Resources.GlobalTR.SwitchingLimitExceeded);
                 }
                 if ((bits & 0x800) == 2048)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.SectionError);
+                    als.Add(Resources.GlobalTR.SectionError);
                 }
                 if ((bits & 0x1000) == 4096)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.Overheated);
+                    als.Add(Resources.GlobalTR.Overheated);
                 }
                 if ((bits & 0x2000) == 8192)
                 {
-                    als.Add(QUADETOR.Resources.GlobalTR.ExternalAlarm);
+                    als.Add(Resources.GlobalTR.ExternalAlarm);
                 }
                 return als;
             }

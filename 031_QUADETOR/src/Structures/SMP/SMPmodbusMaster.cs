@@ -867,6 +867,19 @@ namespace QUADETOR.Structures.SMP
     public int BootloaderVersion = 0;
     public int info = 0;
     public int state = 0;
+    /// <summary>
+    /// Bootloader states reported in the last byte of the 4-byte reply, in the order the upgrade
+    /// passes through them.
+    /// </summary>
+    public enum State
+    {
+      STATB_WAIT = 1,
+      STATB_READY_FLASH = 2,
+      STATB_SUCCESSFUL_LINK_WAIT = 3,
+      WRONG_FILE = 4,
+      BL2_WAIT_ALL_SLAVES = 5,
+      BL2_CHECK_ALL_SLAVES = 6,
+    }
 
 
     public SmpBootloaderVersion(ByteArray ba)

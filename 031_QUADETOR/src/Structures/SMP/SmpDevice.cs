@@ -60,6 +60,71 @@ namespace QUADETOR.Structures.SMP
 
 
         /// <summary>
+        /// Command codes (the frame's type byte). The values named by the structures' GetCMD/SetCMD,
+        /// the built-in fake device and the Novar structures are taken from there; the others are
+        /// assumed, one per request, below 0x80 (a type with the high bit set is an error reply).
+        /// </summary>
+        public enum SmpCommandTypes : byte
+        {
+            identify = 0x01,
+            set_rtc = 0x10,
+            get_rtc = 0x11,
+            adjust_time = 0x12,
+            get_status = 0x14,
+            set_status = 0x15,                  // assumed
+            get_archive = 0x16,
+            get_rec_by_time = 0x17,             // assumed
+            get_actual_data = 0x18,             // assumed
+            NRCupdateConfig = 0x16,             // as NovConfig (0x16 read, 0x17 write)
+            read_notebook = 0x1F,
+            write_notebook = 0x20,
+            set_arc_config = 0x23,
+            get_install_config = 0x26,
+            set_install_config = 0x27,
+            get_modem_init = 0x28,
+            set_modem_init = 0x29,
+            set_gprs_nr = 0x2A,                 // assumed
+            output_device_config = 0x30,
+            NRCstatus = 0x30,                   // as NovState
+            set_output_config = 0x31,
+            get_meter_config = 0x32,
+            set_meter_config = 0x33,
+            get_meter_act_data = 0x34,          // assumed
+            get_profile_status2 = 0x35,         // assumed
+            get_profile_status = 0x36,
+            set_profile_status = 0x37,
+            get_gprs_config = 0x38,             // assumed
+            set_gprs_config = 0x39,             // assumed
+            get_asc_type = 0x3A,                // assumed
+            set_asc_type = 0x3B,                // assumed
+            get_gprs_status = 0x3C,             // assumed
+            set_gprs_command_module = 0x3D,     // assumed
+            get_novar_konstants3 = 0x45,        // assumed
+            get_screen = 0x47,
+            set_screen = 0x48,
+            es_locator = 0x49,
+            get_es_install_config = 0x4A,       // assumed
+            set_es_install_config = 0x4B,       // assumed
+            get_config = 0x4E,
+            set_config = 0x4F,
+            get_bootloader = 0x50,              // assumed
+            get_bootloader_version = 0x51,      // assumed
+            get_pq_settings = 0x52,
+            set_pq_settings = 0x53,
+            set_constants = 0x54,
+            get_constants = 0x55,
+            get_calibration = 0x56,             // assumed
+            set_calibration = 0x57,             // assumed
+            get_calibration_step = 0x58,        // assumed
+            set_calibration_step = 0x59,        // assumed
+            get_info = 0x5A,                    // assumed
+            set_calibration_analog = 0x5B,      // assumed
+            SML_SetIDnr = 0x5C,                 // assumed
+            reset = 0x5F,                       // assumed
+            at_command = 0x60,                  // assumed
+        }
+
+        /// <summary>
         /// The underlying type is uint because several codes, such as 0xAAAAAAA1 and 0xAFC00001,
         /// are above int.MaxValue and would not compile with the default int base. Every member has
         /// an explicit value, so reordering members does not change what is sent. Renumbering a

@@ -30,6 +30,14 @@ namespace QUADETOR.Structures.SMP
         }
 
         #region construct from/to ByteArray
+        /// <summary>
+        /// The device only sends this block; it is never written back.
+        /// </summary>
+        public override ByteArray toByteArray()
+        {
+            throw new System.NotSupportedException("Read-only device block.");
+        }
+
         public override void fromByteArray(ByteArray structure)
         {
             structure.counter = 4;//vynechá SUB_CMD 

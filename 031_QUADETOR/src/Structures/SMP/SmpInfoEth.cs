@@ -32,6 +32,14 @@ namespace QUADETOR.Structures.SMP
         public EthDebug[] EthD { get { return _EthDebug; } }
 
         #region construct from/to ByteArray
+        /// <summary>
+        /// The device only sends this block; it is never written back.
+        /// </summary>
+        public override ByteArray toByteArray()
+        {
+            throw new System.NotSupportedException("Read-only device block.");
+        }
+
         public override void fromByteArray(ByteArray ba)
         {
             ByteArray.checkNullAndLength(ba, ClassInfo.FullName, 2005);

@@ -30,6 +30,14 @@ namespace QUADETOR.Structures.SMP
         public List<int> Reason { get; set; }
 
         #region construct from/to ByteArray
+        /// <summary>
+        /// The device only sends this block; it is never written back.
+        /// </summary>
+        public override ByteArray toByteArray()
+        {
+            throw new System.NotSupportedException("Read-only device block.");
+        }
+
         public override void fromByteArray(ByteArray structure)
         {
             // Each record is 8 time bytes plus 2 reason bytes, so 4 + 1 + 10 * (8 + 2) = 105

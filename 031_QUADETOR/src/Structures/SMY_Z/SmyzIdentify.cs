@@ -116,7 +116,7 @@ namespace QUADETOR.Structures.SMY_Z
         /// <summary>
         /// Always writes the 14-byte layout, whichever layout was read.
         /// </summary>
-        public override QUADETOR.Communication.ByteArray toByteArray() // zapis struktury
+        public override QUADETOR.Structures.ByteArray toByteArray() // zapis struktury
         {
             ByteArray ba = new ByteArray(14);
             ba.counter = 0;

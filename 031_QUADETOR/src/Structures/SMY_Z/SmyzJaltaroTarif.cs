@@ -37,7 +37,7 @@ namespace QUADETOR.Structures.SMY_Z
             this.JaltaroTarif = structure.read_ByteArray(6).bytes;
         }
 
-        public override QUADETOR.Communication.ByteArray toByteArray() // zapis struktury
+        public override QUADETOR.Structures.ByteArray toByteArray() // zapis struktury
         {
             ByteArray ba = new ByteArray(6);
             ba.counter = 0;

@@ -45,7 +45,7 @@ namespace QUADETOR.Structures.SMY_Z
 
         }
 
-        public override QUADETOR.Communication.ByteArray toByteArray() // zapis struktury
+        public override QUADETOR.Structures.ByteArray toByteArray() // zapis struktury
         {
             ByteArray ba = new ByteArray(129);
             ba.counter = 1; //1 byte je velikost struktury

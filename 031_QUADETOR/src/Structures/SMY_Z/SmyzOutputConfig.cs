@@ -112,7 +112,7 @@ namespace QUADETOR.Structures.SMY_Z
 
         }
 
-        public override QUADETOR.Communication.ByteArray toByteArray() // zapis struktury
+        public override QUADETOR.Structures.ByteArray toByteArray() // zapis struktury
         {
             ByteArray ba;
             // Layout choice mirrors the read: 1+4+4+4+2+2+3 = 20 bytes, plus 2+4+4 = 30 with

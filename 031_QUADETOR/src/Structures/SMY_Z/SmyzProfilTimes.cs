@@ -58,7 +58,7 @@ namespace QUADETOR.Structures.SMY_Z
         }
         ////////////////////
 
-        public override QUADETOR.Communication.ByteArray toByteArray() // zapis struktury
+        public override QUADETOR.Structures.ByteArray toByteArray() // zapis struktury
         {
             ByteArray ba = new ByteArray(24);
             ba.append_u8(RamErr);

@@ -144,7 +144,7 @@ namespace QUADETOR.Structures.SMY_Z
             this.MTP = structure.read_u32_BE();
         }
 
-        public override QUADETOR.Communication.ByteArray toByteArray() // zapis struktury
+        public override QUADETOR.Structures.ByteArray toByteArray() // zapis struktury
         {
             ByteArray ba = new ByteArray(96);
             // Only the two-digit year is stored, matching the +2000 on read. A DateTime.MinValue

@@ -1,0 +1,355 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using DevExpress.Xpo;
+using QUADETOR.Types;
+
+namespace ENVIS.Model
+{
+	public abstract partial class UniDataStore
+	{
+		#region Ids
+		/// <summary>Role of a group administrator: every permission on the group and below.</summary>
+		public static readonly Guid RoleAdminId = new Guid("6f1b3a52-0c1d-4d0e-9a51-2b7c4f0e8a01");
+		/// <summary>Root group that holds the records no other group holds.</summary>
+		public static readonly Guid DefaultGroupId = new Guid("6f1b3a52-0c1d-4d0e-9a51-2b7c4f0e8a02");
+		/// <summary>Group that holds the report templates shipped with the program.</summary>
+		public static readonly Guid DefaultGroupReportTemlateId = new Guid("6f1b3a52-0c1d-4d0e-9a51-2b7c4f0e8a03");
+		/// <summary>Group of all users.</summary>
+		public static readonly Guid UsersGroupId = new Guid("6f1b3a52-0c1d-4d0e-9a51-2b7c4f0e8a04");
+		/// <summary>User group of administrators.</summary>
+		public static readonly Guid UG_Admins = new Guid("6f1b3a52-0c1d-4d0e-9a51-2b7c4f0e8a05");
+		/// <summary>User group of plain users.</summary>
+		public static readonly Guid UG_Users = new Guid("6f1b3a52-0c1d-4d0e-9a51-2b7c4f0e8a06");
+
+		/// <summary>Shows debugging columns and menus (switched from the main window).</summary>
+		public static bool IsDebug;
+
+		/// <summary>
+		/// Password hash stored for a user: SHA-256 of the lower-case login and the password, so
+		/// two users with one password get different hashes.
+		/// </summary>
+		public static byte[] HashPsw(string user, string psw)
+		{
+			using (var sha = SHA256.Create())
+				return sha.ComputeHash(Encoding.UTF8.GetBytes((user ?? "").ToLowerInvariant() + "\n" + (psw ?? "")));
+		}
+
+		/// <summary>A user of the target dictionary for the given one, added to it on first use.</summary>
+		protected static User CopyUser(User u, Dictionary<Guid, User> to)
+		{
+			if (u == null)
+				return null;
+			if (!to.TryGetValue(u.ID, out User r))
+			{
+				r = new User(u.ID, u.Login) { root = u.root };
+				to.Add(u.ID, r);
+			}
+			return r;
+		}
+		#endregion
+
+		/// <summary>Whether a pack was written with this archive definition (same object or Id).</summary>
+		protected static bool SameUAD(UniArchiveBinPack bp, UniArchiveDefinition uad)
+		{
+			if (bp.ArchDef == uad)
+				return true;
+			if (bp.ArchDef == null || uad == null)
+				return false;
+			return bp.ArchDef.Id == uad.Id;
+		}
+
+		#region enums
+		public enum CfgTypeEnum
+		{
+			Unknown = 0,
+			Report = 1,
+			ReportTemplate = 2,
+			Export = 3,
+			Connection = 4,
+			SMTP = 5,
+			Emails = 6,
+			Path = 7,
+			Dashboard = 8,
+			Diagram = 9,
+			QuantitySet = 10,
+			Filter = 11,
+			OnlineDownload = 12,
+			OnlineExport = 13,
+			AppSetting = 14,
+			ReportShortcut = 15,
+			SoftLink = 16,
+		}
+
+		public enum CfgResultEnum
+		{
+			eUnknown = 0,
+			OK = 1,
+			Error = 2,
+		}
+
+		public enum MSGResult { mrOk, mrCancel, mrNew }
+
+		public enum ArchiveInfoType { All, Group, GroupsOnly, SmpMeasName, eCfgInfo }
+
+		public enum FuncName { ChangeSysPassword, CreateSysUser }
+		#endregion
+
+		#region users, roles, permissions
+		public class User
+		{
+			public Guid ID;
+			public string Login;
+			/// <summary>Root group of the user.</summary>
+			public Guid root;
+			public User(Guid id, string login)
+			{
+				ID = id;
+				Login = login;
+			}
+			public override string ToString() => Login;
+			public User Clone() => (User)MemberwiseClone();
+		}
+
+		/// <summary>User name with the password hash, as the login checks read it.</summary>
+		public class UserK
+		{
+			public Guid ID;
+			public string Login;
+			public byte[] HK;
+			public UserK(Guid id, string login, byte[] hk)
+			{
+				ID = id;
+				Login = login;
+				HK = hk;
+			}
+		}
+
+		public class UserInfo
+		{
+			public Guid ID;
+			public string Login;
+			public byte[] hashPassword;
+			/// <summary>Plain password typed when the user is made; never stored.</summary>
+			public string PSWX;
+			public string email;
+			public DateTime emailVerified;
+			public string phone;
+			public DateTime phoneVerified;
+			public string name;
+			public string web;
+			public string address;
+			public DateTime registered;
+			public DateTime updateCredentials;
+			public DateTime lastLogin;
+			public int status;
+			public Guid root;
+			public HashSet<Guid> rootRoles;
+			public HashSet<Guid> userGroupsGUID;
+			public UserInfo Clone() => (UserInfo)MemberwiseClone();
+		}
+
+		public class UserGroup
+		{
+			public Guid Id;
+			public string Name;
+			/// <summary>Set by the editor when the name was changed.</summary>
+			public bool Changed;
+		}
+
+		public class Permission
+		{
+			public Guid Id;
+			public string Name;
+			public string Description;
+			public Permission(Guid id) { Id = id; }
+			public Permission(Guid id, string name, string description)
+			{
+				Id = id;
+				Name = name;
+				Description = description;
+			}
+			public static readonly Permission View = new Permission(new Guid("2b6de1a0-5f7e-4c3a-8d11-0a9b7c6d5e01"), "View", "View the group, its records and settings");
+			public static readonly Permission Edit = new Permission(new Guid("2b6de1a0-5f7e-4c3a-8d11-0a9b7c6d5e02"), "Edit", "Change the group, its records and settings");
+			public static readonly Permission Admin = new Permission(new Guid("2b6de1a0-5f7e-4c3a-8d11-0a9b7c6d5e03"), "Admin", "Manage users and roles of the group");
+			/// <summary>Every permission the program knows.</summary>
+			public static readonly Permission[] All = { View, Edit, Admin };
+			/// <summary>Name and description; invariant gives the stored (not translated) texts.</summary>
+			public (string, string) GetText(bool invariant) => (Name, Description);
+			/// <summary>The permissions of a plain user.</summary>
+			public static readonly Permission[] User = { View };
+		}
+
+		public class Role
+		{
+			public Guid Id;
+			public string Name;
+			public string Description;
+			public List<Permission> Permissions;
+			public List<Permission> PermissionsDeny;
+			public Role(Guid id, string name, string description)
+			{
+				Id = id;
+				Name = name;
+				Description = description;
+			}
+			public Role Clone()
+			{
+				var r = (Role)MemberwiseClone();
+				r.Permissions = Permissions?.ToList();
+				r.PermissionsDeny = PermissionsDeny?.ToList();
+				return r;
+			}
+		}
+
+		/// <summary>A user with its role in a group.</summary>
+		public class RoleUser
+		{
+			public Guid RoleID;
+			public User User;
+			public RoleUser(Guid roleId, User user)
+			{
+				RoleID = roleId;
+				User = user;
+			}
+		}
+		#endregion
+
+		#region groups and configurations
+		/// <summary>Records (and their archives) a group shows; recID -1 is no record.</summary>
+		public class ArchiveFilter
+		{
+			public Guid groupId;
+			public int recID;
+			public byte arch;
+			public byte[] data;
+			public SmpMeasNameDB record;
+			/// <summary>Span of the records the filter shows.</summary>
+			public DateRange archTime = new DateRange(DateTime.MinValue, DateTime.MaxValue);
+			public ArchiveFilter(Guid groupId, int recID, byte arch, byte[] data)
+			{
+				this.groupId = groupId;
+				this.recID = recID;
+				this.arch = arch;
+				this.data = data;
+			}
+			public ArchiveFilter Clone() => new ArchiveFilter(groupId, recID, arch, data) { record = record, archTime = archTime };
+		}
+
+		public class CfgInfo
+		{
+			public Guid Id;
+			public string Name;
+			public CfgTypeEnum Type;
+			public CfgResultEnum Result;
+			public DateTime Created;
+			public DateTime Modified;
+			public DateTime ModifiedS;
+			public User CreatedBy;
+			public User ModifiedBy;
+			public User ModifiedSBy;
+			/// <summary>How many groups of a read tree hold this configuration.</summary>
+			public int CurrentClones;
+			/// <summary>Taken for editing by a user.</summary>
+			public bool CheckedOut;
+		}
+
+		public class CfgData : CfgInfo
+		{
+			public byte[] Data;
+			public byte[] State;
+			public CfgData[] SubCfgs;
+
+			public bool EqualData(CfgData o) => o != null && UniConfigBin.CompByteArray(Data, o.Data) && UniConfigBin.CompByteArray(State, o.State) && Result == o.Result;
+			public bool EqualSubCfgs(CfgData o)
+			{
+				if (o == null)
+					return false;
+				var a = SubCfgs?.Select(c => c.Id).OrderBy(c => c).ToArray() ?? new Guid[0];
+				var b = o.SubCfgs?.Select(c => c.Id).OrderBy(c => c).ToArray() ?? new Guid[0];
+				return a.SequenceEqual(b);
+			}
+		}
+
+		public class GroupInfo
+		{
+			public Guid ID;
+			public string Name;
+			public List<GroupInfo> Subgroups;
+			public List<Guid> ConfigIDs;
+			public List<CfgInfo> Cfgs;
+			public List<ArchiveFilter> Filters;
+			public List<RoleUser> Roles;
+			public (Guid userG, Guid roleId)[] UGRoles;
+			public int RecId = -1;
+			public SmpMeasNameDB Record;
+			/// <summary>How many places of a read tree hold this group.</summary>
+			public int CurrentClones;
+			public object Tag;
+			public List<User> Users;
+			public List<ArchiveInfo> Archs;
+			/// <summary>Levels of subgroups below this group (0 for none), set by SetMaxDepth.</summary>
+			public int MaxDepth;
+
+			public void AddCfg(CfgInfo c) => (Cfgs ??= new List<CfgInfo>()).Add(c);
+			public void AddUser(User u) => (Users ??= new List<User>()).Add(u);
+			public void AddArch(ArchiveInfo a) => (Archs ??= new List<ArchiveInfo>()).Add(a);
+			public void AddSubGroup(GroupInfo g) => (Subgroups ??= new List<GroupInfo>()).Add(g);
+
+			public void SetMaxDepth()
+			{
+				MaxDepth = Depth(this, new HashSet<GroupInfo>());
+			}
+			private static int Depth(GroupInfo g, HashSet<GroupInfo> seen)
+			{
+				if (g.Subgroups == null || !seen.Add(g))
+					return 0;
+				int d = 0;
+				foreach (var c in g.Subgroups)
+					d = Math.Max(d, Depth(c, seen) + 1);
+				seen.Remove(g);
+				return d;
+			}
+		}
+
+		public class Group
+		{
+			public Guid ID;
+			public string Name;
+			public Group(Guid id, string name)
+			{
+				ID = id;
+				Name = name;
+			}
+		}
+
+		public class GroupLink
+		{
+			public Guid Parent;
+			public Guid Child;
+			public GroupLink() { }
+			public GroupLink(Guid parent, Guid child)
+			{
+				Parent = parent;
+				Child = child;
+			}
+		}
+
+		public class InfoFilter
+		{
+			public bool IDisGroup;
+			public ArchiveInfoType infoType;
+			/// <summary>Read the subgroups too, not only the group itself.</summary>
+			public bool RecurseSubgroups = true;
+			/// <summary>Archives to list (all when null or empty).</summary>
+			public byte[] archs;
+			/// <summary>Only records with data in this range (all when null).</summary>
+			public DateRange range;
+		}
+		#endregion
+	}
+
+	public delegate void ReportCopyProgressDelegate(long done, long total);
+}

@@ -1,0 +1,483 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Xml.Serialization;
+using DevExpress.Xpo;
+using log4net;
+using QUADETOR.Structures;
+using QUADETOR.Lib;
+using QUADETOR.Types;
+
+namespace ENVIS.Model
+{
+	/// <summary>
+	/// Layout of the rows of a universal archive: an 8-byte big-endian time followed by the
+	/// properties in Props order. Equal descriptions share one row type, emitted at run time as a
+	/// subclass of UniArchiveBase whose fields are the properties (see UniPropDesc.CreateProperty).
+	/// </summary>
+	public class UniTypeDescription
+	{
+		public static readonly ILog Log = LogManager.GetLogger(typeof(UniTypeDescription));
+		public static readonly XmlSerializer formatter = new XmlSerializer(typeof(UniTypeDescription), new Type[] { typeof(UniPropDesc), typeof(VirtualPropDesc) });
+
+		public List<PropDesc> Props = new List<PropDesc>();
+		/// <summary>Bytes a device record carries before the row data (left out when stored).</summary>
+		public int RemBytes;
+		/// <summary>Row length in bytes; 0 until CheckProps or the row type sets it.</summary>
+		[XmlIgnore]
+		public int Len;
+		/// <summary>Source values virtual properties read, filled while the row type is built.</summary>
+		[XmlIgnore]
+		public List<SrcProp> VirtProps = new List<SrcProp>();
+		[XmlIgnore]
+		public FieldBuilder srcFld, descFld;
+
+		[XmlIgnore]
+		private List<(UniPropDesc prop, FieldInfo field)> fields;
+		[XmlIgnore]
+		private Type typ;
+
+		public UniTypeDescription() { }
+
+		/// <summary>Voltage and current channels of the device hardware the description was made for.</summary>
+		[XmlIgnore]
+		public int HW_U, HW_I;
+
+		/// <summary>
+		/// The row description of one archive of a universal device, from the fields the device
+		/// reports for it (those marked for recording). The record header before the time (Length,
+		/// Sum, AId, Ecc) is counted in RemBytes and left out with the time, which every row keeps
+		/// as its first 8 bytes.
+		/// </summary>
+		public UniTypeDescription(List<UniversalConfigs.InfoArchiveD> lad, List<UniversalConfigs.InfoArchiveC> lac, int ic, EArchiveType at, int hwU, int hwI)
+		{
+			HW_U = hwU;
+			HW_I = hwI;
+			var fields = new List<(string name, UniPropDesc p, int len)>();
+			foreach (var dd in lad)
+			{
+				if (dd.ic != ic || !dd.zapis)
+					continue;
+				if (dd.ac == null)
+					dd.ac = lac.FirstOrDefault(a => a.idx == ic);
+				if (dd.ac == null)
+					continue;
+				Type tt;
+				int tlen, n = 0;
+				switch (dd.typ)
+				{
+					case UniversalConfigs.Etyp.ET_s8: tlen = 1; tt = typeof(sbyte); break;
+					case UniversalConfigs.Etyp.ET_u8: tlen = 1; tt = typeof(byte); break;
+					case UniversalConfigs.Etyp.ET_s16: tlen = 2; tt = typeof(short); break;
+					case UniversalConfigs.Etyp.ET_u16: tlen = 2; tt = typeof(ushort); break;
+					case UniversalConfigs.Etyp.ET_s32: tlen = 4; tt = typeof(int); break;
+					case UniversalConfigs.Etyp.ET_u32: tlen = 4; tt = typeof(uint); break;
+					case UniversalConfigs.Etyp.ET_s64: tlen = 8; tt = typeof(long); break;
+					case UniversalConfigs.Etyp.ET_u64: tlen = 8; tt = typeof(ulong); break;
+					case UniversalConfigs.Etyp.ET_float: tlen = 4; tt = typeof(float); break;
+					case UniversalConfigs.Etyp.ET_double: tlen = 8; tt = typeof(double); break;
+					case UniversalConfigs.Etyp.ET_datetime: tlen = 8; tt = typeof(DateTime); break;
+					case UniversalConfigs.Etyp.ET_u8Array: n = dd.pb; tlen = n; tt = typeof(byte[]); break;
+					case UniversalConfigs.Etyp.ET_s8Array: n = dd.pb; tlen = n; tt = typeof(sbyte[]); break;
+					case UniversalConfigs.Etyp.ET_string: n = dd.pb; tlen = n; tt = typeof(string); break;
+					case UniversalConfigs.Etyp.ET_u16Array: n = dd.pb; tlen = n * 2; tt = typeof(ushort[]); break;
+					case UniversalConfigs.Etyp.ET_s16Array: n = dd.pb; tlen = n * 2; tt = typeof(short[]); break;
+					case UniversalConfigs.Etyp.ET_u32Array: n = dd.pb; tlen = n * 4; tt = typeof(uint[]); break;
+					case UniversalConfigs.Etyp.ET_s32Array: n = dd.pb; tlen = n * 4; tt = typeof(int[]); break;
+					case UniversalConfigs.Etyp.ET_floatArray: n = dd.pb; tlen = n * 4; tt = typeof(float[]); break;
+					case UniversalConfigs.Etyp.ET_doubleArray: n = dd.pb; tlen = n * 8; tt = typeof(double[]); break;
+					default: continue;
+				}
+				string sub = null;
+				if (dd.info1 == 0)
+					sub = dd.info2 == 1 ? "avg" : dd.info2 == 2 ? "min" : dd.info2 == 3 ? "max" : null;
+				var p = new UniPropDesc(tt, dd.name, dd.ac.unit, dd.ac.name, sub, dd.ac.k, DataTypeEnum.Normal, (byte)dd.info1, (byte)dd.info2, (ushort)n) { BigEndian = true };
+				fields.Add((dd.name, p, tlen));
+			}
+			// The header fields up to and including Time, in the layouts the devices write.
+			string[][] headers = {
+				new[] { "Length", "Sum", "AId", "Ecc", "Time" },
+				new[] { "Length", "Sum", "AId", "Time" },
+				new[] { "Length", "Sum", "Time" },
+			};
+			int skip = 0;
+			foreach (var h in headers)
+			{
+				if (fields.Count > h.Length && h.Select((name, i) => fields[i].name == name).All(a => a))
+				{
+					skip = h.Length;
+					break;
+				}
+			}
+			if (skip == 0 && fields.Count > 2 && fields[0].p.Type == typeof(ushort) && fields[1].p.Type == typeof(DateTime))
+				skip = 2;
+			for (int i = 0; i < skip - 1; i++)
+				RemBytes += fields[i].len;
+			Props.AddRange(fields.Skip(skip).Select(a => (PropDesc)a.p));
+		}
+
+		#region serialization
+		public static string Serialize(UniTypeDescription utd)
+		{
+			using (var sw = new StringWriter())
+			{
+				formatter.Serialize(sw, utd);
+				return sw.ToString();
+			}
+		}
+
+		/// <summary>Null when the text is no description.</summary>
+		public static UniTypeDescription Deserialize(string xml)
+		{
+			if (string.IsNullOrEmpty(xml))
+				return null;
+			try
+			{
+				using (var sr = new StringReader(xml))
+					return formatter.Deserialize(sr) as UniTypeDescription;
+			}
+			catch (Exception ex)
+			{
+				Log.Error("Archive definition can't be read", ex);
+				return null;
+			}
+		}
+		#endregion
+
+		/// <summary>
+		/// Sets the read and write methods of every property and the row length; false when a
+		/// property has no type or a name used twice (the row type could not be built).
+		/// </summary>
+		public bool CheckProps()
+		{
+			int len = 8;
+			bool ok = true;
+			var names = new HashSet<string>();
+			foreach (var p in Props)
+			{
+				if (p == null)
+					continue;
+				if (p is UniPropDesc u && u.Type == null)
+				{
+					Log.Error("Property '" + p.PropName + "' has no type");
+					ok = false;
+					continue;
+				}
+				if (p.PropName != null && !names.Add(p.PropName))
+				{
+					Log.Error("Property '" + p.PropName + "' is defined twice");
+					ok = false;
+				}
+				len += p.GetLenAndSet();
+			}
+			Len = len;
+			return ok;
+		}
+
+		/// <summary>Descriptions of the props the names select (all when names is null), in Props order.</summary>
+		public List<PropDesc> GetSelectedProps(IEnumerable<string> names, object filter, object outPropsMove)
+		{
+			if (names == null)
+				return Props.ToList();
+			var set = new HashSet<string>(names);
+			return Props.Where(p => p != null && (set.Contains(p.PropName) || set.Contains(p.PropName + "_C") || set.Contains(p.UserName))).ToList();
+		}
+
+		#region row type
+		private static readonly object lockList = new object();
+		private static readonly List<UniTypeDescription> CreatedList = new List<UniTypeDescription>();
+		private static readonly Dictionary<Type, UniTypeDescription> ByType = new Dictionary<Type, UniTypeDescription>();
+		private static ModuleBuilder mb;
+
+		private static ModuleBuilder MB
+		{
+			get
+			{
+				if (mb == null)
+				{
+					var ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("ENVISUniArchives"), AssemblyBuilderAccess.Run);
+					mb = ab.DefineDynamicModule("ENVISUniArchives");
+				}
+				return mb;
+			}
+		}
+
+		/// <summary>The row type of this description.</summary>
+		public Type Get()
+		{
+			GetEqualIfExist(out Type t);
+			return t;
+		}
+
+		/// <summary>
+		/// Returns the already known description equal to this one with its row type, or this one
+		/// with a newly emitted type.
+		/// </summary>
+		public UniTypeDescription GetEqualIfExist(out Type typ)
+		{
+			lock (lockList)
+			{
+				foreach (var d in CreatedList)
+				{
+					if (d == this || d.DataEquals(this))
+					{
+						typ = d.typ;
+						return d;
+					}
+				}
+				this.typ = typ = this.Create(CreatedList.Count);
+				CreatedList.Add(this);
+				ByType[typ] = this;
+				return this;
+			}
+		}
+
+		public bool DataEquals(UniTypeDescription o)
+		{
+			if (o == null || o.Props.Count != Props.Count)
+				return false;
+			for (int i = 0; i < Props.Count; i++)
+			{
+				PropDesc a = Props[i], b = o.Props[i];
+				if (a == null || b == null)
+				{
+					if (a != b)
+						return false;
+				}
+				else if (a.GetType() != b.GetType())
+					return false;
+				else if (a is VirtualPropDesc va)
+				{
+					var vb = (VirtualPropDesc)b;
+					if (va.PropName != vb.PropName || va.Vzorec != vb.Vzorec || va.Unit != vb.Unit)
+						return false;
+				}
+				else if (!a.Equals(b))
+					return false;
+			}
+			return true;
+		}
+
+		private Type Create(int index)
+		{
+			this.CheckProps();
+			TypeBuilder tb = MB.DefineType("ENVISUni" + index.ToString(), TypeAttributes.Public | TypeAttributes.Class, typeof(UniArchiveBase));
+			tb.SetCustomAttribute(new CustomAttributeBuilder(typeof(NonPersistentAttribute).GetConstructor(Type.EmptyTypes), new object[0]));
+			var names = new List<(UniPropDesc, string)>();
+			foreach (var p in Props)
+			{
+				if (p == null)
+					continue;
+				FieldBuilder fb = p.CreateProperty(tb, Props);
+				if (p is UniPropDesc u && fb != null)
+					names.Add((u, fb.Name));
+			}
+			Type[] sesArg = { typeof(Session) };
+			ConstructorInfo baseCtor = typeof(UniArchiveBase).GetConstructor(sesArg);
+
+			ConstructorBuilder c1 = tb.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, sesArg);
+			ILGenerator il = c1.GetILGenerator();
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_1);
+			il.Emit(OpCodes.Call, baseCtor);
+			il.Emit(OpCodes.Ret);
+
+			MethodInfo fromBA = typeof(UniArchiveBase).GetMethod("fromByteArray", new Type[] { typeof(ByteArray) });
+			ConstructorBuilder c2 = tb.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, new Type[] { typeof(ByteArray), typeof(Session) });
+			il = c2.GetILGenerator();
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_2);
+			il.Emit(OpCodes.Call, baseCtor);
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_1);
+			il.Emit(OpCodes.Callvirt, fromBA);
+			il.Emit(OpCodes.Ret);
+
+			MethodAttributes ov = MethodAttributes.Public | MethodAttributes.Virtual | MethodAttributes.HideBySig;
+			MethodBuilder m = tb.DefineMethod("fromByteArray", ov, null, new Type[] { typeof(ByteArray) });
+			il = m.GetILGenerator();
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_1);
+			il.Emit(OpCodes.Call, typeof(UniTypeDescription).GetMethod(nameof(ReadFields), BindingFlags.Public | BindingFlags.Static));
+			il.Emit(OpCodes.Ret);
+			tb.DefineMethodOverride(m, fromBA);
+
+			MethodInfo toBA = typeof(UniArchiveBase).GetMethod("toByteArray", Type.EmptyTypes);
+			m = tb.DefineMethod("toByteArray", ov, typeof(ByteArray), Type.EmptyTypes);
+			il = m.GetILGenerator();
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Call, typeof(UniTypeDescription).GetMethod(nameof(WriteFields), BindingFlags.Public | BindingFlags.Static));
+			il.Emit(OpCodes.Ret);
+			tb.DefineMethodOverride(m, toBA);
+
+			MethodInfo getLen = typeof(UniArchiveBase).GetMethod("GetLen", Type.EmptyTypes);
+			m = tb.DefineMethod("GetLen", ov, typeof(int), Type.EmptyTypes);
+			il = m.GetILGenerator();
+			il.Emit(OpCodes.Ldc_I4, this.Len);
+			il.Emit(OpCodes.Ret);
+			tb.DefineMethodOverride(m, getLen);
+
+			Type t = tb.CreateType();
+			this.fields = names.Select(a => (a.Item1, (FieldInfo)t.GetField(a.Item2))).ToList();
+			return t;
+		}
+
+		private static UniTypeDescription Of(UniArchiveBase obj)
+		{
+			lock (lockList)
+				return ByType.TryGetValue(obj.GetType(), out var d) ? d : null;
+		}
+
+		/// <summary>Reads the row from the bytes: the time, then each property in order.</summary>
+		public static void ReadFields(UniArchiveBase obj, ByteArray ba)
+		{
+			ba.counter = 0;
+			obj.Time = ba.read_DateTime_BE();
+			var d = Of(obj);
+			if (d == null)
+				return;
+			foreach (var (p, f) in d.fields)
+				f.SetValue(obj, ReadValue(ba, p));
+		}
+
+		/// <summary>The row as bytes, in the layout ReadFields reads.</summary>
+		public static ByteArray WriteFields(UniArchiveBase obj)
+		{
+			var d = Of(obj);
+			ByteArray ba = new ByteArray(d == null ? 8 : d.Len);
+			ba.append_DateTime_BE(obj.Time);
+			if (d != null)
+				foreach (var (p, f) in d.fields)
+					WriteValue(ba, p, f.GetValue(obj));
+			return ba;
+		}
+
+		private static object ReadValue(ByteArray ba, UniPropDesc p)
+		{
+			Type t = p.Type;
+			bool be = p.BigEndian;
+			if (t.IsArray || t == typeof(byte[]))
+				return ba.read_Bytes(p.lenBytes);
+			if (t == typeof(string))
+				return ba.read_String(p.lenBytes);
+			if (t == typeof(bool)) return ba.read_bool();
+			if (t == typeof(byte)) return ba.read_u8();
+			if (t == typeof(sbyte)) return ba.read_s8();
+			if (t == typeof(ushort)) return be ? ba.read_u16_BE() : ba.read_u16();
+			if (t == typeof(short)) return be ? ba.read_s16_BE() : ba.read_s16();
+			if (t == typeof(uint)) return be ? ba.read_u32_BE() : ba.read_u32();
+			if (t == typeof(int)) return be ? ba.read_s32_BE() : ba.read_s32();
+			if (t == typeof(ulong)) return be ? ba.read_u64_BE() : ba.read_u64();
+			if (t == typeof(long)) return be ? ba.read_s64_BE() : ba.read_s64();
+			if (t == typeof(float)) return be ? ba.read_float_BE() : ba.read_float();
+			if (t == typeof(double)) return be ? ba.read_double_BE() : ba.read_double();
+			if (t == typeof(DateTime)) return be ? ba.read_DateTime_BE() : ba.read_DateTime();
+			throw new Exception(String.Format("Type '{0}' is not supported!", t.Name));
+		}
+
+		private static void WriteValue(ByteArray ba, UniPropDesc p, object v)
+		{
+			Type t = p.Type;
+			bool be = p.BigEndian;
+			if (t.IsArray || t == typeof(byte[]))
+			{
+				byte[] b = new byte[p.lenBytes];
+				if (v is byte[] src)
+					Array.Copy(src, b, Math.Min(src.Length, b.Length));
+				ba.append_Bytes(b);
+			}
+			else if (t == typeof(string)) ba.append_String((string)v ?? "", p.lenBytes);
+			else if (t == typeof(bool)) ba.append_bool((bool)v);
+			else if (t == typeof(byte)) ba.append_u8((byte)v);
+			else if (t == typeof(sbyte)) ba.append_s8((sbyte)v);
+			else if (t == typeof(ushort)) { if (be) ba.append_u16_BE((ushort)v); else ba.append_u16((ushort)v); }
+			else if (t == typeof(short)) { if (be) ba.append_s16_BE((short)v); else ba.append_s16((short)v); }
+			else if (t == typeof(uint)) { if (be) ba.append_u32_BE((uint)v); else ba.append_u32((uint)v); }
+			else if (t == typeof(int)) { if (be) ba.append_s32_BE((int)v); else ba.append_s32((int)v); }
+			else if (t == typeof(ulong)) { if (be) ba.append_u64_BE((ulong)v); else ba.append_u64((ulong)v); }
+			else if (t == typeof(long)) { if (be) ba.append_s64_BE((long)v); else ba.append_s64((long)v); }
+			else if (t == typeof(float)) { if (be) ba.append_float_BE((float)v); else ba.append_float((float)v); }
+			else if (t == typeof(double)) { if (be) ba.append_double_BE((double)v); else ba.append_double((double)v); }
+			else if (t == typeof(DateTime)) { if (be) ba.append_DateTime_BE((DateTime)v); else ba.append_DateTime((DateTime)v); }
+			else
+				throw new Exception(String.Format("Type '{0}' is not supported!", t.Name));
+		}
+		#endregion
+
+		#region copy between row types
+		/// <summary>A property of one row type with the same-named writable property of another.</summary>
+		public class CopyPair
+		{
+			public PropertyDescriptor From;
+			public PropertyDescriptor To;
+		}
+
+		/// <summary>Pairs the properties of two row types by name.</summary>
+		public static List<CopyPair> CreateCopyPairs(List<PropertyDescEx> from, List<PropertyDescEx> to)
+		{
+			var ret = new List<CopyPair>();
+			var dict = new Dictionary<string, PropertyDescriptor>();
+			foreach (var p in to)
+			{
+				if (p.Props == null || p.Props.Length != 1 || p.Props[0].IsReadOnly)
+					continue;
+				dict[p.Props[0].Name] = p.Props[0];
+			}
+			foreach (var p in from)
+			{
+				if (p.Props == null || p.Props.Length != 1)
+					continue;
+				if (dict.TryGetValue(p.Props[0].Name, out var t) && t.PropertyType.IsAssignableFrom(p.Props[0].PropertyType))
+					ret.Add(new CopyPair() { From = p.Props[0], To = t });
+			}
+			return ret;
+		}
+
+		/// <summary>Copies the time and the paired property values from one row to the other.</summary>
+		public static void Copy(UniArchiveBase from, UniArchiveBase to, List<CopyPair> pairs)
+		{
+			to.Time = from.Time;
+			to.Cfg = from.Cfg;
+			if (pairs != null)
+				foreach (var p in pairs)
+					p.To.SetValue(to, p.From.GetValue(from));
+		}
+		#endregion
+	}
+
+	/// <summary>A property computed by the formula Vzorec from other properties of the row.</summary>
+	public class VirtualPropDesc : PropDesc
+	{
+		/// <summary>Formula over other properties, named as 'Group/SubGroup_Name'.</summary>
+		public string Vzorec;
+		[XmlIgnore]
+		public int[] ArrayIndexes;
+		[XmlIgnore]
+		public PropDesc[] UsedProps;
+		[XmlIgnore]
+		public int[] UsedPropsInds;
+
+		public VirtualPropDesc() { }
+		public VirtualPropDesc(string userName, string unit, string group, string subGroup, DataTypeEnum dataType) : base(userName, unit, group, subGroup)
+		{
+			this.DataType = dataType;
+		}
+		public VirtualPropDesc(string userName, string unit, string group, string subGroup, DataTypeEnum dataType, int[] arrayIndexes) : this(userName, unit, group, subGroup, dataType)
+		{
+			this.ArrayIndexes = arrayIndexes;
+		}
+	}
+
+	/// <summary>A value a virtual row reads from one of its source rows.</summary>
+	public class SrcProp
+	{
+		public int srcID;
+		public string Name;
+		/// <summary>The value is an object (text), not a number.</summary>
+		public bool isObj;
+	}
+}

@@ -1,0 +1,11 @@
+namespace QUADETOR.GUILib
+{
+    public partial class ArcLoopPanel
+    {
+        public ArcLoopPanel()
+        {
+            InitializeComponent();
+            Translate();
+        }
+    }
+}

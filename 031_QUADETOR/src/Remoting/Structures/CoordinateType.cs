@@ -1,0 +1,8 @@
+namespace QUADETOR.Remoting.Structures
+{
+    public enum CoordinateType
+    {
+        latitude,
+        longitude,
+    }
+}

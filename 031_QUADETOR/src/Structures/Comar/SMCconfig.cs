@@ -1,0 +1,40 @@
+using DevExpress.Xpo;
+
+namespace QUADETOR.Structures.Comar
+{
+    /// <summary>
+    /// Configuration block of the SMC/Comar devices, kept as the device sends it; Notebook is its
+    /// measurement-name text.
+    /// </summary>
+    [NonPersistent]
+    public class SMCconfig : CMstructure
+    {
+        public byte[] Notebook = new byte[0];
+        public ByteArray data;
+
+        public override void fromByteArray(ByteArray structure)
+        {
+            data = structure;
+        }
+
+        public override ByteArray toByteArray()
+        {
+            return data;
+        }
+
+        public override byte GetCMD()
+        {
+            return 0x4E;
+        }
+
+        public override byte SetCMD()
+        {
+            return 0x4F;
+        }
+
+        public override bool HasPin()
+        {
+            return true;
+        }
+    }
+}

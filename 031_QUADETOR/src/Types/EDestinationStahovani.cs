@@ -1,0 +1,13 @@
+namespace QUADETOR.Types
+{
+    /// <summary>
+    /// Where downloaded records go.
+    /// </summary>
+    public enum EDestinationStahovani
+    {
+        File,
+        DataBase,
+        Database,
+        CallBack,
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for the DevExpress namespace DevExpress.Charts.Native (not served by any registry): named by using lines only.
+namespace DevExpress.Charts.Native
+{
+    /// <summary>Marker for a namespace the project names in using lines only.</summary>
+    internal static class NamespaceMarker { }
+}

@@ -1,0 +1,6 @@
+// Stand-in for the DevExpress namespace DevExpress.XtraReports.Design (not served by any registry): named by using lines only.
+namespace DevExpress.XtraReports.Design
+{
+    /// <summary>Marker for a namespace the project names in using lines only.</summary>
+    internal static class NamespaceMarker { }
+}

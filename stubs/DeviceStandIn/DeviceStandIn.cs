@@ -1,0 +1,615 @@
+// Stand-in for one analyser on this machine (loopback TCP), speaking the device's long frames through QUADETOR-Lib's own structures; no real device, no encryption.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using QUADETOR.Lib;
+using QUADETOR.Structures;
+using QUADETOR.Structures.SMP;
+using QUADETOR.Types;
+
+namespace DeviceStandIn
+{
+    /// <summary>
+    /// One analyser: answers identify (0x01), notebook (0x1F), status with archive configuration (0x14),
+    /// install configuration (0x26), configuration (0x4E), clock read/set (0x11/0x10) and archive reads
+    /// (0x16) of its main archive, and every other request with the protocol's error reply (type | 0x80).
+    /// The main archive holds one record per archive interval from the start time; its values follow
+    /// from the record's time (see Voltage, Current). It never asks for an encryption handshake.
+    /// As a universal device (SoftwareModules bit 7, the default) it also answers the universal
+    /// configuration, status and archive description reads (0x70, 0x76, 0x74) and the record-by-time
+    /// query, and its main archive records take the universal layout (Length, Time, U1..U3, I1..I3):
+    /// the download to a data file goes that way. With Universal false it is a classic device.
+    /// </summary>
+    public class StandIn
+    {
+        /// <summary>
+        /// Error code sent in byte 4 of an error reply for a request this device does not serve.
+        /// </summary>
+        public const byte ErrUnknownCommand = 1;
+
+        /// <summary>
+        /// Capacity of the main archive in records. The archive is linear: it never wraps.
+        /// </summary>
+        public const uint MainMaxRecs = 1000000;
+
+        /// <summary>
+        /// Command of the record-by-time query (MessageQuadetorLong.setRecByTime).
+        /// </summary>
+        public const byte CmdRecByTime = 0x17;
+
+        readonly TcpListener listener;
+        Thread acceptThread;
+        volatile bool stopping;
+        readonly List<TcpClient> clients = new List<TcpClient>();
+
+        /// <summary>
+        /// Identify answer (0x01): an SMPQ; SoftwareModules bit 7 follows Universal.
+        /// </summary>
+        public SmpIdentify Identify;
+        public SmpNotebook Notebook;
+        public SmpArcConfig ArcConfig;
+        public SmpInstallConfig InstallConfig;
+        public SmpConfig Config;
+
+        /// <summary>
+        /// Universal configuration (0x70), status (0x76) and archive description (0x74).
+        /// </summary>
+        public UniversalConfigs UniConfig;
+        public UniversalConfigs UniStatus;
+        public UniversalConfigs UniArchive;
+
+        bool universal;
+
+        /// <summary>
+        /// Time of record 0 (UTC). Record i is taken at StartUtc + i * RecInterval seconds.
+        /// </summary>
+        public DateTime StartUtc;
+
+        /// <summary>
+        /// Device clock minus PC clock, changed by a clock set (0x10).
+        /// </summary>
+        public TimeSpan ClockOffset = TimeSpan.Zero;
+
+        public StandIn(int port, DateTime startUtc) : this(port, startUtc, true)
+        {
+        }
+
+        public StandIn(int port, DateTime startUtc, bool universal)
+        {
+            listener = new TcpListener(IPAddress.Loopback, port);
+            StartUtc = new DateTime(startUtc.Ticks - startUtc.Ticks % TimeSpan.TicksPerSecond, DateTimeKind.Utc);
+
+            Identify = new SmpIdentify { DeviceNo = 666, SoftwareModules = 0x05, SoftwareVersion = 100, HardwareVersion = 1, Identifycation = CIdentification.SMQ };
+            Notebook = new SmpNotebook { objekt = "StandIn", measName = "Loopback" };
+            // U L1..L3 and I L1..L3, one feeder, no other quantities: 15 header + 6 + 6 + 2 CRC = 29 bytes.
+            ArcConfig = new SmpArcConfig { RecInterval = 60, uLN = SmpArcConfig.MPhase1 | SmpArcConfig.MPhase2 | SmpArcConfig.MPhase3, iL = SmpArcConfig.MPhase1 | SmpArcConfig.MPhase2 | SmpArcConfig.MPhase3, MainStartRecTime = StartUtc };
+            InstallConfig = new SmpInstallConfig { MTN = 1, MTP = 1, MTPN = 1, MTNN = 1 };
+            Config = new SmpConfig();
+            Universal = universal;
+            CreateUniversal();
+        }
+
+        /// <summary>
+        /// SoftwareModules bit 7: the client reads the universal configuration and downloads through it.
+        /// </summary>
+        public bool Universal
+        {
+            get { return universal; }
+            set
+            {
+                universal = value;
+                if (value)
+                    Identify.SoftwareModules |= 1 << 7;
+                else
+                    Identify.SoftwareModules &= unchecked((ushort)~(1 << 7));
+            }
+        }
+
+        /// <summary>
+        /// Main archive group index in the archive description; ArchPeriod_1 gives its interval.
+        /// </summary>
+        const int MainArchiveIc = 1;
+
+        void CreateUniversal()
+        {
+            UniConfig = new UniversalConfigs();
+            AddGroup(UniConfig, 0, "Device");
+            AddItem(UniConfig, "CommBufLen", 0, UniversalConfigs.Etyp.ET_u32, 0, (uint)7200);
+            AddItem(UniConfig, "ArcReplyCnt", 0, UniversalConfigs.Etyp.ET_u8, 0, (byte)4);
+            AddItem(UniConfig, "ArchPeriod_" + MainArchiveIc, 0, UniversalConfigs.Etyp.ET_u32, 0, (uint)(ArcConfig.RecInterval * 1000));
+            AddGroup(UniConfig, 1, "Identification");
+            AddItem(UniConfig, "ProjectVersion", 1, UniversalConfigs.Etyp.ET_string, 16, "1.0.0");
+            AddItem(UniConfig, "SoftwareVersion", 1, UniversalConfigs.Etyp.ET_u16, 0, (ushort)Identify.SoftwareVersion);
+            AddGroup(UniConfig, 2, "Message");
+            AddItem(UniConfig, "Cnfgchange", 2, UniversalConfigs.Etyp.ET_u8, 0, (byte)1);
+
+            UniStatus = new UniversalConfigs();
+            AddGroup(UniStatus, 0, "Status");
+            AddItem(UniStatus, "State", 0, UniversalConfigs.Etyp.ET_u8, 0, (byte)0);
+
+            UniArchive = new UniversalConfigs();
+            UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(MainArchiveIc, 0, 0, 0, 1f, "", "Main"));
+            UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(MainArchiveIc, 1, 0, 0, 1f, "V", "U"));
+            UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(MainArchiveIc, 2, 0, 0, 1f, "A", "I"));
+            AddRecordItem("Length", 0, UniversalConfigs.Etyp.ET_u16);
+            AddRecordItem("Time", 0, UniversalConfigs.Etyp.ET_datetime);
+            for (int ph = 1; ph <= 3; ph++)
+                AddRecordItem("U" + ph, 1, UniversalConfigs.Etyp.ET_float);
+            for (int ph = 1; ph <= 3; ph++)
+                AddRecordItem("I" + ph, 2, UniversalConfigs.Etyp.ET_float);
+        }
+
+        static void AddGroup(UniversalConfigs uc, int idx, string name)
+        {
+            uc.lInfoConfig.Add(new UniversalConfigs.InfoConfig(idx, 0, name));
+        }
+
+        static void AddItem(UniversalConfigs uc, string name, int ic, UniversalConfigs.Etyp typ, int pb, object val)
+        {
+            UniversalConfigs.InfoData d = new UniversalConfigs.InfoData(name, (byte)ic, (byte)typ, (ushort)pb, 1);
+            d.val = val;
+            uc.lInfoData.Add(d);
+            uc.GetConfBeIC(ic).lDataInfo.Add(d);
+        }
+
+        void AddRecordItem(string name, int ics, UniversalConfigs.Etyp typ)
+        {
+            UniversalConfigs.InfoArchiveD d = new UniversalConfigs.InfoArchiveD { name = name, ic = MainArchiveIc, ics = ics, icss = 0, typ = typ, zapis = true };
+            UniArchive.lInfoArchiveD.Add(d);
+        }
+
+        public int Port
+        {
+            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
+        }
+
+        public void Start()
+        {
+            listener.Start();
+            acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "DeviceStandIn accept" };
+            acceptThread.Start();
+        }
+
+        public void Stop()
+        {
+            stopping = true;
+            try { listener.Stop(); } catch { }
+            lock (clients)
+            {
+                foreach (TcpClient c in clients)
+                {
+                    try { c.Close(); } catch { }
+                }
+                clients.Clear();
+            }
+        }
+
+        #region archive
+        /// <summary>
+        /// Records written up to the given time: one at the start time and one more per interval since.
+        /// </summary>
+        public int RecordCount(DateTime utcNow)
+        {
+            if (utcNow < StartUtc)
+                return 0;
+            long n = (long)((utcNow - StartUtc).TotalSeconds / ArcConfig.RecInterval) + 1;
+            return (int)Math.Min(n, MainMaxRecs);
+        }
+
+        public DateTime RecordTime(int index)
+        {
+            return StartUtc.AddSeconds((double)index * ArcConfig.RecInterval);
+        }
+
+        /// <summary>
+        /// Voltage of phase 0..2 in a record, in hundredths of a volt: 230 V with a swing of up to
+        /// 5 V over each hour and 0.5 V between phases.
+        /// </summary>
+        public static ushort Voltage(DateTime time, int phase)
+        {
+            int minute = time.Minute;
+            return (ushort)(23000 + (minute < 30 ? minute : 60 - minute) * 16 + phase * 50);
+        }
+
+        /// <summary>
+        /// Current of phase 0..2 in a record, in milliamperes: 10 A plus 1 A per hour of the day.
+        /// </summary>
+        public static ushort Current(DateTime time, int phase)
+        {
+            return (ushort)(10000 + time.Hour * 1000 + time.Minute * 10 + phase * 100);
+        }
+
+        /// <summary>
+        /// Bytes of one main archive record.
+        /// </summary>
+        public int RecordLength
+        {
+            get { return universal ? 2 + 8 + 6 * 4 : ArcConfig.getArchiveLength(); }
+        }
+
+        /// <summary>
+        /// Main archive record i as the device sends it.
+        /// </summary>
+        public ByteArray Record(int index)
+        {
+            return universal ? UniversalRecord(index) : ClassicRecord(index);
+        }
+
+        /// <summary>
+        /// Main archive record i in the universal layout of its description (version 0): Length (u16),
+        /// Time (ms, u64), U1..U3 in V and I1..I3 in A (float), all big-endian.
+        /// </summary>
+        public ByteArray UniversalRecord(int index)
+        {
+            DateTime time = RecordTime(index);
+            ByteArray rec = new ByteArray(RecordLength);
+            rec.counter = 0;
+            rec.append_u16_BE((ushort)RecordLength);
+            rec.append_DateTime_BE(time);
+            for (int ph = 0; ph < 3; ph++)
+                rec.append_float_BE(Voltage(time, ph) / 100f);
+            for (int ph = 0; ph < 3; ph++)
+                rec.append_float_BE(Current(time, ph) / 1000f);
+            return rec;
+        }
+
+        /// <summary>
+        /// Main archive record i in the layout SmpArchiveMain reads: status byte 0, time (ms, BE),
+        /// overflow, underflow, flags, IO, then U L1..L3 and I L1..L3 (u16 BE), then the CRC.
+        /// </summary>
+        public ByteArray ClassicRecord(int index)
+        {
+            DateTime time = RecordTime(index);
+            ByteArray rec = new ByteArray(ArcConfig.getArchiveLength());
+            rec.counter = 0;
+            rec.append_u8(0);
+            rec.append_DateTime_BE(time);
+            rec.append_u8(0);
+            rec.append_u8(0);
+            rec.append_u16_BE((ushort)0);
+            rec.append_u16_BE((ushort)0);
+            for (int ph = 0; ph < 3; ph++)
+                rec.append_u16_BE(Voltage(time, ph));
+            for (int ph = 0; ph < 3; ph++)
+                rec.append_u16_BE(Current(time, ph));
+            rec.genCrc();
+            return rec;
+        }
+
+        /// <summary>
+        /// The 15 status bytes in front of the records of an archive answer: archive type, six
+        /// reserved bytes, capacity (u32 BE) and write position (u32 BE, records written).
+        /// </summary>
+        ByteArray ArchiveStatus(byte archiveType, int written)
+        {
+            ByteArray st = new ByteArray(15);
+            st.append_u8(0, archiveType);
+            st.append_u32_BE(7, MainMaxRecs);
+            st.append_u32_BE(11, (uint)written);
+            return st;
+        }
+
+        SmpStatus Status()
+        {
+            DateTime now = DateTime.UtcNow;
+            int written = RecordCount(now);
+            SmpStatus status = new SmpStatus { ArcConfig = ArcConfig };
+            status.MainMaxRecs = MainMaxRecs;
+            status.MainCurRecNo = written;
+            status.MainStartRecTime = StartUtc;
+            status.MainLastRecTime = written > 0 ? RecordTime(written - 1) : StartUtc;
+            return status;
+        }
+        #endregion
+
+        #region communication
+        void AcceptLoop()
+        {
+            while (!stopping)
+            {
+                TcpClient client;
+                try
+                {
+                    client = listener.AcceptTcpClient();
+                }
+                catch
+                {
+                    return;
+                }
+                lock (clients)
+                    clients.Add(client);
+                Thread t = new Thread(() => Serve(client)) { IsBackground = true, Name = "DeviceStandIn client" };
+                t.Start();
+            }
+        }
+
+        /// <summary>
+        /// Reads long frames one after another. Bytes that do not make a whole frame with a good CRC
+        /// (a short frame, noise) are dropped once nothing more arrives for a moment, and get no answer.
+        /// </summary>
+        void Serve(TcpClient client)
+        {
+            List<byte> buf = new List<byte>();
+            byte[] chunk = new byte[16384];
+            try
+            {
+                NetworkStream ns = client.GetStream();
+                Socket sock = client.Client;
+                while (!stopping)
+                {
+                    // Nothing for 300 ms: whatever part of a frame has come is dropped.
+                    if (!sock.Poll(300000, SelectMode.SelectRead))
+                    {
+                        buf.Clear();
+                        continue;
+                    }
+                    if (sock.Available == 0)
+                        break;
+                    int n = ns.Read(chunk, 0, chunk.Length);
+                    if (n <= 0)
+                        break;
+                    for (int i = 0; i < n; i++)
+                        buf.Add(chunk[i]);
+                    while (buf.Count >= 6)
+                    {
+                        int len = buf[1] * 256 + buf[2];
+                        if (buf.Count < len + 6)
+                            break;
+                        MessageQuadetorLong request = new MessageQuadetorLong(buf.GetRange(0, len + 6).ToArray());
+                        buf.RemoveRange(0, len + 6);
+                        if (!request.checkCrc())
+                        {
+                            buf.Clear();
+                            break;
+                        }
+                        foreach (MessageQuadetorLong answer in Answer(request))
+                            ns.Write(answer.bytes, 0, answer.bytes.Length);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                if (!stopping)
+                    Console.WriteLine("DeviceStandIn: connection ended: " + ex.Message);
+            }
+            finally
+            {
+                lock (clients)
+                    clients.Remove(client);
+                try { client.Close(); } catch { }
+            }
+        }
+
+        /// <summary>
+        /// The answers to one request, built the way CommIO's built-in fake answers: same address and
+        /// type, the structure's bytes as body, a 1-byte body 0 for a write.
+        /// </summary>
+        public List<MessageQuadetorLong> Answer(MessageQuadetorLong request)
+        {
+            List<MessageQuadetorLong> answers = new List<MessageQuadetorLong>();
+            byte addr = request.deviceAddress;
+            byte type = request.messageType;
+            switch (type)
+            {
+                case 0x01:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, Identify.toByteArray()));
+                    break;
+                case 0x1F:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, Notebook.toByteArray()));
+                    break;
+                case 0x14:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, Status().toByteArray()));
+                    break;
+                case 0x26:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, InstallConfig.toByteArray()));
+                    break;
+                case 0x4E:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, Config.toByteArray()));
+                    break;
+                case 0x11:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new SmpRTCTime { deviceDateUTC = DateTime.UtcNow + ClockOffset }.toByteArray()));
+                    break;
+                case 0x10:
+                    // A write carries the PIN and four reserved bytes first; the structure starts at frame offset 12.
+                    if (request.messageLength >= 8 + 10)
+                    {
+                        SmpRTCTime set = new SmpRTCTime(request.read_ByteArray(12, 12 + 10));
+                        ClockOffset = set.deviceDateUTC - DateTime.UtcNow;
+                        answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(1)));
+                    }
+                    else
+                        answers.Add(Error(addr, type));
+                    break;
+                case 0x16:
+                    answers.AddRange(ArchiveAnswers(request));
+                    break;
+                case 0x70:
+                case 0x74:
+                case 0x76:
+                    answers.Add(universal ? UniversalAnswer(request) : Error(addr, type));
+                    break;
+                case CmdRecByTime:
+                    answers.Add(universal ? RecByTimeAnswer(request) : Error(addr, type));
+                    break;
+                default:
+                    answers.Add(Error(addr, type));
+                    break;
+            }
+            return answers;
+        }
+
+        /// <summary>
+        /// Archive read: archive type (offset 4), first record (u32 BE, offset 5), records per answer
+        /// (u16 BE, offset 9) and answers beyond the first (offset 11). Each answer is status bytes
+        /// followed by the records that exist from its first record on.
+        /// </summary>
+        List<MessageQuadetorLong> ArchiveAnswers(MessageQuadetorLong request)
+        {
+            List<MessageQuadetorLong> answers = new List<MessageQuadetorLong>();
+            byte addr = request.deviceAddress;
+            if (request.messageLength < 8 || request.read_u8(4) != 0)
+            {
+                answers.Add(Error(addr, request.messageType));
+                return answers;
+            }
+            uint start = request.read_u32_BE(5);
+            int perAnswer = request.read_u16_BE(9);
+            int count = 1 + request.read_u8(11);
+            int written = RecordCount(DateTime.UtcNow);
+            int recLen = RecordLength;
+            long next = start;
+            for (int a = 0; a < count; a++)
+            {
+                int k = (int)Math.Max(0, Math.Min(perAnswer, written - next));
+                ByteArray body = new ByteArray(15 + k * recLen);
+                body.append_ByteArray(0, ArchiveStatus(0, written).bytes);
+                for (int r = 0; r < k; r++)
+                    body.append_ByteArray(15 + r * recLen, Record((int)(next + r)).bytes);
+                next += perAnswer;
+                answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, request.messageType, body));
+            }
+            return answers;
+        }
+
+        /// <summary>
+        /// Universal read (UniversalConfigsMessage): PIN, three zero bytes, type, mode (offset 12) and
+        /// start (u16 BE, offset 13). Mode 0 lists the groups, 1 the items, 2 sends the values from start
+        /// on, 5 the configuration change counter. Each answer but the last starts with start, count and
+        /// total (u16 BE), and holds everything at once.
+        /// </summary>
+        MessageQuadetorLong UniversalAnswer(MessageQuadetorLong request)
+        {
+            byte addr = request.deviceAddress;
+            byte type = request.messageType;
+            if (request.messageLength < 17)
+                return Error(addr, type);
+            byte rezim = request.read_u8(12);
+            int start = request.read_u16_BE(13);
+            bool archive = type == 0x74;
+            UniversalConfigs uc = type == 0x70 ? UniConfig : type == 0x76 ? UniStatus : UniArchive;
+            ByteArray body = null;
+            int total = 0;
+            switch (rezim)
+            {
+                case 0:
+                    if (archive)
+                    {
+                        uc.ProcesInfoConfigArchive3(ref body);
+                        total = uc.lInfoArchiveC.Count;
+                    }
+                    else
+                    {
+                        uc.ProcesInfoConfig3(ref body);
+                        total = uc.lInfoConfig.Count;
+                    }
+                    start = 0;
+                    break;
+                case 1:
+                    if (archive)
+                    {
+                        uc.ProcesInfoDataArchive3(ref body);
+                        total = uc.lInfoArchiveD.Count;
+                    }
+                    else
+                    {
+                        uc.ProcesInfoData3(ref body);
+                        total = uc.lInfoData.Count;
+                    }
+                    start = 0;
+                    break;
+                case 2:
+                    if (archive || start > uc.lInfoData.Count)
+                        return Error(addr, type);
+                    UniversalConfigs part = new UniversalConfigs();
+                    part.lInfoData.AddRange(uc.lInfoData.GetRange(start, uc.lInfoData.Count - start));
+                    part.ProcesData5(ref body);
+                    total = uc.lInfoData.Count;
+                    break;
+                case 5:
+                    return MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(new byte[] { Convert.ToByte(UniConfig.GetValue<int>(2, "Cnfgchange", 0)) }));
+                default:
+                    return Error(addr, type);
+            }
+            ByteArray answer = new ByteArray(6 + body.bytes.Length);
+            answer.append_u16_BE((ushort)start);
+            answer.append_u16_BE((ushort)(total - start));
+            answer.append_u16_BE((ushort)total);
+            answer.append_ByteArray(body);
+            return MessageQuadetorLong.createQuadetorLongMessage(addr, type, answer);
+        }
+
+        /// <summary>
+        /// Record by time: the query ends with archive (u8) and time (ms, u64 BE); the answer is the last
+        /// record at or before that time (the first one for an earlier time) as position (s32 BE) and
+        /// time, or position -1 for an empty archive.
+        /// </summary>
+        MessageQuadetorLong RecByTimeAnswer(MessageQuadetorLong request)
+        {
+            byte addr = request.deviceAddress;
+            if (request.messageLength < 9)
+                return Error(addr, request.messageType);
+            int end = 4 + request.messageLength;
+            SmpGetRecByTime q = new SmpGetRecByTime(request.read_u8(end - 9), request.read_DateTime_BE(end - 8));
+            int written = RecordCount(DateTime.UtcNow);
+            int cur = -1;
+            if (written > 0)
+            {
+                double n = Math.Floor((q.time - StartUtc).TotalSeconds / ArcConfig.RecInterval);
+                cur = (int)Math.Max(0, Math.Min(written - 1, n));
+            }
+            ByteArray answer = new ByteArray(12);
+            answer.append_s32_BE(cur);
+            answer.append_DateTime_BE(cur >= 0 ? RecordTime(cur) : StartUtc);
+            return MessageQuadetorLong.createQuadetorLongMessage(addr, request.messageType, answer);
+        }
+
+        /// <summary>
+        /// The protocol's error reply: type | 0x80 with the code in byte 4.
+        /// </summary>
+        static MessageQuadetorLong Error(byte addr, byte type)
+        {
+            ByteArray body = new ByteArray(1);
+            body.append_u8(0, ErrUnknownCommand);
+            return MessageQuadetorLong.createQuadetorLongMessage(addr, (byte)(type | 0x80), body);
+        }
+        #endregion
+    }
+
+    class Program
+    {
+        /// <summary>
+        /// DeviceStandIn.exe &lt;port&gt; [&lt;start time of record 0, UTC, e.g. 2026-12-14T08:00:00&gt;] [-classic]
+        /// Without a start time the archive begins one hour ago. -classic: SoftwareModules bit 7 clear,
+        /// no universal configuration (the client then takes the classic path, which writes no data file).
+        /// </summary>
+        static int Main(string[] args)
+        {
+            Console.WriteLine("DeviceStandIn: a plain stand-in of one analyser (SMPQ, main archive) on 127.0.0.1, no real device.");
+            int port;
+            if (args.Length < 1 || !int.TryParse(args[0], out port))
+            {
+                Console.WriteLine("Usage: DeviceStandIn.exe <port> [<start time UTC, yyyy-MM-ddTHH:mm:ss>] [-classic]");
+                return 1;
+            }
+            DateTime start = DateTime.UtcNow.AddHours(-1);
+            bool classic = false;
+            for (int i = 1; i < args.Length; i++)
+            {
+                if (args[i] == "-classic")
+                    classic = true;
+                else
+                    start = DateTime.Parse(args[i], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+            }
+
+            StandIn device = new StandIn(port, start, !classic);
+            device.Start();
+            Console.WriteLine("Listening on 127.0.0.1:" + device.Port + ", records from " + device.StartUtc.ToString("yyyy-MM-dd HH:mm:ss") + " UTC every " + device.ArcConfig.RecInterval + " s.");
+            Console.WriteLine("Reach it with url=tcp://127.0.0.1:" + device.Port + "/<address>. Stop with Ctrl+C.");
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+    }
+}

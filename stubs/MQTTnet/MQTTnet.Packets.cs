@@ -1,0 +1,11 @@
+// Stand-in for MQTTnet.Packets: the topic filter of a subscription (the project names the namespace only).
+using MQTTnet.Protocol;
+
+namespace MQTTnet.Packets
+{
+    public class MqttTopicFilter
+    {
+        public string Topic { get; set; }
+        public MqttQualityOfServiceLevel QualityOfServiceLevel { get; set; }
+    }
+}

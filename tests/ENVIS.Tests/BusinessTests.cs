@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DevExpress.Xpo;
+using ENVIS.Business;
+using ENVIS.Model;
+using QUADETOR.Lib;
+using QUADETOR.Structures;
+using QUADETOR.Structures.SMP;
+using QUADETOR.Types;
+using Xunit;
+
+namespace ENVIS.Tests
+{
+    public class BusinessTests
+    {
+        /// <summary>
+        /// Ten-minute PQ records of one device (as the old Simon writes them: in-band flags per
+        /// record) over two calendar weeks. The first week is in limits; in the second one record
+        /// in 20 has its frequency outside the band, so the week fails EN 50160.
+        /// </summary>
+        [Fact]
+        public void PqWeek_EvaluatesEachWeekAgainstEn50160()
+        {
+            var records = new List<SmpArchivePQMainDB>();
+            var monday = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            for (int week = 0; week < 2; week++)
+            {
+                // Tuesday to Thursday, so the records stay inside one week whatever day it starts.
+                var from = monday.AddDays(7 * week + 1);
+                for (int i = 0; i < 3 * 144; i++)
+                {
+                    var d = new SmpArchivePQMainDB();
+                    d.key = new SmpArchiveDBKey(null, from.AddMinutes(10 * i));
+                    bool fOut = week == 1 && i % 20 == 0;
+                    d.f_always = (byte)(fOut ? 0 : 1);
+                    d.f_usualy = (byte)(fOut ? 0 : 1);
+                    d.f_above = (byte)(fOut ? 1 : 0);
+                    d.U = 0x2A; // every phase mostly (and so always) in band
+                    d.unbalance = 2;
+                    d.HarmU1 = d.HarmU2 = d.HarmU3 = uint.MaxValue;
+                    d.THD = 7;
+                    records.Add(d);
+                }
+            }
+
+            PqStatistics stats = PqWeek.PqWeekCalculateStatistics(records, true, null, null);
+
+            var weeks = stats.WeekStatus.Where(w => w.PlatnaData).ToList();
+            Assert.Equal(2, weeks.Count);
+            Assert.True(weeks[0].OK);
+            Assert.False(weeks[1].OK);
+        }
+
+        /// <summary>
+        /// StoreClass as the download uses it: records of one archive are stored, Finish writes
+        /// them into a .cea data file, and the file reads back with the same records.
+        /// </summary>
+        [Fact]
+        public void StoreClass_FinishWritesCeaThatReadsBack()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "envis_store_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Session session = Session.DefaultSession;
+                var devM = new DeviceManager(ServiceBll.serviceBll.quadetorDeviceOperation, EnvisBusiness.m_retisBll, ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
+                devM.ident = new SmpIdentify();
+                var dowMan = new DownloadManager(devM, null, EZpusobStahovani.AllData, EDestinationStahovani.File, 0);
+                dowMan.FileName = Path.Combine(dir, "data.cea");
+                dowMan.session = session;
+                dowMan.RecPath = new SmpMeasNameDB("BusinessTests", devM.ident, session);
+
+                var utd = new UniTypeDescription();
+                utd.Props.Add(new UniPropDesc(typeof(float), "U1", "V", "U", "avg"));
+                utd.CheckProps();
+                var ap = new UniversalConfigs.ArchiveProcessor();
+                ap.period = 60000;
+                ap.UniDB = utd;
+                Type rowType = utd.Get();
+
+                var item = new ServiceBll.UniversalArchiveDownloader.StoreList();
+                item.Processor = ap;
+                item.Archive = 0;
+                item.Records = new List<ServiceBll.UniversalArchiveDownloader.SortedRec>();
+                var stream = new MemoryStream();
+                var t0 = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                for (int i = 0; i < 3; i++)
+                {
+                    var row = (UniArchiveBase)Activator.CreateInstance(rowType, session);
+                    row.Time = t0.AddMinutes(i);
+                    byte[] bytes = row.toByteArray().bytes;
+                    stream.Write(bytes, 0, bytes.Length);
+                    ap.Len = item.Len = bytes.Length;
+                    item.Records.Add(new ServiceBll.UniversalArchiveDownloader.SortedRec() { index = i, Time = row.Time });
+                }
+                stream.Position = 0;
+                item.stream = stream;
+
+                var store = new ServiceBll.UniversalArchiveDownloader.StoreClass(dowMan);
+                Assert.True(store.Prepare());
+                store.list = new List<ServiceBll.UniversalArchiveDownloader.StoreList> { item };
+                Assert.True(store.Finish());
+
+                // Finish writes the data file beside the destination under a random name, joined
+                // with a backslash (on Mono that name lands in the parent folder).
+                string cea = Directory.GetFiles(dir, "*.cea")
+                    .Concat(Directory.GetFiles(Path.GetDirectoryName(dir), "*.cea").Where(f => f.StartsWith(dir, StringComparison.Ordinal)))
+                    .Single();
+                var file = new UniDataStoreFile(cea);
+                SmpMeasNameDB[] recs = file.OList.GetRecord();
+                Assert.Single(recs);
+                using (var rows = new UniRowCollection(file, recs[0], new ArchDescriptionDB(0, recs[0].identifyDB), null, session))
+                {
+                    var times = rows.Cast<UniArchiveBase>().Select(r => r.Time).ToList();
+                    Assert.Equal(new[] { t0, t0.AddMinutes(1), t0.AddMinutes(2) }, times);
+                }
+                file.Close();
+            }
+            finally
+            {
+                foreach (var f in Directory.GetFiles(Path.GetDirectoryName(dir)).Where(f => f.StartsWith(dir, StringComparison.Ordinal)))
+                    File.Delete(f);
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Linq;
+using DevExpress.Xpo;
+using DeviceStandIn;
+using ENVIS.Business;
+using ENVIS.Model;
+using QUADETOR.Communication;
+using QUADETOR.Lib;
+using QUADETOR.Structures.SMP;
+using Xunit;
+
+namespace ENVIS.Tests
+{
+    public class DeviceDownloadTests
+    {
+        /// <summary>
+        /// e_get as a user runs it (url=, dest=*.cea, -main) against the device stand-in on a free
+        /// loopback port: the .cea it writes holds the stand-in's main archive records, one per
+        /// archive interval from the stand-in's start time.
+        /// </summary>
+        [Fact]
+        public void EGet_DownloadsStandInMainArchiveIntoCea()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "envis_eget_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-10));
+            device.Start();
+            try
+            {
+                int before = device.RecordCount(DateTime.UtcNow);
+                // e_get writes a bare file name into the working directory.
+                Environment.CurrentDirectory = dir;
+                var m = new ENVIS.Get.Manager(new[] { "url=tcp://127.0.0.1:" + device.Port + "/1", "dest=data.cea", "-main" });
+                int after = device.RecordCount(DateTime.UtcNow);
+
+                Assert.Equal(0, m.Result);
+                var file = new UniDataStoreFile(Path.Combine(dir, "data.cea"));
+                SmpMeasNameDB[] recs = file.OList.GetRecord();
+                Assert.Single(recs);
+                using (var rows = new UniRowCollection(file, recs[0], new ArchDescriptionDB(0, recs[0].identifyDB), null, Session.DefaultSession))
+                {
+                    var times = rows.Cast<UniArchiveBase>().Select(r => r.Time).ToList();
+                    Assert.InRange(times.Count, before, after);
+                    Assert.Equal(Enumerable.Range(0, times.Count).Select(device.RecordTime), times);
+                }
+                file.Close();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// An identify answer whose props/device type pair names no known device is refused:
+        /// the device manager ends without an identification.
+        /// </summary>
+        [Fact]
+        public void Identify_UnknownDeviceType_IsRefused()
+        {
+            var device = new StandIn(0, DateTime.UtcNow);
+            device.Identify = new SmpIdentify { DeviceNo = 667, Identifycation = new CIdentification(0x7777, 0x0001) };
+            device.Start();
+            var devM = new DeviceManager(ServiceBll.serviceBll.quadetorDeviceOperation, EnvisBusiness.m_retisBll, ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
+            try
+            {
+                // Short timeouts: after the refused answer the manager also tries the short-frame identify, which the stand-in leaves unanswered.
+                devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1/2000/1000"));
+                Assert.True(devM.Connect(false, false));
+
+                devM.IdentifyDevice(false, false);
+
+                Assert.Null(devM.ident);
+                Assert.Equal("Cannot read Identify", devM.Error);
+            }
+            finally
+            {
+                devM.Disconnect(false);
+                device.Stop();
+            }
+        }
+    }
+}

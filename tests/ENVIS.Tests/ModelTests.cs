@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DevExpress.Xpo;
+using ENVIS.DAL;
+using ENVIS.Model;
+using QUADETOR.Structures;
+using QUADETOR.Structures.SMP;
+using Xunit;
+
+namespace ENVIS.Tests
+{
+    public class ModelTests
+    {
+        /// <summary>
+        /// A .cea data file made through UniDataStoreFile: a device record and one archive pack
+        /// written by UniAppender, saved, reopened, and the same rows read back.
+        /// </summary>
+        [Fact]
+        public void DataFile_RecordAndPack_ReadBackAfterReopen()
+        {
+            string cea = Path.Combine(Path.GetTempPath(), "envis_model_" + Guid.NewGuid().ToString("N") + ".cea");
+            try
+            {
+                DataLayerHelper.DefaultSessionInit();
+                Session s = Session.DefaultSession;
+                var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify(), s);
+                var t0 = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                float[] values = { 230.5f, 231.25f, 229.75f };
+
+                var store = new UniDataStoreFile(cea);
+                rec = store.SaveRecord(rec);
+                var utd = new UniTypeDescription();
+                utd.Props.Add(new UniPropDesc(typeof(float), "U1", "V", "U", "avg"));
+                var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
+                var ua = new UniAppender(rec, uad, 0, 1000, store, s);
+                for (int i = 0; i < values.Length; i++)
+                {
+                    var ba = new ByteArray(12);
+                    ba.append_DateTime_BE(t0.AddSeconds(i));
+                    ba.append_float(values[i]);
+                    Assert.True(ua.AddRow(ba, out _));
+                }
+                Assert.True(ua.Finish(true));
+                store.Finish();
+
+                var file = new UniDataStoreFile(cea);
+                SmpMeasNameDB rec2 = file.OList.GetRecord().Single();
+                Assert.Equal("Feeder 1", rec2.measName);
+                List<(DateTime, float)> rows;
+                using (var rc = new UniRowCollection(file, rec2, new ArchDescriptionDB(0, rec2.identifyDB), null, s))
+                    rows = rc.Cast<UniArchiveBase>().Select(r => (r.Time, (float)r.GetType().GetProperty("U_avg_U1_C").GetValue(r))).ToList();
+                file.Close();
+                Assert.Equal(values.Select((v, i) => (t0.AddSeconds(i), v)), rows);
+            }
+            finally
+            {
+                File.Delete(cea);
+            }
+        }
+
+        /// <summary>
+        /// An .arch stream written by ExportBin reads back through CeaReader: same archive,
+        /// record count, time range and record bytes.
+        /// </summary>
+        [Fact]
+        public void ArchStream_ExportBinThenCeaReader()
+        {
+            DataLayerHelper.DefaultSessionInit();
+            Session s = Session.DefaultSession;
+            var rec = new SmpMeasNameDB("Plant/Feeder 2", new SmpIdentify(), s);
+            var t0 = new DateTime(2024, 3, 1, 12, 0, 0, DateTimeKind.Utc);
+            var written = new List<byte[]>();
+            var ms = new MemoryStream();
+
+            var export = new ExportBin(ms, rec, (byte)SmpArchiveTypes.Main, false);
+            export.WriteConfig();
+            for (int i = 0; i < 3; i++)
+            {
+                var row = new UniversalArchiveBase(s);
+                row.key.Time = t0.AddMinutes(i);
+                Assert.True(export.WriteRecord(row));
+                written.Add(row.toByteArray(true).bytes);
+            }
+            export.Finish();
+
+            ms.Position = 0;
+            var reader = new CeaReader(s);
+            Assert.True(reader.ReadHead(ms));
+            Assert.Equal((byte)SmpArchiveTypes.Main, reader.Archive.ArchNum);
+            Assert.Equal(3, reader.Records);
+            Assert.Equal(t0, reader.Range.DateMin);
+            Assert.Equal(t0.AddMinutes(2), reader.Range.DateMax);
+            reader.ReadConfigs();
+            var read = new List<byte[]>();
+            ByteArray ba;
+            while ((ba = reader.ReadNextByteArray(out int cfg)) != null)
+                read.Add(ba.bytes);
+            Assert.Equal(written, read);
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Linq;
+using System.Text;
+using QUADETOR.Communication;
+using QUADETOR.Lib;
+using QUADETOR.Structures;
+using QUADETOR.Structures.SMP;
+using Xunit;
+
+namespace ENVIS.Tests
+{
+    public class QuadetorTests
+    {
+        /// <summary>
+        /// A long request as UniversalConfigsMessage builds it: [addr][len BE][type][17-byte body][CRC16 high first];
+        /// the CRC is the Modbus CRC (check value 0x4B37 for "123456789"), and a changed byte is refused.
+        /// </summary>
+        [Fact]
+        public void LongFrame_IsFramedWithCrcAndACorruptedOneIsRefused()
+        {
+            var crcCheck = new ByteArray(Encoding.ASCII.GetBytes("123456789"));
+            Assert.Equal(0x4B37, crcCheck.calcCrc(0, 9));
+
+            var msg = new UniversalConfigsMessage(1, 0, 0, 0, 0, UniversalConfigs.EDataType.Status, 0x01020304)
+                .getUniversalConfigsMessage(7);
+            byte[] b = msg.bytes;
+            Assert.Equal(17 + 6, b.Length);
+            Assert.Equal(new byte[] { 7, 0, 17, 0x76, 1, 2, 3, 4 }, new[] { b[0], b[1], b[2], b[3], b[4], b[5], b[6], b[7] });
+            ushort crc = new ByteArray(b).calcCrc(0, b.Length - 2);
+            Assert.Equal(crc >> 8, b[b.Length - 2]);
+            Assert.Equal(crc & 0xFF, b[b.Length - 1]);
+            Assert.True(msg.checkCrc());
+            Assert.True(msg.isAnswerOK());
+
+            msg.bytes[10] ^= 0x40;
+            Assert.False(msg.checkCrc());
+            Assert.False(msg.isAnswerOK());
+        }
+
+        /// <summary>
+        /// A short request: [addr][len][type][body][byte sum], len + 1 bytes in all.
+        /// </summary>
+        [Fact]
+        public void ShortFrame_IsFramedWithSumAndACorruptedOneIsRefused()
+        {
+            MessageQuadetorShort msg = MessageQuadetorShort.getArchive(3, 0x40, 0x00010203, 136);
+            byte[] b = msg.bytes;
+            Assert.Equal(msg.messageLength + 1, b.Length);
+            Assert.Equal(new byte[] { 3, 10, 0x16, 0x40, 0, 1, 2, 3, 0, 136 }, b.Take(10).ToArray());
+            byte sum = 0;
+            for (int i = 0; i < b.Length - 1; i++) sum += b[i];
+            Assert.Equal(sum, b[b.Length - 1]);
+            Assert.True(msg.checkSum());
+
+            msg.bytes[5] ^= 0x01;
+            Assert.False(msg.checkSum());
+        }
+
+        /// <summary>
+        /// The 16-byte identify answer (all fields big-endian) decodes to the device number, modules and
+        /// the SMPQ model flags; an answer of a length no layout has is refused.
+        /// </summary>
+        [Fact]
+        public void SmpIdentify_IsReadFromTheIdentifyAnswer()
+        {
+            byte[] body = { 0x02, 0x9A, 0x60, 0x00, 0x00, 0x30, 0x01, 0x02, 0x00, 0x03, 0x00, 0x05, 0x07, 0x02, 0x00, 0x00 };
+            var reply = MessageQuadetorLong.createQuadetorLongMessage(7, new SmpIdentify().GetCMD(), new ByteArray(body));
+
+            var ident = new SmpIdentify();
+            ident.fromByteArray(reply.read_ByteArray(4, reply.messageLength + 4));
+
+            Assert.Equal(666u, ident.DeviceNo);
+            Assert.Equal(5, ident.SoftwareModules);
+            Assert.Equal(7, ident.DeviceAddr);
+            Assert.Equal(EPropsType.SM, ident.Identifycation.propsType);
+            Assert.True(ident.Identifycation.isDeviceType(EDeviceType.DT1_SMP_SMPQ));
+            Assert.True(ident.Identifycation.isDeviceType(EDeviceType.Smp));
+            Assert.False(ident.Identifycation.isDeviceType(EDeviceType.Smy));
+            Assert.Throws<InvalidStructureException>(() => new SmpIdentify().fromByteArray(new ByteArray(new byte[13])));
+
+            // A props/device type pair no family decodes is refused.
+            body[4] = 0x77; body[5] = 0x77;
+            Assert.Throws<InvalidStructureException>(() => new SmpIdentify().fromByteArray(new ByteArray(body)));
+        }
+    }
+}
