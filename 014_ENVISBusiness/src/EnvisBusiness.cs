@@ -7,7 +7,7 @@ using QUADETOR.Structures;
 using System.Collections;
 using DevExpress.Xpo;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Structures.KWZ.UniversalElmeterData;
+using static QUADETOR.Structures.KWZ.UniversalElmeterData;
 using ENVIS.Model;
 using DevExpress.Xpo.DB.Exceptions;
 using DevExpress.Xpo.Exceptions;

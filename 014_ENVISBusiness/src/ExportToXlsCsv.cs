@@ -38,7 +38,11 @@ namespace ENVIS.Business
         private readonly CultureInfo culture;
         private readonly TimeZoneInfo timeZone;
 
-        private List<PropertyDescEx> Props = new List<PropertyDescEx>();
+        /// <summary>
+        /// The columns: SetProps fills it, a caller may replace it (e.g. from the data of the first
+        /// row) before AddExportColumns.
+        /// </summary>
+        public List<PropertyDescEx> exportedProperties = new List<PropertyDescEx>();
         private string caption;
         private int rowsCount;
 
@@ -125,8 +129,7 @@ namespace ENVIS.Business
 
         private void SetProps(List<PropertyDescEx> props, int rowsCount, string caption)
         {
-            Props = props ?? new List<PropertyDescEx>();
-            lastCounter = new double?[Props.Count];
+            exportedProperties = props ?? new List<PropertyDescEx>();
             this.rowsCount = rowsCount;
             this.caption = caption;
         }
@@ -146,7 +149,7 @@ namespace ENVIS.Business
                 SetCellData(caption);
                 NextRow();
             }
-            foreach (PropertyDescEx p in Props)
+            foreach (PropertyDescEx p in exportedProperties)
             {
                 SetCellData(p.GetUserNameWithUnit(false, false));
                 if (IsCounter(p))
@@ -162,9 +165,11 @@ namespace ENVIS.Business
         {
             if (record == null)
                 return;
-            for (int i = 0; i < Props.Count; i++)
+            if (lastCounter == null || lastCounter.Length != exportedProperties.Count)
+                lastCounter = new double?[exportedProperties.Count];
+            for (int i = 0; i < exportedProperties.Count; i++)
             {
-                PropertyDescEx p = Props[i];
+                PropertyDescEx p = exportedProperties[i];
                 object v;
                 try
                 {

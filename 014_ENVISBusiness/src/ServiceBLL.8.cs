@@ -4,7 +4,7 @@ using ENVIS.Model;
 using ICSharpCode.SharpZipLib.Zip;
 using QUADETOR.Communication;
 using QUADETOR.Lib;
-using QUADETOR.Lib.DownloadRepport;
+using static QUADETOR.Lib.DownloadRepport;
 using QUADETOR.Lib.Networking;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
@@ -137,7 +137,7 @@ namespace ENVIS.Business
                 mainTaskList.CurentTask.MainSummary.OperationCount = (uint)(mainTaskList.TotalRecords / 0.8f);
             }
 
-            ArchiveInfo ai = new ArchiveInfo();
+            DownloadRepport.ArchiveInfo ai = new DownloadRepport.ArchiveInfo();
             ai.Archive = mainTaskList.CurentTask.archiveType;
             di.dowMan.downloadReport.list.Add(ai);
 

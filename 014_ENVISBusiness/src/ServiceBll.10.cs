@@ -1,5 +1,4 @@
 using DevExpress.Xpo;
-using ENVIS.DAL.Exceptions;
 using ENVIS.Model;
 using QUADETOR.Communication;
 using QUADETOR.Lib;

@@ -22,7 +22,6 @@ using QUADETOR.KOP1;
 using System.ComponentModel;
 
 using System.Windows.Forms;
-using ENVIS.Model.Advanced;
 using System.IO.Compression;
 using System.Runtime.Remoting.Messaging;
 using ICSharpCode.SharpZipLib.Zip;

@@ -203,7 +203,7 @@ namespace ENVIS.Business
                 {
                     this.dowMan = dowMan;
                     List<MessageQuadetorShort> b;
-                    b = TaskList.Channel.communicate(MessageQuadetorShort.getSMYZStatus(DeviceAddress));
+                    b = TaskList.Channel.communicate(MessageQuadetorShort.getSMYZStatus(DeviceAddress), new CommunicationControl());
                     // Only the first reply message is used for status.
                     status = new SmyzStatusDB(new ByteArray(b[0].getMessageBodyQUADETORShort()), session);
                     statusDB = status;

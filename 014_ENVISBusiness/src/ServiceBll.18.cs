@@ -58,7 +58,7 @@ namespace ENVIS.Business
                         recsD[i] = dest.SaveRecord(recsS[i].Clone(s, true));
 
                         //----- config
-                        UniConfig[] Cons = src.GetConfs(recsS[i], null, s);
+                        UniConfig[] Cons = src.GetConfs(recsS[i], null, s).ToArray();
                         foreach (UniConfig Con1 in Cons)
                         {
                             // A new configuration is built on the destination record, so it does

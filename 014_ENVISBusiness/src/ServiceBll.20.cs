@@ -9,7 +9,6 @@ using log4net;
 using QUADETOR.Types;
 using QUADETOR.Exceptions;
 using ENVIS.Dal;
-using ENVIS.Dal.Queries;
 using System.Linq;
 using System.Data;
 using QUADETOR.Structures;

@@ -116,7 +116,7 @@ namespace ENVIS.Business
             UniTypeDescription utd = new UniTypeDescription();
             QUADETOR.Structures.ByteArray ba = utd.AddDataMinMax(devM.CfgReadDeviceTime, reset_U, reset_P, devM.uniMinArch, devM.uniMaxArch, devM.uniMinArchTime, devM.uniMaxArchTime);
             ArchDescriptionDB adb = new ArchDescriptionDB(AT, mName.identifyDB);
-            UniArchiveBase aux = ds.FindRow(mName, adb, true,devM.CfgReadDeviceTime, session);
+            UniArchiveBase aux = ds.FindRow(mName, adb, true,devM.CfgReadDeviceTime, session) as UniArchiveBase;
             if (aux != null) {
               Type type1 = aux.GetType();
               PropertyDescEx pdR = PropertyDescEx.GetByName2("Reset Times_Reset U_C", type1);

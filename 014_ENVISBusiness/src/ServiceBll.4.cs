@@ -17,7 +17,6 @@ using System.Reflection;
 using static System.Windows.Forms.LinkLabel;
 using System.Runtime.ConstrainedExecution;
 using System.Security.Cryptography;
-using ENVIS.Model.Network;
 
 namespace ENVIS.Business
 {

@@ -6,6 +6,7 @@ using QUADETOR.Misc;
 using System.Collections.Generic;
 using QUADETOR.Types;
 using QUADETOR.Structures;
+using static QUADETOR.Structures.UniversalConfigs;
 
 using DevExpress.Xpo;
 using DevExpress.Printing;

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.IO;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
-using ENVIS.DAL.Service;
 using QUADETOR.Lib;
 using log4net;
 using QUADETOR.Structures;

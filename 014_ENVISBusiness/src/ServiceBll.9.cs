@@ -99,7 +99,7 @@ namespace ENVIS.Business
                 while (i < listAr_old.list.Count)
                 {
                     ArchiveDescription archiveDescr = listAr_old.list[i];
-                    if (!dMan.ArchiveNumbers.Contains(archiveDescr.ArchiveType))
+                    if (!dMan.ArchiveNumbers.Contains((int)archiveDescr.ArchiveType))
                     {
                         listAr_old.list.Remove(archiveDescr);
                     }

@@ -1,4 +1,3 @@
-using ENVIS.DAL.DB;
 
 using ICSharpCode.SharpZipLib.Zip;
 
@@ -142,7 +141,7 @@ namespace ENVIS.Business
                         return;
                     }
                     DBds = new Model.UniDataStoreDB(DBs);
-                    user = DBds.Login(eUser, ePsw, DBs);
+                    user = DBds.Login(eUser, Model.UniDataStore.HashPsw(eUser, ePsw), DBs);
                     // An unknown Windows user is created on first use.
                     if (user == Guid.Empty) user = DBds.AddUser(eUser, ePsw, DBs, out _);
                     if (user == Guid.Empty) DBerror = "Bad user";

@@ -1,4 +1,3 @@
-using ENVIS.DAL.DB;
 
 using ENVIS.Model;
 
@@ -90,7 +89,7 @@ namespace ENVIS.Business
                 }
                 catch (Exception e)
                 {
-                    LogFnc.LogDebug(e);
+                    QUADETOR.LogFnc.LogDebug(e);
                     lastOnline = false;
                 }
             }
@@ -115,7 +114,7 @@ namespace ENVIS.Business
                 }
                 catch (Exception e)
                 {
-                    LogFnc.LogDebug(e);
+                    QUADETOR.LogFnc.LogDebug(e);
                     return false;
                 }
             }
@@ -188,9 +187,9 @@ namespace ENVIS.Business
                             // marked offline and the exception propagates.
                             dataStore.BeginTransaction(session);
                             var r = dataStore.GetNewMacRange(user, Range, session);
-                            cur = r.macFrom;
+                            cur = r.from;
                             RegENVIS.writeLongS("Calibrator", "MACActFrom", cur);
-                            to = r.macTo;
+                            to = r.to;
                             RegENVIS.writeLongS("Calibrator", "MACActTo", to);
                             dataStore.CommitTransaction(session);
                         }
@@ -272,8 +271,8 @@ namespace ENVIS.Business
                                         {
                                             dataStore.BeginTransaction(session);
                                             var r = dataStore.GetNewMacRange(user, Range, session);
-                                            RegENVIS.writeLongS("Calibrator", "MACNextFrom", r.macFrom);
-                                            RegENVIS.writeLongS("Calibrator", "MACNextTo", r.macTo);
+                                            RegENVIS.writeLongS("Calibrator", "MACNextFrom", r.from);
+                                            RegENVIS.writeLongS("Calibrator", "MACNextTo", r.to);
                                             dataStore.CommitTransaction(session);
 
                                         }

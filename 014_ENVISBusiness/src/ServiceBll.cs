@@ -8,7 +8,6 @@ using ENVIS.DAL;
 using QUADETOR.Lib;
 using QUADETOR.Types.Delegates;
 using QUADETOR.DATABLOCS;
-using ENVIS.Model.DB;
 
 namespace ENVIS.Business
 {

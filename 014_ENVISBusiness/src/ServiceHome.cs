@@ -8,8 +8,6 @@ using System.DirectoryServices.AccountManagement;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB.Exceptions;
 using QUADETOR.Types;
-using ENVIS.Model.Network;
-using ENVIS.Model.Net;
 using DevExpress.Xpo.DB;
 using Meziantou.Framework.Win32;
 using QUADETOR.Structures;

@@ -163,7 +163,7 @@ namespace ENVIS.DAL
                 // For IWMbsTcp, connect if needed, then identify again. Once the real device type
                 // is known, the call repeats with it. If the device still reports IWMbsTcp, null
                 // is returned instead of recursing again.
-                if (devM.ConnectedState == DeviceManager.EConnectionState.Disconnected)
+                if (devM.ConnectedState == DeviceManager.EConnectionState.Disconect)
                 {
                     if (devM.Connect(false, false) == false)
                         return st;
@@ -187,7 +187,7 @@ namespace ENVIS.DAL
             {
                 // The same connect, identify and retry pattern as GetData; false if the type stays
                 // IWMbsTcp.
-                if (devM.ConnectedState == DeviceManager.EConnectionState.Disconnected)
+                if (devM.ConnectedState == DeviceManager.EConnectionState.Disconect)
                 {
                     if (devM.Connect(false, false) == false)
                         return res;
@@ -216,7 +216,7 @@ namespace ENVIS.DAL
                     res = resetSmp(devM.deviceUrl, resetCMD, pin, devM.encryptM);
                     return res;
                 }
-                if (devM.ConnectedState == DeviceManager.EConnectionState.Disconnected)
+                if (devM.ConnectedState == DeviceManager.EConnectionState.Disconect)
                 {
                     if (devM.Connect(false, false) == false)
                         return res;
@@ -468,7 +468,7 @@ namespace ENVIS.DAL
                             if (m[0].messageType >= 128 && (m[0].bytes[4] == 9 || m[0].bytes[4] == 10) && encryptM != null)
                             {
                                 encryptM.EncryptionRequested = true;
-                                if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.eComEncryptionHandshake);
+                                if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.encryption);
 
                                 // The handshake data passed on is the reply from byte 5 up to, but
                                 // not including, the last two bytes.
@@ -635,11 +635,11 @@ namespace ENVIS.DAL
                                     result = new QUADETOR.Structures.SMP.SmpGetRecByTime(ba);
                                 else
                                     throw new System.NotImplementedException("This type is not supported");
-                                if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.eComOk);
+                                if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.ok);
                             }
                             catch (Exception e)
                             {
-                                if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.eComError);
+                                if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.error);
                                 // Code 200 is passed to the callback for a reply that arrived but
                                 // could not be parsed. The message type is passed without
                                 // subtracting 128 here.
@@ -650,7 +650,7 @@ namespace ENVIS.DAL
                         }
                         else
                         {
-                            if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.eComError);
+                            if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.error);
                             throw new QUADETOR.Communication.WrongReplyException("Missing or incorrect reply");
                         }
                         break;
@@ -658,7 +658,7 @@ namespace ENVIS.DAL
                 }
                 catch (System.IO.IOException e)
                 {
-                    if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.eComError);
+                    if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.error);
                     log.Error("Communication error");
                     log.Debug(e.Message, e);
                 }
@@ -679,7 +679,7 @@ namespace ENVIS.DAL
                 }
                 catch (Exception e)
                 {
-                    if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.eComError);
+                    if (devM != null) devM.ComResult.SetResult(CommunicationResult.EResult.error);
                     log.Fatal("Unexpected communication error");
                     log.Debug(e.Message, e);
                 }
@@ -1355,7 +1355,7 @@ namespace ENVIS.DAL
                 // Each record takes the next RecLen bytes in turn, so records must be read in
                 // order. All records in the block get the type taken from the header. The
                 // isCorrupted flag is not used here.
-                QuadetorStructure k = new QUADETOR.Structures.SMY_Z.SmyzArchiveDataDB(ba.read_ByteArray((ushort)RecLen), (byte)type, confDB, dt, measName, statusDB, confDB.Session, out bool isCorrupted);
+                QuadetorStructure k = new ENVIS.Model.SmyzArchiveDataDB(ba.read_ByteArray((ushort)RecLen), (byte)type, confDB, dt, measName, statusDB, confDB.Session, out bool isCorrupted);
                 list.Add(k);
             }
             return list;
@@ -1403,27 +1403,27 @@ namespace ENVIS.DAL
                                 float val;
                                 switch (it.convert)
                                 {
-                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.Unsigned16:
+                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.u16_be:
                                         val = ba.read_u16_BE();
                                         break;
 
-                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.Unsigned32:
+                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.u32_be:
                                         val = ba.read_u32_BE();
                                         break;
 
-                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.Float32:
+                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.float_be:
                                         val = ba.read_float_BE();
                                         break;
 
-                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.Unsigned16L:
+                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.u16_nbe:
                                         val = ba.read_u16();
                                         break;
 
-                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.Unsigned32L:
+                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.u32_nbe:
                                         val = ba.read_u32();
                                         break;
 
-                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.Float32L:
+                                    case QUADETOR.Lib.PropBuildDesc.EConversionType.float_nbe:
                                         val = ba.read_float();
                                         break;
 
@@ -1826,14 +1826,14 @@ namespace ENVIS.DAL
             // In Mixed mode the transport decides the framing: TCP or TLS links use the MBAP
             // header, anything else uses RTU framing with CRC. Any other ModbusType value reads
             // nothing and returns null.
-            if (deviceUrl.ModbusType == DeviceUrl.EModbusType.Mixed)
+            if (deviceUrl.ModbusType == DeviceUrl.EModbusType.Auto)
             {
                 if (deviceUrl.isTCP || deviceUrl.isTLS)
                     return _GetModbusData(deviceUrl, commChanel, fnc, start, cnt);
                 else
                     return _GetModbusData485(deviceUrl, deviceUrl.deviceAddress, commChanel, fnc, start, cnt);
             }
-            else if (deviceUrl.ModbusType == DeviceUrl.EModbusType.RTU)
+            else if (deviceUrl.ModbusType == DeviceUrl.EModbusType.RS_485)
                 return _GetModbusData485(deviceUrl, deviceUrl.deviceAddress, commChanel, fnc, start, cnt);
             else if (deviceUrl.ModbusType == DeviceUrl.EModbusType.TCP)
                 return _GetModbusData(deviceUrl, commChanel, fnc, start, cnt);
@@ -1961,14 +1961,14 @@ namespace ENVIS.DAL
 
             // Write dispatch uses the same rule as GetModbusData. An unknown ModbusType reports
             // false without sending.
-            if (deviceUrl.ModbusType == DeviceUrl.EModbusType.Mixed)
+            if (deviceUrl.ModbusType == DeviceUrl.EModbusType.Auto)
             {
                 if (deviceUrl.isTCP || deviceUrl.isTLS)
                     return _SetModbusData(deviceUrl, commChanel, start, data);
                 else
                     return _SetModbusData485(deviceUrl, deviceUrl.deviceAddress, commChanel, start, data);
             }
-            else if (deviceUrl.ModbusType == DeviceUrl.EModbusType.RTU)
+            else if (deviceUrl.ModbusType == DeviceUrl.EModbusType.RS_485)
                 return _SetModbusData485(deviceUrl, deviceUrl.deviceAddress, commChanel, start, data);
             else if (deviceUrl.ModbusType == DeviceUrl.EModbusType.TCP)
                 return _SetModbusData(deviceUrl, commChanel, start, data);

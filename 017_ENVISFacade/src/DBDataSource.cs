@@ -620,34 +620,34 @@ namespace ENVIS.Facade
             {
                 if (obj is SmpMeasNameDB)
                 {
-                    return EnvisFacade.Instance.ClearSelectedArchiveBy(arch, SmpMeasurePathObjectTypes.kmpMeasurePathObjectRecord, ((SmpMeasNameDB)obj).Id, callbackInstance);
+                    return EnvisFacade.Instance.ClearSelectedArchiveBy(arch, SmpMeasurePathObjectTypes.Measure, ((SmpMeasNameDB)obj).Id, callbackInstance);
                 }
                 else if (obj is SmpIdentifyDB)
                 {
-                    return EnvisFacade.Instance.ClearSelectedArchiveBy(arch, SmpMeasurePathObjectTypes.kmpMeasurePathObjectIdentify, ((SmpIdentifyDB)obj).Id, callbackInstance);
+                    return EnvisFacade.Instance.ClearSelectedArchiveBy(arch, SmpMeasurePathObjectTypes.Identity, ((SmpIdentifyDB)obj).Id, callbackInstance);
                 }
                 else if (obj is SmpObjectDB)
                 {
                     if (devClass == null)
                         return null;
-                    return EnvisFacade.Instance.ClearSelectedArchiveBy(arch, SmpMeasurePathObjectTypes.kmpMeasurePathObjectObject, ((SmpObjectDB)obj).Id, callbackInstance);
+                    return EnvisFacade.Instance.ClearSelectedArchiveBy(arch, SmpMeasurePathObjectTypes.Object, ((SmpObjectDB)obj).Id, callbackInstance);
                 }
             }
             else
             {
                 if (obj is SmpMeasNameDB)
                 {
-                    return EnvisFacade.Instance.AsynRemoveObj(((SmpMeasNameDB)obj).Id, SmpMeasurePathObjectTypes.kmpMeasurePathObjectRecord, callbackInstance);
+                    return EnvisFacade.Instance.AsynRemoveObj(((SmpMeasNameDB)obj).Id, SmpMeasurePathObjectTypes.Measure, callbackInstance);
                 }
                 else if (obj is SmpIdentifyDB)
                 {
-                    return EnvisFacade.Instance.AsynRemoveObj(((SmpIdentifyDB)obj).Id, SmpMeasurePathObjectTypes.kmpMeasurePathObjectIdentify, callbackInstance);
+                    return EnvisFacade.Instance.AsynRemoveObj(((SmpIdentifyDB)obj).Id, SmpMeasurePathObjectTypes.Identity, callbackInstance);
                 }
                 else if (obj is SmpObjectDB)
                 {
                     if (devClass == null)
                     {
-                        return EnvisFacade.Instance.AsynRemoveObj(((SmpObjectDB)obj).Id, SmpMeasurePathObjectTypes.kmpMeasurePathObjectObject, callbackInstance);
+                        return EnvisFacade.Instance.AsynRemoveObj(((SmpObjectDB)obj).Id, SmpMeasurePathObjectTypes.Object, callbackInstance);
                     }
                     else
                     {
@@ -879,11 +879,11 @@ namespace ENVIS.Facade
 			if (obj == null)
 				return null;
 			else if (obj is SmpMeasNameDB)
-				ret = EnvisFacade.GetMRetisBll.AsynRemoveObj(((SmpMeasNameDB)obj).Id, SmpMeasurePathObjectTypes.kmpMeasurePathObjectRecord, range, callbackInstance);
+				ret = EnvisFacade.GetMRetisBll.AsynRemoveObj(((SmpMeasNameDB)obj).Id, SmpMeasurePathObjectTypes.Measure, range, callbackInstance);
 			else if (obj is SmpObjectDB)
-				ret = EnvisFacade.GetMRetisBll.AsynRemoveObj(((SmpObjectDB)obj).Id, SmpMeasurePathObjectTypes.kmpMeasurePathObjectObject, range, callbackInstance);
+				ret = EnvisFacade.GetMRetisBll.AsynRemoveObj(((SmpObjectDB)obj).Id, SmpMeasurePathObjectTypes.Object, range, callbackInstance);
 			else if (obj is SmpIdentifyDB)
-				ret = EnvisFacade.GetMRetisBll.AsynRemoveObj(((SmpIdentifyDB)obj).Id, SmpMeasurePathObjectTypes.kmpMeasurePathObjectIdentify, range, callbackInstance);
+				ret = EnvisFacade.GetMRetisBll.AsynRemoveObj(((SmpIdentifyDB)obj).Id, SmpMeasurePathObjectTypes.Identity, range, callbackInstance);
 			else
 				return null;
 			if (range != null)

@@ -383,7 +383,7 @@ namespace ENVIS.Facade
         /// </summary>
         public int ConnectDbAndTest(string ApplicationName, string ApplicationRevision, bool autoConnect, ref string server, ref string DB, ref string userId, ref string password, object parent, bool testNTASPerms, out Guid ENVISuserID, ref string eUser, ref string ePsw)
         {
-            string[] databaseNames = RegENVIS.Read("DS", "LastSqlDatabaseNames", null);
+            string[] databaseNames = RegENVIS.Read("DS", "LastSqlDatabaseNames", (string[])null);
             
             string serverName, databaseName, regUserName;
             string regPassword = null;
@@ -513,7 +513,7 @@ namespace ENVIS.Facade
                 // This depends on FileDataSource keeping a private instance field named exactly
                 // "uds"; if it is renamed, GetField returns null and this line throws.
                 typeof(FileDataSource).GetField("uds", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic).SetValue(ds_, ds);
-                measName = uds.OList.GetRecord(null);
+                measName = uds.OList.GetRecord((SmpObjectDB)null);
                 objectsToXml = measName;
             }
             return Export.ExportData(bw, exportConfig, measName, objectsToXml, ds_, arch, range, Props, filters as Dictionary<byte, Export.IFilterCollection>, divison, aggMain, aggPQ, aggJaltaro, roundTime, syncTick, average, eType, fixRatio, conversations, out ResultMessage, OnFileFinish, null);

@@ -337,7 +337,7 @@ namespace ENVIS.Facade
 								default(EEnergyAggType),
 								false,
 								false,
-								ReplaceRow.NamesProcessingE.NoCorrect,
+								ReplaceRow.NamesProcessingE.None,
 								null,
 								false,
 								null,
@@ -875,7 +875,7 @@ namespace ENVIS.Facade
 				}
 			}
 			return ExportData(bw, new WIFile(fName, measName, objectsToXml, arch, range, ds, fileType, exportConfig, null, ep, Props, divison,
-				aggMain, aggPQ, aggJaltaro, roundTime, syncTick, average, eType, fixRatio, conversations, ReplaceRow.NamesProcessingE.NoCorrect,
+				aggMain, aggPQ, aggJaltaro, roundTime, syncTick, average, eType, fixRatio, conversations, ReplaceRow.NamesProcessingE.None,
 				null, false, null, null, filters, rootGroup), OnFileFinish);
 		}
 
@@ -1584,10 +1584,10 @@ namespace ENVIS.Facade
 			string name = wi.FileName;
 			// Static name replacement with no rows changes nothing and is skipped; other modes run
 			// even without rows.
-			if (wi.namesProcessing != ReplaceRow.NamesProcessingE.NoCorrect)
+			if (wi.namesProcessing != ReplaceRow.NamesProcessingE.None)
 			{
 				var rows = wi.repRows;
-				if (wi.namesProcessing != ReplaceRow.NamesProcessingE.Static || (rows != null && rows.Count > 0))
+				if (wi.namesProcessing != ReplaceRow.NamesProcessingE.FindReplace || (rows != null && rows.Count > 0))
 				{
 					if (wi.Records != null)
 					{
@@ -1859,7 +1859,7 @@ namespace ENVIS.Facade
 				if (Records.Length == 1)
 					recPath = Records[0].ToString();
 				else
-					recPath = string.Format(ReportInterval.GetPadString("Record", Records.Length));
+					recPath = string.Format(QUADETOR.Structures.ReportInterval.GetPadString("Record", Records.Length));
 			}
 			recPath = QUADETORConvert.CorrectFileName(recPath, '_');
 			fileName = fileName.Replace("%RPATH%", recPath);
@@ -1999,7 +1999,7 @@ namespace ENVIS.Facade
 			bw.RunWorkerCompleted += cw;
 			bw.RunWorkerAsync(new WIFile(
 				fileName, record, objekts, archList, dr, ds, fileType, config, arc, iExport, Props, division, aggregation, aggPQ, aggJaltaro,
-				aggRoundTime, aggSyncTick, aggAverage, eType, fixRatio, Conversations, ReplaceRow.NamesProcessingE.NoCorrect, null,
+				aggRoundTime, aggSyncTick, aggAverage, eType, fixRatio, Conversations, ReplaceRow.NamesProcessingE.None, null,
 				false, null, System.Threading.Thread.CurrentThread, filters, rootGroup));
 		}
 
@@ -2554,7 +2554,7 @@ namespace ENVIS.Facade
 					}
 					foreach (var item in recsN)
 					{
-						foreach (var st in ds.DataStore.GetStatus(item.Key))
+						foreach (var st in ds.DataStore.GetStatus(item.Key, 0, true))
 						{
 							var nSt = new UniStatus(
 									zipStorage.SaveRecord(item.Key),

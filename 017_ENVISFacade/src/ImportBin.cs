@@ -303,7 +303,7 @@ namespace ENVIS.Facade
                 import.UG = UG;
 
                 // Read meas names.
-                var measList = uds.OList.GetRecord(null);
+                var measList = uds.OList.GetRecord((SmpObjectDB)null);
                 List<UniArchiveBinPack> binPackList = new List<UniArchiveBinPack>();
                 foreach (var meas in measList)
                 {
@@ -664,7 +664,7 @@ namespace ENVIS.Facade
                             ds.SaveConf(nconf);
                         }
                         // Read status.
-                        var sts = uds.GetStatus(rec, 0);
+                        var sts = uds.GetStatus(rec, 0, true);
                         foreach (var st in sts)
                         {
                             UniStatus nst = (UniStatus)st.Clone(s);

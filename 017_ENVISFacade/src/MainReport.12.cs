@@ -296,7 +296,7 @@ namespace ENVIS.Facade
             // read and nothing is added.
             var desc = ArchDescriptionDB.CreateArchiveDescription(5, rec.identifyDB);
             if (desc == null) return;
-            RowCollection rows = ds.GetRows(rec, desc, range, session);
+            RowCollection rows = ds.GetRows(rec, desc, range, session, 0, false);
 
             if (desc.archType == typeof(UniArchiveBase))
             {

@@ -469,7 +469,7 @@ namespace ENVIS.Facade
                     table = GetTable(text);
                     if (table == null)
                     {
-                        var label = Report_UT.CreateLabel(text, 50, y, 550, TextAlignment.TopLeft, out y);
+                        var label = Report_UT.CreateLabel(text, 50, y, 550, TextAlignment.TopLeft, ref y);
                         label.Multiline = true;
                         label.AutoWidth = true;
                         MasterReport.Detail.Controls.Add(label);
@@ -552,11 +552,11 @@ namespace ENVIS.Facade
             {
                 // A chapter is a page break followed by a subreport. y is reset by these calls, so
                 // later pastes go under the new chapter; the title and text use their own localY.
-                MasterReport.Detail.Controls.Add(Report_UT.CreatePageBreak(out y));
-                var newHour = Report_UT.AddReport(MasterReport, false, false, out y);
+                MasterReport.Detail.Controls.Add(Report_UT.CreatePageBreak(ref y));
+                var newHour = Report_UT.AddReport(MasterReport, false, false, ref y);
                 float localY = 0;
-                newHour.AddLabelBM(Report_UT.CreateLabel(ac.Title, TextAlignment.MiddleCenter, out localY), null);
-                var label = Report_UT.CreateLabel(ac.ChapterText, 50, localY, 550, TextAlignment.TopLeft, out localY);
+                newHour.AddLabelBM(Report_UT.CreateLabel(ac.Title, TextAlignment.MiddleCenter, ref localY), null);
+                var label = Report_UT.CreateLabel(ac.ChapterText, 50, localY, 550, TextAlignment.TopLeft, ref localY);
                 label.Multiline = true;
                 label.AutoWidth = true;
                 newHour.Detail.Controls.Add(label);
@@ -755,10 +755,10 @@ namespace ENVIS.Facade
         private QUADETOR.Types.DateRange SetRange(DateTime t, ReportInterval Interval, bool include, int IntervalCount)
         {
             DateTime tt = Interval.GetStartOfInterval(t);
-            if (include) Interval.AddInterval(tt, out tt);
+            if (include) Interval.AddInterval(tt, ref tt);
             DateTime pt = tt;
 
-            Interval.AddIntervals(tt, out pt, -IntervalCount);
+            Interval.AddIntervals(tt, ref pt, -IntervalCount);
 
             // Also stores the bounds in timeStart and timeEnd as a side effect, so callers that
             // only use the return value still update the report time window.

@@ -357,7 +357,7 @@ namespace ENVIS.Facade
                 if (rGraph != null && ArchivesGraph)
                 { 
                     rGraph.FinishSummaryGraph(true);
-                    rGraph.SetScale(range.DateMin, range.DateMax, Interval);
+                    rGraph.SetScale(range.DateMin, range.DateMax, ENVIS.Model.ReportInterval.GetByValue((ENVIS.Model.ReportIntervalEnum)Interval.Value));
                     SetGraphSize(rGraph);
                     using (Image im = (rGraph as ZedGraphControl).ImageRender())
                     {
@@ -547,7 +547,7 @@ namespace ENVIS.Facade
                         if (zgc != null)
                         {
                             rb.Add(Report_UT.CreateLabel(ArchDescriptionDB.GetName((byte)selArchives[i]), TextAlignment.MiddleCenter, ref showY));
-                            zgc.SetScale(range.DateMin, range.DateMax, Interval);
+                            zgc.SetScale(range.DateMin, range.DateMax, ENVIS.Model.ReportInterval.GetByValue((ENVIS.Model.ReportIntervalEnum)Interval.Value));
                             SetGraphSize(zgc);
 
                             using (Image im = zgc.ImageRender())
@@ -682,7 +682,7 @@ namespace ENVIS.Facade
                         panel = new XRPanel() { WidthF = 650, HeightF = 10, LocationF = new PointFloat(0, showY += 15) };
                         report.Detail.Controls.Add(panel);
                         startY = 0;
-                        panel.Controls.Add(Report_UT.CreateLabel(item.MeasurementPath, TextAlignment.MiddleLeft, ref startY));
+                        panel.Controls.Add(Report_UT.CreateLabel(VARIABLE.MeasurementPath, TextAlignment.MiddleLeft, ref startY));
 
                         label = Report_UT.CreateLabel(GlobalTR.NoConfigsFound, TextAlignment.MiddleLeft, ref startY);
                         label.BackColor = Report_UT.WarningColor;

@@ -7,6 +7,7 @@ using DevExpress.Xpo;
 using ENVIS.Model;
 using QUADETOR.GUILib.TT.Reports;
 using QUADETOR.Structures.SMP;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 
 namespace ENVIS.Facade
 {

@@ -70,7 +70,7 @@ namespace ENVIS.Facade
                 // The range is widened by 400 ms on each side, so rows stamped a little before or
                 // after the report bounds are still read.
                 QUADETOR.Types.DateRange tr = new DateRange(drr.ar.dr.DateMin.AddMilliseconds(-400), drr.ar.dr.DateMax.AddMilliseconds(400));
-                RowCollection rc = DS.GetRows(drr.MN, drr.ad, tr, session);
+                RowCollection rc = DS.GetRows(drr.MN, drr.ad, tr, session, 0, false);
                 // An empty result is disposed here because the normal dispose further down is
                 // never reached on this path.
                 if (rc.Count == 0)

@@ -49,9 +49,9 @@ namespace ENVIS.Facade
                 , new ArchivesContentGraph.GetRows(ds.GetRows), new ArchivesContentGraph.GetRowsCount(ds.GetRowsCount));
 
             // This dereferences range, so a null range, which is allowed above, throws here.
-            gac.SetScale(range.DateMin, range.DateMax, interval);
+            gac.SetScale(range.DateMin, range.DateMax, ENVIS.Model.ReportInterval.GetByValue((ENVIS.Model.ReportIntervalEnum)interval.Value));
 
-            Summary.AddGraph(gac.GraphPane.CurveList);
+            Summary.AddGraph(gac);
 
             return gac;
         }

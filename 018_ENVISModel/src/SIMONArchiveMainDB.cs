@@ -1109,10 +1109,10 @@ namespace ENVIS.Model
 
             }
             //16 Additional
-            this.additional = (arcConf.Function1 & 247) == 0 ? null : new SmpArchiveMainAdditionalDB(data, session, (uint)arcConf.Function1, cInfo.Additional);
+            this.additional = (arcConf.Function1 & 247) == 0 ? null : new SmpArchiveMainAdditionalDB(data, session, (byte)arcConf.Function1, cInfo.Additional);
             // 25 DC
-            this.Udc = (arcConf.uS & 15) == 0 ? null : new SmpArchiveMainDCDB(ref data, session, (uint)arcConf.uS, cInfo.DC,cInfo.DCMM);
-            this.Idc = (arcConf.iS & 15) == 0 ? null : new SmpArchiveMainDCDB(ref data, session, (uint)arcConf.iS, cInfo.DC, cInfo.DCMM);
+            this.Udc = (arcConf.uS & 15) == 0 ? null : new SmpArchiveMainDCDB(ref data, session, (byte)arcConf.uS, cInfo.DC,cInfo.DCMM);
+            this.Idc = (arcConf.iS & 15) == 0 ? null : new SmpArchiveMainDCDB(ref data, session, (byte)arcConf.iS, cInfo.DC, cInfo.DCMM);
             // Final pruning only with NullSets, after all blocks are read, since a feeder may get
             // its only valid value late in the record.
             if (NullSets)
@@ -1750,7 +1750,7 @@ namespace ENVIS.Model
                 {
                     // A fresh block holding only the config is written when the additional data is
                     // missing, to keep the record length.
-                    new SmpArchiveMainAdditionalDB(this.Session) { cfg = (uint)arcConfig.Function1 }.toByteArray(ret);
+                    new SmpArchiveMainAdditionalDB(this.Session) { cfg = (byte)arcConfig.Function1 }.toByteArray(ret);
                 }
                 else
                 {

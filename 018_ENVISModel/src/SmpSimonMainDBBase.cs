@@ -946,7 +946,7 @@ namespace ENVIS.Model
             {
                 if (HarmChanged) return;
                 SmpArcConfigDB arcConfig = conf.arcConfig;
-                SmpInstConfigDB instConfig = conf.installConfig;
+                SmpInstallConfigDB instConfig = conf.installConfig;
                 ByteArray harmSamples = new ByteArray((int)arcConfig.getHarmLength());
                 UInt16 num = (UInt16)((arcConfig.harm_degree & 63) + 1);
                 bool even = (arcConfig.harm_degree & 128) != 0;
@@ -1241,7 +1241,7 @@ namespace ENVIS.Model
                 // the arrays partially built.
                 HarmChanged = false;
                 SmpArcConfigDB arcConfig = conf.arcConfig;
-                SmpInstConfigDB instConfig = conf.installConfig;
+                SmpInstallConfigDB instConfig = conf.installConfig;
                 ByteArray harmSamples = new ByteArray(HarmBA);
                 UInt16 num = (UInt16)((arcConfig.harm_degree & 63) + 1);
                 bool even = (arcConfig.harm_degree & 128) != 0;

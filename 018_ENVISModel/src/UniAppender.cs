@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using QUADETOR.Lib;
+using QUADETOR;
 
 namespace ENVIS.Model
 {

@@ -115,5 +115,74 @@ namespace ENVIS.Model
 			return ret;
 		}
 		#endregion
+
+		#region quantities of configurations and status
+		/// <summary>
+		/// One value of the configurations (archive 200) or device status (archive 201) of a
+		/// record, named "group/item": read from the row's configuration or status.
+		/// </summary>
+		public class PropertyDescExCfgSummary : PropertyDescEx
+		{
+			public readonly string Group;
+			public readonly string Item;
+			readonly Type type;
+
+			public PropertyDescExCfgSummary(string group, string item, Type type)
+			{
+				Group = group;
+				Item = item;
+				this.type = type ?? typeof(object);
+				QuantityAtribute = new QuantityDescriptAttribute(item, "", group);
+			}
+
+			public override object GetValue(object objekt)
+			{
+				var row = objekt as UniArchiveBase;
+				UniversalConfigs uc = row?.Tag is UniConfig c ? c.ToUniversalConfigs() : row?.Tag is UniStatus st ? st.ToUniversalConfigs() : null;
+				return uc == null ? null : Find(uc, Group, Item);
+			}
+
+			internal static object Find(UniversalConfigs uc, string group, string item)
+			{
+				foreach (var g in uc.lInfoConfig)
+					if (g.name == group)
+						foreach (var d in g.lDataInfo)
+							if (d.name == item)
+								return d.val;
+				return null;
+			}
+
+			public override string GetName() => Group + "/" + Item;
+			public override Type GetReturnType() => type;
+			public override Type GetBaseType() => typeof(UniArchiveBase);
+			public override string ToString() => GetName();
+		}
+
+		private static Dictionary<string, PropertyDescExCfgSummary> Summary(IEnumerable<UniversalConfigs> all)
+		{
+			var ret = new Dictionary<string, PropertyDescExCfgSummary>();
+			foreach (var uc in all)
+				foreach (var g in uc.lInfoConfig)
+					foreach (var d in g.lDataInfo)
+					{
+						string key = g.name + "/" + d.name;
+						if (!ret.ContainsKey(key))
+							ret.Add(key, new PropertyDescExCfgSummary(g.name, d.name, d.val?.GetType()));
+					}
+			return ret;
+		}
+
+		/// <summary>The values the configurations of the record (in the range) hold, by "group/item".</summary>
+		public Dictionary<string, PropertyDescExCfgSummary> GetConfigProps(SmpMeasNameDB rec, DateRange range)
+		{
+			return Summary(GetConfs(rec, range, Session.DefaultSession).Select(c => c.ToUniversalConfigs()));
+		}
+
+		/// <summary>The values the device status entries of the record (in the range) hold, by "group/item".</summary>
+		public Dictionary<string, PropertyDescExCfgSummary> GetStatusProps(SmpMeasNameDB rec, DateRange range)
+		{
+			return Summary(GetStatus(rec, range, Session.DefaultSession).Select(c => c.ToUniversalConfigs()));
+		}
+		#endregion
 	}
 }

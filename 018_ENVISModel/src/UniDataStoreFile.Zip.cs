@@ -147,7 +147,7 @@ namespace ENVIS.Model
 		{
 			this.CloseFile();
 			XMLObjectList ol = this.OList;
-			this.ToDelete.Clear();
+			// Pending deletions are found again by name in the new file.
 			this.Open(file);
 			this.OList = ol;
 			// Entries read from the old ZIP are found again by name in the new one.

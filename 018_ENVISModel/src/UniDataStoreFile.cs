@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using StreamingRegime = QUADETOR.Lib.StreamingRegime;
 
 namespace ENVIS.Model
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using QUADETOR.Structures;
 using QUADETOR.Lib.DT;
+using QUADETOR;
 
 namespace ENVIS.Model
 {

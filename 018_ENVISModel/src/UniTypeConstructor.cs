@@ -78,10 +78,10 @@
                             UniversalConfigs.InfoData info = uni.lInfoConfig[i].lDataInfo[j];
                             switch (info.typ)
                             {
-                                case UniversalConfigs.Etyp.UniT_Float:
+                                case UniversalConfigs.Etyp.ET_float:
                                     AddFloat(info.name, "", "Act", "", (float)info.val);
                                     break;
-                                case UniversalConfigs.Etyp.UniT_Double:
+                                case UniversalConfigs.Etyp.ET_double:
                                     AddDouble(info.name, "", "Act", "", (double)info.val);
                                     break;
                             }

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using QUADETOR.Lib;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
+using ItemCheckEventHandler = DevExpress.XtraEditors.Controls.ItemCheckEventHandler;
+using ItemCheckEventArgs = DevExpress.XtraEditors.Controls.ItemCheckEventArgs;
 using DevExpress.XtraTreeList;
 using QUADETOR.Structures;
 using log4net;

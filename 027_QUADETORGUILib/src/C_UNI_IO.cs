@@ -327,8 +327,21 @@ namespace QUADETOR.GUILib
                     object v = f.GetValue(items[i]);
                     a.SetValue(f.FieldType.IsEnum ? Convert.ToInt32(v) : v, i);
                 }
-                uni.SetValue<object>(ic, prefix + "_" + f.Name, a);
+                WriteArray(uni, ic, prefix + "_" + f.Name, a);
             }
+        }
+
+        static void WriteArray(UniversalConfigs uni, int ic, string name, Array a)
+        {
+            if (a is int[]) uni.SetValue<int[]>(ic, name, a);
+            else if (a is uint[]) uni.SetValue<uint[]>(ic, name, a);
+            else if (a is ushort[]) uni.SetValue<ushort[]>(ic, name, a);
+            else if (a is byte[]) uni.SetValue<byte[]>(ic, name, a);
+            else if (a is float[]) uni.SetValue<float[]>(ic, name, a);
+            else if (a is string[]) uni.SetValue<string[]>(ic, name, a);
+            else if (a is byte[][]) uni.SetValue<byte[][]>(ic, name, a);
+            else if (a is int[][]) uni.SetValue<int[][]>(ic, name, a);
+            else if (a is float[][]) uni.SetValue<float[][]>(ic, name, a);
         }
 
         static Array ReadArray(UniversalConfigs uni, int ic, string name, Type t)

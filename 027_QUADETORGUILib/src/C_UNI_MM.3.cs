@@ -616,7 +616,7 @@ namespace QUADETOR.GUILib
             }
             tl.ResumeLayout();
         }
-        private void LoadFromText(string s)
+        internal void LoadFromText(string s)
         {
             if (GUI)
                 return;

@@ -67,16 +67,25 @@ namespace QUADETOR.GUILib
 
         public override void SetFromGUI(UniversalConfigs uni)
         {
+            UniversalConfigs.InfoConfig conf = uni == null ? null : uni.GetConfBeIC(ic);
+            if (conf == null)
+                return;
             foreach (DataGridViewRow row in grid.Rows)
             {
-                UniversalConfigs.InfoData d = row.Tag as UniversalConfigs.InfoData;
-                if (d == null || row.ReadOnly)
+                UniversalConfigs.InfoData shown = row.Tag as UniversalConfigs.InfoData;
+                if (shown == null || row.ReadOnly)
+                    continue;
+                UniversalConfigs.InfoData d = conf.lDataInfo.Find(x => x.name == shown.name);
+                if (d == null || d.val == null)
                     continue;
                 try
                 {
                     object v = Convert.ChangeType(Convert.ToString(row.Cells[1].Value), d.val.GetType(), CultureInfo.InvariantCulture);
                     if (!v.Equals(d.val))
-                        uni.SetValue<object>(ic, d.name, v);
+                    {
+                        d.val = v;
+                        conf.Changed = true;
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -17,7 +17,7 @@ namespace QUADETOR.GUILib
         public int digits = 4;
         /// <summary>Energy format, e.g. "0.1k" (GridFunctions.SetEnergyFormat).</summary>
         public string JaltaroFormat = "0.1k";
-        /// <summary>Time shown as local, UTC or a chosen zone (TimeZoneId, with or without DaylightSaving).</summary>
+        /// <summary>Time format (a format string or a code of SetupForm.ConvertTimeExToSetting) and the zone times are shown in (TimeZoneId, with or without DaylightSaving).</summary>
         public string TimeEx = "";
         public string TimeZoneId = "";
         public bool DaylightSaving = true;

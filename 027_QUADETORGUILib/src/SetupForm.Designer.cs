@@ -28,6 +28,36 @@ namespace QUADETOR.GUILib
         /// <summary>Called before the setup program is started for an installation that restarts ENVIS.</summary>
         public delegate void BeforeRestartD();
         public BeforeRestartD BeforeRestart;
+        /// <summary>Set when OK started the plug-in installer, which starts ENVIS again: the program then ends without being killed.</summary>
+        public static bool Restart;
+
+        /// <summary>Special time formats: the stored code (.NET standard format, "ms" for a time stamp in seconds) and its text in the lists.</summary>
+        static readonly string[][] TimeExCodes =
+        {
+            new[] { "ms", null },
+            new[] { "o", "yyyy-MM-ddTHH:mm:ss.fffffffK (o)" },
+            new[] { "s", "yyyy-MM-ddTHH:mm:ss (s)" },
+            new[] { "r", "ddd, dd MMM yyyy HH:mm:ss GMT (r)" },
+            new[] { "u", "yyyy-MM-dd HH:mm:ssZ (u)" },
+        };
+
+        /// <summary>The text shown for a stored time format; custom formats are shown as they are.</summary>
+        public static string ConvertTimeExFromSetting(string code)
+        {
+            foreach (string[] c in TimeExCodes)
+                if (c[0] == code)
+                    return c[1] ?? GlobalTR.Seconds;
+            return code;
+        }
+
+        /// <summary>The stored time format for a shown text (inverse of ConvertTimeExFromSetting).</summary>
+        public static string ConvertTimeExToSetting(string text)
+        {
+            foreach (string[] c in TimeExCodes)
+                if ((c[1] ?? GlobalTR.Seconds) == text)
+                    return c[0];
+            return text;
+        }
 
         /// <summary>The settings edited; after OK they hold the new values.</summary>
         public ENVISSetup setup;
@@ -110,7 +140,7 @@ namespace QUADETOR.GUILib
         {
             seResolution.Value = setup.digits;
             cbJaltaro.Text = setup.JaltaroFormat + "Wh";
-            eTimeEx.Text = setup.TimeEx;
+            eTimeEx.Text = ConvertTimeExFromSetting(setup.TimeEx);
             foreach (object o in eTimeZone.Properties.Items)
                 if (((TimeZoneInfo)o).Id == setup.TimeZoneId)
                     eTimeZone.SelectedItem = o;
@@ -123,7 +153,7 @@ namespace QUADETOR.GUILib
         {
             setup.digits = (int)seResolution.Value;
             setup.JaltaroFormat = cbJaltaro.Text.Replace("Wh", "");
-            setup.TimeEx = eTimeEx.Text;
+            setup.TimeEx = ConvertTimeExToSetting(eTimeEx.Text);
             setup.TimeZoneId = tzi.Id;
             setup.DaylightSaving = chkDaylightSaving.Checked;
             setup.DataPath = tePath.Text;
@@ -150,8 +180,12 @@ namespace QUADETOR.GUILib
                 SetServer();
             SaveTrTable();
             BetaRow.SaveBetaTable();
-            if (InstallPlugins() && BeforeRestart != null)
-                BeforeRestart();
+            if (InstallPlugins())
+            {
+                Restart = true;
+                if (BeforeRestart != null)
+                    BeforeRestart();
+            }
             DialogResult = DialogResult.OK;
         }
 
@@ -352,7 +386,9 @@ namespace QUADETOR.GUILib
             seResolution.EditValueChanged += seResolution_EditValueChanged;
             cbJaltaro.Properties.Items.AddRange(new object[] { "0.001kWh", "0.01kWh", "0.1kWh", "1kWh", "0.001MWh", "0.01MWh", "0.1MWh", "1MWh" });
             cbJaltaro.EditValueChanged += cbJaltaro_EditValueChanged;
-            eTimeEx.Properties.Items.AddRange(new object[] { GlobalTR.LocalTime, "UTC", GlobalTR.Seconds });
+            eTimeEx.Properties.Items.Add("dd.MM.yyyy HH:mm:ss");
+            foreach (string[] c in TimeExCodes)
+                eTimeEx.Properties.Items.Add(ConvertTimeExFromSetting(c[0]));
             eTimeEx.SelectedIndexChanged += eTimeEx_SelectedIndexChanged;
             foreach (TimeZoneInfo z in TimeZoneInfo.GetSystemTimeZones())
                 eTimeZone.Properties.Items.Add(z);

@@ -88,6 +88,7 @@ namespace QUADETOR.Lib
         public EPropsType propsType
         {
             get { return _propsType; }
+            set { _propsType = value; }
         }
 
         public ushort deviceType
@@ -96,12 +97,12 @@ namespace QUADETOR.Lib
             set { _deviceType = value; }
         }
 
-        public ushort SubDeviceType1 { get { return _SubDeviceType1; } }
-        public ushort SubDeviceType2 { get { return _SubDeviceType2; } }
-        public ushort SubDeviceType3 { get { return _SubDeviceType3; } }
-        public ushort SubDeviceType4 { get { return _SubDeviceType4; } }
-        public ushort SubDeviceType5 { get { return _SubDeviceType5; } }
-        public ushort SubDeviceType6 { get { return _SubDeviceType6; } }
+        public ushort SubDeviceType1 { get { return _SubDeviceType1; } set { _SubDeviceType1 = value; } }
+        public ushort SubDeviceType2 { get { return _SubDeviceType2; } set { _SubDeviceType2 = value; } }
+        public ushort SubDeviceType3 { get { return _SubDeviceType3; } set { _SubDeviceType3 = value; } }
+        public ushort SubDeviceType4 { get { return _SubDeviceType4; } set { _SubDeviceType4 = value; } }
+        public ushort SubDeviceType5 { get { return _SubDeviceType5; } set { _SubDeviceType5 = value; } }
+        public ushort SubDeviceType6 { get { return _SubDeviceType6; } set { _SubDeviceType6 = value; } }
 
         /// <summary>
         /// The archives this kind of device keeps.
@@ -112,17 +113,12 @@ namespace QUADETOR.Lib
         }
 
         /// <summary>
-        /// Number of alarm outputs and inputs the device type offers; the flags carry no such
-        /// count, so none is known.
+        /// Two identifications are of one device class when their props type and the top nibble of
+        /// their device type agree (see GetDeviceClassRange).
         /// </summary>
-        public int GetMaxOutputs()
+        public bool isSameDeviceClass(CIdentification other)
         {
-            return 0;
-        }
-
-        public int GetMaxInput()
-        {
-            return 0;
+            return other != null && propsType == other.propsType && (deviceType & 0xF000) == (other.deviceType & 0xF000);
         }
 
         public void SetByIdent(SmpIdentify identify)
@@ -160,6 +156,40 @@ namespace QUADETOR.Lib
         {
             ushort dt = (ushort)(id.deviceType & 0xF000);
             return new Range[] { new Range { PropsTypeMin = (ushort)id.propsType, PropsTypeMax = (ushort)id.propsType, DeviceTypeMin = dt, DeviceTypeMax = (ushort)(dt | 0x0FFF) } };
+        }
+    }
+
+    public partial class CIdentificationI
+    {
+        /// <summary>
+        /// Number of alarm outputs and inputs the device type offers; the flags carry no such
+        /// count, so none is known.
+        /// </summary>
+        public int GetMaxOutputs()
+        {
+            return 0;
+        }
+
+        public int GetMaxInput()
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// Relay outputs of a Novar regulator, from its output option (R = relays, T = transistors:
+        /// R07 has 7 relays, T9R7 7, T18 none); 0 for other devices.
+        /// </summary>
+        public int GetNovarRelayCount()
+        {
+            if (isDeviceType(EDeviceType.DT2_M_07, EDeviceType.DT2_M_7R9T)) return 7;
+            if (isDeviceType(EDeviceType.DT2_M_09, EDeviceType.DT2_M_9R9T)) return 9;
+            if (isDeviceType(EDeviceType.DT2_M_13)) return 13;
+            if (isDeviceType(EDeviceType.DT2_M_R15, EDeviceType.DT2_M_T9R15)) return 15;
+            if (isDeviceType(EDeviceType.DT2_M_16)) return 16;
+            if (isDeviceType(EDeviceType.DT2_M_18)) return 18;
+            if (isDeviceType(EDeviceType.DT2_M_R24)) return 24;
+            if (isDeviceType(EDeviceType.DT2_M_T18R6)) return 6;
+            return 0;
         }
     }
 }

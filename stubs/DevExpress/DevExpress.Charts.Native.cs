@@ -1,6 +1,11 @@
-// Stand-in for the DevExpress namespace DevExpress.Charts.Native (not served by any registry): named by using lines only.
+// Stand-in for the DevExpress namespace DevExpress.Charts.Native (not served by any registry): chart geometry, members as the project calls them.
 namespace DevExpress.Charts.Native
 {
-    /// <summary>Marker for a namespace the project names in using lines only.</summary>
-    internal static class NamespaceMarker { }
+    /// <summary>A point of the chart's drawing plane.</summary>
+    public struct GRealPoint2D
+    {
+        public GRealPoint2D(double x, double y) { X = x; Y = y; }
+        public double X { get; set; }
+        public double Y { get; set; }
+    }
 }

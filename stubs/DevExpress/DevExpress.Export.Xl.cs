@@ -17,6 +17,10 @@ namespace DevExpress.Export.Xl
     public struct XlVariantValue
     {
         public static readonly XlVariantValue Empty = new XlVariantValue();
+        public XlVariantValue(string value) : this() { this = value; }
+        public XlVariantValue(double value) : this() { this = value; }
+        public XlVariantValue(bool value) : this() { this = value; }
+        public XlVariantValue(DateTime value) : this() { this = value; }
         public XlVariantValueType Type { get; private set; }
         public string TextValue { get; private set; }
         public double NumericValue { get; private set; }

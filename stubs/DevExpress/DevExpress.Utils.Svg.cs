@@ -73,5 +73,6 @@ namespace DevExpress.Utils.Svg
         public Image Render(Size size, ISvgPaletteProvider palette) { return image.Render(size, palette); }
         public SvgImage SvgImage { get { return image; } }
         public RectangleF GetBounds() { return new RectangleF(0, 0, (float)image.Width, (float)image.Height); }
+        public RectangleF GetBounds(bool useViewBox) { return GetBounds(); }
     }
 }

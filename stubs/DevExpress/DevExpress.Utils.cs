@@ -196,6 +196,8 @@ namespace DevExpress.Utils
         public PointFloat(float x, float y) { X = x; Y = y; }
         public float X { get; set; }
         public float Y { get; set; }
+        public static implicit operator PointFloat(PointF p) { return new PointFloat(p.X, p.Y); }
+        public static implicit operator PointF(PointFloat p) { return new PointF(p.X, p.Y); }
     }
 
     // ---------------------------------------------------------------- tool tips

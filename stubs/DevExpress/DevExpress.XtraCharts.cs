@@ -219,6 +219,44 @@ namespace DevExpress.XtraCharts
 
     public class MarkerBase : ChartElement
     {
+        /// <summary>The marker's outline of Size pixels around the centre, by its Kind.</summary>
+        internal Native.IPolygon CalculatePolygon(DevExpress.Charts.Native.GRealPoint2D center, bool selected)
+        {
+            float x = (float)center.X, y = (float)center.Y, r = Size / 2f;
+            System.Drawing.Drawing2D.GraphicsPath p = new System.Drawing.Drawing2D.GraphicsPath();
+            switch (Kind)
+            {
+                case MarkerKind.Circle: p.AddEllipse(x - r, y - r, 2 * r, 2 * r); break;
+                case MarkerKind.Diamond: p.AddPolygon(new[] { new PointF(x, y - r), new PointF(x + r, y), new PointF(x, y + r), new PointF(x - r, y) }); break;
+                case MarkerKind.Triangle: p.AddPolygon(new[] { new PointF(x, y - r), new PointF(x + r, y + r), new PointF(x - r, y + r) }); break;
+                case MarkerKind.InvertedTriangle: p.AddPolygon(new[] { new PointF(x - r, y - r), new PointF(x + r, y - r), new PointF(x, y + r) }); break;
+                case MarkerKind.Pentagon:
+                case MarkerKind.Hexagon:
+                case MarkerKind.Star:
+                    {
+                        int n = Kind == MarkerKind.Hexagon ? 6 : 5;
+                        PointF[] pts = new PointF[n];
+                        for (int i = 0; i < n; i++)
+                        {
+                            double a = -Math.PI / 2 + i * 2 * Math.PI / n;
+                            pts[i] = new PointF(x + r * (float)Math.Cos(a), y + r * (float)Math.Sin(a));
+                        }
+                        p.AddPolygon(pts);
+                        break;
+                    }
+                case MarkerKind.Plus:
+                case MarkerKind.Cross:
+                case MarkerKind.ThinCross:
+                    {
+                        float w = r / 3;
+                        p.AddRectangle(new RectangleF(x - r, y - w, 2 * r, 2 * w));
+                        p.AddRectangle(new RectangleF(x - w, y - r, 2 * w, 2 * r));
+                        break;
+                    }
+                default: p.AddRectangle(new RectangleF(x - r, y - r, 2 * r, 2 * r)); break;
+            }
+            return new Native.PathPolygon(p);
+        }
         public MarkerBase() { FillStyle = new PolygonFillStyle(); }
         public MarkerKind Kind { get; set; }
         public int Size { get; set; } = 8;
@@ -846,7 +884,7 @@ namespace DevExpress.XtraCharts
         public PaletteEntry[] GetPaletteEntries(int count)
         {
             PaletteEntry[] e = new PaletteEntry[count];
-            for (int i = 0; i < count; i++) e[i] = new PaletteEntry(palette[i % palette.Length], ControlPaint.Light(palette[i % palette.Length]));
+            for (int i = 0; i < count; i++) e[i] = new PaletteEntry(ChartPainter.palette[i % ChartPainter.palette.Length], ControlPaint.Light(ChartPainter.palette[i % ChartPainter.palette.Length]));
             return e;
         }
         public CrosshairOptions CrosshairOptions { get; private set; }
@@ -862,7 +900,8 @@ namespace DevExpress.XtraCharts
         public DefaultBoolean ToolTipEnabled { get; set; }
         public bool RuntimeHitTesting { get; set; }
         public bool CacheToMemory { get; set; }
-        public RectangleIndents Padding2 { get; } = new RectangleIndents();
+        /// <summary>Space around the chart, in pixels.</summary>
+        public new RectangleIndents Padding { get; } = new RectangleIndents();
         public SeriesSelectionMode SeriesSelectionMode { get; set; }
         public ElementSelectionMode SelectionMode { get; set; }
 
@@ -917,15 +956,21 @@ namespace DevExpress.XtraCharts
 
         protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); DrawPlain(e.Graphics, ClientRectangle); }
 
-        static readonly Color[] palette = { Color.RoyalBlue, Color.OrangeRed, Color.ForestGreen, Color.Goldenrod, Color.MediumPurple, Color.Teal, Color.Brown, Color.DeepPink };
+        /// <summary>Draws the series plainly into the rectangle.</summary>
+        public void DrawPlain(Graphics g, Rectangle r) { ChartPainter.Draw(g, r, Series, Titles, Legend, Diagram, BackColor, Font); }
+    }
+
+    /// <summary>Plain drawing of a chart's series: lines, bars and ranges on an XY plot, polar lines on a radar diagram, titles on top and the series names as a legend.</summary>
+    public static class ChartPainter
+    {
+        internal static readonly Color[] palette = { Color.RoyalBlue, Color.OrangeRed, Color.ForestGreen, Color.Goldenrod, Color.MediumPurple, Color.Teal, Color.Brown, Color.DeepPink };
 
         static double Arg(SeriesPoint p, int i) { return p.ArgumentObject is string ? i : p.NumericalArgument; }
 
-        /// <summary>Draws the series plainly into the rectangle.</summary>
-        public void DrawPlain(Graphics g, Rectangle r)
+        public static void Draw(Graphics g, Rectangle r, SeriesCollection Series, ChartTitleCollection Titles, Legend Legend, Diagram Diagram, Color BackColor, Font font)
         {
             g.Clear(BackColor.A == 0 ? Color.White : BackColor);
-            Font f = Font ?? SystemFonts.DefaultFont;
+            Font f = font ?? SystemFonts.DefaultFont;
             int top = r.Top + 4;
             foreach (ChartTitle t in Titles)
             {
@@ -956,7 +1001,7 @@ namespace DevExpress.XtraCharts
                 }
             if (xs.Count == 0 || ys.Count == 0) return;
             double x0 = xs.Min(), x1 = xs.Max(), y0 = Math.Min(0, ys.Min()), y1 = ys.Max();
-            if (x1 <= x0) x1 = x0 + 1;
+            if (x1 <= x0) { x0 -= 0.5; x1 = x0 + 1; }
             if (y1 <= y0) y1 = y0 + 1;
             g.DrawString(y1.ToString("G4"), f, Brushes.Black, r.Left, plot.Top);
             g.DrawString(y0.ToString("G4"), f, Brushes.Black, r.Left, plot.Bottom - 12);
@@ -991,7 +1036,7 @@ namespace DevExpress.XtraCharts
             }
         }
 
-        void DrawRadar(Graphics g, Rectangle plot, List<Series> visible)
+        static void DrawRadar(Graphics g, Rectangle plot, List<Series> visible)
         {
             float cx = plot.Left + plot.Width / 2f, cy = plot.Top + plot.Height / 2f, rad = Math.Min(plot.Width, plot.Height) / 2f - 4;
             g.DrawEllipse(Pens.LightGray, cx - rad, cy - rad, 2 * rad, 2 * rad);
@@ -1018,6 +1063,7 @@ namespace DevExpress.XtraCharts
             }
         }
     }
+
     public enum SeriesSelectionMode { Series, Point, Argument }
     public enum ElementSelectionMode { None, Single, Multiple, Extended }
 }

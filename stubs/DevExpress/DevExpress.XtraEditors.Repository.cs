@@ -497,7 +497,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemRichTextEdit : RepositoryItem
     {
         public XtraRichEdit.DocumentFormat DocumentFormat { get; set; }
-        public int EncodingWebName { get; set; }
+        public string EncodingWebName { get; set; }
         public string OptionsExport { get; set; }
         public Size CustomHeight { get; set; }
         public int MaxHeight { get; set; }

@@ -75,6 +75,8 @@ namespace DevExpress.XtraEditors
         public bool IgnoreChildren { get; set; }
         public static bool SuppressDeactivation { get; set; }
         public string HtmlText { get; set; }
+        /// <summary>Whether the title bar shows a close button; without it the title bar shows no buttons.</summary>
+        public bool CloseBox { get { return ControlBox; } set { ControlBox = value; } }
         public override string Text { get { return base.Text; } set { base.Text = value; } }
         protected override void OnLoad(EventArgs e) { if (IconOptions.Icon != null) Icon = IconOptions.Icon; base.OnLoad(e); }
     }

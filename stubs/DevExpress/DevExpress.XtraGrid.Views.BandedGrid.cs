@@ -77,6 +77,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         readonly GridBand band;
         public GridBandColumnCollection(GridBand band) { this.band = band; }
         public BandedGridColumn this[int index] { get { return (BandedGridColumn)List[index]; } }
+        public BandedGridColumn this[string name] { get { foreach (BandedGridColumn c in List) if (c.Name == name) return c; foreach (BandedGridColumn c in List) if (c.FieldName == name) return c; return null; } }
         public int Add(BandedGridColumn column) { column.OwnerBand?.Columns.Remove(column); column.OwnerBand = band; return List.Add(column); }
         public void AddRange(BandedGridColumn[] columns) { foreach (var c in columns) Add(c); }
         public void Insert(int index, BandedGridColumn column) { column.OwnerBand?.Columns.Remove(column); column.OwnerBand = band; List.Insert(index, column); }
@@ -97,6 +98,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public GridBand this[int index] { get { return (GridBand)List[index]; } }
         public GridBand this[string name] { get { foreach (GridBand b in List) if (b.Name == name) return b; return null; } }
         public int Add(GridBand band) { band.Collection = this; band.ParentBand = parent; band.View = view ?? parent?.View; return List.Add(band); }
+        public GridBand Add() { var b = new GridBand(); Add(b); return b; }
         public GridBand AddBand(string caption) { var b = new GridBand { Caption = caption }; Add(b); return b; }
         public void AddRange(GridBand[] bands) { foreach (var b in bands) Add(b); }
         public void Insert(int index, GridBand band) { band.Collection = this; band.ParentBand = parent; List.Insert(index, band); }

@@ -441,21 +441,37 @@ namespace DevExpress.XtraReports.UI
     /// <summary>A chart on a report: the chart's series drawn into a picture, its title and series names as text.</summary>
     public class XRChart : XRControl
     {
-        readonly DevExpress.XtraCharts.ChartControl chart = new DevExpress.XtraCharts.ChartControl();
-        public DevExpress.XtraCharts.SeriesCollection Series { get { return chart.Series; } }
-        public DevExpress.XtraCharts.Diagram Diagram { get { return chart.Diagram; } set { chart.Diagram = value; } }
-        public DevExpress.XtraCharts.Legend Legend { get { return chart.Legend; } }
-        public DevExpress.XtraCharts.ChartTitleCollection Titles { get { return chart.Titles; } }
-        public DevExpress.XtraCharts.SeriesBase SeriesTemplate { get { return chart.SeriesTemplate; } }
-        public DevExpress.XtraCharts.ChartControl Chart { get { return chart; } }
+        DevExpress.XtraCharts.Diagram diagram;
+        public XRChart()
+        {
+            Series = new DevExpress.XtraCharts.SeriesCollection();
+            Titles = new DevExpress.XtraCharts.ChartTitleCollection();
+            Legend = new DevExpress.XtraCharts.Legend();
+            SeriesTemplate = new DevExpress.XtraCharts.SeriesBase();
+        }
+        public DevExpress.XtraCharts.SeriesCollection Series { get; private set; }
+        public DevExpress.XtraCharts.ChartTitleCollection Titles { get; private set; }
+        public DevExpress.XtraCharts.Legend Legend { get; private set; }
+        public DevExpress.XtraCharts.SeriesBase SeriesTemplate { get; private set; }
+        /// <summary>The diagram: made on first use from the first series' view (radar or XY).</summary>
+        public DevExpress.XtraCharts.Diagram Diagram
+        {
+            get
+            {
+                if (diagram == null)
+                    diagram = Series.Count > 0 && Series[0].View is DevExpress.XtraCharts.RadarSeriesViewBase ? (DevExpress.XtraCharts.Diagram)new DevExpress.XtraCharts.RadarDiagram() : new DevExpress.XtraCharts.XYDiagram();
+                return diagram;
+            }
+            set { diagram = value; }
+        }
         public DevExpress.XtraCharts.PaletteName PaletteName { get; set; }
         public string AppearanceName { get; set; }
         public DevExpress.Utils.DefaultBoolean CrosshairEnabled { get; set; }
-        public object DataSource { get { return chart.DataSource; } set { chart.DataSource = value; } }
+        public object DataSource { get; set; }
         public DevExpress.XtraCharts.ChartImageType ImageType { get; set; }
-        public event DevExpress.XtraCharts.CustomDrawAxisLabelEventHandler CustomDrawAxisLabel { add { chart.CustomDrawAxisLabel += value; } remove { chart.CustomDrawAxisLabel -= value; } }
-        public event DevExpress.XtraCharts.CustomDrawSeriesPointEventHandler CustomDrawSeriesPoint { add { chart.CustomDrawSeriesPoint += value; } remove { chart.CustomDrawSeriesPoint -= value; } }
-        public event DevExpress.XtraCharts.CustomDrawSeriesEventHandler CustomDrawSeries { add { chart.CustomDrawSeries += value; } remove { chart.CustomDrawSeries -= value; } }
+        public event DevExpress.XtraCharts.CustomDrawAxisLabelEventHandler CustomDrawAxisLabel;
+        public event DevExpress.XtraCharts.CustomDrawSeriesPointEventHandler CustomDrawSeriesPoint;
+        public event DevExpress.XtraCharts.CustomDrawSeriesEventHandler CustomDrawSeries;
         protected override VisualBrick CreateBrick(VisualBrick[] childrenBricks)
         {
             ImageBrick b = new ImageBrick { Tag = this };
@@ -463,12 +479,12 @@ namespace DevExpress.XtraReports.UI
             try
             {
                 Bitmap bmp = new Bitmap(w, h);
-                using (Graphics g = Graphics.FromImage(bmp)) chart.DrawPlain(g, new Rectangle(0, 0, w, h));
+                using (Graphics g = Graphics.FromImage(bmp)) DevExpress.XtraCharts.ChartPainter.Draw(g, new Rectangle(0, 0, w, h), Series, Titles, Legend, Diagram, BackColor, Font);
                 b.Image = bmp;
             }
             catch (Exception) { }
-            foreach (DevExpress.XtraCharts.ChartTitle t in chart.Titles) b.InnerBricks.Add(new TextBrick { Text = t.Text });
-            foreach (DevExpress.XtraCharts.Series s in chart.Series) if (!string.IsNullOrEmpty(s.Name)) b.InnerBricks.Add(new TextBrick { Text = s.Name });
+            foreach (DevExpress.XtraCharts.ChartTitle t in Titles) b.InnerBricks.Add(new TextBrick { Text = t.Text });
+            foreach (DevExpress.XtraCharts.Series s in Series) if (!string.IsNullOrEmpty(s.Name)) b.InnerBricks.Add(new TextBrick { Text = s.Name });
             return b;
         }
         protected override void PutStateToBrick(VisualBrick brick, PrintingSystemBase ps) { brick.Rect = BoundsF; }

@@ -1,5 +1,6 @@
-// Adds the members this project's code calls on ZedGraph that the package (ZedGraph 5.2.1) lacks: C# 14 extension members, their state kept beside each object.
+// Adds what this project's code uses in namespace ZedGraph that the package (ZedGraph 5.2.1) lacks: delegates, interfaces and point lists (the extension members are in global.cs).
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -19,220 +20,283 @@ namespace ZedGraph
     /// <summary>Label format callback as this project's code writes it: it may also set the label's brush or skip the label.</summary>
     public delegate string ScaleFormatHandlerEx(GraphPane pane, Axis axis, double val, int index, ref Brush userBrush, ref bool ignore);
 
-    /// <summary>The members the package lacks.</summary>
-    public static class ZedGraphExtras
+    /// <summary>A point list that gives a text for each point (shown as the point's value).</summary>
+    public interface IStringList
     {
-        /// <summary>What a ZedGraphControl carries beyond the package: its skin colours, tooltip delay and after-paint handlers.</summary>
-        class ControlState
+        string GetString(int index);
+    }
+
+    /// <summary>Points with the Y values kept as float, to halve the memory of long series.</summary>
+    [Serializable]
+    public class FloatYArrayList : IPointListEdit, IXYList
+    {
+        public List<double> x;
+        public List<float> y;
+
+        public FloatYArrayList() : this(new List<double>(), new List<float>())
         {
-            public Color cFore = Color.Black;
-            public Color cBack = Color.White;
-            public Color cDis = Color.Gray;
-            public bool UseSkinColors;
-            public int ToolTipPopDelay = 5000;
-            public ZedGraphPaintEventHandler AfterPaint;
-            public bool PaintHooked;
         }
 
-        class ScaleState { public bool ConvertToLocalTime = true; public bool isLabelOverlap; }
-        class BoolState { public bool Value; }
-        class IntState { public int Value = -1; }
-        class DoubleState { public double Value = double.MaxValue; }
-
-        static readonly ConditionalWeakTable<ZedGraphControl, ControlState> controls = new ConditionalWeakTable<ZedGraphControl, ControlState>();
-        static readonly ConditionalWeakTable<Scale, ScaleState> scales = new ConditionalWeakTable<Scale, ScaleState>();
-        static readonly ConditionalWeakTable<object, BoolState> flags = new ConditionalWeakTable<object, BoolState>();
-        static readonly ConditionalWeakTable<CurveList, IntState> topMost = new ConditionalWeakTable<CurveList, IntState>();
-        static readonly ConditionalWeakTable<MajorTic, DoubleState> maxTick = new ConditionalWeakTable<MajorTic, DoubleState>();
-
-        /// <summary>The package's label callback for a ScaleFormatHandlerEx: a skipped label is drawn empty; the package has no per-label brush.</summary>
-        public static Axis.ScaleFormatHandler Format(ScaleFormatHandlerEx h)
+        public FloatYArrayList(List<double> x, List<float> y)
         {
-            return (pane, axis, val, index) =>
-            {
-                Brush brush = null;
-                bool ignore = false;
-                string s = h(pane, axis, val, index, ref brush, ref ignore);
-                return ignore ? "" : s;
-            };
+            this.x = x;
+            this.y = y;
         }
 
-        static ControlState Of(ZedGraphControl c) { return controls.GetOrCreateValue(c); }
-        static ScaleState Of(Scale s) { return scales.GetOrCreateValue(s); }
-
-        static double RangeField(Scale s, string name)
+        public virtual PointPair this[int index]
         {
-            FieldInfo f = typeof(Scale).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-            return f == null ? double.NaN : (double)f.GetValue(s);
-        }
-
-        extension(ZedGraphControl c)
-        {
-            /// <summary>Text and line colour of the skin.</summary>
-            public Color cFore { get { return Of(c).cFore; } set { Of(c).cFore = value; } }
-            /// <summary>Background colour of the skin.</summary>
-            public Color cBack { get { return Of(c).cBack; } set { Of(c).cBack = value; } }
-            /// <summary>Colour of disabled (hidden) curves' legend entries.</summary>
-            public Color cDis { get { return Of(c).cDis; } set { Of(c).cDis = value; } }
-
-            /// <summary>When set, the skin colours are applied to the panes.</summary>
-            public bool UseSkinColors
+            get { return new PointPair(x[index], y[index]); }
+            set
             {
-                get { return Of(c).UseSkinColors; }
-                set
-                {
-                    Of(c).UseSkinColors = value;
-                    if (value)
-                        c.SetSkinColors();
-                }
-            }
-
-            /// <summary>How long (ms) a point's tooltip stays shown.</summary>
-            public int ToolTipPopDelay
-            {
-                get { return Of(c).ToolTipPopDelay; }
-                set
-                {
-                    Of(c).ToolTipPopDelay = value;
-                    FieldInfo f = typeof(ZedGraphControl).GetField("pointToolTip", BindingFlags.Instance | BindingFlags.NonPublic);
-                    ToolTip tt = f == null ? null : f.GetValue(c) as ToolTip;
-                    if (tt != null)
-                        tt.AutoPopDelay = value;
-                }
-            }
-
-            /// <summary>Handlers called after the control has painted.</summary>
-            public ZedGraphPaintEventHandler AfterPaintEvent
-            {
-                get { return Of(c).AfterPaint; }
-                set
-                {
-                    ControlState st = Of(c);
-                    st.AfterPaint = value;
-                    if (!st.PaintHooked)
-                    {
-                        st.PaintHooked = true;
-                        c.Paint += (s, e) =>
-                        {
-                            ZedGraphPaintEventHandler h = st.AfterPaint;
-                            if (h != null)
-                                h(c, e);
-                        };
-                    }
-                }
-            }
-
-            /// <summary>Applies cFore/cBack to every pane: fills, titles, axes and legend.</summary>
-            public void SetSkinColors()
-            {
-                ControlState st = Of(c);
-                c.BackColor = st.cBack;
-                c.ForeColor = st.cFore;
-                foreach (GraphPane p in c.MasterPane.PaneList)
-                {
-                    p.Fill = new Fill(st.cBack);
-                    p.Chart.Fill = new Fill(st.cBack);
-                    p.Border.Color = st.cFore;
-                    p.Chart.Border.Color = st.cFore;
-                    p.Title.FontSpec.FontColor = st.cFore;
-                    p.Legend.Fill = new Fill(st.cBack);
-                    p.Legend.FontSpec.FontColor = st.cFore;
-                    p.Legend.Border.Color = st.cFore;
-                    foreach (Axis a in new Axis[] { p.XAxis, p.X2Axis })
-                        Colour(a, st.cFore);
-                    foreach (Axis a in p.YAxisList)
-                        Colour(a, st.cFore);
-                    foreach (Axis a in p.Y2AxisList)
-                        Colour(a, st.cFore);
-                }
-                c.MasterPane.Fill = new Fill(st.cBack);
-                c.MasterPane.Border.Color = st.cFore;
-                c.Invalidate();
-            }
-
-            /// <summary>The control's horizontal scroll bar.</summary>
-            public HScrollBar hScrollBar1
-            {
-                get
-                {
-                    FieldInfo f = typeof(ZedGraphControl).GetField("hScrollBar1", BindingFlags.Instance | BindingFlags.NonPublic);
-                    return f == null ? null : f.GetValue(c) as HScrollBar;
-                }
-            }
-
-            /// <summary>The graph as it is drawn now, at the control's size.</summary>
-            public Image ImageRender()
-            {
-                return c.MasterPane.GetImage();
+                x[index] = value.X;
+                y[index] = (float)value.Y;
             }
         }
 
-        static void Colour(Axis a, Color fore)
+        public virtual int Count
         {
-            a.Color = fore;
-            a.Title.FontSpec.FontColor = fore;
-            a.Scale.FontSpec.FontColor = fore;
-            a.MajorTic.Color = fore;
-            a.MinorTic.Color = fore;
+            get { return x == null || y == null ? 0 : Math.Min(x.Count, y.Count); }
         }
 
-        extension(Scale s)
+        public virtual void Add(double px, float py)
         {
-            /// <summary>Whether date labels are shown in local time (XDate values are UTC).</summary>
-            public bool ConvertToLocalTime { get { return Of(s).ConvertToLocalTime; } set { Of(s).ConvertToLocalTime = value; } }
-            /// <summary>Set where the labels would overlap, so only some are drawn.</summary>
-            public bool isLabelOverlap { get { return Of(s).isLabelOverlap; } set { Of(s).isLabelOverlap = value; } }
-            /// <summary>Smallest data value on the axis, as the last scale pick found it.</summary>
-            public double rangeMin { get { return RangeField(s, "_rangeMin"); } }
-            /// <summary>Largest data value on the axis, as the last scale pick found it.</summary>
-            public double rangeMax { get { return RangeField(s, "_rangeMax"); } }
+            x.Add(px);
+            y.Add(py);
         }
 
-        extension(XDate)
+        public void Add(double px, double py)
         {
-            /// <summary>The date of an XL date, marked as being of the given kind.</summary>
-            public static DateTime XLDateToDateTime(double xlDate, DateTimeKind kind)
+            Add(px, (float)py);
+        }
+
+        public void Add(PointPair point)
+        {
+            Add(point.X, point.Y);
+        }
+
+        public virtual void RemoveAt(int index)
+        {
+            x.RemoveAt(index);
+            y.RemoveAt(index);
+        }
+
+        public virtual void Clear()
+        {
+            x.Clear();
+            y.Clear();
+        }
+
+        public virtual void GetXY(int index, out double px, out double py)
+        {
+            PointPair p = this[index];
+            px = p.X;
+            py = p.Y;
+        }
+
+        public virtual object Clone()
+        {
+            return new FloatYArrayList(new List<double>(x), new List<float>(y));
+        }
+    }
+
+    /// <summary>Points kept both as absolute values and as percentages; the curve shows one of them.</summary>
+    [Serializable]
+    public class FloatYArrayListPercent : FloatYArrayList
+    {
+        public List<float> yAbsolute;
+        public List<float> yPercent;
+
+        public FloatYArrayListPercent(List<double> x, List<float> yAbsolute, List<float> yPercent, bool percent)
+            : base(x, percent ? yPercent : yAbsolute)
+        {
+            this.yAbsolute = yAbsolute;
+            this.yPercent = yPercent;
+        }
+
+        /// <summary>One point: its absolute value and its percentage.</summary>
+        public void Add(double px, float absolute, float percent)
+        {
+            x.Add(px);
+            yAbsolute.Add(absolute);
+            yPercent.Add(percent);
+        }
+
+        public override object Clone()
+        {
+            return new FloatYArrayListPercent(new List<double>(x), new List<float>(yAbsolute), new List<float>(yPercent), y == yPercent);
+        }
+    }
+
+    /// <summary>Bars of a counter: each bar is the increase over one interval (from-to), centred at X; Total is the increase over the whole series.</summary>
+    [Serializable]
+    public class FloatYArrayBarList : FloatYArrayList
+    {
+        public List<DateTime> from = new List<DateTime>();
+        public List<DateTime> to = new List<DateTime>();
+        public double Total;
+
+        public void Add(DateTime center, double value, DateTime from, DateTime to)
+        {
+            Add(XDate.DateTimeToXLDate(center), (float)value);
+            this.from.Add(from);
+            this.to.Add(to);
+        }
+
+        /// <summary>The interval of bar index, as text.</summary>
+        public string GetRangeString(int index)
+        {
+            if (index < 0 || index >= from.Count)
+                return "";
+            return from[index].ToString("g") + " - " + to[index].ToString("g");
+        }
+
+        /// <summary>The span of all bars; false when there are none.</summary>
+        public bool GetRange(out DateTime from, out DateTime to)
+        {
+            from = DateTime.MaxValue;
+            to = DateTime.MinValue;
+            for (int i = 0; i < this.from.Count; i++)
             {
-                return DateTime.SpecifyKind(XDate.XLDateToDateTime(xlDate), kind);
+                if (this.from[i] < from) from = this.from[i];
+                if (this.to[i] > to) to = this.to[i];
+            }
+            return this.from.Count > 0;
+        }
+    }
+
+    /// <summary>
+    /// Binary states (0/1; 255: no value) drawn as a step line on an I/O axis; add lifts the line
+    /// so several lists on one axis do not overlap.
+    /// </summary>
+    [Serializable]
+    public class ByteYArrayList : IPointListEdit
+    {
+        public List<double> x = new List<double>();
+        public List<byte> y = new List<byte>();
+        /// <summary>Offset added to the values when drawn.</summary>
+        public int add;
+        /// <summary>Which I/O signal the list holds.</summary>
+        public int ID;
+
+        public ByteYArrayList(int id)
+        {
+            ID = id;
+        }
+
+        public PointPair this[int index]
+        {
+            get { return new PointPair(x[index], y[index] == 255 ? PointPair.Missing : y[index] + add); }
+            set
+            {
+                x[index] = value.X;
+                y[index] = value.IsMissing ? (byte)255 : (byte)(value.Y - add);
             }
         }
 
-        extension(GraphPane p)
+        public int Count
         {
-            /// <summary>Curves are drawn before the grid and axes.</summary>
-            public bool DrawCurveFirst { get { return flags.GetOrCreateValue(p).Value; } set { flags.GetOrCreateValue(p).Value = value; } }
+            get { return Math.Min(x.Count, y.Count); }
         }
 
-        extension(LineItem li)
+        public void Add(double px, byte py)
         {
-            /// <summary>The curve is skipped when the nearest point is looked up.</summary>
-            public bool IgnoreIfFindPoint { get { return flags.GetOrCreateValue(li).Value; } set { flags.GetOrCreateValue(li).Value = value; } }
+            x.Add(px);
+            y.Add(py);
         }
 
-        extension(CurveList l)
+        public void Add(double px, double py)
         {
-            /// <summary>Index of the curve drawn above the others (-1: none).</summary>
-            public int TopMostCurveIndex { get { return topMost.GetOrCreateValue(l).Value; } set { topMost.GetOrCreateValue(l).Value = value; } }
+            Add(px, double.IsNaN(py) || double.IsInfinity(py) ? (byte)255 : (byte)py);
         }
 
-        extension(MajorTic t)
+        public void Add(PointPair point)
         {
-            /// <summary>Highest value that gets a tick (MaxValue: no limit).</summary>
-            public double MaxTickValue { get { return maxTick.GetOrCreateValue(t).Value; } set { maxTick.GetOrCreateValue(t).Value = value; } }
+            Add(point.X, point.Y);
         }
 
-        extension(Axis a)
+        public void RemoveAt(int index)
         {
-            /// <summary>Removes the axis' label-format and title handlers.</summary>
-            public void ClearEvents()
+            x.RemoveAt(index);
+            y.RemoveAt(index);
+        }
+
+        public void Clear()
+        {
+            x.Clear();
+            y.Clear();
+        }
+
+        public object Clone()
+        {
+            ByteYArrayList l = new ByteYArrayList(ID);
+            l.x.AddRange(x);
+            l.y.AddRange(y);
+            l.add = add;
+            return l;
+        }
+    }
+
+    /// <summary>
+    /// States along the time axis at a fixed height y: each point carries a value whose text
+    /// (StringConverter) is the point's label and whose brush (GetBrush) colours it; a null value
+    /// or an infinite x breaks the line.
+    /// </summary>
+    [Serializable]
+    public class TextBrushDelegateArrayList<T> : IPointList, IStringList
+    {
+        public delegate string StringConverter(T value);
+        public delegate Brush GetBrush(T value);
+
+        public List<double> x = new List<double>();
+        public List<T> values = new List<T>();
+        public float y;
+        readonly StringConverter strConverter;
+        readonly GetBrush getBrush;
+
+        public TextBrushDelegateArrayList(StringConverter strConverter, GetBrush getBrush, float y)
+        {
+            this.strConverter = strConverter;
+            this.getBrush = getBrush;
+            this.y = y;
+        }
+
+        public void Add(double px, T value)
+        {
+            x.Add(px);
+            values.Add(value);
+        }
+
+        public PointPair this[int index]
+        {
+            get
             {
-                foreach (string name in new[] { "ScaleFormatEvent", "ScaleTitleEvent" })
-                {
-                    FieldInfo f = typeof(Axis).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-                    if (f != null)
-                        f.SetValue(a, null);
-                }
+                bool missing = values[index] == null || double.IsInfinity(x[index]);
+                return new PointPair(x[index], missing ? PointPair.Missing : y, missing ? null : strConverter(values[index]));
             }
+        }
+
+        public int Count
+        {
+            get { return x.Count; }
+        }
+
+        public string GetString(int index)
+        {
+            return values[index] == null ? null : strConverter(values[index]);
+        }
+
+        /// <summary>The brush of point index (null for a break).</summary>
+        public Brush GetPointBrush(int index)
+        {
+            return values[index] == null ? null : getBrush(values[index]);
+        }
+
+        public object Clone()
+        {
+            TextBrushDelegateArrayList<T> l = new TextBrushDelegateArrayList<T>(strConverter, getBrush, y);
+            l.x.AddRange(x);
+            l.values.AddRange(values);
+            return l;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace QUADETOR.GUILib.TT
                 // it was last built for, so the column layout below matches.
                 if (k9U != barCheckU.Checked || k9I != barCheckI.Checked || actPanel.bPhase[0].Checked != k9P[0] || actPanel.bPhase[1].Checked != k9P[1] || actPanel.bPhase[2].Checked != k9P[2])
                     Init9K();
-                QUADETOR.Lib.MyGridFunctions gridFunctions = gc9K.Tag as QUADETOR.Lib.MyGridFunctions;
+                MyGridFunctions gridFunctions = gc9K.Tag as MyGridFunctions;
                 float[][] u9k = { new float[35], new float[35], new float[35] };
                 float[][] i9k = { new float[35], new float[35], new float[35] };
                 bool[] Visible = { actPanel.bPhase[0].Checked, actPanel.bPhase[1].Checked, actPanel.bPhase[2].Checked };

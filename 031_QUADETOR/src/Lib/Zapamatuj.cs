@@ -236,6 +236,24 @@ namespace QUADETOR.Lib
             return new MessageQuadetorLong(Encoding.ASCII.GetBytes(cmd ?? ""));
         }
 
+        /// <summary>
+        /// With hex the text is read as hexadecimal bytes ("01 A2 FF", spaces optional); null when
+        /// it is not. Without, as StringToQuadetorLong(cmd).
+        /// </summary>
+        public static MessageQuadetorLong StringToQuadetorLong(string cmd, bool hex)
+        {
+            if (!hex)
+                return StringToQuadetorLong(cmd);
+            string s = (cmd ?? "").Replace(" ", "");
+            if (s.Length % 2 != 0)
+                return null;
+            byte[] b = new byte[s.Length / 2];
+            for (int i = 0; i < b.Length; i++)
+                if (!byte.TryParse(s.Substring(2 * i, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out b[i]))
+                    return null;
+            return new MessageQuadetorLong(b);
+        }
+
         public static string Base64Encode(byte[] data)
         {
             return Convert.ToBase64String(data);

@@ -93,22 +93,22 @@ namespace QUADETOR.Structures
         /// <summary>
         /// A write request: PIN (u32 BE), four reserved bytes, then the structure from frame offset 12.
         /// </summary>
-        public static MessageQuadetorLong setData(byte address, byte cmd, QuadetorStructure structure, uint pin)
+        public static MessageQuadetorLong setData(byte address, byte cmd, QuadetorStructure structure, ulong pin)
         {
             return createQuadetorLongMessage(address, cmd, pinPayload(pin, structure == null ? null : structure.toByteArray()));
         }
 
-        private static ByteArray pinPayload(uint pin, ByteArray data)
+        private static ByteArray pinPayload(ulong pin, ByteArray data)
         {
             byte[] d = data == null || data.bytes == null ? new byte[0] : data.bytes;
             ByteArray payload = new ByteArray(8 + d.Length);
-            payload.append_u32_BE(pin);
+            payload.append_u32_BE((uint)pin);
             payload.append_u32_BE(0);
             payload.append_ByteArray(d);
             return payload;
         }
 
-        private static MessageQuadetorLong setBytes(byte address, byte cmd, byte[] data, uint pin)
+        private static MessageQuadetorLong setBytes(byte address, byte cmd, byte[] data, ulong pin)
         {
             return createQuadetorLongMessage(address, cmd, pinPayload(pin, new ByteArray(data ?? new byte[0])));
         }
@@ -123,13 +123,13 @@ namespace QUADETOR.Structures
         public static MessageQuadetorLong getConfig(byte address) { return getData(address, 0x4E); }
         public static MessageQuadetorLong getPqSettings(byte address) { return getData(address, 0x52); }
 
-        public static MessageQuadetorLong setRTCTime(byte address, SmpRTCTime structure, uint pin) { return setData(address, 0x10, structure, pin); }
-        public static MessageQuadetorLong setArcConfig(byte address, SmpArcConfig structure, uint pin) { return setData(address, 0x23, structure, pin); }
-        public static MessageQuadetorLong setInstallConfig(byte address, SmpInstallConfig structure, uint pin) { return setData(address, 0x27, structure, pin); }
-        public static MessageQuadetorLong setModemInitString(byte address, SmpModemInitString structure, uint pin) { return setData(address, 0x29, structure, pin); }
-        public static MessageQuadetorLong setOutputConfig(byte address, SmpOutputConfig structure, uint pin) { return setData(address, 0x31, structure, pin); }
-        public static MessageQuadetorLong setJaltaroTarif(byte address, SmpElectricityMeterConfig structure, uint pin) { return setData(address, 0x33, structure, pin); }
-        public static MessageQuadetorLong setPQSettings(byte address, SmpPqSettings structure, uint pin) { return setData(address, 0x53, structure, pin); }
+        public static MessageQuadetorLong setRTCTime(byte address, SmpRTCTime structure, ulong pin) { return setData(address, 0x10, structure, pin); }
+        public static MessageQuadetorLong setArcConfig(byte address, SmpArcConfig structure, ulong pin) { return setData(address, 0x23, structure, pin); }
+        public static MessageQuadetorLong setInstallConfig(byte address, SmpInstallConfig structure, ulong pin) { return setData(address, 0x27, structure, pin); }
+        public static MessageQuadetorLong setModemInitString(byte address, SmpModemInitString structure, ulong pin) { return setData(address, 0x29, structure, pin); }
+        public static MessageQuadetorLong setOutputConfig(byte address, SmpOutputConfig structure, ulong pin) { return setData(address, 0x31, structure, pin); }
+        public static MessageQuadetorLong setJaltaroTarif(byte address, SmpElectricityMeterConfig structure, ulong pin) { return setData(address, 0x33, structure, pin); }
+        public static MessageQuadetorLong setPQSettings(byte address, SmpPqSettings structure, ulong pin) { return setData(address, 0x53, structure, pin); }
 
         /// <summary>
         /// Archive read (type 0x16): archive type, first record (u32 BE), records per answer (u16 BE),
@@ -174,7 +174,7 @@ namespace QUADETOR.Structures
             return getData(address, (byte)cmd);
         }
 
-        private static MessageQuadetorLong setData(byte address, SmpDevice.SmpCommandTypes cmd, QuadetorStructure structure, uint pin)
+        private static MessageQuadetorLong setData(byte address, SmpDevice.SmpCommandTypes cmd, QuadetorStructure structure, ulong pin)
         {
             return setData(address, (byte)cmd, structure, pin);
         }
@@ -272,19 +272,19 @@ namespace QUADETOR.Structures
         public static MessageQuadetorLong setGPRSConfig(byte address, QUADETOR.Structures.KM_GPRS.GPRSConfig c) { return sendStructure(address, SmpDevice.SmpCommandTypes.set_gprs_config, c); }
         public static MessageQuadetorLong setGPRSnr(byte address, QUADETOR.Structures.KM_GPRS.GPRSnr n) { return sendStructure(address, SmpDevice.SmpCommandTypes.set_gprs_nr, n); }
 
-        public static MessageQuadetorLong setDisplay(byte address, SmpScreen screen, uint pin) { return setData(address, SmpDevice.SmpCommandTypes.set_screen, screen, pin); }
-        public static MessageQuadetorLong setConstants(byte address, SmpConstants c, uint pin) { return setData(address, SmpDevice.SmpCommandTypes.set_constants, c, pin); }
-        public static MessageQuadetorLong setUniversalConstants(byte address, UniversalConstants c, uint pin) { return setData(address, SmpDevice.SmpCommandTypes.set_constants, c, pin); }
-        public static MessageQuadetorLong setSimonConstants(byte address, SimonConstants c, uint pin) { return setData(address, SmpDevice.SmpCommandTypes.set_constants, c, pin); }
-        public static MessageQuadetorLong setSimonPlusConstants(byte address, SimonPlusConstants c, uint pin) { return setData(address, SmpDevice.SmpCommandTypes.set_constants, c, pin); }
-        public static MessageQuadetorLong setESInstallConfig(byte address, QUADETOR.Structures.ESmodule.ES_Module_InstallConfig c, uint pin) { return setData(address, SmpDevice.SmpCommandTypes.set_es_install_config, c, pin); }
-        public static MessageQuadetorLong setSMCInstallConfig(byte address, QUADETOR.Structures.Comar.SMCconfig c, uint pin) { return setData(address, c.SetCMD(), c, pin); }
-        public static MessageQuadetorLong setKalibrationSIMON_I_2(byte address, SimonI2KalibrationPhase k, uint pin) { return setData(address, SmpDevice.SmpCommandTypes.set_calibration_step, k, pin); }
+        public static MessageQuadetorLong setDisplay(byte address, SmpScreen screen, ulong pin) { return setData(address, SmpDevice.SmpCommandTypes.set_screen, screen, pin); }
+        public static MessageQuadetorLong setConstants(byte address, SmpConstants c, ulong pin) { return setData(address, SmpDevice.SmpCommandTypes.set_constants, c, pin); }
+        public static MessageQuadetorLong setUniversalConstants(byte address, UniversalConstants c, ulong pin) { return setData(address, SmpDevice.SmpCommandTypes.set_constants, c, pin); }
+        public static MessageQuadetorLong setSimonConstants(byte address, SimonConstants c, ulong pin) { return setData(address, SmpDevice.SmpCommandTypes.set_constants, c, pin); }
+        public static MessageQuadetorLong setSimonPlusConstants(byte address, SimonPlusConstants c, ulong pin) { return setData(address, SmpDevice.SmpCommandTypes.set_constants, c, pin); }
+        public static MessageQuadetorLong setESInstallConfig(byte address, QUADETOR.Structures.ESmodule.ES_Module_InstallConfig c, ulong pin) { return setData(address, SmpDevice.SmpCommandTypes.set_es_install_config, c, pin); }
+        public static MessageQuadetorLong setSMCInstallConfig(byte address, QUADETOR.Structures.Comar.SMCconfig c, ulong pin) { return setData(address, c.SetCMD(), c, pin); }
+        public static MessageQuadetorLong setKalibrationSIMON_I_2(byte address, SimonI2KalibrationPhase k, ulong pin) { return setData(address, SmpDevice.SmpCommandTypes.set_calibration_step, k, pin); }
 
         /// <summary>
         /// Constants written under the structure's own command, the block id ahead of the data.
         /// </summary>
-        public static MessageQuadetorLong setUniversalConstantsUNI(byte address, UniversalConstants c, byte setCmd, byte setId, uint pin)
+        public static MessageQuadetorLong setUniversalConstantsUNI(byte address, UniversalConstants c, byte setCmd, byte setId, ulong pin)
         {
             ByteArray d = c.toByteArray();
             ByteArray data = new ByteArray(1 + (d == null || d.bytes == null ? 0 : d.bytes.Length));
@@ -297,7 +297,7 @@ namespace QUADETOR.Structures
         /// <summary>
         /// Sets the S-profile day (day and month packed in a u16 BE).
         /// </summary>
-        public static MessageQuadetorLong setSmpSProfileTime(byte address, ushort dayMonth, uint pin)
+        public static MessageQuadetorLong setSmpSProfileTime(byte address, ushort dayMonth, ulong pin)
         {
             ByteArray data = new ByteArray(2);
             data.append_u16_BE(dayMonth);
@@ -307,7 +307,7 @@ namespace QUADETOR.Structures
         /// <summary>
         /// A reset or device command (SmpDevice.SmpResetCodes), u32 BE after the PIN.
         /// </summary>
-        public static MessageQuadetorLong resetSmp(byte address, uint code, uint pin)
+        public static MessageQuadetorLong resetSmp(byte address, uint code, ulong pin)
         {
             ByteArray data = new ByteArray(4);
             data.append_u32_BE(code);

@@ -765,6 +765,12 @@ namespace QUADETOR.Structures
         /// </summary>
         public bool BE = false;
 
+        public QuantityDescriptAttribute()
+            : this(null, null)
+        {}
+        public QuantityDescriptAttribute(string userName)
+            : this(userName, null)
+        {}
         public QuantityDescriptAttribute(string userName, string unit)
             : this(userName, unit, null, null, false, DataTypeEnum.Value)
         {}

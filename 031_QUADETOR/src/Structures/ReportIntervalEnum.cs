@@ -27,6 +27,10 @@ namespace QUADETOR.Structures
         Year2,
         Year5,
         Year10,
-        Year25
+        Year25,
+        Minute5,
+        Minute30,
+        EXPORTED,
+        CONFIGHT
     }
 }

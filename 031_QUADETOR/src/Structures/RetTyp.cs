@@ -12,5 +12,12 @@ namespace QUADETOR.Structures
         Double_be,
         U32,
         U32_be,
+        FloatArr = Float,
+        FloatArr_BE = Float_be,
+        DoubleArr = Double,
+        DoubleArr_BE = Double_be,
+        UIntArr = U32,
+        UIntArr_BE = U32_be,
+        BigEndian = Float_be,
     }
 }

@@ -16,4 +16,9 @@ namespace QUADETOR.Types.Delegates
     /// the user chose to go on (for example after entering a key).
     /// </summary>
     public delegate bool DelegateShowMessageErrCode(int message, int err, string text);
+
+    /// <summary>
+    /// Reads the advanced information (record counts and times) of one archive of a device.
+    /// </summary>
+    public delegate QUADETOR.Types.CAdvancedArchiveInformation DelegateGetAdvancedArchiveInformation(QUADETOR.Communication.DeviceUrl deviceUrl, int archive, QUADETOR.Lib.EncryptionManager encryptM);
 }

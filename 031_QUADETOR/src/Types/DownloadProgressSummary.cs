@@ -38,6 +38,11 @@ namespace QUADETOR.Types
         private List<ArchiveInterval> _StoreErrorList;
         private List<ArchiveInterval> _TimeOutList;
 
+        public DownloadProgressSummary(UInt32 operationCount)
+            : this(operationCount, null)
+        {
+        }
+
         public DownloadProgressSummary(UInt32 operationCount, DownloadManager dowM)
         {
             this.dowM = dowM;

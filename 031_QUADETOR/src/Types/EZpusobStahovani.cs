@@ -16,5 +16,6 @@ namespace QUADETOR.Types
         AutoGetNotUploaded,
         HledatMezery,
         GPRS_AutoScan,
+        PosledniHodina,
     }
 }

@@ -38,6 +38,11 @@ namespace QUADETOR.Types
             return double.IsNaN(d) || double.IsInfinity(d);
         }
 
+        public static bool IsNaNorInfinity(this float f)
+        {
+            return float.IsNaN(f) || float.IsInfinity(f);
+        }
+
         /// <summary>
         /// A float read from a device: NaN and infinities (values the device could not measure)
         /// become NaN.
@@ -140,6 +145,14 @@ namespace QUADETOR.Types
         /// The unit with the prefix that suits the value (k, M, G...; steps of 1024 for bytes "B",
         /// else 1000); mul is set to the factor the value is to be multiplied by.
         /// </summary>
+        public static string GetPrefixUnit(string unit, float value, ref float mul)
+        {
+            double m = mul;
+            string s = GetPrefixUnit(unit, (double)value, ref m);
+            mul = (float)m;
+            return s;
+        }
+
         public static string GetPrefixUnit(string unit, double value, ref double mul)
         {
             string[] prefixes = { "", "k", "M", "G", "T", "P" };
@@ -161,6 +174,14 @@ namespace QUADETOR.Types
         public static string DoubleToString2(double d)
         {
             return d.ToString("0.##");
+        }
+
+        /// <summary>
+        /// At most the given number of decimals: (2.346, 1) gives "2.3".
+        /// </summary>
+        public static string DoubleToString2(double d, int digits)
+        {
+            return d.ToString("0." + new string('#', Math.Max(0, digits)));
         }
 
         /// <summary>
@@ -254,6 +275,14 @@ namespace QUADETOR.Types
             return ts.ToString(ts.Days != 0 ? @"d\.hh\:mm\:ss" : @"hh\:mm\:ss") + (ts.Milliseconds != 0 ? "." + ts.Milliseconds.ToString("000") : "");
         }
 
+        /// <summary>
+        /// A duration in the short form of ReportInterval, the two largest units (e.g. "2h 5m").
+        /// </summary>
+        public static string GetInflectedStringShort(this TimeSpan ts)
+        {
+            return QUADETOR.Structures.ReportInterval.GetInflectedStringShort(ts);
+        }
+
         public static bool CompareByteArrays(byte[] a, byte[] b)
         {
             if (a == null || b == null)
@@ -328,7 +357,7 @@ namespace QUADETOR.Types
         /// <summary>
         /// The message of an exception and of each inner one, a line each.
         /// </summary>
-        public static string GetExceptionMsg(Exception ex)
+        public static string GetExceptionMsg(this Exception ex)
         {
             StringBuilder sb = new StringBuilder();
             for (Exception e = ex; e != null; e = e.InnerException)

@@ -12,6 +12,10 @@ namespace QUADETOR.Structures.Comar
         public byte[] Notebook = new byte[0];
         public ByteArray data;
 
+        public SMCconfig() { }
+        public SMCconfig(Session session) : base(session) { }
+        public SMCconfig(ByteArray structure) { fromByteArray(structure); }
+
         public override void fromByteArray(ByteArray structure)
         {
             data = structure;

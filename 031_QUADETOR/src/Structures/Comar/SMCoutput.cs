@@ -10,6 +10,9 @@ namespace QUADETOR.Structures.Comar
     {
         public ByteArray data;
 
+        public SMCoutput() { }
+        public SMCoutput(ByteArray structure) { fromByteArray(structure); }
+
         public override void fromByteArray(ByteArray structure)
         {
             data = structure;

@@ -63,6 +63,7 @@ namespace QUADETOR.Structures.KM_GPRS
     {
         public GPRSConfig() { }
         public GPRSConfig(ByteArray structure) : base(structure) { }
+        public GPRSConfig(ByteArray structure, GPRSConfig request) : base(structure) { }
     }
 
     [NonPersistent]

@@ -2,7 +2,7 @@ namespace QUADETOR.Structures.SMP
 {
     /// <summary>
     /// Archive numbers as the device reports them in the status block of an archive answer
-    /// (see SmpArchiveBase.ArchiveListFactory and ArchDescriptionDB.SMPArchiveType).
+    /// (see SmpArchiveBase.ArchiveListFactory and archiveNames, and ArchDescriptionDB.SMPArchiveType).
     /// </summary>
     public enum SmpArchiveTypes : byte
     {
@@ -15,18 +15,19 @@ namespace QUADETOR.Structures.SMP
         Jaltaro = 6,
         Pmax = 7,
         PQOscilograms = 8,
-        PQEventTrends = 9,
+        EventMLT = 9,
         HDO = 10,
         RawData = 11,
         MM = 12,
-        Histogram = 13,
-        Unbalance = 14,
-        ELog = 15,
-        Trend = 16,
-        Avg = 17,
-        H2M = 18,
-        LB = 19,
-        LB2 = 20,
+        Histogram = 14,
+        PQEventVoltageDips = 15,
+        PQEventLogs = 16,
+        PQEventTrends = 17,
+        Avg = 18,
+        MinMax = 19,
+        H2M = 24,
+        LB = 25,
+        LB2 = 26,
         Debug = 50,
 
         ARCH_MAIN = Main,
@@ -38,14 +39,14 @@ namespace QUADETOR.Structures.SMP
         ARCH_JALTARO = Jaltaro,
         ARCH_PMAX = Pmax,
         ARCH_PQEVENTWAVE = PQOscilograms,
-        ARCH_PQEVENTTREND = PQEventTrends,
+        ARCH_PQEVENTTREND = EventMLT,
         ARCH_HDO = HDO,
         ARCH_RAWWAVE = RawData,
         ARCH_MM = MM,
         ARCH_HISTOGRAM = Histogram,
-        ARCH_UNBALANCE = Unbalance,
-        ARCH_ELOG = ELog,
-        ARCH_TREND = Trend,
+        ARCH_UNBALANCE = PQEventVoltageDips,
+        ARCH_ELOG = PQEventLogs,
+        ARCH_TREND = PQEventTrends,
         ARCH_AVG = Avg,
         ARCH_H2M = H2M,
         ARCH_LB = LB,

@@ -64,6 +64,14 @@ namespace QUADETOR.Structures.SMY_Z
         }
 
         /// <summary>
+        /// Power kept as a positive and a negative part: their difference.
+        /// </summary>
+        protected float calculatePower(int value, int valueMinus)
+        {
+            return calculatePower(value - valueMinus);
+        }
+
+        /// <summary>
         /// Power factor in 0.01 steps, signed.
         /// </summary>
         protected float calculatePF(byte value)
