@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using QUADETOR.Structures;
-using ENVIS.Resources;
+using Resources;
 using QUADETOR.Types;
 using System.Collections.Generic;
 using System;

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Globalization;
 using DevExpress.XtraEditors;
 using ENVIS.Model;
-using QUADETOR.GUILib.SetupForm;
+using static QUADETOR.GUILib.SetupForm;
 using ENVIS.Facade;
 using QUADETOR.Types;
 

@@ -1,7 +1,5 @@
 using DevExpress.XtraEditors;
-using ENVIS.Model.Enums;
 using QUADETOR;
-using QUADETOR.DT;
 using QUADETOR.Structures;
 using System;
 using System.Collections.Generic;

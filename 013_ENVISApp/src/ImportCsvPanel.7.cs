@@ -31,12 +31,10 @@ namespace ENVIS.App
   using Meziantou.Framework.Win32;
 
   using ENVIS.DAL;
-using QUADETOR.Equipment;
 using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraEditors.ButtonPanel;
   using ENVIS.Model;
   using ENVIS.Facade;
-  using ENVIS.Data;
   using QUADETOR.Types;
   using DevExpress.XtraGrid.Views.Grid;
   using DevExpress.XtraEditors.Serializing;

@@ -11,7 +11,6 @@ using QUADETOR.Lib;
 using ENVIS.Facade;
 using QUADETOR.Types;
 using DevExpress.XtraEditors;
-using QUADETOR.Lib.StateMachine;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
@@ -22,7 +21,7 @@ using Drawing2D = System.Drawing.Drawing2D;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.Utils.Drawing;
 using System.Threading;
-using QUADETOR.GUILib.SetupForm;
+using static QUADETOR.GUILib.SetupForm;
 
 namespace ENVIS.App
 {

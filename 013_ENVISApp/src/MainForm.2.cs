@@ -11,8 +11,8 @@ using System.Security.Principal;
 using System.Windows.Forms;
 
 using log4net;
-
 using Config;
+
 
 using DevExpress.Data;
 using DevExpress.Diagram.Core.Serialization;
@@ -30,16 +30,11 @@ using DevExpress.XtraTreeList;
 
 using ENVIS.App.UI_panels;
 using ENVIS.Facade;
-using ENVIS.Facade.DAQ;
 using ENVIS.Model;
-using ENVIS.Model.Binary;
-using ENVIS.Model.Devices;
-using ENVIS.Model.Entnam;
 
 using QUADETOR;
 using QUADETOR.GUILib;
 using QUADETOR.Lib;
-using QUADETOR.UParser;
 
 using ResGraphics;
 using Resources;
@@ -190,7 +185,7 @@ namespace ENVIS.App
 			ShowDockPanelByArch(arch, null, false);
 			}
 
-		public void ShowDockPanelByArch(ArchDescriptionDB arch, List<CurveData> curves, bool resetColumns)
+		public void ShowDockPanelByArch(ArchDescriptionDB arch, List<CurveData> curves, bool resetColumns = false)
 			{
 			if (arch == null)
 				{
@@ -453,7 +448,7 @@ namespace ENVIS.App
 			SystemInfo.StopW("Set Panels");
 			SetPanelsAssociation();
 			setView();
-			EnvisMainMenu.AutoUnderLine();
+			GuiHelper.AutoUnderLine(EnvisMainMenu);
 			SetPanels(null, false);
 			if (dockPanelTree.Visibility == DockVisibility.Visible)
 				{
@@ -642,7 +637,7 @@ namespace ENVIS.App
 
 		private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
 			{
-			GUILib.SetupForm.Restart = false;
+			QUADETOR.GUILib.SetupForm.Restart = false;
 
 			// When SaveChanges returns false, closing is cancelled and no state is torn down or
 			// saved.

@@ -14,16 +14,9 @@ using ENVIS.Business;
 using ENVIS.Model;
 using ENVIS.Facade;
 using DevExpress.Xpo;
-using ENVIS.App.GUI.Import;
-using ENVIS.App.GUI_panels;
-using ENVIS.App.GUI_panels.Forms;
 using QUADETOR.Structures;
-using QUADETOR.Structures.Log;
-using QUADETOR.Structures.SMP.Device;
 using QUADETOR.Types;
-using QUADETOR.Types.SMP;
 using ICSharpCode.SharpZipLib.Zip;
-using ENVIS.Model.M61850;
 using DevExpress.Utils;
 using DevExpress.Utils.Svg;
 using DevExpress.XtraBars;
@@ -32,50 +25,23 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraTreeList.Columns;
 using QUADETOR.Lib.DT.Structures;
-using ENVIS.Business.Enums;
 using QUADETOR.GUILib;
-using QUADETOR.Lib.DT.Structures.SMP;
 using QUADETOR.Structures.SMP;
-using ENVIS.App.UI_panels.Log;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using QuadetorLib;
 using DevExpress.XtraEditors.Repository;
-using ENVIS.App.GUI_panels.IED.SettingsGroups;
-using ENVIS.App.GUI_panels.Import;
-using ENVIS.Model.JobDatatypes;
-using QUADETOR.GUILib.Panels.Settings;
-using QUADETOR.GUILib.Panels;
-using QUADETOR.GUILib.Panels.Log;
 using ResGraphics;
-using ENVIS.Model.JobDatatypes.Log;
-using QUADETOR.GUILib.Panels.Archive;
-using QUADETOR.GUILib.Panels.Tree;
-using QUADETOR.GUILib.Panels.Dashboard;
-using ENVIS.Facade.Licence;
-using ENVIS.Facade.Simcard;
 using static ENVIS.Model.ModelFunc;
 using DevExpress.Xpo.DB;
 using System.ServiceProcess;
-using ENVIS.Business._61850;
 using DevExpress.Diagram.Core.Layout.Native;
 using DevExpress.Diagram.Core.Themes;
 using ZedGraph;
-using QUADETOR.Structures.Log.AMS;
-using QUADETOR.Rest.API;
 using log4net;
-using ENVIS.App.GUI.ImportDevice;
-using static ENVIS.Model.SettingModel.DashboardSetting;
 using static QUADETOR.Types.ExtFilter;
-using QUADETOR.GUILib.Other;
-using ENVIS.App.Other;
 using QUADETOR.GUILib.Resources;
-using ENVIS.Model.Comment;
-using ENVIS.App.GUI.SMPManager;
-using ENVIS.Facade.Reports;
-using QUADETOR.Structures.Log.HistoryLog;
-using QUADETOR.Structures.Log.Network;
+using static ENVIS.Model.Comment;
 
 namespace ENVIS.App
 {
@@ -96,7 +62,7 @@ namespace ENVIS.App
          {
             // CloseDS is passed in so the data source is closed before the setup tool restarts the
             // program.
-            setupForm.BeforeRestart = new SetupForm.BeforeRestartD(CloseDS);
+            setupForm.BeforeRestart = new SetupForm.BeforeRestartD(() => CloseDS());
             setupForm.ShowDialog(this);
 
             if (setupForm.DialogResult == DialogResult.OK) // zmena nastaveni

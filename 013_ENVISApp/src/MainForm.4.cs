@@ -9,8 +9,9 @@ using ENVIS.App;
 using ENVIS.App.UI_panels;
 using ENVIS.Facade;
 using ENVIS.Model;
-using ENVIS.Model.CRM;
 using QUADETOR.Lib;
+using QUADETOR.GUILib;
+using static ENVIS.Model.UniDataStore;
 
 using ZedGraph;
 
@@ -20,19 +21,14 @@ using ENVIS.Business;
 using log4net;
 using Meziantou.Framework.Win32;
 
-using GraphicalTools = QUADETOR.GraphicalTools;
 using QUADETOR.Types;
 using resX = Resources.GlobalTR;
 using DevExpress.Printing.Core.PdfExport.Metafile;
-using GUILib;
-using GraphLib;
 using ResGraphics.Keys;
 using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
-using QUADETOR.SystemTools;
-using ENVIS.App.CRM;
 using static QUADETOR.GUILib.IntervalPanel;
-using ENVIS.Daq.Model;
+using QUADETOR.GUILib.TT;
 
 namespace ENVIS.App {
     public partial class MainForm : Form {

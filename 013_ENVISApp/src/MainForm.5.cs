@@ -8,16 +8,10 @@ using System.Security.Cryptography;
 using System.ServiceProcess;
 using System.Timers;
 using System.Windows.Forms;
-using ENVIS.App.Properties;
-using ENVIS.FacadeLib;
 using ENVIS.Model;
 using QUADETOR;
-using QUADETOR.GUILib.GuiHelper;
-using QUADETOR.GUILib.Reports;
+using static QUADETOR.GUILib.GuiHelper;
 using QUADETOR.Lib;
-using QUADETOR.Network;
-using QUADETOR.Securrity;
-using QUADETOR.SMP;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
 using Easy.Logger;
@@ -573,7 +567,7 @@ namespace ENVIS.App{
 			panelCursorValueUni.SetByReg();
 
 
-			panelCursorsStats = new ENVIS.App.UI_panels.PanelCursorsStats(this) { Dock = DockStyle.Fill };
+			panelCursorsStats = new ENVIS.App.UI_panels.PanelMultiStats(this) { Dock = DockStyle.Fill };
 			dockPanelCursorsStats.Controls.Add(panelCursorsStats);
 
 			// Panel captions come from fixed indices into archiveNames, so they depend on that

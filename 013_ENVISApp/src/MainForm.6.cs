@@ -16,34 +16,19 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraLayout;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraWizard;
-using ENVIS.App.Database;
-using ENVIS.App.Printing;
-using ENVIS.App.Properties;
 using ENVIS.App.UI_panels;
-using ENVIS.App.Updater;
-using ENVIS.App.UpdaterRun;
-using ENVIS.App.Wave;
 using ENVIS.Business;
 using ENVIS.DAL;
 using ENVIS.Facade;
 using ENVIS.Model;
-using ENVIS.Model.Report.Framework;
-using ENVIS.Module.Framework;
 using QUADETOR;
 using QUADETOR.GUILib;
-using QUADETOR.GUILib.Progress;
 using QUADETOR.GUILib.TT;
-using QUADETOR.GUILib.TT.Parsing;
-using QUADETOR.GUILib.TT.Printing;
 using QUADETOR.GUILib.TT.Reports;
-using QUADETOR.INT;
-using QUADETOR.INT.Protocol;
 using QUADETOR.Lib;
-using QUADETOR.Report;
 using QUADETOR.Security;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Time;
 using Microsoft.Web.WebView2.WinForms;
 using Microsoft.Win32;
 using ResGraphics;
@@ -68,7 +53,7 @@ namespace ENVIS.App
 
         private void AddPanelsControls()
         {
-            panelArcJaltaro = new PanelArchivElektromeru(this, "Jaltaro", new ArchDescriptionDB(SmpArchiveTypes.ElectricMeterRecords));
+            panelArcJaltaro = new PanelArchivElektromeru(this, "Jaltaro", new ArchDescriptionDB(SmpArchiveTypes.Jaltaro));
             dockPanelJaltaro.Controls.Add(panelArcJaltaro);
             panelPQEvents = new PanelPQEvents(this, "PQEvents");
             dockPanelPQEvents.Controls.Add(panelPQEvents);
@@ -657,7 +642,7 @@ namespace ENVIS.App
                 {
                     // With several files, the tooltips show a count-based phrase instead of a file
                     // name.
-                    string filenames = ReportInterval.GetPadString("File", lstOpen.Count);
+                    string filenames = QUADETOR.Structures.ReportInterval.GetPadString("File", lstOpen.Count);
                     openInNewAppInstanceToolStripMenuItem.ToolTipText = string.Format(Resources.GlobalTR.Open0InNewWindows, filenames);
                     importToolStripMenuItem.ToolTipText = string.Format(Resources.GlobalTR.Import0IntoCurrentDatabase1, filenames, SourceText);
                 }

@@ -18,7 +18,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using QUADETOR.GUILib;
 using QUADETOR.Types;
 using ENVIS.Facade;
-using ENVIS.Facade.Meters;
 using ENVIS.Model;
 using DevExpress.Xpo;
 using ZedGraph;
@@ -27,13 +26,10 @@ using QUADETOR.Lib;
 using DevExpress.XtraCharts;
 using ICSharpCode.SharpZipLib.Zip;
 using Meziantou.Framework.Win32;
-using ENVIS.Model.Data;
 using System.Runtime.CompilerServices;
 using Microsoft.Web.WebView2.WinForms;
-using ENVIS.App.Properties;
 using ENVIS.App.UI_panels;
 using System.Data.SqlClient;
-using ENVIS.Model.Grafics;
 
 namespace ENVIS.App
 {

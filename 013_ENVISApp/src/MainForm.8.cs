@@ -39,7 +39,7 @@ namespace ENVIS.App
 			}
 		}
 
-		public class PanelAssociation
+		public partial class PanelAssociation
 		{
 			public bool Enabled = true;
 

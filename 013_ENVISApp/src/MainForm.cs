@@ -10,13 +10,7 @@ using DevExpress.XtraEditors;
 
 using QUADETOR;
 using QUADETOR.GUILib;
-using QUADETOR.Facade;
-using QUADETOR.Model;
-using ENVIS.App.DownloadManagement;
-using ENVIS.App.ProgrammingHelpers;
-using ENVIS.Model.BasicPQEvent;
 using Microsoft.Web.WebView2.WinForms;
-using ENVIS.Model.HarmoMinMaxValues;
 using ENVIS.Facade;
 
 namespace ENVIS.App
@@ -45,7 +39,7 @@ namespace ENVIS.App
         /// Created per instance, so each window keeps its own recent-file list even though the data
         /// source is shared.
         /// </summary>
-        public ENVIS.Model.RecentFiles RecentFiles = new ENVIS.Model.RecentFiles();
+        public ENVIS.Model.RecentFiles RecentFiles = new ENVIS.Model.RecentFiles(null, "RecentFiles");
         public bool ReportMode = false;
         string ReportParam;
         int panelLayoutId;
@@ -127,7 +121,7 @@ namespace ENVIS.App
 
         public UI_panels.PanelCursorValUni panelCursorValueUni;
         public UI_panels.PanelCursorGraphUni panelCursorGraphUni;
-        public UI_panels.PanelCursorsStats panelCursorsStats;
+        public UI_panels.PanelMultiStats panelCursorsStats;
 
         #endregion Panels
         /// <summary>
@@ -174,10 +168,6 @@ namespace ENVIS.App
 
 #region Designer
 
-    /// <summary>
-    /// Components created with this container are disposed together with it.
-    /// </summary>
-    private System.ComponentModel.IContainer components;
     private Bar EnvisMainMenu;
     private Bar bar3;
     private BarDockControl barDockControlTop;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ENVIS.App.Properties;
 using log4net.Config;
 using log4net;
 using ENVIS.Model;
@@ -644,7 +643,7 @@ namespace ENVIS.App {
             Interval = intervalPanel1.setting.Clone();
             // With the "all" interval there is no date range: dr stays null, the caption shows
             // "all data", and panelTree gets a null range.
-            bool all = Interval.IntervalE == QUADETOR.Structures.ReportIntervalEnum.all;
+            bool all = Interval.IntervalE == QUADETOR.Structures.ReportIntervalEnum.ALL;
             QUADETOR.Types.DateRange dr = all ? null : new QUADETOR.Types.DateRange(Interval.DateFromR, Interval.DateToR);
             barPopupInterval.EditValue = (all ? Resources.GlobalTR.AllData : dr.InteliString(true)) + (Interval.AggEnabled ? ", " + Resources.GlobalTR.Agg : "");
             panelTree.selRange = dr;    // set intervals

@@ -23,14 +23,9 @@ namespace ENVIS.App
     using ENVIS.DAL;
     using ENVIS.Facade;
     using ENVIS.Model;
-    using ENVIS.ModemUtility;
-    using ENVIS.Resources;
     using ICSharpCode.SharpZipLib.Zip;
     using QUADETOR;
-    using QUADETOR.Geometry;
-    using QUADETOR.KMBIO.ENVIS;
     using QUADETOR.Lib;
-    using QUADETOR.Scada.Unit20;
     using QUADETOR.Structures;
     using QUADETOR.Structures.Comar;
     using QUADETOR.Structures.NRC;
@@ -42,8 +37,6 @@ namespace ENVIS.App
     using Microsoft.Web.WebView2.WinForms;
 
     using ZedGraph;
-    using QUADETOR.Scada.Unit20.Status;
-    using QUADETOR.Lib.Dbg;
 
     public partial class TestFunction
     {

@@ -541,15 +541,15 @@ namespace ENVIS.Business
 			// that is true only for archive number 1.
 			if (archive.archType == typeof(SmpArchiveMainDB) || archive.archType == typeof(SIMONArchiveMainDB))
 				return RetisDAL.BeginExecuteProcedure($"DAL_SP_ClearArcMainBy{byWhat.ToString()}", callbackInstance,
-														new SqlParameter[] { new SqlParameter("id", id) }, cmdTimeout: 300);
+														new SqlParameter[] { new SqlParameter("id", id) }, TimeOut: 300);
 			else if (archive.archType == typeof(SmpArchiveSMProfileRecDB))
 				return RetisDAL.BeginExecuteProcedure($"DAL_SP_ClearArcSMProfileBy{byWhat.ToString()}", callbackInstance,
-														new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("b", archive.ArchNum == 1) }, cmdTimeout: 300);
+														new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("b", archive.ArchNum == 1) }, TimeOut: 300);
 			else if (archive.archType == typeof(SmyzArchiveDataDB))
 				return RetisDAL.BeginExecuteProcedure($"DAL_SP_ClearArcSMYBy{byWhat.ToString()}", callbackInstance,
-														new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("b", archive.ArchNum) }, cmdTimeout: 300);
+														new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("b", archive.ArchNum) }, TimeOut: 300);
 			else return RetisDAL.BeginExecuteProcedure($"DAL_SP_ClearArcBy{byWhat.ToString()}", callbackInstance,
-														new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("Archive", archive.archType.Name) }, cmdTimeout: 300);
+														new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("Archive", archive.archType.Name) }, TimeOut: 300);
 		}
 
 		public SqlNonQueryAsyncResult RestoreDB(IAsyncTaskFinishedCallback callbackInstance, string DB, string fileName)
@@ -559,7 +559,7 @@ namespace ENVIS.Business
 															new SqlParameter[] {
 															new SqlParameter("DB", DB),
 															new SqlParameter("File", fileName),
-															new SqlParameter("Path", srvpath + "\\DATA") }, cmdTimeout: 1200);
+															new SqlParameter("Path", srvpath + "\\DATA") }, TimeOut: 1200);
 		}
 
 		public SqlNonQueryAsyncResult BackUpDB(IAsyncTaskFinishedCallback callbackInstance, string DB, string fileName)
@@ -567,7 +567,7 @@ namespace ENVIS.Business
 			return RetisDAL.BeginExecuteProcedure("DAL_SP_BackupDB", callbackInstance,
 															new SqlParameter[] {
 															new SqlParameter("DB", DB),
-															new SqlParameter("File", fileName) }, cmdTimeout: 1200);
+															new SqlParameter("File", fileName) }, TimeOut: 1200);
 		}
 
 		/// <summary>
@@ -578,7 +578,7 @@ namespace ENVIS.Business
 			// The procedure name is built from the enum member name, so renaming a member requires
 			// a procedure with the matching name.
 			return RetisDAL.BeginExecuteProcedure("DAL_SP_Remove" + byWhat.ToString(), callbackInstance,
-														new SqlParameter[] { new SqlParameter("id", id) }, cmdTimeout: 300);
+														new SqlParameter[] { new SqlParameter("id", id) }, TimeOut: 300);
 		}
 
 		/// <summary>
@@ -590,17 +590,17 @@ namespace ENVIS.Business
 			{
 				if (byWhat == SmpMeasurePathObjectTypes.Object)
 					return RetisDAL.BeginExecuteProcedure("DAL_SP_ClearObjectByDR", callbackInstance,
-															new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("From", DR.DateMin), new SqlParameter("To", DR.DateMax) }, cmdTimeout: 300);
+															new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("From", DR.DateMin), new SqlParameter("To", DR.DateMax) }, TimeOut: 300);
 				else if (byWhat == SmpMeasurePathObjectTypes.Identity)
 					return RetisDAL.BeginExecuteProcedure("DAL_SP_ClearIdentityByDR", callbackInstance,
-															new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("From", DR.DateMin), new SqlParameter("To", DR.DateMax) }, cmdTimeout: 300);
+															new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("From", DR.DateMin), new SqlParameter("To", DR.DateMax) }, TimeOut: 300);
 				else if (byWhat == SmpMeasurePathObjectTypes.Measure)
 					return RetisDAL.BeginExecuteProcedure("DAL_SP_ClearMeasureByDR", callbackInstance,
-															new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("From", DR.DateMin), new SqlParameter("To", DR.DateMax) }, cmdTimeout: 300);
+															new SqlParameter[] { new SqlParameter("id", id), new SqlParameter("From", DR.DateMin), new SqlParameter("To", DR.DateMax) }, TimeOut: 300);
 				else return null;
 			}
 			else return RetisDAL.BeginExecuteProcedure("DAL_SP_Remove" + byWhat.ToString(), callbackInstance,
-														new SqlParameter[] { new SqlParameter("id", id) }, cmdTimeout: 300);
+														new SqlParameter[] { new SqlParameter("id", id) }, TimeOut: 300);
 		}
 
 		public SqlNonQueryAsyncResult AsynClearObjByDeviceClass(int id, CIdentification deviceType, IAsyncTaskFinishedCallback callbackInstance)
@@ -612,7 +612,7 @@ namespace ENVIS.Business
 			// "3,7,"; with no matching devices an empty string is sent.
 			foreach (int objecti in deviceID) ids += objecti.ToString() + ",";
 			return RetisDAL.BeginExecuteProcedure("DAL_SP_ClearObjectByDevice", callbackInstance,
-															new SqlParameter[] { new SqlParameter("IDArray", ids) }, cmdTimeout: 300);
+															new SqlParameter[] { new SqlParameter("IDArray", ids) }, TimeOut: 300);
 		}
 	}
 

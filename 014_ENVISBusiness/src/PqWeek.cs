@@ -1262,7 +1262,7 @@ namespace ENVIS.Business
         #region simon
         // The all-data interval collects every record into one period and never calls ARtoWS
         // inside the loop; the single closing call below produces the only entry.
-        if (interval.Value == ReportIntervalEnum.AllData)
+        if (interval.Value == ENVIS.Model.ReportIntervalEnum.AllData)
         {
           while (i.MoveNext())
           {

@@ -545,7 +545,7 @@ namespace ENVIS.Facade
             ZedGraf.GraphPane.Y2Axis.MinSpace = 72;
 
             this.Dock = DockStyle.Fill;
-            ZedGraf.MasterPane.AfterDraw += new MasterPane.AfterDrawHandler(MasterPane_AfterDraw);
+            ZedGraf.MasterPane.AddAfterDraw(MasterPane_AfterDraw);
         }
         private ToolStripMenuItem CreateChkItem(string text, EventHandler chkHandler, bool isChecked)
         {

@@ -560,7 +560,7 @@ namespace ENVIS.Facade {
             LineItem lci = ( LineItem ) cou;
             lci.Line.IsVisible = true;
             lci.Line.Width = 3f;
-            lci.Symbol.Type = SymbolType.Image;
+            lci.Symbol.Type = SymbolType.Square;
             lci.Symbol.Size = 18;
             lci.Symbol.Border.Width = 1;
             lci.Symbol.Fill = new Fill( im, WrapMode.Tile );

@@ -149,7 +149,7 @@ namespace ENVIS.Facade
             ln.Line.IsVisible = true;
             ln.Line.Width = 2;
 
-            ln.Symbol.Type = SymbolType.Image;
+            ln.Symbol.Type = SymbolType.Square;
             ln.Symbol.Size = 14;
             ln.Symbol.Border.Width = 1;
             ln.Symbol.Fill = new Fill(im, System.Drawing.Drawing2D.WrapMode.Tile);

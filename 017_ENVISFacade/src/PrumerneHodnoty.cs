@@ -3390,7 +3390,7 @@ namespace ENVIS.Facade
             private void SetTarif(Type t, int cnt)
             {
                 int len = cnt + 1;
-                PropertyDescEx[] tprop = QUADETOR.Types.PropertyDescEx.GetProperties(t);
+                PropertyDescEx[] tprop = QUADETOR.Types.PropertyDescEx.GetProperties(t).ToArray();
                 propIT = new PropertyDescEx[len];
                 propET = new PropertyDescEx[len];
                 propLT = new PropertyDescEx[len];

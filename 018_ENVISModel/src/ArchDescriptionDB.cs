@@ -1,6 +1,7 @@
 using System;
 
 using QUADETOR.Lib;
+using EPropertiesType = QUADETOR.Lib.EPropsType;
 using QUADETOR.Structures.SMP;
 
 using Resources;
@@ -422,7 +423,7 @@ namespace ENVIS.Model
 
 			if ( ident.IsUniArch )
 			{
-				if ( ident.PropsTypeDB == (int)EPropertiesType.SMP8single )
+				if ( ident.PropsTypeDB == EPropertiesType.SMP8single )
 					archs = new SmpArchiveTypes[] { SmpArchiveTypes.Main, SmpArchiveTypes.Jaltaro, SmpArchiveTypes.PQMain };
 				else
 					archs = new SmpArchiveTypes[] { SmpArchiveTypes.Main, SmpArchiveTypes.Jaltaro, SmpArchiveTypes.Log, SmpArchiveTypes.PQEvent, SmpArchiveTypes.PQMain, SmpArchiveTypes.Histogram, SmpArchiveTypes.PQEventTrends, SmpArchiveTypes.RawData, SmpArchiveTypes.Sprof, SmpArchiveTypes.Mprof, SmpArchiveTypes.PQEventVoltageDips, SmpArchiveTypes.PQEventLogs, SmpArchiveTypes.PQEventMinMax };

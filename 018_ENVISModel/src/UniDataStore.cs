@@ -32,6 +32,8 @@ namespace ENVIS.Model
 		protected string eUser;
 		protected string ePsw;
 
+		// Users, groups and configurations: the data file store keeps them itself; the database store
+		// has only the reads and role changes it overrides, so the other edits are refused there.
 		public virtual bool AddCfgConnection(Guid group, Guid cfg, Session session) { throw new NotSupportedException(); }
 		public virtual Guid AddCfgCopy(Guid sourceCfg, Guid gParent, Guid user, Session session) { throw new NotSupportedException(); }
 		public virtual void AddDeepCopy(Guid gParent, Guid user, Guid[] groups, Guid[] settings, Guid[] files, Session session, Func<bool> cancel, ReportCopyProgressDelegate reportProgress = null) { throw new NotSupportedException(); }

@@ -9924,6 +9924,15 @@ namespace Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to SMTPERRSVRRESP possible reason bad username bad password bad from email tips check yo.
+        /// </summary>
+        public static string SMTPERRSVRRESPPossibleReasonBadUsernameBadPasswordBadFromEmailTipsCheckYo62CDDB8C {
+            get {
+                return ResourceManager.GetString("SMTPERRSVRRESPPossibleReasonBadUsernameBadPasswordBadFromEmailTipsCheckYo62CDDB8C", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to SMTP setting.
         /// </summary>
         public static string SMTPSetting {
@@ -9942,7 +9951,7 @@ namespace Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SMTP unreachable possible reasons internet connection bad gateway BEDD 97326.
+        ///   Looks up a localized string similar to SMTP unreachable possible reasons internet connection bad gateway b.
         /// </summary>
         public static string SMTPUnreachablePossibleReasonsInternetConnectionBadGatewayBEDD97326 {
             get {

@@ -113,6 +113,12 @@ namespace QUADETOR.GUILib
             textEdit1.Text = edit;
         }
 
+        /// <summary>An empty input box (inputBoxButton: its buttons); showCheckbox is the check box of the other forms.</summary>
+        public AdvancedMessageBox(string Caption, string message, object img, bool showCheckbox, MessageBoxButtons inputBoxButton, string edit = "")
+            : this(Caption, message, img, edit, false, inputBoxButton)
+        {
+        }
+
         /// <summary>
         /// When true, the load pass sets the width from the text and buttons.
         /// </summary>

@@ -8,6 +8,8 @@ using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
 using log4net.Config;
 using ENVIS.Model;
+using ReportInterval = ENVIS.Model.ReportInterval;
+using ReportIntervalEnum = ENVIS.Model.ReportIntervalEnum;
 
 namespace QUADETOR.GUILib {
     public class ArchivesContentGraph : ZedGraphControl {
@@ -462,25 +464,25 @@ namespace QUADETOR.GUILib {
             long minCnt = (long)((tt - tf).TotalMinutes);
             int subDiv = 0;
             switch (subinterval.Value) {
-                case ReportIntervalEnum.InOneHour:
+                case ReportIntervalEnum.Hour:
                     subDiv = 1 * 60;
                     break;
-                case ReportIntervalEnum.InOneDay:
+                case ReportIntervalEnum.Day:
                     subDiv = 1 * 60 * 24;
                     break;
-                case ReportIntervalEnum.InOneWeek:
+                case ReportIntervalEnum.Week:
                     subDiv = 1 * 60 * 24 * 7;
                     break;
-                case ReportIntervalEnum.InOneMonth:
+                case ReportIntervalEnum.Month:
                     subDiv = 1 * 60 * 24 * 30;
                     break;
-                case ReportIntervalEnum.InThreeMonths:
+                case ReportIntervalEnum.Quarter:
                     subDiv = 1 * 60 * 24 * 30 * 3;
                     break;
-                case ReportIntervalEnum.InOneYear:
+                case ReportIntervalEnum.Year:
                     subDiv = 1 * 60 * 24 * 365;
                     break;
-                case ReportIntervalEnum.InFiveMinutes:
+                case ReportIntervalEnum.Minute5:
                     subDiv = 1 * 5 * 3;
                     break;
             }

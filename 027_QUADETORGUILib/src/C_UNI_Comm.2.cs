@@ -689,7 +689,7 @@ namespace QUADETOR.GUILib
 					GlobalTR.Warning, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation,
 					MessageBoxDefaultButton.Button2) != DialogResult.OK)
 				return;
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.TEST_EMAIL_SEND))
+			if (devM.ResetCmd(SmpDevice.SmpResetCodes.COMM_EMAIL_TEST))
 			{
 				devM.BackGroudInfo = new BackGroundInfo(GlobalTR.AttemptingToSendEmail);
 			}

@@ -40,7 +40,7 @@ namespace QUADETOR.GUILib
     /// </summary>
     public override void Initialize(List<AbstractSettingUniPanel> clist)
     {
-      string id = devM.ident;
+      string id = devM.ident.ToString();
 
       // Each call appends four more slots (indices 0 to 3) and clears nothing, so a second call
       // duplicates every node.

@@ -25,7 +25,7 @@ namespace QUADETOR.GUILib
 
 			// A FLOAT-typed MTN means the ratios are read as uint with no new maximum. Otherwise
 			// they are read as ushort and capped at 65535.
-			if (uni.GetType(ic, "MTN") == UniversalConfigs.Etyp.FLOAT)
+			if (uni.GetType(ic, "MTN") == UniversalConfigs.Etyp.ET_float)
 			{
 				GuiHelper.setNumValueTT(numMTN, uni.GetValue<uint>(ic, "MTN", (uint)1));
 				GuiHelper.setNumValueTT(numMTNs, uni.GetValue<uint>(ic, "MTNs", (uint)1));

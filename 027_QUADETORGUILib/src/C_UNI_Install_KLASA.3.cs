@@ -42,7 +42,7 @@ namespace QUADETOR.GUILib
 			uint cvalue = uni.GetValue<uint>(this.ic, "cMode", 0) & 4278190080U;
 			// The configuration may type the voltage ratios as uint or ushort, so they are written
 			// with the matching type. Connection index 0 forces every ratio to 1 and sets bit 0.
-			if (uni.GetType(this.ic, "MTN") == UniversalConfigs.Etyp.TUINT)
+			if (uni.GetType(this.ic, "MTN") == UniversalConfigs.Etyp.ET_u32)
 			{
 				if (this.cmbVoltCon.SelectedIndex == 0)
 				{

@@ -629,7 +629,7 @@ namespace QUADETOR.GUILib
 
         private void bUDPsendD_Click(object sender, EventArgs e)
         {
-            if (devM.ResetCmd(SmpDevice.SmpResetCodes.SendUdpData))
+            if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_UDP_MD))
                 devM.BackGroudInfo = new BackGroundInfo(GlobalTR.Complete);
             else
                 devM.BackGroudInfo = new BackGroundInfo(GlobalTR.OperationFail, true);

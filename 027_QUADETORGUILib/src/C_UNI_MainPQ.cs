@@ -116,7 +116,7 @@ namespace QUADETOR.GUILib
 
         public override void Initialize(List<AbstractSettingUniPanel> clist)
         {
-            int id = devM.ident;
+            int id = (int)devM.ident.DeviceNo;
 
             TreeListNode nd;
             nd = list3.AppendNode(new object[] { GlobalTR.RecordInterval, 0, "" }, null);

@@ -339,7 +339,7 @@ namespace QUADETOR.GUILib {
             // step.
             int idx = devM.uni.GetConfIC("HDO");
             devM.uni.SetValue<float>(idx, "f", 216.66f);
-            devM.uni.SetData(EDataType.eTemporary);
+            devM.uni.SetData(EDataType.Config);
 
             bk.SetState(1);
             // 0.01f * bk.Unom equals 1 × q in the other sequences. With Unom 400, the four levels
@@ -379,7 +379,7 @@ namespace QUADETOR.GUILib {
             int idx = devM.uni.GetConfIC("HDO");
             // Same as WBrnoHDO but at 1060. The last arguments start at 13 here instead of 9.
             devM.uni.SetValue<float>(idx, "f", 1060);
-            devM.uni.SetData(EDataType.eTemporary);
+            devM.uni.SetData(EDataType.Config);
 
             bk.SetState(1);
             BrnoHDO(0.01f * bk.Unom, 1060, 13);

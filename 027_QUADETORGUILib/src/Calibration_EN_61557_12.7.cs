@@ -335,7 +335,7 @@ namespace QUADETOR.GUILib
                         id = devM.uni.GetConfIC("PowerQuality");
                         devM.uni.SetValue<UInt16>(id, "FlickerOffset", 0);
                         devM.uni.SetValue<byte>(id, "FlickerTshort", fl_sm);
-                        devM.uni.SetData(EDataType.Write);
+                        devM.uni.SetData(EDataType.Config);
                         // The meter clock is set right after the configuration is written, from
                         // the same wait boundary.
                         SmpRTCTime DTC = new SmpRTCTime {  deviceDateUTC = DateTime.UtcNow };
@@ -475,7 +475,7 @@ namespace QUADETOR.GUILib
                     int id = devM.uni.GetConfIC("Archive");
                     devM.uni.SetValue<UInt16>(id, "Interval_0", 1);
                     devM.uni.SetValue<Byte>(id, "flic_0", 7);
-                    devM.uni.SetData(EDataType.Write);
+                    devM.uni.SetData(EDataType.Config);
                 }
                 DateTime t0 = DateTime.Now;
                 // Polls every 50 ms until the minute changes, so the meter clock is set just after

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Resources;
-using Description = QUADETOR.Types.Description;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

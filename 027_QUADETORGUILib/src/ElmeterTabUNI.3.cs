@@ -149,8 +149,8 @@ namespace QUADETOR.GUILib
                 if (!this.ArchInitialized) {
                     // If the archive description list is empty and the first GetData fails,
                     // GetData is called once more. The result of that second call is not checked.
-                    if (this.devM.uniA.lInfoArchiveD.Count == 0 && !this.devM.uniA.GetData(ERezim.Advanced, EDataType.RW)) {
-                        this.devM.uniA.GetData(ERezim.Advanced, EDataType.RW);
+                    if (this.devM.uniA.lInfoArchiveD.Count == 0 && !this.devM.uniA.GetData(ERezim.InfoData, EDataType.Archive)) {
+                        this.devM.uniA.GetData(ERezim.InfoData, EDataType.Archive);
                     }
                     this.UAD = new ServiceBll.UniversalArchiveDownloader();
                     ArchiveProcessor tmpAP = new ArchiveProcessor();
@@ -189,14 +189,14 @@ namespace QUADETOR.GUILib
                 }
                 int j = next ? (r.cur + 1) : r.cur;
                 DownloadRequest DR = new DownloadRequest(this.devM, (byte) ia, (uint) j, 1, 1, Info.Info.ArchiveLength, this.ArchiveVersion, this.EccPB);
-                List<ByteArray> arch = this.UAD.TryGetArchive(DR);
+                List<ByteArray> arch = this.UAD.TryGetArchive(DR, new ServiceBll.UniversalArchiveDownloader.SortedRec.CheckStats());
                 // If the next record cannot be read, the found record itself is tried. If that
                 // also fails, E stays cleared.
                 if (arch == null) {
                     if (next) {
                         j = r.cur;
                         DR = new DownloadRequest(this.devM, (byte) ia, (uint) j, 1, 1, Info.Info.ArchiveLength, this.ArchiveVersion, this.EccPB);
-                        arch = this.UAD.TryGetArchive(DR);
+                        arch = this.UAD.TryGetArchive(DR, new ServiceBll.UniversalArchiveDownloader.SortedRec.CheckStats());
                     }
                     if (arch == null) {
                         return;
@@ -227,8 +227,8 @@ namespace QUADETOR.GUILib
                     return DateTime.MinValue;
                 }
                 if (!this.ArchInitialized) {
-                    if (this.devM.uniA.lInfoArchiveD.Count == 0 && !this.devM.uniA.GetData(ERezim.Advanced, EDataType.RW)) {
-                        this.devM.uniA.GetData(ERezim.Advanced, EDataType.RW);
+                    if (this.devM.uniA.lInfoArchiveD.Count == 0 && !this.devM.uniA.GetData(ERezim.InfoData, EDataType.Archive)) {
+                        this.devM.uniA.GetData(ERezim.InfoData, EDataType.Archive);
                     }
                     this.UAD = new ServiceBll.UniversalArchiveDownloader();
                     ArchiveProcessor tmpAP = new ArchiveProcessor();
@@ -297,7 +297,7 @@ namespace QUADETOR.GUILib
         {
             // The default button is No, so the data is cleared only after an explicit Yes.
             if (AdvancedMessageBox.Show(GlobalTR.DoYouWantToClearAllElectricityMeterData, GlobalTR.Warning, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Yes) {
-                this.devM.ResetCmd(SmpDevice.SmpResetCodes.ResetArchiveL);
+                this.devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_JALTARO);
                 // Blocks the UI thread for one second after the reset command, before the data is
                 // read back.
                 System.Threading.Thread.Sleep(1000);

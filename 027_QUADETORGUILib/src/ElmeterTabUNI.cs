@@ -103,8 +103,8 @@ namespace QUADETOR.GUILib
             timeChooserQ4T.Time = ELA.Time.ToLocalTime();
 
             // ELF receives the archive state at the first record time, ELT at the last.
-            ReadArchive(ELF, Rec.FirstTime);
-            ReadArchive(ELT, Rec.LastTime);
+            ReadArchive(ELF, Rec.FirstTime, true);
+            ReadArchive(ELT, Rec.LastTime, false);
 
             // The From time shown becomes the first record time, replacing the clear time set
             // above.

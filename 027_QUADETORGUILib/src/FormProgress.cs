@@ -24,6 +24,9 @@ namespace QUADETOR.GUILib
 
 		public string additionalInfo = "";
 
+		/// <summary>What the progress counts when it is not records (for example "Data [MB]").</summary>
+		public string StrRecord;
+
 		/// <summary>
 		/// Seconds left before the auto-close, because timer1 ticks every 1000 ms. For example, 4
 		/// shows "(0:04)" and 75 shows "(1:15)".

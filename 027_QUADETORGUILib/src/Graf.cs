@@ -501,6 +501,19 @@ namespace QUADETOR.GUILib
 			ConfigShow((byte)((ToolStripItem)sender).Tag);
 		}
 
+		/// <summary>
+		/// Shows the configuration of archive typ that is in force at the first cursor, for the
+		/// record of the selected curve.
+		/// </summary>
+		private void ConfigShow(byte typ)
+		{
+			CurveData data = GetCurrentCurveData();
+			if (data == null || grdata.KurzorPos.Count == 0)
+				return;
+			DateTime time = new XDate(grdata.KurzorPos[0].X).DateTime.ToUniversalTime();
+			GridFunctions.ConfigShow(FindForm(), data.measName, GetObjekt(time, typ) as QuadetorStructure, null);
+		}
+
 		public XPLiteObject GetObjekt(DateTime time)
 		{
 			CurveData data = GetCurrentCurveData();

@@ -67,6 +67,13 @@ namespace QUADETOR.GUILib {
                                        };
         }
 
+        /// <summary>The skin with its colour swatch (palette); an empty swatch keeps the skin's own.</summary>
+        public static void setSkin(string skin, DevExpress.LookAndFeel.DefaultLookAndFeel defaultLookAndFeel, string swatch) {
+            setSkin(skin, defaultLookAndFeel);
+            if (defaultLookAndFeel != null && !string.IsNullOrEmpty(swatch) && skin != "Windows XP Theme")
+                defaultLookAndFeel.LookAndFeel.SetSkinStyle(skin, swatch);
+        }
+
         public static void setSkin(string skin, DevExpress.LookAndFeel.DefaultLookAndFeel defaultLookAndFeel) {
             try {
                 if (defaultLookAndFeel != null) {
@@ -152,29 +159,29 @@ namespace QUADETOR.GUILib {
             }
 
             /// <summary>
-            /// Only Reason.Null means no marker. A null state or an unlisted reason gets the
+            /// Only Reason.OK means no marker. A null state or an unlisted reason gets the
             /// nullErr brush.
             /// </summary>
             public static System.Drawing.Brush GetDownErrorBrush(ENVIS.Model.DState state) {
                 if (state != null) {
                     switch (state.reason) {
-                        case Reason.Null:
+                        case Reason.OK:
                             return null;
-                        case Reason.SynthesisError:
+                        case Reason.COM_ERR:
                             return comErr;
-                        case Reason.ErrorValue:
+                        case Reason.BAD_BA_NULL:
                             return nullErr;
-                        case Reason.OldData:
+                        case Reason.BAD_BA_DATA:
                             return dataErr;
-                        case Reason.NoData:
+                        case Reason.BAD_BA_EMPTY:
                             return emptyErr;
-                        case Reason.OldMeasLow:
+                        case Reason.BAD_BA_Time:
                             return timeunderErr;
-                        case Reason.OldMeasHigh:
+                        case Reason.BAD_BA_Time2:
                             return timeoverErr;
-                        case Reason.InvalidLength:
+                        case Reason.BAD_BA_Len:
                             return lenErr;
-                        case Reason.InvalidCRC:
+                        case Reason.BAD_BA_SUM:
                             return crcErr;
                         default: return nullErr;
                     }

@@ -6,6 +6,7 @@ using DevExpress.XtraGrid.Columns;
 using System.Drawing;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Views.Base;
 using System.Windows.Forms;
 using System.Reflection;
 using System.ComponentModel;
@@ -1183,7 +1184,7 @@ namespace QUADETOR.GUILib
       {
         for (k = 0; k < count; k++)
         {
-          val = col.BaseIndexer(k).GetValue(current);
+          val = PropertyFunctions.GetValue(col.BaseIndexer(k), current);
           if (val != null)
           {
             if (!(val is float) || !float.IsNaN((float)val))
@@ -1906,7 +1907,7 @@ namespace QUADETOR.GUILib
       }
     }
 
-    static void ConfigShow(IWin32Window window, SmpMeasNameDB rec, QuadetorStructure config, QuadetorStructure Obj)
+    internal static void ConfigShow(IWin32Window window, SmpMeasNameDB rec, QuadetorStructure config, QuadetorStructure Obj)
     {
       try
       {

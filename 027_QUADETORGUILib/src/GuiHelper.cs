@@ -1015,7 +1015,7 @@ namespace QUADETOR.GUILib
             return dPa;
         }
 
-        public static SvgImage SvgFromBytes(byte[] data)
+        public static SvgImage SvgFromBytes(this byte[] data)
         {
             // The stream is disposed only after SvgImage has been constructed from it. Null data
             // throws.
@@ -1023,6 +1023,22 @@ namespace QUADETOR.GUILib
                 // load svg
                 return new SvgImage((Stream)ms);
         }
+        /// <summary>
+        /// Keeps a database login in the Windows Credential Manager under "ENVIS%server%user",
+        /// where the database settings read it back.
+        /// </summary>
+        public static void SaveKredenc(IWin32Window owner, string server, string user, string password)
+        {
+            try
+            {
+                Meziantou.Framework.Win32.CredentialManager.WriteCredential("ENVIS%" + server + "%" + user, user ?? "", password ?? "", Meziantou.Framework.Win32.CredentialPersistence.LocalMachine);
+            }
+            catch (Exception ex)
+            {
+                AdvancedMessageBox.Show(owner, ex.Message, GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+            }
+        }
+
         public static SvgImage SvgFromBytesSkin(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, byte[] normal, byte[] darkSkin)
         {
             if (darkSkin == null || darkSkin.Length == 0)

@@ -145,7 +145,7 @@ namespace QUADETOR.GUILib
             if (percent) return null;
             float val = Math.Max(Math.Abs((float)axis.Scale.Min), Math.Abs((float)axis.Scale.Max));
             float rescale = 0;
-            return "[" + QUADETORConvert.GetPrefixUnit(unit, val, out rescale) + "]";
+            return "[" + QUADETORConvert.GetPrefixUnit(unit, val, ref rescale) + "]";
         }
 
         string YAxis_ScaleFormatEvent(ZedGraph.GraphPane pane, ZedGraph.Axis axis, double val, int index, ref System.Drawing.Brush UserBrush, ref bool ignore)
@@ -154,7 +154,7 @@ namespace QUADETOR.GUILib
             if (percent) return null;
             float valM = Math.Max(Math.Abs((float)axis.Scale.Min), Math.Abs((float)axis.Scale.Max));
             float rescale = 0;
-            QUADETORConvert.GetPrefixUnit(unit, valM, out rescale);
+            QUADETORConvert.GetPrefixUnit(unit, valM, ref rescale);
             return (val * rescale).ToString("0.###");
         }
 
@@ -584,7 +584,7 @@ namespace QUADETOR.GUILib
             if (QUADETORConvert.IsNaNorInfinity(val)) return null;
             
             float reScale = 1;
-            string eu = percent ? "%" : QUADETORConvert.GetPrefixUnit(unit, val, out reScale);
+            string eu = percent ? "%" : QUADETORConvert.GetPrefixUnit(unit, val, ref reScale);
             // Example: in supraharms mode order 1 reads ",g2100".
             string hrmHrms = supraharms ? ",g" + ( hrms[iPt] * 200 + 1900 ) : "," + hrms[iPt];
             

@@ -63,7 +63,7 @@ namespace QUADETOR.GUILib
             var udt = new ArchDescriptionDB((byte)14, record.identifyDB);
             // The newest row is only used if its time is after From. Otherwise its time goes to
             // NextRow and nothing is summed.
-            row = uds.FindRow(record, udt, true, To, s);
+            row = uds.FindRow(record, udt, true, To, s) as UniArchiveBase;
             if (row != null)
             {
                 rnxtTime = row.Time;
@@ -90,7 +90,7 @@ namespace QUADETOR.GUILib
                         rnxtTime = fClear == null ? DateTime.MinValue : fClear(row);
                         // Clamping to From makes the current interval the last one summed.
                         if (rnxtTime <= From) { rnxtTime = From; isFrom = true; }
-                        row = uds.FindRow(record, udt, false, rnxtTime, s);
+                        row = uds.FindRow(record, udt, false, rnxtTime, s) as UniArchiveBase;
                         if (row == null)
                             break;
                         nd = row.Time;
@@ -101,7 +101,7 @@ namespace QUADETOR.GUILib
                         foreach (var hd in ahd)
                             hd.AddFrom(row);
                         if (isFrom) break;
-                        row = uds.FindRow(record, udt, true, nd.Subtract(tss), s);
+                        row = uds.FindRow(record, udt, true, nd.Subtract(tss), s) as UniArchiveBase;
                         if (row == null)
                             break;
                         // An end row at or before From is outside the span. Its time is handed

@@ -170,7 +170,7 @@ namespace QUADETOR.GUILib
             {
                 return;
             }
-            devM.ResetCmd(Structures.SMP.SmpDevice.SmpResetCodes.JALTARO_DATA);
+            devM.ResetCmd(Structures.SMP.SmpDevice.SmpResetCodes.RESET_ACT_JALTARO);
             // This pause blocks the UI thread for 2 s before the data is read again.
             Thread.Sleep(2000);
             UpdateData();
@@ -183,7 +183,7 @@ namespace QUADETOR.GUILib
             {
                 return;
             }
-            devM.ResetCmd(Structures.SMP.SmpDevice.SmpResetCodes.PMAX_DATA);
+            devM.ResetCmd(Structures.SMP.SmpDevice.SmpResetCodes.RESET_PAVG_MAX_CMLM);
             Thread.Sleep(2000);
             UpdateData();
         }

@@ -243,7 +243,33 @@ namespace QUADETOR.GUILib
             this.pqSettings = pqSettings ?? new SmpPqSettings();
             grid = new SettingFormManaged.StructureGrid(this.pqSettings, true);
             grid.Dock = DockStyle.Fill;
+            grid.CellValueChanged += delegate { grid.Apply(); };
             Controls.Add(grid);
+        }
+
+        /// <summary>Stored or device PQ settings of the device ident; ReadOnly: shown only.</summary>
+        public SmpPqSettingsPanel(SmpIdentify ident, SmpPqSettings pqSettings, bool ReadOnly) : this(pqSettings)
+        {
+            if (ReadOnly)
+                grid.ReadOnly = true;
+        }
+
+        /// <summary>Shows PQ settings loaded from a file in place of the shown ones.</summary>
+        public void IO_ContoGUI(ConfigManager con)
+        {
+            if (con == null)
+                return;
+            foreach (QuadetorStructure s in con.con)
+                if (s is SmpPqSettings)
+                {
+                    bool ro = grid.ReadOnly;
+                    Controls.Remove(grid);
+                    pqSettings = (SmpPqSettings)s;
+                    grid = new SettingFormManaged.StructureGrid(pqSettings, !ro);
+                    grid.Dock = DockStyle.Fill;
+                    grid.CellValueChanged += delegate { grid.Apply(); };
+                    Controls.Add(grid);
+                }
         }
 
         /// <summary>Brings the nominal voltage (NomU) row into view and selects it.</summary>

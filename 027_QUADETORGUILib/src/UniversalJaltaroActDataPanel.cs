@@ -155,22 +155,22 @@ namespace QUADETOR.GUILib
 									ba.counter = (ushort)(E.RelativeAddr * 2);
 									switch (E.convert)
 									{
-										case PropBuildDesc.EConversionType.U16BE:
+										case PropBuildDesc.EConversionType.u16_be:
 											value = ba.read_u16_BE();
 											break;
-										case PropBuildDesc.EConversionType.U32BE:
+										case PropBuildDesc.EConversionType.u32_be:
 											value = ba.read_u32_BE();
 											break;
-										case PropBuildDesc.EConversionType.FloatBE:
+										case PropBuildDesc.EConversionType.float_be:
 											value = ba.read_float_BE();
 											break;
-										case PropBuildDesc.EConversionType.U16LE:
+										case PropBuildDesc.EConversionType.u16_nbe:
 											value = ba.read_u16();
 											break;
-										case PropBuildDesc.EConversionType.U32LE:
+										case PropBuildDesc.EConversionType.u32_nbe:
 											value = ba.read_u32();
 											break;
-										case PropBuildDesc.EConversionType.FloatLE:
+										case PropBuildDesc.EConversionType.float_nbe:
 											value = ba.read_float();
 											break;
 										default:
@@ -414,10 +414,10 @@ namespace QUADETOR.GUILib
 			dg.Count = 14;
 			dg.k = 0.01f;
 			dg.DataType = UniversalElmeterData.DataSource.EInformation.Modbus;
-			dg.items.Add(new UniversalElmeterData.DataSource.Element(6, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 0, PropBuildDesc.EConversionType.U32BE));
-			dg.items.Add(new UniversalElmeterData.DataSource.Element(8, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 1, PropBuildDesc.EConversionType.U32BE));
-			dg.items.Add(new UniversalElmeterData.DataSource.Element(10, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 2, PropBuildDesc.EConversionType.U32BE));
-			dg.items.Add(new UniversalElmeterData.DataSource.Element(12, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 3, PropBuildDesc.EConversionType.U32BE));
+			dg.items.Add(new UniversalElmeterData.DataSource.Element(6, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 0, PropBuildDesc.EConversionType.u32_be));
+			dg.items.Add(new UniversalElmeterData.DataSource.Element(8, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 1, PropBuildDesc.EConversionType.u32_be));
+			dg.items.Add(new UniversalElmeterData.DataSource.Element(10, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 2, PropBuildDesc.EConversionType.u32_be));
+			dg.items.Add(new UniversalElmeterData.DataSource.Element(12, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 3, PropBuildDesc.EConversionType.u32_be));
 			
 			obj.list.Add(dg);
 
@@ -428,7 +428,7 @@ namespace QUADETOR.GUILib
 			dg.k = 1f;
 			// DataType None means NactiData never reads this group.
 			dg.DataType = UniversalElmeterData.DataSource.EInformation.None;
-			dg.items.Add(new UniversalElmeterData.DataSource.Element(2, UniversalElmeterData.DataSource.EDestination.Time, UniversalElmeterData.DataSource.EDestinationType.None, 0, PropBuildDesc.EConversionType.U32BE));
+			dg.items.Add(new UniversalElmeterData.DataSource.Element(2, UniversalElmeterData.DataSource.EDestination.Time, UniversalElmeterData.DataSource.EDestinationType.None, 0, PropBuildDesc.EConversionType.u32_be));
 			obj.list.Add(dg);
 			obj.MeasureName = "KWZ";
 			obj.ObjectName = "KWZ";

@@ -36,6 +36,12 @@ namespace QUADETOR.Lib
         /// Decoded together with SMD (CIdentificationI.CreatePropsTypes).
         /// </summary>
         SMC_Prinolor = 0x51,
+        // Props types with no value known from the code: distinct values only.
+        NA3500_Dsp = 0x8003,
+        TYPEARR = 0x8004,
+        SMP3 = 0x8005,
+        SMP8single = 0x8006,
+        NoMeasure = 0xFFFF,
         /// <summary>
         /// Zero, so a default-initialized value reads as Undefined.
         /// </summary>

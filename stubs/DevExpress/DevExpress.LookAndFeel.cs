@@ -23,7 +23,7 @@ namespace DevExpress.LookAndFeel
         public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
         public LookAndFeelStyle ActiveStyle { get { return Style; } }
         public string SkinMaskColor { get; set; }
-        public object Painter { get { return null; } }
+        public BaseLookAndFeelPainters Painter { get { return BaseLookAndFeelPainters.Plain; } }
         public event EventHandler StyleChanged;
         protected void OnStyleChanged() { StyleChanged?.Invoke(this, EventArgs.Empty); }
         public void SetSkinStyle(string skinName) { SkinName = skinName; }
@@ -47,5 +47,12 @@ namespace DevExpress.LookAndFeel
         public DefaultLookAndFeel() { }
         public DefaultLookAndFeel(IContainer container) { container?.Add(this); }
         public UserLookAndFeel LookAndFeel { get { return UserLookAndFeel.Default; } }
+    }
+
+    /// <summary>The painters of a look and feel; here one plain set for every control.</summary>
+    public class BaseLookAndFeelPainters
+    {
+        public static readonly BaseLookAndFeelPainters Plain = new BaseLookAndFeelPainters();
+        public DevExpress.Utils.Drawing.ObjectPainter Header { get; } = new DevExpress.Utils.Drawing.HeaderObjectPainter();
     }
 }

@@ -67,6 +67,20 @@ namespace DevExpress.Utils.Drawing
         public virtual void DrawObject(ObjectInfoArgs e) { }
     }
 
+    /// <summary>Draws a column header plainly: a raised button face with its caption.</summary>
+    public class HeaderObjectPainter : ObjectPainter
+    {
+        public override void DrawObject(ObjectInfoArgs e)
+        {
+            var g = e?.Graphics;
+            if (g == null || e.Bounds.Width <= 0 || e.Bounds.Height <= 0) return;
+            System.Windows.Forms.ControlPaint.DrawButton(g, e.Bounds, System.Windows.Forms.ButtonState.Normal);
+            var h = e as HeaderObjectInfoArgs;
+            if (!string.IsNullOrEmpty(h?.Caption))
+                System.Windows.Forms.TextRenderer.DrawText(g, h.Caption, System.Drawing.SystemFonts.DefaultFont, e.Bounds, System.Drawing.SystemColors.ControlText);
+        }
+    }
+
     public class BorderPainter : ObjectPainter { }
     public class SkinElementPainter : ObjectPainter { }
 }

@@ -191,6 +191,14 @@ namespace DevExpress.Utils
         public override string ToString() { return Key == Keys.None ? "" : Key.ToString(); }
     }
 
+    /// <summary>Names an image of the built-in image gallery ("Name;Size16x16"); kept as set.</summary>
+    public class DxImageUri
+    {
+        public string Uri { get; set; }
+        public bool HasImage { get { return !string.IsNullOrEmpty(Uri); } }
+        public override string ToString() { return Uri ?? ""; }
+    }
+
     public struct PointFloat
     {
         public PointFloat(float x, float y) { X = x; Y = y; }
@@ -424,7 +432,7 @@ namespace DevExpress.Utils
         public int ImageIndexGrayed { get; set; } = -1;
         public object Images { get; set; }
         public object LargeImages { get; set; }
-        public object ImageUri { get; set; }
+        public DxImageUri ImageUri { get; } = new DxImageUri();
         public Svg.SvgImage SvgImage { get; set; }
         public Svg.SvgImage LargeSvgImage { get; set; }
         public Size SvgImageSize { get; set; }

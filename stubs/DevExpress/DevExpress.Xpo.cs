@@ -97,6 +97,7 @@ namespace DevExpress.Xpo
         readonly Session session;
         XPClassInfo classInfo;
         readonly Dictionary<string, object> delayedValues = new Dictionary<string, object>();
+        readonly Dictionary<string, XPBaseCollection> collections = new Dictionary<string, XPBaseCollection>();
 
         protected PersistentBase() : this(null, null) { }
         protected PersistentBase(Session session) : this(session, null) { }
@@ -154,12 +155,10 @@ namespace DevExpress.Xpo
         /// <summary>The objects of type T in this session that point back at this object through the association named by the property.</summary>
         protected XPCollection<T> GetCollection<T>(string propertyName) where T : class
         {
-            object existing;
-            string key = "\u0001collection:" + propertyName;
-            if (delayedValues.TryGetValue(key, out existing)) return (XPCollection<T>)existing;
-            XPCollection<T> col = new XPCollection<T>(session, this, ClassInfo.GetMember(propertyName));
-            delayedValues[key] = col;
-            return col;
+            XPBaseCollection col;
+            if (!collections.TryGetValue(propertyName, out col))
+                collections[propertyName] = col = new XPCollection<T>(session, this, ClassInfo.GetMember(propertyName));
+            return (XPCollection<T>)col;
         }
     }
 
@@ -253,7 +252,8 @@ namespace DevExpress.Xpo
             return new SimpleDataLayer(Dictionary, new MSSqlConnectionProvider(connection, defaultAutoCreateOption));
         }
 
-        /// <summary>Reads "XpoProvider=MSSqlServer;..." and makes the provider over a SqlConnection with the rest of the string.</summary>
+        /// <summary>Reads "XpoProvider=MSSqlServer;..." and makes the provider over a SqlConnection with the rest of the string,
+        /// opened at once so that a server that cannot be reached is reported here.</summary>
         static IDataStore GetConnectionProvider(string connectionString, AutoCreateOption autoCreateOption)
         {
             System.Data.Common.DbConnectionStringBuilder b = new System.Data.Common.DbConnectionStringBuilder();
@@ -263,7 +263,9 @@ namespace DevExpress.Xpo
                 b.Remove("XpoProvider");
             if (provider != null && !string.Equals(Convert.ToString(provider), MSSqlConnectionProvider.XpoProviderTypeString, StringComparison.OrdinalIgnoreCase))
                 throw new CannotFindAppropriateConnectionProviderException(connectionString);
-            return new MSSqlConnectionProvider(CreateSqlConnection(b.ConnectionString), autoCreateOption);
+            MSSqlConnectionProvider store = new MSSqlConnectionProvider(CreateSqlConnection(b.ConnectionString), autoCreateOption);
+            store.OpenConnection();
+            return store;
         }
 
         /// <summary>A SqlConnection of the client library the program uses (Microsoft.Data.SqlClient when it is there, else the framework's).</summary>

@@ -324,12 +324,23 @@ namespace DevExpress.XtraBars.Docking
     }
 
     /// <summary>Keeps a form's dock panels; the panels are ordinary docked controls.</summary>
+    /// <summary>The hints shown over dock zones while a panel is dragged; none are drawn here.</summary>
+    public class VS2005StyleDockingVisualizer
+    {
+        public bool Visible { get; private set; }
+        public void Show() { Visible = true; }
+        public void Hide() { Visible = false; }
+    }
+
     public class DockManager : Component, ISupportInitialize
     {
         readonly DockPanelCollection rootPanels = new DockPanelCollection();
         readonly DockPanelCollection extraPanels = new DockPanelCollection();
         public DockManager() { }
         public DockManager(IContainer container) { container?.Add(this); }
+        // Dock-zone hints are not shown here; the visualizers stay hidden.
+        internal VS2005StyleDockingVisualizer PanelDockZoneVisualizer { get; } = new VS2005StyleDockingVisualizer();
+        internal VS2005StyleDockingVisualizer GlobalDockZoneVisualizer { get; } = new VS2005StyleDockingVisualizer();
         public Control Form { get; set; }
         public DockPanelCollection RootPanels { get { return rootPanels; } }
         /// <summary>Every panel: the root panels, their nested panels and the ones added later.</summary>

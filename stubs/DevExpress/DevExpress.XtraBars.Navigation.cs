@@ -15,6 +15,7 @@ namespace DevExpress.XtraBars.Navigation
     public enum ShowFilterControl { Auto, Always, Never }
     public enum AllowMinimizeMode { Default, True, False }
     public enum HeaderElementAlignment { Left, Right }
+    public enum HeaderElementType { HeaderControl, Image, Text, ContextButtons }
 
     public class ImageOptionsCollection
     {
@@ -37,13 +38,26 @@ namespace DevExpress.XtraBars.Navigation
         public ImageOptions ImageOptions { get { return ImageOptionsCollection.ItemNormal; } }
         public AccordionContextButtonAlignmentOptions AlignmentOptions { get; } = new AccordionContextButtonAlignmentOptions();
         public Size Size { get; set; }
-        public int Id { get; set; }
+        public Guid Id { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public event EventHandler Click;
     }
     public class AccordionContextButtonAlignmentOptions { public ContextItemPanel Panel { get; set; } public ContextItemPosition Position { get; set; } }
     public class AccordionContextButtonCollection : List<AccordionContextButton> { }
-    public class HeaderTemplateCollection : List<object> { }
+    /// <summary>One part of an element's header and where it sits.</summary>
+    public class HeaderElementInfo
+    {
+        public HeaderElementInfo(HeaderElementType elementType) { ElementType = elementType; }
+        public HeaderElementType ElementType { get; private set; }
+        public HeaderElementAlignment Alignment { get; set; }
+    }
+
+    /// <summary>The parts of an element's header in their order; a new template holds each part once.</summary>
+    public class HeaderTemplateCollection : List<HeaderElementInfo>
+    {
+        public HeaderTemplateCollection() { foreach (HeaderElementType t in Enum.GetValues(typeof(HeaderElementType))) Add(new HeaderElementInfo(t)); }
+        public HeaderElementInfo this[HeaderElementType elementType] { get { return Find(i => i.ElementType == elementType); } }
+    }
 
     public class AccordionOptionsMinimizing { public DefaultBoolean AllowMinimizeMode { get; set; } }
 

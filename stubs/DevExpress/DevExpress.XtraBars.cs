@@ -800,7 +800,10 @@ namespace DevExpress.XtraBars
     public enum ShowTabsInTitleBar { Default, True, False }
 
     /// <summary>The content of one page of a tab form.</summary>
-    public class TabFormContentContainer : Panel { }
+    public class TabFormContentContainer : Panel
+    {
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
+    }
 
     /// <summary>A page of a tab form: a title and the container shown while it is selected.</summary>
     public class TabFormPage : Component

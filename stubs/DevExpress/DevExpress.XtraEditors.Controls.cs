@@ -286,6 +286,7 @@ namespace DevExpress.XtraEditors.Controls
         public void BeginUpdate() { owner?.BeginUpdate(); }
         public void EndUpdate() { owner?.EndUpdate(); }
         public IEnumerable<CheckedListBoxItem> GetCheckedItems() { foreach (var i in items) if (i.CheckState == CheckState.Checked) yield return i; }
+        public List<object> GetCheckedValues() { return GetCheckedItems().Select(i => i.Value).ToList(); }
         public IEnumerator<CheckedListBoxItem> GetEnumerator() { return items.ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
         bool IList.IsReadOnly { get { return false; } }

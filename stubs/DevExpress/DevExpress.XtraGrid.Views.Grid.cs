@@ -289,6 +289,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public GridView() { }
         public GridView(GridControl grid) : base(grid) { }
+        internal Scrolling.ScrollInfo ScrollInfo { get { return new Scrolling.ScrollInfo(GridControl); } }
         public GridOptionsView OptionsView { get; } = new GridOptionsView();
         public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
         public override ColumnViewOptionsBehavior OptionsBehaviorBase { get { return OptionsBehavior; } }

@@ -385,6 +385,12 @@ namespace DevExpress.XtraTreeList
     }
 
     /// <summary>A tree with columns, shown in a TreeView: each node's line is its visible columns' texts.</summary>
+    /// <summary>The drag data of a node drag: the nodes being dragged.</summary>
+    public interface IDragNodesProvider
+    {
+        List<TreeListNode> DragNodes { get; }
+    }
+
     public class TreeList : UserControl, ISupportInitialize
     {
         internal readonly TreeView View;

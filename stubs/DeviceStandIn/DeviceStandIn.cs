@@ -38,7 +38,7 @@ namespace DeviceStandIn
         /// <summary>
         /// Command of the record-by-time query (MessageQuadetorLong.setRecByTime).
         /// </summary>
-        public const byte CmdRecByTime = 0x17;
+        public const byte CmdRecByTime = (byte)SmpDevice.SmpCommandTypes.get_rec_by_time;
 
         readonly TcpListener listener;
         Thread acceptThread;
@@ -552,13 +552,16 @@ namespace DeviceStandIn
             if (request.messageLength < 9)
                 return Error(addr, request.messageType);
             int end = 4 + request.messageLength;
-            SmpGetRecByTime q = new SmpGetRecByTime(request.read_u8(end - 9), request.read_DateTime_BE(end - 8));
+            // Compared in the protocol's milliseconds: DateTime.MaxValue (the newest record) does not
+            // come back as a DateTime.
+            ulong ms = request.read_u64_BE(end - 8);
+            ulong startMs = QUADETORTime.timeToMiliseconds(StartUtc);
             int written = RecordCount(DateTime.UtcNow);
             int cur = -1;
             if (written > 0)
             {
-                double n = Math.Floor((q.time - StartUtc).TotalSeconds / ArcConfig.RecInterval);
-                cur = (int)Math.Max(0, Math.Min(written - 1, n));
+                double n = ms < startMs ? 0 : Math.Floor((ms - startMs) / 1000.0 / ArcConfig.RecInterval);
+                cur = (int)Math.Min(written - 1, n);
             }
             ByteArray answer = new ByteArray(12);
             answer.append_s32_BE(cur);

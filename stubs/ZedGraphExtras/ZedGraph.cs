@@ -299,4 +299,44 @@ namespace ZedGraph
             return l;
         }
     }
+
+    /// <summary>
+    /// A drawing step run after the master pane has drawn its panes and legend: the package calls
+    /// the objects of MasterPane.GraphObjList with ZOrder A_InFront last, so the callback draws on top.
+    /// </summary>
+    [Serializable]
+    public class AfterDrawObj : GraphObj, ICloneable
+    {
+        readonly Action<MasterPane, Graphics> draw;
+
+        public AfterDrawObj(Action<MasterPane, Graphics> draw)
+        {
+            this.draw = draw;
+            ZOrder = ZOrder.A_InFront;
+            IsClippedToChartRect = false;
+        }
+
+        public override void Draw(Graphics g, PaneBase pane, float scaleFactor)
+        {
+            MasterPane mp = pane as MasterPane;
+            if (mp != null && draw != null)
+                draw(mp, g);
+        }
+
+        public override bool PointInBox(PointF pt, PaneBase pane, Graphics g, float scaleFactor)
+        {
+            return false;
+        }
+
+        public override void GetCoords(PaneBase pane, Graphics g, float scaleFactor, out string shape, out string coords)
+        {
+            shape = "rect";
+            coords = "0,0,0,0";
+        }
+
+        public object Clone()
+        {
+            return new AfterDrawObj(draw);
+        }
+    }
 }

@@ -10,6 +10,12 @@ using ZedGraph;
 /// <summary>The members the package lacks.</summary>
 public static class ZedGraphExtras
 {
+    /// <summary>Has draw called each time the master pane has been drawn, on top of its panes.</summary>
+    public static void AddAfterDraw(this MasterPane pane, Action<MasterPane, Graphics> draw)
+    {
+        pane.GraphObjList.Add(new AfterDrawObj(draw));
+    }
+
     /// <summary>What a ZedGraphControl carries beyond the package: its skin colours, tooltip delay and after-paint handlers.</summary>
     class ControlState
     {

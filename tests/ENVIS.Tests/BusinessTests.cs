@@ -66,7 +66,7 @@ namespace ENVIS.Tests
             {
                 Session session = Session.DefaultSession;
                 var devM = new DeviceManager(ServiceBll.serviceBll.quadetorDeviceOperation, EnvisBusiness.m_retisBll, ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
-                devM.ident = new SmpIdentify();
+                devM.ident = new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ };
                 var dowMan = new DownloadManager(devM, null, EZpusobStahovani.AllData, EDestinationStahovani.File, 0);
                 dowMan.FileName = Path.Combine(dir, "data.cea");
                 dowMan.session = session;

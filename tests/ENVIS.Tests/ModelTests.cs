@@ -5,6 +5,7 @@ using System.Linq;
 using DevExpress.Xpo;
 using ENVIS.DAL;
 using ENVIS.Model;
+using QUADETOR.Lib;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using Xunit;
@@ -25,7 +26,7 @@ namespace ENVIS.Tests
             {
                 DataLayerHelper.DefaultSessionInit();
                 Session s = Session.DefaultSession;
-                var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify(), s);
+                var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ }, s);
                 var t0 = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                 float[] values = { 230.5f, 231.25f, 229.75f };
 
@@ -69,7 +70,7 @@ namespace ENVIS.Tests
         {
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
-            var rec = new SmpMeasNameDB("Plant/Feeder 2", new SmpIdentify(), s);
+            var rec = new SmpMeasNameDB("Plant/Feeder 2", new SmpIdentify { DeviceNo = 2, Identifycation = CIdentification.SMQ }, s);
             var t0 = new DateTime(2024, 3, 1, 12, 0, 0, DateTimeKind.Utc);
             var written = new List<byte[]>();
             var ms = new MemoryStream();

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using QUADETOR.Types;
-using QUADETOR.Util;
 using DevExpress.XtraBars.Docking;
 using DevExpress.Data.Filtering;
 using Resources;

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using QUADETOR.Threading;
 using QUADETOR.Types;
 using QUADETOR.GUILib;
 using Resources;
 using DevExpress.XtraBars.Docking;
 using System.Reflection;
 using Microsoft.Data.SqlClient;
-using QUADETOR.Util;
 
 namespace ENVIS.App.UI_panels
 {

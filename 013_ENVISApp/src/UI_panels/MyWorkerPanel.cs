@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using QUADETOR.Threading;
 using QUADETOR.Types;
 using DevExpress.XtraBars.Docking;
 using Resources;

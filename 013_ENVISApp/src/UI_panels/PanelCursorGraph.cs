@@ -13,6 +13,7 @@ using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using ENVIS.Model;
 using QUADETOR.Types;
+using QUADETOR;
 
 namespace ENVIS.App.UI_panels
 {

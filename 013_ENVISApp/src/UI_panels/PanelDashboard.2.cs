@@ -329,10 +329,10 @@ namespace ENVIS.App.UI_panels
                 // first.
                 if (this.gvMain.FocusedColumn == this.colMin || this.gvMain.FocusedColumn == this.colMinTime)
                     mainForm.AddNewGrafUniStr(mainRange, record,
-                        cn, mr.props, new ZedGraph.PointPair(mr.MinTime, mr.Min), new ZedGraph.PointPair(mr.MaxTime, mr.Max));
+                        cn, mr.props, new ZedGraph.PointPair(new ZedGraph.XDate(mr.MinTime), mr.Min), new ZedGraph.PointPair(new ZedGraph.XDate(mr.MaxTime), mr.Max));
                 else
                     mainForm.AddNewGrafUniStr(mainRange, record,
-                        cn, mr.props, new ZedGraph.PointPair(mr.MaxTime, mr.Max), new ZedGraph.PointPair(mr.MinTime, mr.Min));
+                        cn, mr.props, new ZedGraph.PointPair(new ZedGraph.XDate(mr.MaxTime), mr.Max), new ZedGraph.PointPair(new ZedGraph.XDate(mr.MinTime), mr.Min));
             }
         }
         private void GoToMainTable()

@@ -1,14 +1,11 @@
 using System;
 using System.Linq;
 using DevExpress.XtraEditors;
-using QUADETOR.Logging;
 using log4net;
 using ENVIS.Model;
 using QUADETOR.Types;
 using System.Windows.Forms;
 using ENVIS.Business;
-using ENVIS.Business.Structures;
-using ENVIS.Model.Communication.Structures;
 using QUADETOR.Structures;
 
 namespace ENVIS.App.UI_panels
@@ -1087,7 +1084,7 @@ namespace ENVIS.App.UI_panels
 
             public override string ToString()
             {
-                return From.ToString("F") + " - " + To.ToString("F") + "\r\n" + ReportInterval.GetPadString("Record", Count) + "\r\n" + (OK ? Resources.GlobalTR.Complies : Resources.GlobalTR.NotComplies);
+                return From.ToString("F") + " - " + To.ToString("F") + "\r\n" + QUADETOR.Structures.ReportInterval.GetPadString("Record", Count) + "\r\n" + (OK ? Resources.GlobalTR.Complies : Resources.GlobalTR.NotComplies);
             }
         }
 

@@ -1,4 +1,3 @@
-using ENVIS.Model.OtherClasses;
 
 namespace ENVIS.App.UI_panels {
 	partial class PanelDashboard {

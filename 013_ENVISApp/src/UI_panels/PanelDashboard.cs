@@ -10,18 +10,12 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraNavBar;
-using ENVIS.App.BaseForm;
-using ENVIS.Drivers;
 using ENVIS.Facade;
 using ENVIS.Model;
-using GUI_Lib;
-using GUI_Lib.Panels.Reports;
 using QUADETOR.GUILib;
-using QUADETOR.GUILib.TreeToGo;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Structures.SMP.Reports;
 using QUADETOR.Types;
 using log4net;
 using System;
@@ -75,7 +69,7 @@ namespace ENVIS.App.UI_panels
         internal PopupMenu popupRecentFiles;
         private NavBarControl nbRecentOpened;
         internal NavBarGroup nbgRecentOpened;
-        private Label LabelContinue;
+        private System.Windows.Forms.Label LabelContinue;
         private GridControl gridVE;
         private AdvBandedGridView gvVE;
         private BandedGridColumn col10ms;
@@ -588,7 +582,7 @@ namespace ENVIS.App.UI_panels
                 AddCurve(info, record, arch, "T/+R-R_+R_C", 1);
                 AddCurve(info, record, arch, "T/+R-R_-R_C", 1);
                 GrafN g = new GrafN(info, null, mainForm.miop, MainForm.dataSource, true, false, false, false, null, null,
-                    null, true, false, mainForm.Interval, 1, GraphStackyType.Common, rows);
+                    null, true, false, mainForm.Interval, 1, GraphStackyType.No, rows);
                 CurveList cl = g.ZedGraf.GraphPane.CurveList;
                 int i = cl.Count;
                 for (int j = 0; j < cl.Count; j++)

@@ -113,7 +113,7 @@ namespace ENVIS.App.UI_panels
                     // store never returning Guid.Empty, otherwise Add throws on the duplicate key.
                     root1.GetAllRoleIDs(uID);
                     allRolesD = uds.GetRoles(null, session).ToDictionary(a => a.Id);
-                    allRolesD.Add(Guid.Empty, new Role(Guid.Empty, GlobalTR.BreakInheritance));
+                    allRolesD.Add(Guid.Empty, new Role(Guid.Empty, GlobalTR.BreakInheritance, null));
                     allUGD = uds.GetUserGroups(session)?.ToDictionary(a => a.Id) ?? new Dictionary<Guid, UserGroup>();
                     allUGD.Add(Guid.Empty, new UserGroup { Id = Guid.Empty, Name = GlobalTR.Everyone });
                     curUserGroups = uds.GetUserGroupsForUser(uID, session);
@@ -259,7 +259,7 @@ namespace ENVIS.App.UI_panels
                 else
                 {
                     creatingNode.SetValue(colMeasName, g.Record);
-                    creatingNode.SetValue(colObject, g.Record.identifyDB.objekt.GetPath());
+                    creatingNode.SetValue(colObject, g.Record.identifyDB.objekt.GetPath("", 0));
                     creatingNode.SetValue(colRecord, g.Record.ToString(false));
                     creatingNode.SetValue(colDevice, ((SmpIdentify)g.Record.identifyDB).IdentifyString);
                     creatingNode.SetValue(colSN, ((SmpIdentify)g.Record.identifyDB).DeviceNo);

@@ -34,27 +34,27 @@ namespace ENVIS.App.UI_panels
         {
             switch (cfgType)
             {
-                case CfgTypeEnum.QuantitySetSetting:
+                case CfgTypeEnum.QuantitySet:
                     return (GlobalTR.OpenQuantitySet, GlobalTR.CreateNewQuantitySet, GlobalTR.NewQuantitySet, QuantitySetSet);
-                case CfgTypeEnum.ReportSetting:
+                case CfgTypeEnum.Report:
                     return (GlobalTR.OpenReportSetting, GlobalTR.CreateNewReportSetting, GlobalTR.NewReportSetting, ReportSet);
                 case CfgTypeEnum.ReportMultiFileGeneratorSetting:
                     return (null, null, null, null);
-                case CfgTypeEnum.ExportFileGeneratorSetting:
+                case CfgTypeEnum.Export:
                     return (GlobalTR.OpenExportSetting, GlobalTR.CreateNewExportSetting, GlobalTR.NewExportSetting, ExportSet);
-                case CfgTypeEnum.ExportOnlineGeneratorSetting:
+                case CfgTypeEnum.OnlineExport:
                     return (GlobalTR.OpenExportOnlineSetting, GlobalTR.CreateNewExportOnlineSetting, GlobalTR.NewExportOnlineSetting, OnlineExportSet);
-                case CfgTypeEnum.DownloadFilesSetting:
+                case CfgTypeEnum.OnlineDownload:
                     return (GlobalTR.OpenDownloadSetting, GlobalTR.CreateNewDownloadSetting, GlobalTR.NewDownloadSetting, OnlineDownloadSet);
-                case CfgTypeEnum.FilterSetting:
+                case CfgTypeEnum.Filter:
                     return (GlobalTR.OpenFilterSetting, GlobalTR.CreateNewFilterSetting, GlobalTR.NewFilterSetting, FilterSet);
-                case CfgTypeEnum.EmailToGroupsSetting:
+                case CfgTypeEnum.Emails:
                     return (GlobalTR.OpenEmailGroup, GlobalTR.CreateNewEmailGroup, GlobalTR.NewEmailGroup, EmailSet);
-                case CfgTypeEnum.SMTPSetting:
+                case CfgTypeEnum.SMTP:
                     return (GlobalTR.OpenSMTPSetting, GlobalTR.CreateNewSMTPSetting, GlobalTR.NewSMTPSetting, SMTPSet);
-                case CfgTypeEnum.ConnectionSetting:
+                case CfgTypeEnum.Connection:
                     return (GlobalTR.OpenConnectionSetting, GlobalTR.CreateNewConnectionSetting, GlobalTR.NewConnectionSetting, ConnectionSet);
-                case CfgTypeEnum.ApplicationSettings:
+                case CfgTypeEnum.AppSetting:
                     return (GlobalTR.OpenApplicationSetting, GlobalTR.CreateNewApplicationSetting, GlobalTR.NewApplicationSetting, AppSet);
                 case CfgTypeEnum.ReportTemplate:
                     return (GlobalTR.OpenReportTemplate, GlobalTR.CreateNewReportTemplate, GlobalTR.NewReportTemplate, ReportTemplateSet);

@@ -12,21 +12,14 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Localization;
 using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraTreeList.Nodes;
-using ENVIS.App.Controls;
-using ENVIS.App.Forms;
-using ENVIS.App.Resources;
-using ENVIS.App.UI_panels.PartialTree;
 using ENVIS.Facade;
+using Resources;
 using ENVIS.Model;
 using static ENVIS.Model.UniDataStore;
-using QUADETOR.CW.BlobCompression;
 using QUADETOR.GUILib;
-using QUADETOR.GUILib.Wizards;
 using QUADETOR.Lib;
 using QUADETOR.Types;
-using QUADETOR.WinFormLib;
 using log4net;
-using QuantitySetForm;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -36,7 +29,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using static DevExpress.XtraEditors.Mask.Design.MaskSettings;
-using static ENVIS.App.UI_panels.PartialTree.TaskList;
 
 namespace ENVIS.App.UI_panels
 {
@@ -308,7 +300,7 @@ namespace ENVIS.App.UI_panels
                         Dictionary<Guid, string> cfgIDs = new Dictionary<Guid, string>();
                         foreach (TreeListNode n in selNodes)
                         {
-                            GetCfg(n, CfgTypeEnum.Quantities, cfgIDs);
+                            GetCfg(n, CfgTypeEnum.QuantitySet, cfgIDs);
                         }
                         // Grids and graphs need both quantity sets and records. The header shows
                         // the records and at most 50 set names.
@@ -376,7 +368,7 @@ namespace ENVIS.App.UI_panels
             DXSubMenuItem settMenu = new DXSubMenuItem(GlobalTR.Settings) { Tag = node, Enabled = hasSettPermission };
             parent.Items.Add(settMenu);
 
-            string reporterPath = RegENVIS.Read("EReporterPath");
+            string reporterPath = RegENVIS.Read("EReporterPath", (string)null);
             // A registered reporter path that is missing on disk falls back to erx.exe beside the
             // application. If neither exists the path is null and the captions ask the user to set
             // one.

@@ -9,7 +9,6 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraTreeList.Menu;
 using System.Collections.Generic;
 using Easy.Logger;
-using ENVIS.Model.Graphing;
 using ENVIS.Model;
 using ENVIS.Facade;
 using QUADETOR.GUILib;
@@ -476,7 +475,7 @@ namespace ENVIS.App.UI_panels
         /// Builds the path upward and stops before any ancestor whose level is below MaxLevel. With
         /// MaxLevel 0 the path runs from the top level.
         /// </summary>
-        string GetFullPath(TreeListNode node, object ColumnID, string separator, int MaxLevel)
+        string GetFullPath(TreeListNode node, object ColumnID, string separator = "\\", int MaxLevel = 0)
         {
             if (node == null) return null;
             string current = "";

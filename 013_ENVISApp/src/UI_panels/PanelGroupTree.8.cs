@@ -1,10 +1,8 @@
 using ENVIS.Facade;
 using ENVIS.Model;
 using QUADETOR.GUILib;
-using QUADETOR.GUILib.Panels;
 using QUADETOR.GUILib.TT.Reports;
 using QUADETOR.Lib;
-using QUADETOR.Lib.TT;
 using QUADETOR.Structures.SMP;
 using log4net;
 using Microsoft.Web.WebView2.WinForms;
@@ -19,7 +17,6 @@ using System.Xml.Serialization;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using QUADETOR.GUILib.PanelSettings;
 
 namespace ENVIS.App.UI_panels
 	{
@@ -202,7 +199,7 @@ namespace ENVIS.App.UI_panels
 						try
 							{
 
-							dlg.Set(this, ENVIS.Resources.GlobalTR.SelectRecords, ENVIS.Resources.GlobalTR.Select);
+							dlg.Set(this, global::Resources.GlobalTR.SelectRecords, global::Resources.GlobalTR.Select);
 							// The handler is called once so the dialog reflects the selection
 							// already made. It is then subscribed while the dialog is open.
 							TreeList1_SelectionChanged(treeList1, null); //проверить выбраный
@@ -382,7 +379,7 @@ namespace ENVIS.App.UI_panels
 					string path = GetFullPath(parentNode, colGroup, "\\", 0);
 
 
-					var gvexchg = new SChanges(setName, path, UniDataStore.CfgTypeEnum.LPCFilter,
+					var gvexchg = new SChanges(setName, path, UniDataStore.CfgTypeEnum.Filter,
 						cfgD == null || node == null ? Guid.Empty : cfgD.Id, this, parentNode, cfgD?.Data, cfgD?.SubCfgs?.Select(a => a.Id)?.ToArray(), getDS(), root);
 
 					using (TimeFilterForm form = new TimeFilterForm(filter, setName, objs, AvailableArchives, ds.DefaultSession, ds.DataStore, ds.GetRows, ds.GetRowsCount))

@@ -4,22 +4,15 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraNavBar;
 using ENVIS.Model;
-using QUADETOR.Lib.Desktop;
 using ENVIS.Model;
 using System.Linq;
-using ENVIS.App.Properties;
 using DevExpress.Utils.Menu;
-using ENVIS.Model.UniDataStore;
+using static ENVIS.Model.UniDataStore;
 using QUADETOR.Types;
 using DevExpress.Xpo;
 using QUADETOR.GUILib;
-using ENVIS.App.Forms;
-using ENVIS.Model.UniDataStore.UserManagement;
 using Resources;
-using ENVIS.Types.LanguageSupport;
-using ENVIS.Model.UniDataStore.Hardware;
 using DevExpress.XtraTreeList.Nodes;
-using ENVIS.App.UI_panels.Map;
 
 namespace ENVIS.App.UI_panels
 {
@@ -134,7 +127,7 @@ namespace ENVIS.App.UI_panels
                             {
                                 Name = frmNewSetting.SettingName;
                                 Path = frmNewSetting.GroupPath;
-                                CfgID = DS.SaveCfg(frmNewSetting.GroupID, Name, CfgType, configData, CfgResultEnum.Unknown, null, internalCfgs, DS.UserID, Session.DefaultSession);
+                                CfgID = DS.SaveCfg(frmNewSetting.GroupID, Name, CfgType, configData, CfgResultEnum.eUnknown, null, internalCfgs, DS.UserID, Session.DefaultSession);
                                 // The stored data and internal configs become the new baseline for
                                 // later change detection.
                                 SavedCfgData = configData;

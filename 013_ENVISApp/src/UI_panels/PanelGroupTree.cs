@@ -19,16 +19,9 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
-using ENVIS.App.Dialogs;
-using ENVIS.App.Utils;
-using ENVIS.Business.Export;
-using ENVIS.Business.Import;
-using ENVIS.Business.Math;
-using ENVIS.Business.Reporting;
 using ENVIS.Facade;
 using ENVIS.Model;
-using ENVIS.Model.UniDataStore;
-using ENVIS.Properties;
+using static ENVIS.Model.UniDataStore;
 using ICSharpCode.SharpZipLib.Zip;
 using QUADETOR;
 using QUADETOR.Communication;
@@ -213,31 +206,31 @@ namespace ENVIS.App.UI_panels
 						case CfgTypeEnum.Dashboard:
 							e.DisplayText = GlobalTR.Dashboard;
 							break;
-						case CfgTypeEnum.APP:
+						case CfgTypeEnum.AppSetting:
 							e.DisplayText = GlobalTR.ApplicationSetting;
 							break;
-						case CfgTypeEnum.ConnSetting:
+						case CfgTypeEnum.Connection:
 							e.DisplayText = GlobalTR.ConnectionSetting;
 							break;
-						case CfgTypeEnum.EmailGroup:
+						case CfgTypeEnum.Emails:
 							e.DisplayText = GlobalTR.EmailGroup;
 							break;
-						case CfgTypeEnum.ExportSettings:
+						case CfgTypeEnum.Export:
 							e.DisplayText = GlobalTR.ExportSetting;
 							break;
 						case CfgTypeEnum.Filter:
 							e.DisplayText = GlobalTR.FilterSetting;
 							break;
-						case CfgTypeEnum.HTTPDownSettings:
+						case CfgTypeEnum.OnlineDownload:
 							e.DisplayText = GlobalTR.DownloadSetting;
 							break;
-						case CfgTypeEnum.HttpExportSettings:
+						case CfgTypeEnum.OnlineExport:
 							e.DisplayText = GlobalTR.ExportOnlineSetting;
 							break;
 						case CfgTypeEnum.WebReportOld:
 							e.DisplayText = GlobalTR.ReportOnlineSetting;
 							break;
-						case CfgTypeEnum.QuantSet:
+						case CfgTypeEnum.QuantitySet:
 							e.DisplayText = GlobalTR.QuantitySet;
 							break;
 						case CfgTypeEnum.Report:
@@ -246,7 +239,7 @@ namespace ENVIS.App.UI_panels
 						case CfgTypeEnum.ReportTemplate:
 							e.DisplayText = GlobalTR.ReportTemplate;
 							break;
-						case CfgTypeEnum.SMTPSetting:
+						case CfgTypeEnum.SMTP:
 							e.DisplayText = GlobalTR.SMTPSetting;
 							break;
 						case CfgTypeEnum.DiagramTemplate:
@@ -302,7 +295,7 @@ namespace ENVIS.App.UI_panels
 		object[] CreateNodeData(GroupInfo g, bool deny)
 		{
 			if (!deny && g.Record != null)
-				return CreateNodeData(g.ID, g.Name, new UserList(g.Roles, g.UGRoles), g.Record, g.Record.identifyDB.objekt.GetPath(), g.Record.ToString(false), g.Record.identifyDB.IdentifyString, g.Record.identifyDB.DeviceNo, GlobalTR.Folder, g.CurrentClones, g.Filters);
+				return CreateNodeData(g.ID, g.Name, new UserList(g.Roles, g.UGRoles), g.Record, g.Record.identifyDB.objekt.GetPath("", 0), g.Record.ToString(false), g.Record.identifyDB.IdentifyString, g.Record.identifyDB.DeviceNo, GlobalTR.Folder, g.CurrentClones, g.Filters);
 
 			// The NoPerms cell holds a boxed true only for denied folders and null otherwise.
 			return CreateNodeData(g.ID, g.Name, new UserList(g.Roles, g.UGRoles), null, null, null, null, null, GlobalTR.Folder, g.CurrentClones, g.Filters, deny ? (object)deny : null);

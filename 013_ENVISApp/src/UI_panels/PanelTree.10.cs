@@ -1,13 +1,10 @@
 using DevExpress.Utils;
 using DevExpress.Utils.Svg;
 using DevExpress.XtraLayout.Accessibility;
-using ENVIS.App.Dialogi;
-using ENVIS.App.UI_panels.Wizards;
 using ENVIS.Facade;
 using ENVIS.Model;
 using QUADETOR;
 using QUADETOR.GUILib;
-using QUADETOR.Lib.Graphics.UI;
 using QUADETOR.Types;
 using log4net;
 using System;

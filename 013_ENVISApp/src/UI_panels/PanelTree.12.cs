@@ -1,13 +1,11 @@
 using DevExpress.XtraWizard;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using ENVIS.App.UI_forms;
 using ENVIS.Business;
 using ENVIS.Facade;
 using ENVIS.Model;
 using QUADETOR.GUILib;
 using QUADETOR.GUILib.TT;
-using QUADETOR.GUILib.TT.DataProviders.ReestrTT;
 using QUADETOR.GUILib.TT.Reports;
 using QUADETOR.Types;
 using log4net;
@@ -16,7 +14,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using QUADETOR.Lib.Utils;
 using System.Globalization;
 
 namespace ENVIS.App.UI_panels

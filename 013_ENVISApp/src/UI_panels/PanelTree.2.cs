@@ -12,6 +12,7 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraGrid.Views.Layout;
 using QUADETOR.Lib;
 using QUADETOR.Types;
+using ENVIS.Model;
 
 namespace ENVIS.App.UI_panels
 {

@@ -23,7 +23,7 @@ using QUADETOR.Types;
 using ENVIS.Facade;
 using ENVIS.Model;
 using ENVIS.Business;
-using ENVIS.App.Resources;
+using Resources;
 using log4net;
 
 namespace ENVIS.App.UI_panels

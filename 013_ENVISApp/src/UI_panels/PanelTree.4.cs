@@ -2,7 +2,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
-using ENVIS.App.Resources;
+using Resources;
 using ENVIS.Facade;
 using ENVIS.Model;
 using QUADETOR.GUILib;
@@ -117,7 +117,7 @@ namespace ENVIS.App.UI_panels
             if (EnvisFacade.Instance.AddObject(obj) != obj)
             {
 
-                string msg = string.Format(GlobalTR.Object0AlreadyExists + "\r\n" + GlobalTR.EnterNewName + ":", obj.GetPath());
+                string msg = string.Format(GlobalTR.Object0AlreadyExists + "\r\n" + GlobalTR.EnterNewName + ":", obj.GetPath("", 0));
                 DialogResult res;
                 string newName;
                 using (AdvancedMessageBox input = new AdvancedMessageBox(GlobalTR.Warning, msg, MessageBoxIcon.Warning, obj.objekt, false, MessageBoxButtons.OKCancel))
@@ -404,7 +404,7 @@ namespace ENVIS.App.UI_panels
                     foreach (ArchDescriptionDB arch in archs)
                     {
                         archType = (SmpArchiveTypes)arch.ArchNum;
-                        condition = archType == SmpArchiveTypes.Events;
+                        condition = archType == SmpArchiveTypes.PQEvent;
                         node = list.AppendNode(new object[] { arch.Name, arch.ArchNum, true, true, condition }, null);
 
                         // These archive types get float[] as the required return type for their
@@ -415,7 +415,7 @@ namespace ENVIS.App.UI_panels
                             archType == SmpArchiveTypes.UnenergyVectorArchiveDataTask;
 
                         bool ex;
-                        if (archType == SmpArchiveTypes.PqEvents)
+                        if (archType == SmpArchiveTypes.PQEvent)
                         {
                             ex = BuildSubTreeUniPQEvents(node, record);   // handling for 3PQ outputs
                         }
@@ -615,7 +615,7 @@ namespace ENVIS.App.UI_panels
             }
         }
 
-        public void SelectNewGraf(CurveData[] curves, List<string> u, bool SetTime, bool CBEMA)
+        public void SelectNewGraf(CurveData[] curves, List<string> u, bool SetTime, bool CBEMA = false)
         {
             try
             {
@@ -669,11 +669,11 @@ namespace ENVIS.App.UI_panels
                 if (CBEMA)
                 {
                     gi.title = "CBEMA - " + gi.title;
-                    gi.GraphType = (int)GraphType.CBEMA;
+                    gi.GraphType = GrafInfo.GR_TYPE.CBEMA;
                     // A CBEMA plot takes only curves from the PQ event archive. For uni-archive
                     // records it keeps only voltage quantities, those whose names start with "U"
                     // or "3U".
-                    int arrIndex = (int)SmpArchiveTypes.PqEvents;
+                    int arrIndex = (int)SmpArchiveTypes.PQEvent;
                     foreach (CurveData c in curves)
                     {
                         if (c != null && c.collectionNum == arrIndex)
@@ -693,7 +693,7 @@ namespace ENVIS.App.UI_panels
                 if (gi.curves.Count > 0)
                 {
                     mainForm.panelDashboard.ClearOldGraphs();
-                    Control graph = new GrafN(gi, mainForm.dockManager1, mainForm.miop, MainForm.dataSource, true, mainForm.Interval, Int32.MaxValue, GraphStackyType.none);
+                    Control graph = new GrafN(gi, mainForm.dockManager1, mainForm.miop, MainForm.dataSource, true, mainForm.Interval, Int32.MaxValue, GraphStackyType.No);
                     graph.DragEnter += mainForm.MainForm_DragEnter;
                     graph.DragDrop += mainForm.MainForm_DragDrop;
                 }

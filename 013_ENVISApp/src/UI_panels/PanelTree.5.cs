@@ -486,7 +486,7 @@ namespace ENVIS.App.UI_panels
 				log.Error( e );
 			}
 		}
-		bool BuildSubTreeUni(TreeListNode rootnode, byte arch, SmpMeasNameDB record, bool hideProps, Type t)
+		bool BuildSubTreeUni(TreeListNode rootnode, byte arch, SmpMeasNameDB record, bool hideProps = false, Type t = null)
 		{
 			var dataStore = MainForm.dataSource.DataStore;
 			TreeList Tree = rootnode.TreeList;

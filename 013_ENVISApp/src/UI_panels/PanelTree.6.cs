@@ -12,13 +12,12 @@ using DevExpress.Xpo;
 using QUADETOR.Lib;
 using QUADETOR.Types;
 using DevExpress.XtraTreeList.ViewInfo;
-using KMBnet;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.Utils;
 using QUADETOR.GUILib;
 using DevExpress.XtraEditors.ButtonPanel;
 using ENVIS.Model;
-using ENVISPROTOCOL;
+using QUADETOR;
 
 namespace ENVIS.App.UI_panels
 {

@@ -2,20 +2,12 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using ENVIS.App.Config;
-using ENVIS.App.Export;
-using ENVIS.App.UserControls.Forms.FormValues;
 using ENVIS.Facade;
 using ENVIS.Model;
 using QUADETOR;
 using QUADETOR.GUILib;
 using QUADETOR.GUILib.TT;
-using QUADETOR.GUILib.Utils;
-using QUADETOR.Math;
-using QUADETOR.Structures.Export;
-using QUADETOR.Structures.PQ;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Structures.TT;
 using QUADETOR.Types;
 using log4net;
 using Meziantou.Framework.Win32;
@@ -27,10 +19,6 @@ using System.IO;
 using System.ServiceProcess;
 using System.Threading;
 using System.Windows.Forms;
-using sc = QUADETOR.Math.Ext.ExtString;
-using ll = QUADETOR.Tree.Ext.TreeList;
-using gg = QUADETOR.Math.Ext.ExtDataGrid;
-using ENVIS.App.UI_panels.Info;
 using System.Linq;
 using System.ComponentModel;
 
@@ -47,7 +35,7 @@ namespace ENVIS.App.UI_panels
             if (node.Nodes.Count == 0)
             {
                 var ft = GetPhaseAndTarif(node);
-                if (ft.name == name && ft.phase != 4 && ft.tarif != 0)
+                if (ft.baseName == name && ft.Phase != 4 && ft.Tarif != 0)
                 {
                     SetNodeCheck(node, chk);
                 }
@@ -322,7 +310,7 @@ namespace ENVIS.App.UI_panels
         }
         private void dISDIPTableToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            mainForm.ShowDockPanelByArch(new ArchDescriptionDB(SmpArchiveTypes.DistDipsRec));
+            mainForm.ShowDockPanelByArch(new ArchDescriptionDB(SmpArchiveTypes.PQEvent));
             mainForm.panelPQEvents.ShowDISDIPTable(true);
         }
 

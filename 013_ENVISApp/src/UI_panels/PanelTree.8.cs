@@ -6,7 +6,6 @@ using ENVIS.Model;
 using ENVIS.Facade;
 using QUADETOR.Types;
 using QUADETOR.GUILib;
-using QUADETOR.Types.DP;
 using QUADETOR.Structures.SMP;
 using System.IO;
 using Resources;
@@ -548,7 +547,7 @@ namespace ENVIS.App.UI_panels
                             GetQuantNode(rLevel1).SaveQuantNode(stream);
                             break;
                         case 2:
-                            GetRepNode(rLevel1).SaveComNode(stream);
+                            GetRepNode(rLevel1).SaveCommNode(stream);
                             break;
                         case 3:
                             GetRepNode(rLevel1).SaveExportNode(stream);

@@ -9,18 +9,16 @@ using DevExpress.XtraBars;
 using DevExpress.XtraTab;
 using DevExpress.XtraTreeList;
 using ENVIS.Facade;
-using ENVIS.App.Resources;
+using Resources;
 using ENVIS.Model;
-using QUADETOR.GUILib.Charts.Manager;
-using QUADETOR.GUILib.Charts.UI;
 using ENVIS.Business;
-using ENVIS.GUILib;
-using ENVIS.GUILib.UI_panels;
 using QUADETOR.GUILib.TT.Reports;
 using DevExpress.Utils.Svg;
 using DevExpress.Skins;
 using DevExpress.Utils.Menu;
 using ResGraphics;
+using QUADETOR;
+using QUADETOR.Types;
 
 namespace ENVIS.App.UI_panels
 {

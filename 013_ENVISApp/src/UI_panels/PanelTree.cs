@@ -4,26 +4,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.Nodes;
-using ENVIS.App.MainClasses;
-using ENVIS.App.Reports;
 using ENVIS.Business;
 using ENVIS.Facade;
-using ENVIS.Handling;
 using ENVIS.Model;
-using ENVIS.ProcessReport;
-using ENVIS.Report;
-using QUADETOR.EnergyDevice;
-using QUADETOR.Log;
 using QUADETOR.Types;
 using log4net;
 using DevExpress.XtraCharts;
-using QUADETOR.Convert;
-using QUADETOR.MemoryStream;
-using QUADETOR.Monitoring;
-using DT = QUADETOR.DataTables;
 using QUADETOR;
-using ENVIS.Model.DuReport;
-using QUADETOR.DataTables;
 using DevExpress.XtraEditors;
 
 namespace ENVIS.App.UI_panels

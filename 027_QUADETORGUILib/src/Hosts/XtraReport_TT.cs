@@ -26,6 +26,21 @@ namespace QUADETOR.GUILib.TT.Reports
         {
         }
 
+        /// <summary>addDisclaimerIfNoLicence: plug-ins that draw their own watermark pass false.</summary>
+        public XtraReport_TT(bool header = false, bool footer = false, bool addDisclaimerIfNoLicence = true)
+            : this(header, footer)
+        {
+            AddDisclaimerIfNoLicence = addDisclaimerIfNoLicence;
+        }
+
+        public bool AddDisclaimerIfNoLicence = true;
+
+        /// <summary>The "for evaluation only" watermark over the detail band from y, Height high.</summary>
+        public void DrawNonLicenceText(float y, float Height)
+        {
+            Report_UT.DrawNonLicenceText(this, y, Height);
+        }
+
         public XtraReport_TT(bool header, bool footer)
         {
             Detail = new DetailBand();

@@ -104,7 +104,7 @@ namespace QUADETOR.GUILib.TT
                     uint value2 = devM.uniS.GetValue<uint>(0, "ErrCode", 0);
                     if (value2 != 0)
                     {
-                        text = text + " - Err: " + ErrorCodeClass.GetErrorS(value2);
+                        text = text + " - Err: " + ErrorCodeClass.GetErrorS((int)value2);
                     }
                 }
                 // Appended to the translated title set in Translate.

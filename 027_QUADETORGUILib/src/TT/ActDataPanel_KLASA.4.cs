@@ -94,7 +94,7 @@ namespace QUADETOR.GUILib.TT
                 {
                     // Clear the selected feeder before switching the device back to master.
                     ActDataC.Emis.SelectedF = null;
-                    devM.ResetCmd(SmpResetCodes.SetMasterNumber);
+                    devM.ResetCmd(SmpResetCodes.SET_EMI_WAVE0);
                     return;
                 }
 
@@ -104,8 +104,8 @@ namespace QUADETOR.GUILib.TT
                 ActDataC.Emis.SelectedF = ff;
                 SupresscEMIWaveT = System.DateTime.Now;
                 // Feeder command code is the base plus Emi.Number*4 plus feeder number. For
-                // example, Emi 1, feeder 2 gives SetFeederNumber + 6.
-                devM.ResetCmd((SmpResetCodes)((uint)SmpResetCodes.SetFeederNumber + ff.Emi.Number * 4 + ff.Number));
+                // example, Emi 1, feeder 2 gives SET_EMI_WAVE0 + 6.
+                devM.ResetCmd((SmpResetCodes)((uint)SmpResetCodes.SET_EMI_WAVE0 + ff.Emi.Number * 4 + ff.Number));
             }
             catch { }
         }

@@ -87,7 +87,7 @@ namespace QUADETOR.GUILib.TT
         }
  
         //*****************************************************************************************************
-        private bool AddValRow(GridControlTT grid, ref int row, int col, string name, int group, float val, bool GroupHeader)
+        private bool AddValRow(GridControlTT grid, ref int row, int col, string name, int group, float val, bool GroupHeader = false)
         {
             // NegativeInfinity means no value. Nothing is written and row does not advance, so
             // skipped values leave no gap.
@@ -99,7 +99,7 @@ namespace QUADETOR.GUILib.TT
             return true;
         }
         //*****************************************************************************************************
-        private bool AddValRow(GridControlTT grid, ref int row, int col, string name, int group, string val, bool GroupHeader)
+        private bool AddValRow(GridControlTT grid, ref int row, int col, string name, int group, string val, bool GroupHeader = false)
         {
             if (string.IsNullOrEmpty(val)) return false;
             grid.TT_Rows[row][col++].Set(name, GroupHeader ? group : -1, GroupHeader, true);

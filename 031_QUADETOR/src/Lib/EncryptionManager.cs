@@ -17,6 +17,10 @@ namespace QUADETOR.Lib
             Initialized = 0,
             NoKey = 1,
             unknownMessage = 2,
+            /// <summary>The handshake was set up (015 tests it under this name).</summary>
+            Success = Initialized,
+            /// <summary>No handshake: no key for the device or its version is not supported.</summary>
+            Failed = NoKey,
         }
 
         public uint LogedUserPin = 0;

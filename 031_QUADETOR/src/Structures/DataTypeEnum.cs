@@ -1,20 +1,35 @@
 namespace QUADETOR.Structures
 {
     /// <summary>
-    /// Kind of a described quantity (plain value, energy counter, hidden, virtual...).
+    /// Kind of a described quantity (plain value, energy counter, hidden, virtual...), by the names its users give.
     /// </summary>
     public enum DataTypeEnum
     {
+        Undefined,
+        Unspecified,
+        Custom,
         Value,
         Normal,
         Energy,
+        kWh,
         Counter,
+        Cyclic,
         Virtual,
+        Calc,
         HiddenData,
+        Reserved,
         Bit,
-        Double,
+        UChar,
         Int,
+        UNSIGNED32BIT,
+        Double,
+        eREAL,
+        FLOATing,
+        VACurrent,
         Timestamp,
         None,
+        DataTypeIsReal,
+        DataTypeIsEnergy,
+        DataTypeIsBitFlag,
     }
 }

@@ -242,7 +242,7 @@ namespace QUADETOR.Types
             return null;
 		}
 
-        public static List<PropertyDescEx> GetProperties(Type typ, object filter)
+        public static List<PropertyDescEx> GetProperties(Type typ, object filter = null)
         {
             ArcConfigAtrAttribute atr = null;
             var hs = new List<PropertyDescEx>();

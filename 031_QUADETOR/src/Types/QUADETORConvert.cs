@@ -254,6 +254,27 @@ namespace QUADETOR.Types
         }
 
         /// <summary>
+        /// An angle in degrees brought into (-180, 180], for single-precision callers.
+        /// </summary>
+        public static float AngelToInterval(float angle)
+        {
+            return (float)AngelToInterval((double)angle);
+        }
+
+        /// <summary>
+        /// Splits a device GUID into its time part and the rest: the first 4 bytes hold the
+        /// milliseconds (ms), the other 12 bytes, with the time bytes cleared, identify the CPU.
+        /// The layout is assumed: nothing in the project writes such a GUID.
+        /// </summary>
+        public static Guid GetUUIDTime(Guid device, out uint ms)
+        {
+            byte[] b = device.ToByteArray();
+            ms = BitConverter.ToUInt32(b, 0);
+            Array.Clear(b, 0, 4);
+            return new Guid(b);
+        }
+
+        /// <summary>
         /// Rounds to the nearest short, clamped to its range; NaN gives 0.
         /// </summary>
         public static short ToInt16(double d)
@@ -375,6 +396,14 @@ namespace QUADETOR.Types
         public static string ToBin(byte b)
         {
             return System.Convert.ToString(b, 2).PadLeft(8, '0');
+        }
+
+        /// <summary>
+        /// The 32 bits of u, highest first.
+        /// </summary>
+        public static string ToBin(uint u)
+        {
+            return System.Convert.ToString(u, 2).PadLeft(32, '0');
         }
 
         /// <summary>

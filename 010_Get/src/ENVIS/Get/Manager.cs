@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Threading;
 using System.ComponentModel;
 
+using QUADETOR;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
@@ -910,7 +911,7 @@ namespace ENVIS.Get
                 {
 					bw.m.Result = 1;
 				}
-                if (bw.devM.dowMan.Result == DownloadManager.EDownloadResul.NoRecords)
+                if (bw.devM.dowMan.Result == DownloadManager.EDownloadResul.NoData)
                 {
 					bw.m.Result = 2;
 				}
@@ -1228,7 +1229,7 @@ namespace ENVIS.Get
                     }
 
                     //kontrola pripojeni k databazi
-                    DownloadManager.EDownloadResul res = DownloadManager.EDownloadResul.SessionFail;
+                    DownloadManager.EDownloadResul res = DownloadManager.EDownloadResul.NotStarted;
                     object session = ServiceBll.serviceBll.CreateSession(ti.ser, ti.db, ti.user, ti.pas, ref res, true);
                     // Only a connection failure is retried: up to 3 more attempts, 1 s apart.
                     if (session == null && res == DownloadManager.EDownloadResul.CannotConnectToDB)
@@ -1302,8 +1303,8 @@ namespace ENVIS.Get
                 if (string.IsNullOrEmpty(FindParam("-meter", ss)) == false) ti.AddArchive(EArchiveType.JaltaroArchive);
                 if (string.IsNullOrEmpty(FindParam("-go", ss)) == false) ti.AddArchive(EArchiveType.VLNYArchive);
                 if (string.IsNullOrEmpty(FindParam("-mm", ss)) == false) ti.AddArchive(EArchiveType.MMArchive);
-                if (string.IsNullOrEmpty(FindParam("-hist", ss)) == false) ti.AddArchive(EArchiveType.HistoryINFO);
-                if (string.IsNullOrEmpty(FindParam("-vdip", ss)) == false) ti.AddArchive(EArchiveType.VD_IP);
+                if (string.IsNullOrEmpty(FindParam("-hist", ss)) == false) ti.AddArchive(EArchiveType.HistArchive);
+                if (string.IsNullOrEmpty(FindParam("-vdip", ss)) == false) ti.AddArchive(EArchiveType.UNBArchive);
                 if (string.IsNullOrEmpty(FindParam("-elog", ss)) == false) ti.AddArchive(EArchiveType.ELOGArchive);
                 if (string.IsNullOrEmpty(FindParam("-trend", ss)) == false) ti.AddArchive(EArchiveType.TrendArchive);
                 

@@ -1,5 +1,6 @@
 using System;
 
+using QUADETOR;
 using QUADETOR.Types;
 using System.Reflection;
 

@@ -68,7 +68,7 @@ namespace ENVIS.Get
         public bool force;
         public bool autospeed;
         public bool flash;
-        public UpgradeDevice upgradeD;
+        public QUADETOR.Lib.UpgradeDevice upgradeD;
         /// <summary>
         /// Adds archive numbers 0 to 17 and skips any already present, so the list holds no
         /// duplicates.

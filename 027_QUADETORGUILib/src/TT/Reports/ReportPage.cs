@@ -16,6 +16,11 @@ namespace QUADETOR.GUILib.TT.Reports
         public virtual void Load(string key)
         {
         }
+
+        /// <summary>Brings values read from older settings into their allowed ranges.</summary>
+        public virtual void CheckAndFix()
+        {
+        }
     }
 
     /// <summary>

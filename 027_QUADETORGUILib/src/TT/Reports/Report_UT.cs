@@ -27,6 +27,11 @@ namespace QUADETOR.GUILib.TT.Reports
             Initialize(row, column, 650, true, FirstColumnWidth, HeaderColor, DevExpress.XtraPrinting.TextAlignment.MiddleLeft, 1, 2, font);
         }
 
+        public Report_UT(int row, int column, float width, bool FirstRowCaption)
+        {
+            Initialize(row, column, width, FirstRowCaption, 1.4f, HeaderColor, DevExpress.XtraPrinting.TextAlignment.MiddleLeft, 1, 2, font);
+        }
+
         public Report_UT(int row, int column, float width, bool FirstRowCaption, float FirstColumnWidth, System.Drawing.Color BackColor)
         {
             Initialize(row, column, width, FirstRowCaption, FirstColumnWidth, BackColor, DevExpress.XtraPrinting.TextAlignment.MiddleLeft, 1, 2, font);
@@ -524,7 +529,7 @@ namespace QUADETOR.GUILib.TT.Reports
     /// This is a report control that stores the image as encoded bytes rather than as an Image. The
     /// caller's image can therefore be disposed as soon as the constructor returns.
     /// </summary>
-    public class XRCompressedPictureBox : XRControl
+    public class XRCompressedPictureBox : XRPictureBox
     {
         internal System.IO.MemoryStream Stream;
         internal System.IO.MemoryStream StreamPreview;

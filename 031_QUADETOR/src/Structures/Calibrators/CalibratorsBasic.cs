@@ -100,7 +100,14 @@ namespace QUADETOR.Structures.Calibrators
             /// </summary>
             Meatest_New,
             Meatest_New2,
-            Fluke, Undefined
+            Fluke, Undefined,
+            /// <summary>MT5000 calibrator: no driver here, Identify never gives it.</summary>
+            MT5000,
+            /// <summary>Meatest M133C: OpenPort cannot tell it from an M133 (both answer "MEATEST,M133"), so it is never identified.</summary>
+            MET_133C,
+            Fluke6100a = Fluke,
+            /// <summary>Meatest M133 (OpenPort gives Meatest_New for an "MEATEST,M133" answer).</summary>
+            MET = Meatest_New
         }
         /// <summary>
         ///	<para xml:lang="cs">Otevření kalibrátoru Meatest.</para>

@@ -29,6 +29,13 @@ namespace QUADETOR.Structures.SMP
         LB = 25,
         LB2 = 26,
         Debug = 50,
+        // Archives with no device number known from the code: distinct values only.
+        ActData = 200,
+        PQEventMinMax = 201,
+        eZip = 202,
+        Event_Das_GM = 203,
+        Event_Start_GM = 204,
+        Event_Stop_GM = 205,
 
         ARCH_MAIN = Main,
         ARCH_SPROFILE = Sprof,

@@ -522,6 +522,15 @@ namespace QUADETOR.Structures.SMP
             /// NONE.
             /// </summary>
             NONE = 0x64,
+            /// <summary>
+            /// Codes 015 QuadetorDeviceOperations handles itself: SMY/Z erase of the main and
+            /// S-profile archives (done by writing the status / profile time back) and stopping the
+            /// application of an IWMbsTcp device. No caller in these sources issues them and no
+            /// device value is known; the values only keep them distinct from every other code.
+            /// </summary>
+            SMYZ_Erase_Main = 0x7F000001,
+            SMYZ_Erase_SPmain = 0x7F000002,
+            KillApliation = 0x7F000003,
         }
 
 

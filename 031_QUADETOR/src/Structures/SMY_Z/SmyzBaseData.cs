@@ -33,9 +33,26 @@ namespace QUADETOR.Structures.SMY_Z
         public byte[] HarI1 = new byte[24];
         public byte[] HarI2 = new byte[24];
         public byte[] HarI3 = new byte[24];
+        /// <summary>Set while the harmonic arrays of a derived record have to be rebuilt from the bytes above.</summary>
+        protected bool harmchanged = true;
 
         public SmyzBaseData() : base() { }
         public SmyzBaseData(Session session) : base(session) { }
+
+        /// <summary>
+        /// THD of phases 1-3 in %, from the THD bytes (encoded as the harmonics are, as Novar's THD).
+        /// </summary>
+        public float ThdU1c => Thd(ThdU, 0);
+        public float ThdU2c => Thd(ThdU, 1);
+        public float ThdU3c => Thd(ThdU, 2);
+        public float ThdI1c => Thd(ThdI, 0);
+        public float ThdI2c => Thd(ThdI, 1);
+        public float ThdI3c => Thd(ThdI, 2);
+
+        static float Thd(byte[] thd, int i)
+        {
+            return thd == null || thd.Length <= i ? float.NaN : QUADETOR.Types.Ext.calculateTHD(thd[i]);
+        }
 
         public float MTPc
         {

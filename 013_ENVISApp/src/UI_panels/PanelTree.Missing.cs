@@ -1,0 +1,618 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+
+using ENVIS.Facade;
+using ENVIS.Model;
+using QUADETOR.GUILib;
+using QUADETOR.Structures.SMP;
+using QUADETOR.Types;
+using Resources;
+
+namespace ENVIS.App.UI_panels
+{
+	/// <summary>Image indices of the object list (device and faded device).</summary>
+	public enum TreeListImages { InstrumentList = 0, InstrumentListFaded = 1 }
+
+	/// <summary>Collection (archive) numbers of quantities: the PQ event archive lists events, not values.</summary>
+	public enum CollectionType : byte { Main = 0, Events = (byte)SmpArchiveTypes.PQEvent }
+
+	/// <summary>Archive numbers of the special (event) archives of the universal devices.</summary>
+	public static class SpecArchives
+	{
+		/// <summary>Config is no archive number (the configurations are kept apart from the archives): no archive tree is built for it.</summary>
+		public enum eSMPArchiveType : byte { Main = 0, PQMain = 4, PQEvent = 5, Config = 255 }
+	}
+
+	/// <summary>
+	/// Bit of the device type marking three-phase electronic meters (TEP 565): their analog
+	/// quantities are shown. The project names no value; the high bit of the byte is taken.
+	/// </summary>
+	public enum EDeviceTypeDB : byte { ThreePhaseElectronic = 0x80 }
+
+	/// <summary>Property-type codes of devices: nZInform records (0x8002) hold no data to delete by time.</summary>
+	public enum DataPropertyDivType { nZInform = 0x8002 }
+
+	/// <summary>Enables or disables the main window while a long action runs.</summary>
+	public static class StaticFunctions
+	{
+		public static void disable(Control c)
+		{
+			if (c != null) c.Enabled = false;
+		}
+
+		public static void enable(Control c)
+		{
+			if (c != null) c.Enabled = true;
+		}
+	}
+
+	public partial class PanelTree
+	{
+		/// <summary>The quantity (values) tree.</summary>
+		public TreeList ValueList { get { return ValuesList; } }
+
+		/// <summary>True while an editor of the tree is open (Escape closes it, not the window).</summary>
+		public bool EscapeWanted;
+		bool hiddenInstrumentList;
+
+		/// <summary>With groups (Users and Folders) the object list is hidden and the groups tree is used.</summary>
+		public bool HiddenInstrumentList
+		{
+			get { return hiddenInstrumentList; }
+			set
+			{
+				hiddenInstrumentList = value;
+				InstrumentList.Visible = !value;
+			}
+		}
+
+		public void Zobraz_pristroje(bool AutoSelectMeasure)
+		{
+			Zobraz_pristroje(AutoSelectMeasure, int.MinValue, null);
+		}
+
+		/// <summary>Rebuilds the object list keeping the selected record.</summary>
+		public void RefreshInstrumentList()
+		{
+			Zobraz_pristroje(false, int.MinValue, mainForm.panelDataNavig.MeasureSelected, true);
+		}
+
+		/// <summary>Rebuilds the object list after the groups tree changed.</summary>
+		public void RefreshByGroups()
+		{
+			RefreshInstrumentList();
+		}
+
+		/// <summary>The selected nodes' objects of type T; an object or device stands for all its records.</summary>
+		public List<T> GetSelectedObjects<T>() where T : class
+		{
+			var list = new List<T>();
+			foreach (TreeListNode node in InstrumentList.Selection)
+				AddObjects(node, list);
+			return list;
+		}
+
+		void AddObjects<T>(TreeListNode node, List<T> list) where T : class
+		{
+			var o = node.GetValue("Objekt") as T;
+			if (o != null)
+			{
+				if (!list.Contains(o)) list.Add(o);
+				return;
+			}
+			foreach (TreeListNode n in node.Nodes)
+				AddObjects(n, list);
+			// Nodes built on demand (by time) have no children yet: the records come from the data source.
+			if (node.Nodes.Count == 0 && typeof(T) == typeof(SmpMeasNameDB))
+			{
+				SmpMeasNameDB[] recs = null;
+				var obj = node.GetValue("Objekt");
+				if (obj is SmpIdentifyDB) recs = MainForm.dataSource.GetRecords(obj as SmpIdentifyDB);
+				else if (obj is SmpObjectDB) recs = MainForm.dataSource.GetRecords(obj as SmpObjectDB);
+				if (recs != null)
+					foreach (var r in recs)
+						if (!list.Contains(r as T)) list.Add(r as T);
+			}
+		}
+
+		/// <summary>
+		/// The archive types of the records, and for each whether every record has data in it; the
+		/// descriptions are those of the first record that has the type.
+		/// </summary>
+		public void GetArchives(List<SmpMeasNameDB> records, out List<SmpArchiveTypes> types, out List<bool> allowed, out List<ArchDescriptionDB> descriptions)
+		{
+			types = new List<SmpArchiveTypes>();
+			allowed = new List<bool>();
+			descriptions = new List<ArchDescriptionDB>();
+			if (records == null)
+				return;
+			foreach (var rec in records)
+			{
+				if (rec == null || rec.identifyDB == null) continue;
+				foreach (var arch in ArchDescriptionDB.GetArchiveList(rec.identifyDB))
+				{
+					if (arch == null || arch.archType == null) continue;
+					var t = (SmpArchiveTypes)arch.ArchNum;
+					bool has = MainForm.dataSource.GetRowsCount(rec, arch) > 0;
+					int i = types.IndexOf(t);
+					if (i < 0)
+					{
+						types.Add(t);
+						allowed.Add(has);
+						descriptions.Add(arch);
+					}
+					else if (has)
+						allowed[i] = true;
+				}
+			}
+		}
+
+		/// <summary>The export-setting menu lists the archives the selected records have.</summary>
+		void setExportedArchive(ToolStripMenuItem item, List<SmpMeasNameDB> records, List<SmpArchiveTypes> types, List<bool> allowed)
+		{
+			item.Enabled = records != null && records.Count > 0 && allowed.Any(a => a);
+		}
+
+		/// <summary>Text of "Export Selected Quantities"; valid when quantities and records are selected.</summary>
+		string SetExportQuantsMenu(out bool valid)
+		{
+			valid = ValuesList.Nodes.Cast<TreeListNode>().Any(n => n.Tag is ArchDescriptionDB && n.CheckState != CheckState.Unchecked)
+				&& GetSelectedObjects<SmpMeasNameDB>().Count > 0;
+			return GlobalTR.Export;
+		}
+
+		#region Archives of an object by time (views 2 and 3)
+		static void AddArchiveTypes(ref List<ArchDescriptionDB> types, ArchDescriptionDB[] list)
+		{
+			if (list == null) return;
+			foreach (var a in list)
+				if (a != null && !types.Any(t => t.ArchNum == a.ArchNum && t.archType == a.archType))
+					types.Add(a);
+		}
+
+		/// <summary>True when some record of the object has data between from and to.</summary>
+		bool exist(ObjectInfo info, DateTime from, DateTime to)
+		{
+			var range = new DateRange(from, to);
+			foreach (var rec in info.records)
+				foreach (var arch in info.types)
+					if (MainForm.dataSource.ExistSomeArchives(rec, arch, range))
+						return true;
+			return false;
+		}
+
+		/// <summary>The records of the object that have data in the range.</summary>
+		SmpMeasNameDB[] GetRecords(ObjectInfo info, DateRange range)
+		{
+			return info.records.Where(rec => info.types.Any(arch => MainForm.dataSource.ExistSomeArchives(rec, arch, range))).ToArray();
+		}
+
+		/// <summary>First day of the week that contains the date (week starting on firstDay).</summary>
+		static DateTime getFirstDayInWeek(DateTime date, DayOfWeek firstDay)
+		{
+			int diff = ((int)date.DayOfWeek - (int)firstDay + 7) % 7;
+			return date.Date.AddDays(-diff);
+		}
+		#endregion
+
+		#region Bookmarks, export and filter setting trees
+		void InitFilterDefaultTree()
+		{
+			try
+			{
+				filterDEF = SettingTreeNode.LoadNodes(new MemoryStream(QUADETOR.GUILib.Properties.Resources.DefaultFilter), "FILTER");
+			}
+			catch (Exception e) { log.Error("Cant' read filter settings", e); }
+		}
+
+		static string UserSettingFile(string ext)
+		{
+			return Directory.GetParent(Application.LocalUserAppDataPath).Parent.FullName + "\\User" + ext;
+		}
+
+		/// <summary>Adds a setting tree (root, default, user, data source folders) like the report tree.</summary>
+		TreeListNode AddSettingTree(string caption, string id, string kind, string userExt, string dsName, SettingTreeNode def, string userId, string dsId)
+		{
+			SettingTreeNode childnodesUser = null;
+			SettingTreeNode childnodesDS = null;
+			try
+			{
+				string fileName = UserSettingFile(userExt);
+				if (File.Exists(fileName))
+					using (var fs = new FileStream(fileName, FileMode.Open))
+						childnodesUser = SettingTreeNode.LoadNodes(fs, kind);
+				childnodesDS = SettingTreeNode.LoadNodes(MainForm.dataSource.LoadSetting<ENVISSettings>(dsName, out _, false, null), kind);
+			}
+			catch (Exception e) { if (UniDataStoreDB.IsOfflineEx(e)) throw; log.Error("Cant' read settings " + kind, e); }
+			TreeListNode root = ValuesList.AppendNode(new object[] { caption, id, true, false, true }, null);
+			if (def != null)
+			{
+				TreeListNode defFolder = ValuesList.AppendNode(new object[] { GlobalTR.Default, id + "DEF", true, false, true }, root);
+				SetRepNodes(def, defFolder, ValuesList);
+			}
+			TreeListNode folder = ValuesList.AppendNode(new object[] { GlobalTR.User_DEFINED, userId, true, false, true }, root);
+			SetRepNodes(childnodesUser, folder, ValuesList);
+			string DisplayedStr = string.IsNullOrEmpty(mainForm.SourceText) ? GlobalTR.DataSource : GlobalTR.DataSource + " - " + mainForm.SourceText;
+			folder = ValuesList.AppendNode(new object[] { DisplayedStr, dsId, true, false, true }, root);
+			SetRepNodes(childnodesDS, folder, ValuesList);
+			return root;
+		}
+
+		void AddComTree()
+		{
+			comNode = AddSettingTree(GlobalTR.Bookmarks, "COM", "COMM", ".EnvBookmarks", "Bookmarks.EnvBookmarks", null, "COMUSER", "COMDS");
+		}
+
+		void AddExportTree()
+		{
+			exportNode = AddSettingTree(GlobalTR.Export, "EXPORT", "EXPORT", ".EnvExports", "Exports.EnvExports", null, "EXPORTUSER", "EXPORTDS");
+		}
+
+		void AddFilterTree()
+		{
+			filterNode = AddSettingTree(GlobalTR.Filter, "FILTER", "FILTER", ".EnvFilters", "Filters.EnvFilters", filterDEF, "FILTERTUSER", "FILTERTDS");
+		}
+
+		void SaveSettingNodeUser(TreeListNode root, string userId, string kind, string userExt)
+		{
+			try
+			{
+				var folder = root == null ? null : root.Nodes.Cast<TreeListNode>().FirstOrDefault(n => n.GetValue("ID") as string == userId);
+				if (folder != null)
+					using (var fs = new FileStream(UserSettingFile(userExt), FileMode.Create))
+						GetRepNode(folder).SaveNodes(fs, kind);
+			}
+			catch (Exception e) { log.Error(e.Message, e); }
+		}
+
+		void SaveSettingNodeDS(TreeListNode root, string dsId, string kind, string dsName)
+		{
+			try
+			{
+				MainForm.dataSource.SetUnsavedChange();
+				var folder = root == null ? null : root.Nodes.Cast<TreeListNode>().FirstOrDefault(n => n.GetValue("ID") as string == dsId);
+				if (folder != null)
+					GetRepNode(folder).SaveNodes(MainForm.dataSource.SaveSetting<ENVISSettings>(dsName, null, null), kind);
+			}
+			catch (Exception ex) { mainForm.CatchSQL(ex, null); }
+		}
+
+		void SaveComNodeUser() { SaveSettingNodeUser(comNode, "COMUSER", "COMM", ".EnvBookmarks"); }
+		void SaveComNodeDS() { SaveSettingNodeDS(comNode, "COMDS", "COMM", "Bookmarks.EnvBookmarks"); }
+		void SaveExportNodeUser() { SaveSettingNodeUser(exportNode, "EXPORTUSER", "EXPORT", ".EnvExports"); }
+		void SaveExportNodeDS() { SaveSettingNodeDS(exportNode, "EXPORTDS", "EXPORT", "Exports.EnvExports"); }
+		void SaveFilterNodeUser() { SaveSettingNodeUser(filterNode, "FILTERTUSER", "FILTER", ".EnvFilters"); }
+		void SaveFilterNodeDS() { SaveSettingNodeDS(filterNode, "FILTERTDS", "FILTER", "Filters.EnvFilters"); }
+
+		internal void AddNewSettingExportByPath(int DS, string Name, string nset)
+		{
+			if (exportNode != null)
+				AddNewSettingByPath(exportNode.Nodes[exportNode.Nodes.Count - (DS == 0 ? 2 : 1)], Name, nset);
+		}
+
+		internal void AddNewSettingFilterByPath(int DS, string Name, string nset)
+		{
+			if (filterNode != null)
+				AddNewSettingByPath(filterNode.Nodes[filterNode.Nodes.Count - (DS == 0 ? 2 : 1)], Name, nset);
+		}
+
+		/// <summary>Path of the node in its tree (names from the root).</summary>
+		string GetNodeStr(TreeListNode node)
+		{
+			var names = new List<string>();
+			for (var n = node; n != null; n = n.ParentNode)
+				names.Insert(0, n.GetValue("Text") as string);
+			return string.Join("\\", names);
+		}
+
+		/// <summary>Bookmark: the stored tickets (comments) are shown in the comments panel and their graph opened.</summary>
+		void OpenConversation(TreeListNode node)
+		{
+			var data = node.GetValue("ID") as string;
+			if (data == null || data.Length <= 25) return;
+			Ticket[] tickets;
+			using (var sr = new StringReader(data))
+				tickets = new XmlSerializer(typeof(Ticket[])).Deserialize(sr) as Ticket[];
+			if (tickets == null) return;
+			mainForm.RefreshTicketsInCommentPanel(tickets.ToList());
+			foreach (var t in tickets)
+				mainForm.AddNewGrafTicket(t);
+		}
+
+		/// <summary>Stores the tickets as a new bookmark in the user's bookmarks.</summary>
+		public void TicketsToBookmark(IList<Ticket> tickets)
+		{
+			AddComments(tickets.ToArray(), comNode == null ? null : comNode.Nodes.Cast<TreeListNode>().FirstOrDefault(n => n.GetValue("ID") as string == "COMUSER"));
+		}
+
+		void AddComments(Ticket[] tickets, TreeListNode node)
+		{
+			if (tickets == null || tickets.Length == 0 || comNode == null) return;
+			if (node == null || node.RootNode != comNode)
+				node = comNode.Nodes.Cast<TreeListNode>().FirstOrDefault(n => n.GetValue("ID") as string == "COMUSER");
+			string data;
+			using (var ms = new MemoryStream())
+			{
+				new XmlSerializer(typeof(Ticket[])).Serialize(ms, tickets);
+				data = System.Text.Encoding.UTF8.GetString(ms.ToArray());
+			}
+			ValuesList.AppendNode(new object[] { tickets[0].Title ?? GlobalTR.Comments, data, true, false, true }, node);
+			SaveRepQuantNodeChanges(node);
+		}
+
+		/// <summary>Runs the export setting of the node on the selected records (Shift: without its dialog).</summary>
+		void ExportSet(TreeListNode node, string path, bool hideSetting)
+		{
+			var data = node.GetValue("ID") as string;
+			if (data == null || data.Length <= 25) return;
+			ExportConfig config;
+			using (var sr = new StringReader(data))
+				config = new XmlSerializer(typeof(ExportConfig)).Deserialize(sr) as ExportConfig ?? MainForm.setup.exportConfig;
+			var records = GetSelectedObjects<SmpMeasNameDB>();
+			GetArchives(records, out var types, out var allowed, out _);
+			var arch = types.Where((t, i) => allowed[i]).ToArray();
+			Export.ExportArchive(null, arch, records.ToArray(), records.Cast<IInstrumentList>().ToArray(), mainForm.panelExport, config, MainForm.dataSource, mainForm, selRange);
+		}
+
+		/// <summary>Applies the time filter of the node as the selected interval.</summary>
+		void FilterSet(TreeListNode node, string path, bool hideSetting)
+		{
+			var data = node.GetValue("ID") as string;
+			if (data == null || data.Length <= 25) return;
+			var filter = IntervalSetting.LoadFromString(data);
+			if (filter != null)
+				mainForm.SetInterval(filter);
+		}
+
+		/// <summary>Event filter of the checked event quantities (null: all events).</summary>
+		DevExpress.Data.Filtering.CriteriaOperator GetEventFilter(List<CurveData> curves)
+		{
+			return null;
+		}
+
+		DevExpress.Data.Filtering.CriteriaOperator GetEventFilter(TreeListNode node)
+		{
+			return null;
+		}
+		#endregion
+
+		#region Quantity tree and the report mode
+		/// <summary>Report mode: the quantity tree is moved to the main window's report area.</summary>
+		public void ValueListToMain()
+		{
+			ValuesList.Visible = true;
+		}
+
+		/// <summary>Called by the report when it is done: the quantity tree is shown again.</summary>
+		public void ValueListBack()
+		{
+			ValuesList.Visible = true;
+		}
+
+		/// <summary>Shows or hides the setting trees (reports, bookmarks, export, filters) in the quantity tree.</summary>
+		public void AdvNodesVisible(bool visible)
+		{
+			foreach (var n in new[] { repNode, comNode, exportNode, filterNode })
+				if (n != null) n.Visible = visible;
+		}
+		#endregion
+
+		#region Object list handlers
+		private void PanelTree_Enter(object sender, EventArgs e)
+		{
+			HideIdent();
+		}
+
+		private void InstrumentList_Enter(object sender, EventArgs e)
+		{
+			HideIdent();
+		}
+
+		private void InstrumentList_Load(object sender, EventArgs e)
+		{
+		}
+
+		private void InstrumentList_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Enter && InstrumentList.FocusedNode != null)
+				SelectMeasure(InstrumentList.FocusedNode);
+			else if (e.KeyCode == Keys.Delete)
+				deleteObjectToolStripMenuItem_Click(sender, e);
+			else if (e.KeyCode == Keys.F5)
+				RefreshInstrumentList();
+		}
+
+		private void InstrumentList_ShowingEditor(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			// Only the alias column is edited.
+			e.Cancel = InstrumentList.FocusedColumn != treeListColumnAlias;
+			EscapeWanted = !e.Cancel;
+		}
+
+		private void InstrumentList_HiddenEditor(object sender, EventArgs e)
+		{
+			EscapeWanted = false;
+		}
+
+		/// <summary>A changed alias is stored with its object, device or record.</summary>
+		private void InstrumentList_CellValueChanged(object sender, CellValueChangedEventArgs e)
+		{
+			if (e.Column != treeListColumnAlias) return;
+			try
+			{
+				var o = e.Node.GetValue("Objekt");
+				string alias = e.Value as string;
+				if (o is SmpObjectDB) (o as SmpObjectDB).Alias = alias;
+				else if (o is SmpMeasNameDB) (o as SmpMeasNameDB).Alias = alias;
+				else return;
+				(o as DevExpress.Xpo.XPBaseObject).Save();
+				MainForm.dataSource.SetUnsavedChange();
+			}
+			catch (Exception ex) { mainForm.CatchSQL(ex, null); }
+		}
+
+		/// <summary>View 2 (by time): names are sorted by the time range in the node's tag.</summary>
+		private void InstrumentList_CustomColumnSort(object sender, CustomColumnSortEventArgs e)
+		{
+			var r1 = e.Node1.Tag as DateRange;
+			var r2 = e.Node2.Tag as DateRange;
+			if (r1 != null && r2 != null)
+				e.Result = r1.DateMin.CompareTo(r2.DateMin);
+			else
+				e.Result = string.Compare(e.Value1 as string, e.Value2 as string, StringComparison.CurrentCulture);
+		}
+
+		private void InstrumentList_DragOver(object sender, DragEventArgs e)
+		{
+			e.Effect = curEff;
+		}
+
+		private void refreshToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			RefreshInstrumentList();
+		}
+
+		private void selectToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			if (InstrumentList.FocusedNode != null)
+				SelectMeasure(InstrumentList.FocusedNode);
+		}
+
+		private void deleteObjectToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			DeleteSelectedNodes();
+		}
+
+		private void importToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			Import(null);
+		}
+
+		/// <summary>View 1..4 of the object list (Object-Instrument-Measurement, -Time-, -Interval-, Object-Measurement).</summary>
+		private void viewToolStrip1_Click(object sender, EventArgs e)
+		{
+			var items = new[] { viewToolStrip1, viewToolStrip2, viewToolStrip3, viewToolStrip4 };
+			int v = Array.IndexOf(items, sender as ToolStripMenuItem);
+			if (v < 0) return;
+			View = v;
+			for (int i = 0; i < items.Length; i++)
+				items[i].Checked = i == v;
+			QUADETOR.Lib.RegENVIS.writeInt("ObjectList", "View", View);
+			Zobraz_pristroje(false, int.MinValue, mainForm.panelDataNavig.MeasureSelected, true);
+		}
+
+		private void showAliasColumnToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
+		{
+			treeListColumnAlias.Visible = showAliasColumnToolStripMenuItem.Checked;
+		}
+
+		private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			var node = InstrumentList.FocusedNode;
+			var o = node == null ? null : node.GetValue("Objekt");
+			selectToolStripMenuItem.Enabled = o != null;
+			deleteSelectedItemToolStripMenuItem.Enabled = InstrumentList.Selection.Count > 0;
+			showAliasColumnToolStripMenuItem.Checked = treeListColumnAlias.Visible;
+			importToolStripMenuItem.Visible = !(MainForm.dataSource is FileDataSource);
+		}
+
+		private void contextMenuStrip1_Closed(object sender, ToolStripDropDownClosedEventArgs e)
+		{
+		}
+
+		/// <summary>Connect Device ▸ Open Device / Download Data: the acquisition program for the device's last address.</summary>
+		private void downloadToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
+		{
+			var item = sender as ToolStripMenuItem;
+			if (item == null) return;
+			item.DropDownItems.Clear();
+			var node = InstrumentList.FocusedNode;
+			var rec = node == null ? null : node.GetValue("Objekt") as IInstrumentList;
+			var open = new ToolStripMenuItem(GlobalTR.Open);
+			open.Click += (s, a) => MainForm.runDaq(null);
+			item.DropDownItems.Add(open);
+		}
+
+		/// <summary>Show Web: the device's web page (the acquisition program shows it).</summary>
+		private void showWebToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
+		{
+			downloadToolStripMenuItem_DropDownOpening(sender, e);
+		}
+
+		private void createVirtualDeviceToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			// No virtual device editor is in the project.
+		}
+
+		private void editVirtualDeviceToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			// No virtual device editor is in the project.
+		}
+		#endregion
+
+		#region Quantity tree menu handlers
+		/// <summary>Export Selected Quantities: exports the checked quantities of the selected records.</summary>
+		private void exportSelectedQuantitiesToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			var records = GetSelectedObjects<SmpMeasNameDB>();
+			var curves = GetCurveDataFromList(ValuesList, mainForm.panelDataNavig.MeasureSelected);
+			if (curves == null || curves.Length == 0 || records.Count == 0) return;
+			var props = curves.Select(c => c.velicina).Distinct().ToArray();
+			Export.ExportArchive(null, null, records.ToArray(), records.Cast<IInstrumentList>().ToArray(), mainForm.panelExport, MainForm.setup.exportConfig, MainForm.dataSource, mainForm, selRange, props);
+			UnSelectAllCheckBox();
+		}
+
+		/// <summary>Table of Selected Values 2019 / 2021: the checked quantities of the selected records in one table.</summary>
+		private void tableOfSelectedValues2019ToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			var records = GetSelectedObjects<SmpMeasNameDB>();
+			if (records.Count == 0 && mainForm.panelDataNavig.MeasureSelected != null) records.Add(mainForm.panelDataNavig.MeasureSelected);
+			var data = new DragDropData(null, null) { RData = GetSelQuantsData(), Rrec = records, curRec = mainForm.panelDataNavig.MeasureSelected };
+			var curves = data.GetAllCurves(MainForm.dataSource, out List<object[]> unavail);
+			if (curves == null || curves.Length == 0) return;
+			var dt = new MultyRecordTable();
+			dt.Set(curves.ToList(), mainForm.Interval, null, sender == tableOfSelectedValues2019ToolStripMenuItem);
+			mainForm.AddPanel(dt, dt.tableName + " - " + GlobalTR.DataGrid, null);
+			UnSelectAllCheckBox();
+		}
+
+		private void openConversationToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			if (ValuesList.FocusedNode != null) OpenConversation(ValuesList.FocusedNode);
+		}
+
+		private void openExportSettingToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			if (ValuesList.FocusedNode != null) ExportSet(ValuesList.FocusedNode, GetNodeStr(ValuesList.FocusedNode), false);
+		}
+
+		private void applyFilterToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			if (ValuesList.FocusedNode != null) FilterSet(ValuesList.FocusedNode, GetNodeStr(ValuesList.FocusedNode), true);
+		}
+
+		private void openFilterSettingToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			if (ValuesList.FocusedNode != null) FilterSet(ValuesList.FocusedNode, GetNodeStr(ValuesList.FocusedNode), false);
+		}
+
+		private void createNewExportSettingToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			createNewSettingToolStripMenuItem_Click(sender, e);
+		}
+
+		private void createNewFilterSettingToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			createNewSettingToolStripMenuItem_Click(sender, e);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using DevExpress.XtraEditors;
+using QUADETOR.GUILib;
+using QUADETOR.Lib;
+using QUADETOR.Structures;
+using Xunit;
+
+public class GuiLibTests
+{
+    static UniversalConfigs CommConfig()
+    {
+        // A Communication group (idx 5) with the device address and COM1 settings, as a device describes it.
+        var uni = new UniversalConfigs();
+        var conf = new UniversalConfigs.InfoConfig(5, 0, "Communication");
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("Locked", 5, 0, 0, 0) { val = (byte)0 });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("Pin", 5, 1, 1, 0) { val = (ushort)0 });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("DeviceAddr", 5, 0, 3, 0) { val = (byte)7 });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("Speed_0", 5, 2, 4, 0) { val = (uint)9600 });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("Parity_0", 5, 0, 8, 0) { val = (byte)1 });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("DataBi_0", 5, 0, 9, 0) { val = (byte)1 });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("StopBi_0", 5, 0, 10, 0) { val = (byte)0 });
+        uni.lInfoConfig.Add(conf);
+        return uni;
+    }
+
+    static T Field<T>(object o, string name) =>
+        (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+    [Fact]
+    public void CommunicationPanelShowsConfigAndWritesEditBack()
+    {
+        var uni = CommConfig();
+        var panel = new C_UNI_Comm(new DeviceManager(), uni);
+        panel.Initialize(new List<AbstractSettingUniPanel> { panel });
+        panel.SetToGUI(uni);
+
+        Assert.Equal(7m, Field<SpinEdit>(panel, "numAddress").Value);
+        Assert.Equal("9600", Field<ComboBoxEdit>(panel, "cbSpeed").Text);
+        Assert.Equal(2, Field<ComboBoxEdit>(panel, "cbProtocol").SelectedIndex); // parity 1, data bits 1, stop 0 = preset 2
+
+        Field<SpinEdit>(panel, "numAddress").Value = 12;
+        panel.SetFromGUI(uni);
+        Assert.Equal(12, uni.GetValue<byte>(5, "DeviceAddr", 0));
+        Assert.Equal(9600u, uni.GetValue<uint>(5, "Speed_0", 0));
+    }
+
+    [Fact]
+    public void CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow()
+    {
+        Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        var cal = new Calibration_EN_61557_12(new DeviceManager(), null);
+        // The meter read the 3rd voltage harmonic (bin 2 of the sum channel) as 9.5 and 10.5 V for a 10 V setting.
+        var h3 = cal.M.r.Hu[4, 2];
+        h3.Add(9.5f);
+        h3.Add(10.5f);
+        h3.Compute(2);
+        var p = new Calibration_EN_61557_12.Mpoint(50, 230, 230, 230, 0, 120, 240, 5, 5, 5, 0, 120, 240);
+
+        cal.AddH3(true, "Hu", 10f, p, 0, true, true, new[] { "", "", "1", "2", "5" });
+
+        var row = cal.data[26]; // the first result row, row 27 of the sheet
+        Assert.Equal("3", row[2]);
+        Assert.Equal("10", row[3]);
+        Assert.Equal("10.5", row[4]);
+        Assert.Equal("9.5", row[5]);
+        Assert.Equal("=E27-B27", row[8]);
+        Assert.Equal("=F27-B27", row[9]);
+        Assert.Equal("=(K27/B27)*100", row[11]);
+        Assert.Equal("1", row[13]);
+        Assert.Equal("=E28-B28", cal.data[27][8]); // the 9th harmonic row refers to its own row
+    }
+}
