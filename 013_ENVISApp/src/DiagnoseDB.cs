@@ -744,3 +744,12 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
         }
     }
 }
+
+namespace ENVIS.App
+{
+    /// <summary>
+    /// Config types of table ENVCfg that the dump leaves out. No part of the program writes "info"
+    /// rows (ENVCfg.Type holds UniDataStore.CfgTypeEnum values), so it takes a value no config type has.
+    /// </summary>
+    enum EMTypEnvCfg { info = -1 }
+}

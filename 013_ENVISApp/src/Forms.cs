@@ -131,16 +131,60 @@ namespace ENVIS.App
 		}
 	}
 
-	/// <summary>Import of .txt/.csv files into the data source through the CSV import panel.</summary>
+	/// <summary>
+	/// Import of .txt/.csv files into the data source through the CSV import panel: each file is
+	/// shown, mapped and imported in turn.
+	/// </summary>
 	public class ImportCsvForm : XtraForm
 	{
+		ImportCsvPanel panel;
+		IDataSource ds;
+		string objId, measName;
+		string[] files;
+		int index;
+
 		public ImportCsvForm(IDataSource ds, string objId, string measName, string[] files)
 		{
-			Text = GlobalTR.Import;
+			this.ds = ds;
+			this.objId = objId;
+			this.measName = measName;
+			this.files = files;
 			Size = new Size(1000, 700);
 			StartPosition = FormStartPosition.CenterParent;
-			var panel = new ImportCsvPanel(ds, objId, measName, files) { Dock = DockStyle.Fill };
+			panel = new ImportCsvPanel() { Dock = DockStyle.Fill };
+			var pButtons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+			var bClose = new SimpleButton() { Text = GlobalTR.Close, DialogResult = DialogResult.Cancel };
+			var bImport = new SimpleButton() { Text = GlobalTR.Import };
+			bImport.Click += (s, e) => ImportCurrent();
+			pButtons.Controls.Add(bClose);
+			pButtons.Controls.Add(bImport);
 			Controls.Add(panel);
+			Controls.Add(pButtons);
+			CancelButton = bClose;
+			Shown += (s, e) => ShowFile();
+		}
+
+		void ShowFile()
+		{
+			Text = GlobalTR.Import + " - " + Path.GetFileName(files[index]) + (files.Length > 1 ? " (" + (index + 1) + "/" + files.Length + ")" : "");
+			panel.Init(files[index], ds, objId, measName);
+		}
+
+		void ImportCurrent()
+		{
+			if (!panel.InitImport())
+			{
+				AdvancedMessageBox.Show(this, GlobalTR.WhenImportingAnErrorOccurred, GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
+			var session = ds.DefaultSession as DevExpress.Xpo.Session;
+			using (var progress = new FormProgress(GlobalTR.Import, new System.ComponentModel.DoWorkEventHandler((s, e) => panel.Import(s as System.ComponentModel.BackgroundWorker, session))))
+				progress.ShowDialog(this);
+			ds.SetUnsavedChange();
+			if (++index < files.Length)
+				ShowFile();
+			else
+				DialogResult = DialogResult.OK;
 		}
 	}
 

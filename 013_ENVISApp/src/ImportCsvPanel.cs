@@ -172,8 +172,8 @@ namespace ENVIS.App
 
 			//init archives
 			archs = new ArchDescriptionDB[100];
-			archs[0] = new ArchDescriptionDB(SmpArchiveTypes.Short);
-			archs[6] = new ArchDescriptionDB(SmpArchiveTypes.Long);
+			archs[0] = new ArchDescriptionDB(SmpArchiveTypes.Main);
+			archs[6] = new ArchDescriptionDB(SmpArchiveTypes.Jaltaro);
 			riCBArchive.Items.Clear();
 			riCBArchive.Items.Add(archs[0]);
 			riCBArchive.Items.Add(archs[6]);

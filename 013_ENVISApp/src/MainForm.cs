@@ -98,7 +98,7 @@ namespace ENVIS.App
         public UI_panels.PanelSml panelSMD;
         public UI_panels.PanelSml panelHDO;
         public UI_panels.PanelRawWave panelRawWave;
-        public UI_panels.PanelLog4Net panelLog4Net;
+        public UI_panels.PanelLog4Net panelLog4Net = new UI_panels.PanelLog4Net();
 
         /// <summary>
         /// PanelUni backs nine of these fields and PanelGOUni three. Each field holds its own

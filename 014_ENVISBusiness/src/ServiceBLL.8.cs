@@ -24,10 +24,6 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 using System.Threading;
 using static QUADETOR.Lib.DownloadManager;
-using static QUADETOR.Structures.ERealTimeStatus;
-using static QUADETOR.Types.CDeviceData;
-using static QUADETOR.Types.Defines;
-using QuadetorFile = QUADETOR.Structures.File;
 
 namespace ENVIS.Business
 {

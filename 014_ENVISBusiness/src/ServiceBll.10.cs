@@ -2,7 +2,6 @@ using DevExpress.Xpo;
 using ENVIS.Model;
 using QUADETOR.Communication;
 using QUADETOR.Lib;
-using QUADETOR.Lib.Device;
 using QUADETOR.Structures;
 using QUADETOR.Structures.KM_GPRS;
 using QUADETOR.Structures.MBUS;

@@ -4,6 +4,7 @@ using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using static QUADETOR.Structures.UniversalConfigs;
 using QUADETOR.Types;
+using QUADETOR.Types.MM;
 using System;
 using System.Collections.Generic;
 using System.IO;

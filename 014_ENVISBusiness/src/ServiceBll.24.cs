@@ -4,6 +4,7 @@ using System.Linq;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
 using QUADETOR.Types;
+using QUADETOR.Types.MM;
 using ENVIS.Model;
 using ENVIS.DAL;
 namespace ENVIS.Business

@@ -9,6 +9,7 @@ using QUADETOR.Lib;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
+using QUADETOR.Types.MM;
 
 namespace ENVIS.Business
 {

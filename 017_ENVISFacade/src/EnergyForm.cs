@@ -124,7 +124,7 @@ namespace ENVIS.Facade
 
 			intervalPanel1.ReadArchiveInfo(
 				new List<SmpMeasNameDB>() { record },
-				new List<SmpArchiveTypes>() { SmpArchiveTypes.Profile },
+				new List<SmpArchiveTypes>() { SmpArchiveTypes.Sprof },
 				ds.DefaultSession,
 				null,
 				ds.DataStore,
@@ -146,7 +146,7 @@ namespace ENVIS.Facade
 			// Returns null, after a warning, when there is no record or no profile data. Callers
 			// must handle a null form.
 			if (record == null) { AdvancedMessageBox.Show(parent, global::Resources.GlobalTR.ThereIsNoDataToCalculateEnergy, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1); return null; }
-			ArchDescriptionDB desc = ArchDescriptionDB.CreateArchiveDescription((byte)SmpArchiveTypes.Profile, record.identifyDB);
+			ArchDescriptionDB desc = ArchDescriptionDB.CreateArchiveDescription((byte)SmpArchiveTypes.Sprof, record.identifyDB);
 
 			if (ds.GetDateRange(record, desc, record.Session) == null) { AdvancedMessageBox.Show(parent, global::Resources.GlobalTR.ThereIsNoDataToCalculateEnergy, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1); return null; }
 
@@ -235,7 +235,7 @@ namespace ENVIS.Facade
 			// Runs on the worker thread, so it uses its own new session rather than the form's
 			// default one. The tariffs are read from the tariff control, which holds either the
 			// device table or the user-defined one.
-			el.Calculate(record, DS, dr, DS.NewSession() , sender as BackgroundWorker, null, tarifs.GetTariffs((byte)SmpArchiveTypes.Profile));
+			el.Calculate(record, DS, dr, DS.NewSession() , sender as BackgroundWorker, null, tarifs.GetTariffs((byte)SmpArchiveTypes.Sprof));
 			e.Result = el;
 		}
 

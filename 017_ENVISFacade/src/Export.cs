@@ -2397,13 +2397,13 @@ namespace ENVIS.Facade
 						{
 							switch (tArc.ArchNum)
 							{
-								case (byte)SmpArchiveTypes.CAREach:
+								case (byte)SmpArchiveTypes.Main:
 									period = aggMain;
 									break;
 								case (byte)SmpArchiveTypes.PQEvent:
 									period = aggPQ;
 									break;
-								case (byte)SmpArchiveTypes.JALTARO:
+								case (byte)SmpArchiveTypes.Jaltaro:
 									period = aggJaltaro;
 									break;
 								default:
@@ -2478,13 +2478,13 @@ namespace ENVIS.Facade
 
 							switch (tArc.ArchNum)
 							{
-								case (byte)SmpArchiveTypes.CAREach:
+								case (byte)SmpArchiveTypes.Main:
 									period = aggMain;
 									break;
 								case (byte)SmpArchiveTypes.PQEvent:
 									period = aggPQ;
 									break;
-								case (byte)SmpArchiveTypes.JALTARO:
+								case (byte)SmpArchiveTypes.Jaltaro:
 									period = aggJaltaro;
 									break;
 								default:
@@ -3452,7 +3452,7 @@ namespace ENVIS.Facade
 				if (session == null)
 					session = DevExpress.Xpo.Session.DefaultSession;
 				byte archNum = archive.ArchNum;
-				EEnergyAggType energyAgg = archNum == (byte)SmpArchiveTypes.JALTARO ? eType : default(EEnergyAggType);
+				EEnergyAggType energyAgg = archNum == (byte)SmpArchiveTypes.Jaltaro ? eType : default(EEnergyAggType);
 				bool skipFirst = energyAgg == EEnergyAggType.Delta;
 				// Delta energy needs aggregation; periods below 20 are raised to 20 so every row
 				// passes through the aggregator.

@@ -10,7 +10,8 @@ namespace ENVIS.Facade
     /// <summary>
     /// Database check and repair. CheckDB runs the server's consistency check of the current
     /// database; CheckDB2025_1 counts archive packs stored more than once for the same record,
-    /// archive and time. The dialog shows what was found and repairs it (Fix), lets the caller go
+    /// archive and time; CheckDB2025_2 looks for fragmented archive packs (empty ones, and ones
+    /// overlapping the next pack of the same record and archive). The dialog shows what was found and repairs it (Fix), lets the caller go
     /// on as it is (Ignore) or stops (Cancel). Repairs need the database in single-user mode, as
     /// the callers set it before checking.
     /// </summary>
@@ -25,6 +26,7 @@ namespace ENVIS.Facade
 
         private readonly Session session;
         private readonly bool duplicates;
+        private readonly bool fragments, ded, mer;
         private readonly Label lblText = new Label();
         private readonly Button btnFix = new Button();
         private readonly Button btnIgnore = new Button();
@@ -66,6 +68,43 @@ namespace ENVIS.Facade
             return Convert.ToInt32(s.ExecuteScalar(DuplicatePacks));
         }
 
+        private const string EmptyPacks =
+            "SELECT COUNT_BIG(*) FROM dbo.UniArchiveBinPack WHERE [Count] = 0";
+        private const string DeleteEmptyPacks =
+            "DELETE FROM dbo.UniArchiveBinPack WHERE [Count] = 0";
+        private const string OverlappingPacks =
+            "SELECT COUNT_BIG(*) FROM (SELECT endTime, LEAD(keyTime) OVER (PARTITION BY keymeasName, keyArchID ORDER BY keyTime) AS nextTime FROM dbo.UniArchiveBinPack) p WHERE p.nextTime < p.endTime";
+        private const string DeleteCoveredPacks =
+            "DELETE a FROM dbo.UniArchiveBinPack a WHERE EXISTS (SELECT 1 FROM dbo.UniArchiveBinPack b WHERE b.keymeasName = a.keymeasName AND b.keyArchID = a.keyArchID AND b.keyTime <= a.keyTime AND b.endTime >= a.endTime AND b.[Count] > a.[Count])";
+
+        /// <summary>
+        /// Whether the fragment checks can run: exists is false on a server older than SQL Server 2016;
+        /// ded tells the pack table has the [Count] column (empty fragments), mer that it has endTime (overlapping fragments).
+        /// </summary>
+        public static void ColsExists(Session s, out bool ded, out bool mer, out bool exists)
+        {
+            object ver = s.ExecuteScalar("SELECT CONVERT(int, SERVERPROPERTY('ProductMajorVersion'))");
+            exists = ver != null && ver != DBNull.Value && Convert.ToInt32(ver) >= 13;
+            ded = ColExists(s, "Count");
+            mer = ColExists(s, "endTime");
+        }
+
+        private static bool ColExists(Session s, string column)
+        {
+            object r = s.ExecuteScalar("SELECT COL_LENGTH('dbo.UniArchiveBinPack', @p0)", new[] { "p0" }, new object[] { column });
+            return r != null && r != DBNull.Value;
+        }
+
+        /// <summary>Fragment check; true when no empty (ded) and no overlapping (mer) archive packs are found.</summary>
+        public static bool CheckDB2025_2(Session s, bool ded, bool mer)
+        {
+            if (ded && Convert.ToInt64(s.ExecuteScalar(EmptyPacks)) > 0)
+                return false;
+            if (mer && Convert.ToInt64(s.ExecuteScalar(OverlappingPacks)) > 0)
+                return false;
+            return true;
+        }
+
         /// <summary>Dialog after CheckDB found errors.</summary>
         public FixDBMessageBox(Session s, long allocationErrors, int errors, string databaseName, bool canIgnore)
             : this(s, false, string.Format("{0} {1}: {2} {3} ({4})", GlobalTR.DatabaseCheck, databaseName, GlobalTR.Error, errors, allocationErrors), canIgnore)
@@ -76,6 +115,15 @@ namespace ENVIS.Facade
         public FixDBMessageBox(Session s, int duplicateCount, string databaseName, bool canIgnore)
             : this(s, true, string.Format("{0} {1}: {2} {3}", GlobalTR.DatabaseCheck, databaseName, GlobalTR.SearchingForDuplicateArchiveDescriptions, duplicateCount), canIgnore)
         {
+        }
+
+        /// <summary>Dialog after CheckDB2025_2 found fragmented archive packs.</summary>
+        public FixDBMessageBox(Session s, bool ded, bool mer, string databaseName, bool canIgnore)
+            : this(s, false, string.Format("{0} {1}: {2}", GlobalTR.DatabaseCheck, databaseName, GlobalTR.FragmentedSegmentsOfTheElectricityMeterArchiveWereFoundDoYouATD), canIgnore)
+        {
+            fragments = true;
+            this.ded = ded;
+            this.mer = mer;
         }
 
         private FixDBMessageBox(Session s, bool duplicates, string text, bool canIgnore)
@@ -110,7 +158,14 @@ namespace ENVIS.Facade
             try
             {
                 UseWaitCursor = true;
-                if (duplicates)
+                if (fragments)
+                {
+                    if (ded)
+                        session.ExecuteNonQuery(DeleteEmptyPacks);
+                    if (mer)
+                        session.ExecuteNonQuery(DeleteCoveredPacks);
+                }
+                else if (duplicates)
                     session.ExecuteNonQuery(DeleteDuplicatePacks);
                 else
                     session.ExecuteNonQuery("DBCC CHECKDB (0, REPAIR_REBUILD) WITH NO_INFOMSGS");

@@ -68,6 +68,11 @@ namespace ENVIS.Facade
         public List<SmpMeasNameDB> Rrec;
         public SmpMeasNameDB curRec;
 
+        /// <summary>Only the selected quantities (RData) of the records Rrec, set by the caller; GetAllCurves builds the curves.</summary>
+        public DragDropData()
+        {
+        }
+
         public DragDropData(CurveData[] data, object send)
         {
             this.Data = data;

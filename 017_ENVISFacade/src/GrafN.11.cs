@@ -49,7 +49,6 @@ using ENVIS.Model;
 using ZedGraph;
 using ResGraphics;
 using QUADETOR.GUILib;
-using DivF = QUADETOR.GUILib.GrafFunctions.DivF;
 namespace ENVIS.Facade
 {
   public partial class GrafN : DevExpress.XtraEditors.XtraUserControl
@@ -142,9 +141,8 @@ namespace ENVIS.Facade
                 {
                     switch ((QUADETOR.Structures.SMP.SmpArchiveTypes)cd.collectionNum)
                     {
-                        case QUADETOR.Structures.SMP.SmpArchiveTypes.Osc:
-                        case QUADETOR.Structures.SMP.SmpArchiveTypes.Harmonic:
-                        case QUADETOR.Structures.SMP.SmpArchiveTypes.HarmonicF:
+                        case QUADETOR.Structures.SMP.SmpArchiveTypes.PQOscilograms:
+                        case QUADETOR.Structures.SMP.SmpArchiveTypes.RawData:
                             ArrayCreatorOsc.Create(curve, linD, dr);
                             break;
                         default:

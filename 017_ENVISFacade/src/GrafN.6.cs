@@ -592,9 +592,9 @@ namespace ENVIS.Facade
             QUADETOR.Structures.SMP.SmpArchiveTypes archiveType = (QUADETOR.Structures.SMP.SmpArchiveTypes)arch.ArchNum;
             switch (archiveType)
             {
-                case QUADETOR.Structures.SMP.SmpArchiveTypes.ArchiveTypeMain: agg = aggMain; break;
-                case QUADETOR.Structures.SMP.SmpArchiveTypes.ArchiveTypePq: agg = aggPQ; break;
-                case QUADETOR.Structures.SMP.SmpArchiveTypes.JALTARO: agg = aggJaltaro; break;
+                case QUADETOR.Structures.SMP.SmpArchiveTypes.Main: agg = aggMain; break;
+                case QUADETOR.Structures.SMP.SmpArchiveTypes.PQMain: agg = aggPQ; break;
+                case QUADETOR.Structures.SMP.SmpArchiveTypes.Jaltaro: agg = aggJaltaro; break;
                 default: agg = 0; break;
             }
 
@@ -639,7 +639,7 @@ namespace ENVIS.Facade
 
             UniArchiveBase row = iter.Current as UniArchiveBase;
             DateTime rowTime = row.Time;
-            if (archiveType == QUADETOR.Structures.SMP.SmpArchiveTypes.CBEMA)
+            if (archiveType == QUADETOR.Structures.SMP.SmpArchiveTypes.PQEvent)
             {
                 NactiBodyCBEMAUni(iter, Curves, ref rowTime, ref lastTime, measName);
                 lastTime = (iter.Current as UniArchiveBase).Time;

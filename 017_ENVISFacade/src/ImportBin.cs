@@ -333,7 +333,7 @@ namespace ENVIS.Facade
                     }
 
                     // Read binary data.
-                    if (meas.identifyDB.PropsTypeDB != DeviceType.IsTrendsxW12)
+                    if (meas.identifyDB.PropsTypeDB != EPropsType.Virtual)
                     {
                         for (byte i = 0; i < 20; i++)
                         {
@@ -791,7 +791,7 @@ namespace ENVIS.Facade
                     List<Ticket> result;
                     byte archNum = it2.ArchNum;
 
-                    result = uds.GetTickets(Session.DefaultSession, rec, (int)archNum, (int)Graph_OR_Comment.Comment, null);
+                    result = uds.GetTickets(Session.DefaultSession, rec, (int)archNum, (int)Graph_OR_Comment.Comment, null, TicketsOrderE.Default, TicketStatus.All, null, false, 0, TicketsOrderE.Default, true);
                     if (result != null && result.Count > 0)
                     {
                         int existingCount = ds.GetTicketCount(recDS, archNum, (int)Graph_OR_Comment.Comment);
@@ -803,7 +803,7 @@ namespace ENVIS.Facade
                                 }
                     }
 
-                    result = uds.GetTickets(Session.DefaultSession, rec, (int)archNum, (int)Graph_OR_Comment.Graph, null);
+                    result = uds.GetTickets(Session.DefaultSession, rec, (int)archNum, (int)Graph_OR_Comment.Graph, null, TicketsOrderE.Default, TicketStatus.All, null, false, 0, TicketsOrderE.Default, true);
                     if (result != null && result.Count > 0)
                     {
                         int existingCount = ds.GetTicketCount(recDS, archNum, (int)Graph_OR_Comment.Graph);

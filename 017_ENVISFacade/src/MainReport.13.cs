@@ -5,7 +5,7 @@ using QUADETOR;
 using QUADETOR.Lib;
 using QUADETOR.GUILib;
 using QUADETOR.GUILib.TT.Reports;
-using QUADETOR.GUILib.TT.Reports.SettingReport;
+using static QUADETOR.GUILib.TT.Reports.SettingReport;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;

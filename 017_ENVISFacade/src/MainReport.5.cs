@@ -26,7 +26,6 @@ using DevExpress.Utils;
 using System.Drawing.Drawing2D;
 using DevExpress.XtraEditors;
 using ReportInterval = QUADETOR.Structures.ReportInterval;
-using MeasurementAlarmEventDatasource = ENVIS.Model.MeasurementAlarmEventDatasource;
 
 namespace ENVIS.Facade
 {
@@ -198,23 +197,9 @@ namespace ENVIS.Facade
             // The dictionary is seeded with every archive type so that counts and date ranges from
             // all devices accumulate per type. Archive numbers that have no key here are skipped.
             Dictionary<SmpArchiveTypes, ArchiveInfo> archDict = new Dictionary<SmpArchiveTypes, ArchiveInfo>();
-            archDict.Add(SmpArchiveTypes.Average, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.Average)));
-            archDict.Add(SmpArchiveTypes.Maximum, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.Maximum)));
-            archDict.Add(SmpArchiveTypes.Minimum, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.Minimum)));
-            archDict.Add(SmpArchiveTypes.Peak, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.Peak)));
-            archDict.Add(SmpArchiveTypes.NMachine, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.NMachine)));
-            archDict.Add(SmpArchiveTypes.NMachine0, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.NMachine0)));
-            archDict.Add(SmpArchiveTypes.NMachine5, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.NMachine5)));
-            archDict.Add(SmpArchiveTypes.NMachine35, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.NMachine35)));
-            archDict.Add(SmpArchiveTypes.Station, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.Station)));
-            archDict.Add(SmpArchiveTypes.NStation, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.NStation)));
-            archDict.Add(SmpArchiveTypes.NStation5, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.NStation5)));
-            archDict.Add(SmpArchiveTypes.NStation35, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.NStation35)));
-            archDict.Add(SmpArchiveTypes.SPL, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.SPL)));
-            archDict.Add(SmpArchiveTypes.Alarms, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.Alarms)));
-            archDict.Add(SmpArchiveTypes.Messages, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.Messages)));
-            archDict.Add(SmpArchiveTypes.History, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.History)));
-            archDict.Add(SmpArchiveTypes.Devices, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)SmpArchiveTypes.Devices)));
+            foreach (SmpArchiveTypes archType in Enum.GetValues(typeof(SmpArchiveTypes)))
+                if (!archDict.ContainsKey(archType))
+                    archDict.Add(archType, new ArchiveInfo(0, null, ArchDescriptionDB.GetName((byte)archType)));
             
             // With a single device the summary would repeat that device's detail block, so when
             // both are requested the summary is turned off. The flag is cleared on the object

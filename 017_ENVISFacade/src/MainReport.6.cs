@@ -115,7 +115,7 @@ public partial class MainReport : IDisposable
     /// </summary>
     private QUADETOR.GUILib.TT.Reports.XRCompressedPictureBox CreateDeviceImage(QUADETOR.Lib.CIdentification id, float y)
     {
-        using (var bmp = GuiHelper.GetDeviceImage(id, GuiHelper.ImgType.Medium))
+        using (var bmp = GuiHelper.GetDeviceImage(id, GuiHelper.ImgType.P0_128))
         {
             if (bmp == null)
             {

@@ -306,7 +306,7 @@ namespace ENVIS.Facade
 			AddElmCaption(MasterReport, ref y);
 			MasterReport.Detail.Controls.Add(Report_UT.CreateLabel(GL.DetailedElectricityMeterReadings + (drr.Elist[0].I[3] == 1 ? "- " + GL.Estimated : ""), TextAlignment.MiddleCenter, ref y));
 
-			var archive = drr.GetArchive(SmpArchiveTypes.ELM_ArchSnap);
+			var archive = drr.GetArchive(SmpArchiveTypes.Jaltaro);
 			XRLabel sub = Report_UT.CreateLabel("time", TextAlignment.MiddleCenter, ref y);
 			MasterReport.Detail.Controls.Add(sub);
 			List<JaltaroValues> el = drr.Elist;

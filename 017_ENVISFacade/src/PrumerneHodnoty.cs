@@ -46,18 +46,18 @@ namespace ENVIS.Facade
                 switch (elmDS)
                 {
                     case 0:
-                        if (drr.GetArchive(SmpArchiveTypes.SMP_ARCHIVE_MAIN_2) == false)
+                        if (drr.GetArchive(SmpArchiveTypes.Main) == false)
                             return null;
                         break;
                     case 1:
-                        if (drr.GetArchive(SmpArchiveTypes.e50String) == false)
+                        if (drr.GetArchive(SmpArchiveTypes.Jaltaro) == false)
                             return null;
                         E50 = true;
                         break;
                     default:
-                        if (drr.GetArchive(SmpArchiveTypes.SMP_ARCHIVE_MAIN_2) == false)
+                        if (drr.GetArchive(SmpArchiveTypes.Main) == false)
                         {
-                            if (drr.GetArchive(SmpArchiveTypes.e50String) == false)
+                            if (drr.GetArchive(SmpArchiveTypes.Jaltaro) == false)
                                 return null;
                             E50 = true;
                         }

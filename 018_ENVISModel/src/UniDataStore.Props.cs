@@ -24,6 +24,11 @@ namespace ENVIS.Model
 			return types.ToArray();
 		}
 
+		public Type[] GetTypes(SmpMeasNameDB rec, byte arch)
+		{
+			return GetTypes(rec, arch, null);
+		}
+
 		/// <summary>The quantity of that name in any of the row types; null when none has it.</summary>
 		public PropDescMulty GetProperty(string name, Type[] types)
 		{
@@ -55,11 +60,11 @@ namespace ENVIS.Model
 		}
 
 		/// <summary>Every quantity of one archive of a record, grouped by name and unit over its row types.</summary>
-		public List<PropDescMulty> GetProperties(SmpMeasNameDB rec, byte arch, DateRange range, bool includeHidden)
+		public List<PropDescMulty> GetProperties(SmpMeasNameDB rec, byte arch, DateRange range, bool showStatic)
 		{
 			var list = new List<PropDescMulty>();
 			foreach (Type t in GetTypes(rec, arch, range))
-				PropDescMulty.AddList(PropertyDescEx.GetProperties(t, null), list, includeHidden);
+				PropDescMulty.AddList(PropertyDescEx.GetProperties(t, null), list, showStatic);
 			return list;
 		}
 

@@ -81,6 +81,12 @@ namespace ENVIS.Model
 			AppSetting = 14,
 			ReportShortcut = 15,
 			SoftLink = 16,
+			ReportMultiFileGeneratorSetting = 17,
+			AntrHist = 18,
+			TYPE_SQL_USERSGROUPS = 19,
+			WebReportOld = 20,
+			DiagramTemplate = 21,
+			DashboardTemplate = 22,
 		}
 
 		public enum CfgResultEnum
@@ -262,6 +268,9 @@ namespace ENVIS.Model
 			public byte[] State;
 			public CfgData[] SubCfgs;
 
+			/// <summary>The configuration as a pickable item (its id and name), as the setting forms list them.</summary>
+			public Group ToGroup() => new Group(Id, Name);
+
 			public bool EqualData(CfgData o) => o != null && UniConfigBin.CompByteArray(Data, o.Data) && UniConfigBin.CompByteArray(State, o.State) && Result == o.Result;
 			public bool EqualSubCfgs(CfgData o)
 			{
@@ -297,6 +306,50 @@ namespace ENVIS.Model
 			public void AddUser(User u) => (Users ??= new List<User>()).Add(u);
 			public void AddArch(ArchiveInfo a) => (Archs ??= new List<ArchiveInfo>()).Add(a);
 			public void AddSubGroup(GroupInfo g) => (Subgroups ??= new List<GroupInfo>()).Add(g);
+
+			/// <summary>This group or the first one below it with the ID; null when none.</summary>
+			public GroupInfo GetByID(Guid id)
+			{
+				return Find(this, id, new HashSet<GroupInfo>());
+			}
+			private static GroupInfo Find(GroupInfo g, Guid id, HashSet<GroupInfo> seen)
+			{
+				if (g.ID == id)
+					return g;
+				if (g.Subgroups == null || !seen.Add(g))
+					return null;
+				foreach (var c in g.Subgroups)
+				{
+					var r = Find(c, id, seen);
+					if (r != null)
+						return r;
+				}
+				return null;
+			}
+
+			/// <summary>Roles the user has in this group and in every group below it.</summary>
+			public HashSet<Guid> GetAllRoleIDs(Guid userId)
+			{
+				var ret = new HashSet<Guid>();
+				var seen = new HashSet<GroupInfo>();
+				void add(GroupInfo g)
+				{
+					if (!seen.Add(g))
+						return;
+					if (g.Roles != null)
+						foreach (var r in g.Roles)
+							if (r.User != null && r.User.ID == userId)
+								ret.Add(r.RoleID);
+					if (g.Subgroups != null)
+						foreach (var c in g.Subgroups)
+							add(c);
+				}
+				add(this);
+				return ret;
+			}
+
+			/// <summary>Number of direct subgroups.</summary>
+			public int GetSubgroupsCount() => Subgroups == null ? 0 : Subgroups.Count;
 
 			public void SetMaxDepth()
 			{

@@ -265,12 +265,62 @@ namespace ENVIS.Model
 		}
 
 		/// <summary>Rows stored in one archive of the record.</summary>
-		public long GetRowsCount(SmpMeasNameDB rec, byte arch, Session s)
+		public uint GetRowsCount(SmpMeasNameDB rec, byte arch, Session s)
 		{
 			long n = 0;
 			foreach (var p in GetBinPacks(rec, arch, null, s))
 				n += p.Count;
-			return n;
+			return (uint)n;
+		}
+
+		/// <summary>The spans inside the range that hold data of one archive (the packs' spans, joined where they touch).</summary>
+		public List<DateRange> getIntervals(Session s, byte archNum, SmpMeasNameDB record, DateRange range)
+		{
+			var spans = new List<DateRange>();
+			foreach (var p in GetBinPacks(record, archNum, range, s))
+			{
+				DateTime a = p.key.Time, b = p.endTime;
+				if (range != null)
+				{
+					if (a < range.DateMin) a = range.DateMin;
+					if (b > range.DateMax) b = range.DateMax;
+				}
+				if (a <= b)
+					spans.Add(new DateRange(a, b));
+			}
+			spans.Sort((x, y) => x.DateMin.CompareTo(y.DateMin));
+			var res = new List<DateRange>();
+			foreach (var r in spans)
+			{
+				if (res.Count > 0 && r.DateMin <= res[res.Count - 1].DateMax)
+				{
+					var last = res[res.Count - 1];
+					if (r.DateMax > last.DateMax)
+						res[res.Count - 1] = new DateRange(last.DateMin, r.DateMax);
+				}
+				else
+					res.Add(r);
+			}
+			return res;
+		}
+
+		/// <summary>The gaps inside the range where one archive holds no data.</summary>
+		public List<DateRange> getEmptyIntervals(Session s, byte archNum, SmpMeasNameDB record, DateRange range)
+		{
+			var res = new List<DateRange>();
+			if (range == null)
+				return res;
+			DateTime from = range.DateMin;
+			foreach (var r in getIntervals(s, archNum, record, range))
+			{
+				if (r.DateMin > from)
+					res.Add(new DateRange(from, r.DateMin));
+				if (r.DateMax > from)
+					from = r.DateMax;
+			}
+			if (from < range.DateMax)
+				res.Add(new DateRange(from, range.DateMax));
+			return res;
 		}
 
 		/// <summary>
@@ -289,6 +339,25 @@ namespace ENVIS.Model
 			if (isnull)
 				return range;
 			return new DateRange(min > range.DateMin ? min : range.DateMin, max < range.DateMax ? max : range.DateMax);
+		}
+
+		/// <summary>The ENVIS user and password the store was opened with.</summary>
+		public string EUser { get => eUser; set => eUser = value; }
+		public string EPsw { get => ePsw; set => ePsw = value; }
+
+		public Guid Login(string user, string psw)
+		{
+			return Login(user, HashPsw(user, psw), Session.DefaultSession);
+		}
+
+		public Guid Login(string user, byte[] hash)
+		{
+			return Login(user, hash, Session.DefaultSession);
+		}
+
+		public int AddUnassignedRecordsToGroup(Guid gParent)
+		{
+			return AddUnassignedRecordsToGroup(gParent, Session.DefaultSession);
 		}
 	}
 }

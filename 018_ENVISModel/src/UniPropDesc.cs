@@ -144,8 +144,8 @@ namespace ENVIS.Model
         /// <summary>
         /// Property named Group_SubGroup_UserName with no info bits.
         /// </summary>
-        public UniPropDesc(Type Type, string UserName, string Unit, string Group, string SubGroup = null, float mul = 1f)
-            : this(Type, UserName, Unit, Group, SubGroup, mul, DataTypeEnum.Custom, 0, 0, 0)
+        public UniPropDesc(Type Type, string UserName, string Unit, string Group, string SubGroup = null, float mul = 1f, DataTypeEnum DataType = DataTypeEnum.Custom)
+            : this(Type, UserName, Unit, Group, SubGroup, mul, DataType, 0, 0, 0)
         { }
 
         /// <summary>

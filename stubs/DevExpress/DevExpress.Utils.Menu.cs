@@ -126,7 +126,7 @@ namespace DevExpress.Utils.Menu
         public DXPopupMenu() { }
         public DXPopupMenu(EventHandler beforePopup) : base("", beforePopup) { }
         public MenuViewType MenuViewType { get; set; }
-        public int MaxSubMenuLevel { get; set; }
+        public static int MaxSubMenuLevel { get; set; }
         public void ShowPopup(Control control, Point pos) { CreateContextMenuStrip().Show(control, pos); }
     }
 

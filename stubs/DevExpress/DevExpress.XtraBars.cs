@@ -646,6 +646,7 @@ namespace DevExpress.XtraBars
         bool built;
         public BarManager() { Bars = new Bars(this); Items = new BarItems(this); DockControls = new BarDockControls(this); }
         public BarManager(IContainer container) : this() { container?.Add(this); }
+        internal ViewInfo.BarSelectionInfo SelectionInfo { get { return new ViewInfo.BarSelectionInfo(this); } }
         public Bars Bars { get; private set; }
         public BarItems Items { get; private set; }
         public BarDockControls DockControls { get; private set; }

@@ -36,6 +36,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public object DataRecord { get; internal set; }
         public bool HasChildren { get { return Nodes.Count > 0; } set { } }
         public bool Focused { get { return TreeList.FocusedNode == this; } }
+        public bool IsSelected { get { return Selected; } }
         public bool Selected { get { return TreeList.Selection.Contains(this); } set { if (value) TreeList.Selection.Add(this); else TreeList.Selection.Remove(this); } }
         public int ImageIndex { get { return TreeNode.ImageIndex; } set { TreeNode.ImageIndex = value; } }
         public int SelectImageIndex { get { return TreeNode.SelectedImageIndex; } set { TreeNode.SelectedImageIndex = value; } }
@@ -130,6 +131,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool HasAsParent(TreeListNode node) { var p = ParentNode; while (p != null) { if (p == node) return true; p = p.ParentNode; } return false; }
         public bool HasAsChild(TreeListNode node) { return node != null && node.HasAsParent(this); }
         public void Expand() { Expanded = true; }
+        public void Expand(bool recursive) { if (recursive) ExpandAll(); else Expand(); }
         public void Collapse() { Expanded = false; }
         public void ExpandAll() { Expanded = true; foreach (var n in Nodes) n.ExpandAll(); }
         public void CollapseAll() { foreach (var n in Nodes) n.CollapseAll(); Expanded = false; }

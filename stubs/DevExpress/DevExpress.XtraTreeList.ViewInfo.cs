@@ -21,6 +21,8 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public TreeList TreeList { get; private set; }
         public GraphicsInfo GInfo { get; } = new GraphicsInfo();
         public List<RowInfo> RowsInfo { get; } = new List<RowInfo>();
+        /// <summary>Height of one row as the tree shows it.</summary>
+        public int TotalRowHeight { get { return TreeList?.View.ItemHeight ?? 0; } }
         /// <summary>Takes the cell's value again from the node it shows.</summary>
         public virtual void UpdateCellInfo(CellInfo cell, TreeListNode node)
         {

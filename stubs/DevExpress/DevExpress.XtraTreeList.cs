@@ -503,7 +503,8 @@ namespace DevExpress.XtraTreeList
         public object ActiveFilterCriteria { get; set; }
         public bool ActiveFilterEnabled { get; set; } = true;
         public Nodes.Operations.TreeListNodesIterator NodesIterator { get { return new Nodes.Operations.TreeListNodesIterator(this); } }
-        public object ViewInfo { get { return null; } }
+        public ViewInfo.TreeListViewInfo ViewInfo { get { return viewInfo ?? (viewInfo = new ViewInfo.TreeListViewInfo(this)); } }
+        ViewInfo.TreeListViewInfo viewInfo;
         public bool IsEditing { get { return false; } }
         public XtraEditors.BaseEdit ActiveEditor { get { return null; } }
         public object EditingValue { get; set; }
@@ -550,6 +551,7 @@ namespace DevExpress.XtraTreeList
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
         public event FilterNodeEventHandler FilterNode;
         public event EventHandler ColumnChanged;
+        public event EventHandler ColumnFilterChanged;
         public event EventHandler ColumnWidthChanged;
         public event EventHandler TopVisibleNodeIndexChanged;
         public event EventHandler LeftCoordChanged;
@@ -653,6 +655,28 @@ namespace DevExpress.XtraTreeList
         public void ExpandToLevel(int level) { foreach (var n in AllNodes()) n.Expanded = n.Level < level; }
         public void CheckAll() { foreach (var n in AllNodes()) n.Checked = true; }
         public void UncheckAll() { foreach (var n in AllNodes()) n.Checked = false; }
+        /// <summary>Sets a node's check state without check events; recursive also sets its child nodes and updates its parents from their children.</summary>
+        public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive)
+        {
+            if (node == null) return;
+            syncing = true;
+            try
+            {
+                SetCheck(node, state, recursive);
+                if (recursive)
+                    for (var p = node.ParentNode; p != null; p = p.ParentNode)
+                    {
+                        var states = p.Nodes.Select(c => c.CheckState).Distinct().ToList();
+                        p.CheckState = states.Count == 1 ? states[0] : CheckState.Indeterminate;
+                    }
+            }
+            finally { syncing = false; }
+        }
+        static void SetCheck(TreeListNode node, CheckState state, bool recursive)
+        {
+            node.CheckState = state;
+            if (recursive) foreach (var c in node.Nodes) SetCheck(c, state, true);
+        }
         public List<TreeListNode> GetAllCheckedNodes() { return AllNodes().Where(n => n.Checked).ToList(); }
         public void BeginUpdate() { if (updating++ == 0) View.BeginUpdate(); }
         public void EndUpdate() { if (updating > 0 && --updating == 0) View.EndUpdate(); }

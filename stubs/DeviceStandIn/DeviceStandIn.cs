@@ -14,8 +14,8 @@ namespace DeviceStandIn
 {
     /// <summary>
     /// One analyser: answers identify (0x01), notebook (0x1F), status with archive configuration (0x14),
-    /// install configuration (0x26), configuration (0x4E), clock read/set (0x11/0x10) and archive reads
-    /// (0x16) of its main archive, and every other request with the protocol's error reply (type | 0x80).
+    /// install configuration (0x26), configuration (0x4E), clock read/set (0x11/0x10, time adjust 0x12) and
+    /// archive reads (0x16) of its main archive, and every other request with the protocol's error reply (type | 0x80).
     /// The main archive holds one record per archive interval from the start time; its values follow
     /// from the record's time (see Voltage, Current). It never asks for an encryption handshake.
     /// As a universal device (SoftwareModules bit 7, the default) it also answers the universal
@@ -418,6 +418,16 @@ namespace DeviceStandIn
                     {
                         SmpRTCTime set = new SmpRTCTime(request.read_ByteArray(12, 12 + 10));
                         ClockOffset = set.deviceDateUTC - DateTime.UtcNow;
+                        answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(1)));
+                    }
+                    else
+                        answers.Add(Error(addr, type));
+                    break;
+                case 0x12:
+                    // AdjustTimeUNI (e_get time-adjust=): PIN and four reserved bytes, then code (u16) and the UTC time.
+                    if (request.messageLength >= 8 + 10)
+                    {
+                        ClockOffset = request.read_DateTime_BE(14) - DateTime.UtcNow;
                         answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(1)));
                     }
                     else

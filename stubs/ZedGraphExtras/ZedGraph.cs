@@ -69,6 +69,12 @@ namespace ZedGraph
             Add(px, (float)py);
         }
 
+        /// <summary>A point with a second value; a plain list keeps only the first (FloatYArrayListPercent keeps both).</summary>
+        public virtual void Add(double px, float py, float py2)
+        {
+            Add(px, py);
+        }
+
         public void Add(PointPair point)
         {
             Add(point.X, point.Y);
@@ -114,7 +120,7 @@ namespace ZedGraph
         }
 
         /// <summary>One point: its absolute value and its percentage.</summary>
-        public void Add(double px, float absolute, float percent)
+        public override void Add(double px, float absolute, float percent)
         {
             x.Add(px);
             yAbsolute.Add(absolute);

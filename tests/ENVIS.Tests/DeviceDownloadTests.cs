@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using DevExpress.Xpo;
 using DeviceStandIn;
-using ENVIS.Business;
+using ENVIS.DAL;
 using ENVIS.Model;
 using QUADETOR.Communication;
 using QUADETOR.Lib;
@@ -65,7 +65,7 @@ namespace ENVIS.Tests
             var device = new StandIn(0, DateTime.UtcNow);
             device.Identify = new SmpIdentify { DeviceNo = 667, Identifycation = new CIdentification(0x7777, 0x0001) };
             device.Start();
-            var devM = new DeviceManager(ServiceBll.serviceBll.quadetorDeviceOperation, EnvisBusiness.m_retisBll, ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
+            var devM = new DeviceManager(new QuadetorDeviceOperations(), null, null, null, null, "ENVIS.Tests", "1");
             try
             {
                 // Short timeouts: after the refused answer the manager also tries the short-frame identify, which the stand-in leaves unanswered.

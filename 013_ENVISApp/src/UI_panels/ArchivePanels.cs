@@ -395,6 +395,7 @@ namespace ENVIS.App.UI_panels
 	/// </summary>
 	public class PanelDataNavig
 	{
+		static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(PanelDataNavig));
 		protected MainForm mainForm;
 		public SmpMeasNameDB MeasureSelected;
 		public SmpIdentifyDB IdentifySelected;
@@ -416,7 +417,19 @@ namespace ENVIS.App.UI_panels
 			Range = range;
 			if (PanelWithDataNavig.PanelsList != null)
 				foreach (PanelWithDataNavig p in PanelWithDataNavig.PanelsList)
-					if (p != null) p.SetRecord(record, range);
+					if (p != null)
+					{
+						// A panel whose archive the device does not have stays empty; the others still fill.
+						try
+						{
+							p.SetRecord(record, range);
+						}
+						catch (Exception ex)
+						{
+							log.Error("Error reading archive for panel " + p.PanelName, ex);
+							p.SetRecord(null, null);
+						}
+					}
 			return true;
 		}
 
@@ -462,7 +475,33 @@ namespace ENVIS.App.UI_panels
 		}
 	}
 
+	/// <summary>Log Console: the log messages of this run (time, level, source, text), newest last.</summary>
 	public class PanelLog4Net : XtraUserControl
 	{
+		DevExpress.XtraTreeList.TreeList list;
+
+		public PanelLog4Net()
+		{
+			Dock = DockStyle.Fill;
+			list = new DevExpress.XtraTreeList.TreeList() { Dock = DockStyle.Fill };
+			foreach (var c in new[] { "Time", "Level", "Logger", "Message" })
+			{
+				var col = list.Columns.Add();
+				col.Caption = c;
+				col.FieldName = c;
+				col.Visible = true;
+			}
+			Controls.Add(list);
+			Log4NetLogEventSourceAppender.OnLog += OnLog;
+			Disposed += (s, e) => Log4NetLogEventSourceAppender.OnLog -= OnLog;
+		}
+
+		void OnLog(object sender, OnLog4NetLogEventArgs e)
+		{
+			var data = new LogData(e.LoggingEvent);
+			if (!IsHandleCreated)
+				return;
+			BeginInvoke(new Action(() => data.AddToTreelist(list)));
+		}
 	}
 }

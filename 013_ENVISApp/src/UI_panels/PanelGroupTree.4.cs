@@ -13,6 +13,7 @@ using DevExpress.XtraTreeList.Localization;
 using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraTreeList.Nodes;
 using ENVIS.Facade;
+using static ENVIS.App.QuantitySetForm;
 using Resources;
 using ENVIS.Model;
 using static ENVIS.Model.UniDataStore;

@@ -64,7 +64,7 @@ namespace ENVIS.App.UI_panels
       {
        // With no measurement selected, types stays null and the three fixed columns get no
        // property object.
-       var types = measRec == null ? null : dataStore.GetTypes(measRec, ENVIS.Model.QuantityIdentifier.Archive.PQEvent, null);
+       var types = measRec == null ? null : dataStore.GetTypes(measRec, (byte)QUADETOR.Structures.SMP.SmpArchiveTypes.PQEvent, null);
        newPropList.Add(new object[] { "Duration", new string[] { "5", "Time_Duration_C", "s", "Time", null, "s" }, true, false, types == null ? null : dataStore.GetProperty("Time_Duration_C", types) });
        newPropList.Add(new object[] { "Phase", new string[] { "5", "Phase_C", "", null, null, "" }, true, false, types == null ? null : dataStore.GetProperty("Phase_C", types) });
        newPropList.Add(new object[] { "Type", new string[] { "5", "Type_C", "", null, null, "" }, true, false, types == null ? null : dataStore.GetProperty("Type_C", types) });
@@ -94,12 +94,12 @@ namespace ENVIS.App.UI_panels
      if (pqFilters != null)
      {
       filterColl = new Dictionary<byte, ENVIS.Facade.Export.IFilterCollection>();
-      filterColl.Add((Byte)ENVIS.Model.QuantityIdentifier.Archive.PQEvent, pqFilters);
+      filterColl.Add((Byte)QUADETOR.Structures.SMP.SmpArchiveTypes.PQEvent, pqFilters);
      }
     }
     var dd1 = new ENVIS.Facade.DragDropData { RData = newPropList, Rrec = GetSelectedRecords(), curRec = measRec };
     // No curves for the selected records means no panel is opened.
-    var r0 = dd1.GetAllCurves(MainForm.dataSource, out List<int> perm);
+    var r0 = dd1.GetAllCurves(MainForm.dataSource, out bool[] perm);
     if (r0 == null || r0.Length == 0) 
      return;
     var dt = new MultyRecordTable();
@@ -186,7 +186,7 @@ namespace ENVIS.App.UI_panels
      var users = ds.GetUsersInfo(ses);
      var gg = ds.GetUserGroups(ses);
      var rl = ds.GetRoles(null, ses);
-     using (var f = new UserRoleForm(name, id, users.Select(a => (ENVIS.Model.User)a).ToList(), gg, rl, data?.Roles, data?.RolesG, ds, ses))
+     using (var f = new UserRoleForm(name, id, users.Select(a => new ENVIS.Model.UniDataStore.User(a.ID, a.Login)).ToList(), gg, rl, data?.Roles, data?.RolesG, ds, ses))
      {
       if (f.ShowDialog(this) == DialogResult.OK) UpdateTreeInternal();
      }

@@ -123,7 +123,7 @@ namespace ENVIS.App.UI_panels
 						}
 					}
 				}
-				List<string> lAllPQ = mainForm.panelTree.GetPropsToExport(lN, out List<MD.QuantityDescriptionDB> lPQ);
+				List<string> lAllPQ = mainForm.panelTree.GetPropsToExport(lN, out List<string> lPQ);
 				Dictionary<byte, ENVIS.Facade.Export.IFilterCollection> filterCs = null;
 				if (lPQ != null)
 				{

@@ -385,7 +385,7 @@ namespace ENVIS.App.UI_panels
                     // Event entries keep the stored user name with no unit suffix. A unit of
                     // empty, one or two spaces adds no "[unit]" suffix.
                     if (cType != (byte)CollectionType.Events)
-                        username = String.IsNullOrEmpty(unit) || unit == " " || unit == "  " ? qProp.GetUserName() : qProp.GetUserName() + " [" + unit + "]";
+                        username = String.IsNullOrEmpty(unit) || unit == " " || unit == "  " ? qProp.GetUserName(false, false) : qProp.GetUserName(false, false) + " [" + unit + "]";
 
                     nd = new object[] { username, obj,true,false,prop};
                     list.AppendNode(nd, usNode).Tag = unit;
@@ -544,7 +544,7 @@ namespace ENVIS.App.UI_panels
             {
                 // Remove(1) keeps only the first char of the data type name.
                 string[] tag = new string[] {cd.collectionNum.ToString(), prop.Name, cd.jednotka,prop.QuantityAtribute.group ,prop.QuantityAtribute.subgroup , cd.collectionNum == (byte)CollectionType.Events ? cd.velicina : prop.QuantityAtribute.userName, prop.QuantityAtribute.DataType.ToString().Remove(1) };
-                return new object[] { cd.collectionNum == (byte)CollectionType.Events ? cd.velicina : prop.GetUserName(), tag,true,false, prop };
+                return new object[] { cd.collectionNum == (byte)CollectionType.Events ? cd.velicina : prop.GetUserName(false, false), tag,true,false, prop };
             }
             return null;
         }

@@ -830,7 +830,7 @@ namespace ENVIS.App.UI_panels
 
                 (Wi.Plugin.Create() as ENVIS.Facade.IValueListFunction).Do(
                     x, selRange, arp, MainForm.dataSource, mainForm.dockManager1, bW,
-                    null, isWorkInThred: true);
+                    null, true);
             }
             catch (Exception ex)
             {
