@@ -446,7 +446,7 @@ namespace ENVIS.App
             SmpObjectDB smObj = new SmpObjectDB(session, objektS);
             SmpIdentifyDB smpId = new SmpIdentifyDB(session)
             {
-                PropsTypeDB = QUADETOR.Lib.EPropsType.enptCurrentPropList,
+                PropsTypeDB = QUADETOR.Lib.EPropsType.Virtual,
                 DeviceTypeDB = 1,
                 SoftwareModules = 0x00000080,
                 DeviceNo = devNum,

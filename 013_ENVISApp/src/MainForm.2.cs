@@ -167,7 +167,7 @@ namespace ENVIS.App
 			toolbarOther.Text = GlobalTR.Toolbar;
 			}
 
-		private string panel_File = QUADETOR.Lib.ENVIS_Setup.panelDir + @"\ENVIS_Panels.xml";
+		private string panel_File = panelDir + @"\ENVIS_Panels.xml";
 		private PropertyInfo barManagerSelectionInfo = typeof(BarManager).GetProperty("SelectionInfo", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		public MainForm(string[] parameters)

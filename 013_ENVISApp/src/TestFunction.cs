@@ -304,7 +304,7 @@ namespace ENVIS.App
             cr.PageSize = 10;
             foreach (SmpArchiveMainDB smaad in cr)
             {
-                Int16[] buf = smaad.Data;
+                byte[] buf = smaad.Data;
                 GC.Collect();
             }
         }

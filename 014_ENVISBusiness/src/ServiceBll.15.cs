@@ -400,20 +400,20 @@ namespace ENVIS.Business
 
                         switch (MUDS.Props[n].convert)
                         {
-                            case QUADETOR.Lib.PropBuildDesc.EConversionType.int16_BE:
+                            case QUADETOR.Lib.PropBuildDesc.EConversionType.u16_be:
                                 {
                                     i = ba.read_u16_BE();
                                     field.SetValue(obj, Convert.ChangeType(i, MUDS.Props[n].Type));
                                     break;
                                 }
-                            case QUADETOR.Lib.PropBuildDesc.EConversionType.uint16:
+                            case QUADETOR.Lib.PropBuildDesc.EConversionType.u16_nbe:
                                 {
                                     i = ba.read_u16();
                                     field.SetValue(obj, Convert.ChangeType(i, MUDS.Props[n].Type));
                                     break;
                                 }
 
-                            case QUADETOR.Lib.PropBuildDesc.EConversionType.int32_BE:
+                            case QUADETOR.Lib.PropBuildDesc.EConversionType.u32_be:
                                 {
                                     // 32-bit integers are routed through float before conversion,
                                     // so values above 2^24 lose precision.
@@ -421,7 +421,7 @@ namespace ENVIS.Business
                                     field.SetValue(obj, Convert.ChangeType(f, MUDS.Props[n].Type));
                                     break;
                                 }
-                            case QUADETOR.Lib.PropBuildDesc.EConversionType.int32:
+                            case QUADETOR.Lib.PropBuildDesc.EConversionType.u32_nbe:
                                 {
                                     f = (float)ba.read_u32();
                                     field.SetValue(obj, Convert.ChangeType(f, MUDS.Props[n].Type));

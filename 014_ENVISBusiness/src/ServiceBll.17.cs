@@ -638,7 +638,7 @@ public partial class ServiceBll
 				ASCType aSCType = TryGetFromSmpDevice<ASCType>();
 				// The scan settings are written at most three times, and only if the gateway's
 				// current configuration does not already match.
-				if (!ASCdata.SpravnyASCconfig(aSCType) && !service.quadetorDeviceOperation.SetSmpData(ASCdata.deviceUrl, ASCdata.gpr) && !service.quadetorDeviceOperation.SetSmpData(ASCdata.deviceUrl, ASCdata.gpr) && !service.quadetorDeviceOperation.SetSmpData(ASCdata.deviceUrl, ASCdata.gpr))
+				if (!ASCdata.SpravnyASCconfig(aSCType) && !service.quadetorDeviceOperation.SetSmpData(ASCdata.deviceUrl, ASCdata.gpr, 0) && !service.quadetorDeviceOperation.SetSmpData(ASCdata.deviceUrl, ASCdata.gpr, 0) && !service.quadetorDeviceOperation.SetSmpData(ASCdata.deviceUrl, ASCdata.gpr, 0))
 				{
 					ASCdata.OnFatalError();
 					return;

@@ -369,7 +369,7 @@ namespace ENVIS.Business
                     }
 
                     // Create devM from raw files
-                    DeviceManager devM = new DeviceManager(ServiceFacade.serviceBll.deviceOperation, m_retisBll, ServiceFacade.serviceBll, EnvisFacadeInstance);
+                    DeviceManager devM = new DeviceManager(ServiceFacade.serviceBll.deviceOperation, m_retisBll, ServiceFacade.serviceBll, EnvisFacadeInstance, null, VersionInformation.AssemblyName, VersionInformation.AssemblyVersion);
                     var deviceUrl = new DeviceUrl();
                     devM.deviceUrl = deviceUrl;
                     // CommIDConfigs

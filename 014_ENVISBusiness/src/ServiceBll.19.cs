@@ -314,8 +314,8 @@ namespace ENVIS.Business {
 
 				if (configOk) {
 					// Each configuration read is tried twice before the download is given up.
-					if (devM.uni.GetData(UniversalConfigs.ERezim.Command, UniversalConfigs.EDataType.Neznamy) == false) {
-						if (devM.uni.GetData(UniversalConfigs.ERezim.Command, UniversalConfigs.EDataType.Neznamy) == false) {
+					if (devM.uni.UpdateConfig(UniversalConfigs.EDataType.Config) == false) {
+						if (devM.uni.UpdateConfig(UniversalConfigs.EDataType.Config) == false) {
 							log.Error("Config == false in Download");
 							configOk = false;
 						}
@@ -370,8 +370,8 @@ namespace ENVIS.Business {
 						dt.deviceDateUTC;
 					}
 
-					if (devM.uniA.GetData(UniversalConfigs.ERezim.Archive, UniversalConfigs.EDataType.All) == false) {
-						if (devM.uniA.GetData(UniversalConfigs.ERezim.Archive, UniversalConfigs.EDataType.All) == false) {
+					if ((devM.uniA.GetData(UniversalConfigs.ERezim.InfoConfigs, UniversalConfigs.EDataType.Archive) && devM.uniA.GetData(UniversalConfigs.ERezim.InfoData, UniversalConfigs.EDataType.Archive)) == false) {
+						if ((devM.uniA.GetData(UniversalConfigs.ERezim.InfoConfigs, UniversalConfigs.EDataType.Archive) && devM.uniA.GetData(UniversalConfigs.ERezim.InfoData, UniversalConfigs.EDataType.Archive)) == false) {
 							log.Error("Archive == false in Download");
 							configOk = false;
 						}

@@ -127,11 +127,11 @@ namespace ENVIS.Business
                     {
                         mm_exist = true;
                     }
-                    else if (pair.Value.Atype == QUADETOR.Structures.UniversalConfigs.InfoDataDownload.EActType.P1 && pair.Key == "FF") //Act1_Fast
+                    else if (pair.Value.Atype == QUADETOR.Structures.UniversalConfigs.InfoDataDownload.EActType.Act && pair.Key == "FF") //Act1_Fast
                     {
                         emi_exist = true;
                     }
-                    else if (pair.Value.Atype == QUADETOR.Structures.UniversalConfigs.InfoDataDownload.EActType.P1 && pair.Key == "EFF") //Act1_Fast
+                    else if (pair.Value.Atype == QUADETOR.Structures.UniversalConfigs.InfoDataDownload.EActType.Act && pair.Key == "EFF") //Act1_Fast
                     {
                         emi_exist = true;
                     }

@@ -7,6 +7,7 @@ using QUADETOR.Lib;
 using System.ComponentModel;
 using log4net;
 using QUADETOR.Types;
+using QUADETOR.Types.MM;
 using QUADETOR.Exceptions;
 using ENVIS.Dal;
 using System.Linq;

@@ -173,7 +173,7 @@ namespace ENVIS.Business
                 idConst.ic = 2;
                 idConst.name = "Const";
                 idConst.pb = devM.Const.len;
-                idConst.typ = UniversalConfigs.Etyp.etyp_ED;
+                idConst.typ = UniversalConfigs.Etyp.ET_u8Array;
                 idConst.val = devM.Const.toByteArray().bytes;
                 // The constants item is inserted before the first existing item with ic 2, so that
                 // existing item is shifted back rather than replaced. If no item has ic 2, the
@@ -234,7 +234,7 @@ namespace ENVIS.Business
               // This dereferences downloadItem without the null check used above, so a stop
               // without a download item ends in the catch block.
               downloadManager.downloadItem.sStatus = "Stoped by user";
-              downloadManager.downloadItem.eStatus = CDownloadItem.Estatus.estatus_Stop;
+              downloadManager.downloadItem.eStatus = CDownloadItem.Estatus.Abort;
               downloadManager.Result = DownloadManager.EDownloadResul.StopedByUser; //abort download
               return false;
             }
@@ -545,10 +545,10 @@ namespace ENVIS.Business
             epItem.sProgress = epItem.ArchiveCnt.ToString();
             dpItem.sProgress = dpItem.ArchiveCnt.ToString();
             if (AllArchivesItem.Stop) {
-              AllArchivesItem.eStatus = CDownloadItem.Estatus.estatus_Stop;
+              AllArchivesItem.eStatus = CDownloadItem.Estatus.Abort;
             }
             else if (AllArchivesItem.BadDownload == 0) {
-              AllArchivesItem.eStatus = CDownloadItem.Estatus.estatus_Ok;
+              AllArchivesItem.eStatus = CDownloadItem.Estatus.Ok;
             }
             else {
               AllArchivesItem.eStatus = CDownloadItem.Estatus.estatus_Warning;
@@ -561,11 +561,11 @@ namespace ENVIS.Business
             // ArchiveCnt is raised to 1 so a progress display does not show a finished 0/0 for a
             // failed download.
             if (AllArchivesItem.ArchiveCnt == 0) AllArchivesItem.ArchiveCnt = 1;
-            AllArchivesItem.eStatus = CDownloadItem.Estatus.estatus_Error;
+            AllArchivesItem.eStatus = CDownloadItem.Estatus.Error;
             downloadManager.Result = DownloadManager.EDownloadResul.DownloadFinishedWithErrors;
             if (downloadManager.downloadItem != null) {
               downloadManager.downloadItem.sStatus = GlobalTR.Error;
-              downloadManager.downloadItem.eStatus = CDownloadItem.Estatus.estatus_Error;
+              downloadManager.downloadItem.eStatus = CDownloadItem.Estatus.Error;
             }
 
             Boolean findSqlEx = false;
@@ -645,7 +645,7 @@ namespace ENVIS.Business
           try {
             downloadManager.Result = DownloadManager.EDownloadResul.DbError;
             downloadManager.downloadItem.sStatus = Resources.Translation.DatabaseError;
-            downloadManager.downloadItem.eStatus = CDownloadItem.Estatus.estatus_Error;
+            downloadManager.downloadItem.eStatus = CDownloadItem.Estatus.Error;
             string ConnectionString = BwSession.ConnectionString;
             int initB = ConnectionString.IndexOf("Initial Catalog=");
             // This assumes the connection string contains "Initial Catalog=" followed by a ';'.

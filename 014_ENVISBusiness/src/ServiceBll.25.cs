@@ -596,17 +596,17 @@ namespace ENVIS.Business
                                 {
                                     QUADETOR.Structures.UniversalConfigs uc = new QUADETOR.Structures.UniversalConfigs();
                                     var ic = new QUADETOR.Structures.UniversalConfigs.InfoConfig(0, 0, "Message");
-                                    var id = new QUADETOR.Structures.UniversalConfigs.InfoData("CfgSetTime", 0, 3, 4) { val = devM.uni.GetValue<ulong>(0, "CfgSetTime", 0) };
+                                    var id = new QUADETOR.Structures.UniversalConfigs.InfoData("CfgSetTime", 0, 3, 4, 0) { val = devM.uni.GetValue<ulong>(0, "CfgSetTime", 0) };
                                     ic.lDataInfo.Add(id); uc.lInfoData.Add(id);
                                     uc.lInfoConfig.Add(ic);
 
                                     ic = new QUADETOR.Structures.UniversalConfigs.InfoConfig(2, 0, "Install");
                                     // Unom defaults to 230 when the Install config holds no value.
-                                    id = new QUADETOR.Structures.UniversalConfigs.InfoData("Unom", 2, 4, 4) { val = devM.uni.GetValue<float>(devM.uni.GetConfIC("Install"), "Unom", 230) };
+                                    id = new QUADETOR.Structures.UniversalConfigs.InfoData("Unom", 2, 4, 4, 0) { val = devM.uni.GetValue<float>(devM.uni.GetConfIC("Install"), "Unom", 230) };
                                     ic.lDataInfo.Add(id); uc.lInfoData.Add(id);
-                                    id = new QUADETOR.Structures.UniversalConfigs.InfoData("Inom", 2, 4, 4) { val = item.Inom };
+                                    id = new QUADETOR.Structures.UniversalConfigs.InfoData("Inom", 2, 4, 4, 0) { val = item.Inom };
                                     ic.lDataInfo.Add(id); uc.lInfoData.Add(id);
-                                    id = new QUADETOR.Structures.UniversalConfigs.InfoData("cType", 2, 0, 2) { val = item.cType };
+                                    id = new QUADETOR.Structures.UniversalConfigs.InfoData("cType", 2, 0, 2, 0) { val = item.cType };
                                     ic.lDataInfo.Add(id); uc.lInfoData.Add(id);
                                     uc.lInfoConfig.Add(ic);
 

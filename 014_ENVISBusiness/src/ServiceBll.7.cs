@@ -390,7 +390,7 @@ namespace ENVIS.Business
                     if ((devM.uniAct.GetValue<byte[]>(devM.uniAct.GetConfIC("El"), "EFF") != null))
                     {
                         Dictionary<string, InfoDataDownload> dict = new Dictionary<string, InfoDataDownload>();
-                        dict.Add("EFF", new InfoDataDownload(new InfoData(), InfoDataDownload.EActType.DATABASE)
+                        dict.Add("EFF", new InfoDataDownload(new InfoData(), InfoDataDownload.EActType.Act)
                         {
                             Download = true
                         });
@@ -591,7 +591,7 @@ namespace ENVIS.Business
 
             lock (_devM)
             {
-                if (!_devM.Connect(false))
+                if (!_devM.Connect(false, false))
                 {
                     dowMan.Result = DownloadManager.EDownloadResul.NotConnected;
                     // On failure the worker is started again, so the caller still gets its
@@ -602,7 +602,7 @@ namespace ENVIS.Business
                 }
 
                 // Devices identified as COM3_HISTORICAL are refused with NoDevice.
-                if (_devM.IdentifyDevice(false).isDeviceType(QUADETOR.Lib.EDeviceType.COM3_HISTORICAL))
+                if (_devM.IdentifyDevice(false, false).isDeviceType(QUADETOR.Lib.EDeviceType.COM3_HISTORICAL))
                 {
                     dowMan.Result = DownloadManager.EDownloadResul.NoDevice;
                     if (dowMan.bw != null)

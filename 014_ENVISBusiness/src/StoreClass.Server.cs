@@ -563,22 +563,22 @@ namespace ENVIS.Business
                                 time2 = QUADETORTime.ToUnixTime(t.ToUniversalTime());
                                 if (!EL)
                                 {
-                                    s = d.Get(string.Format(d.url + "/data/records/{0}/{1}/{2}?_data_stime={3}&_data_etime={4}", a.name, a.dataName[id].Item1, a.dataName[id].Item2, time1, time2), ResDevice.EGM.Debug);
+                                    s = d.Get(string.Format(d.url + "/data/records/{0}/{1}/{2}?_data_stime={3}&_data_etime={4}", a.name, a.dataName[id].Item1, a.dataName[id].Item2, time1, time2), ResDevice.EGM.json);
                                 }
                                 else
                                 {
-                                    s = d.Get(string.Format(d.url + "/data/records/{0}/{1}/{2}?_data_stime={3}&_data_etime={4}", a.name, a.dataNameE[id].Item1, "avg", time1, time2), ResDevice.EGM.Debug);
+                                    s = d.Get(string.Format(d.url + "/data/records/{0}/{1}/{2}?_data_stime={3}&_data_etime={4}", a.name, a.dataNameE[id].Item1, "avg", time1, time2), ResDevice.EGM.json);
                                 }
                             }
                             else
                             {
                                 if (!EL)
                                 {
-                                    s = d.Get(string.Format(d.url + "/data/records/{0}/{1}/{2}?_data_stime={3}&_data_etime={4}", a.name, a.dataName[id].Item1, a.dataName[id].Item2, time1, time2), ResDevice.EGM.Debug);
+                                    s = d.Get(string.Format(d.url + "/data/records/{0}/{1}/{2}?_data_stime={3}&_data_etime={4}", a.name, a.dataName[id].Item1, a.dataName[id].Item2, time1, time2), ResDevice.EGM.json);
                                 }
                                 else
                                 {
-                                    s = d.Get(string.Format(d.url + "/data/records/{0}/{1}/{2}?_data_stime={3}&_data_etime={4}", a.name, a.dataNameE[id].Item1, "avg", time1, time2), ResDevice.EGM.Debug);
+                                    s = d.Get(string.Format(d.url + "/data/records/{0}/{1}/{2}?_data_stime={3}&_data_etime={4}", a.name, a.dataNameE[id].Item1, "avg", time1, time2), ResDevice.EGM.json);
                                 }
                             }
 

@@ -118,7 +118,7 @@ namespace ENVIS.Model
             this.DataType = DataType;
         }
 
-        public UniPropDesc(Type Type, string UserName, string Unit, string Group, string SubGroup, float mul, DataTypeEnum DataType, byte inf1, byte inf2, ushort len)
+        public UniPropDesc(Type Type, string UserName, string Unit, string Group, string SubGroup, float mul, DataTypeEnum DataType, byte inf1, byte inf2, ushort len = 0)
         {
             this.Type = Type;
             this.UserName = CheckString(UserName);

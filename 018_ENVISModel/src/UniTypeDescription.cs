@@ -120,6 +120,87 @@ namespace ENVIS.Model
 			Props.AddRange(fields.Skip(skip).Select(a => (PropDesc)a.p));
 		}
 
+		/// <summary>
+		/// Makes this the description of the device min/max record and returns that record: the
+		/// read time, the two reset times (group "Reset Times") and, for each scalar value the
+		/// device keeps, its maximum and minimum (subgroups "max"/"min") with the time each was
+		/// reached (subgroups "max time"/"min time"), grouped by the device's config names.
+		/// </summary>
+		public ByteArray AddDataMinMax(DateTime time, DateTime resetU, DateTime resetP, UniversalConfigs min, UniversalConfigs max, UniversalConfigs minT, UniversalConfigs maxT)
+		{
+			var vals = new List<(UniPropDesc p, object v)>();
+			vals.Add((new UniPropDesc(typeof(DateTime), "Reset U", "", "Reset Times") { BigEndian = true }, resetU));
+			vals.Add((new UniPropDesc(typeof(DateTime), "Reset P", "", "Reset Times") { BigEndian = true }, resetP));
+			AddMinMaxValues(vals, max, maxT, "max");
+			AddMinMaxValues(vals, min, minT, "min");
+			Props.AddRange(vals.Select(a => (PropDesc)a.p));
+			CheckProps();
+			ByteArray ba = new ByteArray(Len);
+			ba.append_DateTime_BE(time);
+			foreach (var (p, v) in vals)
+				WriteValue(ba, p, v);
+			return ba;
+		}
+
+		private static void AddMinMaxValues(List<(UniPropDesc p, object v)> vals, UniversalConfigs uc, UniversalConfigs ucT, string sub)
+		{
+			if (uc == null)
+				return;
+			for (int i = 0; i < uc.lInfoData.Count; i++)
+			{
+				var d = uc.lInfoData[i];
+				Type tt = ScalarType(d.typ);
+				if (tt == null || d.val == null)
+					continue;
+				string grp = uc.lInfoConfig.FirstOrDefault(c => c.idx == d.ic)?.name;
+				vals.Add((new UniPropDesc(tt, d.name, "", grp, sub) { BigEndian = true }, Convert.ChangeType(d.val, tt)));
+				var dt = ucT != null && i < ucT.lInfoData.Count ? ucT.lInfoData[i] : null;
+				if (dt == null || dt.val == null || dt.name != d.name)
+					continue;
+				DateTime t;
+				if (dt.val is DateTime dtv)
+					t = dtv;
+				else if (dt.typ == UniversalConfigs.Etyp.ET_u64 || dt.typ == UniversalConfigs.Etyp.ET_s64)
+					t = QUADETORTime.milisecondsToTime(Convert.ToUInt64(dt.val));
+				else if (dt.typ == UniversalConfigs.Etyp.ET_u32 || dt.typ == UniversalConfigs.Etyp.ET_s32)
+					t = QUADETORTime.milisecondsToTime(Convert.ToUInt64(dt.val) * 1000);
+				else
+					continue;
+				vals.Add((new UniPropDesc(typeof(DateTime), d.name, "", grp, sub + " time") { BigEndian = true }, t));
+			}
+		}
+
+		private static Type ScalarType(UniversalConfigs.Etyp typ)
+		{
+			switch (typ)
+			{
+				case UniversalConfigs.Etyp.ET_s8: return typeof(sbyte);
+				case UniversalConfigs.Etyp.ET_u8: return typeof(byte);
+				case UniversalConfigs.Etyp.ET_s16: return typeof(short);
+				case UniversalConfigs.Etyp.ET_u16: return typeof(ushort);
+				case UniversalConfigs.Etyp.ET_s32: return typeof(int);
+				case UniversalConfigs.Etyp.ET_u32: return typeof(uint);
+				case UniversalConfigs.Etyp.ET_s64: return typeof(long);
+				case UniversalConfigs.Etyp.ET_u64: return typeof(ulong);
+				case UniversalConfigs.Etyp.ET_float: return typeof(float);
+				case UniversalConfigs.Etyp.ET_double: return typeof(double);
+				case UniversalConfigs.Etyp.ET_datetime: return typeof(DateTime);
+				default: return null;
+			}
+		}
+
+		/// <summary>
+		/// The energy registers of an electricity-meter row are counters: they are marked as
+		/// energy data, which the aggregation takes as the growth over each interval (UniAgregate,
+		/// the Energy subtraction for electricity meters).
+		/// </summary>
+		public void ConvertJaltaroProps()
+		{
+			foreach (var p in Props)
+				if (p != null && p.DataType == DataTypeEnum.Energy)
+					p.DataType = DataTypeEnum.DataTypeIsEnergy;
+		}
+
 		#region serialization
 		public static string Serialize(UniTypeDescription utd)
 		{
@@ -462,7 +543,7 @@ namespace ENVIS.Model
 		public int[] UsedPropsInds;
 
 		public VirtualPropDesc() { }
-		public VirtualPropDesc(string userName, string unit, string group, string subGroup, DataTypeEnum dataType) : base(userName, unit, group, subGroup)
+		public VirtualPropDesc(string userName, string unit, string group, string subGroup = null, DataTypeEnum dataType = DataTypeEnum.Virtual) : base(userName, unit, group, subGroup)
 		{
 			this.DataType = dataType;
 		}

@@ -714,22 +714,32 @@ namespace QUADETOR.GUILib
         public static bool GetVisibleState(Control cntrl)
         {
             if (cntrl == null) return false;
-            // Reads bit value 2 of the control's private state field directly.
-            return (((int)stateField.GetValue(cntrl)) & 2) > 0;
+            // Reads the control's own visible flag (bit value 2 of its private state field).
+            return OwnVisible(cntrl);
         }
 
 
         /// <summary>
-        /// Resolved once through reflection. If the field is not present, this is null and GetValue
-        /// throws.
+        /// Resolved once through reflection. Mono's Control keeps the flag in is_visible instead.
         /// </summary>
         static FieldInfo stateField = typeof(Control).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance);
+        static FieldInfo visibleField = typeof(Control).GetField("is_visible", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>The control's own visible flag, whatever its parents' visibility.</summary>
+        static bool OwnVisible(Control c)
+        {
+            if (stateField != null)
+                return (((int)stateField.GetValue(c)) & 2) > 0;
+            if (visibleField != null)
+                return (bool)visibleField.GetValue(c);
+            return c.Visible;
+        }
         public static bool GetVisibleState2(Control cntrl)
         {
             if (cntrl == null) return false;
 
             Control current = cntrl;
-            if ((((int)stateField.GetValue(current)) & 2) == 0) return false;
+            if (!OwnVisible(current)) return false;
 
             // Only GroupControl ancestors are checked, and the walk stops at the first parent of
             // any other type.
@@ -737,7 +747,7 @@ namespace QUADETOR.GUILib
             {
                 current = current.Parent;
                 if (!(current is GroupControl)) break;
-                if ((((int)stateField.GetValue(current)) & 2) == 0)
+                if (!OwnVisible(current))
                     return false;
             }
 

@@ -623,6 +623,10 @@ namespace DevExpress.XtraReports.UI
         public PrintingSystem PrintingSystem { get { if (ps == null) ps = new PrintingSystem(); return ps; } }
         public PageList Pages { get { return PrintingSystem.Pages; } }
 
+        /// <summary>Batch of changes to the report's layout; the plain report lays itself out when built, so nothing is held back.</summary>
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+
         /// <summary>All bricks of the report in band order (margins and page bands left out: those go on each page).</summary>
         internal List<Brick> BuildBricks(PrintingSystemBase ps)
         {

@@ -67,7 +67,9 @@ namespace ENVIS.Tests
                 Session session = Session.DefaultSession;
                 var devM = new DeviceManager(ServiceBll.serviceBll.quadetorDeviceOperation, EnvisBusiness.m_retisBll, ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
                 devM.ident = new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ };
-                var dowMan = new DownloadManager(devM, null, EZpusobStahovani.AllData, EDestinationStahovani.File, 0);
+                // DataStoreFile: the destination that keeps the .cea store itself (the raw-file import, SaveKMBRAW);
+                // File goes on through the facade's export of that store.
+                var dowMan = new DownloadManager(devM, null, EZpusobStahovani.AllData, EDestinationStahovani.DataStoreFile, 0);
                 dowMan.FileName = Path.Combine(dir, "data.cea");
                 dowMan.session = session;
                 dowMan.RecPath = new SmpMeasNameDB("BusinessTests", devM.ident, session);

@@ -1,14 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using DevExpress.Xpo;
 using ENVIS.Facade;
 using ENVIS.Model;
+using QUADETOR.Lib;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
 using Xunit;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 
 namespace ENVIS.Tests
 {
@@ -24,21 +27,27 @@ namespace ENVIS.Tests
         /// <summary>Writes the test file: record "Plant/Feeder 1", archive 0 with U1 rows one second apart.</summary>
         static string MakeCea()
         {
+            return MakeCea(0, new UniPropDesc(typeof(float), "U1", "V", "U", "avg"), Values, 1);
+        }
+
+        /// <summary>Record "Plant/Feeder 1" with archive arch holding one float property, one row per value, stepSec apart.</summary>
+        static string MakeCea(byte arch, UniPropDesc prop, float[] values, int stepSec)
+        {
             string cea = Path.Combine(Path.GetTempPath(), "envis_facade_" + Guid.NewGuid().ToString("N") + ".cea");
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
-            var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify(), s);
+            var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ, SoftwareModules = 1 << 7 }, s); // bit 7: universal archives
             var store = new UniDataStoreFile(cea);
             rec = store.SaveRecord(rec);
             var utd = new UniTypeDescription();
-            utd.Props.Add(new UniPropDesc(typeof(float), "U1", "V", "U", "avg"));
+            utd.Props.Add(prop);
             var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
-            var ua = new UniAppender(rec, uad, 0, 1000, store, s);
-            for (int i = 0; i < Values.Length; i++)
+            var ua = new UniAppender(rec, uad, arch, (uint)stepSec * 1000, store, s);
+            for (int i = 0; i < values.Length; i++)
             {
                 var ba = new ByteArray(12);
-                ba.append_DateTime_BE(T0.AddSeconds(i));
-                ba.append_float(Values[i]);
+                ba.append_DateTime_BE(T0.AddSeconds(i * stepSec));
+                ba.append_float(values[i]);
                 Assert.True(ua.AddRow(ba, out _));
             }
             Assert.True(ua.Finish(true));
@@ -93,8 +102,55 @@ namespace ENVIS.Tests
             }
         }
 
-        // Still to write once 017 builds: MainReport over this file (e_report's order: Init,
-        // ReadAndSetRange, Init2, CreateReport; MasterReport.ExportToText holds "Feeder 1" and
-        // "230"), and MoneyEnergyCalc.Calc summing an energy archive over an interval.
+        [Fact]
+        public void MainReport_Overview_TextHoldsDeviceAndValue()
+        {
+            string cea = MakeCea();
+            string txt = Path.ChangeExtension(cea, ".txt");
+            try
+            {
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                // The order e_report (009) runs a report in: init, range, second init, build.
+                var report = new MainReport(new List<SmpMeasNameDB>(ds.GetRecords((SmpObjectDB)null)), ds, null, null);
+                report.Init();
+                report.ReadAndSetRange(null);
+                report.Init2();
+                report.CreateReport();
+                report.MasterReport.ExportToText(txt);
+                string text = File.ReadAllText(txt);
+                Assert.Contains("Feeder 1", text);
+                Assert.Contains("230", text);
+            }
+            finally
+            {
+                File.Delete(cea);
+                File.Delete(txt);
+            }
+        }
+
+        [Fact]
+        public void MoneyEnergyCalc_SumsCounterOverInterval_AcrossRestart()
+        {
+            // Hourly readings of the +A counter; the drop to 5 is a counter restart:
+            // (150 - 100) + (30 - 5) = 75.
+            string cea = MakeCea(6, new UniPropDesc(typeof(float), "3EP+", "Wh", null), new[] { 100f, 150f, 5f, 30f }, 3600);
+            try
+            {
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                var recs = new List<SmpMeasNameDB>(ds.GetRecords((SmpObjectDB)null));
+                var quant = new QuantSetting { Name = "3EP+", Enabled = true, Energy = true };
+                JaltaroResults res = MoneyEnergyCalc.Calc(recs, new DateRange(T0.AddHours(-1), T0.AddHours(5)), ds, ds.DefaultSession,
+                    ReportInterval.Day, ReportInterval.Hour, new[] { quant }, new BWOperationManager(new BackgroundWorker()));
+                Assert.NotNull(res);
+                DValue total = res.Total.Data.Single(v => v.Desc.Quantity.Name == "3EP+");
+                Assert.Equal(75.0, total.Value, 6);
+            }
+            finally
+            {
+                File.Delete(cea);
+            }
+        }
     }
 }

@@ -623,7 +623,7 @@ namespace ENVIS.App.UI_panels
             // charts. The current charts get null in the second position.
             harmU.SetData("", dataHarmU, uTHD, limU, thdL, "U{}h", uH1, uH1, showH1);
             harmI.SetData("", dataHarmI, thdU, null, float.MinValue, "I{}h", uH2, null, showH1);
-            harmUhel.SetData("", dataHarmUhel, "ΔφI{}h");
+            harmUhel.SetData("", dataHarmUhel, "ΔφI{}h", null);
             interharmU.SetData("", dataInterharmU, limUTID, limIH, float.MinValue, "U{}ih", uH1, uH1, showH1);
             interharmI.SetData("", dataInterharmI, thdI, null, float.MinValue, "I{}ih", uH2, null, showH1);
             // Drawing always ends by applying the current toolbar toggles, so a new record appears

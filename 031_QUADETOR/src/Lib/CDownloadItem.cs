@@ -22,6 +22,9 @@ namespace QUADETOR.Lib
             Abort,
             Break_DownloadedChart,
             estatus_Warning,
+            estatus_Ok = Ok,
+            estatus_Error = Error,
+            estatus_Stop = Abort,
         }
 
         public DownloadManager dowM;

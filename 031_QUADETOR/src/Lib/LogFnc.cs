@@ -17,6 +17,16 @@ namespace QUADETOR
         }
 
         /// <summary>
+        /// Ends logging when the program closes: writes the closing line and shuts the appenders
+        /// down (their files are flushed and closed).
+        /// </summary>
+        public static void LogFinish()
+        {
+            log.Info("Finish");
+            log4net.LogManager.Shutdown();
+        }
+
+        /// <summary>
         /// File name of the first rolling-file appender of the logger, or null.
         /// </summary>
         public static string GetLogRollingFileName(log4net.ILog logger)

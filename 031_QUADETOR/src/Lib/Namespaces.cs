@@ -48,3 +48,6 @@ namespace QUADETOR.Communication.DenverPort { internal class NamespaceMarker { }
 namespace QUADETOR.Utilities { internal class NamespaceMarker { } }
 namespace QUADETOR_Lib { internal class NamespaceMarker { } }
 namespace schneider_conf { internal class NamespaceMarker { } }
+namespace QUADETOR.Security { internal class NamespaceMarker { } }
+// A class only named in a `using static` line (027 TT/ActDataChooserForm.cs); nothing in it is called.
+namespace QUADETOR.Lib { public static class UniDataCharts { } }

@@ -42,5 +42,45 @@ namespace QUADETOR.Lib
         {
             sw.Stop();
         }
-    }
+    
+        /// <summary>
+        /// Free bytes on the drive (e.g. "C:").
+        /// </summary>
+        public static long GetDiskFreeSpace(string drive)
+        {
+            return new DriveInfo(drive).AvailableFreeSpace;
+        }
+
+        /// <summary>
+        /// The languages the program is translated into: en-US and every culture with a folder of
+        /// resource assemblies beside the program.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<System.Globalization.CultureInfo> GetInstalledLanguages()
+        {
+            System.Collections.Generic.List<System.Globalization.CultureInfo> list = new System.Collections.Generic.List<System.Globalization.CultureInfo>();
+            list.Add(new System.Globalization.CultureInfo("en-US"));
+            try
+            {
+                foreach (string dir in Directory.GetDirectories(AppDomain.CurrentDomain.BaseDirectory))
+                {
+                    if (Directory.GetFiles(dir, "*.resources.dll").Length == 0)
+                        continue;
+                    try
+                    {
+                        System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(Path.GetFileName(dir));
+                        if (!list.Exists(c => c.Name == ci.Name))
+                            list.Add(ci);
+                    }
+                    catch (System.Globalization.CultureNotFoundException)
+                    {
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                log.Error(e);
+            }
+            return list;
+        }
+}
 }

@@ -110,7 +110,9 @@ namespace QUADETOR.Lib
             AvgDataTimeMax,
             AvgDataTimeMin,
             ArchiveData,
-            Edata
+            Edata,
+            Odneseno,
+            IdConfigs
         }
 
         public enum Erezim

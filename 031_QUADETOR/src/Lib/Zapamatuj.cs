@@ -30,6 +30,14 @@ namespace QUADETOR.Lib
         }
 
         #region registry
+        /// <summary>
+        /// True when the user's settings switch on the extra (bonus) skins ("Tobiska" = "1").
+        /// </summary>
+        public static bool isTobiska()
+        {
+            return ReadReg("Tobiska", "0") == "1";
+        }
+
         public static string ReadReg(string name, string defValue)
         {
             try

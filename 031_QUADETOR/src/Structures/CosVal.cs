@@ -24,6 +24,11 @@ namespace QUADETOR.Structures
             isL = false;
         }
 
+        public static explicit operator float(CosVal c)
+        {
+            return c.Val;
+        }
+
         public override string ToString()
         {
             if (float.IsNaN(Val) || float.IsInfinity(Val))

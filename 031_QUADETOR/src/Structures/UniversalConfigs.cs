@@ -95,7 +95,9 @@ namespace QUADETOR.Structures
                 Harm,
                 MM,
                 EMI,
-                Device
+                Device,
+                ME_Driver,
+                PLCREPORTFILE
             }
 
             public UniversalConfigs.InfoData d;
@@ -1127,7 +1129,8 @@ namespace QUADETOR.Structures
             MaxDataT,
             MinDataT,
             Edata,
-            Cal
+            Cal,
+            Limit
         }
         public void Test(QUADETOR.Lib.DeviceManager devM)
         {

@@ -124,6 +124,95 @@ namespace QUADETOR.Types
         }
 
         /// <summary>
+        /// The first run of digits in the text from position start on, and where it starts
+        /// (index -1 and "" when none).
+        /// </summary>
+        public static string FindFirstNum(string s, int start, out int index)
+        {
+            int i = Math.Max(0, start);
+            while (i < s.Length && !char.IsDigit(s[i])) i++;
+            if (i >= s.Length)
+            {
+                index = -1;
+                return "";
+            }
+            int j = i;
+            while (j < s.Length && char.IsDigit(s[j])) j++;
+            index = i;
+            return s.Substring(i, j - i);
+        }
+
+        /// <summary>
+        /// A power factor as CosFiToStr or CosVal writes it ("0.950 L"): the number, the character
+        /// letter left out; NaN when there is no number.
+        /// </summary>
+        public static float StrToCosFi(string s)
+        {
+            if (s == null)
+                return float.NaN;
+            string t = s.Trim().TrimEnd('L', 'l', 'C', 'c').Trim().Replace(',', '.');
+            float f;
+            if (float.TryParse(t, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
+                return f;
+            return float.NaN;
+        }
+
+        /// <summary>
+        /// The object the serializer reads from the XML bytes; default(T) for no data.
+        /// </summary>
+        public static T Deserialize<T>(System.Xml.Serialization.XmlSerializer s, byte[] data)
+        {
+            if (data == null)
+                return default(T);
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data))
+                return (T)s.Deserialize(ms);
+        }
+
+        /// <summary>
+        /// The object as XML text; null for no object.
+        /// </summary>
+        public static string SerializeToString(System.Xml.Serialization.XmlSerializer s, object o)
+        {
+            if (o == null)
+                return null;
+            using (System.IO.StringWriter sw = new System.IO.StringWriter(CultureInfo.InvariantCulture))
+            {
+                s.Serialize(sw, o);
+                return sw.ToString();
+            }
+        }
+
+        /// <summary>
+        /// The values joined by separator, as many as fit in maxLen characters; ellipsis is
+        /// added when some are left out.
+        /// </summary>
+        public static string GetArrayString(System.Collections.Generic.IEnumerable<string> values, int maxLen, string separator, string ellipsis)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (string v in values)
+            {
+                string add = (sb.Length > 0 ? separator : "") + v;
+                if (sb.Length + add.Length > maxLen)
+                {
+                    sb.Append(sb.Length > 0 ? separator : "").Append(ellipsis);
+                    break;
+                }
+                sb.Append(add);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// True when both arrays hold the same members, in any order (both null: true).
+        /// </summary>
+        public static bool CompareSets<T>(T[] a, T[] b)
+        {
+            if (a == null || b == null)
+                return a == b;
+            return new System.Collections.Generic.HashSet<T>(a).SetEquals(b);
+        }
+
+        /// <summary>
         /// The first run of digits in the text and where it starts (index -1 and "" when none).
         /// </summary>
         public static string FindFirstNum(string s, out int index)
@@ -202,6 +291,11 @@ namespace QUADETOR.Types
         public static bool IsNaN(float f)
         {
             return float.IsNaN(f);
+        }
+
+        public static bool IsNaN(double d)
+        {
+            return double.IsNaN(d);
         }
 
         /// <summary>

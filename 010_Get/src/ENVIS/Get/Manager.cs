@@ -316,7 +316,7 @@ namespace ENVIS.Get
                 // A first identification that still reports this device type is treated as a
                 // temporary state. Error 8 is reported as missing permission. Otherwise the code
                 // waits, optionally adjusts the COM speed, and identifies again.
-                if (ident.isDeviceType(EDeviceType.JE1323))
+                if (ident.isDeviceType(EDeviceType.DT1_None))
                 {
                     if (devM.devOp.Err == 8)
                     {
@@ -341,7 +341,7 @@ namespace ENVIS.Get
                     ident = devM.IdentifyDevice(false, false);
                     // The same type after the retry means identification failed. Result is left
                     // unchanged in that case.
-                    if (ident.isDeviceType(EDeviceType.JE1323))
+                    if (ident.isDeviceType(EDeviceType.DT1_None))
                     {
                         Console.WriteLine(GlobalTR.IdentificationFailed);
                         return;

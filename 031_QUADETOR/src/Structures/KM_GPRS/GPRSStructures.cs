@@ -90,6 +90,16 @@ namespace QUADETOR.Structures.KM_GPRS
     [NonPersistent]
     public class ASCType : GPRSBlock
     {
+        /// <summary>
+        /// Seconds the gateway stays in scan mode after a request (the scan resends its request
+        /// every third of it).
+        /// </summary>
+        public byte ASModeRefreshTime = 30;
+        /// <summary>
+        /// Delay after synchronisation, in units of 15 s.
+        /// </summary>
+        public byte ASAfterSynchroDelayTime = 4;
+
         public ASCType() { }
         public ASCType(ByteArray structure) : base(structure) { }
     }

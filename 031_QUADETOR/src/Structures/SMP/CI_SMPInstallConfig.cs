@@ -18,6 +18,16 @@ namespace QUADETOR.Structures.SMP
     [NonPersistent]
     public class SmpInstallConfig : QuadetorStructure
     {
+        /// <summary>
+        /// Connection types in the low four bits of MeasureMethod (3 and 4 are the delta/Aron
+        /// connections, see SmpConfigsDB.isDeltaAron).
+        /// </summary>
+        public enum MeasMethod
+        {
+            Delta = 3,
+            DeltaReduction = 4,
+        }
+
         private ushort _MTN;
         private ushort _MTNN;
         private ushort _MTP;

@@ -15,6 +15,10 @@ namespace QUADETOR.Types.MM
         {
             public int[] CT = new int[4];
             public int[] Polarity = new int[12];
+            /// <summary>
+            /// Nominal current per channel (three per group).
+            /// </summary>
+            public float[] Inom = new float[12];
         }
 
         public class DeviceInfo
@@ -23,12 +27,30 @@ namespace QUADETOR.Types.MM
             public Install install = new Install();
             public string[] names = new string[13];
             public SmpIdentify ident;
+            /// <summary>
+            /// Name of the measurement the meter's values are stored under.
+            /// </summary>
+            public string SetName;
+            /// <summary>
+            /// The meter has a three-phase total (at di + 3).
+            /// </summary>
+            public bool b3;
+            /// <summary>
+            /// Which phases the meter has; phase n's value is at di + pi[n].
+            /// </summary>
+            public bool[] bP = new bool[3];
+            public int di;
+            public int[] pi = new int[] { 0, 1, 2 };
         }
 
         /// <summary>
         /// Number of input channels (two per module).
         /// </summary>
         public int C;
+        /// <summary>
+        /// The configuration describes the extended module set (entries 5 to 9 used too).
+        /// </summary>
+        public bool extended;
         public List<DeviceInfo> list = new List<DeviceInfo>();
         public SmpIdentify parentIdent;
 
