@@ -470,7 +470,7 @@ namespace ENVIS.Facade
                 {
                     // The version history is deleted first because GetFilesInfo keeps it open in a
                     // reader.
-                    string fileVersion = dir + @"\Info\VersionHistory.txt";
+                    string fileVersion = Path.Combine(dir, "Info", "VersionHistory.txt");
                     if (File.Exists(fileVersion))
                         File.Delete(fileVersion);
                     Directory.Delete(dir, true);
@@ -525,7 +525,7 @@ namespace ENVIS.Facade
         /// </summary>
         string GetFilesInfo()
         {
-            string fileVersion = dir + @"\Info\VersionHistory.txt";
+            string fileVersion = Path.Combine(dir, "Info", "VersionHistory.txt");
             if (!File.Exists(fileVersion))
                 File.WriteAllText(fileVersion, "NEW");
             this.fsVH = new StreamReader(fileVersion);
@@ -535,7 +535,7 @@ namespace ENVIS.Facade
             bool XMLException = false;
 
             this.OList = new XMLObjectList(this.NULLSession);
-            string fileTL = dir + @"\Info\TreeList.xml";            
+            string fileTL = Path.Combine(dir, "Info", "TreeList.xml");            
             if (File.Exists(fileTL))
             {
                 try
@@ -552,7 +552,7 @@ namespace ENVIS.Facade
             }
 
             //read all archive definitons
-            List<ArchiveDefinition> defs = ArchiveDefinition.ReadFromDirectory(dir + "\\UniArchives", this.NULLSession);
+            List<ArchiveDefinition> defs = ArchiveDefinition.ReadFromDirectory(Path.Combine(dir, "UniArchives"), this.NULLSession);
             archDict = new Dictionary<string, ArchiveDefinition>();
             if (defs != null)
             {
@@ -2426,8 +2426,8 @@ namespace ENVIS.Facade
         {
             try
             {
-                string dir = this.dir + "\\Info";
-                string fileVersion = dir + "\\VersionHistory.txt";
+                string dir = Path.Combine(this.dir, "Info");
+                string fileVersion = Path.Combine(dir, "VersionHistory.txt");
                 List<string> lines = new List<string>();
                 if (File.Exists(fileVersion))
                 {

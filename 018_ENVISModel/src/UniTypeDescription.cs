@@ -118,6 +118,7 @@ namespace ENVIS.Model
 			for (int i = 0; i < skip - 1; i++)
 				RemBytes += fields[i].len;
 			Props.AddRange(fields.Skip(skip).Select(a => (PropDesc)a.p));
+			CheckProps();
 		}
 
 		/// <summary>
