@@ -246,7 +246,7 @@ namespace ENVIS.Business
               ds = new UniDataStoreDB(downloadManager.session) { saveRecordD = ((EnvisBusiness)devM.envisBusiness).AddRecordAndParents };
             }
             else if (downloadManager.DestStahovani != EDestinationStahovani.CallBack) {
-              string fp = Path.GetDirectoryName(downloadManager.FileName);
+              string fp = Path.GetDirectoryName(Path.GetFullPath(downloadManager.FileName));
               if (!Directory.Exists(fp)) Directory.CreateDirectory(fp);
               // The file destination first writes to a randomly named .cea store beside the target
               // file. This store is deleted once the export is done.

@@ -282,13 +282,13 @@ namespace ENVIS.Model
 			this.Close();
 		}
 
-		/// <summary>Closes the ZIP without saving and removes the temp folder.</summary>
+		/// <summary>Closes the ZIP without saving and removes the temp folder; GetZipFile still names the closed file.</summary>
 		public override void Close()
 		{
 			foreach (var list in this.zDataList.Values)
 				foreach (var p in list)
 					p.CloseStream();
-			this.CloseFile();
+			this.zFile?.Close();
 			try
 			{
 				if (this.dir != null && Directory.Exists(this.dir))

@@ -731,10 +731,13 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A context menu of bar items; shown as a ContextMenuStrip.</summary>
-    public class PopupMenu : PopupControl, IBarLinksHolder
+    public class PopupMenu : PopupControl, IBarLinksHolder, ISupportInitialize
     {
         ContextMenuStrip menu;
         public PopupMenu() { ItemLinks = new BarItemLinkCollection(this); LinksPersistInfo = new LinksInfo(ItemLinks); }
+        // The menu strip is made when the menu is shown, so setting up has nothing to wait for.
+        public void BeginInit() { }
+        public void EndInit() { }
         public PopupMenu(IContainer container) : this() { container?.Add(this); }
         public PopupMenu(BarManager manager) : this() { Manager = manager; }
         public BarItemLinkCollection ItemLinks { get; private set; }
@@ -858,10 +861,12 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>The tab strip of a tab form: a button per page; the selected page's container is shown in the form.</summary>
-    public class TabFormControl : Panel
+    public class TabFormControl : Panel, ISupportInitialize
     {
         readonly FlowLayoutPanel strip = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = false };
         TabFormPage selected;
+        public void BeginInit() { }
+        public void EndInit() { }
         TabForm tabForm;
         public TabFormControl()
         {

@@ -26,7 +26,7 @@ namespace ENVIS.Tests
             string cea = Path.Combine(Path.GetTempPath(), "envis_app_" + Guid.NewGuid().ToString("N") + ".cea");
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
-            var rec = new SmpMeasNameDB("Plant/Feeder 1", new QUADETOR.Structures.SMP.SmpIdentify(), s);
+            var rec = new SmpMeasNameDB("Plant/Feeder 1", new QUADETOR.Structures.SMP.SmpIdentify { DeviceNo = 1, Identifycation = QUADETOR.Lib.CIdentification.SMQ }, s);
             var store = new UniDataStoreFile(cea);
             rec = store.SaveRecord(rec);
             var utd = new UniTypeDescription();

@@ -1,9 +1,11 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using DevExpress.Xpo;
 using DeviceStandIn;
 using ENVIS.DAL;
+using ENVIS.Facade;
 using ENVIS.Model;
 using QUADETOR.Communication;
 using QUADETOR.Lib;
@@ -36,16 +38,17 @@ namespace ENVIS.Tests
                 int after = device.RecordCount(DateTime.UtcNow);
 
                 Assert.Equal(0, m.Result);
-                var file = new UniDataStoreFile(Path.Combine(dir, "data.cea"));
-                SmpMeasNameDB[] recs = file.OList.GetRecord();
-                Assert.Single(recs);
-                using (var rows = new UniRowCollection(file, recs[0], new ArchDescriptionDB(0, recs[0].identifyDB), null, Session.DefaultSession))
+                var ds = new FileDataSource(Path.Combine(dir, "data.cea"));
+                Assert.True(ds.Init((BackgroundWorker)null));
+                SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
+                using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
                 {
-                    var times = rows.Cast<UniArchiveBase>().Select(r => r.Time).ToList();
-                    Assert.InRange(times.Count, before, after);
-                    Assert.Equal(Enumerable.Range(0, times.Count).Select(device.RecordTime), times);
+                    var read = rows.Cast<UniArchiveBase>().ToList();
+                    Assert.InRange(read.Count, before, after);
+                    Assert.Equal(Enumerable.Range(0, read.Count).Select(device.RecordTime), read.Select(r => r.Time));
+                    var u1 = read[0].GetType().GetProperties().First(p => p.Name.Contains("U1"));
+                    Assert.Equal(read.Select(r => StandIn.Voltage(r.Time, 0) / 100f), read.Select(r => (float)u1.GetValue(r)));
                 }
-                file.Close();
             }
             finally
             {

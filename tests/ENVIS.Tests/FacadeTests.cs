@@ -89,7 +89,7 @@ namespace ENVIS.Tests
                 Assert.True(ds.Init((BackgroundWorker)null));
                 SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
                 Export.ExportArch(csv, EFileType.CSV, new ExportConfig(), new[] { (SmpArchiveTypes)0 }, null, null,
-                    new[] { rec }, null, ds, (BackgroundWorker)null, EFileOperation.Overwrite);
+                    new[] { rec }, null, ds, new BackgroundWorker { WorkerReportsProgress = true }, EFileOperation.Overwrite);
                 string text = File.ReadAllText(csv);
                 foreach (float v in Values)
                     Assert.Contains(v.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.')[0], text);
@@ -111,7 +111,8 @@ namespace ENVIS.Tests
             {
                 var ds = new FileDataSource(cea);
                 Assert.True(ds.Init((BackgroundWorker)null));
-                // The order e_report (009) runs a report in: init, range, second init, build.
+                // The order e_report (009) runs a report in: plug-ins, init, range, second init, build.
+                PluginCollection.LoadPlugins(typeof(IValueListFunction), typeof(IReportPlugin));
                 var report = new MainReport(new List<SmpMeasNameDB>(ds.GetRecords((SmpObjectDB)null)), ds, null, null);
                 report.Init();
                 report.ReadAndSetRange(null);

@@ -646,6 +646,8 @@ namespace ENVIS.Get
                     devM.dowMan.RecPath = recPath;
                     devM.dowMan.SetNewNotebook(recPath.measName, recPath.identifyDB.objekt.objekt);
                 }
+                else
+                    devM.dowMan.RecPath = new SmpMeasNameDB(devM.notebookSMP, devM.ident, DevExpress.Xpo.Session.DefaultSession);
                 
 
                 if (((CIdentificationI)devM.ident.Identifycation).isDeviceType(EDeviceType.REST) == true && devM.identREST != null)
@@ -1056,7 +1058,7 @@ namespace ENVIS.Get
                 {
                     path = System.IO.Path.Combine(fpath, fname + "(" + (i++).ToString() + ")" + ext);
                 }
-                file = path;
+                file = Path.GetFullPath(path);
 
                 try
                 {
