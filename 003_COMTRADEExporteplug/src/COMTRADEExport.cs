@@ -316,7 +316,7 @@ namespace COMTRADEExport.eplug
                 {
                     if (config.CreateEmptyFiles)
                     {
-                        if (Export.ExistFile(ref fileName, parentForm, ref Auto))
+                        if (ENVIS.Facade.Export.ExistFile(ref fileName, parentForm, ref Auto))
                             return null;
 
                         if (!Directory.Exists(directory))
@@ -427,7 +427,7 @@ namespace COMTRADEExport.eplug
                             if (schema != null)
                             {
                                 var tFile = filename + "_" + time.ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".cfg";
-                                if (Export.ExistFile(ref tFile, parentForm, ref Auto))
+                                if (ENVIS.Facade.Export.ExistFile(ref tFile, parentForm, ref Auto))
                                     return null;
                                 //save file
                                 if (!Directory.Exists(directory))
@@ -471,7 +471,7 @@ namespace COMTRADEExport.eplug
                             schema.AnalogChannels = channels;
 
                             var tFileName = filename + "_" + ets_time.ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".dat";
-                            if (Export.ExistFile(ref tFileName, parentForm, ref Auto))
+                            if (ENVIS.Facade.Export.ExistFile(ref tFileName, parentForm, ref Auto))
                                 return null;
 
                             //save file
@@ -568,7 +568,7 @@ namespace COMTRADEExport.eplug
                     {
                         //save old data/config
                         var tFile = filename + "_" + time.ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".cfg";
-                        if (Export.ExistFile(ref tFile, parentForm, ref Auto))
+                        if (ENVIS.Facade.Export.ExistFile(ref tFile, parentForm, ref Auto))
                             return null;
                         //save file
                         if (!Directory.Exists(directory))

@@ -306,7 +306,7 @@ public class Row
         }
         catch (Exception ex)
         {
-            LogFnc.LogDebug(ex, "FromStream", 485);
+            QUADETOR.LogFnc.LogDebug(ex, "FromStream", 485);
         }
         return null;
     }

@@ -15,11 +15,12 @@ using DevExpress.XtraReports.UI;
 using QUADETOR.Types;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
-using GUI_Lib;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraPrinting;
 using Resources;
 using DevExpress.Utils;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 
 namespace EMC_LFReport.eplug 
 {

@@ -1605,9 +1605,9 @@ namespace ENVIS.Facade
 			bool divByArchs;
 			var rF = GetFileGroups(range, ref name, wi.Records, wi.Objekts, wi.archList, wi.IExport, wi.FileType, wi.exportConfig.Compress, out divByArchs);
 
-			// EXPORTED and CONFIGHT do not split output into time-interval files.
+			// EXPORTED, CONFIGHT and AllData do not split output into time-interval files.
 			bool isDivByFile = wi.division != null && wi.division.Value != ReportIntervalEnum.EXPORTED
-					&& wi.division.Value != ReportIntervalEnum.CONFIGHT;
+					&& wi.division.Value != ReportIntervalEnum.CONFIGHT && wi.division.Value != ReportIntervalEnum.AllData;
 			int needCntr = rF.Count;
 			int haveCntr = 0;
 			bool transactionStarted = false;

@@ -68,9 +68,11 @@ namespace ENVIS.Model
 			return list;
 		}
 
-		/// <summary>The selected quantities (see GetPropNames) of one archive of a record that its row types hold.</summary>
+		/// <summary>The selected quantities (see GetPropNames) of one archive of a record that its row types hold; null when no selection was made (all quantities).</summary>
 		public List<PropertyDescEx> GetProperties(string[] Props, byte arch, SmpMeasNameDB rec, DateRange range, bool includeHidden)
 		{
+			if (Props == null)
+				return null;
 			var types = GetTypes(rec, arch, range);
 			var ret = new List<PropertyDescEx>();
 			foreach (string name in GetPropNames(Props, arch, rec.Id))

@@ -430,7 +430,7 @@ namespace QUADETOR.GUILib {
             timeBox.Location.X = tf;
             timeBox.Location.Width = tt - tf;
 
-            if(subinterval == null || subinterval.Value == ReportIntervalEnum.Whole || subinterval.Value == ReportIntervalEnum.Total) {
+            if(subinterval == null || subinterval.Value == ReportIntervalEnum.Whole || subinterval.Value == ReportIntervalEnum.Total || subinterval.Value == ReportIntervalEnum.AllData) {
                 // The list is rebuilt only when something besides the single time box is present,
                 // which also drops earlier subdivision boxes.
                 if (GraphPane.GraphObjList.Count != 1 || GraphPane.GraphObjList[0] != timeBox) {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using QUADETOR.Types;
 using ENVIS.Model;
-using QUADETOR.Json;
 using QUADETOR.Structures;
 
 namespace Histogram

@@ -370,8 +370,8 @@ namespace Histogram
             {
                 FontSpec =
                 {
-                    FontColor = cFore,
-                    Fill = { Color = cBack },
+                    FontColor = this.cFore,
+                    Fill = { Color = this.cBack },
                     StringAlignment = StringAlignment.Near
                 }
             };
@@ -381,7 +381,7 @@ namespace Histogram
             GraphPane.BarSettings.MinClusterGap = 0.1f;
 
             PointValueEvent += Histogram_PointValueEvent;
-            GraphPane.XAxis.ScaleFormatEvent += XAxis_ScaleFormatEvent;
+            GraphPane.XAxis.ScaleFormatEvent += ZedGraphExtras.Format(XAxis_ScaleFormatEvent);
             GraphPane.XAxis.ScaleTitleEvent += XAxis_ScaleTitleEvent;
             ContextMenuBuilder += Histogram_ContextMenuBuilder;
 
@@ -409,8 +409,8 @@ namespace Histogram
                     FontSpec =
                     {
                         Angle = 30,
-                        FontColor = cFore,
-                        Fill = { Color = cBack },
+                        FontColor = this.cFore,
+                        Fill = { Color = this.cBack },
                         Size = 20,
                         IsAntiAlias = true
                     }
@@ -962,7 +962,7 @@ namespace Histogram
                 int counter, counter2, hop = 0;
                 DownloadProgressSummary ls = new((uint)hop);
                 OM.ReportProgress(ls, null);
-                Transaction = ((record.identifyDB.Identifycation as SmpIdentify).IsUniArch && ownsession);
+                Transaction = (record.identifyDB.IsUniArch && ownsession);
                 if (Transaction)
                     ds.DataStore.BeginTransactionG(session as DevExpress.Xpo.Session);
                 int channelcounter = 0;

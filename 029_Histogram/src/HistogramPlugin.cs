@@ -5,7 +5,6 @@ using DevExpress.XtraGrid;
 using ENVIS.Facade;
 using ENVIS.Model;
 using DevExpress.XtraBars.Docking;
-using QUADETOR.Lib.TimeFrequency;
 
 namespace Histogram
 {

@@ -1,4 +1,3 @@
-using QUADETOR.Json;
 using QUADETOR.Structures;
 using QUADETOR.Types;
 using System;

@@ -22,7 +22,6 @@ using QUADETOR.Structures.SMP;
 
 using ENVIS.Model;
 using ENVIS.Facade;
-using ENVIS.Facade.controls;
 
 namespace NeQualExport.eplug
 {

@@ -122,7 +122,7 @@ namespace NeQualExport.eplug
             // Combo selections are stored as byte indices, so the item order in Translate defines
             // what each stored number means. PostalCode is the spin value truncated to int, and
             // the editor caps it at 99999.
-            return new IdentifyNeQual
+            return new NeQualExport.IdentifyNeQual
             {
                 PlantIdentifier = tePlantIdentifier.Text,
                 PlantName = tePlantName.Text,
@@ -145,7 +145,7 @@ namespace NeQualExport.eplug
         {
             // A null setting or another setting type yields null here; then no field is touched
             // and false is returned.
-            var settingObj = setting as IdentifyNeQual;
+            var settingObj = setting as NeQualExport.IdentifyNeQual;
             if (settingObj != null)
             {
                 tePlantIdentifier.Text = settingObj.PlantIdentifier;

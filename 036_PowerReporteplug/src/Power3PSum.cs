@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using QUADETOR.GUILib.TT.Reports;
 using DevExpress.XtraReports.UI;
 using DevExpress.Utils;
-using GUI.Lib.TT.Reports;
-using QUADETOR.Units.PhysicalQuantities;
 
 
 namespace PowerReport.eplug

@@ -1,12 +1,10 @@
 using QUADETOR.GUILib;
 using QUADETOR.GUILib.TT;
 using QUADETOR.GUILib.TT.Reports;
-using QUADETOR.GUILib.TT.Reports.ReportBuilder;
-using QUADETOR.GUILib.TT.Reports.ReportBuilder.Properties;
 using QUADETOR.Structures;
 using QUADETOR.Types;
 using ENVIS.Model;
-using PowerReport.CustomControls;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 using Resources;
 using System;
 using System.Collections.Generic;

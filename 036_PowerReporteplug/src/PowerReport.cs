@@ -2,17 +2,13 @@ using ENVIS.Facade;
 using QUADETOR.GUILib.TT.Reports;
 using ENVIS.Model;
 using QUADETOR.Structures;
-using OPER.UPDIST.Modules;
-using OPER.UPDIST.Monitor.Data;
 using DevExpress.XtraReports.UI;
-using ENVIS.Model.Lib;
 using DevExpress.Utils;
-using QUADETOR.UnitTranslate;
-using GUI.Lib.TT.Reports;
 using System.Windows.Forms;
-using QUADETOR.Units.FormatEx;
-using QUADETOR.Units.FormatEx.Enums;
-using QUADETOR.Units.PhysicalQuantities;
+using System;
+using System.Collections.Generic;
+using QUADETOR.Types;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 
 namespace PowerReport.eplug
 {
@@ -44,6 +40,78 @@ namespace PowerReport.eplug
 		}
 		public PowerReport()
 		{
+		}
+
+		/// <summary>
+		/// Evaluates the powers (IEEE 1459) of every record per report interval: each universal-archive
+		/// row of the main archive goes through PowerCalc (per phase) and Power3PCalc (three-phase), the
+		/// interval sums (average or maximum, as set) are appended as tables.
+		/// </summary>
+		public XRSubreport CreateReport(List<SmpMeasNameDB> records, DateRange range, IDataSource ds, IDisposable session, ReportInterval interval, IOperationManager opManager)
+		{
+			bool isNL = new VerifyPluginLicense().isPluginLicensed(typeof(PowerReport)) == false;
+			Setting setting = this.SettingPanel.setting as Setting ?? new Setting();
+			if (!setting.Phases && !setting.Phase3)
+				return null;
+
+			List<PowerValsSum> sums = new List<PowerValsSum>();
+			DateTime start = interval.GetStartOfInterval(range.DateMin.ToLocalTime());
+			for (int r = 0; r < records.Count; r++)
+			{
+				SmpMeasNameDB rec = records[r];
+				PowerCalc pc = new PowerCalc();
+				Power3PCalc p3 = new Power3PCalc();
+				DateTime dTo = start;
+				interval.AddInterval(start, ref dTo);
+				PowerValsSum sum = new PowerValsSum(dTo.ToUniversalTime(), r, setting.Phases, setting.Phase3);
+				ArchDescriptionDB idInfo = new ArchDescriptionDB(0, rec.identifyDB);
+				using (RowCollection table = ds.GetRows(rec, idInfo, range, session, 0, false, false, true))
+				{
+					foreach (QuadetorStructure row in table)
+					{
+						if (!(row is UniArchiveBase))
+							continue;
+						DateTime rTime = ((UniArchiveBase)row).Time;
+						if (rTime > dTo.ToUniversalTime())
+						{
+							if (sum.AnyData)
+								sums.Add(sum);
+							do
+							{
+								interval.AddInterval(dTo, ref dTo);
+							} while (rTime > dTo.ToUniversalTime());
+							sum = new PowerValsSum(dTo.ToUniversalTime(), r, setting.Phases, setting.Phase3);
+						}
+						if (setting.Phases && pc.Calculate(row))
+							sum.Add(pc);
+						if (setting.Phase3 && p3.Calculate(row))
+							sum.Add3P(p3);
+					}
+				}
+				if (sum.AnyData)
+					sums.Add(sum);
+			}
+			if (sums.Count == 0)
+				return null;
+
+			sums.Sort(PowerValsSum.SortByDate);
+			XtraReport_TT report = new XtraReport_TT(false, false);
+			report.BeginUpdate();
+			float y = 0;
+			DateTime dtime = DateTime.MinValue;
+			foreach (PowerValsSum s in sums)
+			{
+				// The first block of each interval gets the bookmark.
+				bool bookmark = s.eTime != dtime;
+				dtime = s.eTime;
+				float yy = 0;
+				s.AddToReport(report, records[s.RecID], null, interval, ref y, bookmark, setting.Phases, setting.Phase3, setting.Maximum, null, ref yy, System.Threading.Thread.CurrentThread.CurrentUICulture.Name, isNL);
+				y += yy;
+			}
+			report.EndUpdate();
+			XRSubreport sr = new XRSubreport();
+			sr.ReportSource = report;
+			return sr;
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using ENVIS.Facade;
-using PQDifExport;
+using static PQDif.PQDifExport;
 using Resources;
 using System.Windows.Forms;
 

@@ -10,6 +10,8 @@ using ZedGraph;
 using QUADETOR.GUILib;
 using System.Windows.Forms;
 using QUADETOR.Structures;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 using QUADETOR.Types;
 using System.Reflection;
 using DevExpress.XtraPrinting;
@@ -99,7 +101,7 @@ namespace PQTrendOscilogramReport
                     }
                     else
                     {
-                        trend_Rows = ds.GetRows(rec, descTrend, range, session);
+                        trend_Rows = ds.GetRows(rec, descTrend, range, session, 0, false);
                         e_trend = trend_Rows.GetEnumerator();
                         trend = e_trend.MoveNext() ? e_trend.Current as SmpArchivePqEventTrendArchiveDB : null;
                     }
@@ -117,7 +119,7 @@ namespace PQTrendOscilogramReport
                     }
                     else
                     {
-                        osc_Rows = ds.GetRows(rec, descOsc, range, session);
+                        osc_Rows = ds.GetRows(rec, descOsc, range, session, 0, false);
                         e_osc = osc_Rows.GetEnumerator();
                         oscilogram = e_osc.MoveNext() ? e_osc.Current as SmpArchivePqOscilogramDB : null;
                     }
@@ -434,7 +436,7 @@ namespace PQTrendOscilogramReport
             DateTime evEndTime;
 
             UniArchiveBase lastRow = null;
-            using (RowCollection data = ds.GetRows(rec, archDesc, range, session))
+            using (RowCollection data = ds.GetRows(rec, archDesc, range, session, 0, false))
             {
                 foreach (UniArchiveBase row in data.Cast<UniArchiveBase>())
                 {
@@ -657,11 +659,10 @@ namespace PQTrendOscilogramReport
             int recordsCount = records.Count;
             List<OscilogramTrendPicture> charts = new List<OscilogramTrendPicture>();
             List<OscilogramTrendPicture> chartsTrend = new List<OscilogramTrendPicture>();
-            SmpMeasNameDB rec;
 
             for (int j = 0; j < recordsCount; j++)
             {
-                rec = records[j];
+                SmpMeasNameDB rec = records[j];
                 if (!rec.identifyDB.IsUniArch)
                     continue;
 
@@ -791,7 +792,7 @@ namespace PQTrendOscilogramReport
 
             bool exists = false;
 
-            using (RowCollection data = ds.GetRows(rec, archDesc, range, session))
+            using (RowCollection data = ds.GetRows(rec, archDesc, range, session, 0, false))
             using (var graphData = new OscilogramGrafData(recID, chartType, isNL, chartLen, w, h))
             {
                 Type t;
@@ -1246,9 +1247,9 @@ namespace PQTrendOscilogramReport
                 pane.X2Axis.MinSpace = 8;
                 pane.Border.IsVisible = false;
                 pane.XAxis.Type = AxisType.Date;
-                pane.XAxis.ScaleFormatEvent += new Axis.ScaleFormatHandler(XAxis_ScaleFormatEvent);
+                pane.XAxis.ScaleFormatEvent += ZedGraphExtras.Format(XAxis_ScaleFormatEvent);
 
-                pane.YAxis.ScaleFormatEvent += new Axis.ScaleFormatHandler(YAxis_ScaleFormatEvent);
+                pane.YAxis.ScaleFormatEvent += ZedGraphExtras.Format(YAxis_ScaleFormatEvent);
                 pane.YAxis.ScaleTitleEvent += new Axis.ScaleTitleEventHandler(YAxis_ScaleTitleEvent);
                 pane.XAxis.Scale.FormatAuto = true;
                 pane.IsBoundedRanges = true;

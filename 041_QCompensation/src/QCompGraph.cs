@@ -7,7 +7,7 @@ namespace QCompensation {
     using System.Drawing;
     using System.Drawing.Drawing2D;
     using QUADETOR.Types;
-    using QCompensationPlugin;
+    using static QCompensationPlugin;
 
     public class QCompGraph : ZedGraph.ZedGraphControl {
         /// <summary>
@@ -166,14 +166,14 @@ namespace QCompensation {
                     pane.Legend.Position = LegendPos.InsideTopRight;
                     pane.XAxis.Scale.IsVisible = pane.XAxis.Title.IsVisible = false;
                     pane.YAxis.Title.Text = "Q[var]";
-                    pane.YAxis.ScaleFormatEvent += YAxis_ScaleFormatEventQ;
+                    pane.YAxis.ScaleFormatEvent += ZedGraphExtras.Format(YAxis_ScaleFormatEventQ);
                     pane.YAxis.ScaleTitleEvent += YAxis_ScaleTitleEvent;
                 } else if (i == 1) {
                     pane.IsBoundedRanges = true;
                     pane.Legend.IsVisible = false;
                     pane.XAxis.Scale.IsVisible = pane.XAxis.Title.IsVisible = false;
                     pane.YAxis.Title.Text = "cos φ";
-                    pane.YAxis.ScaleFormatEvent += YAxis_ScaleFormatEvent;
+                    pane.YAxis.ScaleFormatEvent += ZedGraphExtras.Format(YAxis_ScaleFormatEvent);
 
                 } else {
                     pane.Legend.IsVisible = false;

@@ -21,8 +21,9 @@ using QUADETOR.Types;
 using QUADETOR.Lib;
 using QUADETOR.GUILib.TT;
 using QUADETOR.GUILib.TT.Reports;
-using QUADETOR.GUILib.TT.Dialogs;
 using QUADETOR.Structures;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 using QUADETOR.Structures.SMP;
 using Resources;
 
@@ -110,7 +111,7 @@ namespace RCMReport.eplug
                 while(helper <= to)
                 {
                     rowCount++;
-                    interval.AddInterval(helper,out helper);
+                    interval.AddInterval(helper,ref helper);
                 }
             }
             else
@@ -210,14 +211,14 @@ namespace RCMReport.eplug
                             if (startInterval < fromUTC)
                             {
                                 rowCount++;
-                                interval.SubInterval(from, out from);
+                                interval.SubInterval(from, ref from);
                                 fromUTC = byUTC ? from : from.ToUniversalTime();
                             }
                             // The same widening happens when data runs past the rounded range end.
                             if (startInterval > toUTC)
                             {
                                 rowCount++;
-                                interval.AddInterval(to, out to);
+                                interval.AddInterval(to, ref to);
                                 toUTC = byUTC ? to : to.ToUniversalTime();
                             }
 
@@ -463,7 +464,7 @@ namespace RCMReport.eplug
                 {
                     // panel is the last panel added by AddTablePanel, so the note about hidden
                     // intervals sits under the final table.
-                    panel.Controls.Add(Report_UT.CreateLabel(string.Format(GlobalTR.Num0IntervalsComplyToTheRequirementsAndWereHiden, times.HiddenCount), 0f, yy, 650f, TextAlignment.MiddleLeft, Report_UT.fontN, out yy));
+                    panel.Controls.Add(Report_UT.CreateLabel(string.Format(GlobalTR.Num0IntervalsComplyToTheRequirementsAndWereHiden, times.HiddenCount), 0f, yy, 650f, TextAlignment.MiddleLeft, Report_UT.fontN, ref yy));
                 }
             }
 
@@ -1354,7 +1355,7 @@ namespace RCMReport.eplug
                     else
                         yield return ret;
 
-                    Interval.AddInterval(time, out time);
+                    Interval.AddInterval(time, ref time);
                 }
             }
         }
@@ -1415,7 +1416,7 @@ namespace RCMReport.eplug
             {
                 addCaption = false;
 
-                var label = Report_UT.CreateLabel(GlobalTR.ResidualCurrentMonitor, TextAlignment.MiddleCenter, out yy);
+                var label = Report_UT.CreateLabel(GlobalTR.ResidualCurrentMonitor, TextAlignment.MiddleCenter, ref yy);
 
                 label.Bookmark = label.Text;
                 label.BookmarkParent = null;

@@ -5,6 +5,8 @@ using ENVIS.Model;
 using global::Resources;
 using QUADETOR.GUILib.TT.Reports;
 using QUADETOR.Structures;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Types;
 using System;
@@ -309,7 +311,7 @@ namespace RVCReport.eplug
 					continue;
 				}
 				ArchDescriptionDB archDescriptionDB = new ArchDescriptionDB((byte)arType, record.identifyDB);
-				RowCollection rows = ds.GetRows(record, archDescriptionDB, range, session);
+				RowCollection rows = ds.GetRows(record, archDescriptionDB, range, session, 0, false);
 				foreach (QuadetorStructure config in ds.GetConfigs(record, archDescriptionDB, range, session))
 				{
 					SmpConfigsDB smpConfigsDB = config as SmpConfigsDB;
@@ -556,11 +558,11 @@ namespace RVCReport.eplug
 						if (text == null)
 						{
 							text = mainInterval.TimeToString(group.Key);
-							label = Report_UT.CreateLabels(pair.Key.MeasurementPath, text, ref y, titleLabel);
+							label = Report_UT.CreateLabels(pair.Key.MeasurementPath, text, ref y, titleLabel, true);
 						}
 						else
 						{
-							label = Report_UT.CreateLabels(pair.Key.MeasurementPath, text, ref y, titleLabel, top: false);
+							label = Report_UT.CreateLabels(pair.Key.MeasurementPath, text, ref y, titleLabel, addBookMark: false);
 						}
 						Report_UT table = pair.Value.CreateTable(report, ref y, intervalLimit, totalLimit);
 						// 876 is the usable height of a page in report units; a section taller

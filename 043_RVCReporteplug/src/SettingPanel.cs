@@ -19,7 +19,7 @@ namespace RVCReport.eplug
 
 		private void Translate()
 		{
-			bndLimits.Caption = RVCReport.Resources.GlobalTR.Limits + " " + RVCReport.Resources.GlobalTR.RVC;
+			bndLimits.Caption = global::Resources.GlobalTR.Limits + " " + global::Resources.GlobalTR.RVC;
 			// Item order defines the stored DataSource index: 0 is the main archive and 1 the PQ
 			// archive. RefreshUI replaces this selection when a valid index is stored.
 			cDataSource.Properties.Items.Clear();
@@ -28,19 +28,19 @@ namespace RVCReport.eplug
 				   Resources.GlobalTR.PQArchive});
 			cDataSource.SelectedIndex = 0;
 
-			colInterval.Caption = RVCReport.Resources.GlobalTR.Interval;
-			colMaximum.Caption = RVCReport.Resources.GlobalTR.Maximum;
-			colStationary.Caption = RVCReport.Resources.GlobalTR.Stationary;
-			chkDetails.Properties.Caption = RVCReport.Resources.GlobalTR.Details + ": ";
-			chkSummary.Properties.Caption = RVCReport.Resources.GlobalTR.Summary + ": ";
-			lblDS.Text = RVCReport.Resources.GlobalTR.DataSource + ":";
+			colInterval.Caption = global::Resources.GlobalTR.Interval;
+			colMaximum.Caption = global::Resources.GlobalTR.Maximum;
+			colStationary.Caption = global::Resources.GlobalTR.Stationary;
+			chkDetails.Properties.Caption = global::Resources.GlobalTR.Details + ": ";
+			chkSummary.Properties.Caption = global::Resources.GlobalTR.Summary + ": ";
+			lblDS.Text = global::Resources.GlobalTR.DataSource + ":";
 		}
 
 		public override string caption
 		{
 			get
 			{
-				return RVCReport.Resources.GlobalTR.RVC;
+				return global::Resources.GlobalTR.RVC;
 			}
 		}
 
@@ -99,9 +99,9 @@ namespace RVCReport.eplug
 			Translate();
 			// Must follow Translate, which sets the column captions quoted here.
 			colStationary.ToolTip =
-				string.Format(RVCReport.Resources.GlobalTR.IfNumberOf0InSelectedIntervalIsGreaterThenItsValueIsRedMarkedInDetailTable, "\"" + colStationary.Caption + "\"");
+				string.Format(global::Resources.GlobalTR.IfNumberOf0InSelectedIntervalIsGreaterThenItsValueIsRedMarkedInDetailTable, "\"" + colStationary.Caption + "\"");
 			colMaximum.ToolTip =
-				string.Format(RVCReport.Resources.GlobalTR.IfNumberOf0InSelectedIntervalIsGreaterThenItsValueIsRedMarkedInDetailTable, "\"" + colMaximum.Caption + "\"");
+				string.Format(global::Resources.GlobalTR.IfNumberOf0InSelectedIntervalIsGreaterThenItsValueIsRedMarkedInDetailTable, "\"" + colMaximum.Caption + "\"");
 		}
 
 		private void chkDetails_CheckedChanged(object sender, EventArgs e)

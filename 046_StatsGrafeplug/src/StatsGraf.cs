@@ -385,7 +385,7 @@ namespace StatsGraf.eplug
                 #endregion
                 #region Download
                 var Download = new DownloadProgressSummary((uint)count, null);
-                OM.ReportProgress(Download);
+                OM.ReportProgress(Download, null);
                 // A transaction is used only for a unified archive on a session opened here; it is
                 // committed in finally, also after an exception.
                 DataBaseTransaction = record.identifyDB.IsUniArch && paramSession;
@@ -401,7 +401,7 @@ namespace StatsGraf.eplug
                     rowCollectionList.Add(rowCollection);
                     count += rowCollection.Count;
                     Download.OperationCount = (uint)count;
-                    OM.ReportProgress(Download);
+                    OM.ReportProgress(Download, null);
                 }
                 #endregion
                 #region Create grafs
@@ -469,7 +469,7 @@ namespace StatsGraf.eplug
                         if (count % 1000 != 0)
                             continue;
                         Download.OperationsCompleted = count;
-                        OM.ReportProgress(Download);
+                        OM.ReportProgress(Download, null);
                         if (DM != null)
                             if (count % 10000 == 0)
                             {
@@ -489,7 +489,7 @@ namespace StatsGraf.eplug
                 foreach (var graf in grafs)
                     graf.chart.RefreshData(-1, graf.Panes);
                 Download.OperationsCompleted = count;
-                OM.ReportProgress(Download);
+                OM.ReportProgress(Download, null);
                 #endregion
             }
             finally
@@ -735,6 +735,20 @@ namespace StatsGraf.eplug
         private void chartControl1_Scroll(object sender, ChartScrollEventArgs e)
         {
             rangechanged = true;
+        }
+
+        private void chartControl1_CustomDrawCrosshair(object sender, CustomDrawCrosshairEventArgs e)
+        {
+            // The Min series spans min..avg and the Max series avg..max (see SetData), so each
+            // element shows both ends of its own bar.
+            foreach (var group in e.CrosshairElementGroups)
+                foreach (var element in group.CrosshairElements)
+                {
+                    var values = element.SeriesPoint.Values;
+                    if (values == null || values.Length < 2)
+                        continue;
+                    element.LabelElement.Text = element.Series.Name + ": " + values[0] + " .. " + values[1];
+                }
         }
 
         private void chartControl1_CustomDrawAxisLabel(object sender, CustomDrawAxisLabelEventArgs e)

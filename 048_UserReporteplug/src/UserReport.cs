@@ -1,5 +1,5 @@
 using ENVIS.Model;
-using ENVIS.Model.PluginCollection;
+using static ENVIS.Model.PluginCollection;
 
 namespace UserReport.eplug
 {

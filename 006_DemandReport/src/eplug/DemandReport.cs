@@ -11,6 +11,8 @@ using log4net;
 using System;
 using System.Collections.Generic; // List
 using System.Drawing;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 
 namespace DemandReport.eplug
 {

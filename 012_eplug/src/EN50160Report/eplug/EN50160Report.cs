@@ -23,6 +23,8 @@ using System.Linq.Expressions;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraCharts;
 using DevExpress.Xpo;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
 
 namespace EN50160Report.eplug
 {

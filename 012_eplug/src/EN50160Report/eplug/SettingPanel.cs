@@ -215,7 +215,7 @@ namespace EN50160Report.eplug
                 }
                 catch (Exception ex)
                 {
-                    ENVIS.Facade.LogFnc.LogDebug(ex);
+                    QUADETOR.LogFnc.LogDebug(ex);
                 }
             }
         }
@@ -259,7 +259,7 @@ namespace EN50160Report.eplug
                     }
                     catch (Exception ex)
                     {
-                        ENVIS.Facade.LogFnc.LogDebug(ex);
+                        QUADETOR.LogFnc.LogDebug(ex);
                     }
                 }
                 // Confirming the editor always turns custom limits on, even if saving the file

@@ -6,6 +6,7 @@ using DevExpress.XtraReports.UI;
 using ENVIS.Facade;
 using ENVIS.Model;
 using QUADETOR.Structures;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
 using QUADETOR.Types;
 using Resources;
 using QUADETOR.GUILib.TT.Reports;
@@ -563,9 +564,9 @@ namespace PQEventsReport.eplug
                     {
                         mvConfUsed = true;
                         parBookMark = Report_UT.CreateLabel(GlobalTR.EvaluationOfRecordedVoltageEvents, TextAlignment.MiddleCenter, ref y);
-                        r.AddLabelBM(parBookMark);
+                        r.AddLabelBM(parBookMark, null);
 
-                        Report_UT iu = new Report_UT(2, 2, 300, true, 1, Report_UT.HeaderColor, TextAlignment.MiddleLeft);
+                        Report_UT iu = new Report_UT(2, 2, 300, true, 1, Report_UT.HeaderColor, TextAlignment.MiddleLeft, 1, 2);
                         iu.SetText(0, GlobalTR.MinimumInterval, GlobalTR.MaximumInterval);
                         iu.SetText(1, (setting.Interval / 1000f).ToString() + "s", setting.MaxInterval > 24 * 60 * 60 * 1000 ? "∞" : (setting.MaxInterval / 1000f).ToString() + "s");
                         iu.Table.LocationF = new PointF(175, y);
@@ -621,7 +622,7 @@ namespace PQEventsReport.eplug
                                 pos++;
 
                                 ut.MergeCells(pos, 1, 10);
-                                ut.SetText(pos, "", es.ts.TimeSpanToString());
+                                ut.SetText(pos, "", QUADETORConvert.TimeSpanToString(es.ts));
                                 ut.Table.Rows[pos].Cells[1].TextAlignment = TextAlignment.MiddleCenter;
                                 pos++;
                                 // The type-5 three-phase totals are added to every summary column,
@@ -642,7 +643,7 @@ namespace PQEventsReport.eplug
                             for (int j = 0; j < colCols; j++)
                             {
                                 var item = events[i, j];
-                                emp[j + 1] = item.ts.TimeSpanToString();
+                                emp[j + 1] = QUADETORConvert.TimeSpanToString(item.ts);
                                 summary[j].AddPqEvent(item);
                             }
                             ut.SetText(pos, emp);
@@ -659,7 +660,7 @@ namespace PQEventsReport.eplug
                         emp[0] = "";
                         for (int i = 0; i < colCols; i++)
                         {
-                            emp[i + 1] = summary[i].ts.TimeSpanToString();
+                            emp[i + 1] = QUADETORConvert.TimeSpanToString(summary[i].ts);
                         }
                         ut.SetText(pos, emp);
 
