@@ -113,11 +113,11 @@ namespace ENVIS.Business
         }
 
         /// <summary>
-        /// Columns of an archive of a record in a data store.
+        /// Columns of an archive of a record in a data store: the quantities of its row types.
         /// </summary>
         public void SetProps(UniDataStore ds, ArchDescriptionDB archive, SmpMeasNameDB record, int rowsCount, string caption, QUADETOR.Types.DateRange range)
         {
-            SetProps(GetProps(archive.archType, null), rowsCount, caption);
+            SetProps(QuantityDescriptAttribute.sortProps(new List<PropertyDescEx>(ds.GetProperties(record, archive.ArchNum, range, false)), SmpSimonMainDBBase.BandOrder), rowsCount, caption);
         }
 
         private static List<PropertyDescEx> GetProps(Type archType, QuadetorStructure cfg)

@@ -1699,7 +1699,7 @@ namespace EN50160Report.eplug
                         cttt.TextAlignment = TextAlignment.MiddleCenter;
                         cttt.BackColor = Report_UT.HeaderColor;
                     }
-                int RowH = Report_UT.RowHeight;
+                float RowH = Report_UT.RowHeight;
                 XRTableRowCollection rts;
                 TupleS<int, int, int> OK;
                 int rrows = 0;
