@@ -241,7 +241,7 @@ namespace ENVIS.App
 
             panelDashboard.CloseDS();
             SetNavBarRecent(panelDashboard.nbgRecentOpened, RecentFiles);
-            wRecent.Start();
+            wRecent?.Start();
             dockPanelDashboard.Show();
         }
         private void InitGuI()
@@ -279,7 +279,7 @@ namespace ENVIS.App
             barSubItemReport.Enabled = true;
 
             panelDashboard.OpenDS(dockPanelTree.Text);
-            wRecent.Stop();
+            wRecent?.Stop();
             dockPanelDashboard.Show();
         }
         private void ClearDataSource()

@@ -36,6 +36,7 @@ namespace ENVIS.Business
         int ConnectDbAndTest(string ApplicationName, string ApplicationRevision, bool autoConnect, ref string server, ref string DB, ref string userId, ref string password, object parent, bool testNTASPerms, out Guid ENVISuserID, ref string eUser, ref string ePsw);
         PqStatistics PqWeekCalculateStatistics(IEnumerable data, bool KalendarniTyden, SmpPqSettings UserSetting, ProgressChangedEventHandler Progress);
         PqStatistics PqWeekCalculateStatistics(IEnumerable data, ENVIS.Model.ReportInterval interval, SmpPqSettings UserSetting, ProgressChangedEventHandler Progress, IList<UniConfig> confsUNI);
+        PqStatistics PqWeekCalculateStatistics(IEnumerable data, QUADETOR.Structures.ReportInterval interval, SmpPqSettings UserSetting, ProgressChangedEventHandler Progress, IList<UniConfig> confsUNI);
         QUADETOR.Types.DateRange ExportData(BackgroundWorker bw, ExportConfig exportConfig, SmpMeasNameDB[] measName, IInstrumentList[] objectsToXml, object ds, SmpArchiveTypes[] arch, QUADETOR.Types.DateRange range, string[] Props, object filters, ENVIS.Model.ReportInterval divison, uint aggMain, uint aggPQ, uint aggJaltaro, bool roundTime, bool syncTick, int average, EEnergyAggType eType, bool fixRatio, bool conversations, out string ResultMessage, Action<string> OnFileFinish);
     }
 }

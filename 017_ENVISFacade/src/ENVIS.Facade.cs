@@ -498,6 +498,11 @@ namespace ENVIS.Facade
             return ENVIS.Business.PqWeek.PqWeekCalculateStatistics(data, interval, UserSetting, Progress, confsUNI);
         }
 
+        public PqStatistics PqWeekCalculateStatistics(System.Collections.IEnumerable data, QUADETOR.Structures.ReportInterval interval, SmpPqSettings UserSetting, ProgressChangedEventHandler Progress, IList<UniConfig> confsUNI)
+        {
+            return PqWeekCalculateStatistics(data, ReportInterval.GetByValue((ENVIS.Model.ReportIntervalEnum)interval.Value), UserSetting, Progress, confsUNI);
+        }
+
         /// <summary>
         /// A UniDataStoreFile source is wrapped in a FileDataSource built on the same zip file; its
         /// private field "uds" is set through reflection so the export reads the store already

@@ -54,6 +54,25 @@ namespace ENVIS.Model
 			return ret;
 		}
 
+		/// <summary>Quantity name relative to refName, in percent of limit, over the row types; null when none has both.</summary>
+		public PropDescMulty GetPropertyPerc(Type[] types, string unit, float limit, string name, string refName)
+		{
+			PropDescMulty ret = null;
+			if (types == null)
+				return null;
+			foreach (Type t in types)
+			{
+				PropertyDescEx p = PropertyDescEx.GetByNamePerc(t, unit, limit, name, refName);
+				if (p == null)
+					continue;
+				if (ret == null)
+					ret = new PropDescMulty(p);
+				else
+					ret.Props.Add(p);
+			}
+			return ret;
+		}
+
 		public PropDescMulty GetProperty(string name, SmpMeasNameDB rec, byte arch, DateRange range)
 		{
 			return GetProperty(name, GetTypes(rec, arch, range));

@@ -341,7 +341,7 @@ namespace DevExpress.XtraBars.Docking
         // Dock-zone hints are not shown here; the visualizers stay hidden.
         internal VS2005StyleDockingVisualizer PanelDockZoneVisualizer { get; } = new VS2005StyleDockingVisualizer();
         internal VS2005StyleDockingVisualizer GlobalDockZoneVisualizer { get; } = new VS2005StyleDockingVisualizer();
-        public Control Form { get; set; }
+        public ContainerControl Form { get; set; }
         public DockPanelCollection RootPanels { get { return rootPanels; } }
         /// <summary>Every panel: the root panels, their nested panels and the ones added later.</summary>
         public DockPanelCollection Panels

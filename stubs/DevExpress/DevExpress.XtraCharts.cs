@@ -41,7 +41,7 @@ namespace DevExpress.XtraCharts
 
     // ---------------------------------------------------------------- small parts
 
-    public class ChartElement { public object Tag { get; set; } }
+    public class ChartElement : ISupportInitialize { public object Tag { get; set; } public void BeginInit() { } public void EndInit() { } }
 
     public class LineStyle : ChartElement
     {

@@ -69,7 +69,7 @@ namespace DevExpress.XtraReports.UI
     }
 
     /// <summary>Base of every report element: bounds, look, text and child controls.</summary>
-    public class XRControl : Component
+    public class XRControl : Component, ISupportInitialize
     {
         public XRControl()
         {

@@ -55,6 +55,14 @@ namespace ENVIS.Tests
             return form;
         }
 
+        /// <summary>The main window's Shown step (panels set up, then the arguments handled), as showing it runs it.</summary>
+        static void RunShown(MainForm form)
+        {
+            // The stored "don't show again" answer to the first start's question about associating .cea files.
+            QUADETOR.Lib.RegENVIS.writeInt("ShowMessage", "Asociate", 0);
+            typeof(MainForm).GetMethod("MainForm_Shown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
         static bool ProccedParameters(MainForm form)
         {
             return (bool)typeof(MainForm).GetMethod("ProccedParameters", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
@@ -68,7 +76,7 @@ namespace ENVIS.Tests
             {
                 using (var form = CreateMainForm("FILE:" + cea))
                 {
-                    Assert.True(ProccedParameters(form));
+                    RunShown(form);
                     var ds = MainForm.dataSource as FileDataSource;
                     Assert.NotNull(ds);
                     Assert.Equal(Path.GetFullPath(cea), Path.GetFullPath(ds.FileName));

@@ -22,5 +22,8 @@ namespace QUADETOR.Structures
         PLL12,
         PLL23,
         PLL31,
+        VectorSum,
+        MinimumValue,
+        Total,
     }
 }

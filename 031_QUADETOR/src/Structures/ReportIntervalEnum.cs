@@ -53,6 +53,10 @@ namespace QUADETOR.Structures
         minut,
         Whole,
         Total,
+        AllYears,
+        AllOverlay,
+        TimeOverlay,
+        Hours12,
         // other spellings of the intervals above
         _1Min = Minute,
         _15Min = Minute15,
@@ -63,6 +67,9 @@ namespace QUADETOR.Structures
         _6Hour = Hour6,
         _8Hour = Hour8,
         Days = Day,
-        Months = Month
+        Months = Month,
+        HalfHour = Minute30,
+        ONE_HOUR = Hour,
+        SIX_HOURS = Hour6
     }
 }

@@ -69,6 +69,8 @@ namespace QUADETOR.Structures.SMP
         Energy = 235,
         Message = 236,
         Pulse = 237,
+        saMax = 238,
+        saEvent = 239,
 
         ARCH_MAIN = Main,
         ARCH_SPROFILE = Sprof,
@@ -96,5 +98,6 @@ namespace QUADETOR.Structures.SMP
         Events = PQEvent,
         Event = PQEvent,
         Wave = PQOscilograms,
+        RAW_UD = RawData,
     }
 }
