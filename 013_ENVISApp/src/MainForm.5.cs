@@ -497,6 +497,7 @@ namespace ENVIS.App{
 		{
 			panelTree = new ENVIS.App.UI_panels.PanelTree(this);
 			dockPanelTree.Controls.Add(panelTree);
+			panelDashboard.mainForm = this;
 
 			panelGroupTree = new ENVIS.App.UI_panels.PanelGroupTree(this);
 			panelGroupTree.SelectMeasure += (s, a) => { panelTree.SelectMeasure(a.Record); };

@@ -408,9 +408,10 @@ namespace ENVIS.Facade
             ReloadData(false);
         }
 
+        /// <summary>Shows the time scroll bar under the graph; its range is set once the graph's times are known.</summary>
         private void AddScrollBar()
         {
-            Hscroll.setHScroll(grInfo.minTime, grInfo.maxTime, grInfo.selMinTime, grInfo.selMaxTime);
+            Hscroll.Visible = true;
         }
 
         /// <summary>The scroll bar moves the loaded time window; the data is read again when the user lets go.</summary>

@@ -104,7 +104,8 @@ namespace ENVIS.Model
 				fi.Refresh();
 			}
 			this.ReadOnly = fi.IsReadOnly;
-			this.zFile = new ZipFile(file);
+			// Opened for writing unless read-only: the data source saves into it in place (direct update).
+			this.zFile = this.ReadOnly ? new ZipFile(file) : new ZipFile(File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.Read));
 			this.OList = new XMLObjectList(this.ses);
 			var entry = this.zFile.GetEntry(TreeListName);
 			if (entry != null)
@@ -160,7 +161,8 @@ namespace ENVIS.Model
 		{
 			if (this.ReadOnly)
 				return;
-			this.zFile.BeginUpdate();
+			// In place, as the data source's own save does: the ZIP stays open for writing.
+			this.zFile.BeginUpdate(new DiskArchiveStorage(this.zFile, FileUpdateMode.Direct));
 			var streams = new List<Stream>();
 			try
 			{

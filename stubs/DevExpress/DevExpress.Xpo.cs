@@ -114,7 +114,7 @@ namespace DevExpress.Xpo
         [NonPersistent, Browsable(false)]
         public XPClassInfo ClassInfo { get { return classInfo ?? (classInfo = session.GetClassInfo(GetType())); } }
 
-        [NonPersistent, Browsable(false)]
+        [NonPersistent, Browsable(false), System.Xml.Serialization.XmlIgnore]
         public bool IsDeleted { get; internal set; }
 
         public virtual void AfterConstruction() { }

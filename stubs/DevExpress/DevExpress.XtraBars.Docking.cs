@@ -218,8 +218,19 @@ namespace DevExpress.XtraBars.Docking
         public void DockTo(DockPanel panel) { Parent?.Controls.Remove(this); panel.Controls.Add(this); }
         public void DockTo(DockingStyle style) { Dock = style; }
         public void DockTo(DockManager manager, DockingStyle style) { Dock = style; manager?.Form?.Controls.Add(this); }
-        public void DockAsTab(DockPanel panel) { DockTo(panel); }
-        public void DockAsTab(DockPanel panel, int index) { DockTo(panel); }
+        public void DockAsTab(DockPanel panel) { DockAsTab(panel, -1); }
+        /// <summary>Joins the tabs that hold the panel given (as a new tab); a panel not on a tab takes this one inside it.</summary>
+        public void DockAsTab(DockPanel panel, int index)
+        {
+            var host = panel.ParentPanel;
+            if (host == null || host.tabs == null) { DockTo(panel); return; }
+            Parent?.Controls.Remove(this);
+            var page = new TabPage(string.IsNullOrEmpty(TabText) ? Text : TabText);
+            caption.Visible = false;
+            Dock = DockingStyle.Fill;
+            page.Controls.Add(this);
+            if (index < 0 || index >= host.tabs.TabPages.Count) host.tabs.TabPages.Add(page); else host.tabs.TabPages.Insert(index, page);
+        }
         public void DockToParentContainer() { }
         public void FloatTo(Rectangle bounds) { FloatSize = bounds.Size; MakeFloat(bounds.Location); }
         /// <summary>Controls put on a panel with a client area go into that area.</summary>

@@ -491,7 +491,9 @@ namespace DevExpress.XtraBars
     {
         public bool AllowQuickCustomization { get; set; } = true;
         public bool DrawDragBorder { get; set; } = true;
-        public bool MultiLine { get; set; }
+        bool multiLine;
+        internal Action MultiLineChanged;
+        public bool MultiLine { get { return multiLine; } set { multiLine = value; MultiLineChanged?.Invoke(); } }
         public bool UseWholeRow { get; set; }
         public bool DisableClose { get; set; }
         public bool AllowRename { get; set; }
@@ -510,7 +512,11 @@ namespace DevExpress.XtraBars
         ToolStrip strip;
         bool visible = true;
         string text;
-        public Bar() { ItemLinks = new BarItemLinkCollection(this); LinksPersistInfo = new LinksInfo(ItemLinks); ItemLinks.Changed = () => Manager?.RebuildBar(this); }
+        public Bar()
+        {
+            ItemLinks = new BarItemLinkCollection(this); LinksPersistInfo = new LinksInfo(ItemLinks); ItemLinks.Changed = () => Manager?.RebuildBar(this);
+            OptionsBar.MultiLineChanged = () => { if (strip != null && !IsStatusBar) strip.LayoutStyle = OptionsBar.MultiLine ? ToolStripLayoutStyle.Flow : ToolStripLayoutStyle.HorizontalStackWithOverflow; };
+        }
         public Bar(BarManager manager) : this() { Manager = manager; manager?.Bars.Add(this); }
         public Bar(BarManager manager, string name) : this(manager) { BarName = name; Text = name; }
         public BarManager Manager { get; set; }

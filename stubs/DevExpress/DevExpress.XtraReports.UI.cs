@@ -173,6 +173,8 @@ namespace DevExpress.XtraReports.UI
             brick.Sides = Borders;
         }
         protected virtual void OnDraw(DrawEventArgs e) { Draw?.Invoke(this, e); }
+        /// <summary>Draws the control into a viewer: OnDraw with the viewer's graphics.</summary>
+        internal void RaiseDraw(DrawEventArgs e) { OnDraw(e); }
         protected virtual void OnBeforePrint(PrintEventArgs e) { BeforePrint?.Invoke(this, e); }
 
         /// <summary>Makes the control's brick (children's bricks inside), calling BeforePrint first; null when it stays hidden.</summary>
@@ -297,6 +299,7 @@ namespace DevExpress.XtraReports.UI
         public string Format { get; set; }
         public int StartPageNumber { get; set; }
         public bool RunningBand { get; set; }
+        protected override VisualBrick CreateBrick(VisualBrick[] childrenBricks) { return new PageInfoTextBrick { Tag = this, PageInfo = PageInfo, Format = Format, StartPageNumber = StartPageNumber }; }
     }
 
     public class XRLine : XRControl
@@ -676,13 +679,15 @@ namespace DevExpress.XtraReports.UI
                     footer.RaisePrintOnPage(i, count);
                     Brick f = footer.Build(p);
                     if (f != null)
+                    {
+                        // The footer stands on the page as one brick; its page numbers read the page they are on.
                         foreach (Brick x in f.InnerBricks)
                         {
-                            XRPageInfo pi = x.Tag as XRPageInfo;
-                            if (pi != null)
-                                x.Text = string.Format(pi.Format ?? "{0}", i + pi.StartPageNumber, count - 1 + pi.StartPageNumber);
-                            p.Pages[i].InnerBricks.Add(x);
+                            PageInfoTextBrick pi = x as PageInfoTextBrick;
+                            if (pi != null) { pi.Pages = p.Pages; pi.Page = p.Pages[i]; }
                         }
+                        p.Pages[i].InnerBricks.Add(new CompositeBrick(f.InnerBricks));
+                    }
                 }
             }
             AddBookmarks(p);

@@ -122,7 +122,7 @@ namespace ENVIS.App.UI_panels
 			var names = new HashSet<string>(curves.Where(c => c != null && c.velicina != null).Select(c => c.velicina));
 			if (names.Count == 0) return;
 			foreach (DevExpress.XtraGrid.Columns.GridColumn c in (dataNavigator1.grid.MainView as GridView).Columns)
-				c.Visible = names.Contains(c.FieldName) || c.VisibleIndex == 0;
+				c.Visible = names.Contains(c.FieldName.Split('^')[0]) || c.VisibleIndex == 0;
 		}
 
 		/// <summary>Shows the dock panel that holds this panel.</summary>
@@ -306,7 +306,26 @@ namespace ENVIS.App.UI_panels
 		};
 		CriteriaOperatorHolder filter;
 
-		public PanelUni(string name, MainForm mainForm, bool main) : base(mainForm, name, archNums.TryGetValue(name, out byte n) ? n : (byte)0, true) { }
+		public PanelUni(string name, MainForm mainForm, bool main) : base(mainForm, name, archNums.TryGetValue(name, out byte n) ? n : (byte)0, true)
+		{
+			// The rows keep their quantities in fields; each column reads its quantity from the row.
+			(dataNavigator1.grid.MainView as GridView).CustomUnboundColumnData += (s, e) => { if (e.IsGetData) e.Value = (e.Column.Tag as PropDescMulty)?.GetValue(e.Row); };
+		}
+
+		/// <summary>Lists the rows with a column (in its band) for each quantity the archive's row types hold.</summary>
+		public override bool SetRecord(SmpMeasNameDB record, DateRange range)
+		{
+			var view = dataNavigator1.grid.MainView as DevExpress.XtraGrid.Views.BandedGrid.BandedGridView;
+			view.Columns.Clear();
+			view.Bands.Clear();
+			if (record != null && record.identifyDB != null && record.identifyDB.IsUniArch && MainForm.dataSource != null)
+			{
+				GridFunctions.AddColumns(view, MainForm.dataSource.DataStore.GetProperties(record, archNum, range, false), PanelName);
+				foreach (DevExpress.XtraGrid.Columns.GridColumn c in view.Columns)
+					c.UnboundType = DevExpress.Data.UnboundColumnType.Object;
+			}
+			return base.SetRecord(record, range);
+		}
 
 		public void RefreshEnergyColumns()
 		{
@@ -430,6 +449,8 @@ namespace ENVIS.App.UI_panels
 							p.SetRecord(null, null);
 						}
 					}
+			mainForm.SetMeasureTxt(record);
+			mainForm.panelTree.Zobraz_Veliciny(record);
 			return true;
 		}
 
