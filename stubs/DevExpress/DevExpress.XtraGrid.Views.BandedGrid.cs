@@ -78,7 +78,8 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public GridBandColumnCollection(GridBand band) { this.band = band; }
         public BandedGridColumn this[int index] { get { return (BandedGridColumn)List[index]; } }
         public BandedGridColumn this[string name] { get { foreach (BandedGridColumn c in List) if (c.Name == name) return c; foreach (BandedGridColumn c in List) if (c.FieldName == name) return c; return null; } }
-        public int Add(BandedGridColumn column) { column.OwnerBand?.Columns.Remove(column); column.OwnerBand = band; return List.Add(column); }
+        /// <summary>A band's column is a column of its view too.</summary>
+        public int Add(BandedGridColumn column) { column.OwnerBand?.Columns.Remove(column); column.OwnerBand = band; band.View?.Columns.Add(column); return List.Add(column); }
         public void AddRange(BandedGridColumn[] columns) { foreach (var c in columns) Add(c); }
         public void Insert(int index, BandedGridColumn column) { column.OwnerBand?.Columns.Remove(column); column.OwnerBand = band; List.Insert(index, column); }
         public void Remove(BandedGridColumn column) { if (List.Contains(column)) { List.Remove(column); column.OwnerBand = null; } }

@@ -20,13 +20,13 @@ namespace ENVIS.Tests
     {
         static readonly DateTime T0 = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-        /// <summary>A .cea with record "Plant/Feeder 1" and three U1 rows, written through the model's own store.</summary>
+        /// <summary>A .cea with record "Plant/Feeder 1" and three U1 rows, written through the model's own store (universal device: SoftwareModules bit 7).</summary>
         static string MakeCea()
         {
             string cea = Path.Combine(Path.GetTempPath(), "envis_app_" + Guid.NewGuid().ToString("N") + ".cea");
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
-            var rec = new SmpMeasNameDB("Plant/Feeder 1", new QUADETOR.Structures.SMP.SmpIdentify { DeviceNo = 1, Identifycation = QUADETOR.Lib.CIdentification.SMQ }, s);
+            var rec = new SmpMeasNameDB("Plant/Feeder 1", new QUADETOR.Structures.SMP.SmpIdentify { DeviceNo = 1, Identifycation = QUADETOR.Lib.CIdentification.SMQ, SoftwareModules = 128 }, s);
             var store = new UniDataStoreFile(cea);
             rec = store.SaveRecord(rec);
             var utd = new UniTypeDescription();
@@ -48,7 +48,10 @@ namespace ENVIS.Tests
         /// <summary>The main window as the program builds it, without showing it (Shown would ask about file associations).</summary>
         static MainForm CreateMainForm(params string[] args)
         {
+            // As under Application.Run: workers report back on this (the window's) thread.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             var form = new MainForm(args);
+            Assert.NotEqual(IntPtr.Zero, form.Handle);
             // The start-up splash closes when its worker is cancelled (normally in Shown).
             var bw = typeof(MainForm).GetField("bwMain", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form) as BackgroundWorker;
             bw.CancelAsync();
@@ -71,6 +74,8 @@ namespace ENVIS.Tests
         [Fact]
         public void CommandLine_FileArgument_OpensThatFileAndFillsTheTree()
         {
+            WindowThread.Run(() =>
+            {
             string cea = MakeCea();
             try
             {
@@ -82,24 +87,188 @@ namespace ENVIS.Tests
                     Assert.Equal(Path.GetFullPath(cea), Path.GetFullPath(ds.FileName));
                     var tree = typeof(ENVIS.App.UI_panels.PanelTree).GetField("InstrumentList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.panelTree) as DevExpress.XtraTreeList.TreeList;
                     Assert.Contains(AllNodes(tree.Nodes), n => (n.GetValue("Objekt") as SmpMeasNameDB)?.measName == "Feeder 1");
-                    ds.Close();
+                    CloseDataSource();
                 }
             }
             finally
             {
                 File.Delete(cea);
             }
+            });
         }
 
         [Fact]
         public void CommandLine_Report_OpensTheSmallReportWindow()
         {
+            WindowThread.Run(() =>
+            {
             using (var form = CreateMainForm("REPORT"))
             {
                 Assert.Equal(new System.Drawing.Size(280, 600), form.Size);
                 Assert.False(ProccedParameters(form));
                 Assert.True(form.ReportMode);
             }
+            });
+        }
+
+        /// <summary>Closes the window's file; the next window of the test run starts without one, as a new start of the program does.</summary>
+        static void CloseDataSource()
+        {
+            (MainForm.dataSource as FileDataSource).Close();
+            MainForm.dataSource = null;
+        }
+
+        static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static DevExpress.XtraTreeList.TreeList Tree(MainForm form, string name)
+        {
+            return typeof(ENVIS.App.UI_panels.PanelTree).GetField(name, Any).GetValue(form.panelTree) as DevExpress.XtraTreeList.TreeList;
+        }
+
+        /// <summary>Opens the file from the command line and double-clicks its record (PanelTree.SelectMeasure).</summary>
+        static MainForm OpenAndSelect(string cea)
+        {
+            var form = CreateMainForm("FILE:" + cea);
+            RunShown(form);
+            var node = AllNodes(Tree(form, "InstrumentList").Nodes).First(n => n.GetValue("Objekt") is SmpMeasNameDB);
+            typeof(ENVIS.App.UI_panels.PanelTree).GetMethod("SelectMeasure", Any, null, new[] { typeof(DevExpress.XtraTreeList.Nodes.TreeListNode) }, null).Invoke(form.panelTree, new object[] { node });
+            return form;
+        }
+
+        /// <summary>Focuses the quantity in the quantity tree and runs a menu handler of the tree on it.</summary>
+        static void RunOnQuantity(MainForm form, string quantity, string handler)
+        {
+            var values = Tree(form, "ValuesList");
+            values.FocusedNode = AllNodes(values.Nodes).First(n => n.GetDisplayText(0) == quantity);
+            typeof(ENVIS.App.UI_panels.PanelTree).GetMethod(handler, Any).Invoke(form.panelTree, new object[] { null, EventArgs.Empty });
+        }
+
+        static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control c)
+        {
+            foreach (System.Windows.Forms.Control k in c.Controls)
+            {
+                yield return k;
+                foreach (var d in AllControls(k))
+                    yield return d;
+            }
+        }
+
+        [Fact]
+        public void SelectingTheRecord_ListsItsQuantitiesAndArchives()
+        {
+            WindowThread.Run(() =>
+            {
+            string cea = MakeCea();
+            try
+            {
+                using (var form = OpenAndSelect(cea))
+                {
+                    Assert.Equal("Feeder 1", form.panelDataNavig.MeasureSelected.measName);
+                    Assert.Contains(AllNodes(Tree(form, "ValuesList").Nodes), n => n.GetDisplayText(0) == "U1 [V]");
+                    var content = AllControls(form.panelDashboard).OfType<ENVIS.App.UI_panels.PanelArchivesContent>().Single();
+                    var rows = (System.Collections.IList)AllControls(content).OfType<DevExpress.XtraGrid.GridControl>().Single().DataSource;
+                    Assert.Equal(3, (int)rows[0].GetType().GetProperty("Rows").GetValue(rows[0]));
+                    CloseDataSource();
+                }
+            }
+            finally
+            {
+                File.Delete(cea);
+            }
+            });
+        }
+
+        [Fact]
+        public void NewGraph_OnAQuantity_DrawsItsStoredValues()
+        {
+            WindowThread.Run(() =>
+            {
+            string cea = MakeCea();
+            try
+            {
+                using (var form = OpenAndSelect(cea))
+                {
+                    RunOnQuantity(form, "U1 [V]", "newGraphToolStripMenuItem_Click");
+                    var graf = AllControls(form).OfType<GrafN>().Single();
+                    // The graph reads its data on a worker thread and draws when it is done.
+                    var until = DateTime.Now.AddSeconds(20);
+                    Func<double[]> drawn = () => graf.ZedGraf.GraphPane.CurveList.Count == 0 ? new double[0]
+                        : Enumerable.Range(0, graf.ZedGraf.GraphPane.CurveList[0].Points.Count).Select(i => graf.ZedGraf.GraphPane.CurveList[0].Points[i].Y).Where(y => !double.IsInfinity(y)).ToArray();
+                    while (drawn().Length < 3)
+                    {
+                        Assert.True(DateTime.Now < until, "graph not drawn");
+                        System.Windows.Forms.Application.DoEvents();
+                    }
+                    // Gaps are drawn as infinite points between the values.
+                    Assert.Equal(new[] { 230.0, 231.0, 232.0 }, drawn());
+                    CloseDataSource();
+                }
+            }
+            finally
+            {
+                File.Delete(cea);
+            }
+            });
+        }
+
+        [Fact]
+        public void TableOfValues_ListsTheStoredValues()
+        {
+            WindowThread.Run(() =>
+            {
+            string cea = MakeCea();
+            try
+            {
+                using (var form = OpenAndSelect(cea))
+                {
+                    RunOnQuantity(form, "U1 [V]", "tableOfSelectedValuesToolStripMenuItem_Click");
+                    var view = form.panelUni.dataNavigator1.grid.MainView as DevExpress.XtraGrid.Views.Grid.GridView;
+                    var columns = view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().ToList();
+                    Assert.Contains("U1[V]", columns.Select(c => c.Caption));
+                    var u1 = columns.Single(c => c.Caption == "U1[V]");
+                    Assert.Equal(new object[] { 230f, 231f, 232f }, Enumerable.Range(0, 3).Select(i => view.GetRowCellValue(i, u1)));
+                    CloseDataSource();
+                }
+            }
+            finally
+            {
+                File.Delete(cea);
+            }
+            });
+        }
+
+        [Fact]
+        public void SaveAs_WritesACeaThatOpensAgain_AndAFileNotCeaIsRefused()
+        {
+            WindowThread.Run(() =>
+            {
+            string cea = MakeCea();
+            string copy = Path.ChangeExtension(cea, ".copy.cea");
+            string text = Path.ChangeExtension(cea, ".txt");
+            try
+            {
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init(null), ds.ErrorMsg);
+                Assert.True(ds.SaveToFile(copy, null), "Save As");
+                ds.Close();
+                var again = new FileDataSource(copy);
+                Assert.True(again.Init(null), again.ErrorMsg);
+                var rec = again.GetRecords((SmpObjectDB)null).Single();
+                Assert.Equal(3, again.GetRowsCount(rec, ArchDescriptionDB.GetArchiveList(rec.identifyDB).First(a => a.ArchNum == 0)));
+                again.Close();
+
+                File.WriteAllText(text, "not a data file");
+                var notCea = new FileDataSource(text);
+                Assert.False(notCea.Init(null));
+                Assert.Equal(Resources.GlobalTR.AnErrorOccurredDuringDecompressingFiles, notCea.ErrorMsg);
+            }
+            finally
+            {
+                File.Delete(cea);
+                File.Delete(copy);
+                File.Delete(text);
+            }
+            });
         }
 
         static System.Collections.Generic.IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> AllNodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)

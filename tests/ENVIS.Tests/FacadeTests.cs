@@ -56,7 +56,9 @@ namespace ENVIS.Tests
         }
 
         [Fact]
-        public void FileDataSource_OpensCea_GetRowsReturnsStoredRows()
+        public void FileDataSource_OpensCea_GetRowsReturnsStoredRows() { WindowThread.Run(FileDataSource_OpensCea_GetRowsReturnsStoredRows_); }
+
+        void FileDataSource_OpensCea_GetRowsReturnsStoredRows_()
         {
             string cea = MakeCea();
             try
@@ -79,7 +81,9 @@ namespace ENVIS.Tests
         }
 
         [Fact]
-        public void Export_ToCsv_WritesStoredValues()
+        public void Export_ToCsv_WritesStoredValues() { WindowThread.Run(Export_ToCsv_WritesStoredValues_); }
+
+        void Export_ToCsv_WritesStoredValues_()
         {
             string cea = MakeCea();
             string csv = Path.ChangeExtension(cea, ".csv");
@@ -103,7 +107,9 @@ namespace ENVIS.Tests
         }
 
         [Fact]
-        public void MainReport_Overview_TextHoldsDeviceAndValue()
+        public void MainReport_Overview_TextHoldsDeviceAndValue() { WindowThread.Run(MainReport_Overview_TextHoldsDeviceAndValue_); }
+
+        void MainReport_Overview_TextHoldsDeviceAndValue_()
         {
             string cea = MakeCea();
             string txt = Path.ChangeExtension(cea, ".txt");
@@ -131,7 +137,9 @@ namespace ENVIS.Tests
         }
 
         [Fact]
-        public void MoneyEnergyCalc_SumsCounterOverInterval_AcrossRestart()
+        public void MoneyEnergyCalc_SumsCounterOverInterval_AcrossRestart() { WindowThread.Run(MoneyEnergyCalc_SumsCounterOverInterval_AcrossRestart_); }
+
+        void MoneyEnergyCalc_SumsCounterOverInterval_AcrossRestart_()
         {
             // Hourly readings of the +A counter; the drop to 5 is a counter restart:
             // (150 - 100) + (30 - 5) = 75.

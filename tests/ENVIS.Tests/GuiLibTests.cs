@@ -30,7 +30,9 @@ public class GuiLibTests
         (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
     [Fact]
-    public void CommunicationPanelShowsConfigAndWritesEditBack()
+    public void CommunicationPanelShowsConfigAndWritesEditBack() { ENVIS.Tests.WindowThread.Run(CommunicationPanelShowsConfigAndWritesEditBack_); }
+
+    void CommunicationPanelShowsConfigAndWritesEditBack_()
     {
         var uni = CommConfig();
         var panel = new C_UNI_Comm(new DeviceManager(), uni);
@@ -48,7 +50,9 @@ public class GuiLibTests
     }
 
     [Fact]
-    public void CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow()
+    public void CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow() { ENVIS.Tests.WindowThread.Run(CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow_); }
+
+    void CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow_()
     {
         Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         var cal = new Calibration_EN_61557_12(new DeviceManager(), null);

@@ -308,7 +308,7 @@ namespace ENVIS.App.UI_panels
 
 		public PanelUni(string name, MainForm mainForm, bool main) : base(mainForm, name, archNums.TryGetValue(name, out byte n) ? n : (byte)0, true)
 		{
-			// The rows keep their quantities in fields; each column reads its quantity from the row.
+			// The rows keep their quantities in fields; each (unbound) column reads its quantity from the row.
 			(dataNavigator1.grid.MainView as GridView).CustomUnboundColumnData += (s, e) => { if (e.IsGetData) e.Value = (e.Column.Tag as PropDescMulty)?.GetValue(e.Row); };
 		}
 
@@ -319,11 +319,7 @@ namespace ENVIS.App.UI_panels
 			view.Columns.Clear();
 			view.Bands.Clear();
 			if (record != null && record.identifyDB != null && record.identifyDB.IsUniArch && MainForm.dataSource != null)
-			{
 				GridFunctions.AddColumns(view, MainForm.dataSource.DataStore.GetProperties(record, archNum, range, false), PanelName);
-				foreach (DevExpress.XtraGrid.Columns.GridColumn c in view.Columns)
-					c.UnboundType = DevExpress.Data.UnboundColumnType.Object;
-			}
 			return base.SetRecord(record, range);
 		}
 

@@ -54,8 +54,14 @@ namespace QUADETOR.GUILib.TT.Reports
                 PageHeader.HeightF = 30F;
                 Bands.Add(PageHeader);
             }
+            // The footer band only: callers add the page numbers into it themselves (PageNumbers).
             if (footer)
-                PageNumbers();
+            {
+                PageFooter = new PageFooterBand();
+                PageFooter.Name = "PageFooter";
+                PageFooter.HeightF = 25F;
+                Bands.Add(PageFooter);
+            }
         }
 
         /// <summary>
