@@ -238,6 +238,44 @@ namespace ENVIS.Tests
         }
 
         [Fact]
+        public void ReportsArchiveOverview_ShowsTheArchiveAndItsRows()
+        {
+            WindowThread.Run(() =>
+            {
+            string cea = MakeCea();
+            try
+            {
+                using (var form = OpenAndSelect(cea))
+                {
+                    // Reports > Default > Archive overview, without the settings dialog (Shift).
+                    typeof(ENVIS.App.UI_panels.PanelTree).GetMethod("OpenReport", Any, null, new[] { typeof(string), typeof(bool), typeof(bool) }, null)
+                        .Invoke(form.panelTree, new object[] { "DEFAULT/archive overview", false, true });
+                    // The report is built on a worker and shown when it is done.
+                    var until = DateTime.Now.AddSeconds(20);
+                    DevExpress.XtraPrinting.Control.PrintControl viewer;
+                    while ((viewer = AllControls(form).OfType<DevExpress.XtraPrinting.Control.PrintControl>().SingleOrDefault()) == null)
+                    {
+                        Assert.True(DateTime.Now < until, "report not shown");
+                        System.Windows.Forms.Application.DoEvents();
+                    }
+                    using (var text = new MemoryStream())
+                    {
+                        viewer.PrintingSystem.ExportToText(text);
+                        string shown = System.Text.Encoding.UTF8.GetString(text.ToArray());
+                        Assert.Contains("Main archive", shown);
+                        Assert.Contains("Feeder 1", shown);
+                    }
+                    CloseDataSource();
+                }
+            }
+            finally
+            {
+                File.Delete(cea);
+            }
+            });
+        }
+
+        [Fact]
         public void SaveAs_WritesACeaThatOpensAgain_AndAFileNotCeaIsRefused()
         {
             WindowThread.Run(() =>
