@@ -44,17 +44,18 @@ namespace ENVIS.Model
             Plugin = typ;
             FileLocation = typ.Assembly.Location;
             IList<CustomAttributeData> attributes = CustomAttributeData.GetCustomAttributes(typ);
-            Guid descGuid = typeof(PluginDescAttribute).GUID;
-            Guid betaGuid = typeof(PluginBetaAttribute).GUID;
+            string descName = typeof(PluginDescAttribute).FullName;
+            string betaName = typeof(PluginBetaAttribute).FullName;
             IList<CustomAttributeTypedArgument> args;
             PluginDescAttribute desc = null;
             LocalizedDesc.Clear();
             PluginDescAttribute localized;
             foreach (CustomAttributeData attr in attributes)
             {
-                // Attributes are compared by GUID and rebuilt from their constructor arguments,
+                // Attributes are compared by name (Mono gives a type without [Guid] an empty GUID)
+                // and rebuilt from their constructor arguments,
                 // because a reflection-only type cannot hand out live attribute instances.
-                if (attr.Constructor.DeclaringType.GUID == descGuid)
+                if (attr.Constructor.DeclaringType.FullName == descName)
                 {
                     args = attr.ConstructorArguments;
                     if (args != null && args.Count >= 2)
@@ -76,7 +77,7 @@ namespace ENVIS.Model
                         }
                     }
                 }
-                else if (attr.Constructor.DeclaringType.GUID == betaGuid)
+                else if (attr.Constructor.DeclaringType.FullName == betaName)
                 {
                     IsBeta = true;
                 }
@@ -134,7 +135,7 @@ namespace ENVIS.Model
             if (typ.Assembly.ReflectionOnly)
             {
                 IList<CustomAttributeData> attributes = CustomAttributeData.GetCustomAttributes(typ);
-                Guid attrGuid = attrType.GUID;
+                string attrName = attrType.FullName;
                 IList<CustomAttributeTypedArgument> args;
                 Type[] argTypes;
                 object[] argValues;
@@ -142,7 +143,7 @@ namespace ENVIS.Model
                 int count = 0;
                 foreach (CustomAttributeData attr in attributes)
                 {
-                    if (attr.Constructor.DeclaringType.GUID == attrGuid)
+                    if (attr.Constructor.DeclaringType.FullName == attrName)
                     {
                         args = attr.ConstructorArguments;
                         count = args.Count;
@@ -585,10 +586,10 @@ namespace ENVIS.Model
                             // Find the interface in the global dictionary
                             foreach (Type Base in interfaces.Keys)
                             {
-                                // Interfaces are matched by GUID for the same reason: an interface
+                                // Interfaces are matched by name for the same reason: an interface
                                 // read from a reflection-only assembly is never reference-equal to
                                 // the registered interface type.
-                                if (Base.GUID == interf.GUID)
+                                if (Base.FullName == interf.FullName)
                                 {
                                     tpBase = Base;
                                     break;
@@ -600,10 +601,10 @@ namespace ENVIS.Model
                                 add = true;
                                 foreach (PluginInfo plinfo in inter)
                                 {
-                                    // Duplicates are detected by type GUID rather than by
+                                    // Duplicates are detected by type name rather than by
                                     // reference, because a reflection-only type and its executable
-                                    // counterpart are distinct Type objects that share one GUID.
-                                    if (tp.GUID == plinfo.Plugin.GUID)
+                                    // counterpart are distinct Type objects that share one name.
+                                    if (tp.AssemblyQualifiedName == plinfo.Plugin.AssemblyQualifiedName)
                                     {
                                         add = false;
                                         AlreadyExist.Add(Plugin);

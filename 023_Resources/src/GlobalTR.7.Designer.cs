@@ -9114,6 +9114,15 @@ namespace Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to RVC.
+        /// </summary>
+        public static string RVC {
+            get {
+                return ResourceManager.GetString("RVC", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to RW timeout.
         /// </summary>
         public static string RWTimeout {

@@ -79,7 +79,7 @@ namespace OscillogramCalculation.eplug
                 {
                     ArchDatas[i] = ds.GetRows(recs[i], arch, range, session, 0, false, false, true);
                     opSummary.OperationCount += (uint)ArchDatas[i].Count;
-                    opManager.ReportProgress(opSummary);
+                    opManager.ReportProgress(opSummary, null);
                 }
 
                 Type lTp = null;
@@ -310,7 +310,7 @@ namespace OscillogramCalculation.eplug
                         // loop. Cancellation is checked only every 100 rows.
                         if (++opSummary.OperationsCompleted % 100 == 0)
                         {
-                            opManager.ReportProgress(opSummary);
+                            opManager.ReportProgress(opSummary, null);
                             if (opManager.isCanceling) break;
                         }
                     }
@@ -347,7 +347,7 @@ namespace OscillogramCalculation.eplug
                 ds.SetUnsavedChange();
                 tStart = false;
 
-                opManager.ReportProgress(opSummary);
+                opManager.ReportProgress(opSummary, null);
             }
             catch
             {

@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using QUADETOR.Structures;
 using ReportInterval = QUADETOR.Structures.ReportInterval;
 using ReportIntervalEnum = QUADETOR.Structures.ReportIntervalEnum;
+using SmpArchiveTypes = QUADETOR.Structures.SMP.SmpArchiveTypes;
 using QUADETOR.Types;
 using System.Reflection;
 using DevExpress.XtraPrinting;
@@ -93,7 +94,7 @@ namespace PQTrendOscilogramReport
                 showName = false;
                 if (trend_flag)
                 {
-                    descTrend = ArchDescriptionDB.CreateArchiveDescription((byte)ArchType.PQTrend, rec.identifyDB);
+                    descTrend = ArchDescriptionDB.CreateArchiveDescription((byte)SmpArchiveTypes.ARCH_PQEVENTTREND, rec.identifyDB);
                     if (descTrend == null)
                     {
                         trend = null;
@@ -111,7 +112,7 @@ namespace PQTrendOscilogramReport
 
                 if (oscilogram_flag)
                 {
-                    descOsc = ArchDescriptionDB.CreateArchiveDescription((byte)ArchType.PQOscilogram, rec.identifyDB);
+                    descOsc = ArchDescriptionDB.CreateArchiveDescription((byte)SmpArchiveTypes.PQOscilograms, rec.identifyDB);
                     if (descOsc == null)
                     {
                         oscilogram = null;
@@ -420,7 +421,7 @@ namespace PQTrendOscilogramReport
 
         private void GetUniEventTimes(List<TupleS<DateTime, DateTime, DateTime, int>> uniEvents, SmpMeasNameDB rec, IDataSource ds, DateRange range, object session, int typ)
         {
-            var archDesc = ArchDescriptionDB.CreateArchiveDescription((byte)((typ == 1) ? ArchType.Ed80Events : ArchType.UniScope), rec.identifyDB);
+            var archDesc = ArchDescriptionDB.CreateArchiveDescription((byte)((typ == 1) ? SmpArchiveTypes.PQEventTrends : SmpArchiveTypes.RawData), rec.identifyDB);
             if (archDesc == null)
                 return;
 
@@ -786,7 +787,7 @@ namespace PQTrendOscilogramReport
             double beginInterval = (-chartBefore * chartLen) - chartLen * 0.5;
             double endInterval = chartAfter * chartLen + chartLen * 0.5;
 
-            ArchDescriptionDB archDesc = ArchDescriptionDB.CreateArchiveDescription((byte)((chartType == 1) ? ArchType.Ed80Events : ArchType.UniScope), rec.identifyDB);
+            ArchDescriptionDB archDesc = ArchDescriptionDB.CreateArchiveDescription((byte)((chartType == 1) ? SmpArchiveTypes.PQEventTrends : SmpArchiveTypes.RawData), rec.identifyDB);
             if (archDesc == null)
                 return;
 

@@ -86,7 +86,7 @@ namespace RCMReport.eplug
 
             bool hourlyInterval = interval.Value != ReportIntervalEnum.AllData && interval.Value != ReportIntervalEnum.CustomRange;
 
-            ReportDivision report_division = new ReportDivision(interval);
+            ReportDivision report_division = new ReportDivision(ENVIS.Model.ReportInterval.GetByValue((ENVIS.Model.ReportIntervalEnum)interval.Value));
             bool byUTC = report_division.byUTC;
 
 
@@ -1531,7 +1531,7 @@ namespace RCMReport.eplug
         {
             DateRange range = new DateRange(new DateTime(2017, 1, 1), new DateTime(2018, 1, 1));
 
-            SmpIdentifyDB smpIdentifyDB_3 = new SmpIdentifyDB(DevExpress.Xpo.Session.DefaultSession) { DeviceNo = 0x29A, SoftwareModules = 0x80, DeviceTypeDB = (ushort)(DeviceType.RC | DeviceType.PropsTypesExtended), PropsTypeDB = (EPropsType)(ushort)EPropsTypeS1.RC};
+            SmpIdentifyDB smpIdentifyDB_3 = new SmpIdentifyDB(DevExpress.Xpo.Session.DefaultSession) { DeviceNo = 0x29A, SoftwareModules = 0x80, DeviceTypeDB = 0, PropsTypeDB = EPropsType.RC};
 
             SmpMeasNameDB[] sm = new SmpMeasNameDB[]{
                                             new SmpMeasNameDB ("Object/Record1", smpIdentifyDB_3, DevExpress.Xpo.Session.DefaultSession),

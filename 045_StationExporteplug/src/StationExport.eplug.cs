@@ -4,10 +4,6 @@ using log4net;
 using QUADETOR.Structures;
 using QUADETOR.Types;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Structures.uniMUX;
-using QUADETOR.Structures.uniDLL;
-using QUADETOR.Structures.uniDLL.SMP;
-using QUADETOR.Structures.uniDLL.So8n;
 using ENVIS.Model;
 using ENVIS.Facade;
 using ENVIS.Business;
@@ -19,7 +15,6 @@ using System.Collections.Generic;
 using Resources;
 using QUADETOR.Lib;
 using System.Reflection;
-using QUADETOR.Documents;
 using QUADETOR.Lib.SMP;
 
 namespace StationExport.eplug
@@ -38,7 +33,7 @@ namespace StationExport.eplug
     
     public bool SupportProps { get { return false; } }
 
-    public SmpArchiveTypes[] SupportedArchives { get { return new SmpArchiveTypes[] { SmpArchiveTypes.UniArch500, SmpArchiveTypes.UniJALTAROArch, SmpArchiveTypes.UniArch501 }; } }
+    public SmpArchiveTypes[] SupportedArchives { get { return new SmpArchiveTypes[] { SmpArchiveTypes.Main, SmpArchiveTypes.Jaltaro, SmpArchiveTypes.PQEvent }; } }
     
     public bool ShowMainConfig { get { return false; } }
 
@@ -77,7 +72,7 @@ namespace StationExport.eplug
         }
         else
         {
-          // When all archives are allowed, power-quality events are exported even if archive 501
+          // When all archives are allowed, power-quality events are exported even if the PQ event archive
           // is not in the list.
           if (firstArchOnly)
             archList = new SmpArchiveTypes[] { archList[0] };
@@ -85,17 +80,17 @@ namespace StationExport.eplug
             isPQ = true;
           foreach (SmpArchiveTypes smpArch in archList)
           {
-            if (smpArch == SmpArchiveTypes.UniArch500)
+            if (smpArch == SmpArchiveTypes.Main)
             {
               isMain = true;
               operCnt += 1000;
             }
-            else if (smpArch == SmpArchiveTypes.UniJALTAROArch)
+            else if (smpArch == SmpArchiveTypes.Jaltaro)
             {
               isJaltaro = true;
               operCnt += 1000;
             }
-            else if (smpArch == SmpArchiveTypes.UniArch501)
+            else if (smpArch == SmpArchiveTypes.PQEvent)
             {
               isPQ = true;
               operCnt += 1000;
@@ -148,11 +143,11 @@ namespace StationExport.eplug
             foreach (SmpMeasNameDB item in record)
             {
               if (isMain)
-                dr += ds.GetDateRange(item, new ArchDescriptionDB(ENUVIris.ARCH_UNIMUX, item.identifyDB), Session);
+                dr += ds.GetDateRange(item, new ArchDescriptionDB((byte)SmpArchiveTypes.ARCH_MAIN, item.identifyDB), Session);
               if (isPQ)
-                dr += ds.GetDateRange(item, new ArchDescriptionDB(ENUVIris.ARCH_UNIELEVNT, item.identifyDB), Session);
+                dr += ds.GetDateRange(item, new ArchDescriptionDB((byte)SmpArchiveTypes.ARCH_PQEVENTS, item.identifyDB), Session);
               if (isJaltaro)
-                dr += ds.GetDateRange(item, new ArchDescriptionDB(ENUVIris.ARCH_UNIELMER, item.identifyDB), Session);
+                dr += ds.GetDateRange(item, new ArchDescriptionDB((byte)SmpArchiveTypes.ARCH_JALTARO, item.identifyDB), Session);
             }
             // The span is capped at 7 days from its start.
             if (dr.timeSpan.TotalDays > 7)
@@ -189,7 +184,7 @@ namespace StationExport.eplug
           recs.Add(tmpRec);
           if (isMain)
           {
-            using (var rows = ds.GetRows(item, new ArchDescriptionDB(ENUVIris.ARCH_UNIMUX, item.identifyDB), dr, Session, limitSmall, false, true, true))
+            using (var rows = ds.GetRows(item, new ArchDescriptionDB((byte)SmpArchiveTypes.ARCH_MAIN, item.identifyDB), dr, Session, limitSmall, false, true, true))
             {
               count = rows.Count;
               int pos = 0;
@@ -244,7 +239,7 @@ namespace StationExport.eplug
           }
           if (isPQ)
           {
-            using (var rows = ds.GetRows(item, new ArchDescriptionDB(ENUVIris.ARCH_UNIELEVNT, item.identifyDB), dr, Session, limitMain, false, true, true))
+            using (var rows = ds.GetRows(item, new ArchDescriptionDB((byte)SmpArchiveTypes.ARCH_PQEVENTS, item.identifyDB), dr, Session, limitMain, false, true, true))
             {
               count = rows.Count;
               int pos = 0;
@@ -289,7 +284,7 @@ namespace StationExport.eplug
           }
           if (isJaltaro)
           {
-            using (var rows = ds.GetRows(item, new ArchDescriptionDB(ENUVIris.ARCH_UNIELMER, item.identifyDB), dr, Session, limitBig, false, true, true))
+            using (var rows = ds.GetRows(item, new ArchDescriptionDB((byte)SmpArchiveTypes.ARCH_JALTARO, item.identifyDB), dr, Session, limitBig, false, true, true))
             {
               count = rows.Count;
               int pos = 0;

@@ -1185,7 +1185,17 @@ namespace DevExpress.XtraEditors
         {
             base.OnItemCheck(ice);
             int index = ice.Index; var st = ice.NewValue;
-            if (ItemCheck != null) BeginInvoke(new Action(() => ItemCheck?.Invoke(this, new Controls.ItemCheckEventArgs(index, st))));
+            if (ItemCheck == null) return;
+            Action raise = () => ItemCheck?.Invoke(this, new Controls.ItemCheckEventArgs(index, st));
+            // Raised once the check has changed; checks made before the control has its window wait for it.
+            if (IsHandleCreated) BeginInvoke(raise); else pendingItemChecks.Add(raise);
+        }
+        readonly List<Action> pendingItemChecks = new List<Action>();
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            foreach (var raise in pendingItemChecks) BeginInvoke(raise);
+            pendingItemChecks.Clear();
         }
         public IList CheckedItemsList { get { return CheckedItems; } }
     }

@@ -57,6 +57,11 @@ namespace QUADETOR.Structures
         AllOverlay,
         TimeOverlay,
         Hours12,
+        // intervals the report plug-ins (039, 043) name that nothing above means
+        WorkingDay,
+        HistoryMonth,
+        HistoryWeek,
+        HistoryPlan,
         // other spellings of the intervals above
         _1Min = Minute,
         _15Min = Minute15,
@@ -70,6 +75,13 @@ namespace QUADETOR.Structures
         Months = Month,
         HalfHour = Minute30,
         ONE_HOUR = Hour,
-        SIX_HOURS = Hour6
+        SIX_HOURS = Hour6,
+        HistoryFull = AllData,
+        CustomRange = Custom,
+        TenMinutes = _10Min,
+        OneHour = Hour,
+        OneDay = Day,
+        OneWeek = Week,
+        Month3 = Quarter
     }
 }

@@ -415,7 +415,7 @@ namespace PQEventsReport.eplug
                 var endRecs = nextIntEnd.ToUniversalTime();
                 foreach (var u in records)
                 {
-                    var desc = ArchDescriptionDB.CreateArchiveDescription(AT_TYPE.UNI, u.identifyDB);
+                    var desc = ArchDescriptionDB.CreateArchiveDescription((byte)SmpArchiveTypes.PQEvent, u.identifyDB);
                     if (desc == null)
                         continue;
                     var col = ds.GetRows(u, desc, new DateRange(startRecs, endRecs), 0, session, false, false, true);
@@ -790,12 +790,12 @@ namespace PQEventsReport.eplug
                 // universal-archive configs versus device configs.
                 if (u.identifyDB.IsUniArch)
                 {
-                    desc = ArchDescriptionDB.CreateArchiveDescription(AT_TYPE.UNI, u.identifyDB);
+                    desc = ArchDescriptionDB.CreateArchiveDescription((byte)SmpArchiveTypes.PQEvent, u.identifyDB);
                     curr = pqset.Get(ds.DataStore.GetConfs(u, range, session as Session), u);
                 }
                 else
                 {
-                    desc = ArchDescriptionDB.CreateArchiveDescription(AT_TYPE.UNI, u.identifyDB);
+                    desc = ArchDescriptionDB.CreateArchiveDescription((byte)SmpArchiveTypes.PQEvent, u.identifyDB);
                     curr = pqset.Get(ds.GetConfigs(u, desc, range, session), u);
                 }
                 // Comparison stops at the first mismatch; null results are stored but never
