@@ -707,9 +707,9 @@ namespace ENVIS.Report
                     }
                     ENVIS.Model.PluginCollection.LoadPlugins(typeof(ENVIS.Facade.IValueListFunction),
                                               typeof(ENVIS.Facade.IReportPlugin));
-                    DS.Init();
+                    DS.Init(null);
                     ENVIS.Facade.MainReport Report = new ENVIS.Facade.MainReport(
-                        new System.Collections.Generic.List<ENVIS.Model.SmpMeasNameDB>(DS.GetRecords(null)),
+                        new System.Collections.Generic.List<ENVIS.Model.SmpMeasNameDB>(DS.GetRecords((ENVIS.Model.SmpObjectDB)null)),
                         DS, null, repSetting);
                     // The report steps run in a fixed order: init, range, second init, build, then
                     // export.
@@ -780,7 +780,7 @@ namespace ENVIS.Report
                 }
             }
             // A node found without data also counts as not found.
-            nodes = nodes?.FindByPathS(repTyp);
+            nodes = nodes?.FindByPath(repTyp.Split('/'));
             if (nodes == null || nodes.Data == null)
             {
                 return false;

@@ -204,7 +204,7 @@ namespace ENVIS.Export {
 
 			IDataSource ds = new Facade.FileDataSource(file);
 			ds.Init(sender as BackgroundWorker);
-			var instruments = ds.GetRecords(null);
+			var instruments = ds.GetRecords((SmpObjectDB)null);
 			var archTypes = new[] {
 					SmpArchiveTypes.Reference1,
 					SmpArchiveTypes.Reference2,
@@ -252,12 +252,12 @@ namespace ENVIS.Export {
 			}
 
 			if (extPlugin == null)
-				Facade.Export.ExportArch(exportTo, extType, new ExportConfig(true), archTypes, null, null, instruments, null, ds, null, sender as BackgroundWorker, null, Int32.MaxValue, EFileOperation.CreateNewFile);
+				Facade.Export.ExportArch(exportTo, extType, new ExportConfig(true), archTypes, null, null, instruments, null, ds, null, sender as BackgroundWorker, null, Int32.MaxValue, EFileOperation.Rename);
 			else
 			{
 				var mgr = new BWOperationManager(sender as BackgroundWorker);
 				var overWite = false;
-				var fileOperation = EFileOperation.CreateNewFile;
+				var fileOperation = EFileOperation.Rename;
 
 				Facade.Export.ExportPlugin(extPlugin, exportTo, new ExportConfig(true), archTypes, null, null, null, instruments, ds, mgr, null, ref overWite, ref fileOperation, false);
 			}
