@@ -225,11 +225,17 @@ namespace DevExpress.XtraBars.Docking
             var host = panel.ParentPanel;
             if (host == null || host.tabs == null) { DockTo(panel); return; }
             Parent?.Controls.Remove(this);
+            var page = AsTabPage();
+            if (index < 0 || index >= host.tabs.TabPages.Count) host.tabs.TabPages.Add(page); else host.tabs.TabPages.Insert(index, page);
+        }
+        /// <summary>This panel on a tab page of its own, captioned with its tab text.</summary>
+        TabPage AsTabPage()
+        {
             var page = new TabPage(string.IsNullOrEmpty(TabText) ? Text : TabText);
             caption.Visible = false;
             Dock = DockingStyle.Fill;
             page.Controls.Add(this);
-            if (index < 0 || index >= host.tabs.TabPages.Count) host.tabs.TabPages.Add(page); else host.tabs.TabPages.Insert(index, page);
+            return page;
         }
         public void DockToParentContainer() { }
         public void FloatTo(Rectangle bounds) { FloatSize = bounds.Size; MakeFloat(bounds.Location); }
@@ -264,11 +270,7 @@ namespace DevExpress.XtraBars.Docking
                 foreach (var k in kids)
                 {
                     Controls.Remove(k);
-                    var page = new TabPage(string.IsNullOrEmpty(k.TabText) ? k.Text : k.TabText);
-                    k.caption.Visible = false;
-                    k.Dock = DockingStyle.Fill;
-                    page.Controls.Add(k);
-                    tabs.TabPages.Add(page);
+                    tabs.TabPages.Add(k.AsTabPage());
                 }
                 Controls.Add(tabs);
                 if (activeChild != null) ActiveChild = activeChild;

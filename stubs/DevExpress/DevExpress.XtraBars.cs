@@ -515,7 +515,7 @@ namespace DevExpress.XtraBars
         public Bar()
         {
             ItemLinks = new BarItemLinkCollection(this); LinksPersistInfo = new LinksInfo(ItemLinks); ItemLinks.Changed = () => Manager?.RebuildBar(this);
-            OptionsBar.MultiLineChanged = () => { if (strip != null && !IsStatusBar) strip.LayoutStyle = OptionsBar.MultiLine ? ToolStripLayoutStyle.Flow : ToolStripLayoutStyle.HorizontalStackWithOverflow; };
+            OptionsBar.MultiLineChanged = () => { if (strip != null) ApplyLayout(); };
         }
         public Bar(BarManager manager) : this() { Manager = manager; manager?.Bars.Add(this); }
         public Bar(BarManager manager, string name) : this(manager) { BarName = name; Text = name; }
@@ -558,7 +558,7 @@ namespace DevExpress.XtraBars
                 strip.Dock = DockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom : DockStyle == BarDockStyle.Left ? System.Windows.Forms.DockStyle.Left : DockStyle == BarDockStyle.Right ? System.Windows.Forms.DockStyle.Right : System.Windows.Forms.DockStyle.Top;
                 strip.Text = text;
                 strip.Visible = visible;
-                if (OptionsBar.MultiLine || OptionsBar.UseWholeRow) strip.LayoutStyle = IsStatusBar ? ToolStripLayoutStyle.Table : ToolStripLayoutStyle.Flow;
+                ApplyLayout();
                 if (!OptionsBar.DrawDragBorder) strip.GripStyle = ToolStripGripStyle.Hidden;
                 BarAppearance.Normal.ApplyTo(strip);
             }
@@ -567,6 +567,12 @@ namespace DevExpress.XtraBars
             ItemLinks.FillInto(strip.Items, IsMainMenu);
             strip.ResumeLayout();
             return strip;
+        }
+        /// <summary>Several lines (a status bar: a table) when MultiLine or UseWholeRow, else one line with overflow.</summary>
+        void ApplyLayout()
+        {
+            if (OptionsBar.MultiLine || OptionsBar.UseWholeRow) strip.LayoutStyle = IsStatusBar ? ToolStripLayoutStyle.Table : ToolStripLayoutStyle.Flow;
+            else if (!IsStatusBar) strip.LayoutStyle = ToolStripLayoutStyle.HorizontalStackWithOverflow;
         }
         public void Dispose() { strip?.Dispose(); }
     }

@@ -153,125 +153,103 @@ namespace ENVIS.Tests
             }
         }
 
-        [Fact]
-        public void SelectingTheRecord_ListsItsQuantitiesAndArchives()
+        /// <summary>On the window thread: a .cea opened from the command line with its record double-clicked, then the job on the window.</summary>
+        static void WithRecordSelected(Action<MainForm> job)
         {
             WindowThread.Run(() =>
             {
-            string cea = MakeCea();
-            try
-            {
-                using (var form = OpenAndSelect(cea))
+                string cea = MakeCea();
+                try
                 {
-                    Assert.Equal("Feeder 1", form.panelDataNavig.MeasureSelected.measName);
-                    Assert.Contains(AllNodes(Tree(form, "ValuesList").Nodes), n => n.GetDisplayText(0) == "U1 [V]");
-                    var content = AllControls(form.panelDashboard).OfType<ENVIS.App.UI_panels.PanelArchivesContent>().Single();
-                    var rows = (System.Collections.IList)AllControls(content).OfType<DevExpress.XtraGrid.GridControl>().Single().DataSource;
-                    Assert.Equal(3, (int)rows[0].GetType().GetProperty("Rows").GetValue(rows[0]));
-                    CloseDataSource();
+                    using (var form = OpenAndSelect(cea))
+                    {
+                        job(form);
+                        CloseDataSource();
+                    }
                 }
-            }
-            finally
+                finally
+                {
+                    File.Delete(cea);
+                }
+            });
+        }
+
+        /// <summary>Pumps the window's messages until a worker's result is there (found returns non-null).</summary>
+        static T WaitFor<T>(Func<T> found, string what) where T : class
+        {
+            var until = DateTime.Now.AddSeconds(20);
+            T result;
+            while ((result = found()) == null)
             {
-                File.Delete(cea);
+                Assert.True(DateTime.Now < until, what);
+                System.Windows.Forms.Application.DoEvents();
             }
+            return result;
+        }
+
+        [Fact]
+        public void SelectingTheRecord_ListsItsQuantitiesAndArchives()
+        {
+            WithRecordSelected(form =>
+            {
+                Assert.Equal("Feeder 1", form.panelDataNavig.MeasureSelected.measName);
+                Assert.Contains(AllNodes(Tree(form, "ValuesList").Nodes), n => n.GetDisplayText(0) == "U1 [V]");
+                var content = AllControls(form.panelDashboard).OfType<ENVIS.App.UI_panels.PanelArchivesContent>().Single();
+                var rows = (System.Collections.IList)AllControls(content).OfType<DevExpress.XtraGrid.GridControl>().Single().DataSource;
+                Assert.Equal(3, (int)rows[0].GetType().GetProperty("Rows").GetValue(rows[0]));
             });
         }
 
         [Fact]
         public void NewGraph_OnAQuantity_DrawsItsStoredValues()
         {
-            WindowThread.Run(() =>
+            WithRecordSelected(form =>
             {
-            string cea = MakeCea();
-            try
-            {
-                using (var form = OpenAndSelect(cea))
+                RunOnQuantity(form, "U1 [V]", "newGraphToolStripMenuItem_Click");
+                var pane = AllControls(form).OfType<GrafN>().Single().ZedGraf.GraphPane;
+                // The graph reads its data on a worker thread and draws when it is done; gaps are
+                // drawn as infinite points between the values.
+                var drawn = WaitFor(() =>
                 {
-                    RunOnQuantity(form, "U1 [V]", "newGraphToolStripMenuItem_Click");
-                    var graf = AllControls(form).OfType<GrafN>().Single();
-                    // The graph reads its data on a worker thread and draws when it is done.
-                    var until = DateTime.Now.AddSeconds(20);
-                    Func<double[]> drawn = () => graf.ZedGraf.GraphPane.CurveList.Count == 0 ? new double[0]
-                        : Enumerable.Range(0, graf.ZedGraf.GraphPane.CurveList[0].Points.Count).Select(i => graf.ZedGraf.GraphPane.CurveList[0].Points[i].Y).Where(y => !double.IsInfinity(y)).ToArray();
-                    while (drawn().Length < 3)
-                    {
-                        Assert.True(DateTime.Now < until, "graph not drawn");
-                        System.Windows.Forms.Application.DoEvents();
-                    }
-                    // Gaps are drawn as infinite points between the values.
-                    Assert.Equal(new[] { 230.0, 231.0, 232.0 }, drawn());
-                    CloseDataSource();
-                }
-            }
-            finally
-            {
-                File.Delete(cea);
-            }
+                    var ys = pane.CurveList.Count == 0 ? new double[0]
+                        : Enumerable.Range(0, pane.CurveList[0].Points.Count).Select(i => pane.CurveList[0].Points[i].Y).Where(y => !double.IsInfinity(y)).ToArray();
+                    return ys.Length < 3 ? null : ys;
+                }, "graph not drawn");
+                Assert.Equal(new[] { 230.0, 231.0, 232.0 }, drawn);
             });
         }
 
         [Fact]
         public void TableOfValues_ListsTheStoredValues()
         {
-            WindowThread.Run(() =>
+            WithRecordSelected(form =>
             {
-            string cea = MakeCea();
-            try
-            {
-                using (var form = OpenAndSelect(cea))
-                {
-                    RunOnQuantity(form, "U1 [V]", "tableOfSelectedValuesToolStripMenuItem_Click");
-                    var view = form.panelUni.dataNavigator1.grid.MainView as DevExpress.XtraGrid.Views.Grid.GridView;
-                    var columns = view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().ToList();
-                    Assert.Contains("U1[V]", columns.Select(c => c.Caption));
-                    var u1 = columns.Single(c => c.Caption == "U1[V]");
-                    Assert.Equal(new object[] { 230f, 231f, 232f }, Enumerable.Range(0, 3).Select(i => view.GetRowCellValue(i, u1)));
-                    CloseDataSource();
-                }
-            }
-            finally
-            {
-                File.Delete(cea);
-            }
+                RunOnQuantity(form, "U1 [V]", "tableOfSelectedValuesToolStripMenuItem_Click");
+                var view = form.panelUni.dataNavigator1.grid.MainView as DevExpress.XtraGrid.Views.Grid.GridView;
+                var columns = view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().ToList();
+                Assert.Contains("U1[V]", columns.Select(c => c.Caption));
+                var u1 = columns.Single(c => c.Caption == "U1[V]");
+                Assert.Equal(new object[] { 230f, 231f, 232f }, Enumerable.Range(0, 3).Select(i => view.GetRowCellValue(i, u1)));
             });
         }
 
         [Fact]
         public void ReportsArchiveOverview_ShowsTheArchiveAndItsRows()
         {
-            WindowThread.Run(() =>
+            WithRecordSelected(form =>
             {
-            string cea = MakeCea();
-            try
-            {
-                using (var form = OpenAndSelect(cea))
+                // Reports > Default > Archive overview, without the settings dialog (Shift).
+                typeof(ENVIS.App.UI_panels.PanelTree).GetMethod("OpenReport", Any, null, new[] { typeof(string), typeof(bool), typeof(bool) }, null)
+                    .Invoke(form.panelTree, new object[] { "DEFAULT/archive overview", false, true });
+                // The report is built on a worker and shown when it is done.
+                var viewer = WaitFor(() => AllControls(form).OfType<DevExpress.XtraPrinting.Control.PrintControl>().SingleOrDefault(), "report not shown");
+                using (var text = new MemoryStream())
                 {
-                    // Reports > Default > Archive overview, without the settings dialog (Shift).
-                    typeof(ENVIS.App.UI_panels.PanelTree).GetMethod("OpenReport", Any, null, new[] { typeof(string), typeof(bool), typeof(bool) }, null)
-                        .Invoke(form.panelTree, new object[] { "DEFAULT/archive overview", false, true });
-                    // The report is built on a worker and shown when it is done.
-                    var until = DateTime.Now.AddSeconds(20);
-                    DevExpress.XtraPrinting.Control.PrintControl viewer;
-                    while ((viewer = AllControls(form).OfType<DevExpress.XtraPrinting.Control.PrintControl>().SingleOrDefault()) == null)
-                    {
-                        Assert.True(DateTime.Now < until, "report not shown");
-                        System.Windows.Forms.Application.DoEvents();
-                    }
-                    using (var text = new MemoryStream())
-                    {
-                        viewer.PrintingSystem.ExportToText(text);
-                        string shown = System.Text.Encoding.UTF8.GetString(text.ToArray());
-                        Assert.Contains("Main archive", shown);
-                        Assert.Contains("Feeder 1", shown);
-                    }
-                    CloseDataSource();
+                    viewer.PrintingSystem.ExportToText(text);
+                    string shown = System.Text.Encoding.UTF8.GetString(text.ToArray());
+                    Assert.Contains("Main archive", shown);
+                    Assert.Contains("Feeder 1", shown);
                 }
-            }
-            finally
-            {
-                File.Delete(cea);
-            }
             });
         }
 
