@@ -15,7 +15,6 @@ using ENVIS.Facade;
 using ENVIS.Facade.Results;
 using ENVIS.Model;
 using ENVIS.Model.BOReports;
-using ENVIS.Model.Device;
 using ENVIS.Model.Enums;
 using ENVIS.Model.Search;
 using ENVIS.Model.TreeListArgs;

@@ -282,7 +282,7 @@ namespace DashBoard
                 // Assembly resolution is hooked before logging is set up and before anything from
                 // other assemblies is used, so those loads can be resolved.
                 AssemblyResolve.AddResolve();
-                AssemblyResolve.SetupLog4Net(VersionInformation.AssemblyName, VersionInformation.AssemblyVersion);
+                AssemblyResolve.SetupLog4Net(VersionInformation.AssemblyName, VersionInformation.AssemblyVersion, false);
                 RunMain.Run(parameters);
             }
             catch (Exception e)

@@ -346,14 +346,14 @@ namespace DashBoard
                 pDownload.Position = 100;
                 // Both an aborted and a successful result leave the buttons enabled again. Other
                 // results keep the "finished" label and a full bar.
-                if (bw.devM.dowMan.Result == DownloadManager.EDownloadResul.Aborted)
+                if (bw.devM.dowMan.Result == DownloadManager.EDownloadResul.StopedByUser)
                 {
                     lProgress.Text = GlobalTR.StoppedByUser;
                     pDownload.Refresh();
                     pDownload.Position = 0;
                 }
 
-                if (bw.devM.dowMan.Result == DownloadManager.EDownloadResul.Succesfully)
+                if (bw.devM.dowMan.Result == DownloadManager.EDownloadResul.Completed_OK)
                 {
                     lProgress.Text = GlobalTR.Exporting;
                     System.Globalization.CultureInfo ci = System.Threading.Thread.CurrentThread.CurrentCulture;
@@ -700,9 +700,9 @@ namespace DashBoard
             ok = true;
             // The write is attempted a second time. ok becomes false only if both attempts fail,
             // and in that case the clock is not set and the device is not re-identified.
-            if (!devM.uni.SetData(UniversalConfigs.EDataType.quadetorWork))
+            if (!devM.uni.SetData(UniversalConfigs.EDataType.Config))
             {
-                if (!devM.uni.SetData(UniversalConfigs.EDataType.quadetorWork))
+                if (!devM.uni.SetData(UniversalConfigs.EDataType.Config))
                     ok = false;
             }
 

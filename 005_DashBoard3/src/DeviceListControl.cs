@@ -283,18 +283,18 @@ namespace DashBoard3
                 if(InvokeRequired)
                 {
                     BeginInvoke(new MethodInvoker(delegate { 
-                        if (es.typeOfEvent == MQTTmanager.Server.Eevent.ServerStateChange)
+                        if (es.typeOfEvent == MQTTmanager.Server.Eevent.ServerState)
                         {
                             switch (m.mqttms.state)
                             {
-                                case MQTTmanager.EServerState.Initialization:
-                                case MQTTmanager.EServerState.Stop:
-                                case MQTTmanager.EServerState.Stopping:
+                                case MQTTmanager.EServerState.Connecting:
+                                case MQTTmanager.EServerState.Disconnected:
+                                case MQTTmanager.EServerState.Disconnecting:
                                     // server_default is the icon au() returns to after a flash.
                                     server_default = server_off;
                                     dbServer.ImageOptions.SvgImage = server_off;
                                     break;
-                                case MQTTmanager.EServerState.Start:
+                                case MQTTmanager.EServerState.Connected:
                                     server_default = server_on;
                                     dbServer.ImageOptions.SvgImage = server_on;
                                     break;
@@ -310,16 +310,16 @@ namespace DashBoard3
                     return;
                 }
 
-                if (es.typeOfEvent==MQTTmanager.Server.Eevent.ServerStateChange)
+                if (es.typeOfEvent==MQTTmanager.Server.Eevent.ServerState)
                     switch(m.mqttms.state)
                     {
-                        case MQTTmanager.EServerState.Initialization: 
-                        case MQTTmanager.EServerState.Stop:
-                        case MQTTmanager.EServerState.Stopping:
+                        case MQTTmanager.EServerState.Connecting: 
+                        case MQTTmanager.EServerState.Disconnected:
+                        case MQTTmanager.EServerState.Disconnecting:
                             server_default = server_off;
                             dbServer.ImageOptions.SvgImage = server_off;
                             break;
-                        case MQTTmanager.EServerState.Start:
+                        case MQTTmanager.EServerState.Connected:
                             server_default = server_on;
                             dbServer.ImageOptions.SvgImage = server_on;
                             break;
@@ -617,7 +617,7 @@ namespace DashBoard3
         /// Handles a device reported by the locator. It re-enters itself on the UI thread before
         /// touching the tree.
         /// </summary>
-        private void M_LocatorNodeEvent(ESmodule.ESLocator loc)
+        private void M_LocatorNodeEvent(QUADETOR.Structures.ESmodule.ESLocator loc)
         {
             try
             {

@@ -2,7 +2,7 @@ namespace DashBoard3 {
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraEditors.Mask;
-    using QUADETOR.Structures.UniversalConfigs;
+    using static QUADETOR.Structures.UniversalConfigs;
     using cab;
     using QUADETOR.Lib;
     using QUADETOR;

@@ -457,7 +457,7 @@ namespace ENVIS.Business {
 							}
 
 							SmpGetRecByTime recByTime;
-							if (TypStahovani2 == EZpusobStahovani.ByTimeRange) {
+							if (TypStahovani2 == EZpusobStahovani.ByTimeRange || TypStahovani2 == EZpusobStahovani.FromToTime) {
 								recByTime = GetRecByTime(man.time1.ToUniversalTime(), Archive, devM);
 								if (recByTime != null) {
 									// The start record is the first one at or after time1. The

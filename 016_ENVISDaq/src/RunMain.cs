@@ -1,11 +1,9 @@
 using System;
 using QUADETOR.GUILib;
 using System.Windows.Forms;
-using ENVIS.Daq.Properties;
 using System.Threading;
 using log4net;
 using log4net.Config;
-using QUADETOR.GUILib.Helpers;
 
 namespace ENVIS.Daq
 {

@@ -10,7 +10,7 @@ using QUADETOR.Types;
 using QUADETOR.Structures.Calibrators;
 using QUADETOR.Structures.SMP;
 using QUADETOR.GUILib;
-using QUADETOR.GUILib.Calibration_EN_61557_12;
+using static QUADETOR.GUILib.Calibration_EN_61557_12;
 using System.Windows.Forms;
 using System.Globalization;
 using ENVIS.Facade;

@@ -15,8 +15,6 @@ using QUADETOR.Structures.SMP;
 using QUADETOR.Structures.SMY_Z;
 using QUADETOR.Structures.Calibrators;
 using QUADETOR.GUILib;
-using QUADETOR.GUILib.Components;
-using QUADETOR.GUILib.Overview;
 
 namespace ENVIS.Daq
 {

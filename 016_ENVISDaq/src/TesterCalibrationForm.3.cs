@@ -18,7 +18,6 @@ using QUADETOR.Communication;
 using QUADETOR.GUILib;
 using QUADETOR.Lib;
 using QUADETOR.Lib.DT;
-using QUADETOR.Lib.Interfaces;
 using QUADETOR.Structures.Calibrators;
 using QUADETOR.Structures.SMY_Z;
 using QUADETOR.Structures.SMP;

@@ -10,7 +10,6 @@ using QUADETOR.GUILib.TT;
 using ENVIS.Model;
 
 using DevExpress.XtraReports.UI;
-using Cislo = QUADETOR.Lib.Zapamatuj.TCislo<int>;
 using TextAlignment = DevExpress.XtraPrinting.TextAlignment;
 using QUADETOR.GUILib.TT.Reports;
 

@@ -6,7 +6,6 @@ using System.IO;
 using System.IO.Ports;
 using System.Windows.Forms;
 using log4net;
-using Quadetor.Struct.Dt;
 
 using QUADETOR.Structures.SMP;
 

@@ -8,12 +8,8 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using ENVIS.Business.BL;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
-using Easy.Logger.Interfaces;
-using ENVIS.Business.Interfaces;
-using ENVIS.Daq.Properties;
 
 using Resources;
 

@@ -1,21 +1,14 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using ENVIS.Daq.UI;
-using ENVIS.Facade.Model;
 using QUADETOR;
 using QUADETOR.Communication;
 using QUADETOR.GUILib;
 using QUADETOR.GUILib.TT;
 using QUADETOR.Lib;
-using QUADETOR.Lib.TT;
-using QUADETOR.Lib.TT.Message;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Utility;
 using log4net;
 using System;
 using System.Windows.Forms;
-using QUADETOR.Lib.Comm.Simon2i;
-using QUADETOR.Structures.Single;
 
 namespace ENVIS.Daq
 {

@@ -80,8 +80,8 @@ namespace ENVIS.Daq
 
                         // The panel reads both values back from the registry. If "-SERVER:" comes
                         // after "-DB:", the server box shows the previously stored server instead.
-                        downloadPanel1.tServerName.Text = RegENVIS.Read("DS", "lastSqlServerInstance", null);
-                        downloadPanel1.tDatabaseName.Text = RegENVIS.Read("DS", "lastSqlDatabaseName", null);
+                        downloadPanel1.tServerName.Text = RegENVIS.Read("DS", "lastSqlServerInstance", (string)null);
+                        downloadPanel1.tDatabaseName.Text = RegENVIS.Read("DS", "lastSqlDatabaseName", (string)null);
                     }
                     else if (param.IndexOf("-s:") == 0)
                     {
@@ -771,7 +771,7 @@ namespace ENVIS.Daq
                 deviceManager.Identificated += deviceManager_Identificated;
                 deviceManager.Disconnected += deviceManager_Disconnected;
                 deviceManager.threadManager = ENVIS.Business.ServiceFacade.serviceBll.threadManager;
-                deviceManager.asyncOperation = new AsyncOperation();
+                deviceManager.asyncOperation = new QUADETOR.Lib.AsyncOperation();
                 deviceManager.downloadProgressForm = progressForm;
                 deviceManager.encryptM.LogedUserName = user;
                 deviceManager.encryptM.LogedUserPin = userId;

@@ -15,16 +15,13 @@ using QUADETOR.Lib;
 using QUADETOR.Structures.KM_GPRS;
 using QUADETOR.Structures;
 using QUADETOR.Communication;
-using System.IO.Packaging;
 using System.Reflection;
 using System.Collections.Generic;
 using log4net;
 using ENVIS.Facade;
-using ENVIS.Daq.Resources;
 using ENVIS.Business;
 using DevExpress.XtraBars;
 using ENVIS.Model;
-using ENVIS.Model.Compacts;
 
 namespace ENVIS.Daq
 {

@@ -1,24 +1,8 @@
 using DevExpress.XtraEditors;
-using ENVIS.Business.Communication;
-using ENVIS.BusLib.Cache;
-using ENVIS.BusLib.Transitions.Base;
-using ENVIS.BusLib.Types;
-using ENVIS.Communication;
-using ENVIS.Daq.Activity;
-using ENVIS.Daq.Activity.Communication;
-using ENVIS.Daq.Activity.States;
-using ENVIS.DataServices.DataTransformers;
-using ENVIS.Facade.Communication;
-using ENVIS.Model.Communication;
-using ENVIS.Model.Preboot;
-using ENVIS.Resources;
 using QUADETOR;
-using QUADETOR.Collections;
 using QUADETOR.Communication;
 using QUADETOR.DataAccess;
 using QUADETOR.GUILib;
-using QUADETOR.Json;
-using QUADETOR.Threading;
 using QUADETOR.Types;
 using log4net;
 using Resources;
@@ -60,13 +44,11 @@ namespace ENVIS.Daq
         /// Delegate signatures for marshalling UI updates back onto the form's thread through
         /// Invoke.
         /// </summary>
-        private delegate void delegat(float str);
         private delegate void displayMessageDelegate(string message);
         /// <summary>
         /// The show and question delegates return the DialogResult, so a caller on another thread
         /// still gets the user's answer.
         /// </summary>
-        private delegate DialogResult showMessageDelegate(string message);
         private delegate DialogResult showQuestionDelegate(string message, string caption);
 
         #endregion // Private variables

@@ -210,7 +210,8 @@ namespace ENVIS.Daq
             // 
             // ilLeft
             // 
-            this.ilLeft.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("ilLeft.ImageStream")));
+            // The five icons (a serialized ImageListStreamer, which Mono can neither write nor read from a resource) are blank placeholders.
+            for (int i = 0; i < 5; i++) this.ilLeft.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.ilLeft.TransparentColor = System.Drawing.Color.Transparent;
             this.ilLeft.Images.SetKeyName(0, "ICO_Config.ico");
             this.ilLeft.Images.SetKeyName(1, "IconDownload.ico");

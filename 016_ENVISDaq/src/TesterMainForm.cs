@@ -491,7 +491,7 @@ namespace ENVIS.Daq
             // The connection settings are saved as text and read back on the next start.
             QUADETOR.Lib.RegENVIS.writeString("DAQ", "DAQSetting", DAQsetting.SettingToString());
             // The log is finished before the process is killed, so buffered entries get written.
-            global::LogFnc.LogFinish();
+            QUADETOR.LogFnc.LogFinish();
 
             // Unless a restart was requested, the process is killed outright, which ends any
             // background threads still running. Environment.Exit after Kill is a fallback, and any

@@ -2172,7 +2172,8 @@ namespace ENVIS.Facade
 				{
 					tmpDir = CreateNewENVISTempDir() + "\\";
 				}
-				string dir = Path.GetDirectoryName(fileName);
+				// A bare file name (e_export dest=Output.csv) has the working directory as its folder.
+				string dir = Path.GetDirectoryName(Path.GetFullPath(fileName));
 
 				RowCollection rc = null;
 

@@ -16,7 +16,7 @@ namespace ENVIS.Facade
         /// <param name="reply">Zda se má na zprávu odpovídat.</param>
         /// <param name="rtrn">Zda se má zpráva vracet snadošně plugin poslal</param>
         /// <returns><see cref="Msg"/> Vrací odpověď na zprávu <paramref name="Mes">Mes</paramref> jestliže je <paramref name="reply">reply</paramref> rovna TRUE.</returns>
-        Msg ProcessMessage(Msg Mes, bool reply, bool rtrn);
+        Msg ProcessMessage(Msg Mes, bool reply = true, bool rtrn = false);
         /// <summary>
 		/// Nastavuje ačplikační vlákno
 		/// </summary>

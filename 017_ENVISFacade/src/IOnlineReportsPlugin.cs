@@ -11,7 +11,7 @@ namespace ENVIS.Facade
         /// Same message contract as in the gadget plug-in: a reply is returned only when reply is
         /// true.
         /// </summary>
-        Msg ProcessMessage(Msg Mes, bool reply, bool rtrn);
+        Msg ProcessMessage(Msg Mes, bool reply = true, bool rtrn = false);
 
         /// <summary>
         /// Gives the plug-in the application thread object before it is started.

@@ -164,7 +164,8 @@ namespace ENVIS.Model
 
 		/// <summary>
 		/// Sets eTime to sTime plus one interval. For Second, AllData and Custom, eTime keeps the
-		/// value the caller passed in, because no case assigns it.
+		/// value the caller passed in, because no case assigns it: callers seed it with the range's
+		/// end (AllData is one interval up to there) and do not step on it.
 		/// </summary>
 		public void AddInterval(DateTime sTime, ref DateTime eTime)
 		{

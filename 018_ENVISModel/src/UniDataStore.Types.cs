@@ -267,6 +267,8 @@ namespace ENVIS.Model
 			public byte[] Data;
 			public byte[] State;
 			public CfgData[] SubCfgs;
+			/// <summary>What a reader of the configuration keeps with it (the online service its running operations).</summary>
+			public object Tag;
 
 			/// <summary>The configuration as a pickable item (its id and name), as the setting forms list them.</summary>
 			public Group ToGroup() => new Group(Id, Name);
@@ -306,6 +308,52 @@ namespace ENVIS.Model
 			public void AddUser(User u) => (Users ??= new List<User>()).Add(u);
 			public void AddArch(ArchiveInfo a) => (Archs ??= new List<ArchiveInfo>()).Add(a);
 			public void AddSubGroup(GroupInfo g) => (Subgroups ??= new List<GroupInfo>()).Add(g);
+
+			/// <summary>This group and the groups below it that hold the configuration.</summary>
+			public HashSet<GroupInfo> GetGroupsByCfgId(Guid cfgId)
+			{
+				var res = new HashSet<GroupInfo>();
+				var seen = new HashSet<GroupInfo>();
+				var todo = new Stack<GroupInfo>();
+				todo.Push(this);
+				while (todo.Count > 0)
+				{
+					var g = todo.Pop();
+					if (!seen.Add(g))
+						continue;
+					if ((g.ConfigIDs != null && g.ConfigIDs.Contains(cfgId)) || (g.Cfgs != null && g.Cfgs.Any(c => c.Id == cfgId)))
+						res.Add(g);
+					if (g.Subgroups != null)
+						foreach (var s in g.Subgroups)
+							todo.Push(s);
+				}
+				return res;
+			}
+
+			/// <summary>The records of the groups that hold the configuration and of every group below them.</summary>
+			public List<SmpMeasNameDB> GetRecordsByCfgID(Guid cfgId)
+			{
+				var res = new HashSet<SmpMeasNameDB>();
+				GetRecordsByCfgID(cfgId, res, new HashSet<GroupInfo>());
+				return res.ToList();
+			}
+
+			/// <summary>Adds those records to <paramref name="records"/>; <paramref name="seen"/> holds the groups already walked.</summary>
+			public void GetRecordsByCfgID(Guid cfgId, HashSet<SmpMeasNameDB> records, HashSet<GroupInfo> seen)
+			{
+				var todo = new Stack<GroupInfo>(GetGroupsByCfgId(cfgId));
+				while (todo.Count > 0)
+				{
+					var g = todo.Pop();
+					if (!seen.Add(g))
+						continue;
+					if (g.Record != null)
+						records.Add(g.Record);
+					if (g.Subgroups != null)
+						foreach (var s in g.Subgroups)
+							todo.Push(s);
+				}
+			}
 
 			/// <summary>This group or the first one below it with the ID; null when none.</summary>
 			public GroupInfo GetByID(Guid id)

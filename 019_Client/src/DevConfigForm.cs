@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using QUADETOR.Device;
 using QUADETOR.Lib;
 using QUADETOR.GUILib;
 using QUADETOR.Structures;

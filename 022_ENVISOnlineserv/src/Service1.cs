@@ -53,9 +53,7 @@ namespace ENVIS.Online_serv
                 Process proc = Process.GetCurrentProcess();
                 // A service starts in the system directory. Switching to the executable's folder
                 // makes relative paths resolve next to the executable.
-                Directory.SetCurrentDirectory(proc.MainModule.FileName.Substring(0,
-                                                                                 proc.MainModule.FileName.LastIndexOf(
-                                                                                                                      "\\")));
+                Directory.SetCurrentDirectory(Path.GetDirectoryName(proc.MainModule.FileName));
 
 
                 try

@@ -1258,6 +1258,8 @@ namespace QUADETOR.GUILib
         {
             try
             {
+                // An empty colour stands for the default one (as Windows Forms takes it); Mono's ToolStrip would draw the text with it, unseen.
+                if (fore.IsEmpty) fore = Control.DefaultForeColor;
                 menu.BackColor = back;
                 menu.ForeColor = fore;
                 SetDropDownColors(menu.Items, fore, back);

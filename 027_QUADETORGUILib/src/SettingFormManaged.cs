@@ -158,7 +158,7 @@ namespace QUADETOR.GUILib
         }
 
         /// <summary>The public values (fields and properties) of a structure by name; numbers, texts and flags can be edited.</summary>
-        internal class StructureGrid : DataGridView
+        public class StructureGrid : DataGridView
         {
             readonly object target;
 

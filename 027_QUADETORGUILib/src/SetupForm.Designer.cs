@@ -399,7 +399,8 @@ namespace QUADETOR.GUILib
             tePath.ButtonClick += tePath_ButtonClick;
             teEreporter.Properties.Buttons.Add(new EditorButton());
             teEreporter.ButtonClick += teEreporter_ButtonClick;
-            foreach (Control c in new Control[] { seResolution, lblDigitsI, cbJaltaro, lblEnergyI, eTimeEx, eTimeZone, chkDaylightSaving, tePath, teEreporter })
+            foreach (Control c in new Control[] { new LabelControl { Text = GlobalTR.NumberFormat }, seResolution, lblDigitsI, new LabelControl { Text = GlobalTR.EnergyFormat }, cbJaltaro, lblEnergyI,
+                new LabelControl { Text = GlobalTR.TimeFormat }, eTimeEx, new LabelControl { Text = GlobalTR.TimeZone }, eTimeZone, chkDaylightSaving, new LabelControl { Text = GlobalTR.Path }, tePath, new LabelControl { Text = GlobalTR.EReporterPath }, teEreporter })
             {
                 c.Width = 300;
                 general.Controls.Add(c);

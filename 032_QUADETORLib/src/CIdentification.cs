@@ -124,6 +124,17 @@ namespace QUADETOR.Lib
         public void SetByIdent(SmpIdentify identify)
         {
             ident = identify;
+            // The device-type flags are derived from the stored numbers once they are all set
+            // (they are read back one by one through SmpIdentifyDB's columns); the user's name stays.
+            string name = UserName;
+            CreatePropsTypes((ushort)_propsType, _deviceType, _SubDeviceType1, _SubDeviceType2, _SubDeviceType3, _SubDeviceType4, _SubDeviceType5, _SubDeviceType6);
+            UserName = name;
+        }
+
+        /// <summary>The device type's name (as printed by e_get and the tester).</summary>
+        public override string ToString()
+        {
+            return GetDeviceTypeString(false);
         }
 
         public CIdentification Clone()

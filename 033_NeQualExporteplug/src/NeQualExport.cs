@@ -106,7 +106,7 @@ log4net.LogManager.GetLogger(typeof(NeQualExport));
                 // created here is rolled back and disposed in the finally block. A transaction is
                 // started only if none is running, and the ref flag tells the caller it was
                 // started.
-                Sess = session; if (Sess == null) Sess = ds.NewSession(); if (transactionStarted == false) { ds.DataStore.BeginTransactionG((Session)Sess); transactionStarted = true; }
+                Sess = session; if (Sess == null) Sess = ds.NewSession(); if (transactionStarted == false) { ds.DataStore.BeginTransactionG(Sess as Session); transactionStarted = true; }
                 
                 bool noLic = !(new VerifyPluginLicense().isPluginLicensed(typeof(NeQualExport)));
                 // The licence check result is overwritten here, so the seven-day and row-count
@@ -434,7 +434,7 @@ log4net.LogManager.GetLogger(typeof(NeQualExport));
                 {
                     if (Sess != null)
                     {
-                        if (transactionStarted == true) { ds.DataStore.RollBackTransactionG((Session)Sess); transactionStarted = false; }
+                        if (transactionStarted == true) { ds.DataStore.RollBackTransactionG(Sess as Session); transactionStarted = false; }
                         Sess.Dispose();
                     }
                 }

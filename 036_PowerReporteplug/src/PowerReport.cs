@@ -61,7 +61,8 @@ namespace PowerReport.eplug
 				SmpMeasNameDB rec = records[r];
 				PowerCalc pc = new PowerCalc();
 				Power3PCalc p3 = new Power3PCalc();
-				DateTime dTo = start;
+				// Seeded with the range's end, as the demand report does: for AllData (no step) the one interval ends there.
+				DateTime dTo = range.DateMax.ToLocalTime();
 				interval.AddInterval(start, ref dTo);
 				PowerValsSum sum = new PowerValsSum(dTo.ToUniversalTime(), r, setting.Phases, setting.Phase3);
 				ArchDescriptionDB idInfo = new ArchDescriptionDB(0, rec.identifyDB);

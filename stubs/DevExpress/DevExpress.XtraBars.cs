@@ -114,7 +114,7 @@ namespace DevExpress.XtraBars
         public event ItemClickEventHandler ItemPress;
         public event ItemClickEventHandler ItemDoubleClick;
         public void PerformClick() { PerformClick(Links.FirstOrDefault()); }
-        public void Reset() { }
+        public virtual void Reset() { }
         protected internal virtual void PerformClick(BarItemLink link)
         {
             var e = new ItemClickEventArgs(this, link);
@@ -143,7 +143,7 @@ namespace DevExpress.XtraBars
             if (!inMenu && t.Image != null && PaintStyle == BarItemPaintStyle.Standard) t.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
             if (Alignment == BarItemLinkAlignment.Right) t.Alignment = ToolStripItemAlignment.Right;
             var mi = t as ToolStripMenuItem;
-            if (mi != null && ItemShortcut.IsExist) { try { mi.ShortcutKeys = ItemShortcut.Key; } catch (InvalidEnumArgumentException) { } }
+            if (mi != null && ItemShortcut != null && ItemShortcut.IsExist) { try { mi.ShortcutKeys = ItemShortcut.Key; } catch (InvalidEnumArgumentException) { } }
             if (mi != null && !string.IsNullOrEmpty(ShortcutKeyDisplayString)) mi.ShortcutKeyDisplayString = ShortcutKeyDisplayString;
             if (!ItemAppearance.Normal.ForeColor.IsEmpty) t.ForeColor = ItemAppearance.Normal.ForeColor;
             if (ItemAppearance.Normal.IsFontSet || ItemAppearance.Normal.FontStyleDelta != FontStyle.Regular) t.Font = ItemAppearance.Normal.GetFont(t.Font);
@@ -350,6 +350,8 @@ namespace DevExpress.XtraBars
         public BarItemLink InsertItem(BarItemLink before, BarItem item) { return ItemLinks.Insert(before, item); }
         public void RemoveLink(BarItemLink link) { ItemLinks.Remove(link); }
         public void ClearLinks() { ItemLinks.Clear(); }
+        /// <summary>As DevExpress's link containers: back to the designer's links (LinksPersistInfo); links added since are dropped.</summary>
+        public override void Reset() { ItemLinks.Clear(); LinksPersistInfo.Reapply(); }
         internal override ToolStripItem CreateStripItem(BarItemLink link, bool inMenu)
         {
             ToolStripDropDownItem t = inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
@@ -475,6 +477,7 @@ namespace DevExpress.XtraBars
         public int Add(LinkPersistInfo info) { Apply(info, links.Count); return List.Add(info); }
         public void AddRange(LinkPersistInfo[] infos) { foreach (var i in infos) Add(i); }
         public void Insert(int index, LinkPersistInfo info) { Apply(info, Math.Min(index, links.Count)); List.Insert(index, info); }
+        internal void Reapply() { foreach (LinkPersistInfo i in List) Apply(i, links.Count); }
         void Apply(LinkPersistInfo info, int index)
         {
             if (info?.Item == null) return;

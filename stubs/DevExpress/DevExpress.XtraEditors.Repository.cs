@@ -297,7 +297,27 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowWeekNumbers { get; set; }
         public CalendarView CalendarView { get; set; }
         public DateOnError DateOnError { get; set; }
+        public CalendarAppearance AppearanceCalendar { get; } = new CalendarAppearance();
         public override BaseEdit CreateEditor() { return new DateEdit(); }
+    }
+    /// <summary>The drop-down calendar's appearances (kept; the plain calendar draws with its own).</summary>
+    public class CalendarAppearance
+    {
+        public AppearanceObject Button { get; } = new AppearanceObject();
+        public AppearanceObject Header { get; } = new AppearanceObject();
+        public AppearanceObject HeaderHighlighted { get; } = new AppearanceObject();
+        public AppearanceObject HeaderPressed { get; } = new AppearanceObject();
+        public AppearanceObject DayCell { get; } = new AppearanceObject();
+        public AppearanceObject DayCellDisabled { get; } = new AppearanceObject();
+        public AppearanceObject DayCellHighlighted { get; } = new AppearanceObject();
+        public AppearanceObject DayCellHoliday { get; } = new AppearanceObject();
+        public AppearanceObject DayCellInactive { get; } = new AppearanceObject();
+        public AppearanceObject DayCellPressed { get; } = new AppearanceObject();
+        public AppearanceObject DayCellSelected { get; } = new AppearanceObject();
+        public AppearanceObject DayCellToday { get; } = new AppearanceObject();
+        public AppearanceObject WeekDay { get; } = new AppearanceObject();
+        public AppearanceObject WeekNumber { get; } = new AppearanceObject();
+        public AppearanceObject CalendarHeader { get; } = new AppearanceObject();
     }
     public enum CalendarView { Default, Classic, Vista, TouchUI, Fluent }
     public enum DateOnError { Today, NullDate, Undo }
@@ -318,6 +338,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool AcceptsTab { get; set; }
         public bool AcceptsReturn { get; set; } = true;
         public int LinesCount { get; set; }
+        public Padding Padding { get; set; }
         public override BaseEdit CreateEditor() { return new MemoEdit(); }
     }
 

@@ -189,6 +189,8 @@ namespace DevExpress.XtraEditors
     public class PopupContainerControl : PanelControl
     {
         public PopupContainerEdit OwnerEdit { get; internal set; }
+        /// <summary>As in DevExpress, hidden where the designer places it (on the form); shown only in its pop-up.</summary>
+        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); Visible = Parent is ToolStrip; }
     }
 
     public class SidePanel : Panel { }
@@ -207,8 +209,19 @@ namespace DevExpress.XtraEditors
         public LabelAutoSizeMode AutoSizeMode
         {
             get { return autoSizeMode; }
-            set { autoSizeMode = value; AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal; }
+            set { autoSizeMode = value; AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal; FitHeight(); }
         }
+        /// <summary>Vertical auto size: the width stays, the height follows the text wrapped at that width.</summary>
+        void FitHeight()
+        {
+            if (autoSizeMode != LabelAutoSizeMode.Vertical || Width <= 0) return;
+            int h = TextRenderer.MeasureText(Text ?? "", Font, new Size(Width - Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical;
+            if (MaximumSize.Height > 0 && h > MaximumSize.Height) h = MaximumSize.Height;
+            if (h != Height) Height = h;
+        }
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); FitHeight(); }
+        protected override void OnFontChanged(EventArgs e) { base.OnFontChanged(e); FitHeight(); }
+        protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); FitHeight(); }
         public bool AllowHtmlString { get; set; }
         public new BorderStyles BorderStyle { get { return borderStyle; } set { borderStyle = value; base.BorderStyle = value == BorderStyles.Simple || value == BorderStyles.Flat || value == BorderStyles.UltraFlat ? System.Windows.Forms.BorderStyle.FixedSingle : value == BorderStyles.Style3D ? System.Windows.Forms.BorderStyle.Fixed3D : System.Windows.Forms.BorderStyle.None; } }
         BorderStyles borderStyle;
@@ -1010,6 +1023,7 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemProgressBar(); }
         public new RepositoryItemProgressBar Properties { get { return (RepositoryItemProgressBar)base.Properties; } }
         public int Position { get { return Convert.ToInt32(editValue ?? 0); } set { EditValue = value; } }
+        public bool ShowProgressInTaskBar { get; set; }
         public void Increment(int value) { Position += value; }
         public void PerformStep() { Position += Properties.Step; }
         public void Reset() { Position = Properties.Minimum; }

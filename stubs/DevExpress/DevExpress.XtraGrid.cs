@@ -110,8 +110,8 @@ namespace DevExpress.XtraGrid
         public bool ShowOnlyPredefinedDetails { get; set; }
         public bool UseDisabledStatePainter { get; set; }
         public DataGridView InnerGrid { get { return Grid; } }
-        /// <summary>Handles a key as the grid would (moves the focus, starts editing).</summary>
-        public void ProcessGridKey(KeyEventArgs e) { if (e != null && e.KeyCode == Keys.F2) Grid.BeginEdit(true); }
+        /// <summary>Raised for a key the grid gets (the inner grid's KeyDown).</summary>
+        public event KeyEventHandler ProcessGridKey { add { Grid.KeyDown += value; } remove { Grid.KeyDown -= value; } }
         public event KeyEventHandler EditorKeyDown { add { Grid.EditingControlShowing += (s, e) => { e.Control.KeyDown -= value; e.Control.KeyDown += value; }; } remove { } }
         public void BeginInit() { updating++; }
         public void EndInit() { if (updating > 0) updating--; Rebind(); }

@@ -169,6 +169,8 @@ namespace DevExpress.XtraNavBar
         public NavBarItem Add() { return Add(new NavBarItem()); }
         public void AddRange(NavBarItem[] items) { base.AddRange(items); }
         public NavBarItem this[string name] { get { return Find(i => i.Name == name); } }
+        /// <summary>As in DevExpress, the items' links leave their groups with them.</summary>
+        public new void Clear() { foreach (var i in this) foreach (var l in i.Links.ToList()) l.Group?.ItemLinks.Remove(l); base.Clear(); }
     }
 
     /// <summary>Groups stacked one under another: a header button per group, then its items (links) or its container.</summary>

@@ -56,6 +56,7 @@ namespace DevExpress.XtraTreeList.Columns
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public FormatInfo Format { get; private set; }
         public RepositoryItem ColumnEdit { get; set; }
+        public ShowButtonModeEnum ShowButtonMode { get; set; }
         public Data.UnboundColumnType UnboundType { get; set; }
         public string UnboundExpression { get; set; }
         public SortOrder SortOrder { get; set; }

@@ -13,22 +13,53 @@ using QUADETOR.Types;
 namespace DeviceStandIn
 {
     /// <summary>
-    /// One analyser: answers identify (0x01), notebook (0x1F), status with archive configuration (0x14),
-    /// install configuration (0x26), configuration (0x4E), clock read/set (0x11/0x10, time adjust 0x12) and
-    /// archive reads (0x16) of its main archive, and every other request with the protocol's error reply (type | 0x80).
-    /// The main archive holds one record per archive interval from the start time; its values follow
-    /// from the record's time (see Voltage, Current). It never asks for an encryption handshake.
+    /// One analyser: answers identify (0x01), notebook read/write (0x1F/0x20), status with archive
+    /// configuration (0x14), install configuration (0x26/0x27), configuration (0x4E/0x4F), archive
+    /// configuration write (0x23), clock read/set (0x11/0x10, time adjust 0x12), archive reads (0x16),
+    /// resets (0x5F: restart, erase, upgrade) and the bootloader (0x50/0x51), and every other request
+    /// with the protocol's error reply (type | 0x80).
+    /// Each archive holds one record per archive interval from the start time; its values follow
+    /// from the record's time (see FieldValue). It never asks for an encryption handshake.
     /// As a universal device (SoftwareModules bit 7, the default) it also answers the universal
-    /// configuration, status and archive description reads (0x70, 0x76, 0x74) and the record-by-time
-    /// query, and its main archive records take the universal layout (Length, Time, U1..U3, I1..I3):
-    /// the download to a data file goes that way. With Universal false it is a classic device.
+    /// configuration (0x70, written with 0x71), actual values (0x72), status (0x76) and archive
+    /// description (0x74) and the record-by-time query, and its archives take the universal layout
+    /// (Length, Time, quantities): the download to a data file goes that way. With Universal false
+    /// it is a classic device with the main archive only.
+    /// With a login (LoginPin) set, a request carrying another PIN is refused with error 8.
     /// </summary>
-    public class StandIn
+    public partial class StandIn
     {
         /// <summary>
         /// Error code sent in byte 4 of an error reply for a request this device does not serve.
         /// </summary>
         public const byte ErrUnknownCommand = 1;
+
+        /// <summary>
+        /// Error code of a request whose PIN does not match the login (no permission).
+        /// </summary>
+        public const byte ErrPermission = 8;
+
+        /// <summary>
+        /// The logged user's PIN the device expects (EncryptionManager.LogedUserPin: the first four
+        /// bytes of MD5(user + PIN), little-endian), or null when it takes any. A request carries
+        /// LogedUserPin + DeviceNo.
+        /// </summary>
+        public uint? LoginPin;
+
+        /// <summary>
+        /// Set after a restart: the connections are closed once the answer is out.
+        /// </summary>
+        volatile bool DropConnections;
+
+        /// <summary>
+        /// Universal actual values (0x72), read afresh at every request.
+        /// </summary>
+        public UniversalConfigs UniAct;
+
+        /// <summary>
+        /// Resets taken (0x5F), by code, in order.
+        /// </summary>
+        public readonly List<uint> Resets = new List<uint>();
 
         /// <summary>
         /// Capacity of the main archive in records. The archive is linear: it never wraps.
@@ -89,6 +120,7 @@ namespace DeviceStandIn
             InstallConfig = new SmpInstallConfig { MTN = 1, MTP = 1, MTPN = 1, MTNN = 1 };
             Config = new SmpConfig();
             Universal = universal;
+            CreateArchives();
             CreateUniversal();
         }
 
@@ -119,27 +151,45 @@ namespace DeviceStandIn
             AddGroup(UniConfig, 0, "Device");
             AddItem(UniConfig, "CommBufLen", 0, UniversalConfigs.Etyp.ET_u32, 0, (uint)7200);
             AddItem(UniConfig, "ArcReplyCnt", 0, UniversalConfigs.Etyp.ET_u8, 0, (byte)4);
-            AddItem(UniConfig, "ArchPeriod_" + MainArchiveIc, 0, UniversalConfigs.Etyp.ET_u32, 0, (uint)(ArcConfig.RecInterval * 1000));
+            foreach (StandInArchive a in Archives)
+                AddItem(UniConfig, "ArchPeriod_" + a.Ic, 0, UniversalConfigs.Etyp.ET_u32, 0, (uint)(a.Interval * 1000));
+            // When the configuration was set (ms since 2000): the start of the records.
+            AddItem(UniConfig, "CfgSetTime", 0, UniversalConfigs.Etyp.ET_u64, 0, QUADETOR.Types.QUADETORTime.timeToMiliseconds(StartUtc));
+            // Feature flags (DevV.B1): bit 7, the device keeps a real-time clock, so its configuration time counts.
+            AddGroup(UniConfig, 4, "DevV");
+            AddItem(UniConfig, "B1", 4, UniversalConfigs.Etyp.ET_u32, 0, (uint)(1 << 7));
             AddGroup(UniConfig, 1, "Identification");
             AddItem(UniConfig, "ProjectVersion", 1, UniversalConfigs.Etyp.ET_string, 16, "1.0.0");
             AddItem(UniConfig, "SoftwareVersion", 1, UniversalConfigs.Etyp.ET_u16, 0, (ushort)Identify.SoftwareVersion);
             AddGroup(UniConfig, 2, "Message");
             AddItem(UniConfig, "Cnfgchange", 2, UniversalConfigs.Etyp.ET_u8, 0, (byte)1);
+            // Settings a configuration write changes (0x71) and a later read gives back.
+            AddGroup(UniConfig, 3, "Setting");
+            AddItem(UniConfig, "UNom", 3, UniversalConfigs.Etyp.ET_float, 0, 230f);
+            AddItem(UniConfig, "CTRatio", 3, UniversalConfigs.Etyp.ET_u16, 0, (ushort)1);
+            AddItem(UniConfig, "Label", 3, UniversalConfigs.Etyp.ET_string, 16, "StandIn");
 
             UniStatus = new UniversalConfigs();
             AddGroup(UniStatus, 0, "Status");
             AddItem(UniStatus, "State", 0, UniversalConfigs.Etyp.ET_u8, 0, (byte)0);
 
-            UniArchive = new UniversalConfigs();
-            UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(MainArchiveIc, 0, 0, 0, 1f, "", "Main"));
-            UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(MainArchiveIc, 1, 0, 0, 1f, "V", "U"));
-            UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(MainArchiveIc, 2, 0, 0, 1f, "A", "I"));
-            AddRecordItem("Length", 0, UniversalConfigs.Etyp.ET_u16);
-            AddRecordItem("Time", 0, UniversalConfigs.Etyp.ET_datetime);
-            for (int ph = 1; ph <= 3; ph++)
-                AddRecordItem("U" + ph, 1, UniversalConfigs.Etyp.ET_float);
-            for (int ph = 1; ph <= 3; ph++)
-                AddRecordItem("I" + ph, 2, UniversalConfigs.Etyp.ET_float);
+            CreateArchiveDescription();
+
+            UniAct = new UniversalConfigs();
+            AddGroup(UniAct, 0, "Act");
+            foreach (string n in new[] { "U1", "U2", "U3", "I1", "I2", "I3", "f" })
+                AddItem(UniAct, n, 0, UniversalConfigs.Etyp.ET_float, 0, 0f);
+        }
+
+        /// <summary>
+        /// Actual values at a moment: voltages and currents that move from one second to the next.
+        /// </summary>
+        public static float ActualValue(int n, DateTime utc)
+        {
+            double s = Math.Sin(2 * Math.PI * (utc.Second + utc.Millisecond / 1000.0) / 60);
+            if (n < 3) return (float)(230 + 3 * s + n * 0.5);
+            if (n < 6) return (float)(10 + 2 * s + (n - 3) * 0.1);
+            return (float)(50 + 0.05 * s);
         }
 
         static void AddGroup(UniversalConfigs uc, int idx, string name)
@@ -155,10 +205,13 @@ namespace DeviceStandIn
             uc.GetConfBeIC(ic).lDataInfo.Add(d);
         }
 
-        void AddRecordItem(string name, int ics, UniversalConfigs.Etyp typ)
+        /// <summary>
+        /// The firmware version identify and the configuration (SoftwareVersion) report.
+        /// </summary>
+        public void SetSoftwareVersion(ushort version)
         {
-            UniversalConfigs.InfoArchiveD d = new UniversalConfigs.InfoArchiveD { name = name, ic = MainArchiveIc, ics = ics, icss = 0, typ = typ, zapis = true };
-            UniArchive.lInfoArchiveD.Add(d);
+            Identify.SoftwareVersion = version;
+            UniConfig.SetValue<ushort>(1, "SoftwareVersion", version);
         }
 
         public int Port
@@ -177,6 +230,11 @@ namespace DeviceStandIn
         {
             stopping = true;
             try { listener.Stop(); } catch { }
+            CloseClients();
+        }
+
+        void CloseClients()
+        {
             lock (clients)
             {
                 foreach (TcpClient c in clients)
@@ -365,8 +423,19 @@ namespace DeviceStandIn
                             buf.Clear();
                             break;
                         }
-                        foreach (MessageQuadetorLong answer in Answer(request))
+                        List<MessageQuadetorLong> answers;
+                        lock (this)
+                            answers = Answer(request);
+                        foreach (MessageQuadetorLong answer in answers)
                             ns.Write(answer.bytes, 0, answer.bytes.Length);
+                        if (DropConnections)
+                        {
+                            // A restart: every connection ends once the answer is out.
+                            DropConnections = false;
+                            Thread.Sleep(50);
+                            CloseClients();
+                            return;
+                        }
                     }
                 }
             }
@@ -392,6 +461,17 @@ namespace DeviceStandIn
             List<MessageQuadetorLong> answers = new List<MessageQuadetorLong>();
             byte addr = request.deviceAddress;
             byte type = request.messageType;
+            if (CarriesPin(type) && !PinOk(request))
+            {
+                answers.Add(Error(addr, type, ErrPermission));
+                return answers;
+            }
+            // In the bootloader only identify, the bootloader commands and the resets are served.
+            if (BootMode != EBootMode.Application && type != 0x01 && type != 0x50 && type != 0x51 && type != 0x5F)
+            {
+                answers.Add(Error(addr, type));
+                return answers;
+            }
             switch (type)
             {
                 case 0x01:
@@ -400,14 +480,26 @@ namespace DeviceStandIn
                 case 0x1F:
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, Notebook.toByteArray()));
                     break;
+                case 0x20:
+                    answers.Add(Write(request, SmpNotebook.GetLength(), ba => Notebook = new SmpNotebook(ba)));
+                    break;
                 case 0x14:
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, Status().toByteArray()));
+                    break;
+                case 0x23:
+                    answers.Add(Write(request, 33, ba => ArcConfig = new SmpArcConfig(ba)));
                     break;
                 case 0x26:
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, InstallConfig.toByteArray()));
                     break;
+                case 0x27:
+                    answers.Add(Write(request, InstallConfig.toByteArray().bytes.Length, ba => InstallConfig = new SmpInstallConfig(ba)));
+                    break;
                 case 0x4E:
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, Config.toByteArray()));
+                    break;
+                case 0x4F:
+                    answers.Add(Write(request, Config.toByteArray().bytes.Length, ba => Config = new SmpConfig(ba)));
                     break;
                 case 0x11:
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new SmpRTCTime { deviceDateUTC = DateTime.UtcNow + ClockOffset }.toByteArray()));
@@ -436,10 +528,23 @@ namespace DeviceStandIn
                 case 0x16:
                     answers.AddRange(ArchiveAnswers(request));
                     break;
+                case 0x50:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, BootloaderData(request)));
+                    break;
+                case 0x51:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, BootloaderVersionAnswer()));
+                    break;
+                case 0x5F:
+                    answers.Add(ResetAnswer(request));
+                    break;
                 case 0x70:
+                case 0x72:
                 case 0x74:
                 case 0x76:
                     answers.Add(universal ? UniversalAnswer(request) : Error(addr, type));
+                    break;
+                case 0x71:
+                    answers.Add(universal ? UniversalWrite(request) : Error(addr, type));
                     break;
                 case CmdRecByTime:
                     answers.Add(universal ? RecByTimeAnswer(request) : Error(addr, type));
@@ -452,6 +557,122 @@ namespace DeviceStandIn
         }
 
         /// <summary>
+        /// Requests whose body starts with the PIN: the writes (MessageQuadetorLong.setData), the
+        /// time adjust, the resets and the universal family 0x70..0x7D.
+        /// </summary>
+        static bool CarriesPin(byte type)
+        {
+            switch (type)
+            {
+                case 0x10: case 0x12: case 0x20: case 0x23: case 0x27: case 0x29: case 0x31: case 0x33:
+                case 0x37: case 0x48: case 0x4F: case 0x53: case 0x54: case 0x5F:
+                    return true;
+            }
+            return type >= 0x70 && type <= 0x7D;
+        }
+
+        bool PinOk(MessageQuadetorLong request)
+        {
+            if (LoginPin == null)
+                return true;
+            if (request.messageLength < 4)
+                return false;
+            return request.read_u32_BE(4) == unchecked(LoginPin.Value + (uint)Identify.DeviceNo);
+        }
+
+        /// <summary>
+        /// The login PIN as the client makes it from user name and PIN (e_get u=/p=): the first four
+        /// bytes of MD5(user + PIN), little-endian.
+        /// </summary>
+        public static uint UserPin(string user, string pin)
+        {
+            byte[] hash = System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.ASCII.GetBytes(user + pin));
+            return (uint)hash[0] + ((uint)hash[1] << 8) + ((uint)hash[2] << 16) + ((uint)hash[3] << 24);
+        }
+
+        /// <summary>
+        /// A structure write: PIN, four reserved bytes, then the structure from frame offset 12; the
+        /// structure replaces the one kept and a 1-byte body 0 answers.
+        /// </summary>
+        MessageQuadetorLong Write(MessageQuadetorLong request, int length, Action<ByteArray> keep)
+        {
+            if (request.messageLength < 8 + length)
+                return Error(request.deviceAddress, request.messageType);
+            try
+            {
+                keep(request.read_ByteArray(12, 12 + length));
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("DeviceStandIn: write 0x" + request.messageType.ToString("X2") + " refused: " + ex.Message);
+                return Error(request.deviceAddress, request.messageType);
+            }
+            return MessageQuadetorLong.createQuadetorLongMessage(request.deviceAddress, request.messageType, new ByteArray(1));
+        }
+
+        /// <summary>
+        /// Reset (0x5F): PIN, four reserved bytes, the code (u32 BE). A restart drops the
+        /// connections, an erase empties every archive (records start again from now), the upgrade
+        /// codes enter the bootloader; other codes are taken and change nothing.
+        /// </summary>
+        MessageQuadetorLong ResetAnswer(MessageQuadetorLong request)
+        {
+            byte addr = request.deviceAddress;
+            if (request.messageLength < 12)
+                return Error(addr, request.messageType);
+            uint code = request.read_u32_BE(12);
+            lock (Resets)
+                Resets.Add(code);
+            switch ((SmpDevice.SmpResetCodes)code)
+            {
+                case SmpDevice.SmpResetCodes.RESET_DEVICE:
+                    DropConnections = true;
+                    break;
+                case SmpDevice.SmpResetCodes.RESET_ERASE_ALL:
+                case SmpDevice.SmpResetCodes.RESET_MAIN:
+                    StartUtc = new DateTime(DateTime.UtcNow.Ticks - DateTime.UtcNow.Ticks % TimeSpan.TicksPerSecond, DateTimeKind.Utc);
+                    ArcConfig.MainStartRecTime = StartUtc;
+                    break;
+                case SmpDevice.SmpResetCodes.RESET_TO_UPGRADE:
+                case SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND:
+                case SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND2:
+                case SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND_RESET:
+                    if (!UpgradeReset(code))
+                        return Error(addr, request.messageType);
+                    break;
+            }
+            return MessageQuadetorLong.createQuadetorLongMessage(addr, request.messageType, new ByteArray(1));
+        }
+
+        /// <summary>
+        /// Universal write (0x71, rezim 3): the 17-byte request head (PIN, type, mode, start, index,
+        /// count) and the values of items start..start+count-1, taken into the configuration the
+        /// way the client reads a data answer (ProcesData); the change counter moves on.
+        /// </summary>
+        MessageQuadetorLong UniversalWrite(MessageQuadetorLong request)
+        {
+            byte addr = request.deviceAddress;
+            if (request.messageLength < 17 || request.read_u8(12) != 3)
+                return Error(addr, request.messageType);
+            int start = request.read_u16_BE(13);
+            int count = request.read_u16_BE(17);
+            ByteArray data = request.read_ByteArray(4 + 17, 4 + request.messageLength);
+            ByteArray ba = new ByteArray(6 + data.bytes.Length);
+            ba.append_u16_BE((ushort)start);
+            ba.append_u16_BE((ushort)count);
+            ba.append_u16_BE((ushort)0);
+            ba.append_ByteArray(data);
+            lock (UniConfig)
+            {
+                if (start + count > UniConfig.lInfoData.Count || UniConfig.ProcesData(ba) == UniversalConfigs.EUpdateStatus.Error)
+                    return Error(addr, request.messageType);
+                int cnf = UniConfig.GetConfIC("Message");
+                UniConfig.SetValue<byte>(cnf, "Cnfgchange", (byte)(UniConfig.GetValue<byte>(cnf, "Cnfgchange", 0) + 1));
+            }
+            return MessageQuadetorLong.createQuadetorLongMessage(addr, request.messageType, new ByteArray(1));
+        }
+
+        /// <summary>
         /// Archive read: archive type (offset 4), first record (u32 BE, offset 5), records per answer
         /// (u16 BE, offset 9) and answers beyond the first (offset 11). Each answer is status bytes
         /// followed by the records that exist from its first record on.
@@ -460,7 +681,9 @@ namespace DeviceStandIn
         {
             List<MessageQuadetorLong> answers = new List<MessageQuadetorLong>();
             byte addr = request.deviceAddress;
-            if (request.messageLength < 8 || request.read_u8(4) != 0)
+            byte number = request.messageLength < 8 ? (byte)255 : request.read_u8(4);
+            StandInArchive archive = universal ? GetArchive(number) : null;
+            if (request.messageLength < 8 || (number != 0 && archive == null))
             {
                 answers.Add(Error(addr, request.messageType));
                 return answers;
@@ -468,16 +691,16 @@ namespace DeviceStandIn
             uint start = request.read_u32_BE(5);
             int perAnswer = request.read_u16_BE(9);
             int count = 1 + request.read_u8(11);
-            int written = RecordCount(DateTime.UtcNow);
-            int recLen = RecordLength;
+            int written = archive != null ? RecordCount(archive, DateTime.UtcNow) : RecordCount(DateTime.UtcNow);
+            int recLen = archive != null ? archive.RecordLength : RecordLength;
             long next = start;
             for (int a = 0; a < count; a++)
             {
                 int k = (int)Math.Max(0, Math.Min(perAnswer, written - next));
                 ByteArray body = new ByteArray(15 + k * recLen);
-                body.append_ByteArray(0, ArchiveStatus(0, written).bytes);
+                body.append_ByteArray(0, ArchiveStatus(number, written).bytes);
                 for (int r = 0; r < k; r++)
-                    body.append_ByteArray(15 + r * recLen, Record((int)(next + r)).bytes);
+                    body.append_ByteArray(15 + r * recLen, (archive != null ? ArchiveRecord(archive, (int)(next + r)) : Record((int)(next + r))).bytes);
                 next += perAnswer;
                 answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, request.messageType, body));
             }
@@ -499,7 +722,13 @@ namespace DeviceStandIn
             byte rezim = request.read_u8(12);
             int start = request.read_u16_BE(13);
             bool archive = type == 0x74;
-            UniversalConfigs uc = type == 0x70 ? UniConfig : type == 0x76 ? UniStatus : UniArchive;
+            UniversalConfigs uc = type == 0x70 ? UniConfig : type == 0x76 ? UniStatus : type == 0x72 ? UniAct : UniArchive;
+            if (type == 0x72)
+            {
+                DateTime now = DateTime.UtcNow;
+                for (int n = 0; n < UniAct.lInfoData.Count; n++)
+                    UniAct.lInfoData[n].val = ActualValue(n, now);
+            }
             ByteArray body = null;
             int total = 0;
             switch (rezim)
@@ -565,17 +794,20 @@ namespace DeviceStandIn
             // Compared in the protocol's milliseconds: DateTime.MaxValue (the newest record) does not
             // come back as a DateTime.
             ulong ms = request.read_u64_BE(end - 8);
+            StandInArchive archive = GetArchive(request.read_u8(end - 9));
+            if (archive == null)
+                return Error(addr, request.messageType);
             ulong startMs = QUADETORTime.timeToMiliseconds(StartUtc);
-            int written = RecordCount(DateTime.UtcNow);
+            int written = RecordCount(archive, DateTime.UtcNow);
             int cur = -1;
             if (written > 0)
             {
-                double n = ms < startMs ? 0 : Math.Floor((ms - startMs) / 1000.0 / ArcConfig.RecInterval);
+                double n = ms < startMs ? 0 : Math.Floor((ms - startMs) / 1000.0 / archive.Interval);
                 cur = (int)Math.Min(written - 1, n);
             }
             ByteArray answer = new ByteArray(12);
             answer.append_s32_BE(cur);
-            answer.append_DateTime_BE(cur >= 0 ? RecordTime(cur) : StartUtc);
+            answer.append_DateTime_BE(cur >= 0 ? RecordTime(archive, cur) : StartUtc);
             return MessageQuadetorLong.createQuadetorLongMessage(addr, request.messageType, answer);
         }
 
@@ -584,8 +816,13 @@ namespace DeviceStandIn
         /// </summary>
         static MessageQuadetorLong Error(byte addr, byte type)
         {
+            return Error(addr, type, ErrUnknownCommand);
+        }
+
+        static MessageQuadetorLong Error(byte addr, byte type, byte code)
+        {
             ByteArray body = new ByteArray(1);
-            body.append_u8(0, ErrUnknownCommand);
+            body.append_u8(0, code);
             return MessageQuadetorLong.createQuadetorLongMessage(addr, (byte)(type | 0x80), body);
         }
         #endregion
@@ -595,31 +832,56 @@ namespace DeviceStandIn
     {
         /// <summary>
         /// DeviceStandIn.exe &lt;port&gt; [&lt;start time of record 0, UTC, e.g. 2026-12-14T08:00:00&gt;] [-classic]
-        /// Without a start time the archive begins one hour ago. -classic: SoftwareModules bit 7 clear,
+        /// [-login=&lt;user&gt;:&lt;PIN&gt;] [-fw=&lt;firmware version&gt;] [-drift=&lt;seconds&gt;] [-corrupt-block=&lt;n&gt;]
+        /// Without a start time the archives begin one hour ago. -classic: SoftwareModules bit 7 clear,
         /// no universal configuration (the client then takes the classic path, which writes no data file).
+        /// -login: requests carrying a PIN must carry this user's; others get error 8.
+        /// -fw: the firmware version identify reports. -drift: the device clock runs this many seconds
+        /// ahead of the PC (behind when negative) until it is set. -corrupt-block: firmware block n (0xFFFF the
+        /// header, 65535) arrives damaged every time it is sent.
         /// </summary>
         static int Main(string[] args)
         {
-            Console.WriteLine("DeviceStandIn: a plain stand-in of one analyser (SMPQ, main archive) on 127.0.0.1, no real device.");
+            Console.WriteLine("DeviceStandIn: a plain stand-in of one analyser (SMPQ, its archives) on 127.0.0.1, no real device.");
             int port;
             if (args.Length < 1 || !int.TryParse(args[0], out port))
             {
-                Console.WriteLine("Usage: DeviceStandIn.exe <port> [<start time UTC, yyyy-MM-ddTHH:mm:ss>] [-classic]");
+                Console.WriteLine("Usage: DeviceStandIn.exe <port> [<start time UTC, yyyy-MM-ddTHH:mm:ss>] [-classic] [-login=<user>:<PIN>] [-fw=<version>] [-drift=<seconds>] [-corrupt-block=<n>]");
                 return 1;
             }
             DateTime start = DateTime.UtcNow.AddHours(-1);
             bool classic = false;
+            uint? login = null;
+            int fw = -1;
+            int corrupt = -1;
+            double drift = 0;
             for (int i = 1; i < args.Length; i++)
             {
                 if (args[i] == "-classic")
                     classic = true;
+                else if (args[i].StartsWith("-login="))
+                {
+                    string[] up = args[i].Substring(7).Split(new[] { ':' }, 2);
+                    login = StandIn.UserPin(up[0], up.Length > 1 ? up[1] : "");
+                }
+                else if (args[i].StartsWith("-fw="))
+                    fw = int.Parse(args[i].Substring(4), CultureInfo.InvariantCulture);
+                else if (args[i].StartsWith("-drift="))
+                    drift = double.Parse(args[i].Substring(7), CultureInfo.InvariantCulture);
+                else if (args[i].StartsWith("-corrupt-block="))
+                    corrupt = int.Parse(args[i].Substring(15), CultureInfo.InvariantCulture);
                 else
                     start = DateTime.Parse(args[i], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
             }
 
             StandIn device = new StandIn(port, start, !classic);
+            device.LoginPin = login;
+            device.CorruptBlock = corrupt;
+            device.ClockOffset = TimeSpan.FromSeconds(drift);
+            if (fw >= 0)
+                device.SetSoftwareVersion((ushort)fw);
             device.Start();
-            Console.WriteLine("Listening on 127.0.0.1:" + device.Port + ", records from " + device.StartUtc.ToString("yyyy-MM-dd HH:mm:ss") + " UTC every " + device.ArcConfig.RecInterval + " s.");
+            Console.WriteLine("Listening on 127.0.0.1:" + device.Port + ", records from " + device.StartUtc.ToString("yyyy-MM-dd HH:mm:ss") + " UTC, main archive every " + device.ArcConfig.RecInterval + " s, firmware " + device.Identify.SoftwareVersion + ", clock " + drift.ToString(CultureInfo.InvariantCulture) + " s off" + (login != null ? ", login required" : "") + ".");
             Console.WriteLine("Reach it with url=tcp://127.0.0.1:" + device.Port + "/<address>. Stop with Ctrl+C.");
             Thread.Sleep(Timeout.Infinite);
             return 0;

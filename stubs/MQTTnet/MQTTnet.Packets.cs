@@ -1,4 +1,4 @@
-// Stand-in for MQTTnet.Packets: the topic filter of a subscription (the project names the namespace only).
+// Stand-in for MQTTnet.Packets: the topic filter of a subscription.
 using MQTTnet.Protocol;
 
 namespace MQTTnet.Packets

@@ -8,7 +8,7 @@ using DevExpress.XtraEditors;
 using QUADETOR.Remoting.Structures;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Structures.UniversalConfigs;
+using static QUADETOR.Structures.UniversalConfigs;
 
 namespace Client.Panels
 {
@@ -120,8 +120,8 @@ namespace Client.Panels
                     return;
             }
 
-            // Only Active entries get a row.
-            if (data.InfoData.typ == Etyp.Active)
+            // Only float entries get a row.
+            if (data.InfoData.typ == Etyp.ET_float)
             {
                 // val must be convertible to float, or Convert throws. Negative infinity is shown
                 // as "-".

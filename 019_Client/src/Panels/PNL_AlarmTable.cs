@@ -186,9 +186,9 @@ namespace Client.Panels
                     return;
                 }
 
-                if (Mes != null && Mes.bd != null && Mes.bd.AlarmsStruct != null)
+                if (Mes != null && Mes.bd != null && Mes.bd.ListAlarmC != null)
                 {
-                    List<AlarmC_NEW> Alarms = Mes.bd.AlarmsStruct.Alarms;
+                    ListAlarmC = Mes.bd.ListAlarmC;
                 }
             }
             catch(Exception ex)

@@ -3,7 +3,6 @@ using QUADETOR.Remoting.Structures;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using QUADETOR.Lib.Extensions;
 
 namespace Client.Panels
 {

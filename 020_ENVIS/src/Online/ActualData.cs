@@ -13,7 +13,7 @@ using QUADETOR.Remoting.Message;
 using QUADETOR.Remoting.Structures;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
-using QUADETOR.Structures.UniversalConfigs;
+using static QUADETOR.Structures.UniversalConfigs;
 
 namespace ENVIS.Online
 {
@@ -113,14 +113,14 @@ namespace ENVIS.Online
                         {
                             try
                             {
-                                if (devmgr.ConnectedState == DeviceManager.EConnectionState.Disconnected)
+                                if (devmgr.ConnectedState == DeviceManager.EConnectionState.Disconect)
                                 {
                                     // A single connect attempt. If it leaves the device
                                     // disconnected, the else branch records a failure without
                                     // adding a cache entry.
                                     devmgr.Connect(false, false);
                                 }
-                                if (devmgr.ConnectedState != DeviceManager.EConnectionState.Disconnected)
+                                if (devmgr.ConnectedState != DeviceManager.EConnectionState.Disconect)
                                 {
                                     SmpActDataC cfg = null;
                                     cfg = new SmpActDataC(devmgr);

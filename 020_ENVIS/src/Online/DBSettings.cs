@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using QUADETOR.Lib;
-using ENVIS.Business.ServiceBll;
+using static ENVIS.Business.ServiceBll;
 using QUADETOR.Remoting.BinPackBrutes;
 using ENVIS.Business;
 using ENVIS.Facade;
 using ENVIS.Model;
 using DevExpress.Xpo;
 using QUADETOR.Structures.SMP;
-using ENVIS.Model.UniDataStore;
+using static ENVIS.Model.UniDataStore;
 using QUADETOR.Structures;
 using System.Xml.Serialization;
 using QUADETOR.Types;
@@ -186,8 +186,8 @@ namespace ENVIS.Online
                             // Continues only if some row asks to be identified every time and has
                             // never been identified yet, or asks for the first time only;
                             // otherwise the device is not contacted.
-                            if (Rows.Where(a => (a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.AllTime && a.statusRow.Time == DateTime.MinValue) ||
-                                a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.FirstTime).ToArray().Length == 0) return;
+                            if (Rows.Where(a => (a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.Repeatedly && a.statusRow.Time == DateTime.MinValue) ||
+                                a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.Once).ToArray().Length == 0) return;
                             DeviceManager devM = new DeviceManager(ServiceFacade.serviceBll.deviceOperation, (object)EnvisFacade.GetMRetisBll, (object)ServiceFacade.serviceBll, (object)EnvisFacade.Instance, null, "ENVIS", "2.5.24.17692");
 
                             devM.AssignDevice(deviceUrl);
@@ -198,11 +198,11 @@ namespace ENVIS.Online
                                 {
                                     if (devM.Connect(false, false))
                                     {
-                                        var d = devM.IdentifyDevice();
+                                        var d = devM.IdentifyDevice(false, false);
                                         // Only a complete identification with a known property
                                         // type and a non-zero device type is written to the
                                         // database; anything else stores only the failure status.
-                                        if (d is CIdentification && d.propsType != EPropsType.eUnknown && d.deviceType != 0)
+                                        if (d is CIdentification && d.propsType != EPropsType.Undefined && d.deviceType != 0)
                                         {
                                             foreach (var item in Rows)
                                                 item.Save(devM);
@@ -481,7 +481,7 @@ namespace ENVIS.Online
                             foreach (var cfg in infos)
                             {
                                 var g = cfg.Key;
-                                if (cfg.Value.Type != CfgTypeEnum.dtExport) continue;
+                                if (cfg.Value.Type != CfgTypeEnum.OnlineExport) continue;
 
                                 var cn = uDS.ReadCfgData(g, true, false, s);
                                 if (cn == null) continue;
@@ -508,7 +508,7 @@ namespace ENVIS.Online
                             if (DS != null)
                                 DS.Close();
 
-                            DownloadManager.EDownloadResul connectRes = DownloadManager.EDownloadResul.eSuccess;
+                            DownloadManager.EDownloadResul connectRes = DownloadManager.EDownloadResul.Completed_OK;
                             var session = ServiceFacade.serviceBll.CreateSession(DB.SQLServerName, DB.DBName, DB.UserID, DB.PasswordD, ref connectRes, true);
                             if (session == null)
                             {
@@ -640,7 +640,7 @@ namespace ENVIS.Online
                                     var cfg = item.Value;
                                     var type = cfg.Type;
                                     cntTypes[(int)type]++;
-                                    if (type == CfgTypeEnum.dtDownLoad)
+                                    if (type == CfgTypeEnum.OnlineDownload)
                                     {
                                         bool download = true;
                                         bool change;
@@ -789,7 +789,7 @@ namespace ENVIS.Online
                                                 }
                                             }
                                     }
-                                    else if (type == CfgTypeEnum.dtExport)
+                                    else if (type == CfgTypeEnum.OnlineExport)
                                     {
                                         if (cfgDir.TryGetValue(g, out d))
                                         {
@@ -855,7 +855,7 @@ namespace ENVIS.Online
                                             }
                                         }
                                     }
-                                    else if (type == CfgTypeEnum.dtConnection)
+                                    else if (type == CfgTypeEnum.Connection)
                                     {
                                         ConnCfgStat o;
                                         if (cfgDir.TryGetValue(g, out d))
@@ -916,11 +916,11 @@ namespace ENVIS.Online
                             {
                                 d = cfgDir[item];
                                 var type = d.Type;
-                                if (type == CfgTypeEnum.dtExport)
+                                if (type == CfgTypeEnum.OnlineExport)
                                 {
                                     main.DataExport.RemoveByID(((ExportOper)d.Tag).ID);
                                 }
-                                else if (type == CfgTypeEnum.dtDownLoad)
+                                else if (type == CfgTypeEnum.OnlineDownload)
                                 {
                                     cd = d.Tag as Dictionary<string, LoopOper>;
                                     if (cd != null)
@@ -1067,7 +1067,7 @@ namespace ENVIS.Online
                     foreach (var item in cfgDir)
                     {
                         var d = item.Value;
-                        if (d.Type == CfgTypeEnum.dtDownLoad)
+                        if (d.Type == CfgTypeEnum.OnlineDownload)
                         {
                             downCfgs++;
                             var cd = d.Tag as Dictionary<string, LoopOper>;
@@ -1394,7 +1394,7 @@ namespace ENVIS.Online
                                         lst2 = new LoopStats()
                                         {
                                             IDT = sa.Time.ToLocalTime(),
-                                            LastDownload = sa.LastResult == DownloadManager.EDownloadResul.eSuccess,
+                                            LastDownload = sa.LastResult == DownloadManager.EDownloadResul.Completed_OK,
                                             Progress = sa.Progress,
                                             StatusResultEnum = sa.LastResult,
                                             StatusResult = EnumExt.Translate(sa.LastResult),
@@ -1479,7 +1479,7 @@ namespace ENVIS.Online
                 if (DBSets == null) return null;
                 foreach (var DBs in DBSets)
                     foreach (var cfg in DBs.cfgDir.Values)
-                        if (cfg.Type == CfgTypeEnum.dtExport)
+                        if (cfg.Type == CfgTypeEnum.OnlineExport)
                             exports.Add(DBs.CfgToExport(cfg));
                 return exports;
             }

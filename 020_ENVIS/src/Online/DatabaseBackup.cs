@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using OperationsTimer;
+using static ENVIS.Online.OperationsTimer;
 using System.Reflection;
 using log4net;
 using System.Xml.Serialization;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using OperationsTimer;
+using static ENVIS.Online.OperationsTimer;
 using QUADETOR.Remoting;
 using QUADETOR.Remoting.Structures;
 using QUADETOR.Remoting.Message;
@@ -793,7 +793,7 @@ namespace ENVIS.Online
                         UniDataStoreDB uni = DS.DataStore as UniDataStoreDB;
                         cfg = uni.ReadCfgData(cfg.Id, false, false, session); 
                         
-                        var recAtts = cfg.SubCfgs.FirstOrDefault(a => a.Type == CfgTypeEnum.Mails);
+                        var recAtts = cfg.SubCfgs.FirstOrDefault(a => a.Type == CfgTypeEnum.SMTP);
                         if(recAtts != null) { 
                             var mlmsg = QUADETOR.Types.QUADETORConvert.Deserialize<QUADETOR.Remoting.Structures.MailStruct>(
                                                     new System.Xml.Serialization.XmlSerializer(typeof(QUADETOR.Remoting.Structures.MailStruct)), 
@@ -801,7 +801,7 @@ namespace ENVIS.Online
                            if(mlmsg != null) mailing = new Mailing(main, mlmsg);
                         }
                         List<string> lstEmails = new List<string>();
-                        var mailsCfgs = cfg.SubCfgs.Where(a=>a.Type == CfgTypeEnum.Email);
+                        var mailsCfgs = cfg.SubCfgs.Where(a=>a.Type == CfgTypeEnum.Emails);
                         foreach(var mailscf in mailsCfgs)
                         {
                             string strEmails = System.Text.Encoding.UTF8.GetString(mailscf.Data);
@@ -921,14 +921,14 @@ namespace ENVIS.Online
                         {
                             ServiceLog.Debug("Endtime: " + newrange.DateMax.ToString());
                             ServiceLog.Debug("Starttime: " + newrange.DateMin.ToString());
-                            QUADETOR.Structures.ReportInterval report = QUADETOR.Structures.ReportInterval.AllData;
+                            ENVIS.Model.ReportInterval report = ENVIS.Model.ReportInterval.AllData;
                             switch (setting.BackInterval)
                             {
-                                case -1: report = QUADETOR.Structures.ReportInterval.Day; break;
-                                case -2: report = QUADETOR.Structures.ReportInterval.Week; break;
-                                case -3: report = QUADETOR.Structures.ReportInterval.Month; break;
-                                case -4: report = QUADETOR.Structures.ReportInterval.Quarter; break;
-                                case -5: report = QUADETOR.Structures.ReportInterval.Year; break;
+                                case -1: report = ENVIS.Model.ReportInterval.Day; break;
+                                case -2: report = ENVIS.Model.ReportInterval.Week; break;
+                                case -3: report = ENVIS.Model.ReportInterval.Month; break;
+                                case -4: report = ENVIS.Model.ReportInterval.Quarter; break;
+                                case -5: report = ENVIS.Model.ReportInterval.Year; break;
                             }
                             string nameResult = "";
                             List<string> exFiles = new List<string>();
@@ -1045,7 +1045,7 @@ namespace ENVIS.Online
                             found[ad.ArchNum] = true;
                             if (!availables[ad.ArchNum])
                             {
-                                availables[ad.ArchNum] = DS.ExistSomeArchives(sm, ad); 
+                                availables[ad.ArchNum] = DS.ExistSomeArchives(sm, ad, null); 
                             }
                         }
                     }

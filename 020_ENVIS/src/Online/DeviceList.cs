@@ -255,14 +255,14 @@ namespace ENVIS.Online {
 								if (tempDevManager.ident != null) {
 									// aktualizuj info o licenci
 									main.LicDevManage.isLicensedNew(tempDevManager);
-									log += tempDevManager.ident.Identifycation.GetDeviceTypeString();
+									log += tempDevManager.ident.Identifycation.GetDeviceTypeString(false);
 								} else {
 									log += "Not Identified";
 								}
 								log += $"  ID: #{newDevID}";
 								log += Environment.NewLine;
 								if (tempDevManager.ident != null) {
-									ServiceLog.Debug($"Device added to list {Environment.NewLine}{tempDevManager.deviceUrl.UrlString}: {tempDevManager.ident.Identifycation.GetDeviceTypeString()}");
+									ServiceLog.Debug($"Device added to list {Environment.NewLine}{tempDevManager.deviceUrl.UrlString}: {tempDevManager.ident.Identifycation.GetDeviceTypeString(false)}");
 								} else {
 									ServiceLog.Debug($"Device added to list {Environment.NewLine}{tempDevManager.deviceUrl.UrlString}: Not identified");
 								}
@@ -533,7 +533,7 @@ namespace ENVIS.Online {
 				try {
 					if ( ! checkotherdevs || GetDevIDOnSameCM(AvDevD[p]).Count <= 1) {
 						Console.WriteLine( AvDevD[p].ConnectedState);
-						AvDevD[p].Disconnect();
+						AvDevD[p].Disconnect(false);
 					}
 				} catch (Exception e) {
 					ServiceLog.Error(e);
@@ -703,6 +703,26 @@ namespace ENVIS.Online {
 			}
 			return lst;
 		} // DeviceList.GetAllDevIDs
+
+		/// <summary>
+		/// A copy of the devices by ID (the old licence manager walks it).
+		/// </summary>
+		public Dictionary<int, DeviceManager> GetDict() {
+			lock (List_Lock) {
+				return new Dictionary<int, DeviceManager>(AvDevD);
+			}
+		} // DeviceList.GetDict
+
+		/// <summary>
+		/// Whether the device's clock can be synchronised by the service (as GetListSuppTimeSync lists it).
+		/// </summary>
+		public bool SuppTimeSync(int DevID) {
+			lock (List_Lock) {
+				if (AvDevD == null || !AvDevD.TryGetValue(DevID, out DeviceManager dm) || dm == null)
+					return false;
+				return dm.ident == null || dm.ident.Identifycation.isDeviceType(EDeviceType.Meter_EREG_TP_Compact, EDeviceType.Meter_EREG_TP_Terminal);
+			}
+		} // DeviceList.SuppTimeSync
 
 		/// <summary>
 		/// Creates available device from device manager.
@@ -902,7 +922,7 @@ namespace ENVIS.Online {
 									ServiceLog.Debug(string.Format(
 										"Device set: {0} {1}",
 										tempUrl.UrlString,
-										tmpDevMgr.ident.Identifycation.GetDeviceTypeString()
+										tmpDevMgr.ident.Identifycation.GetDeviceTypeString(false)
 										));
 								else
 									ServiceLog.Debug(string.Format("Device set: {0}", tempUrl.UrlString));
@@ -1013,7 +1033,7 @@ namespace ENVIS.Online {
 							}
 						}
 						if (ris == eResult.Failed && ! main.DisconnectionDebug) {
-							tmpDevMgr.Disconnect();
+							tmpDevMgr.Disconnect(false);
 							if (tmpDevMgr.Connect(false,false)) {
 								if (tmpDevMgr.CompareIdentify()) {
 									ris = IdentifyAndCheckLicense(id, tmpDevMgr, oldDevType, tmpDevMgr) ? eResult.True : eResult.False;
@@ -1022,7 +1042,7 @@ namespace ENVIS.Online {
 								}
 							}
 						}
-						if (tmpDevMgr.GetCnfgchange(isRawUAF : false) != tmpDevMgr.GetCnfgchange(isRawUAF : true)) {
+						if (tmpDevMgr.GetCnfgchange(false) != tmpDevMgr.GetCnfgchange(true)) {
 							ServiceBll.serviceBll.GetUniActDictList(tmpDevMgr, QUADETOR.Structures.UniversalConfigs.EDataType.BSC);
 						}
 					} catch(Exception e ) {
@@ -1144,7 +1164,7 @@ namespace ENVIS.Online {
 					if (AvDevD != null) {
 						foreach (var item in AvDevD) {
 							if (item.Value != null)
-								item.Value.Disconnect();
+								item.Value.Disconnect(false);
 						}
 					}
 				}

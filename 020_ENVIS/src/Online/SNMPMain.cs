@@ -1712,7 +1712,7 @@ namespace ENVIS.Online
 
         public Msg ProcessMessage(Msg Mes, bool reply, bool rtrn)
         {
-            if (Mes.hd.Req == Request.SNMP_SENDTRAP.ToString())
+            if (Mes.hd.Req == Requests.SNMP_SENDTRAP.ToString())
             {
                 this.SendTraps(Mes.bd.ListSNMPTrapSetting, Mes.bd.String);
                 if (reply)

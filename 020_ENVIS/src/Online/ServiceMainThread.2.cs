@@ -706,7 +706,7 @@ namespace ENVIS.Online
 		{
 			try
 			{
-				UInt32[] IDs = DevList.GetAllDevIDs();
+				UInt32[] IDs = DevList.GetAllDevIDs().ConvertAll(a => (uint)a).ToArray();
 				for (int i = 0; i < IDs.Length; i++)
 				{
 					if (ArcList.isAllPausedOnSameCommChannel((int)IDs[i]))

@@ -18,8 +18,8 @@ using QUADETOR.Types.Act;
 using QUADETOR.Types.Mem;
 using QUADETOR.Communication;
 using QUADETOR.Structures.KM_GPRS;
-using QUADETOR.Structures.UniversalConfigs;
-using QUADETOR.Structures.UniversalConfigs.InfoDataDownload;
+using static QUADETOR.Structures.UniversalConfigs;
+using static QUADETOR.Structures.UniversalConfigs.InfoDataDownload;
 
 using ENVIS.DAL;
 using ENVIS.Business;
@@ -300,7 +300,7 @@ namespace ENVIS.Online
                                         {
                                             foreach (ActDictList.ActDictItem act in DevMan.ListOfActData.list)
                                             {
-                                                if (act.Category == EActType.MainData)
+                                                if (act.Category == EActType.Act)
                                                 {
                                                     act.Download = MsBody.bd.ArcDown.actDataFilter.MainData;
                                                 }
@@ -308,11 +308,11 @@ namespace ENVIS.Online
                                                 {
                                                     act.Download = MsBody.bd.ArcDown.actDataFilter.MainData;
                                                 }
-                                                else if (act.Category == EActType.mdMinMax)
+                                                else if (act.Category == EActType.MM)
                                                 {
                                                     act.Download = MsBody.bd.ArcDown.actDataFilter.MM;
                                                 }
-                                                else if (act.Category == EActType.mdHarmon)
+                                                else if (act.Category == EActType.Harm)
                                                 {
                                                     act.Download = MsBody.bd.ArcDown.actDataFilter.Harmonics;
 
@@ -343,7 +343,7 @@ namespace ENVIS.Online
                                                         }
                                                     }
                                                 }
-                                                else if (act.Category == EActType.DeviceSpecific)
+                                                else if (act.Category == EActType.Device)
                                                 {
                                                     // The device-specific item named EMIE is never
                                                     // downloaded as actual data, whatever the filter
@@ -384,15 +384,15 @@ namespace ENVIS.Online
                                         {
                                             foreach (ActDictList.ActDictItem avg in DevMan.ListOfAvgData.list)
                                             {
-                                                if (avg.Category == EActType.MainData)
+                                                if (avg.Category == EActType.Act)
                                                 {
                                                     avg.Download = MsBody.bd.ArcDown.avgDataFilter.MainData | MsBody.bd.ArcDown.avgDataFilter.Min | MsBody.bd.ArcDown.avgDataFilter.Max;
                                                 }
-                                                else if (avg.Category == EActType.mdMinMax)
+                                                else if (avg.Category == EActType.MM)
                                                 {
                                                     avg.Download = MsBody.bd.ArcDown.avgDataFilter.MM;
                                                 }
-                                                else if (avg.Category == EActType.DeviceSpecific)
+                                                else if (avg.Category == EActType.Device)
                                                 {
                                                     avg.Download = MsBody.bd.ArcDown.avgDataFilter.MainData | MsBody.bd.ArcDown.avgDataFilter.Min | MsBody.bd.ArcDown.avgDataFilter.Max;
                                                 }
@@ -590,7 +590,7 @@ namespace ENVIS.Online
                     if (StartTime.Year < 2001 || firstrun == false)
                     {
 
-                        if (DownMan.Result == DownloadManager.EDownloadResul.Success)
+                        if (DownMan.Result == DownloadManager.EDownloadResul.Completed_OK)
                         {
                             ArcList.DownloadStatistics(MsBody, true);
                         }

@@ -872,10 +872,10 @@ namespace ENVIS.Online
                         case SmyAdjustTime.EResult.Full:
                             Mes.bd.ServiceMessage += GlobalTR.Full;
                             break;
-                        case SmyAdjustTime.EResult.ShortRecordPeriod:
+                        case SmyAdjustTime.EResult.ShortRecordLength:
                             Mes.bd.ServiceMessage += GlobalTR.ShortRecordPeriod;
                             break;
-                        case SmyAdjustTime.EResult.DisabledSynchronization:
+                        case SmyAdjustTime.EResult.BadTimeSinchronizationConfig:
                             Mes.bd.ServiceMessage += GlobalTR.SynchronizationIsDisabled;
                             break;
                         default:
@@ -918,10 +918,10 @@ namespace ENVIS.Online
                         case SmpAdjustTime.EResult.Full:
                             Mes.bd.ServiceMessage += GlobalTR.Full;
                             break;
-                        case SmpAdjustTime.EResult.ShortRecordPeriod:
+                        case SmpAdjustTime.EResult.ShortRecordLength:
                             Mes.bd.ServiceMessage += GlobalTR.ShortRecordPeriod;
                             break;
-                        case SmpAdjustTime.EResult.DisabledSynchronization:
+                        case SmpAdjustTime.EResult.BadTimeSinchronizationConfig:
                             Mes.bd.ServiceMessage += GlobalTR.SynchronizationIsDisabled;
                             break;
                         default:

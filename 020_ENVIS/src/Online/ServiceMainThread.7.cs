@@ -6,7 +6,7 @@ using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using QUADETOR.Structures.SMS;
 using QUADETOR.Structures.SMY_Z;
-using QUADETOR.Structures.UniversalConfigs;
+using static QUADETOR.Structures.UniversalConfigs;
 using QUADETOR.Types;
 using ENVIS.Business;
 using ENVIS.Model.DB;

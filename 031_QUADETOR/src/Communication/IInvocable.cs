@@ -1,6 +1,8 @@
 using System;
 
-namespace QUADETOR.Communication
+// In QUADETOR.Types: the forms that implement it (004 DashboardForm, 016 TesterMainForm) name it in
+// files whose only QUADETOR using lines are QUADETOR.Types and QUADETOR.GUILib.
+namespace QUADETOR.Types
 {
     /// <summary>
     /// The window that device events are raised on (a Form: Control.Invoke).

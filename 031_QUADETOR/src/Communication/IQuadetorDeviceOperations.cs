@@ -19,6 +19,7 @@ namespace QUADETOR.Communication
         QuadetorStructure GetData(DeviceManager devM, Type t, object InputData);
         bool SetData(DeviceManager devM, object InputData, ulong pin);
         bool ResetCmd(DeviceManager devM, SmpDevice.SmpResetCodes resetCMD, uint pin);
+        QuadetorStructure GetSmpData(DeviceUrl deviceUrl, Type typ);
         QuadetorStructure GetSmpData(DeviceUrl deviceUrl, Type typ, EncryptionManager encryptM);
         QuadetorStructure GetSmpData(DeviceUrl deviceUrl, Type typ, EncryptionManager encryptM, DeviceManager devM);
         QuadetorStructure GetSmpData(AbstractChannel commChanel, byte deviceAddress, Type typ);

@@ -287,7 +287,9 @@ namespace QUADETOR.Lib
 
         public enum EConnectionState
         {
-            Connect, Disconect, Connecting, Add
+            Connect, Disconect, Connecting, Add,
+            // The names the device programs (016, 020) use for the same states.
+            Connected = Connect, Disconnected = Disconect
         }
         public enum EConnectionMode
         {

@@ -296,6 +296,9 @@ namespace QUADETOR.Lib
             NoDevice = 44,
             DbError = 45,
             NoNewRecords = 46,
+            // Named by the online service's download loop (020); nothing sets them yet.
+            Connection = 47,
+            RepeatFirstTask = 48,
         }
 
         public EDownloadResul Result;

@@ -38,6 +38,13 @@ namespace QUADETOR.Lib
 		/// </summary>
 		public static SW? Start(int i) => !IsDebugEnabled ? null : new SW(i);
 		public static SW? Start(int i, string Name) => !IsDebugEnabled ? null : new SW(i, Name);
+		/// <summary>Times a block without a statistics slot (the online service's database loops call it so).</summary>
+		public static SW? Start() => !IsDebugEnabled ? null : new SW();
+		public static SW? Start(string Name) => !IsDebugEnabled ? null : new SW();
+
+		private SW(){
+			this.sw = Stopwatch.StartNew();
+		}
 	}
 
 	public class FuncStats {

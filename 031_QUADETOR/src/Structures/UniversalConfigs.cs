@@ -97,7 +97,9 @@ namespace QUADETOR.Structures
                 EMI,
                 Device,
                 ME_Driver,
-                PLCREPORTFILE
+                PLCREPORTFILE,
+                // Named by the online service's actual-data filter (020); nothing sets it yet.
+                mdAvarageData
             }
 
             public UniversalConfigs.InfoData d;
@@ -1130,7 +1132,14 @@ namespace QUADETOR.Structures
             MinDataT,
             Edata,
             Cal,
-            Limit
+            Limit,
+            // Named by the online service (020: recording switch, BSC actual data).
+            AcqParam,
+            BSC,
+            // Named by the dashboard (005) for the configuration; no message branch of their own
+            // (UniversalConfigsMessage), so they are read and written as Config (0x70/0x71).
+            UNIM,
+            Information
         }
         public void Test(QUADETOR.Lib.DeviceManager devM)
         {

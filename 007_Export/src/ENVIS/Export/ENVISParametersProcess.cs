@@ -251,8 +251,10 @@ namespace ENVIS.Export {
 				}
 			}
 
+			// A ".zip" destination (given or appended above) is written compressed: the archives'
+			// files are staged and zipped into it.
 			if (extPlugin == null)
-				Facade.Export.ExportArch(exportTo, extType, new ExportConfig(true), archTypes, null, null, instruments, null, ds, null, sender as BackgroundWorker, null, Int32.MaxValue, EFileOperation.Rename);
+				Facade.Export.ExportArch(exportTo, extType, new ExportConfig(true) { Compress = exportTo.EndsWith(".zip", StringComparison.CurrentCultureIgnoreCase) }, archTypes, null, null, instruments, null, ds, null, sender as BackgroundWorker, null, Int32.MaxValue, EFileOperation.Rename);
 			else
 			{
 				var mgr = new BWOperationManager(sender as BackgroundWorker);

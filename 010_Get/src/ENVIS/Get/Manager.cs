@@ -1040,15 +1040,13 @@ namespace ENVIS.Get
 		        }
 
                 string fname = Path.GetFileNameWithoutExtension(file);
-                string fpath = Path.GetDirectoryName(file) + "\\";
+                string fpath = Path.GetDirectoryName(file);
 
                 fname = QUADETORConvert.CorrectFileName(fname, '_');
                 fpath = QUADETORConvert.CorrectPathName(fpath, '_');
-                // A name with no directory part leaves just "\\" here, which becomes an empty path
-                // so the file goes to the working directory.
-                if (fpath == "\\") fpath = "";
-
-                file = fpath + fname + ext;
+                // A name with no directory part leaves an empty path here, so the file goes to the
+                // working directory.
+                file = Path.Combine(fpath, fname + ext);
         
                 string path = file;
                 int i = 1;

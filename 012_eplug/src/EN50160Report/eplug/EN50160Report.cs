@@ -1517,7 +1517,8 @@ namespace EN50160Report.eplug
                 List<DateTime> times = new List<DateTime>();
                 TupleS<int, int, int> lNull = new TupleS<int, int, int>(-1, 0, 0);
                 TupleS<int, int, int> lTemp2 = lNull;
-                bool dead = interval.Value != ReportIntervalEnum.AllOverlay && interval.Value != ReportIntervalEnum.TimeOverlay;
+                // AllData is one interval with no step (as in the EMC LF report's summary), so it gets no empty-interval columns.
+                bool dead = interval.Value != ReportIntervalEnum.AllOverlay && interval.Value != ReportIntervalEnum.TimeOverlay && interval.Value != ReportIntervalEnum.AllData;
                 int col = 0;
                 DateTime nTime = interval.GetStartOfInterval(startTimeL);
                 DateTime oTime;

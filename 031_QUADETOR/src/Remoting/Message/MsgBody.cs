@@ -337,6 +337,9 @@ namespace QUADETOR.Remoting.Message
 
         public List<string> ListString { get; set; }
 
+        // Holds device managers and a float[,] that XmlSerializer cannot write; without this no Msg
+        // could be serialized at all (nothing reads it from a message).
+        [System.Xml.Serialization.XmlIgnore]
         public SmpActDataC SmpDataC { get; set; }
 
         public List<EmailGroupS> ListEmailGroups { get; set; }

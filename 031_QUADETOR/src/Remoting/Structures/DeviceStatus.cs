@@ -8,5 +8,13 @@ namespace QUADETOR.Remoting.Structures
     [Serializable]
     public class DeviceStatus
     {
+        // Members as the online service's device check (020 DeviceStatusTesting) uses them.
+        public QUADETOR.Communication.DeviceUrl DevUrl;
+        public bool Enabled;
+        /// <summary>Minutes between two checks of the device.</summary>
+        public int Period;
+        public DateTime LastTime;
+        public bool LastResult;
+        public int FailCount;
     }
 }

@@ -8,5 +8,7 @@ namespace QUADETOR.Remoting.Structures
     [Serializable]
     public class DevsToSave
     {
+        // Members as the online service (020 DeviceList) uses them.
+        public int DevID;
     }
 }

@@ -13,6 +13,11 @@ namespace QUADETOR.Remoting.Structures
             throw new InvalidOperationException("Licence data cannot be decoded.");
         }
 
+        public LicStruct Decrypt_DeserializeLicense(byte[] data)
+        {
+            throw new InvalidOperationException("Licence data cannot be decoded.");
+        }
+
         public byte[] EncryptLicenseNew(ulong value)
         {
             throw new InvalidOperationException("Licence data cannot be encoded.");

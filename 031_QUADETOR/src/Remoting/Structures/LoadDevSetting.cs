@@ -8,5 +8,9 @@ namespace QUADETOR.Remoting.Structures
     [Serializable]
     public class LoadDevSetting
     {
+        // Members as the online service (020 DeviceList.Import) uses them.
+        public bool ReplaceList;
+        public bool OverwriteExistingDevs;
+        public string PathToFile;
     }
 }

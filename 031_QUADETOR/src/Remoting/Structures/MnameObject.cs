@@ -8,5 +8,24 @@ namespace QUADETOR.Remoting.Structures
     [Serializable]
     public class MnameObject
     {
+        // Members as the online service (020 DatabaseExport) and client (019 PNL_DBExport2019) use them.
+        public string MName;
+        public string MNameAlias;
+        public string Object;
+        public string ObjectAlias;
+        public QUADETOR.Structures.SMP.SmpIdentify SmpIdentify;
+
+        public MnameObject()
+        {
+        }
+
+        public MnameObject(string mName, string mNameAlias, string obj, string objAlias, QUADETOR.Structures.SMP.SmpIdentify identify)
+        {
+            MName = mName;
+            MNameAlias = mNameAlias;
+            Object = obj;
+            ObjectAlias = objAlias;
+            SmpIdentify = identify;
+        }
     }
 }

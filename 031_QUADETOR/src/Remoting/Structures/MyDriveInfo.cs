@@ -8,5 +8,9 @@ namespace QUADETOR.Remoting.Structures
     [Serializable]
     public class MyDriveInfo
     {
+        // Members as the online service's GETDRIVESINFO (020) fills them.
+        public string Name;
+        public long TotalSizeMB;
+        public long FreeSpaceMB;
     }
 }

@@ -18,5 +18,20 @@ namespace QUADETOR.Remoting.Structures
         NoLicense,
         HddIsOutOfFreeSpace,
         PositionNotAvailable,
+        // States the online service (020) sets on its download, patching and export jobs.
+        Ques,
+        Unlicensed,
+        Start,
+        Down,
+        Downloaded,
+        Terminated,
+        Working,
+        OK,
+        BadUrl,
+        OpenDev,
+        CONNECTING,
+        ONLINE,
+        STOPPED_BY_USER,
+        HDDUndersize,
     }
 }

@@ -8,5 +8,8 @@ namespace QUADETOR.Remoting.Structures
     [Serializable]
     public class SNMPTrapSetting
     {
+        // Members as the online service (020 SNMPMain.SendTraps) uses them.
+        public string IP;
+        public int Port;
     }
 }

@@ -8,5 +8,10 @@ namespace QUADETOR.Remoting.Structures
     [Serializable]
     public class Timezone
     {
+        // Members as the client's weather panel (019 PNL_ActualWeather) reads them.
+        public string ID;
+        public string UTC;
+        /// <summary>Offset of the location's time from UTC, in minutes.</summary>
+        public int utcoffset;
     }
 }

@@ -33,6 +33,22 @@ namespace QUADETOR.Structures.ESmodule
             }
         }
 
+        /// <summary>
+        /// The module's TCP port for long-frame device messages and the device address behind it,
+        /// which the dashboard (005) puts into the URL of a found instrument: read here as a u16 BE
+        /// after the MAC and the byte after it (no file of the project describes them); 0 and 1
+        /// when the reply is only 14 bytes.
+        /// </summary>
+        public int Port_Quadetor_Long
+        {
+            get { return data == null || data.bytes == null || data.bytes.Length < 16 ? 0 : (data.bytes[14] << 8) | data.bytes[15]; }
+        }
+
+        public int DeviceAddr
+        {
+            get { return data == null || data.bytes == null || data.bytes.Length < 17 ? 1 : data.bytes[16]; }
+        }
+
         public string GetString()
         {
             return IPs + " " + MAC;

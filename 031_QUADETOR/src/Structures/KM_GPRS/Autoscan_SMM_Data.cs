@@ -36,6 +36,28 @@ namespace QUADETOR.Structures.KM_GPRS
         /// Bytes of one scan message; the caller cuts the stream only when this much is buffered.
         /// </summary>
         public int PozadovanaDelkaSpravy;
+        /// <summary>
+        /// Judges the messages the separator cuts (016 TesterMainForm's GPRS test reads them through it).
+        /// </summary>
+        public MessageExecutor Mexecutor { get { return new MessageExecutor(this); } }
+
+        /// <summary>
+        /// A cut message is valid when it has the length of one scan message.
+        /// </summary>
+        public class MessageExecutor
+        {
+            readonly Autoscan_SMM_Data owner;
+
+            public MessageExecutor(Autoscan_SMM_Data owner)
+            {
+                this.owner = owner;
+            }
+
+            public bool DataAreValid(byte[] data)
+            {
+                return data != null && data.Length == owner.PozadovanaDelkaSpravy;
+            }
+        }
 
         public event EventHandler<EventArgs> FatalError;
         public event EventHandler<EventArgs> OperationStoped;

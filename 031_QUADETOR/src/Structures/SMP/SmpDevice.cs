@@ -189,6 +189,10 @@ namespace QUADETOR.Structures.SMP
             RESET_ZAHORENI = 0x2A6E892F,    // zahoreni device
             RESET_ERASE_FLASH = 0x3A21FFC5, // vymazani flashe z programu
             RESET_MODBUS_TEST_ROUTINE = 0x20000001, // prepnuti modbus komunikace do testovaciho modu (pro autotester)
+            // Named by 016 (the HWAPR start, the calibration restart); their codes are in no file: values no device
+            // knows, so a device answers them with an error.
+            RESET_INIT_FN = 0xFFFFFF01,
+            RESET_NVRAM_INIT = 0xFFFFFF02,
 
             // CZ
             RESET_ACT_JALTARO = 0x100,      // nacteni/ulozeni elmeru do ARCH
