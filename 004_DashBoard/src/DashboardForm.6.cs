@@ -295,11 +295,11 @@ namespace DashBoard
                         int icio = u.GetConfIC("InputOutput");
                         byte[] a = u.GetValue<byte[]>(icio, "ANSI32R_D", null);
                         if (a != null)
-                        {
                             ANSI32R = new ANSI32RCfg(a);
-                            AddSet("ANSI32R_ModB", "ANSI32R mode", ANSI32R.GetMode(0));
-                            AddSet("ANSI32R_Pth", "ANSI32R P threshold", ANSI32R.stages[0].P);
-                        }
+                        // The Set button reads the mode row's Visible, so the rows stand (hidden) without the block.
+                        AddSet("ANSI32R_ModB", "ANSI32R mode", ANSI32R == null ? "" : ANSI32R.GetMode(0));
+                        AddSet("ANSI32R_Pth", "ANSI32R P threshold", ANSI32R == null ? 0f : ANSI32R.stages[0].P);
+                        SetNodesVisible(tConfigSet, ANSI32R != null, "CName", "ANSI32R_ModB", "ANSI32R_Pth");
                         if (u.GetConfIC("ModbusMaster") != -1 && u.GetConfIC("Sampler") != -1)
                         {
                             Sampler = new SamplerCFG();
@@ -363,7 +363,7 @@ namespace DashBoard
                                 BeginInvoke((MethodInvoker)delegate { lMainD.Text = main; lJaltaroD.Text = jal; });
                         }
                         if (!trExit && IsHandleCreated)
-                            Invoke((MethodInvoker)delegate { ShowActData(a); });
+                            BeginInvoke((MethodInvoker)delegate { ShowActData(a); });
                     }
                 }
                 catch (Exception ex)
@@ -569,6 +569,7 @@ namespace DashBoard
                 if (dataE != null)
                     dataE.Dispose();
             }
+            ds.Close();
         }
     }
 }

@@ -74,6 +74,7 @@ namespace DashBoard
             // When "now" is ticked, the end of the range is the moment the button is pressed.
             devM.dowMan.Typ_Set(dStartTime.DateTime, chkNow.Checked ? DateTime.Now : dEndTime.DateTime);
             devM.dowMan.SaveStatus = true;
+            devM.dowMan.RecPath = new ENVIS.Model.SmpMeasNameDB(devM.notebookSMP, devM.ident, DevExpress.Xpo.Session.DefaultSession);
 
             GetBWforDownload();
 

@@ -63,23 +63,27 @@ namespace DashBoard3
                 st.cProgress = (i + 1) + " / " + flist.Count;
                 st.cDescription = Path.GetFileName(flist[i]);
                 m.UpdateStatus(st);
-                FileDataSource ds = new FileDataSource(flist[i]) { ReadOnly = true };
+                FileDataSource ds = new FileDataSource(flist[i]);
                 if (!ds.Init((BackgroundWorker)null))
                     throw new IOException(flist[i]);
                 SmpMeasNameDB[] recs = ds.GetRecords((SmpObjectDB)null);
                 if (recs.Length == 0)
+                {
+                    ds.Close();
                     continue;
+                }
                 if (first == null)
                     first = recs[0];
                 List<SmpArchiveTypes> archs = new List<SmpArchiveTypes>();
                 foreach (SmpArchiveTypes a in Enum.GetValues(typeof(SmpArchiveTypes)))
                     if (!archs.Contains(a) && recs.Any(r => ds.GetRowsCount(r, new ArchDescriptionDB((byte)a, r.identifyDB)) > 0))
                         archs.Add(a);
-                string part = Path.Combine(dest, i + ".cea");
+                string part = Path.Combine(dest, "part" + i + ".cea");
                 bool transactionStarted = false;
                 EFileOperation op = EFileOperation.Overwrite;
-                Export.ExportArch(part, EFileType.CEA, new ExportConfig(), archs.ToArray(), dr, null, recs, recs, ds, null, null, null, ref transactionStarted,
+                Export.ExportArch(part, EFileType.CEA, new ExportConfig(), archs.ToArray(), dr, null, recs, recs, ds, null, new BackgroundWorker() { WorkerReportsProgress = true, WorkerSupportsCancellation = true }, null, ref transactionStarted,
                     aggregation, aggPQ, aggElmeter, aggRoundTime, aggSyncTick, aggAverage, default(EEnergyAggType), false, true, null, ref op);
+                ds.Close();
                 if (File.Exists(part))
                     parts.Add(part);
             }

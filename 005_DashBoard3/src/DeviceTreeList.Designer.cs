@@ -197,7 +197,8 @@ namespace DashBoard3
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            // The five icons (a serialized ImageListStreamer, which Mono can neither write nor read from a resource) are blank placeholders.
+            for (int i = 0; i < 5; i++) this.imageList1.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, "OK.png");
             this.imageList1.Images.SetKeyName(1, "ERR.png");

@@ -57,7 +57,7 @@ namespace ENVIS.App
       /// <param name="e"></param>
       private void bBSetup_ItemClick(object sender, ItemClickEventArgs e)
       {
-         string setupExePath = Application.StartupPath + "\\" + "Prerequisities.Installer.exe";
+         string setupExePath = System.IO.Path.Combine(Application.StartupPath, "Prerequisities.Installer.exe");
          using (SetupForm setupForm = new SetupForm(setup, defaultLookAndFeel1, dataSource is DBDataSource? dataSource.DefaultSession as Session : null, setupExePath, 0, false))
          {
             // CloseDS is passed in so the data source is closed before the setup tool restarts the

@@ -362,7 +362,7 @@ namespace ENVIS.App {
         }
 
         public static void runDaq(string arguments) {
-            string exe = Application.StartupPath + "\\ENVIS.Daq.exe";
+            string exe = Path.Combine(Application.StartupPath, "ENVIS.Daq.exe");
             if (!EnvisFacade.Instance.ExecuteModule(exe, arguments)) {
               AdvancedMessageBox.Show(string.Format(resX.DAQExecutionFailedFor0PleaseSetupCorrectPathInTheSetup, exe), resX.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }

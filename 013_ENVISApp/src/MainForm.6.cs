@@ -561,7 +561,7 @@ namespace ENVIS.App
         #region principal buttons
         private void bbEOnlineClient_ItemClick(object sender, ItemClickEventArgs e)
         {
-            string sModuleName = System.Windows.Forms.Application.StartupPath + "\\" + "ENVIS.Online Client.exe";
+            string sModuleName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "ENVIS.Online Client.exe");
             if (!EnvisFacade.Instance.ExecuteModule(sModuleName, null))
             {
                 AdvancedMessageBox.Show(string.Format(Resources.GlobalTR.Num0ExecutionFailedFor1, "ENVIS.Online Client", sModuleName),

@@ -335,6 +335,8 @@ namespace ENVIS.Daq
         /// <summary>Writes a changed config to the device and reads the device's config back.</summary>
         public bool WriteConfig(UniversalConfigs cfg)
         {
+            if (!cfg.lInfoConfig.Exists(c => c.Changed))
+                return true;
             bool ok = cfg.SetData(UniversalConfigs.EDataType.Config);
             if (ok)
                 ok = deviceManager.uni.UpdateConfig(UniversalConfigs.EDataType.Config);

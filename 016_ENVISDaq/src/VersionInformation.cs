@@ -1,3 +1,9 @@
+// The assembly's name and version as the about box and the window title read them.
+[assembly: System.Reflection.AssemblyTitle(ENVIS.Daq.VersionInformation.AssemblyName)]
+[assembly: System.Reflection.AssemblyProduct(ENVIS.Daq.VersionInformation.AssemblyName)]
+[assembly: System.Reflection.AssemblyVersion(ENVIS.Daq.VersionInformation.AssemblyVersion)]
+[assembly: System.Reflection.AssemblyFileVersion(ENVIS.Daq.VersionInformation.AssemblyFileVersion)]
+
 namespace ENVIS.Daq {
     /// <summary>
     /// Fixed build and version values of ENVIS.Daq (the name and version Program.Main gives the log); FullVersionInfo combines them into one display string.

@@ -121,6 +121,8 @@ namespace Client
             {
                 LBL_Service.Text = string.Format(Translation.ServiceFound, ServiceVersion ?? ServiceName);
                 LBL_Service.ForeColor = Color.DarkGreen;
+                if (!was)
+                    LBL_Message.Text = "";
             }
             else
             {
@@ -130,8 +132,6 @@ namespace Client
                     log.Warn(LBL_Service.Text);
             }
             TS_Devices.Enabled = found;
-            if (!found)
-                ShowMessage(LBL_Service.Text);
         }
 
         public void ShowMessage(string text)
@@ -538,18 +538,25 @@ namespace Client
             MsgBody bd = new MsgBody();
             bd.RunningArcloop = rl;
             bd.ArcDown = rl.ArcDown;
-            queues.Send(rl.ArcDown != null && rl.ArcDown.isPaused ? Requests.STARTLOOP : Requests.STOPLOOP, bd, SlcDevice.GetByIndex(0));
+            queues.Send((rl.ArcDown != null && rl.ArcDown.isPaused) || (rl.LoopStats != null && rl.LoopStats.Progress == Progress.Paused) ? Requests.STARTLOOP : Requests.STOPLOOP, bd, SlcDevice.GetByIndex(0));
+            // The service doesn't answer STARTLOOP / STOPLOOP: the operations are asked for again.
+            queues.Send(Requests.ARCLOOPSTATS, SlcDevice.GetByIndex(0));
         }
 
         private void RemoveLoop_Click(object sender, EventArgs e)
         {
-            RunningArcloop rl = SelectedLoop();
-            if (rl == null || !DeviceSelected())
+            if (SelectedLoop() == null || !DeviceSelected())
                 return;
+            // REMOVEARCLOOP takes the IDs of the operations to remove (ListInt) and isn't answered.
             MsgBody bd = new MsgBody();
-            bd.RunningArcloop = rl;
-            bd.ArcDown = rl.ArcDown;
+            bd.ListInt = new List<int>();
+            foreach (DataGridViewRow row in OperPanel.OperationsTable.SelectedRows)
+                if (row.Tag is RunningArcloop rl && rl.ArcDown != null)
+                    bd.ListInt.Add(rl.ArcDown.LoopID);
+            if (bd.ListInt.Count == 0)
+                bd.ListInt.Add(SelectedLoop().ArcDown.LoopID);
             queues.Send(Requests.REMOVEARCLOOP, bd, SlcDevice.GetByIndex(0));
+            queues.Send(Requests.ARCLOOPSTATS, SlcDevice.GetByIndex(0));
         }
 
         #endregion Operations

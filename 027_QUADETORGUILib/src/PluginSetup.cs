@@ -54,7 +54,8 @@ namespace QUADETOR.GUILib
         {
             using (OpenFileDialog d = new OpenFileDialog())
             {
-                d.Filter = "Plug-in|*.eplug.dll";
+                // The installer unpacks each file it gets: plug-in packages (.eplug or .zip).
+                d.Filter = "Plug-in|*.eplug;*.zip";
                 d.Multiselect = true;
                 if (d.ShowDialog(this) != DialogResult.OK)
                     return;

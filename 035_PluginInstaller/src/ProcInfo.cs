@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.ComponentModel;
 using System.ServiceProcess;
 using System.Runtime.InteropServices;
+using ENVIS.Plugin.Installer;
 
 namespace PluginInstaller
 {

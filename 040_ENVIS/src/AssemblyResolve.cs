@@ -378,7 +378,7 @@ OS Info:
                 {
                     Lossy = false,
                     BufferSize = 512,
-                    Fix = log4net.Core.FixFlags.Accurate
+                    Fix = log4net.Core.FixFlags.Message | log4net.Core.FixFlags.ThreadName | log4net.Core.FixFlags.Exception
                 };
                 buffer.AddAppender(fileAppender);
                 buffer.ActivateOptions();
@@ -395,7 +395,7 @@ OS Info:
                 var buffer = Activator.CreateInstance(asm.GetType("Easy.Logger.AsyncBufferingForwardingAppender")) as BufferingForwardingAppender;
                 buffer.Lossy = false;
                 buffer.BufferSize = 512;
-                buffer.Fix = log4net.Core.FixFlags.Accurate;
+                buffer.Fix = log4net.Core.FixFlags.Message | log4net.Core.FixFlags.ThreadName | log4net.Core.FixFlags.Exception;
                 buffer.AddAppender(fileAppender);
                 buffer.ActivateOptions();
 
@@ -424,7 +424,7 @@ OS Info:
         {
             Lossy = false,
             BufferSize = 512,
-            Fix = log4net.Core.FixFlags.Accurate
+            Fix = log4net.Core.FixFlags.Message | log4net.Core.FixFlags.ThreadName | log4net.Core.FixFlags.Exception
         };
         buffer.AddAppender(rol);
         buffer.ActivateOptions();

@@ -15,8 +15,10 @@ namespace DeviceStandIn
     /// <summary>
     /// One analyser: answers identify (0x01), notebook read/write (0x1F/0x20), status with archive
     /// configuration (0x14), install configuration (0x26/0x27), configuration (0x4E/0x4F), archive
-    /// configuration write (0x23), clock read/set (0x11/0x10, time adjust 0x12), archive reads (0x16),
-    /// resets (0x5F: restart, erase, upgrade) and the bootloader (0x50/0x51), and every other request
+    /// configuration write (0x23), the other settings writes (0x29, 0x31, 0x33, 0x37, 0x48, 0x53, 0x54,
+    /// read back by their read command once written), clock read/set (0x11/0x10, time adjust 0x12), archive reads (0x16),
+    /// resets (0x5F: restart, erase, upgrade), the bootloader (0x50/0x51) and the ES module's
+    /// locator (0x49), and every other request
     /// with the protocol's error reply (type | 0x80).
     /// Each archive holds one record per archive interval from the start time; its values follow
     /// from the record's time (see FieldValue). It never asks for an encryption handshake.
@@ -113,7 +115,7 @@ namespace DeviceStandIn
             listener = new TcpListener(IPAddress.Loopback, port);
             StartUtc = new DateTime(startUtc.Ticks - startUtc.Ticks % TimeSpan.TicksPerSecond, DateTimeKind.Utc);
 
-            Identify = new SmpIdentify { DeviceNo = 666, SoftwareModules = 0x05, SoftwareVersion = 100, HardwareVersion = 1, Identifycation = CIdentification.SMQ };
+            Identify = new SmpIdentify { DeviceNo = 666, SoftwareModules = 0x05, SoftwareVersion = 100, HardwareVersion = 1, BootloaderVersion = BootloaderVersion, Identifycation = CIdentification.SMQ };
             Notebook = new SmpNotebook { objekt = "StandIn", measName = "Loopback" };
             // U L1..L3 and I L1..L3, one feeder, no other quantities: 15 header + 6 + 6 + 2 CRC = 29 bytes.
             ArcConfig = new SmpArcConfig { RecInterval = 60, uLN = SmpArcConfig.MPhase1 | SmpArcConfig.MPhase2 | SmpArcConfig.MPhase3, iL = SmpArcConfig.MPhase1 | SmpArcConfig.MPhase2 | SmpArcConfig.MPhase3, MainStartRecTime = StartUtc };
@@ -168,6 +170,10 @@ namespace DeviceStandIn
             AddItem(UniConfig, "UNom", 3, UniversalConfigs.Etyp.ET_float, 0, 230f);
             AddItem(UniConfig, "CTRatio", 3, UniversalConfigs.Etyp.ET_u16, 0, (ushort)1);
             AddItem(UniConfig, "Label", 3, UniversalConfigs.Etyp.ET_string, 16, "StandIn");
+            // The ES module's TCP ports of its serial lines COM1..COM3 (e_get locator-es= prints them).
+            AddGroup(UniConfig, 4, "Communication");
+            for (int n = 1; n <= 3; n++)
+                AddItem(UniConfig, "ES_Port_" + n, 4, UniversalConfigs.Etyp.ET_u16, 0, (ushort)(10000 + n));
 
             UniStatus = new UniversalConfigs();
             AddGroup(UniStatus, 0, "Status");
@@ -534,6 +540,9 @@ namespace DeviceStandIn
                 case 0x51:
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, BootloaderVersionAnswer()));
                     break;
+                case 0x49:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, EsLocatorAnswer(request)));
+                    break;
                 case 0x5F:
                     answers.Add(ResetAnswer(request));
                     break;
@@ -549,11 +558,83 @@ namespace DeviceStandIn
                 case CmdRecByTime:
                     answers.Add(universal ? RecByTimeAnswer(request) : Error(addr, type));
                     break;
+                case 0x29:
+                case 0x31:
+                case 0x33:
+                case 0x37:
+                case 0x48:
+                case 0x53:
+                case 0x54:
+                    // Other settings structures: kept as written and given back by their read.
+                    if (request.messageLength <= 8)
+                        answers.Add(Error(addr, type));
+                    else
+                    {
+                        lock (Written)
+                            Written[ReadOf(type)] = request.read_ByteArray(12, 4 + request.messageLength).bytes;
+                        answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(1)));
+                    }
+                    break;
                 default:
-                    answers.Add(Error(addr, type));
+                    byte[] kept;
+                    lock (Written)
+                        Written.TryGetValue(type, out kept);
+                    answers.Add(kept != null ? MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(kept)) : Error(addr, type));
                     break;
             }
             return answers;
+        }
+
+        /// <summary>
+        /// Settings structures written with 0x29, 0x31, 0x33, 0x37, 0x48, 0x53 and 0x54, by the command
+        /// that reads them back (modem string, outputs, meter, profile, screen, PQ settings, constants).
+        /// </summary>
+        public readonly Dictionary<byte, byte[]> Written = new Dictionary<byte, byte[]>();
+
+        static byte ReadOf(byte set)
+        {
+            switch (set)
+            {
+                case 0x29: return 0x28;
+                case 0x31: return 0x30;
+                case 0x33: return 0x32;
+                case 0x37: return 0x36;
+                case 0x48: return 0x47;
+                case 0x53: return 0x52;
+                default: return 0x55;
+            }
+        }
+
+        /// <summary>
+        /// Devices behind the ES module's serial lines COM1..COM3, by address.
+        /// </summary>
+        public int[][] EsSlaves = { new[] { 2, 5 }, new[] { 7 }, new int[0] };
+
+        /// <summary>
+        /// ES locator (0x49, ESLocatorGet): lines count, state, step, then per line the number of
+        /// devices found and 32 address bytes. A request body (command, first and last address)
+        /// limits the addresses; without one every address counts.
+        /// </summary>
+        ByteArray EsLocatorAnswer(MessageQuadetorLong request)
+        {
+            int first = 0, last = 255;
+            if (request.messageLength >= 3)
+            {
+                first = request.read_u8(5);
+                last = request.read_u8(6);
+            }
+            ByteArray ba = new ByteArray(3 + EsSlaves.Length * 33);
+            ba.append_u8((byte)EsSlaves.Length);
+            ba.append_u8(0);
+            ba.append_u8(0);
+            foreach (int[] line in EsSlaves)
+            {
+                int[] found = Array.FindAll(line, a => a >= first && a <= last);
+                ba.append_u8((byte)found.Length);
+                for (int j = 0; j < 32; j++)
+                    ba.append_u8((byte)(j < found.Length ? found[j] : 0));
+            }
+            return ba;
         }
 
         /// <summary>
@@ -645,14 +726,19 @@ namespace DeviceStandIn
         }
 
         /// <summary>
-        /// Universal write (0x71, rezim 3): the 17-byte request head (PIN, type, mode, start, index,
+        /// Universal write (0x71, rezim 3, then rezim 4 to apply): the 17-byte request head (PIN, type, mode, start, index,
         /// count) and the values of items start..start+count-1, taken into the configuration the
         /// way the client reads a data answer (ProcesData); the change counter moves on.
         /// </summary>
         MessageQuadetorLong UniversalWrite(MessageQuadetorLong request)
         {
             byte addr = request.deviceAddress;
-            if (request.messageLength < 17 || request.read_u8(12) != 3)
+            if (request.messageLength < 17)
+                return Error(addr, request.messageType);
+            // Mode 4 applies the groups written (their indexes, 255 last): the values are in use already.
+            if (request.read_u8(12) == 4)
+                return MessageQuadetorLong.createQuadetorLongMessage(addr, request.messageType, new ByteArray(1));
+            if (request.read_u8(12) != 3)
                 return Error(addr, request.messageType);
             int start = request.read_u16_BE(13);
             int count = request.read_u16_BE(17);
@@ -660,7 +746,8 @@ namespace DeviceStandIn
             ByteArray ba = new ByteArray(6 + data.bytes.Length);
             ba.append_u16_BE((ushort)start);
             ba.append_u16_BE((ushort)count);
-            ba.append_u16_BE((ushort)0);
+            // The third word of a data answer is the total the items run to.
+            ba.append_u16_BE((ushort)(start + count));
             ba.append_ByteArray(data);
             lock (UniConfig)
             {
@@ -870,8 +957,14 @@ namespace DeviceStandIn
                     drift = double.Parse(args[i].Substring(7), CultureInfo.InvariantCulture);
                 else if (args[i].StartsWith("-corrupt-block="))
                     corrupt = int.Parse(args[i].Substring(15), CultureInfo.InvariantCulture);
+                else if (args[i] == "-mqtt")
+                    i++;
                 else
-                    start = DateTime.Parse(args[i], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+                {
+                    DateTime t;
+                    if (DateTime.TryParse(args[i], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out t))
+                        start = t;
+                }
             }
 
             StandIn device = new StandIn(port, start, !classic);
@@ -881,6 +974,7 @@ namespace DeviceStandIn
             if (fw >= 0)
                 device.SetSoftwareVersion((ushort)fw);
             device.Start();
+            MqttPublish.Start(device, args);
             Console.WriteLine("Listening on 127.0.0.1:" + device.Port + ", records from " + device.StartUtc.ToString("yyyy-MM-dd HH:mm:ss") + " UTC, main archive every " + device.ArcConfig.RecInterval + " s, firmware " + device.Identify.SoftwareVersion + ", clock " + drift.ToString(CultureInfo.InvariantCulture) + " s off" + (login != null ? ", login required" : "") + ".");
             Console.WriteLine("Reach it with url=tcp://127.0.0.1:" + device.Port + "/<address>. Stop with Ctrl+C.");
             Thread.Sleep(Timeout.Infinite);

@@ -91,7 +91,7 @@ namespace DeviceStandIn
             Archives.Add(new StandInArchive { Type = EArchiveType.PQEvents, Name = "PQevents", Ic = 6, Interval = 1800 }
                 .Add("Event", "", U8, "EvType", "Phase").Add("Duration", "s", F, "Duration").Add("Extreme", "V", F, "Extreme"));
             Archives.Add(new StandInArchive { Type = EArchiveType.JaltaroArchive, Name = "Elmeter", Ic = 7, Interval = 900 }
-                .Add("EP", "Wh", F, "EP+").Add("EQ", "varh", F, "EQ+"));
+                .Add("EP", "Wh", F, "EPimp").Add("EQ", "varh", F, "EQimp"));
             Archives.Add(new StandInArchive { Type = EArchiveType.VLNYArchive, Name = "GO", Ic = 8, Interval = 3600 }
                 .Add("Wave", "V", F, "S1", "S2", "S3", "S4", "S5", "S6", "S7", "S8", "S9", "S10", "S11", "S12", "S13", "S14", "S15", "S16"));
             Archives.Add(new StandInArchive { Type = EArchiveType.MMArchive, Name = "Modbus Master", Ic = 9, Interval = 300 }

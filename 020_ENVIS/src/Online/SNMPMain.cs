@@ -73,6 +73,8 @@ namespace ENVIS.Online
         #region Setting 
 
         bool enabled;
+        /// <summary>UDP port of the agent (SNMP.xml); 0 means the standard 161.</summary>
+        int port;
         public void Save()
         {
             try
@@ -82,6 +84,7 @@ namespace ENVIS.Online
                 MsgBody setting = new MsgBody();
                 setting.SNMPSetting = new QUADETOR.Remoting.Structures.SNMPSetting();
                 setting.SNMPSetting.ListenerEnabled = this.enabled;
+                setting.SNMPSetting.Port = this.port;
 
                 main.CheckAndCreateFolder(main.ConfigsFolderName);
                 using (StreamWriter srr = new StreamWriter(string.Format("{0}SNMP.xml", main.ConfigsFolderName), false, Encoding.Unicode))
@@ -120,6 +123,7 @@ namespace ENVIS.Online
                     if (setting != null && setting.SNMPSetting != null)
                     {
                         this.enabled = setting.SNMPSetting.ListenerEnabled;
+                        this.port = setting.SNMPSetting.Port;
                     }
                 }
             }
@@ -287,7 +291,7 @@ namespace ENVIS.Online
             try
             {
                 
-                    ipe = new IPEndPoint(IPAddress.Any, 161);
+                    ipe = new IPEndPoint(IPAddress.Any, port > 0 ? port : 161);
                     listener = new UdpClient(ipe);
                     UdpState s = new UdpState();
                     s.EndPt = ipe;

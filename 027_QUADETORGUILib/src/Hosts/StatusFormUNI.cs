@@ -27,8 +27,10 @@ namespace QUADETOR.GUILib
             InitializeComponent();
             Text = objekt + " - " + measName;
             List<ConfigSummaryString.SummaryRow> rows = stat.GetSummaryStatus();
+            // CreateListStatus leaves a null row for a group the status lacks.
             foreach (ConfigSummaryString.SummaryRow r in rows)
-                grid.Rows.Add(r.cName, r.cValue);
+                if (r != null)
+                    grid.Rows.Add(r.cName, r.cValue);
         }
 
         void InitializeComponent()

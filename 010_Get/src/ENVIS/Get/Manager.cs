@@ -1112,10 +1112,33 @@ namespace ENVIS.Get
             return false;
         }
 		/// <summary>
-		/// A src= argument leads here instead of parsing the command line.
+		/// A src= argument leads here instead of parsing the command line: each line of the file is
+		/// one task in the command line's own form (arguments separated by spaces, a value with
+		/// spaces in double quotes), parsed by SolveLine. Empty lines and lines starting with # or ;
+		/// are skipped; a line that SolveLine refuses adds no task.
 		/// </summary>
 		public bool SolveFile(String file)
         {
+            try
+            {
+                foreach (string line in File.ReadAllLines(file.Replace("\"", "")))
+                {
+                    string l = line.Trim();
+                    if (l.Length == 0 || l.StartsWith("#") || l.StartsWith(";"))
+                        continue;
+                    List<string> args = new List<string>();
+                    foreach (System.Text.RegularExpressions.Match a in System.Text.RegularExpressions.Regex.Matches(l, "(?:\"[^\"]*\"|[^ \\t\"])+"))
+                        args.Add(a.Value.Replace("\"", ""));
+                    TaskInfo ti = SolveLine(args.ToArray());
+                    if (ti != null)
+                        Tlist.Add(new Task(ti));
+                }
+                return Tlist.Count > 0;
+            }
+            catch (Exception ex)
+            {
+                WriteException(ex);
+            }
 			return false;
 		}
         #region Parameters
@@ -1645,7 +1668,7 @@ namespace ENVIS.Get
                     v_str = v_str.Replace("\"", "");
                     Uri uri = new Uri(v_str);
                     // The keep-alive host is resolved once, here, to its first address.
-                    string ip = System.Net.Dns.GetHostAddresses(uri.Authority)[0].ToString();
+                    string ip = System.Net.Dns.GetHostAddresses(uri.Host)[0].ToString();
                     string st = "tcp://" + ip + ":" + uri.Port.ToString() + "/1/" + (10000).ToString() + "/10000";
                     ti.KeepAlive.Enabled = true;
                     ti.KeepAlive.AssignDeviceUrl(st);

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
-using Filestream.Installer.Resources;
+using Resources;
 
 namespace Filestream.Installer
 {

@@ -6,7 +6,7 @@ using log4net;
 using QUADETOR;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
-using Filestream.Installer.Resources;
+using Resources;
 
 namespace Filestream.Installer
 {

@@ -1,4 +1,4 @@
-using Prerequisities.Installer.Properties;
+using Prerequisities_Installer.Properties;
 using System.Windows.Forms;
 using DevExpress.XtraSplashScreen;
 

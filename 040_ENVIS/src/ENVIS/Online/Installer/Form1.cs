@@ -273,8 +273,8 @@ namespace ENVIS.Online.Installer
             pathtoEnvisOnline = Application.StartupPath;
             // Drops the last folder of the startup path. For example, C:\App\Installer becomes
             // C:\App\bin\ENVIS.Online 2.5.exe.
-            pathtoEnvisOnline = pathtoEnvisOnline.Substring(0, pathtoEnvisOnline.LastIndexOf(@"\"));
-            pathtoEnvisOnline += "\\bin\\"+ ServiceName + ".exe";
+            pathtoEnvisOnline = Path.GetDirectoryName(pathtoEnvisOnline);
+            pathtoEnvisOnline = Path.Combine(pathtoEnvisOnline, "bin", ServiceName + ".exe");
 
             bool uninstall = false;
             foreach (string arg in args)
@@ -349,10 +349,14 @@ namespace ENVIS.Online.Installer
         private void Install(object sender, EventArgs e)
         {
             CheckMSMQ();
-            // The && chain short-circuits. CheckService runs only when MSMQ is available. The
-            // restart runs only when CheckService returned false (reinstall declined or uninstall
-            // failed) and MSMQ was installed during this run.
-            if (MSMQsucces && !CheckService() && RestartOnline)
+            // CheckService runs only when MSMQ is available; when it clears the way the service is
+            // installed. The restart runs only when CheckService returned false (reinstall
+            // declined or uninstall failed) and MSMQ was installed during this run.
+            if (MSMQsucces && CheckService())
+            {
+                InstallService();
+            }
+            else if (MSMQsucces && RestartOnline)
             {
                 ReportStatus("Restarting " + ServiceName + "...");
                 try

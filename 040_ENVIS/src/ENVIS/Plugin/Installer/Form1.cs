@@ -9,6 +9,7 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Windows.Forms;
 using log4net;
+using PluginInstaller;
 
 namespace ENVIS.Plugin.Installer
 {
@@ -622,7 +623,9 @@ namespace ENVIS.Plugin.Installer
     private void AddRules(string file, WellKnownSidType typ, FileSystemRights rights)
     {
       FileInfo fi = new FileInfo(file);
-      System.Security.AccessControl.FileSecurity fSecurity = fi.GetAccessControl();
+      System.Security.AccessControl.FileSecurity fSecurity;
+      try { fSecurity = fi.GetAccessControl(); }
+      catch (PlatformNotSupportedException) { return; } // Mono has no Windows ACLs: the file keeps the folder's rights
       System.Security.AccessControl.FileSystemAccessRule accessRule = new System.Security.AccessControl.FileSystemAccessRule(
                   new SecurityIdentifier(typ, null),
                   rights, AccessControlType.Allow);

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
+using ENVIS.Plugin.Installer;
 using log4net;
 using log4net.Appender;
 using log4net.Config;

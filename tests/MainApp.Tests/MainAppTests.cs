@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DevExpress.Xpo;
+using ENVIS.App;
+using ENVIS.Facade;
+using ENVIS.Model;
+using QUADETOR.Structures;
+using Xunit;
+
+namespace ENVIS.Tests.MainApp
+{
+    /// <summary>
+    /// The main program's faults of issue 21 that its own classes reach: report chapters over a whole
+    /// file (AllData), the View and File menus as the window builds them, the device's type read back
+    /// from a .cea, context-menu colours and the message box's wrapped text.
+    /// </summary>
+    public class MainAppTests
+    {
+        static readonly DateTime T0 = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>A .cea holding one SMQ analyser (universal archive) with three one-minute U1 rows, written through the model's own store.</summary>
+        static string MainAppMakeCea()
+        {
+            string cea = Path.Combine(Path.GetTempPath(), "envis_mainapp_" + Guid.NewGuid().ToString("N") + ".cea");
+            DataLayerHelper.DefaultSessionInit();
+            Session s = Session.DefaultSession;
+            var rec = new SmpMeasNameDB("Plant/Feeder 1", new QUADETOR.Structures.SMP.SmpIdentify { DeviceNo = 666, Identifycation = QUADETOR.Lib.CIdentification.SMQ, SoftwareModules = 128 }, s);
+            var store = new UniDataStoreFile(cea);
+            rec = store.SaveRecord(rec);
+            var utd = new UniTypeDescription();
+            utd.Props.Add(new UniPropDesc(typeof(float), "U1", "V", "U", "avg"));
+            var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
+            var ua = new UniAppender(rec, uad, 0, 60000, store, s);
+            for (int i = 0; i < 3; i++)
+            {
+                var ba = new ByteArray(12);
+                ba.append_DateTime_BE(T0.AddMinutes(i));
+                ba.append_float(230f + i);
+                Assert.True(ua.AddRow(ba, out _));
+            }
+            Assert.True(ua.Finish(true));
+            store.Finish();
+            return cea;
+        }
+
+        static void MainAppWithFile(Action<FileDataSource, SmpMeasNameDB> job)
+        {
+            string cea = MainAppMakeCea();
+            try
+            {
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init(null), ds.ErrorMsg);
+                try { job(ds, ds.GetRecords((SmpObjectDB)null).Single()); }
+                finally { ds.Close(); }
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>Runs a report chapter over the file's whole range (AllData, the interval e_report's default run uses); it must end.</summary>
+        static void MainAppChapterEnds(IReportPlugin chapter)
+        {
+            WindowThread.Run(() => MainAppWithFile((ds, rec) =>
+            {
+                // As e_report does before a report: the value-list and report plug-ins the chapters look up.
+                PluginCollection.LoadPlugins(typeof(IValueListFunction), typeof(IReportPlugin));
+                var range = new QUADETOR.Types.DateRange(T0, T0.AddMinutes(2));
+                var run = Task.Run(() => chapter.CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession as IDisposable, QUADETOR.Structures.ReportInterval.AllData, null));
+                Assert.True(run.Wait(TimeSpan.FromSeconds(30)), chapter.GetType().Name + " did not end on an AllData range");
+            }));
+        }
+
+        [Fact]
+        public void MainApp_PowerReportChapter_EndsOnAllData()
+        {
+            MainAppChapterEnds(new PowerReport.eplug.PowerReport());
+        }
+
+        [Fact]
+        public void MainApp_EN50160Chapter_EndsOnAllData()
+        {
+            MainAppChapterEnds(new EN50160Report.eplug.EN50160Report());
+        }
+
+        /// <summary>The main window as the program builds and sets it up, without showing it.</summary>
+        static MainForm MainAppCreateMainForm()
+        {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var form = new MainForm(new string[0]);
+            Assert.NotEqual(IntPtr.Zero, form.Handle);
+            var bw = typeof(MainForm).GetField("bwMain", Any).GetValue(form) as System.ComponentModel.BackgroundWorker;
+            bw.CancelAsync();
+            // Its Shown step (panels set up), with the stored "don't ask again" answer to the first start's association question.
+            QUADETOR.Lib.RegENVIS.writeInt("ShowMessage", "Asociate", 0);
+            typeof(MainForm).GetMethod("MainForm_Shown", Any).Invoke(form, new object[] { form, EventArgs.Empty });
+            return form;
+        }
+
+        static ToolStripMenuItem MainAppMenu(MainForm form, string caption)
+        {
+            return MainAppControls(form).OfType<MenuStrip>().SelectMany(m => m.Items.OfType<ToolStripMenuItem>()).First(i => i.Text.Replace("&", "") == caption);
+        }
+
+        static IEnumerable<Control> MainAppControls(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k;
+                foreach (var d in MainAppControls(k))
+                    yield return d;
+            }
+        }
+
+        /// <summary>Opens a main-menu drop-down as a click does (its items are built then) and returns their captions without mnemonics.</summary>
+        static List<string> MainAppOpen(ToolStripMenuItem menu)
+        {
+            menu.ShowDropDown();
+            var shown = menu.DropDownItems.Cast<ToolStripItem>().Where(i => !(i is ToolStripSeparator)).Select(i => i.Text.Replace("&", "")).ToList();
+            menu.HideDropDown();
+            return shown;
+        }
+
+        [Fact]
+        public void MainApp_ViewMenu_BuildsItsPanelItems()
+        {
+            WindowThread.Run(() =>
+            {
+                using (var form = MainAppCreateMainForm())
+                {
+                    var items = MainAppOpen(MainAppMenu(form, "View"));
+                    Assert.Contains(Resources.GlobalTR.LogConsole, items);
+                    Assert.Contains(Resources.GlobalTR.Comments, items);
+                }
+            });
+        }
+
+        [Fact]
+        public void MainApp_FileMenu_OpenedAgain_ShowsExitOnce()
+        {
+            WindowThread.Run(() =>
+            {
+                using (var form = MainAppCreateMainForm())
+                {
+                    var file = MainAppMenu(form, Resources.GlobalTR.File);
+                    MainAppOpen(file);
+                    var items = MainAppOpen(file);
+                    Assert.Single(items, t => t == Resources.GlobalTR.Exit);
+                }
+            });
+        }
+
+        [Fact]
+        public void MainApp_DeviceReadBackFromCea_NamedByItsType()
+        {
+            WindowThread.Run(() => MainAppWithFile((ds, rec) =>
+            {
+                // The object tree, dashboard and reports name the device by SmpIdentify.ToString; e_get prints the identification.
+                Assert.StartsWith("SMPQ44", rec.identifyDB.ToString());
+                Assert.StartsWith("SMPQ44", rec.identifyDB.Identifycation.ToString());
+            }));
+        }
+
+        [Fact]
+        public void MainApp_ContextMenuWithDefaultColours_DrawsItsText()
+        {
+            using (var menu = new ContextMenuStrip())
+            {
+                menu.Items.Add("New graph");
+                // The values tree's menu is coloured with colours nothing sets (empty: the defaults).
+                QUADETOR.GUILib.GuiHelper.SetContextMenuColors(menu, System.Drawing.Color.Empty, System.Drawing.Color.Empty);
+                Assert.NotEqual(0, menu.Items[0].ForeColor.A);
+            }
+        }
+
+        [Fact]
+        public void MainApp_MessageBoxLongText_ShowsAllItsLines()
+        {
+            WindowThread.Run(() =>
+            {
+                string text = string.Format(Resources.GlobalTR.FileExtensionsCeaAndFrmAreNotAssociatedWithThis0ApplicationAssociate, "ENVIS");
+                using (var box = new QUADETOR.GUILib.AdvancedMessageBox(Resources.GlobalTR.AssociateFile, text, MessageBoxIcon.Question, true, MessageBoxButtons.OKCancel))
+                {
+                    var label = (Label)typeof(QUADETOR.GUILib.AdvancedMessageBox).GetField("lblText", Any).GetValue(box);
+                    int needed = TextRenderer.MeasureText(text, label.Font, new System.Drawing.Size(label.Width, int.MaxValue), TextFormatFlags.WordBreak).Height;
+                    Assert.True(label.Height >= needed, "label " + label.Height + " px, text " + needed + " px");
+                }
+            });
+        }
+    }
+}

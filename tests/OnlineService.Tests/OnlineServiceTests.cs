@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Messaging;
+using System.Xml.Serialization;
+using DeviceStandIn;
+using ENVIS.Online;
+using QUADETOR.Communication;
+using QUADETOR.Remoting.Message;
+using QUADETOR.Remoting.Structures;
+using Xunit;
+
+namespace ENVIS.Tests.OnlineService
+{
+    /// <summary>
+    /// The online service engine (ENVIS.Online) run in this process as its host runs it: Run() loads the
+    /// (empty) configuration from a temporary folder and listens on its queue in the queue stand-in,
+    /// whose folder is also temporary. Requests go through that queue as the client sends them.
+    /// </summary>
+    public sealed class OnlineServiceFixture : IDisposable
+    {
+        public const string ReplyQueueName = "onlineservicetests";
+        static readonly XmlSerializer Xml = new XmlSerializer(typeof(Msg));
+        readonly string dir;
+        readonly List<StandIn> devices = new List<StandIn>();
+        public ServiceMainThread Service { get; }
+        readonly MessageQueue replies;
+
+        public OnlineServiceFixture()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "OnlineServiceTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("MSMQ_STANDIN_DIR", Path.Combine(dir, "queues"));
+            Service = new ServiceMainThread();
+            Service.ConfigsFolderName = Path.Combine(dir, "Configs") + Path.DirectorySeparatorChar;
+            Service.ReportsFolderName = Path.Combine(dir, "Reports");
+            Service.TempFolderName = Path.Combine(dir, "Temp");
+            Assert.True(Service.Run());
+            string path = @".\private$\" + ReplyQueueName;
+            replies = MessageQueue.Exists(path) ? new MessageQueue(path) : MessageQueue.Create(path);
+        }
+
+        /// <summary>A device stand-in on a free loopback port; stopped with the fixture.</summary>
+        public StandIn StartDevice()
+        {
+            var d = new StandIn(0, DateTime.UtcNow.AddMinutes(-5));
+            d.Start();
+            devices.Add(d);
+            return d;
+        }
+
+        public void Send(string req, int device, MsgBody body = null)
+        {
+            var m = new Msg { hd = new MsgHead { Qname = ReplyQueueName, Req = req, Device = device }, bd = body ?? new MsgBody() };
+            var message = new Message();
+            Xml.Serialize(message.BodyStream, m);
+            using (var q = new MessageQueue(@".\private$\ENVIS_Online_2_5_Service"))
+                q.Send(message);
+        }
+
+        /// <summary>The next reply named <paramref name="req"/> within the timeout (others are skipped), or null.</summary>
+        public Msg Receive(string req, int seconds = 30)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+            {
+                Message r;
+                try { r = replies.Receive(TimeSpan.FromMilliseconds(200)); }
+                catch (MessageQueueException) { continue; }
+                var m = (Msg)Xml.Deserialize(r.BodyStream);
+                if (m.hd.Req == req)
+                    return m;
+            }
+            return null;
+        }
+
+        /// <summary>ADDDEVICE for the stand-in; returns the device ID the service gave it, once identified.</summary>
+        public int AddDevice(StandIn d)
+        {
+            Send("ADDDEVICE", 0, new MsgBody { AvailableDevice = new AvailableDevice(new DeviceUrl("tcp://127.0.0.1:" + d.Port + "/1")) });
+            Msg first = Receive("ADDDEVICE");
+            Assert.NotNull(first);
+            Msg identified = Receive("ADDDEVICE");
+            Assert.NotNull(identified);
+            return identified.hd.Device;
+        }
+
+        public void Dispose()
+        {
+            try { Service.CloseAll(); } catch { }
+            foreach (var d in devices)
+                d.Stop();
+            replies.Close();
+            try { Directory.Delete(dir, true); } catch { }
+        }
+    }
+
+    public class OnlineServiceTests : IClassFixture<OnlineServiceFixture>
+    {
+        readonly OnlineServiceFixture f;
+
+        public OnlineServiceTests(OnlineServiceFixture fixture)
+        {
+            f = fixture;
+        }
+
+        [Fact]
+        public void OnlineService_AddDevice_ThenDeviceListNamesIt()
+        {
+            StandIn d = f.StartDevice();
+            int id = f.AddDevice(d);
+
+            f.Send("GETDEVICELIST", 0);
+            Msg list = f.Receive("GETDEVICELIST");
+
+            Assert.NotNull(list);
+            AvailableDevice dev = list.bd.ListAvailableDevice.Single(a => a.DevIdentNmbr == id);
+            Assert.Contains(":" + d.Port + "/", dev.DeviceUrl.UrlString);
+        }
+
+        [Fact]
+        public void OnlineService_Identify_ReadsTheDevice()
+        {
+            StandIn d = f.StartDevice();
+            int id = f.AddDevice(d);
+
+            f.Send("IDENTIFY", id);
+            Msg r = f.Receive("IDENTIFY");
+
+            Assert.NotNull(r);
+            Assert.Equal(Resources.GlobalTR.DeviceIdentified, r.bd.ServiceMessage);
+            Assert.Equal(d.Identify.DeviceNo, f.Service.DevList.GetDevMgr(id).ident.DeviceNo);
+        }
+
+        [Fact]
+        public void OnlineService_LicenceKey_IsRefusedAndNothingIsLicensed()
+        {
+            StandIn d = f.StartDevice();
+            int id = f.AddDevice(d);
+
+            f.Send("LICENSES_ADDKEYS", 0, new MsgBody { ListByteArray = new List<byte[]> { new byte[] { 1, 2, 3, 4 } } });
+            Msg r = f.Receive("LICENSES_ADDKEYS");
+
+            Assert.NotNull(r);
+            Assert.Equal(Resources.GlobalTR.NoLicense, r.bd.String);
+            Assert.Equal(0, r.bd.ListAvailableDevice.Single(a => a.DevIdentNmbr == id).Licensed);
+            Assert.False(f.Service.LicDevManage.isLicensedNew(f.Service.DevList.GetDevMgr(id)));
+        }
+
+        [Fact]
+        public void OnlineService_UnknownDeviceRequest_IsAnsweredWithError()
+        {
+            StandIn d = f.StartDevice();
+            int id = f.AddDevice(d);
+
+            f.Send("NOSUCHREQUEST", id);
+            Msg r = f.Receive("ERROR");
+
+            Assert.NotNull(r);
+            Assert.Equal(Resources.GlobalTR.ThisKindOfRequestIsNotAvailableUnknownRequest, r.bd.ServiceMessage);
+        }
+    }
+}
