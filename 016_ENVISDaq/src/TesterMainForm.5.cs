@@ -157,6 +157,16 @@ namespace ENVIS.Daq
             navBarGroup10.Expanded = true;
             navBarIdentify.Expanded = true;
             displayMessage(GlobalTR.Connected);
+
+            // -ACTDATA: the actual values open at once and the program ends with their window (the main window closes
+            // on load); -JALTARO opens the electricity meter's window instead (setConfigByParameters).
+            if (dialog && ActData && Array.IndexOf(Environment.GetCommandLineArgs(), "-JALTARO") < 0)
+            {
+                if (MyForm != null && !MyForm.IsDisposed)
+                    MyForm.Close();
+                frmActMng = new ActDataFormManaged(deviceManager);
+                frmActMng.ShowDialog();
+            }
         }
 
         #region Left menu

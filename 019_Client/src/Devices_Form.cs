@@ -538,7 +538,7 @@ namespace Client
             MsgBody bd = new MsgBody();
             bd.RunningArcloop = rl;
             bd.ArcDown = rl.ArcDown;
-            queues.Send((rl.ArcDown != null && rl.ArcDown.isPaused) || (rl.LoopStats != null && rl.LoopStats.Progress == Progress.Paused) ? Requests.STARTLOOP : Requests.STOPLOOP, bd, SlcDevice.GetByIndex(0));
+            queues.Send(rl.ArcDown != null && rl.ArcDown.isPaused ? Requests.STARTLOOP : Requests.STOPLOOP, bd, SlcDevice.GetByIndex(0));
             // The service doesn't answer STARTLOOP / STOPLOOP: the operations are asked for again.
             queues.Send(Requests.ARCLOOPSTATS, SlcDevice.GetByIndex(0));
         }

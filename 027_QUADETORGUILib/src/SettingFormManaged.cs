@@ -68,7 +68,8 @@ namespace QUADETOR.GUILib
                 if (s != null)
                     AddStructure(s, true);
             }
-            Show();
+            // Modal: ENVIS.Daq's -CFG start closes its main window right after this call and ends with the window.
+            ShowDialog();
         }
 
         /// <summary>Stored PQ settings (EConfig.PQinstall) in a SmpPqSettingsPanel; editable: OK allowed.</summary>

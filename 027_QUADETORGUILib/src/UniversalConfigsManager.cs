@@ -324,8 +324,10 @@ namespace QUADETOR.GUILib
         {
             n.style = NodeStyle.NumericUpDown;
             n.SetDataIx = t;
-            n.min = d.min != null ? Convert.ToDouble(d.min) : Math.Max(min, (double)decimal.MinValue);
-            n.max = d.max != null ? Convert.ToDouble(d.max) : Math.Min(max, (double)decimal.MaxValue);
+            // The spin edit takes its bounds as decimal: (double)decimal.MaxValue rounds up past
+            // decimal's range, so the bounds stay within ±7.9e28.
+            n.min = Math.Max(d.min != null ? Convert.ToDouble(d.min) : min, -7.9e28);
+            n.max = Math.Min(d.max != null ? Convert.ToDouble(d.max) : max, 7.9e28);
         }
     }
 }

@@ -693,7 +693,15 @@ namespace DevExpress.XtraTreeList
         public void InvalidateNode(TreeListNode node) { node?.UpdateText(); }
         public void InvalidateNodes() { RefreshTexts(); }
         public void InvalidateColumnHeader(TreeListColumn column) { }
-        public void MakeNodeVisible(TreeListNode node) { node?.TreeNode?.EnsureVisible(); }
+        public void MakeNodeVisible(TreeListNode node)
+        {
+            // The parents are expanded first: a parent whose children are built on expanding
+            // (BeforeExpand) may replace the node, which then is no longer in the tree.
+            var parents = new List<TreeListNode>();
+            for (var p = node?.ParentNode; p != null; p = p.ParentNode) parents.Insert(0, p);
+            foreach (var p in parents) if (!p.Expanded) p.Expanded = true;
+            if (node?.TreeNode?.TreeView != null) node.TreeNode.EnsureVisible();
+        }
         public void BestFitColumns() { }
         public void BestFitColumns(bool b) { }
         public void PostEditor() { }

@@ -267,6 +267,46 @@ namespace ENVIS.Tests.Dashboards
             }
         }
 
+        /// <summary>Devices ▸ Config: Receive reads the device's configuration into the editor; Send writes the editor's values to the device.</summary>
+        [Fact]
+        public void Dashboards_DashBoard3_ConfigReceivesAndSends() { WindowThread.Run(DashBoard3_Config_); }
+
+        void DashBoard3_Config_()
+        {
+            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-5));
+            device.Start();
+            ConfigControl cc = null;
+            try
+            {
+                var m = new Manager();
+                var d = new Device(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
+                m.ListD.Add(d);
+                m.AIdentify(d);
+                Assert.True(Pump(() => d.bw == null && d.status != Device.Estatus.None, 20), "not identified");
+                cc = new ConfigControl();
+                var host = new Form();
+                host.Controls.Add(cc);
+                host.Show();
+                cc.InitializeManager(m, new System.Collections.Generic.List<Device> { d });
+                Assert.True(Pump(() => Field<bool>(cc, "InitializedUniM"), 30), "configuration not received; error shown: " + Field<bool>(cc, "HideProgressOnClick"));
+
+                // The device's value changes behind the editor's back; Send writes the editor's (read) value again.
+                int ic = device.UniConfig.GetConfIC("Setting");
+                device.UniConfig.SetValue<float>(ic, "UNom", 250f);
+                var gc = Field<DevExpress.XtraEditors.GroupControl>(cc, "gcConfig");
+                var send = gc.CustomHeaderButtons.Cast<DevExpress.XtraEditors.ButtonsPanelControl.GroupBoxButton>().Single(b => (b.Tag as string) == "Send");
+                Call(cc, "groupControl1_CustomButtonClick", gc, new DevExpress.XtraBars.Docking2010.BaseButtonEventArgs(send));
+                Assert.True(Pump(() => device.UniConfig.GetValue<float>(ic, "UNom", 0f) == 230f, 20), "configuration not sent");
+                Assert.False(Field<bool>(cc, "HideProgressOnClick"));
+                host.Close();
+            }
+            finally
+            {
+                if (cc != null) cc.Dispose();
+                device.Stop();
+            }
+        }
+
         /// <summary>Devices ▸ Server ▸ Start/Stop: the MQTT client reaches a local mosquitto and leaves it.</summary>
         [Fact]
         public void Dashboards_DashBoard3_ServerStartConnectsMqttClientToBroker() { WindowThread.Run(DashBoard3_Server_); }

@@ -522,29 +522,143 @@ namespace ENVIS.App.UI_panels
 			deleteSelectedItemToolStripMenuItem.Enabled = InstrumentList.Selection.Count > 0;
 			showAliasColumnToolStripMenuItem.Checked = treeListColumnAlias.Visible;
 			importToolStripMenuItem.Visible = !(MainForm.dataSource is FileDataSource);
+			CreateReportMenu(reportsToolStripMenuItem);
+			var rec = o as SmpMeasNameDB;
+			CreateUniHistoryMenu(showConfigsToolStripMenuItem, rec, rec == null ? null : MainForm.dataSource.DataStore.GetConfs(rec, null, rec.Session), ConfigShow_Click);
+			CreateUniHistoryMenu(showStatusToolStripMenuItem, rec, rec == null ? null : MainForm.dataSource.DataStore.GetStatus(rec, null, rec.Session), StatusShow_Click);
+		}
+
+		/// <summary>
+		/// Show Configs / Show Status of a universal record: its stored configurations or status
+		/// snapshots, the 10 newest first (as in the groups tree); disabled when there are none.
+		/// </summary>
+		void CreateUniHistoryMenu<T>(ToolStripMenuItem menu, SmpMeasNameDB rec, IList<T> items, EventHandler click) where T : class
+		{
+			menu.DropDownItems.Clear();
+			menu.Tag = rec;
+			menu.Enabled = false;
+			if (rec == null || items == null || items.Count == 0 || ArchDescriptionDB.GetArchiveType(0, rec) != typeof(UniArchiveBase))
+				return;
+			menu.Enabled = true;
+			int i0 = items.Count - 1;
+			int startIdx = i0 < 10 ? 0 : i0 - 9;
+			for (int i = i0; i >= startIdx; i--)
+			{
+				var key = items[i] is UniConfig ? (items[i] as UniConfig).key : (items[i] as UniStatus).key;
+				menu.DropDownItems.Add(new ToolStripMenuItem(key.TimeLocal.ToString("F"), null, click) { Tag = items[i] });
+			}
+		}
+
+		private void ConfigShow_Click(object sender, EventArgs e)
+		{
+			var item = sender as ToolStripMenuItem;
+			var rsp = item == null ? null : item.Tag as UniConfig;
+			var rec = showConfigsToolStripMenuItem.Tag as SmpMeasNameDB;
+			if (rsp == null || rec == null) return;
+			try
+			{
+				var cfg = new QUADETOR.Structures.UniversalConfigs();
+				cfg.SetConfigDescription(new QUADETOR.Structures.ByteArray(((UniConfigBin)rsp.Description).Data));
+				cfg.SetConfigData(new QUADETOR.Structures.ByteArray(((UniConfigBin)rsp.Data).Data));
+				using (var f = new SettingFormUNI(cfg, rec.identifyDB, rec.MeasurementPath, null, false, rec.identifyDB.Archives))
+				{
+					f.StartPosition = FormStartPosition.CenterParent;
+					f.ShowDialog(this);
+				}
+			}
+			catch (Exception ex)
+			{
+				mainForm.CatchSQL(ex);
+			}
+		}
+
+		private void StatusShow_Click(object sender, EventArgs e)
+		{
+			var item = sender as ToolStripMenuItem;
+			var rsp = item == null ? null : item.Tag as UniStatus;
+			var rec = showStatusToolStripMenuItem.Tag as SmpMeasNameDB;
+			if (rsp == null || rec == null) return;
+			try
+			{
+				// As in the groups tree: the status is shown with the configuration valid now.
+				QUADETOR.Structures.UniversalConfigs cfg = null;
+				var conf = MainForm.dataSource.DataStore.GetConf(rec, DateTime.Now, rec.Session);
+				if (conf != null)
+				{
+					cfg = new QUADETOR.Structures.UniversalConfigs();
+					cfg.SetConfigDescription(new QUADETOR.Structures.ByteArray(((UniConfigBin)conf.Description).Data));
+					cfg.SetConfigData(new QUADETOR.Structures.ByteArray(((UniConfigBin)conf.Data).Data));
+				}
+				var stat = new QUADETOR.Structures.UniversalConfigs();
+				stat.SetConfigDescription(new QUADETOR.Structures.ByteArray(((UniStatusBin)rsp.Description).Data));
+				stat.SetConfigData(new QUADETOR.Structures.ByteArray(((UniStatusBin)rsp.Data).Data));
+				using (var f = new StatusFormUNI(stat, rec.identifyDB, cfg, rec.identifyDB.objekt.objekt, rec.measName))
+				{
+					f.StartPosition = FormStartPosition.CenterParent;
+					f.ShowDialog(this);
+				}
+			}
+			catch (Exception ex)
+			{
+				mainForm.CatchSQL(ex);
+			}
 		}
 
 		private void contextMenuStrip1_Closed(object sender, ToolStripDropDownClosedEventArgs e)
 		{
 		}
 
-		/// <summary>Connect Device ▸ Open Device / Download Data: the acquisition program for the device's last address.</summary>
+		/// <summary>
+		/// Connect Device ▸ Open Device / Download Data / Actual Data / Electricity Meter / Show Config:
+		/// one item per stored address of the focused device, each starting the acquisition program
+		/// (ENVIS.Daq) for it with the submenu's switch; without an address, the connect dialog.
+		/// </summary>
 		private void downloadToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
 		{
 			var item = sender as ToolStripMenuItem;
 			if (item == null) return;
+			string param = item == downloadToolStripMenuItem ? "-PATCH" : item == actualDataToolStripMenuItem ? "-ACTDATA"
+				: item == electricityToolStripMenuItem ? "-JALTARO" : item == showConfigToolStripMenuItem ? "-CFGS" : "";
 			item.DropDownItems.Clear();
-			var node = InstrumentList.FocusedNode;
-			var rec = node == null ? null : node.GetValue("Objekt") as IInstrumentList;
-			var open = new ToolStripMenuItem(GlobalTR.Open);
-			open.Click += (s, a) => MainForm.runDaq(null);
-			item.DropDownItems.Add(open);
+			foreach (string url in FocusedDeviceUrls())
+				item.DropDownItems.Add(new ToolStripMenuItem(url, null, (s, a) => MainForm.runDaq(param + " -DEVURL:\"" + url + "\"")));
+			if (item.DropDownItems.Count == 0)
+				item.DropDownItems.Add(new ToolStripMenuItem(GlobalTR.ConnectDevice, null, (s, a) =>
+				{
+					using (var f = new ConnectForm(param, DBDataSource.GetSessionFromDS(MainForm.dataSource.DefaultSession)))
+						f.ShowDialog(this);
+				}));
 		}
 
-		/// <summary>Show Web: the device's web page (the acquisition program shows it).</summary>
+		/// <summary>Addresses stored with the focused device (or the device of the focused record), newest last.</summary>
+		List<string> FocusedDeviceUrls()
+		{
+			var node = InstrumentList.FocusedNode;
+			var o = node == null ? null : node.GetValue("Objekt");
+			var idf = o is SmpMeasNameDB ? (o as SmpMeasNameDB).identifyDB : o as SmpIdentifyDB;
+			var urls = new List<string>();
+			if (idf != null)
+				foreach (SmpDeviceUrl u in idf.deviceUrl)
+					urls.Add(u.key.deviceUrl);
+			return urls;
+		}
+
+		/// <summary>Show Web: the web page of each stored TCP address of the device.</summary>
 		private void showWebToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
 		{
-			downloadToolStripMenuItem_DropDownOpening(sender, e);
+			var item = sender as ToolStripMenuItem;
+			if (item == null) return;
+			item.DropDownItems.Clear();
+			foreach (string url in FocusedDeviceUrls())
+			{
+				var devUrl = new QUADETOR.Communication.DeviceUrl(url);
+				if (devUrl.isTCP)
+					item.DropDownItems.Add(new ToolStripMenuItem(url, null, (s, a) =>
+					{
+						try { System.Diagnostics.Process.Start("http://" + devUrl.IP); }
+						catch (Exception ex) { log.Error("Show web", ex); }
+					}));
+			}
 		}
 
 		private void createVirtualDeviceToolStripMenuItem_Click(object sender, EventArgs e)

@@ -1682,7 +1682,8 @@ namespace EN50160Report.eplug
                         cttt.BackColor = Color.White;
                         ((XRLabel)cttt).Angle = 90;
                     }
-                else if (interval.Value == ReportIntervalEnum.AllOverlay || interval.Value == ReportIntervalEnum.TimeOverlay)
+                // AllData has no step to go back by: its one column is headed by its range, as in the overlays (and the EMC LF report).
+                else if (interval.Value == ReportIntervalEnum.AllOverlay || interval.Value == ReportIntervalEnum.TimeOverlay || interval.Value == ReportIntervalEnum.AllData)
                     for (i = colStart; i < colEnd; i++)
                     {
                         var cttt = cells[colIndx++];

@@ -1,0 +1,444 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using DevExpress.Xpo;
+using DevExpress.XtraReports.UI;
+using DeviceStandIn;
+using ENVIS.Facade;
+using ENVIS.Model;
+using QUADETOR.GUILib.TT.Reports;
+using QUADETOR.Lib;
+using QUADETOR.Structures;
+using QUADETOR.Structures.SMP;
+using QUADETOR.Types;
+using Xunit;
+using ReportInterval = QUADETOR.Structures.ReportInterval;
+
+namespace ENVIS.Tests.Plugins
+{
+    /// <summary>
+    /// Loads the plug-ins the way the main program does (PluginCollection, reflection-only scan of
+    /// *.eplug.dll), from the test's output folder where the referenced plug-ins are copied.
+    /// </summary>
+    static class PluginsHost
+    {
+        static bool loaded;
+
+        public static void Load()
+        {
+            if (loaded) return;
+            loaded = true;
+            // The programs install a reflection-only resolver (AssemblyResolve.cs) before the scan; this is the test's.
+            AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve += (sender, args) =>
+            {
+                try { return Assembly.ReflectionOnlyLoad(args.Name); }
+                catch { }
+                string f = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, new AssemblyName(args.Name).Name + ".dll");
+                return File.Exists(f) ? Assembly.ReflectionOnlyLoadFrom(f) : null;
+            };
+            PluginCollection.AddPluginsInterface(typeof(PluginCollection.NULLPLUGIN), typeof(IExportPlugin), typeof(IValueListFunction), typeof(IReportPlugin), typeof(IDataProcessing));
+            // The test host's BaseDirectory has no trailing separator, which LoadPlugins() expects; name the folder.
+            PluginCollection.LoadPlugins(AppDomain.CurrentDomain.BaseDirectory);
+            // Beta plug-ins switched on for this run, as the Setup "Beta" page's CurrentRun does.
+            foreach (var pi in PluginCollection.GetAllPlugins()) { pi.Enabled = true; pi.CurrentRun = true; }
+        }
+
+        public static T Create<T>(string name) where T : class
+        {
+            Load();
+            PluginInfo pi = PluginCollection.GetPlugins<T>().Single(p => p.Name == name);
+            return (T)pi.Create();
+        }
+
+        public static string ReportText(XRSubreport sub)
+        {
+            Assert.NotNull(sub);
+            string txt = Path.Combine(Path.GetTempPath(), "envis_plugins_" + Guid.NewGuid().ToString("N") + ".txt");
+            try
+            {
+                ((XtraReport)sub.ReportSource).ExportToText(txt);
+                return File.ReadAllText(txt);
+            }
+            finally { File.Delete(txt); }
+        }
+
+        public static IOperationManager Op() { return new BWOperationManager(new BackgroundWorker { WorkerReportsProgress = true }); }
+
+        /// <summary>Float values of one quantity of an archive of a record, with their times.</summary>
+        public static List<(DateTime Time, float Value)> Values(FileDataSource ds, SmpMeasNameDB rec, byte arch, string prop)
+        {
+            using (var rows = ds.GetRows(rec, new ArchDescriptionDB(arch, rec.identifyDB), null, ds.DefaultSession, 0, false))
+                return rows.Cast<UniArchiveBase>().Select(r => (r.Time, (float)r.GetType().GetProperty(prop).GetValue(r))).ToList();
+        }
+    }
+
+    /// <summary>
+    /// A .cea with every archive the device stand-in keeps, downloaded by e_get (no archive flag: all
+    /// archives) from the stand-in on a free loopback port, three hours of records.
+    /// </summary>
+    public class PluginsStandInFile : IDisposable
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "envis_plugins_" + Guid.NewGuid().ToString("N"));
+        public string Cea { get { return Path.Combine(Dir, "data.cea"); } }
+
+        public PluginsStandInFile()
+        {
+            Directory.CreateDirectory(Dir);
+            string cwd = Environment.CurrentDirectory;
+            var device = new StandIn(0, DateTime.UtcNow.AddHours(-3));
+            device.Start();
+            try
+            {
+                Environment.CurrentDirectory = Dir;
+                var m = new ENVIS.Get.Manager(new[] { "url=tcp://127.0.0.1:" + device.Port + "/1", "dest=data.cea" });
+                Assert.Equal(0, m.Result);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                device.Stop();
+            }
+        }
+
+        public FileDataSource Open(out SmpMeasNameDB rec, out DateRange range)
+        {
+            // Each job opens its own copy, as a user opens a file once per program run.
+            string copy = Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".cea");
+            File.Copy(Cea, copy);
+            var ds = new FileDataSource(copy);
+            Assert.True(ds.Init((BackgroundWorker)null));
+            rec = ds.GetRecords((SmpObjectDB)null).Single();
+            var times = PluginsHost.Values(ds, rec, 0, "U_U1_C").Select(v => v.Time).ToList();
+            range = new DateRange(times.Min(), times.Max().AddSeconds(1));
+            return ds;
+        }
+
+        public void Dispose() { try { Directory.Delete(Dir, true); } catch { } }
+    }
+
+    /// <summary>One job per plug-in family, on the stand-in's file, called as the host calls it.</summary>
+    public class PluginsJobTests : IClassFixture<PluginsStandInFile>
+    {
+        readonly PluginsStandInFile file;
+        public PluginsJobTests(PluginsStandInFile file) { this.file = file; }
+
+        /// <summary>
+        /// Report plug-in (017 MainReport's order: SettingPanel, regKey, LoadSetting, Enabled,
+        /// CreateReport): EMC-LF on the PQ main archive gives its compliance page per day with the
+        /// file's sample count and the share of phase-1 voltages inside 207 V..253 V (class 2).
+        /// </summary>
+        [Fact]
+        public void EmcLfReport_GivesDailyPageWithFileVoltageCompliance() { WindowThread.Run(EmcLfReport_); }
+
+        void EmcLfReport_()
+        {
+            var ds = file.Open(out SmpMeasNameDB rec, out DateRange range);
+            var plug = PluginsHost.Create<IReportPlugin>("EMC_LF Report");
+            ReportPage page = plug.SettingPanel;
+            page.regKey = @"Reports\" + plug.GetType().Name;
+            page.LoadSetting();
+            page.setting.Enabled = true;
+            string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
+
+            Assert.Contains("EN 61000-2-4", text);
+            // The first day's page: rows of the PQ main archive (4) on that local day.
+            var u1 = PluginsHost.Values(ds, rec, 4, "U_U1_C");
+            DateTime day = u1[0].Time.ToLocalTime().Date;
+            var dayU1 = u1.Where(v => v.Time.ToLocalTime().Date == day && v.Time < range.DateMax).Select(v => v.Value).ToList();
+            int n = dayU1.Count;
+            double rate = Math.Floor(dayU1.Count(v => v > 207 && v < 253) * 10000.0 / n) / 100;
+            string[] lines = text.Split('\n');
+            int i = Array.FindIndex(lines, l => l.StartsWith("Voltage Phase 1 Phase 2 Phase 3"));
+            Assert.True(i >= 0, text);
+            Assert.Equal(n.ToString(), lines[i].Split('\t')[1].Split(' ')[0]);
+            Assert.Equal(rate.ToString("0.00", CultureInfo.CurrentCulture), lines[i + 1].Split('\t')[1].Split(' ')[0]);
+        }
+
+        /// <summary>
+        /// Export plug-in (017 Export's call: Export(file, config, archives, ...)): Station export
+        /// writes its .csv with the record's highest current and its time from the main archive.
+        /// </summary>
+        [Fact]
+        public void StationExport_WritesCsvWithFileMaxCurrent() { WindowThread.Run(StationExport_); }
+
+        void StationExport_()
+        {
+            var ds = file.Open(out SmpMeasNameDB rec, out DateRange range);
+            var plug = PluginsHost.Create<IExportPlugin>("Station Export");
+            string csv = Path.Combine(file.Dir, "station.csv");
+            bool tr = false;
+            var auto = EFileOperation.Overwrite;
+            var done = plug.Export(csv, new ExportConfig { PluginConfig = plug.CreatePanel()?.GetSetting() }, plug.SupportedArchives, null, range, null,
+                new[] { rec }, ds, PluginsHost.Op(), ds.DefaultSession, ref tr, null, ref auto, false);
+            Assert.NotNull(done);
+
+            var max = new[] { "I_I1_C", "I_I2_C", "I_I3_C" }.SelectMany(p => PluginsHost.Values(ds, rec, 0, p))
+                .Where(v => v.Time < range.DateMax).OrderByDescending(v => v.Value).ThenBy(v => v.Time).First();
+            string[] lines = File.ReadAllLines(csv);
+            string[] head = lines.First(l => l.StartsWith("Object;")).Split(';');
+            string[] row = lines.First(l => l.Contains(";" + rec.measName + ";")).Split(';');
+            int col = Array.FindIndex(head, h => h.StartsWith("Max current"));
+            Assert.Equal(max.Value, float.Parse(row[col], CultureInfo.CurrentCulture), 3);
+            Assert.Equal(max.Time.ToLocalTime(), DateTime.Parse(row[col + 1], CultureInfo.CurrentCulture));
+        }
+
+        /// <summary>
+        /// Value-list plug-in in report mode (DM null, no messages, as MainReport embeds it):
+        /// the statistical graph's range bars hold the min, average and max of each selected quantity.
+        /// </summary>
+        [Fact]
+        public void StatsGraf_BarsHoldFileMinAvgMax() { WindowThread.Run(StatsGraf_); }
+
+        void StatsGraf_()
+        {
+            var ds = file.Open(out SmpMeasNameDB rec, out DateRange range);
+            var props = new List<PropertyDescEx> { ds.DataStore.GetProperty("U_U1_C", rec, 0, range) };
+            var plug = PluginsHost.Create<IValueListFunction>("Statistical Graph");
+            var ctl = plug.Do(rec, range, new List<ArchProps> { new ArchProps(new ArchDescriptionDB(0, rec.identifyDB), props) }, ds, null, PluginsHost.Op(), ds.DefaultSession, false);
+
+            var chart = (DevExpress.XtraCharts.ChartControl)ctl.Single().GetType().GetField("chartControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl.Single());
+            var low = chart.Series[0].Points.Cast<DevExpress.XtraCharts.SeriesPoint>().Single();
+            var high = chart.Series[1].Points.Cast<DevExpress.XtraCharts.SeriesPoint>().Single();
+            var vals = PluginsHost.Values(ds, rec, 0, "U_U1_C").Where(v => v.Time < range.DateMax).Select(v => (double)v.Value).ToList();
+            Assert.Equal(vals.Min(), low.Values[0], 3);
+            Assert.Equal(vals.Average(), low.Values[1], 2);
+            Assert.Equal(vals.Average(), high.Values[0], 2);
+            Assert.Equal(vals.Max(), high.Values[1], 3);
+        }
+
+        /// <summary>
+        /// Histogram plug-in in report mode: one histogram per quantity whose samples, extremes and
+        /// bar counts are the file's values.
+        /// </summary>
+        [Fact]
+        public void Histogram_CountsEveryFileSample() { WindowThread.Run(Histogram_); }
+
+        void Histogram_()
+        {
+            var ds = file.Open(out SmpMeasNameDB rec, out DateRange range);
+            var props = new List<PropertyDescEx> { ds.DataStore.GetProperty("U_U2_C", rec, 0, range) };
+            var plug = PluginsHost.Create<IValueListFunction>("Histogram");
+            var ctl = plug.Do(rec, range, new List<ArchProps> { new ArchProps(new ArchDescriptionDB(0, rec.identifyDB), props) }, ds, null, PluginsHost.Op(), ds.DefaultSession, false);
+
+            var graph = ctl.Single();
+            var t = graph.GetType();
+            var vals = PluginsHost.Values(ds, rec, 0, "U_U2_C").Where(v => v.Time < range.DateMax).Select(v => v.Value).ToList();
+            Assert.Equal((long)vals.Count, (long)t.GetField("Samples").GetValue(graph));
+            Assert.Equal(vals.Min(), (float)t.GetField("Min").GetValue(graph));
+            Assert.Equal(vals.Max(), (float)t.GetField("Max").GetValue(graph));
+            Assert.Equal(vals.Count, ((int[][])t.GetField("Counts").GetValue(graph))[0].Sum());
+        }
+    }
+}
+
+namespace ENVIS.Tests.Plugins
+{
+    /// <summary>The rules the plug-in jobs rest on.</summary>
+    public class PluginsRuleTests
+    {
+        static readonly DateTime T0 = new DateTime(2024, 3, 5, 10, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>
+        /// A .cea made through the code: record "Plant/Feeder 1" (universal archives) whose archive
+        /// arch holds the given float quantities (UniPropDesc: name, unit, group, subgroup), one row per
+        /// stepSec seconds from T0; values[row][quantity].
+        /// </summary>
+        static string MakeCea(byte arch, UniPropDesc[] props, float[][] values, int stepSec)
+        {
+            string cea = Path.Combine(Path.GetTempPath(), "envis_plugins_" + Guid.NewGuid().ToString("N") + ".cea");
+            DataLayerHelper.DefaultSessionInit();
+            Session s = Session.DefaultSession;
+            var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ, SoftwareModules = 1 << 7 }, s);
+            var store = new UniDataStoreFile(cea);
+            rec = store.SaveRecord(rec);
+            var utd = new UniTypeDescription();
+            foreach (var p in props) utd.Props.Add(p);
+            var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
+            var ua = new UniAppender(rec, uad, arch, (uint)stepSec * 1000, store, s);
+            for (int i = 0; i < values.Length; i++)
+            {
+                var ba = new ByteArray(8 + 4 * props.Length);
+                ba.append_DateTime_BE(T0.AddSeconds(i * stepSec));
+                foreach (float v in values[i]) ba.append_float(v);
+                Assert.True(ua.AddRow(ba, out _));
+            }
+            Assert.True(ua.Finish(true));
+            store.Finish();
+            return cea;
+        }
+
+        static FileDataSource Open(string cea, out SmpMeasNameDB rec)
+        {
+            var ds = new FileDataSource(cea);
+            Assert.True(ds.Init((BackgroundWorker)null));
+            rec = ds.GetRecords((SmpObjectDB)null).Single();
+            return ds;
+        }
+
+        static void Set(object setting, string field, object value) { setting.GetType().GetField(field).SetValue(setting, value); }
+
+        /// <summary>
+        /// RCM report: a residual current counts as warning above the warning limit, critical above
+        /// the critical limit (a critical one is also a warning), low below the low limit; limits in mA.
+        /// </summary>
+        [Fact]
+        public void RcmReport_CountsSamplesAgainstLimits() { WindowThread.Run(RcmReport_); }
+
+        void RcmReport_()
+        {
+            // mA: 3 (low), 50 (ok), 150 (warning), 250 (warning and critical), 100 (on the warning limit: ok)
+            float[] ma = { 3, 50, 150, 250, 100 };
+            string cea = MakeCea(0, new[] { new UniPropDesc(typeof(float), "I\u03941", "A", "I", "avg") }, ma.Select(v => new[] { v / 1000 }).ToArray(), 60);
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                var plug = PluginsHost.Create<IReportPlugin>("RCM Report");
+                ReportPage page = plug.SettingPanel;
+                page.regKey = @"Reports\" + plug.GetType().Name;
+                page.LoadSetting();
+                page.setting.Enabled = true;
+                Set(page.setting, "LowLimit", 5f); Set(page.setting, "WarningLimit", 100f); Set(page.setting, "CriticalLimit", 200f);
+                Set(page.setting, "Low", true); Set(page.setting, "Warning", true); Set(page.setting, "Critical", true);
+                Set(page.setting, "UseSavedLimits", false); Set(page.setting, "Percent", false); Set(page.setting, "HideOK", false);
+                Set(page.setting, "DetailedSummary", true); Set(page.setting, "CalcFromMax", false);
+                string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, new DateRange(T0, T0.AddHours(1)), ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
+                var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                Assert.Contains("Count\t5", lines);
+                Assert.Contains(">200mA\t1", lines);
+                Assert.Contains(">100mA\t2", lines);
+                Assert.Contains("<5mA\t1", lines);
+                Assert.Contains("Avg.I\u03941 Max\t250", lines);
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
+        /// Demand report, average demand: with a floating window of AvgLen minutes the demand is
+        /// the highest window average (not the plain average); judged against the quantity's OK and
+        /// warning bands.
+        /// </summary>
+        [Fact]
+        public void DemandReport_FloatingWindowGivesHighestAverage() { WindowThread.Run(DemandReport_); }
+
+        void DemandReport_()
+        {
+            // One row a minute: 10 kW for 20 minutes, 40 kW for 5 minutes, 10 kW for 35 minutes.
+            // The highest 15-minute average is (10 x 10 + 5 x 40) / 15 = 20 kW.
+            var kw = Enumerable.Range(0, 60).Select(i => i >= 20 && i < 25 ? 40f : 10f).ToArray();
+            string cea = MakeCea(0, new[] { new UniPropDesc(typeof(float), "P1", "W", "P") }, kw.Select(v => new[] { v * 1000 }).ToArray(), 60);
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                var plug = PluginsHost.Create<IReportPlugin>("Demand Report");
+                ReportPage page = plug.SettingPanel;
+                page.regKey = @"Reports\" + plug.GetType().Name;
+                page.LoadSetting();
+                page.setting.Enabled = true;
+                PageSetup setting = page.setting;
+                var rowType = setting.GetType().Assembly.GetType("DemandReport.Row");
+                var quantType = setting.GetType().Assembly.GetType("DemandReport.quant");
+                object row = Activator.CreateInstance(rowType);
+                rowType.GetProperty("Quantity").SetValue(row, Activator.CreateInstance(quantType, "P1", "W"));
+                rowType.GetProperty("Unit").SetValue(row, "kW");
+                rowType.GetProperty("OKHigh").SetValue(row, 15f);
+                rowType.GetProperty("WarningHigh").SetValue(row, 25f);
+                var rows = Array.CreateInstance(rowType, 1);
+                rows.SetValue(row, 0);
+                Set(setting, "Quants", rows);
+                Set(setting, "AvgLen", 15);
+                Set(setting, "ShowMD", false);
+                Set(setting, "ShowAvg", true);
+                Set(setting, "AvgType", Enum.Parse(setting.GetType().GetField("AvgType").FieldType, "Floating"));
+                // The page shows the setting (as a user's entries); CreateReport reads it back from the page.
+                page.setting = setting;
+                string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, new DateRange(T0, T0.AddHours(1)), ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
+                var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                Assert.Contains("Average interval: 15 minutes, Average type: Floating Max", lines);
+                // Four 15-minute blocks: the two that hold the 40 kW minutes reach 20 kW (warning band 15..25 kW).
+                Assert.Contains("Warning\t2\t30m\t20\t2.5", lines);
+                Assert.Contains("OK\t2\t30m\t---\t12.5", lines);
+                Assert.Contains("Critical\t0\t0s\t---\t0", lines);
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
+        /// RVC report: rapid voltage changes are summed per interval (by its start), and the worst
+        /// stationary, worst maximum and worst total intervals are picked, the earlier on a tie.
+        /// </summary>
+        [Fact]
+        public void RvcReport_SumsPerIntervalAndPicksWorst()
+        {
+            var hours = new RVCReport.eplug.RVCReport.RVCCalculator(ReportInterval.Hour);
+            DateTime d = new DateTime(2024, 3, 5);
+            hours.Add(2, 0, d.AddHours(10).AddMinutes(10));
+            hours.Add(1, 1, d.AddHours(10).AddMinutes(50));
+            hours.Add(0, 3, d.AddHours(11).AddMinutes(5));
+            hours.Add(2, 2, d.AddHours(12));
+            hours.Add(1, 1, d.AddHours(13));  // total 2: no new worst
+            Assert.Equal(4, hours.dataList.Count);
+            var ten = hours.dataList[d.AddHours(10)];
+            Assert.Equal(3u, ten.Stationary);
+            Assert.Equal(1u, ten.Maximum);
+
+            var worst = new RVCReport.eplug.RVCReport.WorstInt(hours.dataList);
+            Assert.Equal(d.AddHours(10), worst.StatT);
+            Assert.Equal(d.AddHours(11), worst.MaxT);
+            Assert.Equal(d.AddHours(10), worst.TotT);   // 10:00 and 12:00 both total 4: the earlier stays
+
+            var days = new RVCReport.eplug.RVCReport.RVCCalculator(ReportInterval.Day);
+            foreach (var e in hours.dataList) days.Add(e.Value.Stationary, e.Value.Maximum, e.Key);
+            Assert.Equal(6u, days.dataList[d].Stationary);
+            Assert.Equal(7u, days.dataList[d].Maximum);
+        }
+
+        /// <summary>
+        /// Reactive-power compensation: of all step combinations the one chosen leaves no phase
+        /// overcompensated and the least reactive power; with every combination overcompensating,
+        /// the least overcompensation (here no step).
+        /// </summary>
+        [Fact]
+        public void QCompensation_ChoosesLargestStepsWithoutOvercompensation()
+        {
+            // Capacitor steps are negative (they take reactive power away): 10, 20 and 40 kvar per phase.
+            var steps = new[] { -10000f, -20000f, -40000f }.Select((q, i) => new QCompensation.Compensator(i) { Phase1 = q, Phase2 = q, Phase3 = q }).ToArray();
+            var comb = new QCompensation.Combinator(steps);
+
+            // 55 kvar inductive in each phase: 10 + 40 = 50 kvar is the most that does not overcompensate.
+            Assert.Equal(0b101, comb.GetBestInd(55000, 55000, 55000, 0, 0, 0));
+            // The required remainder (pQ) is kept: 55 - 25 leaves 30 kvar to compensate, 10 + 20.
+            Assert.Equal(0b011, comb.GetBestInd(55000, 55000, 55000, 25000, 25000, 25000));
+            // 5 kvar: any step overcompensates, so none is switched on.
+            comb.SetCompensators(5000, 5000, 5000, 0, 0, 0);
+            Assert.DoesNotContain(steps, c => c.used);
+        }
+
+        /// <summary>
+        /// Histogram categories: Count equal bars between the limits plus an underflow (below the low
+        /// limit) and an overflow bar (at or above the high limit); a value on a bar's lower edge
+        /// belongs to that bar; the percentages of type 0 leave under- and overflow out of the total.
+        /// </summary>
+        [Fact]
+        public void Histogram_SortsValuesIntoCategories() { WindowThread.Run(Histogram_); }
+
+        void Histogram_()
+        {
+            var graph = new Histogram.HistogramGraph(false, 0, 0, false, false, "U1", 0);
+            int id = graph.AddCurve("U1");
+            graph.InitCategories(200f, 250f, 10);
+            foreach (float v in new[] { 199.9f, 200f, 204.99f, 212f, 249.99f, 250f, 300f, float.NaN })
+                graph.AddToCat(id, v);
+            Assert.Equal(new[] { 1, 2, 0, 1, 0, 0, 0, 0, 0, 0, 1, 2 }, graph.Counts[id]);
+
+            var list = new Histogram.HistogramGraph.HistogramPPList(graph.Counts[id], 0, 200f, 250f);
+            Assert.Equal(4, list.CntAll);
+            Assert.Equal(5f, list.BarWidth);
+            Assert.Equal(50.0, list[0].Y, 3);   // the 200..205 bar: 2 of the 4 in-range samples
+            Assert.Equal(202.5, list[0].X, 3);
+        }
+    }
+}
