@@ -203,7 +203,7 @@ namespace ENVIS.Tests.MainJobs
                         var from = f.Controls.OfType<DateTimePicker>().FirstOrDefault();
                         if (from != null) from.Value = from.Value.AddHours(1);
                         var ok = f.Controls.OfType<DevExpress.XtraEditors.SimpleButton>().FirstOrDefault(b => b.DialogResult == DialogResult.OK);
-                        if (ok != null) { ok.PerformClick(); return null; }
+                        if (ok != null) { f.FormClosed += (a, b) => output.WriteLine("closed " + f.DialogResult + " " + Field<object>(f, "selected") + " " + f.GetType().GetProperty("StartTime").GetValue(f)); ok.PerformClick(); output.WriteLine("clicked"); return null; }
                         return Accept(f);
                     }, () => Call(pt, "deleteByTimeToolStripMenuItem_Click", null, EventArgs.Empty)));
                     var until = DateTime.Now.AddSeconds(10);
