@@ -243,6 +243,7 @@ namespace DashBoard3
             newd.LogedUserPin = cf.LogedUserPin;
             // The tree node keeps its place; only its Tag is replaced by a fresh Device.
             focode.Tag = newd;
+            m.ListD[m.ListD.IndexOf(d)] = newd;
 
             m.AIdentify(newd);
             m.UpdateNode(newd);

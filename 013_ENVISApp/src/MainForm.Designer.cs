@@ -59,6 +59,10 @@ namespace ENVIS.App
         }
         private void bw_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            // Mono's WinForms drives every window from one thread: a window made on this worker's
+            // thread can take that over from the main window (it then hangs or crashes in libgdiplus),
+            // so under Mono there is no splash.
+            if (Type.GetType("Mono.Runtime") != null) return;
             Application.Run(new ENVIS.App.SplashScreen(sender as System.ComponentModel.BackgroundWorker, Application.ProductName, Application.ProductVersion));
         }
         internal void DBReConnect(string server, string database, string user, string password, bool autoConnect, int recID, ENVIS.Model.SmpMeasNameDB rec, string eUser, string ePsw)

@@ -134,7 +134,7 @@ namespace ENVIS.Business
 
             /// <summary>
             /// Saves one snapshot of device configurations to a file or a database, depending on
-            /// p.ToDB. Without an IdConfigs entry nothing is saved. Errors are logged, p.s is
+            /// p.ToDB. Without a Config entry nothing is saved. Errors are logged, p.s is
             /// reset, and nothing is rethrown.
             /// </summary>
             public static void SaveConfigs(QUADETOR.Lib.MQTTparams p, List<QUADETOR.Lib.UniversalPacketManager.Config> lc, string f)
@@ -151,9 +151,9 @@ namespace ENVIS.Business
                     {
                         // When a type appears more than once, the last occurrence in the list is
                         // used.
-                        if (lc[i].typ == QUADETOR.Lib.UniversalPacketManager.EConfig.Odneseno)
+                        if (lc[i].typ == QUADETOR.Lib.UniversalPacketManager.EConfig.Status)
                             uni = lc[i].uni;
-                        if (lc[i].typ == QUADETOR.Lib.UniversalPacketManager.EConfig.IdConfigs)
+                        if (lc[i].typ == QUADETOR.Lib.UniversalPacketManager.EConfig.Config)
                             uniIdconfigs = lc[i].uni;
                         if (lc[i].typ == QUADETOR.Lib.UniversalPacketManager.EConfig.ActData)
                             uniAct = lc[i].uni;

@@ -61,6 +61,14 @@ namespace ENVIS.Daq
             deviceManager.asyncOperation = new QUADETOR.Lib.AsyncOperation();
             deviceManager.downloadProgressForm = new TDownloaderFrom();
 
+            // The toolbar's Disconnect (its designer wires no handler): ends the connection, or connects when there is none.
+            bbConnect.ItemClick += delegate
+            {
+                if (deviceManager.ConnectedState == DeviceManager.EConnectionState.Disconnected)
+                    connectionPanel1.btn_connect_Click(this, EventArgs.Empty);
+                else
+                    Disconnect();
+            };
             connectionPanel1.Connect += connectionPanel1_Connect;
             connectionPanel1.Stop += connectionPanel1_Stop;
             connectionPanel1.Command += connectionPanel1_Command;

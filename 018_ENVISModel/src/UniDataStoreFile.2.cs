@@ -70,6 +70,11 @@ namespace ENVIS.Model
                     WriteList(Groups, BW, a => WriteGroup(BW, a.Value));
                     MS.Position = 0;
                     zFile.Add(new zDS(MS), "UNI/Groups/Groups");
+                    // WriteGroup writes the layout of version 1 (each role with its user groups), which
+                    // ReadGroup takes from the version in UNI/Groups/Info.
+                    if (zFile.GetEntry("UNI/Groups/Info") == null)
+                        zFile.Add(new zDS(new MemoryStream(new byte[] { 1 })), "UNI/Groups/Info");
+                    savedVersion = 1;
                 }
             }
 

@@ -7,7 +7,7 @@ using DevExpress.XtraEditors;
 
 namespace QUADETOR.GUILib
 {
-	public class Elmeter_UNI : XtraForm
+	public partial class Elmeter_UNI : XtraForm
 	{
 		private IContainer components;
 
@@ -44,6 +44,7 @@ namespace QUADETOR.GUILib
 				num2 = Screen.PrimaryScreen.WorkingArea.Height / 2 - base.Height / 2;
 				base.Location = new Point(num, num2);
 			}
+			this.StartElmeter(devM);
 		}
 		
 		private void Elmeter_UNI_FormClosing(object sender, FormClosingEventArgs e)

@@ -13,6 +13,11 @@ namespace DevExpress.XtraTreeList.Menu
             if (treeList == null) return;
             Items.Add(new DXMenuItem(TreeListLocalizer.Active.GetLocalizedString(TreeListStringId.MenuExpandAll), (s, e) => treeList.ExpandAll()) { Tag = TreeListStringId.MenuExpandAll });
             Items.Add(new DXMenuItem(TreeListLocalizer.Active.GetLocalizedString(TreeListStringId.MenuCollapseAll), (s, e) => treeList.CollapseAll()) { Tag = TreeListStringId.MenuCollapseAll });
+            // The node menu's clipboard entries: copy the selected nodes' text; paste a new node beside or under the focused one.
+            Items.Add(new DXMenuItem(TreeListLocalizer.Active.GetLocalizedString(TreeListStringId.MenuCutToClipboard), (s, e) => treeList.CopyToClipboard()) { Tag = TreeListStringId.MenuCutToClipboard });
+            Items.Add(new DXMenuItem(TreeListLocalizer.Active.GetLocalizedString(TreeListStringId.MenuCopyToClipboard), (s, e) => treeList.CopyToClipboard()) { Tag = TreeListStringId.MenuCopyToClipboard });
+            Items.Add(new DXMenuItem(TreeListLocalizer.Active.GetLocalizedString(TreeListStringId.MenuPasteFromClipboard), (s, e) => treeList.PasteNode(false)) { Tag = TreeListStringId.MenuPasteFromClipboard });
+            Items.Add(new DXMenuItem(TreeListLocalizer.Active.GetLocalizedString(TreeListStringId.MenuPasteNodeFromClipboard), (s, e) => treeList.PasteNode(true)) { Tag = TreeListStringId.MenuPasteNodeFromClipboard });
         }
         public TreeList TreeList { get; private set; }
     }

@@ -651,6 +651,23 @@ namespace DevExpress.XtraTreeList
         public object GetDataRecordByNode(TreeListNode node) { return node?.DataRecord; }
         public List<TreeListNode> GetNodeList() { return AllNodes().ToList(); }
         public void ExpandAll() { View.BeginUpdate(); foreach (var n in AllNodes()) n.Expanded = true; View.EndUpdate(); }
+        /// <summary>Copies the selected nodes' texts (one line each) to the clipboard.</summary>
+        public void CopyToClipboard()
+        {
+            var text = string.Join("\r\n", Selection.Cast<TreeListNode>().Select(n => string.Join("\t", VisibleColumns.Select(c => n.GetDisplayText(c)))));
+            try { if (text.Length > 0) Clipboard.SetText(text); } catch (Exception) { }
+        }
+        /// <summary>Paste / Paste as Child: a new node beside (or under) the focused node; Adding is raised before it is added.</summary>
+        public void PasteNode(bool asChild)
+        {
+            var parent = asChild ? FocusedNode : FocusedNode?.ParentNode;
+            var coll = parent == null ? nodes : parent.Nodes;
+            var n = new TreeListNode(NewId(), coll);
+            RaiseNodeChanged(n, NodeChangeTypeEnum.Adding);
+            coll.AddNode(n);
+            RaiseNodeChanged(n, NodeChangeTypeEnum.Add);
+            FocusedNode = n;
+        }
         public void CollapseAll() { View.BeginUpdate(); foreach (var n in AllNodes()) n.Expanded = false; View.EndUpdate(); }
         public void ExpandToLevel(int level) { foreach (var n in AllNodes()) n.Expanded = n.Level < level; }
         public void CheckAll() { foreach (var n in AllNodes()) n.Checked = true; }

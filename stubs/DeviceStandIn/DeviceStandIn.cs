@@ -147,6 +147,16 @@ namespace DeviceStandIn
         /// </summary>
         const int MainArchiveIc = 1;
 
+        /// <summary>
+        /// Group "Identify" of the universal configuration.
+        /// </summary>
+        const int IdentifyIc = 5;
+
+        /// <summary>
+        /// Group "Archive" of the universal configuration (its "Notebook": the 64-byte SmpNotebook).
+        /// </summary>
+        const int ArchiveIc = 6;
+
         void CreateUniversal()
         {
             UniConfig = new UniversalConfigs();
@@ -174,6 +184,19 @@ namespace DeviceStandIn
             AddGroup(UniConfig, 4, "Communication");
             for (int n = 1; n <= 3; n++)
                 AddItem(UniConfig, "ES_Port_" + n, 4, UniversalConfigs.Etyp.ET_u16, 0, (ushort)(10000 + n));
+            // The identify answer's fields, which the configuration carries and the MQTT store (014 SaveConfigs) makes
+            // the record's SmpIdentify from.
+            AddGroup(UniConfig, IdentifyIc, "Identify");
+            AddItem(UniConfig, "DeviceNo", IdentifyIc, UniversalConfigs.Etyp.ET_u16, 0, (ushort)Identify.DeviceNo);
+            AddItem(UniConfig, "DeviceType", IdentifyIc, UniversalConfigs.Etyp.ET_u16, 0, Identify.Identifycation.deviceType);
+            AddItem(UniConfig, "PropsType", IdentifyIc, UniversalConfigs.Etyp.ET_u16, 0, (ushort)Identify.Identifycation.propsType);
+            AddItem(UniConfig, "SoftwareVersion", IdentifyIc, UniversalConfigs.Etyp.ET_u16, 0, Identify.SoftwareVersion);
+            AddItem(UniConfig, "HardwareVersion", IdentifyIc, UniversalConfigs.Etyp.ET_u16, 0, Identify.HardwareVersion);
+            AddItem(UniConfig, "SoftwareModules", IdentifyIc, UniversalConfigs.Etyp.ET_u16, 0, Identify.SoftwareModules);
+            AddItem(UniConfig, "DeviceAddr", IdentifyIc, UniversalConfigs.Etyp.ET_u8, 0, Identify.DeviceAddr);
+            AddItem(UniConfig, "BootloaderVersion", IdentifyIc, UniversalConfigs.Etyp.ET_u8, 0, Identify.BootloaderVersion);
+            AddGroup(UniConfig, ArchiveIc, "Archive");
+            AddItem(UniConfig, "Notebook", ArchiveIc, UniversalConfigs.Etyp.ET_u8Array, SmpNotebook.GetLength(), Notebook.toByteArray().bytes);
 
             UniStatus = new UniversalConfigs();
             AddGroup(UniStatus, 0, "Status");
@@ -181,21 +204,93 @@ namespace DeviceStandIn
 
             CreateArchiveDescription();
 
+            // The electricity meter's phases and tariffs (the configuration's "Elmeter" group; 031 SmpActDataC and
+            // 014 ServiceBll.7 read Icnt/Tcnt there).
+            AddGroup(UniConfig, ElmeterIc, "Elmeter");
+            AddItem(UniConfig, "Icnt", ElmeterIc, UniversalConfigs.Etyp.ET_u8, 0, (byte)ElmeterIcnt);
+            AddItem(UniConfig, "Tcnt", ElmeterIc, UniversalConfigs.Etyp.ET_u8, 0, (byte)ElmeterTcnt);
+
+            // Actual values by the names the universal readers take them (014 ServiceBll.4, 031 SmpActDataC): group
+            // "Act" with the phase quantities as single values and the currents and powers as arrays (L1, L2, L3,
+            // then the three-phase sum), group "El" with the energy counters (tariff by tariff, the phases side by side).
             UniAct = new UniversalConfigs();
             AddGroup(UniAct, 0, "Act");
-            foreach (string n in new[] { "U1", "U2", "U3", "I1", "I2", "I3", "f" })
+            foreach (string n in new[] { "U1", "U2", "U3", "U12", "U23", "U31", "THDu1", "THDu2", "THDu3", "Ufh1", "Ufh2", "Ufh3", "FiU1", "FiU2", "FiU3", "F", "F200", "PHO", "UnbU" })
                 AddItem(UniAct, n, 0, UniversalConfigs.Etyp.ET_float, 0, 0f);
+            foreach (string n in new[] { "I", "P", "Q", "S", "PF", "D", "THDi", "Ifh", "Ifi" })
+                AddItem(UniAct, n, 0, UniversalConfigs.Etyp.ET_floatArray, 4, new float[4]);
+            AddGroup(UniAct, 1, "El");
+            AddItem(UniAct, "Mode", 1, UniversalConfigs.Etyp.ET_u8, 0, (byte)0);
+            foreach (string n in new[] { "EPi", "EPe", "ELi", "ELe", "ECi", "ECe" })
+                AddItem(UniAct, n, 1, UniversalConfigs.Etyp.ET_floatArray, ElmeterIcnt * ElmeterTcnt, new float[ElmeterIcnt * ElmeterTcnt]);
         }
 
         /// <summary>
-        /// Actual values at a moment: voltages and currents that move from one second to the next.
+        /// Group "Elmeter" of the universal configuration; the meter counts three phases in two tariffs.
         /// </summary>
-        public static float ActualValue(int n, DateTime utc)
+        const int ElmeterIc = 7;
+        const int ElmeterIcnt = 3;
+        const int ElmeterTcnt = 2;
+
+        /// <summary>
+        /// Actual values at a moment, by a rule of the stand-in's own: voltages and currents that move from one second to
+        /// the next (a sine of one minute), current 0.3 rad behind the voltage, powers from them, the energy counters
+        /// growing with the time since 2026-01-01 (two thirds in tariff 1, one third in tariff 2).
+        /// </summary>
+        public static void ActualValues(UniversalConfigs act, DateTime utc)
         {
             double s = Math.Sin(2 * Math.PI * (utc.Second + utc.Millisecond / 1000.0) / 60);
-            if (n < 3) return (float)(230 + 3 * s + n * 0.5);
-            if (n < 6) return (float)(10 + 2 * s + (n - 3) * 0.1);
-            return (float)(50 + 0.05 * s);
+            const double phi = 0.3;
+            float[] I = new float[4], P = new float[4], Q = new float[4], S = new float[4], PF = new float[4], D = new float[4];
+            float[] THDi = new float[4], Ifh = new float[4], Ifi = new float[4];
+            for (int ph = 0; ph < 3; ph++)
+            {
+                double u = 230 + 3 * s + ph * 0.5, i = 10 + 2 * s + ph * 0.1, fiU = -ph * 2 * Math.PI / 3;
+                act.SetValue<float>(0, "U" + (ph + 1), (float)u);
+                act.SetValue<float>(0, new[] { "U12", "U23", "U31" }[ph], (float)(u * Math.Sqrt(3)));
+                act.SetValue<float>(0, "THDu" + (ph + 1), (float)(2 + 0.5 * s + ph * 0.1));
+                act.SetValue<float>(0, "Ufh" + (ph + 1), (float)(u * 0.999));
+                act.SetValue<float>(0, "FiU" + (ph + 1), (float)fiU);
+                I[ph] = (float)i;
+                P[ph] = (float)(u * i * Math.Cos(phi));
+                Q[ph] = (float)(u * i * Math.Sin(phi));
+                S[ph] = (float)(u * i);
+                PF[ph] = (float)Math.Cos(phi);
+                THDi[ph] = (float)(8 + s + ph * 0.2);
+                Ifh[ph] = (float)(i * 0.99);
+                Ifi[ph] = (float)(fiU - phi);
+                P[3] += P[ph];
+                Q[3] += Q[ph];
+                S[3] += S[ph];
+            }
+            I[3] = I[0] + I[1] + I[2];
+            PF[3] = P[3] / S[3];
+            THDi[3] = Ifh[3] = Ifi[3] = float.NegativeInfinity;
+            act.SetValue<float[]>(0, "I", I);
+            act.SetValue<float[]>(0, "P", P);
+            act.SetValue<float[]>(0, "Q", Q);
+            act.SetValue<float[]>(0, "S", S);
+            act.SetValue<float[]>(0, "PF", PF);
+            act.SetValue<float[]>(0, "D", D);
+            act.SetValue<float[]>(0, "THDi", THDi);
+            act.SetValue<float[]>(0, "Ifh", Ifh);
+            act.SetValue<float[]>(0, "Ifi", Ifi);
+            act.SetValue<float>(0, "F", (float)(50 + 0.05 * s));
+            act.SetValue<float>(0, "F200", (float)(50 + 0.06 * s));
+            act.SetValue<float>(0, "PHO", 1f);
+            act.SetValue<float>(0, "UnbU", (float)(0.5 + 0.1 * s));
+            // kWh / kvarh: about 2 kW per phase imported
+            double h = (utc - new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalHours;
+            double[] rate = { 2.0, 0.01, 0.6, 0.005, 0.02, 0.001 };
+            string[] names = { "EPi", "EPe", "ELi", "ELe", "ECi", "ECe" };
+            for (int n = 0; n < names.Length; n++)
+            {
+                float[] e = new float[ElmeterIcnt * ElmeterTcnt];
+                for (int t = 0; t < ElmeterTcnt; t++)
+                    for (int ph = 0; ph < ElmeterIcnt; ph++)
+                        e[t * ElmeterIcnt + ph] = (float)(h * rate[n] * (t == 0 ? 2.0 / 3 : 1.0 / 3) * (1 + ph * 0.01));
+                act.SetValue<float[]>(1, names[n], e);
+            }
         }
 
         static void AddGroup(UniversalConfigs uc, int idx, string name)
@@ -218,6 +313,7 @@ namespace DeviceStandIn
         {
             Identify.SoftwareVersion = version;
             UniConfig.SetValue<ushort>(1, "SoftwareVersion", version);
+            UniConfig.SetValue<ushort>(IdentifyIc, "SoftwareVersion", version);
         }
 
         public int Port
@@ -487,7 +583,7 @@ namespace DeviceStandIn
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, Notebook.toByteArray()));
                     break;
                 case 0x20:
-                    answers.Add(Write(request, SmpNotebook.GetLength(), ba => Notebook = new SmpNotebook(ba)));
+                    answers.Add(Write(request, SmpNotebook.GetLength(), ba => { Notebook = new SmpNotebook(ba); UniConfig.SetValue<byte[]>(ArchiveIc, "Notebook", Notebook.toByteArray().bytes); }));
                     break;
                 case 0x14:
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, Status().toByteArray()));
@@ -588,8 +684,9 @@ namespace DeviceStandIn
         /// <summary>
         /// Settings structures written with 0x29, 0x31, 0x33, 0x37, 0x48, 0x53 and 0x54, by the command
         /// that reads them back (modem string, outputs, meter, profile, screen, PQ settings, constants).
+        /// The modem string (read with the configuration, SmpConfigPanel) is there from the start: empty.
         /// </summary>
-        public readonly Dictionary<byte, byte[]> Written = new Dictionary<byte, byte[]>();
+        public readonly Dictionary<byte, byte[]> Written = new Dictionary<byte, byte[]> { { 0x28, new SmpModemInitString().toByteArray().bytes } };
 
         static byte ReadOf(byte set)
         {
@@ -812,9 +909,7 @@ namespace DeviceStandIn
             UniversalConfigs uc = type == 0x70 ? UniConfig : type == 0x76 ? UniStatus : type == 0x72 ? UniAct : UniArchive;
             if (type == 0x72)
             {
-                DateTime now = DateTime.UtcNow;
-                for (int n = 0; n < UniAct.lInfoData.Count; n++)
-                    UniAct.lInfoData[n].val = ActualValue(n, now);
+                ActualValues(UniAct, DateTime.UtcNow);
             }
             ByteArray body = null;
             int total = 0;

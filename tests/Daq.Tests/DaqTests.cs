@@ -1,9 +1,18 @@
 using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using DeviceStandIn;
+using ENVIS.DAL;
+using ENVIS.Facade;
+using ENVIS.Model;
+using QUADETOR.Lib;
 using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using Xunit;
 using TesterMainForm = global::ENVIS.Daq.TesterMainForm;
+using DownloadForm = global::ENVIS.Daq.DownloadForm;
 
 namespace ENVIS.Tests.Daq
 {
@@ -79,6 +88,114 @@ namespace ENVIS.Tests.Daq
             {
                 device.Stop();
             }
+        }
+
+        /// <summary>
+        /// DOWNLOAD (Debug ▸ Download all): every archive of the connected device goes into the .cea chosen; the file
+        /// holds the stand-in's main archive records.
+        /// </summary>
+        [Fact]
+        public void Daq_Download_WritesStandInArchiveIntoCea()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "daq_download_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "data.cea");
+            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-10));
+            device.Start();
+            try
+            {
+                WindowThread.Run(() =>
+                {
+                    var form = new TesterMainForm(new[] { "-DEVURL:tcp://127.0.0.1:" + device.Port + "/1" });
+                    var download = new DownloadForm(form.deviceManager, form) { FileName = file };
+                    try
+                    {
+                        int before = device.RecordCount(DateTime.UtcNow);
+                        download.Start();
+                        DateTime end = DateTime.Now.AddSeconds(60);
+                        while (download.Finished == null && DateTime.Now < end)
+                        {
+                            Application.DoEvents();
+                            System.Threading.Thread.Sleep(20);
+                        }
+
+                        Assert.NotNull(download.Finished);
+                        Assert.Equal(DownloadManager.EDownloadResul.Completed_OK, download.Finished.Result);
+                        var ds = new FileDataSource(file);
+                        Assert.True(ds.Init((BackgroundWorker)null));
+                        SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
+                        using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
+                            Assert.InRange(rows.Cast<object>().Count(), before, device.RecordCount(DateTime.UtcNow));
+                    }
+                    finally
+                    {
+                        download.Dispose();
+                        form.deviceManager.Disconnect(false);
+                        form.Dispose();
+                    }
+                });
+            }
+            finally
+            {
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// Actual Data ▸ Main (the window ENVIS.Daq opens, ActDataFormManaged): its class-A panel shows the stand-in's
+        /// live values each second — the voltages and currents in the U, I grid, the phase powers in the P, Q, S grid.
+        /// </summary>
+        [Fact]
+        public void Daq_ActData_PanelShowsStandInValues()
+        {
+            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-5));
+            device.Start();
+            try
+            {
+                WindowThread.Run(() =>
+                {
+                    var form = new TesterMainForm(new[] { "-DEVURL:tcp://127.0.0.1:" + device.Port + "/1" });
+                    var act = new QUADETOR.GUILib.TT.ActDataFormManaged(form.deviceManager);
+                    try
+                    {
+                        act.Show();
+                        var managed = Field<QUADETOR.GUILib.TT.Act_Data.ActDataPanelManaged>(act, "actDataPanelManaged1");
+                        var panel = Assert.IsType<QUADETOR.GUILib.TT.ActDataPanel_KLASA>(managed.panel);
+                        var ui = Field<QUADETOR.GUILib.TT.GridControlTT>(panel, "gridControlTT1");
+                        var pqs = Field<QUADETOR.GUILib.TT.GridControlTT>(panel, "gridControlTT2");
+                        DateTime end = DateTime.Now.AddSeconds(20);
+                        while (!(pqs.TT_Rows[1][1].data is float) && DateTime.Now < end)
+                        {
+                            Application.DoEvents();
+                            System.Threading.Thread.Sleep(20);
+                        }
+
+                        // P1 of the stand-in: U1 · I1 · cos 0.3 (U1 227..233 V, I1 8..12 A)
+                        Assert.InRange((float)pqs.TT_Rows[1][1].data, 227f * 8f * 0.955f, 233f * 12f * 0.956f);
+                        Assert.Equal("ULN [V]", ui.TT_Rows[1][0].data);
+                        Assert.InRange((float)ui.TT_Rows[1][1].data, 227f, 233f);
+                        Assert.Equal("I [A]", ui.TT_Rows[3][0].data);
+                        Assert.InRange((float)ui.TT_Rows[3][1].data, 8f, 12f);
+                    }
+                    finally
+                    {
+                        act.Dispose();
+                        form.deviceManager.Disconnect(false);
+                        form.Dispose();
+                    }
+                });
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
+        /// <summary>A control of a window or panel by its designer field.</summary>
+        static T Field<T>(Control owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(owner);
         }
     }
 }

@@ -12,7 +12,6 @@ using ENVIS.Facade;
 using ENVIS.Get;
 using ENVIS.Model;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace ENVIS.Tests.MainJobs
 {
@@ -24,10 +23,6 @@ namespace ENVIS.Tests.MainJobs
     public class MainJobsTests
     {
         static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-        readonly ITestOutputHelper output;
-
-        public MainJobsTests(ITestOutputHelper output) { this.output = output; }
-
         /// <summary>A .cea with every archive kind of the stand-in (two hours of data), downloaded by e_get.</summary>
         static string MainJobsDownloadCea()
         {
@@ -149,76 +144,203 @@ namespace ENVIS.Tests.MainJobs
             }
             memory.Clear();
             job();
-            return memory.GetEvents().Where(e => e.Level >= log4net.Core.Level.Debug).Select(e => e.RenderedMessage + " " + e.ExceptionObject).ToList();
+            return memory.GetEvents().Where(e => e.Level >= log4net.Core.Level.Error).Select(e => e.RenderedMessage + " " + e.ExceptionObject).ToList();
         }
 
-        void Try(string what, Action job)
+        static IEnumerable<DevExpress.Utils.Menu.DXMenuItem> MenuItems(DevExpress.Utils.Menu.DXMenuItemCollection items)
         {
-            try
+            foreach (DevExpress.Utils.Menu.DXMenuItem i in items)
             {
-                var seen = new List<string>();
-                var errs = Errors(() => seen = WithDialogs(f => DialogResult.Cancel, job));
-                output.WriteLine("== " + what + " dialogs=[" + string.Join("; ", seen) + "] errors=[" + string.Join(" || ", errs) + "]");
+                yield return i;
+                if (i is DevExpress.Utils.Menu.DXSubMenuItem)
+                    foreach (var k in MenuItems((i as DevExpress.Utils.Menu.DXSubMenuItem).Items)) yield return k;
             }
-            catch (Exception e) { output.WriteLine("== " + what + " THREW " + e); }
         }
 
-        [Fact]
-        public void Explore()
+        /// <summary>The groups tree's popup menu on the node, as a right-click builds it.</summary>
+        static DevExpress.XtraTreeList.Menu.TreeListMenu GroupMenu(MainForm form, DevExpress.XtraTreeList.Nodes.TreeListNode node)
+        {
+            var tree = Field<DevExpress.XtraTreeList.TreeList>(form.panelGroupTree, "treeList1");
+            tree.FocusedNode = node;
+            var menu = new DevExpress.XtraTreeList.Menu.TreeListMenu(tree);
+            Call(form.panelGroupTree, "treeList1_PopupMenuShowing", tree, new DevExpress.XtraTreeList.PopupMenuShowingEventArgs(menu, new DevExpress.XtraTreeList.TreeListHitInfo { Node = node }, System.Drawing.Point.Empty));
+            return menu;
+        }
+
+
+        /// <summary>On the window thread: the downloaded .cea opened from the command line, then the job on the window.</summary>
+        static void WithFileOpen(Action<MainForm, string> job)
         {
             WindowThread.Run(() =>
             {
                 string cea = MainJobsDownloadCea();
-                using (var form = CreateMainForm("FILE:" + cea))
+                try
                 {
-                    RunShown(form);
-                    var pt = form.panelTree;
-                    var tree = Tree(form, "InstrumentList");
-                    Func<DevExpress.XtraTreeList.Nodes.TreeListNode> recNode = () => AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") is SmpMeasNameDB);
-                    foreach (var v in new[] { "viewToolStrip2", "viewToolStrip3", "viewToolStrip4", "viewToolStrip1" })
-                        Try(v, () => { Call(pt, "viewToolStrip1_Click", Field<ToolStripMenuItem>(pt, v), EventArgs.Empty); output.WriteLine(string.Join(",", AllNodes(tree.Nodes).Select(n => n.GetDisplayText(0) + "/" + n.GetValue("Objekt")?.GetType().Name))); });
-                    Try("refresh", () => Call(pt, "refreshToolStripMenuItem_Click", null, EventArgs.Empty));
-                    Try("alias", () => { var it = Field<ToolStripMenuItem>(pt, "showAliasColumnToolStripMenuItem"); it.Checked = !it.Checked; it.Checked = !it.Checked; });
-                    Try("identify", () => { var it = Field<ToolStripMenuItem>(pt, "showIdentifyDetailsToolStripMenuItem"); it.Checked = true; tree.FocusedNode = recNode(); Call(pt, "ShowIdent", recNode()); });
-                    tree.FocusedNode = recNode();
-                    Try("opening", () => Call(pt, "contextMenuStrip1_Opening", null, new CancelEventArgs()));
-                    var sc = Field<ToolStripMenuItem>(pt, "showConfigsToolStripMenuItem");
-                    output.WriteLine("configs items " + sc.DropDownItems.Count + " enabled " + sc.Enabled);
-                    if (sc.DropDownItems.Count > 0) Try("showconfig", () => sc.DropDownItems[0].PerformClick());
-                    foreach (var name in new[] { "acquireDataToolStripMenuItem", "downloadToolStripMenuItem", "showWebToolStripMenuItem" })
+                    using (var form = CreateMainForm("FILE:" + cea))
                     {
-                        var it = Field<ToolStripMenuItem>(pt, name);
-                        Try(name, () => Call(pt, name == "showWebToolStripMenuItem" ? "showWebToolStripMenuItem_DropDownOpening" : "downloadToolStripMenuItem_DropDownOpening", it, EventArgs.Empty));
-                        output.WriteLine(name + ": " + string.Join(",", it.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text)));
+                        RunShown(form);
+                        try { job(form, cea); }
+                        finally { if (MainForm.dataSource != null) { MainForm.dataSource.Close(); MainForm.dataSource = null; } }
                     }
-                    var ds = MainForm.dataSource;
-                    var rec0 = (SmpMeasNameDB)recNode().GetValue("Objekt");
-                    var main = ArchDescriptionDB.GetArchiveList(rec0.identifyDB).First(a => a.ArchNum == 0);
-                    output.WriteLine("rows before " + ds.GetRowsCount(rec0, main) + " range " + ds.GetDateRange(rec0, main, ds.DefaultSession));
-                    tree.Selection.Set(recNode());
-                    output.WriteLine("wizard " + Field<object>(pt, "WizardMode") + " allvis " + Call(pt, "IsAllChildVisible", recNode()) + " instr " + Call(pt, "GetInstrument", recNode()) + " sel0 " + (tree.Selection[0] == recNode()));
-                    output.WriteLine("sel " + tree.Selection.Count + " recs " + pt.GetSelectedObjects<SmpMeasNameDB>().Count);
-                    Try("deleteByTime", () => WithDialogs(f =>
-                    {
-                        var from = f.Controls.OfType<DateTimePicker>().FirstOrDefault();
-                        if (from != null) from.Value = from.Value.AddHours(1);
-                        var ok = f.Controls.OfType<DevExpress.XtraEditors.SimpleButton>().FirstOrDefault(b => b.DialogResult == DialogResult.OK);
-                        if (ok != null) { f.FormClosed += (a, b) => output.WriteLine("closed " + f.DialogResult + " " + Field<object>(f, "selected") + " " + f.GetType().GetProperty("StartTime").GetValue(f)); ok.PerformClick(); output.WriteLine("clicked"); return null; }
-                        return Accept(f);
-                    }, () => Call(pt, "deleteByTimeToolStripMenuItem_Click", null, EventArgs.Empty)));
-                    var until = DateTime.Now.AddSeconds(10);
-                    while (DateTime.Now < until) Application.DoEvents();
-                    output.WriteLine("queue " + ((System.Collections.ICollection)typeof(MainForm).GetField("RemoveQ", Any).GetValue(null)).Count + " busy " + ((BackgroundWorker)typeof(MainForm).GetField("bwRemove", Any).GetValue(null)).IsBusy);
-                    output.WriteLine("panels " + string.Join(" | ", form.dockManager1.Panels.Cast<DevExpress.XtraBars.Docking.DockPanel>().Select(d => d.Text)));
-                    output.WriteLine("rows after " + ds.GetRowsCount(rec0, main) + " range " + ds.GetDateRange(rec0, main, ds.DefaultSession));
-                    tree.Selection.Set(recNode());
-                    Try("delete", () => WithDialogs(Accept, () => Call(pt, "deleteObjectToolStripMenuItem_Click", null, EventArgs.Empty)));
-                    until = DateTime.Now.AddSeconds(10);
-                    while (DateTime.Now < until) Application.DoEvents();
-                    output.WriteLine("records after " + ds.GetRecords((SmpObjectDB)null).Length + " nodes " + AllNodes(tree.Nodes).Count());
-                    (MainForm.dataSource as FileDataSource).Close();
-                    MainForm.dataSource = null;
                 }
+                finally
+                {
+                    try { Directory.Delete(Path.GetDirectoryName(cea), true); } catch (IOException) { }
+                }
+            });
+        }
+
+        static DevExpress.XtraTreeList.Nodes.TreeListNode RecordNode(MainForm form)
+        {
+            return AllNodes(Tree(form, "InstrumentList").Nodes).FirstOrDefault(n => n.GetValue("Objekt") is SmpMeasNameDB);
+        }
+
+        static int MainRows(SmpMeasNameDB rec)
+        {
+            return MainForm.dataSource.GetRowsCount(rec, ArchDescriptionDB.GetArchiveList(rec.identifyDB).First(a => a.ArchNum == 0));
+        }
+
+        /// <summary>Pumps the window's messages until the condition holds (the program's workers report back on this thread).</summary>
+        static void WaitUntil(Func<bool> done, string what)
+        {
+            var until = DateTime.Now.AddSeconds(20);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < until, what);
+                Application.DoEvents();
+            }
+        }
+
+        /// <summary>
+        /// Object list: each of the four views lists the record without an error (the second, by
+        /// time, builds its nodes on expanding); Show Configs lists the stored configuration and
+        /// opens it; Connect Device lists the device's stored address for ENVIS.Daq.
+        /// </summary>
+        [Fact]
+        public void MainJobs_ObjectList_ViewsConfigsAndConnectDevice()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                var pt = form.panelTree;
+                foreach (var view in new[] { "viewToolStrip2", "viewToolStrip3", "viewToolStrip4", "viewToolStrip1" })
+                {
+                    var errors = Errors(() => Call(pt, "viewToolStrip1_Click", Field<ToolStripMenuItem>(pt, view), EventArgs.Empty));
+                    Assert.Empty(errors);
+                    Assert.NotNull(RecordNode(form));
+                }
+
+                Tree(form, "InstrumentList").FocusedNode = RecordNode(form);
+                Call(pt, "contextMenuStrip1_Opening", null, new CancelEventArgs());
+                var configs = Field<ToolStripMenuItem>(pt, "showConfigsToolStripMenuItem");
+                Assert.True(configs.Enabled);
+                Assert.Single(configs.DropDownItems);
+                var shown = WithDialogs(f => DialogResult.Cancel, () => configs.DropDownItems[0].PerformClick());
+                Assert.Contains(shown, d => d.StartsWith("SettingFormUNI"));
+
+                var download = Field<ToolStripMenuItem>(pt, "downloadToolStripMenuItem");
+                Call(pt, "downloadToolStripMenuItem_DropDownOpening", download, EventArgs.Empty);
+                Assert.Contains(download.DropDownItems.Cast<ToolStripItem>(), i => i.Text.Contains("tcp://127.0.0.1:"));
+            });
+        }
+
+        /// <summary>
+        /// Delete By Time on the record (its last hour), File > Save, Close, and the file reopened
+        /// from the recent files holds only the rest; Delete Selected Items then removes the record.
+        /// </summary>
+        [Fact]
+        public void MainJobs_DeleteByTimeSaveReopen_ThenDeleteSelected()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                var pt = form.panelTree;
+                var tree = Tree(form, "InstrumentList");
+                var rec = (SmpMeasNameDB)RecordNode(form).GetValue("Objekt");
+                int before = MainRows(rec);
+                tree.Selection.Set(RecordNode(form));
+                WithDialogs(f =>
+                {
+                    var from = f.Controls.OfType<DateTimePicker>().FirstOrDefault();
+                    if (from == null) return Accept(f);
+                    from.Value = from.Value.AddHours(1);
+                    f.Controls.OfType<DevExpress.XtraEditors.SimpleButton>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
+                    return null;
+                }, () => Call(pt, "deleteByTimeToolStripMenuItem_Click", null, EventArgs.Empty));
+                WaitUntil(() => MainRows(rec) < before, "rows not deleted by time");
+                int kept = MainRows(rec);
+                Assert.InRange(kept, 1, before - 1);
+
+                Call(form, "bBSave_ItemClick", null, null);
+                Call(form, "bBClose_ItemClick", null, null);
+                Assert.Null(MainForm.dataSource);
+                var recent = form.RecentFiles.GetRecentFiles().First();
+                Assert.Equal(Path.GetFullPath(cea), Path.GetFullPath(recent.GetFileName()));
+                Call(form, "OpenRecent", recent);
+                rec = (SmpMeasNameDB)RecordNode(form).GetValue("Objekt");
+                Assert.Equal(kept, MainRows(rec));
+
+                tree.Selection.Set(RecordNode(form));
+                WithDialogs(Accept, () => Call(pt, "deleteObjectToolStripMenuItem_Click", null, EventArgs.Empty));
+                WaitUntil(() => MainForm.dataSource.GetRecords((SmpObjectDB)null).Length == 0, "record not deleted");
+            });
+        }
+
+        /// <summary>
+        /// A .cea that holds users and groups: opened with the Users and Folders feature on, the
+        /// program adds its administrator; saved, the file opens again (feature off, allowed for
+        /// this file) and logs that user in.
+        /// </summary>
+        [Fact]
+        public void MainJobs_UsersAndGroups_SavedInTheFileOpenAgain()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                form.CloseDS();
+                // The feature switched on for this run, as Application Setup's preview-features table does.
+                var beta = BetaRow.BetaFncs.First(b => b.Name == "Users&Groups");
+                var old = beta.Use;
+                beta.Use = BetaRow.State.CurrentRun;
+                try { WithDialogs(Accept, () => Call(form, "OpenFile", cea)); }
+                finally { beta.Use = old; }
+                Assert.Equal(new[] { "admin" }, ((UniDataStoreFile)MainForm.dataSource.DataStore).GetUserNames());
+                WithDialogs(Accept, () => form.SaveChanges(false, false));
+                form.CloseDS();
+
+                WithDialogs(Accept, () => Call(form, "OpenFile", cea));
+                var uds = (UniDataStoreFile)MainForm.dataSource.DataStore;
+                Assert.Equal(new[] { "admin" }, uds.GetUserNames());
+                Assert.NotEqual(Guid.Empty, uds.UserID);
+                Assert.True((bool)Field<object>(form, "isGroups"));
+            });
+        }
+
+        /// <summary>A value profile saved from the checked quantities checks them again when it is chosen, and can be deleted.</summary>
+        [Fact]
+        public void MainJobs_ValueProfile_RestoresCheckedQuantities()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                var pt = form.panelTree;
+                var values = Tree(form, "ValuesList");
+                var cb = Field<DevExpress.XtraEditors.ComboBoxEdit>(pt, "ProfileCB");
+                var quantity = AllNodes(values.Nodes).First(n => n.Nodes.Count == 0 && n.ParentNode != null && !(n.RootNode.GetValue("ID") is string));
+                quantity.Checked = true;
+                string name = "MainJobs " + Guid.NewGuid().ToString("N");
+                cb.SelectedIndex = -1;
+                cb.Text = name;
+                Call(pt, "AddProfile");
+                Assert.Equal(name, ((ValueProfile)cb.SelectedItem).Name);
+                try
+                {
+                    quantity.Checked = false;
+                    cb.SelectedIndex = 0;
+                    cb.SelectedIndex = cb.Properties.Items.Count - 1;
+                    Assert.True(quantity.Checked);
+                }
+                finally
+                {
+                    WithDialogs(Accept, () => Call(pt, "DeleteProfileFromCB"));
+                }
+                Assert.DoesNotContain(cb.Properties.Items.Cast<object>(), i => i.ToString() == name);
             });
         }
     }

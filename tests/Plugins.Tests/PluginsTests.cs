@@ -66,6 +66,12 @@ namespace ENVIS.Tests.Plugins
             finally { File.Delete(txt); }
         }
 
+        /// <summary>
+        /// The page's settings key: the host's Reports\&lt;type&gt; under a key of the tests' own, so
+        /// settings a user saved in the (shared) registry don't change what the tests see.
+        /// </summary>
+        public static string RegKey(object plug) { return @"Reports\PluginsTests\" + plug.GetType().Name; }
+
         public static IOperationManager Op() { return new BWOperationManager(new BackgroundWorker { WorkerReportsProgress = true }); }
 
         /// <summary>Float values of one quantity of an archive of a record, with their times.</summary>
@@ -139,7 +145,7 @@ namespace ENVIS.Tests.Plugins
             var ds = file.Open(out SmpMeasNameDB rec, out DateRange range);
             var plug = PluginsHost.Create<IReportPlugin>("EMC_LF Report");
             ReportPage page = plug.SettingPanel;
-            page.regKey = @"Reports\" + plug.GetType().Name;
+            page.regKey = PluginsHost.RegKey(plug);
             page.LoadSetting();
             page.setting.Enabled = true;
             string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
@@ -249,6 +255,12 @@ namespace ENVIS.Tests.Plugins
         /// </summary>
         static string MakeCea(byte arch, UniPropDesc[] props, float[][] values, int stepSec)
         {
+            return MakeCea(arch, props, values.Length, stepSec * 1000, (ba, i) => { foreach (float v in values[i]) ba.append_float(v); });
+        }
+
+        /// <summary>The same with rows stepMs apart, each row's values (after its time) written by fill(row, index).</summary>
+        static string MakeCea(byte arch, UniPropDesc[] props, int count, int stepMs, Action<ByteArray, int> fill)
+        {
             string cea = Path.Combine(Path.GetTempPath(), "envis_plugins_" + Guid.NewGuid().ToString("N") + ".cea");
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
@@ -258,12 +270,12 @@ namespace ENVIS.Tests.Plugins
             var utd = new UniTypeDescription();
             foreach (var p in props) utd.Props.Add(p);
             var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
-            var ua = new UniAppender(rec, uad, arch, (uint)stepSec * 1000, store, s);
-            for (int i = 0; i < values.Length; i++)
+            var ua = new UniAppender(rec, uad, arch, (uint)stepMs, store, s);
+            for (int i = 0; i < count; i++)
             {
-                var ba = new ByteArray(8 + 4 * props.Length);
-                ba.append_DateTime_BE(T0.AddSeconds(i * stepSec));
-                foreach (float v in values[i]) ba.append_float(v);
+                var ba = new ByteArray(8 + props.Sum(p => p.GetLenFromType().DBused));
+                ba.append_DateTime_BE(T0.AddMilliseconds((double)i * stepMs));
+                fill(ba, i);
                 Assert.True(ua.AddRow(ba, out _));
             }
             Assert.True(ua.Finish(true));
@@ -298,7 +310,7 @@ namespace ENVIS.Tests.Plugins
                 var ds = Open(cea, out SmpMeasNameDB rec);
                 var plug = PluginsHost.Create<IReportPlugin>("RCM Report");
                 ReportPage page = plug.SettingPanel;
-                page.regKey = @"Reports\" + plug.GetType().Name;
+                page.regKey = PluginsHost.RegKey(plug);
                 page.LoadSetting();
                 page.setting.Enabled = true;
                 Set(page.setting, "LowLimit", 5f); Set(page.setting, "WarningLimit", 100f); Set(page.setting, "CriticalLimit", 200f);
@@ -335,7 +347,7 @@ namespace ENVIS.Tests.Plugins
                 var ds = Open(cea, out SmpMeasNameDB rec);
                 var plug = PluginsHost.Create<IReportPlugin>("Demand Report");
                 ReportPage page = plug.SettingPanel;
-                page.regKey = @"Reports\" + plug.GetType().Name;
+                page.regKey = PluginsHost.RegKey(plug);
                 page.LoadSetting();
                 page.setting.Enabled = true;
                 PageSetup setting = page.setting;
@@ -394,6 +406,185 @@ namespace ENVIS.Tests.Plugins
             foreach (var e in hours.dataList) days.Add(e.Value.Stationary, e.Value.Maximum, e.Key);
             Assert.Equal(6u, days.dataList[d].Stationary);
             Assert.Equal(7u, days.dataList[d].Maximum);
+        }
+
+        /// <summary>
+        /// Voltage events report on a universal event archive (Type, Phase, Time_Start Time, Max):
+        /// EN 50160 Table 2 sorts each dip by residual voltage (% of Unom, 230 V without a stored
+        /// configuration) and duration, Table 3 each swell by maximum voltage and duration, per phase.
+        /// </summary>
+        [Fact]
+        public void PQEventsReport_ClassifiesDipsAndSwells() { WindowThread.Run(PQEventsReport_); }
+
+        void PQEventsReport_()
+        {
+            // Events (type, phase, duration ms, extreme V): rows stamped at the event's end.
+            var ev = new (byte Type, byte Phase, int Ms, float Max)[] { (1, 0, 150, 200f), (1, 1, 300, 150f), (1, 2, 3000, 50f), (2, 0, 400, 260f) };
+            var props = new[] { new UniPropDesc(typeof(byte), "Type", "", null), new UniPropDesc(typeof(byte), "Phase", "", null),
+                new UniPropDesc(typeof(DateTime), "Start Time", "", "Time"), new UniPropDesc(typeof(float), "Max", "V", null) };
+            string cea = MakeCea((byte)SmpArchiveTypes.PQEvent, props, ev.Length, 60000, (ba, i) =>
+            {
+                ba.append_u8(ev[i].Type);
+                ba.append_u8(ev[i].Phase);
+                ba.append_DateTime(T0.AddSeconds(i * 60).AddMilliseconds(-ev[i].Ms));
+                ba.append_float(ev[i].Max);
+            });
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                var plug = PluginsHost.Create<IReportPlugin>("Voltage Events Report");
+                ReportPage page = plug.SettingPanel;
+                page.regKey = PluginsHost.RegKey(plug);
+                page.LoadSetting();
+                page.setting.Enabled = true;
+                string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, new DateRange(T0.AddHours(-1), T0.AddHours(1)), ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
+                var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                Func<string, int, string> row = (table, n) => lines[lines.FindIndex(l => l.StartsWith(table + "\t10 ≤")) + n];
+                // Phase 1: 200 V (87 %) for 150 ms; phase 2: 150 V (65 %) for 300 ms; phase 3: 50 V (22 %) for 3 s.
+                Assert.Equal("90 > u ≥ 80\t1\t0\t0\t0\t0", row("Phase 1", 1));
+                Assert.Equal("70 > u ≥ 40\t0\t1\t0\t0\t0", row("Phase 2", 3));
+                Assert.Equal("40 > u ≥ 5\t0\t0\t0\t1\t0", row("Phase 3", 4));
+                Assert.Equal("80 > u ≥ 70\t0\t0\t0\t0\t0", row("Phase 1", 2));
+                // The swell on phase 1: 260 V (113 %) for 400 ms; Table 3 follows Table 2 of the same phase.
+                int t3 = lines.FindIndex(lines.FindIndex(l => l.StartsWith("Phase 1\t10 ≤ t≤")), l => l.StartsWith("Phase 1\t10 ≤ t ≤"));
+                Assert.Equal("120 > u > 110\t1\t0\t0", lines[t3 + 2]);
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
+        /// A raw-data (oscillogram) archive as the universal devices keep it: one event at T0, two
+        /// rows of four U1 samples at 1000 Hz, the first sample of each row skipped.
+        /// </summary>
+        static string MakeWaveCea()
+        {
+            var props = new[] { new UniPropDesc(typeof(DateTime), "Time of event", "", "Time"), new UniPropDesc(typeof(float), "Sample Rate", "Hz", null),
+                new UniPropDesc(typeof(ushort), "Skip", "", null), new UniPropDesc(typeof(float[]), "U1", "V", "Wave", null, 1f, DataTypeEnum.Custom, 0, 0, 4) };
+            return MakeCea((byte)SmpArchiveTypes.RAW_UD, props, 2, 1000, (ba, i) =>
+            {
+                ba.append_DateTime(T0);
+                ba.append_float(1000f);
+                ba.append_u16(1);
+                for (int k = 0; k < 4; k++) ba.append_float(100 * i + k);
+            });
+        }
+
+        /// <summary>
+        /// PQ trend and oscillogram report, table mode, on universal archives: one row per
+        /// oscillogram event with its time, its first sample and its end (last row's time plus its
+        /// samples at the sample rate).
+        /// </summary>
+        [Fact]
+        public void PQTrendOscReport_ListsOscillogramEvents() { WindowThread.Run(PQTrendOsc_); }
+
+        void PQTrendOsc_()
+        {
+            string cea = MakeWaveCea();
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                var plug = PluginsHost.Create<IReportPlugin>("PQ Trend&Oscillogram Report");
+                ReportPage page = plug.SettingPanel;
+                page.regKey = PluginsHost.RegKey(plug);
+                page.LoadSetting();
+                PageSetup setting = page.setting;
+                Set(setting, "Show", 3);
+                page.setting = setting;
+                page.setting.Enabled = true;
+                string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, new DateRange(T0.AddHours(-1), T0.AddHours(1)), ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
+                var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                string f = QUADETOR.GUILib.GridFunctions.fffTimeFormat;
+                DateTime t = T0.ToLocalTime();
+                int i = lines.IndexOf("Time of event\tStart time\tEnd time\tType");
+                Assert.True(i >= 0, text);
+                Assert.Equal(t.ToString(f) + "\t" + t.ToString(f) + "\t" + t.AddSeconds(1).AddMilliseconds(4).ToString(f) + "\tOscillogram", lines[i + 1]);
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
+        /// Oscillogram calculation (IDataProcessing: its setting form, then Do, as 027's plug-in
+        /// menu hands it on): from an oscillogram archive it writes a new record "&lt;record&gt; calc"
+        /// whose main archive holds each interval's RMS voltage and frequency.
+        /// </summary>
+        [Fact]
+        public void OscillogramCalculation_WritesRmsAndFrequencyRecord() { WindowThread.Run(OscCalc_); }
+
+        void OscCalc_()
+        {
+            const int spp = 64, n = 10 * spp;
+            var props = new[] { new UniPropDesc(typeof(DateTime), "Time of event", "", "Time"), new UniPropDesc(typeof(float), "Sample Rate", "Hz", null),
+                new UniPropDesc(typeof(ushort), "Skip", "", null), new UniPropDesc(typeof(ushort), "Samples per Period", "", null),
+                new UniPropDesc(typeof(float[]), "U1", "V", "Wave", null, 1f, DataTypeEnum.Custom, 0, 0, n) };
+            // Rows of ten 50 Hz periods (200 ms, 64 samples a period at 3200 Hz), 325.27 V peak: 230 V RMS.
+            string cea = MakeCea((byte)SmpArchiveTypes.RAW_UD, props, 5, 200, (ba, i) =>
+            {
+                ba.append_DateTime(T0);
+                ba.append_float(3200f);
+                ba.append_u16(0);
+                ba.append_u16(spp);
+                for (int k = 0; k < n; k++) ba.append_float((float)(325.27 * Math.Sin(2 * Math.PI * k / spp)));
+            });
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                PluginsHost.Load();
+                var plug = (IDataProcessing)PluginCollection.GetPlugins<IDataProcessing>().Single(p => p.Name == "Oscillogram Calculations").Create();
+                var range = new DateRange(T0.AddHours(-1), T0.AddHours(1));
+                using (var form = plug.CreateSetting(new List<SmpMeasNameDB> { rec }, range, new List<ArchDescriptionDB> { new ArchDescriptionDB((byte)SmpArchiveTypes.RAW_UD, rec.identifyDB) }, ds))
+                {
+                    form.Show();
+                    // The form's defaults: the archive, its voltage channels checked, RMS and frequency averages, 200 ms.
+                    form.Controls.OfType<System.Windows.Forms.Button>().First(b => b.DialogResult != System.Windows.Forms.DialogResult.Cancel).PerformClick();
+                    Assert.Equal(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                    plug.Do(form, PluginsHost.Op());
+                }
+                var calc = ds.GetRecords((SmpObjectDB)null).Single(r => r.measName == rec.measName + " calc");
+                List<(DateTime Time, float Value)> u = PluginsHost.Values(ds, calc, 0, "U_avg_U1_C"), f = PluginsHost.Values(ds, calc, 0, "f_avg_f_C");
+                Assert.Equal(5, u.Count);
+                Assert.All(u, v => Assert.Equal(230.0, v.Value, 1));
+                Assert.Equal(50.0, f.Last().Value, 2);
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
+        /// COMTRADE export of a waveform archive (float[] channels with event time, sample rate and
+        /// skip): one .cfg/.dat pair per event, named after its trigger time, the ASCII .dat holding
+        /// one numbered, time-stamped record per sample after the skipped ones.
+        /// </summary>
+        [Fact]
+        public void ComtradeExport_WritesCfgAndDatPerEvent() { WindowThread.Run(ComtradeExport_); }
+
+        void ComtradeExport_()
+        {
+            string cea = MakeWaveCea();
+            string dir = Path.Combine(Path.GetTempPath(), "envis_plugins_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                var plug = PluginsHost.Create<IExportPlugin>("COMTRADE");
+                var panel = plug.CreatePanel();
+                var setting = panel.GetSetting();
+                setting.GetType().GetField("FileType").SetValue(setting, Enum.Parse(setting.GetType().GetField("FileType").FieldType, "Ascii"));
+                bool tr = false;
+                var auto = EFileOperation.Overwrite;
+                var done = plug.Export(Path.Combine(dir, "ev.cfg"), new ExportConfig { PluginConfig = setting }, plug.SupportedArchives, null, new DateRange(T0.AddHours(-1), T0.AddHours(1)), null,
+                    new[] { rec }, ds, PluginsHost.Op(), ds.DefaultSession, ref tr, null, ref auto, false);
+                Assert.NotNull(done);
+                string name = Path.Combine(dir, "ev_" + T0.ToLocalTime().ToString("yyyy_MM_dd-HH_mm_ss_fff"));
+                Assert.Equal(new[] { name + ".cfg", name + ".dat" }, Directory.GetFiles(dir).OrderBy(f => f));
+                string[] cfg = File.ReadAllLines(name + ".cfg");
+                Assert.Equal("1,1A,0D", cfg[1]);
+                Assert.StartsWith("1,U1,,,V,", cfg[2]);
+                Assert.Equal("50", cfg[3]);         // nominal frequency without a stored configuration
+                Assert.Equal("1000,6", cfg[5]);     // 1000 Hz up to sample 6
+                Assert.Equal("ASCII", cfg[8]);
+                // Sample number, microseconds from the row's time, value; the skipped first samples keep their time offset.
+                Assert.Equal(new[] { "1,1000,1", "2,2000,2", "3,3000,3", "4,1001000,101", "5,1002000,102", "6,1003000,103" }, File.ReadAllLines(name + ".dat"));
+            }
+            finally { File.Delete(cea); Directory.Delete(dir, true); }
         }
 
         /// <summary>

@@ -253,10 +253,19 @@ namespace QUADETOR.GUILib.TT
                 gc.RefreshDataSource();
         }
 
-        /// <summary>The electricity-meter values are part of the first grid; it is redrawn.</summary>
+        /// <summary>
+        /// The electricity-meter page (groupControl11, dropped with EL when the device gives no powers): the meter tab
+        /// takes the counters of the first reading that has them (and the archive's first and last readings), then
+        /// each new reading.
+        /// </summary>
         private void UpdateElmeter()
         {
-            gridControlTT1.TT_Refresh();
+            if (ActDataC.EL == null)
+                return;
+            if (elmeterTabUNI1.ActDataC == null)
+                elmeterTabUNI1.InitEL(devM, ActDataC);
+            else
+                elmeterTabUNI1.UpdateData();
         }
 
         /// <summary>Shows the focused AVG block's row in the status line of the AVG group.</summary>

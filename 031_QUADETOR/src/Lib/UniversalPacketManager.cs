@@ -110,9 +110,7 @@ namespace QUADETOR.Lib
             AvgDataTimeMax,
             AvgDataTimeMin,
             ArchiveData,
-            Edata,
-            Odneseno,
-            IdConfigs
+            Edata
         }
 
         public enum Erezim

@@ -64,7 +64,10 @@ namespace QUADETOR.Types
             KeyStates state = KeyStates.None;
             
             // The result is a 16-bit signed short, so the down flag is its sign bit.
-            short retVal = GetKeyState(keyCode);
+            short retVal;
+            // Mono has no user32 GetKeyState: there no key counts as held.
+            try { retVal = GetKeyState(keyCode); }
+            catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException) { return state; }
             
             //If the high-order bit is 1, the key is down otherwise, it is up.
             if ((retVal & 0x8000) == 0x8000)

@@ -181,9 +181,10 @@ namespace QUADETOR.GUILib.TT.Act_Data
             bar.Dock = DockStyle.Top;
             bar.Height = 30;
             pPhase.Location = new Point(2, 2);
-            pPhase.Size = new Size(260, 26);
+            pPhase.Size = new Size(292, 26);
             pPhase.Visible = false;
-            string[] names = { "L1", "L2", "L3", "L4", "N", "PE", "3P", "Σ" };
+            // nine toggles: the class-A panel's power grid has nine phase rows (phases 1-8 and the sum)
+            string[] names = { "L1", "L2", "L3", "L4", "L5", "L6", "L7", "L8", "Σ" };
             bPhase = new CheckButton[names.Length];
             for (int i = 0; i < names.Length; i++)
             {
@@ -194,7 +195,7 @@ namespace QUADETOR.GUILib.TT.Act_Data
                 bPhase[i].Location = new Point(2 + i * 32, 2);
                 pPhase.Controls.Add(bPhase[i]);
             }
-            ccbeUpdate.Location = new Point(270, 4);
+            ccbeUpdate.Location = new Point(300, 4);
             ccbeUpdate.Size = new Size(160, 20);
             ccbeUpdate.Properties.Items.AddRange(new CheckedListBoxItem[] {
                 new CheckedListBoxItem("Act", "Act", CheckState.Checked),
@@ -204,11 +205,11 @@ namespace QUADETOR.GUILib.TT.Act_Data
                 new CheckedListBoxItem("Device", "Device", CheckState.Checked),
                 new CheckedListBoxItem("Unb", "Unb", CheckState.Checked),
                 new CheckedListBoxItem("Avg", "Avg", CheckState.Checked) });
-            bSave.Location = new Point(436, 3);
+            bSave.Location = new Point(466, 3);
             bSave.Size = new Size(60, 22);
             bSave.Text = global::Resources.GlobalTR.Save;
             bSave.Visible = false;
-            cEMIWave.Location = new Point(500, 4);
+            cEMIWave.Location = new Point(530, 4);
             cEMIWave.Size = new Size(120, 20);
             cEMIWave.Visible = false;
             bar.Controls.Add(pPhase);

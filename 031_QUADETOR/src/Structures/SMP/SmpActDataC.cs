@@ -671,20 +671,26 @@ namespace QUADETOR.Structures.SMP
                 uTHD = Phases(ic, "THDu", "1", "2", "3");
                 Uf = Phases(ic, "Ufh", "1", "2", "3");
                 Uavg = Phases(ic, "Uavg", "1", "2", "3");
-                iL = UNI.GetValue<float[]>(ic, "I");
-                pwr = UNI.GetValue<float[]>(ic, "P");
-                var = UNI.GetValue<float[]>(ic, "Q");
-                S = UNI.GetValue<float[]>(ic, "S");
-                PF = UNI.GetValue<float[]>(ic, "PF");
+                // phasors: the act data panel draws eight of each (fundamentals, angles [rad])
+                Uf = Slots(Uf, 8);
+                FiU = Slots(Phases(ic, "FiU", "1", "2", "3"), 8);
+                iL = Slots(UNI.GetValue<float[]>(ic, "I"), 4);
+                pwr = Slots(UNI.GetValue<float[]>(ic, "P"), 4);
+                var = Slots(UNI.GetValue<float[]>(ic, "Q"), 4);
+                S = Slots(UNI.GetValue<float[]>(ic, "S"), 4);
+                PF = Slots(UNI.GetValue<float[]>(ic, "PF"), 4);
                 CosFi = PF;
-                D = UNI.GetValue<float[]>(ic, "D");
-                iTHD = UNI.GetValue<float[]>(ic, "THDi");
+                D = Slots(UNI.GetValue<float[]>(ic, "D"), 4);
+                iTHD = Slots(UNI.GetValue<float[]>(ic, "THDi"), 4);
                 Iavg = UNI.GetValue<float[]>(ic, "Idc");
-                If = UNI.GetValue<float[]>(ic, "Ifh");
-                FiI = UNI.GetValue<float[]>(ic, "Ifi");
+                If = Slots(UNI.GetValue<float[]>(ic, "Ifh"), 8);
+                FiI = Slots(UNI.GetValue<float[]>(ic, "Ifi"), 8);
                 frekvence = UNI.GetValue<float>(ic, "F", float.NegativeInfinity);
                 F200 = UNI.GetValue<float>(ic, "F200", float.NegativeInfinity);
                 unbU = UNI.GetValue<float>(ic, "UnbU", float.NegativeInfinity);
+                // phase order as 014 ServiceBll.4 stores it ("PHO": 1 = 1:2:3, -1 = 1:3:2, 0 = none)
+                float pho = UNI.GetValue<float>(ic, "PHO", float.NaN);
+                PhaseOrder = float.IsNaN(pho) ? 0 : (int)pho;
             }
             // Electricity meter: counts from the configuration's "Elmeter" group, mode and energies
             // from the "El" group (names as 014 ServiceBll.4/.7 read them).
@@ -707,18 +713,31 @@ namespace QUADETOR.Structures.SMP
             }
         }
 
-        /// <summary>Single values name+suffix of group ic as one array; null when the group has none of them.</summary>
+        /// <summary>
+        /// Single values name+suffix of group ic as one array of four slots at least (L1..L3 and N/sum), as the classic
+        /// arrays and the act data panels have them; a value the device does not give is NegativeInfinity (the panels'
+        /// "not present").
+        /// </summary>
         float[] Phases(int ic, string name, params string[] suffix)
         {
-            float[] r = new float[suffix.Length];
-            bool any = false;
+            float[] r = new float[Math.Max(4, suffix.Length)];
+            for (int i = suffix.Length; i < r.Length; i++)
+                r[i] = float.NegativeInfinity;
             for (int i = 0; i < suffix.Length; i++)
-            {
                 r[i] = UNI.GetValue<float>(ic, name + suffix[i], float.NegativeInfinity);
-                if (r[i] != float.NegativeInfinity)
-                    any = true;
-            }
-            return any ? r : null;
+            return r;
+        }
+
+        /// <summary>
+        /// The device's array (per phase, then the sum) with n slots at least, as the act data panels index them
+        /// without a check; a slot the device does not give is NegativeInfinity (the panels' "not present").
+        /// </summary>
+        static float[] Slots(float[] v, int n)
+        {
+            float[] r = new float[Math.Max(n, v == null ? 0 : v.Length)];
+            for (int i = 0; i < r.Length; i++)
+                r[i] = v != null && i < v.Length ? v[i] : float.NegativeInfinity;
+            return r;
         }
 
         static float[] Scale(ushort[] v, float div)
