@@ -451,10 +451,10 @@ namespace ENVIS.Business
 
       // Band limits are stored in units of 1/10000 of nominal. For example, a low band of 9000
       // with U = 230 gives 207 V.
-      allL_U = set.U_allLowBand / 10000 * U;
-      allH_U = set.U_allHighBand / 10000 * U;
-      mostL_U = set.U_mostLowBand / 10000 * U;
-      mostH_U = set.U_mostHighBand / 10000 * U;
+      allL_U = set.U_allLowBand / 10000f * U;
+      allH_U = set.U_allHighBand / 10000f * U;
+      mostL_U = set.U_mostLowBand / 10000f * U;
+      mostH_U = set.U_mostHighBand / 10000f * U;
 
       thdLimit = (float)set.THDU_Limit / 100;
       allH_Unb = (float)set.UNB_U_allLimit / 100;
@@ -462,10 +462,10 @@ namespace ENVIS.Business
       flickerLimit = (float)set.Plt_mostLimit / 100;
       flickerLimitPst = (float)set.Pst_mostLimit / 100;
 
-      allL_f = set.f_allLowBand / 10000 * Fnom;
-      allH_f = set.f_allHighBand / 10000 * Fnom;
-      mostL_f = set.f_mostLowBand / 10000 * Fnom;
-      mostH_f = set.f_mostHighBand / 10000 * Fnom;
+      allL_f = set.f_allLowBand / 10000f * Fnom;
+      allH_f = set.f_allHighBand / 10000f * Fnom;
+      mostL_f = set.f_mostLowBand / 10000f * Fnom;
+      mostH_f = set.f_mostHighBand / 10000f * Fnom;
 
       var har = set.harm_Limit;
       int l = har.Length;
@@ -654,10 +654,10 @@ namespace ENVIS.Business
           curPQSet.NomF = Fnom;
           if (PqSettingUser != null)
           {
-            float _allL_f = curPQSet.f_allLowBand / 10000 * Fnom;
-            float _allH_f = curPQSet.f_allHighBand / 10000 * Fnom;
-            float _mostL_f = curPQSet.f_mostLowBand / 10000 * Fnom;
-            float _mostH_f = curPQSet.f_mostHighBand / 10000 * Fnom;
+            float _allL_f = curPQSet.f_allLowBand / 10000f * Fnom;
+            float _allH_f = curPQSet.f_allHighBand / 10000f * Fnom;
+            float _mostL_f = curPQSet.f_mostLowBand / 10000f * Fnom;
+            float _mostH_f = curPQSet.f_mostHighBand / 10000f * Fnom;
             // With a user setting, the limits stay the user's; only a difference in frequency
             // bands is noted, which switches frequency to the value-based check.
             FreqSettingDiff = (allL_f != _allL_f) || (allH_f != _allH_f) || (mostL_f != _mostL_f) || (mostH_f != _mostH_f);

@@ -699,6 +699,12 @@ namespace Client
             ConfigForm = new DevConfigForm();
             ConfigForm.Text = Translation.DeviceConfiguration + " - " + GetDeviceFromL(id);
             ConfigForm.BTN_receive.Click += (s, a) => queues.Send(Requests.GETSMPCONFIG, id);
+            // Send writes the shown configuration and modem string (the service's SETSMPCONFIG takes both).
+            ConfigForm.BTN_send.Click += (s, a) =>
+            {
+                if (ConfigForm.PANEL_SmpConfig != null)
+                    queues.Send(Requests.SETSMPCONFIG, new MsgBody { SmpConfig = ConfigForm.PANEL_SmpConfig.config, SmpModemInitString = ConfigForm.PANEL_SmpConfig.modemInitString }, id);
+            };
             ConfigForm.Show(this);
             queues.Send(Requests.GETSMPCONFIG, id);
         }

@@ -634,7 +634,7 @@ namespace StationExport.eplug
         propEPp = PropertyDescEx.GetByName2("T/+A_+A_C", t);
         propEPm = PropertyDescEx.GetByName2("T/-A_-A_C", t);
         propEQL = PropertyDescEx.GetByName2("T/+R-R_+R_C", t);
-        propEQC = PropertyDescEx.GetByName2("T/+R-R_-R", t);
+        propEQC = PropertyDescEx.GetByName2("T/+R-R_-R_C", t);
       }
       public void AddJaltaro(UniArchiveBase row)
       {

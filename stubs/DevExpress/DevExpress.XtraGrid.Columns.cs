@@ -61,7 +61,7 @@ namespace DevExpress.XtraGrid.Columns
         public string Name { get; set; }
         public object Tag { get; set; }
         public string ToolTip { get; set; }
-        public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; if (value && visibleIndex < 0) visibleIndex = View?.Columns.Count ?? 0; if (!value) visibleIndex = -1; Changed(); } }
+        public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; if (value && visibleIndex < 0) visibleIndex = View == null ? 0 : View.Columns.Count(c => c != this && c.Visible); if (!value) visibleIndex = -1; Changed(); } }
         public int VisibleIndex { get { return visibleIndex; } set { if (visibleIndex == value) return; visibleIndex = value; visible = value >= 0; Changed(); } }
         void Changed() { View?.GridControl?.ScheduleRebind(); }
         public int Width { get; set; } = 75;

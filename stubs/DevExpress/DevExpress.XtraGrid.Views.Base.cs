@@ -317,6 +317,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var item = GetRow(rowHandle);
             var list = ListOf(DataSource);
+            // the row's own index first: a list of equal values (e.g. a byte[] of zeros) has IndexOf 0 for every row
+            if (list != null && rowHandle >= 0 && rowHandle < list.Count && Equals(list[rowHandle], item)) return rowHandle;
             return list == null || item == null ? rowHandle : list.IndexOf(item);
         }
         static IList ListOf(object ds)

@@ -263,7 +263,14 @@ namespace DeviceStandIn
                 Q[3] += Q[ph];
                 S[3] += S[ph];
             }
-            I[3] = I[0] + I[1] + I[2];
+            // the fourth current: the neutral, the sum of the three phasors
+            double re = 0, im = 0;
+            for (int ph = 0; ph < 3; ph++)
+            {
+                re += I[ph] * Math.Cos(Ifi[ph]);
+                im += I[ph] * Math.Sin(Ifi[ph]);
+            }
+            I[3] = (float)Math.Sqrt(re * re + im * im);
             PF[3] = P[3] / S[3];
             THDi[3] = Ifh[3] = Ifi[3] = float.NegativeInfinity;
             act.SetValue<float[]>(0, "I", I);

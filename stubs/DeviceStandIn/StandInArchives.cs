@@ -10,7 +10,9 @@ namespace DeviceStandIn
     {
         /// <summary>
         /// One quantity of an archive record: its name, the archive subgroup it belongs to (group
-        /// name and unit) and its type on the wire.
+        /// name and unit; no group: the archive's own group, whose fields the program names
+        /// without a group), its type on the wire, its kind (info2: 0 value, 1 avg, 3 max) and,
+        /// for a float array, its length.
         /// </summary>
         public class StandInField
         {
@@ -18,22 +20,36 @@ namespace DeviceStandIn
             public string Group;
             public string Unit;
             public UniversalConfigs.Etyp Typ;
+            public int Info2;
+            public int Count;
 
             public int Length
             {
-                get { return Typ == UniversalConfigs.Etyp.ET_u8 ? 1 : Typ == UniversalConfigs.Etyp.ET_u16 ? 2 : 4; }
+                get
+                {
+                    switch (Typ)
+                    {
+                        case UniversalConfigs.Etyp.ET_u8: return 1;
+                        case UniversalConfigs.Etyp.ET_u16: return 2;
+                        case UniversalConfigs.Etyp.ET_datetime: return 8;
+                        case UniversalConfigs.Etyp.ET_floatArray: return 4 * Count;
+                        default: return 4;
+                    }
+                }
             }
         }
 
         /// <summary>
         /// One archive of the device: its number (EArchiveType), the group name the universal
         /// archive description gives it (the name UniversalConfigs.GetACByArchiveName looks for),
-        /// its group index, the record interval and the quantities of a record.
+        /// the unit of that group, its group index, the record interval and the quantities of a
+        /// record.
         /// </summary>
         public class StandInArchive
         {
             public EArchiveType Type;
             public string Name;
+            public string Unit = "";
             public int Ic;
             public int Interval;
             public List<StandInField> Fields = new List<StandInField>();
@@ -54,9 +70,26 @@ namespace DeviceStandIn
 
             public StandInArchive Add(string group, string unit, UniversalConfigs.Etyp typ, params string[] names)
             {
+                return Add(group, unit, typ, 0, names);
+            }
+
+            public StandInArchive Add(string group, string unit, UniversalConfigs.Etyp typ, int info2, params string[] names)
+            {
                 foreach (string n in names)
-                    Fields.Add(new StandInField { Name = n, Group = group, Unit = unit, Typ = typ });
+                    Fields.Add(new StandInField { Name = n, Group = group, Unit = unit, Typ = typ, Info2 = info2 });
                 return this;
+            }
+
+            public StandInArchive AddArray(string group, string unit, int count, params string[] names)
+            {
+                foreach (string n in names)
+                    Fields.Add(new StandInField { Name = n, Group = group, Unit = unit, Typ = FA, Count = count });
+                return this;
+            }
+
+            public int IndexOf(string name)
+            {
+                return Fields.FindIndex(f => f.Name == name);
             }
         }
 
@@ -66,20 +99,42 @@ namespace DeviceStandIn
         public readonly List<StandInArchive> Archives = new List<StandInArchive>();
 
         const UniversalConfigs.Etyp F = UniversalConfigs.Etyp.ET_float;
+        const UniversalConfigs.Etyp FA = UniversalConfigs.Etyp.ET_floatArray;
         const UniversalConfigs.Etyp U16 = UniversalConfigs.Etyp.ET_u16;
         const UniversalConfigs.Etyp U8 = UniversalConfigs.Etyp.ET_u8;
+        const UniversalConfigs.Etyp DT = UniversalConfigs.Etyp.ET_datetime;
 
         /// <summary>
-        /// Event kinds of the PQ event archive (EvType): a voltage dip, a swell, an interruption.
+        /// Event kinds of the PQ event archive (Type), as SmpArchivePQEventDB.eventTypeTable names
+        /// them: a swell, a dip, an interruption.
         /// </summary>
-        public const byte EventDip = 1, EventSwell = 2, EventInterruption = 3;
+        public const byte EventSwell = 1, EventDip = 2, EventInterruption = 3;
 
+        /// <summary>
+        /// Samples a waveform record holds per channel (one 50 Hz period) and their rate.
+        /// </summary>
+        public const int WaveSamples = 64;
+        public const float WaveRate = 3200f;
+
+        // The group and quantity names are those the program's readers look up: the voltage
+        // events report (038), EN 50160 (012), the events graph and export (017) take
+        // Type/Phase/Max/Time_Start Time; the station export (045) U_U12, P_3P, S_3S, I_I1 and
+        // T/+A_+A...; the demand report (006) P_P1..P_3P, Q_Q1..Q_3Q and, from archive 14,
+        // Demand_3MD, Demand_MD1..3 with Demand_Time_*; EMC-LF (011) and EN 50160 (012) the PQ main archive's
+        // Frequency_f, U_U1..3, Symmetrical Components_u2, Harmonics/THDU_THDU1..3,
+        // Flicker_Pst1..3, Flicker_Plt1..3; the COMTRADE export (003), the PQ trend/oscillogram
+        // report (039) and the oscillogram calculation (034) float-array channels with
+        // Time_Time of event, Sample Rate, Skip and Samples per Period. The RCM report's
+        // I_avg_I\u0394n cannot be served: the description carries names in code page 1250
+        // (QUADETORConvert.encoding), which has no \u0394.
         void CreateArchives()
         {
             Archives.Clear();
-            // The main archive keeps the layout the existing download test reads (U1..U3, I1..I3).
+            // The main archive keeps U1..U3 and I1..I3 first with the rule the download tests read.
             Archives.Add(new StandInArchive { Type = EArchiveType.MainArchive, Name = "Main", Ic = MainArchiveIc, Interval = (int)ArcConfig.RecInterval }
-                .Add("U", "V", F, "U1", "U2", "U3").Add("I", "A", F, "I1", "I2", "I3"));
+                .Add("U", "V", F, "U1", "U2", "U3", "U12", "U23", "U31").Add("I", "A", F, "I1", "I2", "I3")
+                .Add("P", "W", F, "P1", "P2", "P3", "3P").Add("Q", "var", F, "Q1", "Q2", "Q3", "3Q").Add("S", "VA", F, "3S")
+                .Add("f", "Hz", F, "f"));
             Archives.Add(new StandInArchive { Type = EArchiveType.SProfile, Name = "SProfile", Ic = 2, Interval = 900 }
                 .Add("P", "W", F, "P").Add("Q", "var", F, "Q"));
             Archives.Add(new StandInArchive { Type = EArchiveType.MProfile, Name = "MProfile", Ic = 3, Interval = 900 }
@@ -87,17 +142,24 @@ namespace DeviceStandIn
             Archives.Add(new StandInArchive { Type = EArchiveType.LOG, Name = "Log", Ic = 4, Interval = 3600 }
                 .Add("Log", "", U16, "Code"));
             Archives.Add(new StandInArchive { Type = EArchiveType.PQMainArchive, Name = "MainPQ", Ic = 5, Interval = 600 }
-                .Add("f", "Hz", F, "Freq").Add("U", "V", F, "U1", "U2", "U3").Add("THDU", "%", F, "THDU1", "THDU2", "THDU3").Add("Pst", "", F, "Pst1", "Pst2", "Pst3"));
-            Archives.Add(new StandInArchive { Type = EArchiveType.PQEvents, Name = "PQevents", Ic = 6, Interval = 1800 }
-                .Add("Event", "", U8, "EvType", "Phase").Add("Duration", "s", F, "Duration").Add("Extreme", "V", F, "Extreme"));
+                .Add("Frequency", "Hz", F, "f").Add("U", "V", F, "U1", "U2", "U3").Add("Symmetrical Components", "%", F, "u2")
+                .Add("Harmonics/THDU", "%", F, "THDU1", "THDU2", "THDU3").Add("Flicker", "", F, "Pst1", "Pst2", "Pst3", "Plt1", "Plt2", "Plt3"));
+            // PQ events: each record is taken when the event ends; U1res..U3res are the extreme
+            // voltages of the phases, Max the extreme of the event's phase.
+            Archives.Add(new StandInArchive { Type = EArchiveType.PQEvents, Name = "PQevents", Unit = "VE", Ic = 6, Interval = 1800 }
+                .Add("U", "V", F, "U1res", "U2res", "U3res").Add("Time", "", DT, "Start Time")
+                .Add(null, "VE", U8, "Type", "Phase").Add(null, "VE", F, "Max"));
             Archives.Add(new StandInArchive { Type = EArchiveType.JaltaroArchive, Name = "Elmeter", Ic = 7, Interval = 900 }
-                .Add("EP", "Wh", F, "EPimp").Add("EQ", "varh", F, "EQimp"));
+                .Add("T/+A", "Wh", F, "+A").Add("T/-A", "Wh", F, "-A").Add("T/+R-R", "varh", F, "+R", "-R"));
+            // Waveform records: one period of each voltage and current channel.
             Archives.Add(new StandInArchive { Type = EArchiveType.VLNYArchive, Name = "GO", Ic = 8, Interval = 3600 }
-                .Add("Wave", "V", F, "S1", "S2", "S3", "S4", "S5", "S6", "S7", "S8", "S9", "S10", "S11", "S12", "S13", "S14", "S15", "S16"));
+                .Add("Time", "", DT, "Time of event").Add(null, "", F, "Sample Rate").Add(null, "", U16, "Skip", "Samples per Period")
+                .AddArray("U", "V", WaveSamples, "U1", "U2", "U3").AddArray("I", "A", WaveSamples, "I1", "I2", "I3"));
             Archives.Add(new StandInArchive { Type = EArchiveType.MMArchive, Name = "Modbus Master", Ic = 9, Interval = 300 }
                 .Add("Reg", "", U16, "Reg1", "Reg2", "Reg3", "Reg4"));
             Archives.Add(new StandInArchive { Type = EArchiveType.HistArchive, Name = "Histogram", Ic = 10, Interval = 3600 }
-                .Add("Hist", "%", F, "H1", "H2", "H3", "H4", "H5", "H6", "H7", "H8", "H9", "H10"));
+                .Add("Hist", "%", F, "H1", "H2", "H3", "H4", "H5", "H6", "H7", "H8", "H9", "H10")
+                .Add("Demand", "W", F, "3MD", "MD1", "MD2", "MD3").Add("Demand", "", DT, "Time_3MD", "Time_MD1", "Time_MD2", "Time_MD3"));
             Archives.Add(new StandInArchive { Type = EArchiveType.UNBArchive, Name = "Unbalance", Ic = 11, Interval = 600 }
                 .Add("Unb", "%", F, "UnbU", "UnbI"));
             Archives.Add(new StandInArchive { Type = EArchiveType.ELOGArchive, Name = "Event Log", Ic = 12, Interval = 2400 }
@@ -118,43 +180,93 @@ namespace DeviceStandIn
 
         /// <summary>
         /// Value of quantity n of archive a in the record taken at time (record index i): each
-        /// follows its own slow rule of time; the PQ events are dips, swells and an interruption in
-        /// turn.
+        /// follows its own slow rule of time; the PQ events are swells, dips and an interruption
+        /// in turn. Time fields give their time, array fields their first sample.
         /// </summary>
         public static double FieldValue(StandInArchive a, int n, DateTime time, int i)
         {
             double hour = time.Hour + time.Minute / 60.0;
             double wave = Math.Sin(2 * Math.PI * hour / 24);
+            StandInField f = a.Fields[n];
+            string name = f.Name;
             switch (a.Type)
             {
                 case EArchiveType.MainArchive:
-                    return n < 3 ? Voltage(time, n) / 100.0 : Current(time, n - 3) / 1000.0;
+                    switch (f.Group)
+                    {
+                        case "U":
+                            if (name.Length == 2)
+                                return Voltage(time, name[1] - '1') / 100.0;
+                            // Line-to-line: √3 times the mean of the two phases.
+                            return Math.Sqrt(3) * (Voltage(time, name[1] - '1') + Voltage(time, name[2] - '1')) / 200.0;
+                        case "I":
+                            return Current(time, name[1] - '1') / 1000.0;
+                        case "P":
+                        case "Q":
+                            {
+                                double one = f.Group == "P" ? 2300 + 800 * wave : 500 + 200 * wave;
+                                if (name.StartsWith("3"))
+                                    return 3 * one + (time.Minute % 15) * 10;
+                                return one + (name[1] - '1') * 50 + (time.Minute % 15) * 3;
+                            }
+                        case "S":
+                            return 3 * Math.Sqrt(Math.Pow(2300 + 800 * wave, 2) + Math.Pow(500 + 200 * wave, 2));
+                        default:
+                            return 50 + 0.02 * wave;
+                    }
                 case EArchiveType.SProfile:
                 case EArchiveType.MProfile:
                     return n == 0 ? 6900 + 1000 * wave : 1200 + 300 * wave;
                 case EArchiveType.LOG:
                     return 100 + i % 7;
                 case EArchiveType.PQMainArchive:
-                    if (n == 0) return 50 + 0.02 * wave;
-                    if (n < 4) return 230 + 2 * wave + (n - 1) * 0.5;
-                    if (n < 7) return 2.5 + wave + (n - 4) * 0.1;
-                    return 0.4 + 0.1 * wave;
+                    switch (f.Group)
+                    {
+                        case "Frequency": return 50 + 0.02 * wave;
+                        case "U": return 230 + 2 * wave + (name[1] - '1') * 0.5;
+                        case "Symmetrical Components": return 0.8 + 0.3 * wave;
+                        case "Harmonics/THDU": return 2.5 + wave + (name[4] - '1') * 0.1;
+                        default: return (name.StartsWith("Pst") ? 0.4 : 0.35) + 0.1 * wave;
+                    }
                 case EArchiveType.PQEvents:
                     {
                         byte kind = PQEventKind(i);
-                        if (n == 0) return kind;
-                        if (n == 1) return i % 3;
-                        if (n == 2) return kind == EventInterruption ? 2.5 : 0.02 * (1 + i % 5);
-                        return kind == EventDip ? 150 + 10 * (i % 5) : kind == EventSwell ? 255 + 3 * (i % 5) : 5;
+                        double extreme = kind == EventDip ? 150 + 10 * (i % 5) : kind == EventSwell ? 255 + 3 * (i % 5) : 5;
+                        int phase = PQEventPhase(i);
+                        switch (name)
+                        {
+                            case "Type": return kind;
+                            case "Phase": return phase;
+                            case "Max": return extreme;
+                            case "Start Time": return QUADETORTime.timeToMiliseconds(time.AddSeconds(-PQEventDuration(i)));
+                            default:
+                                // U1res..U3res: the event's phase (all three for an interruption) at the extreme.
+                                return kind == EventInterruption || name[1] - '1' == phase ? extreme : 230 + wave;
+                        }
                     }
                 case EArchiveType.JaltaroArchive:
                     // Counters: they grow with every record.
-                    return n == 0 ? 1725.0 * (i + 1) : 300.0 * (i + 1);
+                    return (n == 0 ? 1725.0 : n == 1 ? 40.0 : n == 2 ? 300.0 : 25.0) * (i + 1);
                 case EArchiveType.VLNYArchive:
-                    return 325 * Math.Sin(2 * Math.PI * n / 16);
+                    switch (name)
+                    {
+                        case "Time of event": return QUADETORTime.timeToMiliseconds(time);
+                        case "Sample Rate": return WaveRate;
+                        case "Skip": return 0;
+                        case "Samples per Period": return WaveSamples;
+                        default: return WaveSample(f, 0);
+                    }
                 case EArchiveType.MMArchive:
                     return (i * 4 + n) % 65536;
                 case EArchiveType.HistArchive:
+                    if (f.Group == "Demand")
+                    {
+                        // Maximum demand of the hour and when it was reached (a quarter-hour mark).
+                        if (f.Typ == DT)
+                            return QUADETORTime.timeToMiliseconds(time.AddMinutes(-15 * (1 + i % 3)));
+                        double md = 2400 + 800 * wave;
+                        return name == "3MD" ? 3 * md + 150 : md + (name[2] - '1') * 50;
+                    }
                     return n == 4 ? 60 : n == 3 || n == 5 ? 15 : 2.5;
                 case EArchiveType.UNBArchive:
                     return n == 0 ? 0.8 + 0.3 * wave : 4 + wave;
@@ -168,6 +280,17 @@ namespace DeviceStandIn
         }
 
         /// <summary>
+        /// Sample k of a waveform channel: a 50 Hz sine (voltages 325 V peak, currents 15 A peak),
+        /// the phases 120° apart.
+        /// </summary>
+        public static double WaveSample(StandInField f, int k)
+        {
+            double peak = f.Group == "U" ? 325 : 15;
+            int phase = f.Name[1] - '1';
+            return peak * Math.Sin(2 * Math.PI * (k / (double)WaveSamples - phase / 3.0));
+        }
+
+        /// <summary>
         /// PQ event i: mostly dips and swells in turn, every fifth an interruption.
         /// </summary>
         public static byte PQEventKind(int i)
@@ -175,6 +298,26 @@ namespace DeviceStandIn
             if (i % 5 == 4)
                 return EventInterruption;
             return i % 2 == 0 ? EventDip : EventSwell;
+        }
+
+        /// <summary>
+        /// Phase of PQ event i: 0..2 single phases, an interruption on all three (4).
+        /// </summary>
+        public static int PQEventPhase(int i)
+        {
+            return PQEventKind(i) == EventInterruption ? 4 : i % 3;
+        }
+
+        /// <summary>
+        /// Duration of PQ event i in seconds: 20 ms to 1 s for dips and swells, 2.5 s for an
+        /// interruption.
+        /// </summary>
+        public static double PQEventDuration(int i)
+        {
+            if (PQEventKind(i) == EventInterruption)
+                return 2.5;
+            double[] d = { 0.02, 0.1, 0.3, 0.6, 1.0 };
+            return d[(i / 2) % 5];
         }
 
         /// <summary>
@@ -206,11 +349,19 @@ namespace DeviceStandIn
             rec.append_DateTime_BE(time);
             for (int n = 0; n < a.Fields.Count; n++)
             {
+                StandInField f = a.Fields[n];
+                if (f.Typ == FA)
+                {
+                    for (int k = 0; k < f.Count; k++)
+                        rec.append_float_BE((float)WaveSample(f, k));
+                    continue;
+                }
                 double v = FieldValue(a, n, time, index);
-                switch (a.Fields[n].Typ)
+                switch (f.Typ)
                 {
                     case UniversalConfigs.Etyp.ET_u8: rec.append_u8((byte)v); break;
                     case UniversalConfigs.Etyp.ET_u16: rec.append_u16_BE((ushort)v); break;
+                    case UniversalConfigs.Etyp.ET_datetime: rec.append_u64_BE((ulong)v); break;
                     default: rec.append_float_BE((float)v); break;
                 }
             }
@@ -219,32 +370,33 @@ namespace DeviceStandIn
 
         /// <summary>
         /// The universal archive description (0x74): per archive a group (its name) with a
-        /// subgroup per quantity group, and the record items Length, Time and the quantities.
+        /// subgroup per quantity group, and the record items Length, Time and the quantities
+        /// (those without a group in the archive's own group).
         /// </summary>
         void CreateArchiveDescription()
         {
             UniArchive = new UniversalConfigs();
             foreach (StandInArchive a in Archives)
             {
-                UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(a.Ic, 0, 0, 0, 1f, "", a.Name));
+                UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(a.Ic, 0, 0, 0, 1f, a.Unit, a.Name));
                 List<string> groups = new List<string>();
                 foreach (StandInField f in a.Fields)
                 {
-                    if (groups.Contains(f.Group))
+                    if (f.Group == null || groups.Contains(f.Group))
                         continue;
                     groups.Add(f.Group);
                     UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(a.Ic, groups.Count, 0, 0, 1f, f.Unit, f.Group));
                 }
-                AddRecordItem(a.Ic, "Length", 0, UniversalConfigs.Etyp.ET_u16);
-                AddRecordItem(a.Ic, "Time", 0, UniversalConfigs.Etyp.ET_datetime);
+                AddRecordItem(a.Ic, "Length", 0, UniversalConfigs.Etyp.ET_u16, 0, 0);
+                AddRecordItem(a.Ic, "Time", 0, UniversalConfigs.Etyp.ET_datetime, 0, 0);
                 foreach (StandInField f in a.Fields)
-                    AddRecordItem(a.Ic, f.Name, groups.IndexOf(f.Group) + 1, f.Typ);
+                    AddRecordItem(a.Ic, f.Name, f.Group == null ? 0 : groups.IndexOf(f.Group) + 1, f.Typ, f.Info2, f.Count);
             }
         }
 
-        void AddRecordItem(int ic, string name, int ics, UniversalConfigs.Etyp typ)
+        void AddRecordItem(int ic, string name, int ics, UniversalConfigs.Etyp typ, int info2, int count)
         {
-            UniversalConfigs.InfoArchiveD d = new UniversalConfigs.InfoArchiveD { name = name, ic = ic, ics = ics, icss = 0, typ = typ, zapis = true };
+            UniversalConfigs.InfoArchiveD d = new UniversalConfigs.InfoArchiveD { name = name, ic = ic, ics = ics, icss = 0, typ = typ, info2 = info2, pb = count, zapis = true };
             UniArchive.lInfoArchiveD.Add(d);
         }
     }

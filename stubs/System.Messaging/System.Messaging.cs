@@ -313,6 +313,7 @@ namespace System.Messaging
         private static long lastTicks;
 
         private string path = "";
+        private string folder;
         private int generation;
 
         public MessageQueue() { }
@@ -342,6 +343,7 @@ namespace System.Messaging
                 Parse(value, out _, out _);
                 Close();
                 path = value;
+                folder = FolderOf(value);
             }
         }
 
@@ -419,9 +421,10 @@ namespace System.Messaging
             return System.IO.Path.Combine(BaseFolder, isPrivate ? "private" : "public", name);
         }
 
+        /// <summary>The queue's folder, fixed when the path is set: a queue object stays bound to its queue.</summary>
         private string Folder()
         {
-            string dir = FolderOf(path);
+            string dir = folder ?? FolderOf(path);
             if (!Directory.Exists(dir))
                 throw new MessageQueueException(MessageQueueErrorCode.QueueNotFound, "The queue does not exist: " + path);
             return dir;

@@ -144,7 +144,8 @@ namespace ENVIS.Tests.Daq
 
         /// <summary>
         /// Actual Data ▸ Main (the window ENVIS.Daq opens, ActDataFormManaged): its class-A panel shows the stand-in's
-        /// live values each second — the voltages and currents in the U, I grid, the phase powers in the P, Q, S grid.
+        /// live values — the voltages and currents in the U, I grid, the phase powers in the P, Q, S grid and, last of
+        /// a reading, the electricity meter's counters.
         /// </summary>
         [Fact]
         public void Daq_ActData_PanelShowsStandInValues()
@@ -164,8 +165,9 @@ namespace ENVIS.Tests.Daq
                         var panel = Assert.IsType<QUADETOR.GUILib.TT.ActDataPanel_KLASA>(managed.panel);
                         var ui = Field<QUADETOR.GUILib.TT.GridControlTT>(panel, "gridControlTT1");
                         var pqs = Field<QUADETOR.GUILib.TT.GridControlTT>(panel, "gridControlTT2");
+                        var meter = Field<QUADETOR.GUILib.ElmeterTabUNI>(panel, "elmeterTabUNI1");
                         DateTime end = DateTime.Now.AddSeconds(20);
-                        while (!(pqs.TT_Rows[1][1].data is float) && DateTime.Now < end)
+                        while (meter.ELA == null && DateTime.Now < end)
                         {
                             Application.DoEvents();
                             System.Threading.Thread.Sleep(20);
@@ -177,6 +179,10 @@ namespace ENVIS.Tests.Daq
                         Assert.InRange((float)ui.TT_Rows[1][1].data, 227f, 233f);
                         Assert.Equal("I [A]", ui.TT_Rows[3][0].data);
                         Assert.InRange((float)ui.TT_Rows[3][1].data, 8f, 12f);
+                        // the last page of a reading: the electricity meter's counters (stand-in: 3 phases, 2 tariffs)
+                        Assert.NotNull(meter.ELA);
+                        Assert.Equal(3, meter.ELA.Icnt);
+                        Assert.True(meter.ELA.SumIT(meter.ELA.Pi) > 0);
                     }
                     finally
                     {

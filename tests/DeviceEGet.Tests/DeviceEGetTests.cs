@@ -109,10 +109,14 @@ namespace ENVIS.Tests.DeviceEGet
                     var rows = ReadArchive(ds, (int)a.Type);
                     Assert.InRange(rows.Count, Math.Max(2, device.RecordCount(a, before)), device.RecordCount(a, after));
                     Assert.Equal(Enumerable.Range(0, rows.Count).Select(i => device.RecordTime(a, i)), rows.Select(r => r.Time));
-                    Assert.Equal(Enumerable.Range(0, rows.Count).Select(i => (float)StandIn.FieldValue(a, 0, device.RecordTime(a, i), i)),
-                        rows.Select(r => Prop(r, a.Fields[0].Name)));
+                    // The first scalar quantity of a subgroup (the waveform archive has none: its channels are arrays).
+                    int n = a.Fields.FindIndex(f => f.Group != null && f.Count == 0 && f.Typ != UniversalConfigs.Etyp.ET_datetime);
+                    if (n < 0)
+                        continue;
+                    Assert.Equal(Enumerable.Range(0, rows.Count).Select(i => (float)StandIn.FieldValue(a, n, device.RecordTime(a, i), i)),
+                        rows.Select(r => Prop(r, a.Fields[n].Name)));
                 }
-                var events = ReadArchive(ds, (int)EArchiveType.PQEvents).Select(r => (byte)Prop(r, "EvType")).ToList();
+                var events = ReadArchive(ds, (int)EArchiveType.PQEvents).Select(r => (byte)r.GetType().GetField("Type").GetValue(r)).ToList();
                 Assert.Contains(StandIn.EventDip, events);
                 Assert.Contains(StandIn.EventSwell, events);
             }

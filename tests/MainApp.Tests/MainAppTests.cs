@@ -62,9 +62,10 @@ namespace ENVIS.Tests.MainApp
             finally { File.Delete(cea); }
         }
 
-        /// <summary>Runs a report chapter over the file's whole range (AllData, the interval e_report's default run uses); it must end.</summary>
-        static void MainAppChapterEnds(IReportPlugin chapter)
+        /// <summary>Runs a report chapter over the file's whole range (AllData, the interval e_report's default run uses); it must end. Returns the chapter's text (null: no pages).</summary>
+        static string MainAppChapterEnds(IReportPlugin chapter)
         {
+            string text = null;
             WindowThread.Run(() => MainAppWithFile((ds, rec) =>
             {
                 // As e_report does before a report: the value-list and report plug-ins the chapters look up.
@@ -72,7 +73,14 @@ namespace ENVIS.Tests.MainApp
                 var range = new QUADETOR.Types.DateRange(T0, T0.AddMinutes(2));
                 var run = Task.Run(() => chapter.CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession as IDisposable, QUADETOR.Structures.ReportInterval.AllData, null));
                 Assert.True(run.Wait(TimeSpan.FromSeconds(30)), chapter.GetType().Name + " did not end on an AllData range");
+                if (run.Result != null)
+                    using (var ms = new MemoryStream())
+                    {
+                        ((DevExpress.XtraReports.UI.XtraReport)run.Result.ReportSource).ExportToText(ms);
+                        text = System.Text.Encoding.UTF8.GetString(ms.ToArray());
+                    }
             }));
+            return text;
         }
 
         [Fact]
@@ -84,7 +92,10 @@ namespace ENVIS.Tests.MainApp
         [Fact]
         public void MainApp_EN50160Chapter_EndsOnAllData()
         {
-            MainAppChapterEnds(new EN50160Report.eplug.EN50160Report());
+            string text = MainAppChapterEnds(new EN50160Report.eplug.EN50160Report());
+            Assert.Contains("EN 50160", text);
+            // The summary's one column is headed by the range, not by a step back from its end (year 1).
+            Assert.DoesNotContain("January 0001", text);
         }
 
         /// <summary>The main window as the program builds and sets it up, without showing it.</summary>
@@ -163,6 +174,13 @@ namespace ENVIS.Tests.MainApp
                 Assert.StartsWith("SMPQ44", rec.identifyDB.ToString());
                 Assert.StartsWith("SMPQ44", rec.identifyDB.Identifycation.ToString());
             }));
+        }
+
+        [Fact]
+        public void MainApp_KeyStateUnderMono_NoKeyHeld()
+        {
+            // Checking a quantity in the values tree asks whether a digit key is held (user32 GetKeyState, which Mono lacks).
+            Assert.False(QUADETOR.Types.Keyboard.IsKeyDown((int)Keys.D2));
         }
 
         [Fact]

@@ -193,6 +193,40 @@ namespace ENVIS.Tests.Plugins
         }
 
         /// <summary>
+        /// Voltage events report on the file's event archive (5): over its daily pages, EN 50160
+        /// Table 2 of each phase holds that phase's dips and Table 3 its swells, as the file's
+        /// Type (2 dip, 1 swell) and Phase (0..2) give them.
+        /// </summary>
+        [Fact]
+        public void PQEventsReport_TablesHoldFileDipsAndSwells() { WindowThread.Run(PQEventsReport_); }
+
+        void PQEventsReport_()
+        {
+            var ds = file.Open(out SmpMeasNameDB rec, out DateRange range);
+            var plug = PluginsHost.Create<IReportPlugin>("Voltage Events Report");
+            ReportPage page = plug.SettingPanel;
+            page.regKey = PluginsHost.RegKey(plug);
+            page.LoadSetting();
+            page.setting.Enabled = true;
+            string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
+
+            List<(byte Type, byte Phase)> ev;
+            using (var rows = ds.GetRows(rec, new ArchDescriptionDB((byte)SmpArchiveTypes.PQEvent, rec.identifyDB), range, ds.DefaultSession, 0, false))
+                ev = rows.Cast<UniArchiveBase>().Select(r => ((byte)r.GetType().GetField("Type").GetValue(r), (byte)r.GetType().GetField("Phase").GetValue(r))).ToList();
+            Assert.Contains(ev, e => e.Type == 2);
+            Assert.Contains(ev, e => e.Type == 1);
+            var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+            // The counts of a table: its rows (5 for Table 2, 2 for Table 3) after each header line of that phase.
+            Func<string, int, int> sum = (header, n) => Enumerable.Range(0, lines.Count).Where(i => lines[i].StartsWith(header))
+                .Sum(i => lines.Skip(i + 1).Take(n).Sum(l => l.Split('\t').Skip(1).Sum(int.Parse)));
+            for (byte p = 0; p < 3; p++)
+            {
+                Assert.Equal(ev.Count(e => e.Phase == p && e.Type == 2), sum("Phase " + (p + 1) + "\t10 ≤ t≤", 5));
+                Assert.Equal(ev.Count(e => e.Phase == p && e.Type == 1), sum("Phase " + (p + 1) + "\t10 ≤ t ≤", 2));
+            }
+        }
+
+        /// <summary>
         /// Value-list plug-in in report mode (DM null, no messages, as MainReport embeds it):
         /// the statistical graph's range bars hold the min, average and max of each selected quantity.
         /// </summary>

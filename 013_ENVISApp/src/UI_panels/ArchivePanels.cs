@@ -371,7 +371,8 @@ namespace ENVIS.App.UI_panels
 
 		public PanelGOUni(MainForm mainForm, byte archNum, string name, bool trend, int period, bool wave) : base(mainForm, name, archNum, true)
 		{
-			graf = new ZedGraph.ZedGraphControl() { Dock = DockStyle.Fill };
+			// The scroll range follows the data (AxisChange), so ScrollMaxX is the latest row's time (the dashboard's caption).
+			graf = new ZedGraph.ZedGraphControl() { Dock = DockStyle.Fill, IsAutoScrollRange = true };
 			Controls.Add(graf);
 			graf.BringToFront();
 		}

@@ -66,12 +66,28 @@ namespace QUADETOR.GUILib.TT
                     g.TT_Create(40, 20);
                     g.TT_ShowColumnHeaders = false;
                 }
+                // The power grid (SetData): a column per quantity, a row per phase in ActDataC's power layout, the
+                // block of rows 1-9 under the captions of row 0, the block of rows 11-19 under those of row 10.
+                string[] q1 = { "P [W]", "Q [var]", "S [VA]", "D [var]", "dQ [var]" }, q2 = { "PF", "cos φ", "Pfh [W]", "Qfh [var]", "rlQ", "rcQ" };
+                for (int i = 0; i < q1.Length; i++)
+                    gridControlTT2.TT_Rows[0][i + 1].Set(q1[i], -1, false, true);
+                for (int i = 0; i < q2.Length; i++)
+                    gridControlTT2.TT_Rows[10][i + 1].Set(q2[i], -1, false, true);
+                string[] ph = { "L1", "L2", "L3", "N", "3P" };
+                for (int i = 0; i < ph.Length; i++)
+                {
+                    gridControlTT2.TT_Rows[1 + i][0].Set(ph[i], -1, false, true);
+                    gridControlTT2.TT_Rows[11 + i][0].Set(ph[i], -1, false, true);
+                }
                 // The I/O grid: 12 channels of 12 values (ROZ03) or the inputs and outputs, one per row.
                 this.gcIO.Tag = new MyGridFunctions(this.gcIO, this.gvIO, 13, 40);
                 this.gcHistMin.Tag = new MyGridFunctions(this.gcHistMin, this.gvHistMin, 13, 3);
                 InitMM();
-                InitRCM();
-                InitQ8();
+                // the blocks a device gives (UpdateD updates them on the same condition)
+                if (ActDataC.RCM != null)
+                    InitRCM();
+                if (ActDataC.PQ8act != null)
+                    InitQ8();
                 Init9K();
                 InitEMI();
             }
@@ -85,11 +101,9 @@ namespace QUADETOR.GUILib.TT
         {
             try
             {
+                // UpdateD updates the RCM block itself when the device gives one
                 if (this.ActDataC.FunkcniKomunikace)
-                {
                     this.UpdateD();
-                    this.UpdateRCM();
-                }
             }
             catch (Exception ex)
             {

@@ -675,12 +675,12 @@ namespace QUADETOR.Structures.SMP
                 Uf = Slots(Uf, 8);
                 FiU = Slots(Phases(ic, "FiU", "1", "2", "3"), 8);
                 iL = Slots(UNI.GetValue<float[]>(ic, "I"), 4);
-                pwr = Slots(UNI.GetValue<float[]>(ic, "P"), 4);
-                var = Slots(UNI.GetValue<float[]>(ic, "Q"), 4);
-                S = Slots(UNI.GetValue<float[]>(ic, "S"), 4);
-                PF = Slots(UNI.GetValue<float[]>(ic, "PF"), 4);
+                pwr = Powers(UNI.GetValue<float[]>(ic, "P"));
+                var = Powers(UNI.GetValue<float[]>(ic, "Q"));
+                S = Powers(UNI.GetValue<float[]>(ic, "S"));
+                PF = Powers(UNI.GetValue<float[]>(ic, "PF"));
                 CosFi = PF;
-                D = Slots(UNI.GetValue<float[]>(ic, "D"), 4);
+                D = Powers(UNI.GetValue<float[]>(ic, "D"));
                 iTHD = Slots(UNI.GetValue<float[]>(ic, "THDi"), 4);
                 Iavg = UNI.GetValue<float[]>(ic, "Idc");
                 If = Slots(UNI.GetValue<float[]>(ic, "Ifh"), 8);
@@ -737,6 +737,21 @@ namespace QUADETOR.Structures.SMP
             float[] r = new float[Math.Max(n, v == null ? 0 : v.Length)];
             for (int i = 0; i < r.Length; i++)
                 r[i] = v != null && i < v.Length ? v[i] : float.NegativeInfinity;
+            return r;
+        }
+
+        /// <summary>
+        /// A universal power array (L1, L2, L3, three-phase sum, then further feeders, as 014 ServiceBll.4 reads it) in
+        /// this class's power layout: L1, L2, L3, N (not given: NegativeInfinity), 3P, then the rest.
+        /// </summary>
+        static float[] Powers(float[] v)
+        {
+            if (v == null || v.Length < 4)
+                return Slots(v, 5);
+            float[] r = new float[v.Length + 1];
+            Array.Copy(v, r, 3);
+            r[3] = float.NegativeInfinity;
+            Array.Copy(v, 3, r, 4, v.Length - 3);
             return r;
         }
 

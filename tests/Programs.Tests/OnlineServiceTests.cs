@@ -96,7 +96,7 @@ namespace ENVIS.Tests.OnlineService
         }
     }
 
-    public class OnlineServiceTests : IClassFixture<OnlineServiceFixture>
+    public partial class OnlineServiceTests : IClassFixture<OnlineServiceFixture>
     {
         readonly OnlineServiceFixture f;
 

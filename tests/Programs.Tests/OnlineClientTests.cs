@@ -20,7 +20,7 @@ namespace ENVIS.Tests.OnlineClient
     /// class through MSMQ_STANDIN_DIR); the test plays the service's side as 020's MessageQueues does:
     /// it reads the request from the service's queue and answers on the client's queue with the same head.
     /// </summary>
-    public class OnlineClientQueueTests : IDisposable
+    public partial class OnlineClientQueueTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "OnlineClientTests-" + Guid.NewGuid().ToString("N"));
         private static readonly XmlSerializer x = new XmlSerializer(typeof(Msg));

@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Linq;
+using DevExpress.Xpo;
+using ENVIS.Business;
+using ENVIS.Facade;
+using ENVIS.Model;
+using QUADETOR.Lib;
+using QUADETOR.Structures;
+using QUADETOR.Structures.SMP;
+using Xunit;
+
+namespace ENVIS.Tests.MainLeftovers
+{
+    /// <summary>
+    /// Issue 13's leftovers that the project's classes reach: the weekly EN 50160 / EN 61000-2-4
+    /// voltage evaluation (014 PqWeek) that the 012 and 011 reports print.
+    /// </summary>
+    public class MainLeftoversTests
+    {
+        static readonly DateTime T0 = new DateTime(2024, 1, 2, 0, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>
+        /// Rows of a universal archive read back from a .cea (as the reports read them), evaluated with
+        /// the EN 50160 default bands (85..110 % and 90..110 % of 230 V): phase voltages of 240 V are
+        /// inside both bands in every row (100 %).
+        /// </summary>
+        [Fact]
+        public void MainLeftovers_PqWeek_VoltagesInsideBands_CountInEveryRow()
+        {
+            string cea = Path.Combine(Path.GetTempPath(), "envis_mainleftovers_" + Guid.NewGuid().ToString("N") + ".cea");
+            try
+            {
+                DataLayerHelper.DefaultSessionInit();
+                Session s = Session.DefaultSession;
+                var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 666, Identifycation = CIdentification.SMQ, SoftwareModules = 128 }, s);
+                var store = new UniDataStoreFile(cea);
+                rec = store.SaveRecord(rec);
+                var utd = new UniTypeDescription();
+                for (int p = 1; p <= 3; p++)
+                    utd.Props.Add(new UniPropDesc(typeof(float), "U" + p, "V", "U", "avg"));
+                var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
+                var ua = new UniAppender(rec, uad, 0, 600000, store, s);
+                for (int i = 0; i < 6; i++)
+                {
+                    var ba = new ByteArray(20);
+                    ba.append_DateTime_BE(T0.AddMinutes(10 * i));
+                    for (int p = 0; p < 3; p++)
+                        ba.append_float(240f);
+                    Assert.True(ua.AddRow(ba, out _));
+                }
+                Assert.True(ua.Finish(true));
+                store.Finish();
+
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init(null), ds.ErrorMsg);
+                try
+                {
+                    SmpMeasNameDB r = ds.GetRecords((SmpObjectDB)null).Single();
+                    var setting = new SmpPqSettings();
+                    setting.SetDefaultValues();
+                    var range = new QUADETOR.Types.DateRange(T0, T0.AddMinutes(60));
+                    PqStatistics stats;
+                    using (RowCollection rows = ds.GetRows(r, new ArchDescriptionDB(0, r.identifyDB), range, ds.DefaultSession, 0, false, false, true))
+                        stats = PqWeek.PqWeekCalculateStatistics(rows, ENVIS.Model.ReportInterval.AllData, setting, null, null);
+
+                    TWeekStatus week = stats.WeekStatus.Single(w => w.PocetMereni > 0);
+                    Assert.Equal(6, week.PocetMereni);
+                    Assert.Equal(new float[] { 100, 100, 100 }, week.U_vzdy);
+                    Assert.Equal(new float[] { 100, 100, 100 }, week.U_vetsinou);
+                }
+                finally { ds.Close(); }
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
+        /// The dashboard's Oscillograms group is captioned with the right end of its graph's scroll
+        /// range (PanelDashboard.SetOscillogram): after Set on a record with oscillogram rows that end
+        /// is the latest row's time, not 0 (30 December 1899).
+        /// </summary>
+        [Fact]
+        public void MainLeftovers_OscillogramGraph_ScrollsToLatestRow() { WindowThread.Run(MainLeftovers_OscillogramGraph_ScrollsToLatestRow_); }
+
+        void MainLeftovers_OscillogramGraph_ScrollsToLatestRow_()
+        {
+            string cea = Path.Combine(Path.GetTempPath(), "envis_mainleftovers_" + Guid.NewGuid().ToString("N") + ".cea");
+            try
+            {
+                DataLayerHelper.DefaultSessionInit();
+                Session s = Session.DefaultSession;
+                var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 666, Identifycation = CIdentification.SMQ, SoftwareModules = 128 }, s);
+                var store = new UniDataStoreFile(cea);
+                rec = store.SaveRecord(rec);
+                var utd = new UniTypeDescription();
+                utd.Props.Add(new UniPropDesc(typeof(float), "S1", "V", "Wave"));
+                var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
+                var ua = new UniAppender(rec, uad, (byte)SmpArchiveTypes.RawData, 60000, store, s);
+                for (int i = 0; i < 3; i++)
+                {
+                    var ba = new ByteArray(12);
+                    ba.append_DateTime_BE(T0.AddMinutes(i));
+                    ba.append_float(1f);
+                    Assert.True(ua.AddRow(ba, out _));
+                }
+                Assert.True(ua.Finish(true));
+                store.Finish();
+
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init(null), ds.ErrorMsg);
+                var old = ENVIS.App.MainForm.dataSource;
+                ENVIS.App.MainForm.dataSource = ds;
+                try
+                {
+                    using (var panel = new ENVIS.App.UI_panels.PanelGOUni())
+                    {
+                        Assert.True(panel.Set(ds.GetRecords((SmpObjectDB)null).Single(), null));
+                        Assert.Equal(T0.AddMinutes(2).ToOADate(), panel.graf.ScrollMaxX, 6);
+                    }
+                }
+                finally { ENVIS.App.MainForm.dataSource = old; ds.Close(); }
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
+        /// The universal configuration's Input/Output page (SettingFormUNI's "InputOutput" panel) builds
+        /// its item editor (C_IO_Item), whose designer code loads its pictures from the form's resources.
+        /// </summary>
+        [Fact]
+        public void MainLeftovers_InputOutputSettingPage_LoadsItsResources()
+        {
+            WindowThread.Run(() =>
+            {
+                using (var page = new QUADETOR.GUILib.C_UNI_IO())
+                    Assert.NotEmpty(page.Controls);
+            });
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Messaging;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Client;
+using QUADETOR.Communication;
+using QUADETOR.Lib;
+using QUADETOR.Remoting.Message;
+using QUADETOR.Remoting.Structures;
+using QUADETOR.Structures;
+using QUADETOR.Structures.SMP;
+using Xunit;
+
+namespace ENVIS.Tests.OnlineClient
+{
+    public partial class OnlineClientQueueTests
+    {
+        /// <summary>
+        /// Device configuration (DevConfigForm) of the selected device: GETSMPCONFIG's answer is shown in the
+        /// configuration panel, and Send writes it back with SETSMPCONFIG (configuration and modem string).
+        /// </summary>
+        [Fact]
+        public void OnlineClient_DeviceConfigurationShownAndSentBack()
+        {
+            using (MessageQueue service = MessageQueue.Create(ServiceQueue))
+            {
+                ENVIS.Tests.WindowThread.Run(() =>
+                {
+                    using (var f = new Devices_Form())
+                    {
+                        f.Show();
+                        Msg set = null;
+                        bool stop = false;
+                        var serving = new Thread(() =>
+                        {
+                            while (!stop && set == null)
+                            {
+                                Msg m;
+                                try { m = ServiceReceive(service); }
+                                catch (MessageQueueException) { continue; }
+                                if (m.hd.Req == Requests.GETVERSION)
+                                    m.bd = new MsgBody { VersionInfoString = "ENVIS.Online rev. test" };
+                                else if (m.hd.Req == Requests.GETDEVICELIST)
+                                    m.bd.ListAvailableDevice = new List<AvailableDevice> { new AvailableDevice(new DeviceUrl("tcp://127.0.0.1:6290/1")) { DevIdentNmbr = 4 } };
+                                else if (m.hd.Req == Requests.GETSMPCONFIG)
+                                    m.bd = new MsgBody
+                                    {
+                                        SmpConfig = new SmpConfig { DeviceAddr = 5 },
+                                        ListQuadetorStructure = new List<QuadetorStructure> { new SmpModemInitString() },
+                                        SmpIdentify = new SmpIdentify { DeviceNo = 666, Identifycation = CIdentification.SMQ },
+                                        DeviceUrl = new DeviceUrl("tcp://127.0.0.1:6290/1")
+                                    };
+                                else if (m.hd.Req == Requests.SETSMPCONFIG)
+                                    set = m;
+                                ServiceAnswer(m);
+                            }
+                        }) { IsBackground = true };
+                        serving.Start();
+                        try
+                        {
+                            Assert.True(Pump(() => f.DevicesPanel.DeviceTable.Rows.Count == 1, 10000));
+                            f.DevicesPanel.DeviceTable.Rows[0].Selected = true;
+                            Assert.True(Pump(() => f.SlcDevice.Count == 1, 2000));
+
+                            typeof(Devices_Form).GetMethod("DevConfig_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+                            Assert.True(Pump(() => f.ConfigForm.PANEL_SmpConfig != null, 10000));
+                            Assert.Equal(5, f.ConfigForm.PANEL_SmpConfig.config.DeviceAddr);
+
+                            f.ConfigForm.PANEL_SmpConfig.config.DeviceAddr = 9;
+                            f.ConfigForm.BTN_send.PerformClick();
+                            Assert.True(Pump(() => set != null, 10000));
+                            Assert.Equal(4, set.hd.Device);
+                            Assert.Equal(9, set.bd.SmpConfig.DeviceAddr);
+                            Assert.NotNull(set.bd.SmpModemInitString);
+                        }
+                        finally
+                        {
+                            stop = true;
+                            f.ConfigForm?.Close();
+                            f.Close();
+                        }
+                    }
+                });
+            }
+        }
+
+        private static bool Pump(Func<bool> c, int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                if (c()) return true;
+                Thread.Sleep(20);
+            }
+            return c();
+        }
+    }
+}
