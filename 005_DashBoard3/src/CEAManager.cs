@@ -104,10 +104,13 @@ namespace DashBoard3
         }
 
         /// <summary>
-        /// Joins .cea files (ZIP packages) into one: the first file's entries are taken as they are,
-        /// each further file's record folders UNI/&lt;n&gt;/ are renumbered after the records taken so
-        /// far and its objects are added to Info/TreeList.xml with those numbers; archive
-        /// definitions and configuration entries already present are kept.
+        /// Joins .cea files (ZIP packages) into one. A record that the data layer takes for one
+        /// already taken (same object path, identification and record name: SmpMeasNameDB.Equals)
+        /// is merged into it: its packs are added to that record's pack lists (a pack of a start
+        /// time already there is left out, as its .arch of the same name); each other record gets
+        /// the next free number, its folders UNI/&lt;n&gt;/ are renumbered and its objects are added
+        /// to Info/TreeList.xml with that number. Archive definitions and configuration entries
+        /// already present are kept.
         /// </summary>
         public static void Join(List<string> files, string target)
         {
@@ -117,57 +120,107 @@ namespace DashBoard3
                 return;
             }
             XmlDocument tree = null;
-            HashSet<string> names = new HashSet<string>();
-            int offset = 0;
+            // joined entries in order; Packs.bin entries may still grow
+            List<string> order = new List<string>();
+            Dictionary<string, byte[]> entries = new Dictionary<string, byte[]>();
+            Dictionary<string, DateTime> times = new Dictionary<string, DateTime>();
+            // records taken so far, with their numbers in the joined file
+            List<KeyValuePair<SmpMeasNameDB, int>> taken = new List<KeyValuePair<SmpMeasNameDB, int>>();
+            int last = 0;
+            foreach (string f in files)
+            {
+                using (ZipFile zf = new ZipFile(f))
+                {
+                    Dictionary<int, int> ids = new Dictionary<int, int>();
+                    ZipEntry tle = zf.GetEntry("Info/TreeList.xml");
+                    if (tle != null)
+                    {
+                        byte[] data = Read(zf, tle);
+                        XMLObjectList ol = new XMLObjectList();
+                        using (MemoryStream ms = new MemoryStream(data))
+                            ol.LoadFromStream(ms);
+                        List<int> merged = new List<int>();
+                        foreach (SmpMeasNameDB r in ol.GetRecord().OrderBy(x => x.Id))
+                        {
+                            int same = taken.FindIndex(x => x.Key.Equals(r));
+                            if (same >= 0)
+                            {
+                                ids[r.Id] = taken[same].Value;
+                                merged.Add(r.Id);
+                                continue;
+                            }
+                            ids[r.Id] = ++last;
+                            taken.Add(new KeyValuePair<SmpMeasNameDB, int>(r, last));
+                        }
+                        XmlDocument doc = new XmlDocument();
+                        using (MemoryStream ms = new MemoryStream(data))
+                            doc.Load(ms);
+                        foreach (XmlNode rn in doc.SelectNodes("//Record").Cast<XmlNode>().ToList())
+                        {
+                            XmlNode id = rn.SelectSingleNode("ID");
+                            int rid;
+                            if (id == null || !int.TryParse(id.InnerText, out rid))
+                                continue;
+                            if (!merged.Contains(rid))
+                            {
+                                id.InnerText = ids[rid].ToString();
+                                continue;
+                            }
+                            // merged into a record already in the tree: the node goes, and with it
+                            // the identification and objects left without records
+                            XmlNode n = rn;
+                            while (n.ParentNode != null && n.ParentNode != doc.DocumentElement && n.ParentNode != doc)
+                            {
+                                XmlNode p = n.ParentNode;
+                                p.RemoveChild(n);
+                                if (p.SelectNodes(".//Record").Count > 0)
+                                {
+                                    n = null;
+                                    break;
+                                }
+                                n = p;
+                            }
+                            if (n != null && n.ParentNode == doc.DocumentElement)
+                                doc.DocumentElement.RemoveChild(n);
+                        }
+                        if (tree == null)
+                            tree = doc;
+                        else
+                            foreach (XmlNode o in doc.DocumentElement.ChildNodes)
+                                tree.DocumentElement.AppendChild(tree.ImportNode(o, true));
+                    }
+                    foreach (ZipEntry ze in zf)
+                    {
+                        if (!ze.IsFile || ze.Name == "Info/TreeList.xml")
+                            continue;
+                        string name = ze.Name;
+                        string[] p = name.Split('/');
+                        int rec;
+                        if (p.Length > 2 && p[0] == "UNI" && int.TryParse(p[1], out rec))
+                        {
+                            p[1] = (ids.ContainsKey(rec) ? ids[rec] : rec).ToString();
+                            name = string.Join("/", p);
+                        }
+                        byte[] data = Read(zf, ze);
+                        if (entries.ContainsKey(name))
+                        {
+                            if (p.Length == 4 && p[3] == "Packs.bin")
+                                entries[name] = AddPacks(entries[name], data);
+                            continue;
+                        }
+                        order.Add(name);
+                        entries.Add(name, data);
+                        times.Add(name, ze.DateTime);
+                    }
+                }
+            }
             using (ZipOutputStream zo = new ZipOutputStream(File.Create(target)))
             {
-                foreach (string f in files)
+                foreach (string name in order)
                 {
-                    int maxRec = 0;
-                    using (ZipFile zf = new ZipFile(f))
-                    {
-                        foreach (ZipEntry ze in zf)
-                        {
-                            if (!ze.IsFile)
-                                continue;
-                            string name = ze.Name;
-                            byte[] data;
-                            using (Stream s = zf.GetInputStream(ze))
-                            using (MemoryStream ms = new MemoryStream())
-                            {
-                                s.CopyTo(ms);
-                                data = ms.ToArray();
-                            }
-                            if (name == "Info/TreeList.xml")
-                            {
-                                XmlDocument doc = new XmlDocument();
-                                using (MemoryStream ms = new MemoryStream(data))
-                                    doc.Load(ms);
-                                foreach (XmlNode id in doc.SelectNodes("//Record/ID"))
-                                    id.InnerText = (int.Parse(id.InnerText) + offset).ToString();
-                                if (tree == null)
-                                    tree = doc;
-                                else
-                                    foreach (XmlNode o in doc.DocumentElement.ChildNodes)
-                                        tree.DocumentElement.AppendChild(tree.ImportNode(o, true));
-                                continue;
-                            }
-                            string[] p = name.Split('/');
-                            int rec;
-                            if (p.Length > 2 && p[0] == "UNI" && int.TryParse(p[1], out rec))
-                            {
-                                maxRec = Math.Max(maxRec, rec);
-                                p[1] = (rec + offset).ToString();
-                                name = string.Join("/", p);
-                            }
-                            if (!names.Add(name))
-                                continue;
-                            zo.PutNextEntry(new ZipEntry(name) { DateTime = ze.DateTime });
-                            zo.Write(data, 0, data.Length);
-                            zo.CloseEntry();
-                        }
-                    }
-                    offset += maxRec;
+                    zo.PutNextEntry(new ZipEntry(name) { DateTime = times[name] });
+                    zo.Write(entries[name], 0, entries[name].Length);
+                    zo.CloseEntry();
                 }
                 if (tree != null)
                 {
@@ -181,6 +234,46 @@ namespace DashBoard3
                     }
                 }
             }
+        }
+
+        static byte[] Read(ZipFile zf, ZipEntry ze)
+        {
+            using (Stream s = zf.GetInputStream(ze))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                s.CopyTo(ms);
+                return ms.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// A record's pack list (Packs.bin: packs back to back, each a length, then its start time)
+        /// with the packs of another list added, except those of a start time already listed.
+        /// </summary>
+        static byte[] AddPacks(byte[] packs, byte[] more)
+        {
+            List<byte[]> have = Packs(packs);
+            List<byte> res = new List<byte>(packs);
+            foreach (byte[] pk in Packs(more))
+                if (!have.Any(h => h.Skip(4).Take(8).SequenceEqual(pk.Skip(4).Take(8))))
+                    res.AddRange(pk);
+            return res.ToArray();
+        }
+
+        static List<byte[]> Packs(byte[] data)
+        {
+            List<byte[]> list = new List<byte[]>();
+            ByteArray ba = new ByteArray(data);
+            while (ba.counter + 12 <= data.Length)
+            {
+                int at = ba.counter;
+                uint l = ba.read_u32();
+                if (at + 4 + l > data.Length)
+                    break;
+                list.Add(data.Skip(at).Take(4 + (int)l).ToArray());
+                ba.counter = at + 4 + (int)l;
+            }
+            return list;
         }
     }
 }

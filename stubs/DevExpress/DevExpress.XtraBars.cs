@@ -789,7 +789,9 @@ namespace DevExpress.XtraBars
     /// <summary>A panel shown as a pop-up at a point.</summary>
     public class PopupControlContainer : XtraEditors.PanelControl
     {
-        ToolStripDropDown dd;
+        // Shown in a borderless form of its own, as DevExpress does: a button in the panel that
+        // closes FindForm() closes the pop-up, and the panel goes back hidden to where it was.
+        Form dd;
         public PopupControlContainer() { }
         public PopupControlContainer(IContainer container) { container?.Add(this); }
         public BarManager Manager { get; set; }
@@ -801,16 +803,34 @@ namespace DevExpress.XtraBars
         public event EventHandler CloseUp;
         public void ShowPopup(Point screenPoint)
         {
-            if (dd == null)
+            if (dd != null)
+                return;
+            Control home = Parent;
+            int index = home == null ? -1 : home.Controls.GetChildIndex(this);
+            Point at = Location;
+            Form owner = home?.FindForm();
+            var f = new Form { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, StartPosition = FormStartPosition.Manual, Location = screenPoint, ClientSize = Size };
+            dd = f;
+            f.Controls.Add(this);
+            Location = Point.Empty;
+            Visible = true;
+            f.FormClosed += (s, e) =>
             {
-                Visible = true;
-                var host = new ToolStripControlHost(this) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false, Size = Size };
-                dd = new ToolStripDropDown { Padding = Padding.Empty };
-                dd.Items.Add(host);
-                dd.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
-            }
+                f.Controls.Remove(this);
+                Visible = false;
+                Location = at;
+                if (home != null && !home.IsDisposed)
+                {
+                    home.Controls.Add(this);
+                    home.Controls.SetChildIndex(this, index);
+                }
+                dd = null;
+                CloseUp?.Invoke(this, EventArgs.Empty);
+            };
+            if (CloseOnOuterMouseClick)
+                f.Deactivate += (s, e) => { if (dd == f) f.BeginInvoke(new MethodInvoker(() => { if (dd == f) f.Close(); })); };
             Popup?.Invoke(this, EventArgs.Empty);
-            dd.Show(screenPoint);
+            if (owner != null) f.Show(owner); else f.Show();
         }
         public void ShowPopup(BarManager manager, Point screenPoint) { Manager = manager; ShowPopup(screenPoint); }
         public void HidePopup() { dd?.Close(); }

@@ -324,14 +324,39 @@ namespace DevExpress.XtraEditors
         public DropDownArrowStyle DropDownArrowStyle { get; set; }
         public bool ActAsDropDown { get; set; }
         public event EventHandler ArrowButtonClick;
+        bool arrowPressed;
+        /// <summary>The arrow part at the right: it opens the drop-down; the rest of the button clicks (unless ActAsDropDown).</summary>
+        Rectangle ArrowBounds { get { return DropDownControl == null || DropDownArrowStyle == DropDownArrowStyle.Hide ? Rectangle.Empty : new Rectangle(Width - 18, 0, 18, Height); } }
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            arrowPressed = ArrowBounds.Contains(e.Location);
+            base.OnMouseDown(e);
+        }
         protected override void OnClick(EventArgs e)
         {
-            base.OnClick(e);
+            bool arrow = arrowPressed || ActAsDropDown;
+            arrowPressed = false;
+            if (!arrow) { base.OnClick(e); return; }
             ArrowButtonClick?.Invoke(this, e);
+            ShowDropDown();
+        }
+        public void ShowDropDown()
+        {
             var pm = DropDownControl as XtraBars.PopupMenu;
             if (pm != null) pm.ShowPopup(PointToScreen(new Point(0, Height)));
             var dm = DropDownControl as Utils.Menu.DXPopupMenu;
             if (dm != null) dm.ShowPopup(this, new Point(0, Height));
+            var pc = DropDownControl as XtraBars.PopupControlContainer;
+            if (pc != null) pc.ShowPopup(PointToScreen(new Point(0, Height)));
+        }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            Rectangle r = ArrowBounds;
+            if (r.IsEmpty) return;
+            using (var pen = new Pen(SystemColors.ControlDark)) e.Graphics.DrawLine(pen, r.Left, r.Top + 4, r.Left, r.Bottom - 5);
+            int cx = r.Left + r.Width / 2, cy = r.Top + r.Height / 2;
+            e.Graphics.FillPolygon(Enabled ? SystemBrushes.ControlText : SystemBrushes.GrayText, new[] { new Point(cx - 4, cy - 2), new Point(cx + 4, cy - 2), new Point(cx, cy + 2) });
         }
     }
 

@@ -203,6 +203,7 @@ namespace DeviceStandIn
             AddItem(UniStatus, "State", 0, UniversalConfigs.Etyp.ET_u8, 0, (byte)0);
 
             CreateArchiveDescription();
+            CreateConfigPages();
 
             // The electricity meter's phases and tariffs (the configuration's "Elmeter" group; 031 SmpActDataC and
             // 014 ServiceBll.7 read Icnt/Tcnt there).

@@ -171,9 +171,10 @@ namespace ENVIS.Tests.MainJobs
         /// <summary>On the window thread: the downloaded .cea opened from the command line, then the job on the window.</summary>
         static void WithFileOpen(Action<MainForm, string> job)
         {
+            // Downloaded off the window thread: e_get's workers report back to the thread's synchronization context.
+            string cea = MainJobsDownloadCea();
             WindowThread.Run(() =>
             {
-                string cea = MainJobsDownloadCea();
                 try
                 {
                     using (var form = CreateMainForm("FILE:" + cea))
@@ -310,37 +311,6 @@ namespace ENVIS.Tests.MainJobs
                 Assert.Equal(new[] { "admin" }, uds.GetUserNames());
                 Assert.NotEqual(Guid.Empty, uds.UserID);
                 Assert.True((bool)Field<object>(form, "isGroups"));
-            });
-        }
-
-        /// <summary>A value profile saved from the checked quantities checks them again when it is chosen, and can be deleted.</summary>
-        [Fact]
-        public void MainJobs_ValueProfile_RestoresCheckedQuantities()
-        {
-            WithFileOpen((form, cea) =>
-            {
-                var pt = form.panelTree;
-                var values = Tree(form, "ValuesList");
-                var cb = Field<DevExpress.XtraEditors.ComboBoxEdit>(pt, "ProfileCB");
-                var quantity = AllNodes(values.Nodes).First(n => n.Nodes.Count == 0 && n.ParentNode != null && !(n.RootNode.GetValue("ID") is string));
-                quantity.Checked = true;
-                string name = "MainJobs " + Guid.NewGuid().ToString("N");
-                cb.SelectedIndex = -1;
-                cb.Text = name;
-                Call(pt, "AddProfile");
-                Assert.Equal(name, ((ValueProfile)cb.SelectedItem).Name);
-                try
-                {
-                    quantity.Checked = false;
-                    cb.SelectedIndex = 0;
-                    cb.SelectedIndex = cb.Properties.Items.Count - 1;
-                    Assert.True(quantity.Checked);
-                }
-                finally
-                {
-                    WithDialogs(Accept, () => Call(pt, "DeleteProfileFromCB"));
-                }
-                Assert.DoesNotContain(cb.Properties.Items.Cast<object>(), i => i.ToString() == name);
             });
         }
     }

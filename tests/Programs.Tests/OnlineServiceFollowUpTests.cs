@@ -64,7 +64,7 @@ namespace ENVIS.Tests.OnlineService
         [Fact]
         public void OnlineService_Mqtt_StoresWhatTheDevicePublishes()
         {
-            using (var broker = OnlineFollowUpMosquitto.Start())
+            using (var broker = ENVIS.Tests.StandIns.StandInsMosquitto.Start())
             {
                 StandIn d = f.StartDevice();
                 string folder = Path.Combine(Path.GetTempPath(), "OnlineFollowUpMqtt_" + Guid.NewGuid().ToString("N"));
@@ -111,76 +111,6 @@ namespace ENVIS.Tests.OnlineService
                     try { Directory.Delete(folder, true); } catch { }
                 }
             }
-        }
-    }
-
-    /// <summary>
-    /// Debian's mosquitto on 127.0.0.1, on a free port of 6200-6299, for the length of a test.
-    /// </summary>
-    sealed class OnlineFollowUpMosquitto : IDisposable
-    {
-        public int Port { get; private set; }
-        Process process;
-        string folder;
-
-        public static OnlineFollowUpMosquitto Start()
-        {
-            string exe = File.Exists("/usr/sbin/mosquitto") ? "/usr/sbin/mosquitto" : "mosquitto";
-            for (int port = 6200; port < 6300; port++)
-            {
-                try
-                {
-                    var probe = new TcpListener(IPAddress.Loopback, port);
-                    probe.Start();
-                    probe.Stop();
-                }
-                catch (SocketException)
-                {
-                    continue;
-                }
-                var m = new OnlineFollowUpMosquitto { Port = port, folder = Path.Combine(Path.GetTempPath(), "onlinefollowup-mosquitto-" + Guid.NewGuid().ToString("N")) };
-                Directory.CreateDirectory(m.folder);
-                string conf = Path.Combine(m.folder, "mosquitto.conf");
-                File.WriteAllText(conf, "listener " + port + " 127.0.0.1\nallow_anonymous true\n");
-                var psi = new ProcessStartInfo(exe, "-c \"" + conf + "\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-                m.process = Process.Start(psi);
-                m.process.OutputDataReceived += (s, e) => { };
-                m.process.ErrorDataReceived += (s, e) => { };
-                m.process.BeginOutputReadLine();
-                m.process.BeginErrorReadLine();
-                DateTime until = DateTime.UtcNow.AddSeconds(5);
-                while (DateTime.UtcNow < until && !m.process.HasExited)
-                {
-                    try
-                    {
-                        using (var c = new TcpClient())
-                        {
-                            c.Connect(IPAddress.Loopback, port);
-                            return m;
-                        }
-                    }
-                    catch (SocketException)
-                    {
-                        Thread.Sleep(50);
-                    }
-                }
-                m.Dispose();
-            }
-            throw new InvalidOperationException("mosquitto did not start on a port of 6200-6299");
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                if (process != null && !process.HasExited)
-                {
-                    process.Kill();
-                    process.WaitForExit(2000);
-                }
-            }
-            catch { }
-            try { Directory.Delete(folder, true); } catch { }
         }
     }
 }
