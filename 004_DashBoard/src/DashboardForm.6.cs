@@ -104,9 +104,6 @@ namespace DashBoard
         private DevExpress.XtraEditors.SimpleButton btnDisconnect;
         private DevExpress.XtraEditors.LabelControl lblStatus;
         private DevExpress.XtraEditors.ComboBoxEdit cEMIWave;
-        private System.Drawing.SizeF AutoScaleDimensions;
-        private System.Drawing.Size ClientSize;
-        private System.Drawing.Size MinimumSize;
         // Form state.
         private DeviceManager devM;
         /// <summary>The device configuration read at connection; the tree edits are written through it.</summary>
@@ -429,8 +426,8 @@ namespace DashBoard
                 PointF[] u = new PointF[3], i = new PointF[3];
                 for (int k = 0; k < 3; k++)
                 {
-                    u[k] = new PointF(a.Uf[k], a.FiU[k]);
-                    i[k] = new PointF(a.If[k], a.FiI[k]);
+                    u[k] = new PointF((float)(a.FiU[k] / Math.PI * 180), a.Uf[k]);
+                    i[k] = new PointF((float)(a.FiI[k] / Math.PI * 180), a.If[k]);
                 }
                 phasorDiagram1.setPhasorDiagram(u, i, new bool[] { true, true, true }, false);
             }

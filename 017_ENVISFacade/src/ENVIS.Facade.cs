@@ -550,8 +550,9 @@ namespace ENVIS.Facade
                 }
                 // A 32-bit process on 64-bit Windows would otherwise be redirected to the SysWOW64
                 // folder, which has no 64-bit pnputil; redirection stays off until the finally
-                // block turns it back on.
-                Wow64DisableWow64FsRedirection(ref FsRedir);
+                // block turns it back on. Only Windows has the redirection (kernel32).
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    Wow64DisableWow64FsRedirection(ref FsRedir);
                 ProcessStartInfo psI = new ProcessStartInfo("pnputil") { Verb = "runas", Arguments = "-i -a \"" + drvPath + "\\*.inf\"" };
                 psI.Verb = "runas";
                 Process p = new Process() { StartInfo = psI };
@@ -575,7 +576,8 @@ namespace ENVIS.Facade
             }
             finally
             {
-                Wow64RevertWow64FsRedirection(FsRedir);
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    Wow64RevertWow64FsRedirection(FsRedir);
             }
         }
 

@@ -828,12 +828,32 @@ namespace DevExpress.XtraBars
                 CloseUp?.Invoke(this, EventArgs.Empty);
             };
             if (CloseOnOuterMouseClick)
-                f.Deactivate += (s, e) => { if (dd == f) f.BeginInvoke(new MethodInvoker(() => { if (dd == f) f.Close(); })); };
+            {
+                MethodInvoker close = () => { if (dd == f) f.BeginInvoke(new MethodInvoker(() => { if (dd == f) f.Close(); })); };
+                f.Deactivate += (s, e) => close();
+                // a press outside also closes it where no window manager moves the focus
+                var outer = new OuterClick(f, close);
+                Application.AddMessageFilter(outer);
+                f.FormClosed += (s, e) => Application.RemoveMessageFilter(outer);
+            }
             Popup?.Invoke(this, EventArgs.Empty);
             if (owner != null) f.Show(owner); else f.Show();
         }
         public void ShowPopup(BarManager manager, Point screenPoint) { Manager = manager; ShowPopup(screenPoint); }
         public void HidePopup() { dd?.Close(); }
+
+        class OuterClick : IMessageFilter
+        {
+            readonly Form f;
+            readonly MethodInvoker close;
+            public OuterClick(Form f, MethodInvoker close) { this.f = f; this.close = close; }
+            public bool PreFilterMessage(ref Message m)
+            {
+                if ((m.Msg == 0x201 || m.Msg == 0x204 || m.Msg == 0x207) && !f.Bounds.Contains(Control.MousePosition))
+                    close();
+                return false;
+            }
+        }
     }
 
     public enum ShowTabsInTitleBar { Default, True, False }

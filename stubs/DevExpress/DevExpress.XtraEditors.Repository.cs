@@ -182,7 +182,7 @@ namespace DevExpress.XtraEditors.Repository
     {
         int dropDownRows = 7;
         public RepositoryItemComboBox() { Items = new ComboBoxItemCollection(); }
-        public ComboBoxItemCollection Items { get; private set; }
+        public ComboBoxItemCollection Items { get; protected set; }
         public int DropDownRows { get { return dropDownRows; } set { dropDownRows = value; OnChanged(); } }
         public bool AutoComplete { get; set; } = true;
         public bool ItemAutoHeight { get; set; }
@@ -202,6 +202,8 @@ namespace DevExpress.XtraEditors.Repository
     {
         readonly ImageComboBoxItemCollection items = new ImageComboBoxItemCollection();
         public new ImageComboBoxItemCollection Items { get { return items; } }
+        /// <summary>The combo's own lookups (base.Items) see the image items.</summary>
+        public RepositoryItemImageComboBox() { base.Items = items; }
         public object SmallImages { get; set; }
         public object LargeImages { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }

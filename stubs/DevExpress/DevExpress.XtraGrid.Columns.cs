@@ -61,7 +61,7 @@ namespace DevExpress.XtraGrid.Columns
         public string Name { get; set; }
         public object Tag { get; set; }
         public string ToolTip { get; set; }
-        public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; if (value && visibleIndex < 0) visibleIndex = View == null ? 0 : View.Columns.Count(c => c != this && c.Visible); if (!value) visibleIndex = -1; Changed(); } }
+        public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; if (value && visibleIndex < 0) visibleIndex = View?.Columns.Count ?? 0; if (!value) visibleIndex = -1; Changed(); } }
         public int VisibleIndex { get { return visibleIndex; } set { if (visibleIndex == value) return; visibleIndex = value; visible = value >= 0; Changed(); } }
         void Changed() { View?.GridControl?.ScheduleRebind(); }
         public int Width { get; set; } = 75;
@@ -154,7 +154,8 @@ namespace DevExpress.XtraGrid.Columns
         public int Add(GridColumn column) { column.View = view; if (List.Contains(column)) return List.IndexOf(column); int i = List.Add(column); view?.GridControl?.ScheduleRebind(); return i; }
         public GridColumn Add() { var c = view?.CreateColumnInstance() ?? new GridColumn(); Add(c); return c; }
         public GridColumn AddField(string fieldName) { var c = view?.CreateColumnInstance() ?? new GridColumn(); c.FieldName = fieldName; Add(c); return c; }
-        public GridColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; return c; }
+        /// <summary>Adds a column after the visible ones: its VisibleIndex is their count (0 for the first), as GridControlTT reads it.</summary>
+        public GridColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.VisibleIndex = Enumerable.Count(this, x => x != c && x.Visible); return c; }
         public GridColumn AddVisible(string fieldName, string caption) { var c = AddVisible(fieldName); c.Caption = caption; return c; }
         public void AddRange(GridColumn[] columns) { foreach (var c in columns) Add(c); }
         public void Insert(int index, GridColumn column) { column.View = view; List.Insert(index, column); }

@@ -313,5 +313,57 @@ namespace ENVIS.Tests.MainJobs
                 Assert.True((bool)Field<object>(form, "isGroups"));
             });
         }
+
+        /// <summary>Answers the name question of a setting node with the name, then OK.</summary>
+        static Func<Form, DialogResult?> Named(string name)
+        {
+            return f =>
+            {
+                var box = f as QUADETOR.GUILib.AdvancedMessageBox;
+                if (box != null) box.EditText = name;
+                return Accept(f);
+            };
+        }
+
+        /// <summary>The report setting tree the data source keeps (Reports > Data source), as the next start reads it.</summary>
+        static List<string> StoredReportNodes()
+        {
+            var root = SettingTreeNode.LoadReportNodes(MainForm.dataSource.LoadSetting<ENVISSettings>("Reports.RepCfgs", out _, false, null));
+            return root == null ? new List<string>() : root.Nodes.Select(n => n.Name).ToList();
+        }
+
+        /// <summary>
+        /// Setting nodes of the quantity tree (Reports > Data source): create a node, rename it,
+        /// copy it and delete the copy; each change is stored in the data source's settings.
+        /// </summary>
+        [Fact]
+        public void MainJobs_SettingNodes_CreateRenameCopyDelete()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                var pt = form.panelTree;
+                var values = Tree(form, "ValuesList");
+                Func<DevExpress.XtraTreeList.Nodes.TreeListNode> dsFolder = () => AllNodes(values.Nodes).First(n => n.GetValue("ID") as string == "REPDS");
+                Func<string, DevExpress.XtraTreeList.Nodes.TreeListNode> node = name => AllNodes(dsFolder().Nodes).FirstOrDefault(n => n.GetDisplayText("Text") == name);
+
+                values.FocusedNode = dsFolder();
+                WithDialogs(Named("MainJobs A"), () => Call(pt, "createNewNodeToolStripMenuItem_Click", null, EventArgs.Empty));
+                Assert.NotNull(node("MainJobs A"));
+                Assert.Contains("MainJobs A", StoredReportNodes());
+
+                values.FocusedNode = node("MainJobs A");
+                WithDialogs(Named("MainJobs B"), () => Call(pt, "renameToolStripMenuItem_Click", null, EventArgs.Empty));
+                Assert.Equal(new[] { "MainJobs B" }, StoredReportNodes());
+
+                values.FocusedNode = node("MainJobs B");
+                WithDialogs(Named("MainJobs C"), () => Call(pt, "copyNodeToolStripMenuItem_Click", null, EventArgs.Empty));
+                Assert.Equal(new[] { "MainJobs B", "MainJobs C" }, StoredReportNodes());
+
+                values.FocusedNode = node("MainJobs C");
+                WithDialogs(Accept, () => Call(pt, "deleteNodeToolStripMenuItem_Click", null, EventArgs.Empty));
+                Assert.Null(node("MainJobs C"));
+                Assert.Equal(new[] { "MainJobs B" }, StoredReportNodes());
+            });
+        }
     }
 }

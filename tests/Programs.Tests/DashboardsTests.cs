@@ -383,5 +383,51 @@ namespace ENVIS.Tests.Dashboards
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// CEA manager: two downloads of one instrument (the same record, two time spans) join into
+        /// one record that holds the rows of both.
+        /// </summary>
+        [Fact]
+        public void Dashboards_DashBoard3_CeaManagerMergesOneInstrumentsFiles() { WindowThread.Run(DashBoard3_JoinSame_); }
+
+        void DashBoard3_JoinSame_()
+        {
+            string dir = NewDir();
+            var d1 = new StandIn(0, DateTime.UtcNow.AddMinutes(-40));
+            d1.Start();
+            try
+            {
+                var m = new Manager();
+                string a = Path.Combine(dir, "a.cea"), b = Path.Combine(dir, "b.cea");
+                var dev = new Device(new DeviceUrl("tcp://127.0.0.1:" + d1.Port + "/1"));
+                DateTime split = DateTime.Now.AddMinutes(-20);
+                new DManager(m, dev).Start(a, DateTime.Now.AddHours(-2), split);
+                Assert.True(Pump(() => dev.bw == null, 60), "first download did not end");
+                new DManager(m, dev).Start(b, split.AddSeconds(1), DateTime.Now);
+                Assert.True(Pump(() => dev.bw == null, 60), "second download did not end");
+                int ra = MainRows(a), rb = MainRows(b);
+                Assert.True(ra > 0 && rb > 0, ra + " / " + rb);
+
+                var mng = new CEAManager(m);
+                mng.Init();
+                mng.dest = NewDir();
+                mng.FileName = Path.Combine(mng.dest, "0.cea");
+                mng.UserFileName = Path.Combine(dir, "joined.cea");
+                mng.flist.Add(a);
+                mng.flist.Add(b);
+                mng.Run();
+                Assert.Null(mng.Error);
+                int records;
+                Assert.Equal(ra + rb, MainRows(Path.Combine(dir, "joined.cea"), out records));
+                Assert.Equal(1, records);
+                Directory.Delete(mng.dest, true);
+            }
+            finally
+            {
+                d1.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

@@ -74,7 +74,10 @@ namespace QUADETOR.GUILib
             InitializeComponent();
             Text = measPath;
 
-            if (firstPanel != null)
+            PanelOf first = Array.Find(Panels, p => p.type == firstPanel && uni.GetConfIC(p.group) >= 0);
+            if (first != null)
+                AddPanel(first.make(devM, uni, first.group), uni.GetConfIC(first.group));
+            else if (firstPanel != null)
                 AddPanel(Activator.CreateInstance(firstPanel) as AbstractSettingUniPanel, -1);
             foreach (PanelOf p in Panels)
             {

@@ -333,7 +333,12 @@ namespace QUADETOR.GUILib.TT
             this.gcPavg.Text = "Pavg";
             this.gcPavg.Controls.Add(this.gcAVG);
             this.gcPavgFix.Text = "Pavg fix";
-            this.gcpEMIA.Text = "EMI";
+            this.gcpEMIA.Text = "EMI Avg/Max/Min";
+            this.pcEMI.Text = "EMI";
+            this.pcEMIE.Text = "EMI E";
+            this.pcQ8.Text = "Q8";
+            this.pcRCM.Text = "RCM";
+            this.gc9K.Text = "2-9 kHz";
             this.gcpEMIA.Controls.Add(this.pcEMIA);
             this.gcpEMIA.Controls.Add(this.cbEMIA);
             this.gc9K.Dock = System.Windows.Forms.DockStyle.Fill;
