@@ -69,7 +69,7 @@ namespace DashBoard
             pDownload.Position = 0;
 
             List<int> destForArchives = new List<int>() { 0, 6, 5, 3 };
-            devM.dowMan = new DownloadManager(devM, null, EZpusobStahovani.Console, EDestinationStahovani.File, destForArchives);
+            devM.dowMan = new DownloadManager(devM, null, EZpusobStahovani.FromToTime, EDestinationStahovani.File, destForArchives);
             devM.dowMan.Dest_Set(FileName, EFileType.DRALETO);
             // When "now" is ticked, the end of the range is the moment the button is pressed.
             devM.dowMan.Typ_Set(dStartTime.DateTime, chkNow.Checked ? DateTime.Now : dEndTime.DateTime);

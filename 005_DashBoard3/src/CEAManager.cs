@@ -163,6 +163,9 @@ namespace DashBoard3
                                 continue;
                             if (!merged.Contains(rid))
                             {
+                                // a record the object list could not read keeps a number of its own
+                                if (!ids.ContainsKey(rid))
+                                    ids[rid] = ++last;
                                 id.InnerText = ids[rid].ToString();
                                 continue;
                             }

@@ -150,7 +150,7 @@ namespace ENVIS.Model
 			public DateTime registered;
 			public DateTime updateCredentials;
 			public DateTime lastLogin;
-			public int status;
+			public byte status;
 			public Guid root;
 			public HashSet<Guid> rootRoles;
 			public HashSet<Guid> userGroupsGUID;
@@ -177,15 +177,53 @@ namespace ENVIS.Model
 				Name = name;
 				Description = description;
 			}
-			public static readonly Permission View = new Permission(new Guid("2b6de1a0-5f7e-4c3a-8d11-0a9b7c6d5e01"), "View", "View the group, its records and settings");
-			public static readonly Permission Edit = new Permission(new Guid("2b6de1a0-5f7e-4c3a-8d11-0a9b7c6d5e02"), "Edit", "Change the group, its records and settings");
-			public static readonly Permission Admin = new Permission(new Guid("2b6de1a0-5f7e-4c3a-8d11-0a9b7c6d5e03"), "Admin", "Manage users and roles of the group");
-			/// <summary>Every permission the program knows.</summary>
-			public static readonly Permission[] All = { View, Edit, Admin };
+			/// <summary>
+			/// Permissions of the interval panel's filters, in the order the groups tree hands them
+			/// to IntervalPanel.LimitByPermsAll.
+			/// </summary>
+			public static readonly Permission[] Intervals = {
+				new Permission(new Guid("b026e94d-ed69-461a-9ac5-912031471e9f"), "Interval 1", "Interval filter 1 of the interval panel"),
+				new Permission(new Guid("d1ad8c8c-e24a-4368-84e8-1688bff2d4d0"), "Interval 2", "Interval filter 2 of the interval panel"),
+				new Permission(new Guid("9330f29a-7ac6-4419-9ed0-4903f11e2f2c"), "Interval 3", "Interval filter 3 of the interval panel"),
+				new Permission(new Guid("d1ecf3bd-48b0-4875-92b4-3566d1004329"), "Interval 4", "Interval filter 4 of the interval panel"),
+				new Permission(new Guid("3d8304de-3481-4bae-8936-fa06dbfd736e"), "Interval 5", "Interval filter 5 of the interval panel"),
+				new Permission(new Guid("abf16351-42d8-48dc-9d06-aa74b23f7c12"), "Interval 6", "Interval filter 6 of the interval panel"),
+				new Permission(new Guid("00652f0d-fe39-4014-861b-7e9653cddfc0"), "Interval 7", "Interval filter 7 of the interval panel"),
+				new Permission(new Guid("9c3fdb4f-2c98-4327-a1a7-baa5663d6421"), "Interval 8", "Interval filter 8 of the interval panel"),
+				new Permission(new Guid("6a9a3432-dd45-43d1-bafa-8e7c1ac46518"), "Interval 9", "Interval filter 9 of the interval panel"),
+				new Permission(new Guid("20c30b52-898d-492e-b724-fc380414c178"), "Interval 10", "Interval filter 10 of the interval panel"),
+				new Permission(new Guid("567bfac4-b63c-4206-8da9-07c4307e46a0"), "Interval 11", "Interval filter 11 of the interval panel"),
+				new Permission(new Guid("95eadb80-2497-4574-b4e8-3b2f1c7abcf9"), "Interval 12", "Interval filter 12 of the interval panel"),
+				new Permission(new Guid("7f63bccb-c6b8-4b95-9423-3c61233b7b25"), "Interval 13", "Interval filter 13 of the interval panel"),
+				new Permission(new Guid("411f6998-8d05-45fb-8c1a-779c167041b7"), "Interval 14", "Interval filter 14 of the interval panel"),
+				new Permission(new Guid("ff79df30-f162-4573-8b29-e65af3091078"), "Interval 15", "Interval filter 15 of the interval panel"),
+				new Permission(new Guid("9f2efccb-d5bc-4cd1-b9db-7a2615c2337a"), "Interval 16", "Interval filter 16 of the interval panel"),
+				new Permission(new Guid("b387fde7-4ecc-4809-b06f-fd972d32b523"), "Interval 17", "Interval filter 17 of the interval panel"),
+				new Permission(new Guid("1b806224-c168-4e71-a3e5-c5edbad9d439"), "Interval 18", "Interval filter 18 of the interval panel"),
+				new Permission(new Guid("cbf9be72-502d-45d0-8ec6-76b29c8f8916"), "Interval 19", "Interval filter 19 of the interval panel"),
+			};
+			/// <summary>Every permission the program checks, with the IDs its callers test.</summary>
+			public static readonly Permission[] All = new[] {
+				new Permission(new Guid("6e3d016e-64c5-4a84-8eac-4bbe0946214b"), "ViewRoot", "View every folder from the root"),
+				new Permission(new Guid("7dfbfb5e-ea79-4323-a6b6-b0bb7b7c80fc"), "Read", "Read the folders, records and settings"),
+				new Permission(new Guid("e5fa0f46-2350-4a9e-8525-23538c8900ac"), "Folders", "Add folders and place folders or records in a folder"),
+				new Permission(new Guid("f5d5dce3-e5d5-43ff-9018-eec1eef56755"), "Settings", "Add settings and place settings in a folder"),
+				new Permission(new Guid("499112af-4572-4e05-9f9c-5471f20a99f7"), "ModifySetting", "Save changes of a setting"),
+				new Permission(new Guid("b8765350-4184-4b54-8d16-6b27da93020a"), "Rename", "Rename folders and settings"),
+				new Permission(new Guid("b734bca7-4cc7-4e17-8f25-6c3bf3fe8273"), "RemoveFolder", "Remove or move folders and records"),
+				new Permission(new Guid("68b50613-3641-4482-941a-a32a0055de66"), "RemoveSetting", "Remove or move settings"),
+				new Permission(new Guid("a06d122e-ffa6-4e4d-be50-59a30f98679d"), "DeleteData", "Delete records' data"),
+				new Permission(new Guid("aeea31a1-957c-4dcc-862e-3b1dbccf89e6"), "AddUnassignedRecords", "Add the records no folder holds"),
+				new Permission(new Guid("e56047af-88b6-4227-ab63-e2629b3cafaa"), "AssignRole", "Assign roles in a folder"),
+				new Permission(new Guid("108caae1-4684-4f2f-82ea-2bf247f544d5"), "Link", "Link folders with their roles"),
+				new Permission(new Guid("86cec8aa-f40c-41d7-b6fc-60a3a2027b2e"), "Users", "Manage users"),
+				new Permission(new Guid("4680e1db-e172-427b-8e49-88a72bd60f83"), "EditRole", "Edit roles"),
+				new Permission(new Guid("fd9245d9-a23d-4ea7-8b06-dd4add53e57a"), "ImportReportTemplates", "Import report templates"),
+			}.Concat(Intervals).ToArray();
 			/// <summary>Name and description; invariant gives the stored (not translated) texts.</summary>
 			public (string, string) GetText(bool invariant) => (Name, Description);
-			/// <summary>The permissions of a plain user.</summary>
-			public static readonly Permission[] User = { View };
+			/// <summary>The permissions of a plain user: reading and the interval filters.</summary>
+			public static readonly Permission[] User = new[] { All[1] }.Concat(Intervals).ToArray();
 		}
 
 		public class Role
@@ -193,8 +231,8 @@ namespace ENVIS.Model
 			public Guid Id;
 			public string Name;
 			public string Description;
-			public List<Permission> Permissions;
-			public List<Permission> PermissionsDeny;
+			public List<Permission> Permissions = new List<Permission>();
+			public List<Permission> PermissionsDeny = new List<Permission>();
 			public Role(Guid id, string name, string description)
 			{
 				Id = id;

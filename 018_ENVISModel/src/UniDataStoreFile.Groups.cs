@@ -283,7 +283,8 @@ namespace ENVIS.Model
                         else
                         {
                             // With no user groups, the groups are chosen by the user's role. With
-                            // one or more user groups, only those groups are read.
+                            // one or more user groups, those groups are read together with the
+                            // groups where the user has a role of its own (its home folder).
                             var ugu = GetUserGroupsForUser(ID, session);
                             if (ugu == null || ugu.Count == 0)
                             {
@@ -292,11 +293,11 @@ namespace ENVIS.Model
                             else if (ugu.Count == 1)
                             {
                                 var ugu0 = ugu.First();
-                                galles = Groups.Where(a => a.Value.ID == ugu0).Select(ReadSingleGroup).ToList();
+                                galles = Groups.Where(a => a.Value.ID == ugu0 || IsUserGroupRole(a)).Select(ReadSingleGroup).ToList();
                             }
                             else
                             {
-                                galles = Groups.Where(a => ugu.Any(b => a.Value.ID == b)).Select(ReadUserGroup).ToList();
+                                galles = Groups.Where(a => ugu.Any(b => a.Value.ID == b) || IsUserGroupRole(a)).Select(ReadUserGroup).ToList();
                             }
                         }
                         if (galles != null && galles.Count > 0)

@@ -813,6 +813,8 @@ namespace DevExpress.XtraEditors
     /// <summary>A date editor holding a DateTimePicker.</summary>
     public class DateEdit : PopupBaseEdit
     {
+        // Mono's picker raises no TextChanged when its value is changed, so the value is taken from ValueChanged.
+        public DateEdit() { Picker.ValueChanged += (s, e) => { if (!Applying) SetValueFromInner(InnerValue()); }; }
         protected override Control CreateInner() { return new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern, ShowCheckBox = false }; }
         protected DateTimePicker Picker { get { return (DateTimePicker)inner; } }
         protected override object InnerValue() { return Picker.Value; }

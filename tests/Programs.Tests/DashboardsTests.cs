@@ -125,6 +125,47 @@ namespace ENVIS.Tests.Dashboards
             }
         }
 
+        /// <summary>Archive Download with "Now" off: only the records from the start time to the end time are fetched.</summary>
+        [Fact]
+        public void Dashboards_DashBoard_DownloadKeepsToStartAndEndTime() { WindowThread.Run(DashBoard_FromTo_); }
+
+        void DashBoard_FromTo_()
+        {
+            string dir = NewDir();
+            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-30));
+            device.Start();
+            DashboardForm f = null;
+            try
+            {
+                f = new DashboardForm();
+                var devM = new DeviceManager(ENVIS.Business.ServiceFacade.serviceBll.deviceOperation, EnvisFacade.GetMRetisBll, ENVIS.Business.ServiceFacade.serviceBll, EnvisFacade.Instance, f, "QUADETOR-Lib", "2.5.24.17692");
+                devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
+                SetField(f, "devM", devM);
+                Assert.True((bool)Call(f, "TestConnect"));
+
+                Field<DevExpress.XtraEditors.ButtonEdit>(f, "bPath").Text = dir;
+                Field<DevExpress.XtraEditors.ComboBoxEdit>(f, "cFileName").Text = "range";
+                DateTime from = DateTime.Now.AddMinutes(-25), to = DateTime.Now.AddMinutes(-15);
+                Field<DevExpress.XtraEditors.DateEdit>(f, "dStartTime").DateTime = from;
+                Field<DevExpress.XtraEditors.CheckEdit>(f, "chkNow").Checked = false;
+                Field<DevExpress.XtraEditors.DateEdit>(f, "dEndTime").DateTime = to;
+                Call(f, "bDownload_Click_1", null, EventArgs.Empty);
+
+                string cea = Path.Combine(dir, "range.cea"), csv = Path.Combine(dir, "range.CSV");
+                Assert.True(Pump(() => File.Exists(csv) && Field<DevExpress.XtraEditors.SimpleButton>(f, "bDownload").Enabled, 60), "no CSV: " + Field<DeviceManager>(f, "devM").dowMan.Result);
+                Thread.Sleep(500);
+                // one main record a minute: 10 minutes give 10 (or 11) records, not the archive's 30
+                Assert.InRange(MainRows(cea), 9, 11);
+            }
+            finally
+            {
+                if (f != null)
+                    f.Dispose();
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
         /// <summary>Config tab, "Set Time, Set Config, Erase Archive": the configuration goes back to the device and its clock is set to UTC.</summary>
         [Fact]
         public void Dashboards_DashBoard_SetConfigSetsDeviceClock() { WindowThread.Run(DashBoard_SetConfig_); }

@@ -30,16 +30,18 @@ namespace ENVIS.Tests.Plugins
 
         public static void Load()
         {
-            if (loaded) return;
+            // The online service's tests in this process unload the plug-ins when their engine closes: load them again then.
+            if (loaded && PluginCollection.interfaces.ContainsKey(typeof(IReportPlugin))) return;
+            if (!loaded)
+                // The programs install a reflection-only resolver (AssemblyResolve.cs) before the scan; this is the test's.
+                AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve += (sender, args) =>
+                {
+                    try { return Assembly.ReflectionOnlyLoad(args.Name); }
+                    catch { }
+                    string f = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, new AssemblyName(args.Name).Name + ".dll");
+                    return File.Exists(f) ? Assembly.ReflectionOnlyLoadFrom(f) : null;
+                };
             loaded = true;
-            // The programs install a reflection-only resolver (AssemblyResolve.cs) before the scan; this is the test's.
-            AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve += (sender, args) =>
-            {
-                try { return Assembly.ReflectionOnlyLoad(args.Name); }
-                catch { }
-                string f = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, new AssemblyName(args.Name).Name + ".dll");
-                return File.Exists(f) ? Assembly.ReflectionOnlyLoadFrom(f) : null;
-            };
             PluginCollection.AddPluginsInterface(typeof(PluginCollection.NULLPLUGIN), typeof(IExportPlugin), typeof(IValueListFunction), typeof(IReportPlugin), typeof(IDataProcessing));
             // The test host's BaseDirectory has no trailing separator, which LoadPlugins() expects; name the folder.
             PluginCollection.LoadPlugins(AppDomain.CurrentDomain.BaseDirectory);

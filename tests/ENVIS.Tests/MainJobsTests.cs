@@ -16,13 +16,14 @@ using Xunit;
 namespace ENVIS.Tests.MainJobs
 {
     /// <summary>
-    /// The main program's jobs of the File menu, the object list and quantity tree, the groups tree
-    /// and the Setup and Help menus, run through the window's own handlers on a .cea that e_get
+    /// The main program's jobs of the File menu, the object list, the quantity tree's setting nodes
+    /// and a file with users and groups, run through the window's own handlers on a .cea that e_get
     /// downloaded from the device stand-in.
     /// </summary>
     public class MainJobsTests
     {
         static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
         /// <summary>A .cea with every archive kind of the stand-in (two hours of data), downloaded by e_get.</summary>
         static string MainJobsDownloadCea()
         {
@@ -146,27 +147,6 @@ namespace ENVIS.Tests.MainJobs
             job();
             return memory.GetEvents().Where(e => e.Level >= log4net.Core.Level.Error).Select(e => e.RenderedMessage + " " + e.ExceptionObject).ToList();
         }
-
-        static IEnumerable<DevExpress.Utils.Menu.DXMenuItem> MenuItems(DevExpress.Utils.Menu.DXMenuItemCollection items)
-        {
-            foreach (DevExpress.Utils.Menu.DXMenuItem i in items)
-            {
-                yield return i;
-                if (i is DevExpress.Utils.Menu.DXSubMenuItem)
-                    foreach (var k in MenuItems((i as DevExpress.Utils.Menu.DXSubMenuItem).Items)) yield return k;
-            }
-        }
-
-        /// <summary>The groups tree's popup menu on the node, as a right-click builds it.</summary>
-        static DevExpress.XtraTreeList.Menu.TreeListMenu GroupMenu(MainForm form, DevExpress.XtraTreeList.Nodes.TreeListNode node)
-        {
-            var tree = Field<DevExpress.XtraTreeList.TreeList>(form.panelGroupTree, "treeList1");
-            tree.FocusedNode = node;
-            var menu = new DevExpress.XtraTreeList.Menu.TreeListMenu(tree);
-            Call(form.panelGroupTree, "treeList1_PopupMenuShowing", tree, new DevExpress.XtraTreeList.PopupMenuShowingEventArgs(menu, new DevExpress.XtraTreeList.TreeListHitInfo { Node = node }, System.Drawing.Point.Empty));
-            return menu;
-        }
-
 
         /// <summary>On the window thread: the downloaded .cea opened from the command line, then the job on the window.</summary>
         static void WithFileOpen(Action<MainForm, string> job)
@@ -331,6 +311,37 @@ namespace ENVIS.Tests.MainJobs
             var root = SettingTreeNode.LoadReportNodes(MainForm.dataSource.LoadSetting<ENVISSettings>("Reports.RepCfgs", out _, false, null));
             return root == null ? new List<string>() : root.Nodes.Select(n => n.Name).ToList();
         }
+
+        /// <summary>
+        /// Groups tree of a .cea with users and groups: after the file with its administrator was
+        /// saved and opened again, the tree is built with the user's home folder, the record's
+        /// folder under it and "My Folders".
+        /// </summary>
+        [Fact]
+        public void GroupsTree_FileWithUsersAndGroups_TreeBuilt()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                form.CloseDS();
+                var beta = BetaRow.BetaFncs.First(b => b.Name == "Users&Groups");
+                var old = beta.Use;
+                beta.Use = BetaRow.State.CurrentRun;
+                try { WithDialogs(Accept, () => Call(form, "OpenFile", cea)); }
+                finally { beta.Use = old; }
+                WithDialogs(Accept, () => form.SaveChanges(false, false));
+                form.CloseDS();
+                WithDialogs(Accept, () => Call(form, "OpenFile", cea));
+
+                var pg = Field<PanelGroupTree>(form, "panelGroupTree");
+                Call(pg, "UpdateTreeInternal");
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(pg, "treeList1");
+                var name = Field<DevExpress.XtraTreeList.Columns.TreeListColumn>(pg, "colGroup");
+                var home = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(name) == "admin");
+                var rec = MainForm.dataSource.GetRecords((SmpObjectDB)null).First();
+                Assert.Contains(AllNodes(home.Nodes), n => n.GetDisplayText(name) == rec.measName);
+            });
+        }
+
 
         /// <summary>
         /// Setting nodes of the quantity tree (Reports > Data source): create a node, rename it,
