@@ -31,7 +31,8 @@ namespace DevExpress.Utils.Menu
         public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
         public SuperToolTip SuperTip { get; set; }
         public DXMenuItemCollection Collection { get; internal set; }
-        public object Owner { get { return Collection?.Owner; } }
+        /// <summary>The bar item a bar manager shows the menu through (the item's root popup was shown by one), else the parent item.</summary>
+        public object Owner { get { DXMenuItem m = this; while (m.Collection?.Owner != null) m = m.Collection.Owner; return (m as DXPopupMenu)?.ShownThrough ?? Collection?.Owner; } }
         public event EventHandler Click;
         public void GenerateClickEvent() { OnClick(); }
         protected virtual void OnClick() { Click?.Invoke(this, EventArgs.Empty); }
@@ -127,6 +128,8 @@ namespace DevExpress.Utils.Menu
         public DXPopupMenu(EventHandler beforePopup) : base("", beforePopup) { }
         public MenuViewType MenuViewType { get; set; }
         public static int MaxSubMenuLevel { get; set; }
+        /// <summary>Set by a bar manager that shows the menu: the bar item its items belong to.</summary>
+        internal object ShownThrough;
         public void ShowPopup(Control control, Point pos) { CreateContextMenuStrip().Show(control, pos); }
     }
 

@@ -710,7 +710,7 @@ namespace DevExpress.XtraBars
             if (control != null) control.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right && menu != null) menu.ShowPopup(control.PointToScreen(e.Location)); };
         }
         public PopupMenu GetPopupContextMenu(Control control) { return null; }
-        public void ShowPopupMenu(Utils.Menu.DXPopupMenu menu, Control control, Point pos) { menu.ShowPopup(control, pos); }
+        public void ShowPopupMenu(Utils.Menu.DXPopupMenu menu, Control control, Point pos) { menu.ShownThrough = new BarItem { Manager = this }; menu.ShowPopup(control, pos); }
         /// <summary>Builds the strips of the bars into the dock controls (or the form).</summary>
         void Build()
         {

@@ -444,7 +444,12 @@ namespace DevExpress.XtraTreeList
                 var menu = new Menu.TreeListMenu(this);
                 var pe = new PopupMenuShowingEventArgs(menu, hi, e.Location);
                 PopupMenuShowing(this, pe);
-                if (pe.Allow && pe.Menu != null && pe.Menu.Items.Count > 0) pe.Menu.ShowPopup(View, e.Location);
+                if (pe.Allow && pe.Menu != null && pe.Menu.Items.Count > 0)
+                {
+                    // Shown through the tree's menu manager when it has one (the program gives it the form's bar manager).
+                    if (MenuManager is Utils.Menu.IDXMenuManager mm) mm.ShowPopupMenu(pe.Menu, View, e.Location);
+                    else pe.Menu.ShowPopup(View, e.Location);
+                }
             };
             View.KeyDown += (s, e) => { OnKeyDown(e); if (e.KeyCode == Keys.F2 && !e.Handled) { e.Handled = true; EditNode(FocusedNode); } };
             View.NodeMouseDoubleClick += (s, e) => { if (OptionsBehavior.Editable && e.Button == MouseButtons.Left && (OptionsBehavior.EditorShowMode == TreeListEditorShowMode.DoubleClick || !OptionsBehavior.AllowExpandOnDblClick || e.Node.Nodes.Count == 0)) EditNode(e.Node.Tag as TreeListNode); };

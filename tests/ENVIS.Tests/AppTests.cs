@@ -18,25 +18,25 @@ namespace ENVIS.Tests
     /// </summary>
     public class AppTests
     {
-        static readonly DateTime T0 = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        internal static readonly DateTime T0 = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-        /// <summary>A .cea with record "Plant/Feeder 1" and three U1 rows, written through the model's own store (universal device: SoftwareModules bit 7).</summary>
-        static string MakeCea()
+        /// <summary>A .cea with record "Plant/Feeder 1" and three U1 rows stepMs apart, written through the model's own store (universal device: SoftwareModules bit 7).</summary>
+        internal static string MakeCea(uint deviceNo = 1, uint stepMs = 1000)
         {
             string cea = Path.Combine(Path.GetTempPath(), "envis_app_" + Guid.NewGuid().ToString("N") + ".cea");
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
-            var rec = new SmpMeasNameDB("Plant/Feeder 1", new QUADETOR.Structures.SMP.SmpIdentify { DeviceNo = 1, Identifycation = QUADETOR.Lib.CIdentification.SMQ, SoftwareModules = 128 }, s);
+            var rec = new SmpMeasNameDB("Plant/Feeder 1", new QUADETOR.Structures.SMP.SmpIdentify { DeviceNo = deviceNo, Identifycation = QUADETOR.Lib.CIdentification.SMQ, SoftwareModules = 128 }, s);
             var store = new UniDataStoreFile(cea);
             rec = store.SaveRecord(rec);
             var utd = new UniTypeDescription();
             utd.Props.Add(new UniPropDesc(typeof(float), "U1", "V", "U", "avg"));
             var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
-            var ua = new UniAppender(rec, uad, 0, 1000, store, s);
+            var ua = new UniAppender(rec, uad, 0, stepMs, store, s);
             for (int i = 0; i < 3; i++)
             {
                 var ba = new ByteArray(12);
-                ba.append_DateTime_BE(T0.AddSeconds(i));
+                ba.append_DateTime_BE(T0.AddMilliseconds(i * stepMs));
                 ba.append_float(230f + i);
                 Assert.True(ua.AddRow(ba, out _));
             }
@@ -46,7 +46,7 @@ namespace ENVIS.Tests
         }
 
         /// <summary>The main window as the program builds it, without showing it (Shown would ask about file associations).</summary>
-        static MainForm CreateMainForm(params string[] args)
+        internal static MainForm CreateMainForm(params string[] args)
         {
             // As under Application.Run: workers report back on this (the window's) thread.
             System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
@@ -59,7 +59,7 @@ namespace ENVIS.Tests
         }
 
         /// <summary>The main window's Shown step (panels set up, then the arguments handled), as showing it runs it.</summary>
-        static void RunShown(MainForm form)
+        internal static void RunShown(MainForm form)
         {
             // The stored "don't show again" answer to the first start's question about associating .cea files.
             QUADETOR.Lib.RegENVIS.writeInt("ShowMessage", "Asociate", 0);
@@ -143,7 +143,7 @@ namespace ENVIS.Tests
             typeof(ENVIS.App.UI_panels.PanelTree).GetMethod(handler, Any).Invoke(form.panelTree, new object[] { null, EventArgs.Empty });
         }
 
-        static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control c)
+        internal static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control c)
         {
             foreach (System.Windows.Forms.Control k in c.Controls)
             {

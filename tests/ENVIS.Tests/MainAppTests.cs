@@ -21,37 +21,12 @@ namespace ENVIS.Tests.MainApp
     /// </summary>
     public class MainAppTests
     {
-        static readonly DateTime T0 = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        /// <summary>A .cea holding one SMQ analyser (universal archive) with three one-minute U1 rows, written through the model's own store.</summary>
-        static string MainAppMakeCea()
-        {
-            string cea = Path.Combine(Path.GetTempPath(), "envis_mainapp_" + Guid.NewGuid().ToString("N") + ".cea");
-            DataLayerHelper.DefaultSessionInit();
-            Session s = Session.DefaultSession;
-            var rec = new SmpMeasNameDB("Plant/Feeder 1", new QUADETOR.Structures.SMP.SmpIdentify { DeviceNo = 666, Identifycation = QUADETOR.Lib.CIdentification.SMQ, SoftwareModules = 128 }, s);
-            var store = new UniDataStoreFile(cea);
-            rec = store.SaveRecord(rec);
-            var utd = new UniTypeDescription();
-            utd.Props.Add(new UniPropDesc(typeof(float), "U1", "V", "U", "avg"));
-            var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
-            var ua = new UniAppender(rec, uad, 0, 60000, store, s);
-            for (int i = 0; i < 3; i++)
-            {
-                var ba = new ByteArray(12);
-                ba.append_DateTime_BE(T0.AddMinutes(i));
-                ba.append_float(230f + i);
-                Assert.True(ua.AddRow(ba, out _));
-            }
-            Assert.True(ua.Finish(true));
-            store.Finish();
-            return cea;
-        }
 
         static void MainAppWithFile(Action<FileDataSource, SmpMeasNameDB> job)
         {
-            string cea = MainAppMakeCea();
+            // One SMQ analyser (universal archive) with three one-minute U1 rows.
+            string cea = AppTests.MakeCea(666, 60000);
             try
             {
                 var ds = new FileDataSource(cea);
@@ -70,7 +45,7 @@ namespace ENVIS.Tests.MainApp
             {
                 // As e_report does before a report: the value-list and report plug-ins the chapters look up.
                 PluginCollection.LoadPlugins(typeof(IValueListFunction), typeof(IReportPlugin));
-                var range = new QUADETOR.Types.DateRange(T0, T0.AddMinutes(2));
+                var range = new QUADETOR.Types.DateRange(AppTests.T0, AppTests.T0.AddMinutes(2));
                 var run = Task.Run(() => chapter.CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession as IDisposable, QUADETOR.Structures.ReportInterval.AllData, null));
                 Assert.True(run.Wait(TimeSpan.FromSeconds(30)), chapter.GetType().Name + " did not end on an AllData range");
                 if (run.Result != null)
@@ -98,33 +73,17 @@ namespace ENVIS.Tests.MainApp
             Assert.DoesNotContain("January 0001", text);
         }
 
-        /// <summary>The main window as the program builds and sets it up, without showing it.</summary>
+        /// <summary>The main window as the program builds and sets it up (its Shown step), without showing it.</summary>
         static MainForm MainAppCreateMainForm()
         {
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            var form = new MainForm(new string[0]);
-            Assert.NotEqual(IntPtr.Zero, form.Handle);
-            var bw = typeof(MainForm).GetField("bwMain", Any).GetValue(form) as System.ComponentModel.BackgroundWorker;
-            bw.CancelAsync();
-            // Its Shown step (panels set up), with the stored "don't ask again" answer to the first start's association question.
-            QUADETOR.Lib.RegENVIS.writeInt("ShowMessage", "Asociate", 0);
-            typeof(MainForm).GetMethod("MainForm_Shown", Any).Invoke(form, new object[] { form, EventArgs.Empty });
+            var form = AppTests.CreateMainForm();
+            AppTests.RunShown(form);
             return form;
         }
 
         static ToolStripMenuItem MainAppMenu(MainForm form, string caption)
         {
-            return MainAppControls(form).OfType<MenuStrip>().SelectMany(m => m.Items.OfType<ToolStripMenuItem>()).First(i => i.Text.Replace("&", "") == caption);
-        }
-
-        static IEnumerable<Control> MainAppControls(Control c)
-        {
-            foreach (Control k in c.Controls)
-            {
-                yield return k;
-                foreach (var d in MainAppControls(k))
-                    yield return d;
-            }
+            return AppTests.AllControls(form).OfType<MenuStrip>().SelectMany(m => m.Items.OfType<ToolStripMenuItem>()).First(i => i.Text.Replace("&", "") == caption);
         }
 
         /// <summary>Opens a main-menu drop-down as a click does (its items are built then) and returns their captions without mnemonics.</summary>

@@ -20,6 +20,32 @@ namespace ENVIS.Tests.MainLeftovers
     {
         static readonly DateTime T0 = new DateTime(2024, 1, 2, 0, 0, 0, DateTimeKind.Utc);
 
+        /// <summary>A .cea holding one SMQ analyser (universal archive archId) with rows of the given float quantities, stepMs apart from T0, each quantity at value; written through the model's own store.</summary>
+        static string MainLeftoversMakeCea(byte archId, uint stepMs, int rows, float value, params UniPropDesc[] props)
+        {
+            string cea = Path.Combine(Path.GetTempPath(), "envis_mainleftovers_" + Guid.NewGuid().ToString("N") + ".cea");
+            DataLayerHelper.DefaultSessionInit();
+            Session s = Session.DefaultSession;
+            var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 666, Identifycation = CIdentification.SMQ, SoftwareModules = 128 }, s);
+            var store = new UniDataStoreFile(cea);
+            rec = store.SaveRecord(rec);
+            var utd = new UniTypeDescription();
+            utd.Props.AddRange(props);
+            var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
+            var ua = new UniAppender(rec, uad, archId, stepMs, store, s);
+            for (int i = 0; i < rows; i++)
+            {
+                var ba = new ByteArray(8 + 4 * props.Length);
+                ba.append_DateTime_BE(T0.AddMilliseconds(i * stepMs));
+                foreach (var p in props)
+                    ba.append_float(value);
+                Assert.True(ua.AddRow(ba, out _));
+            }
+            Assert.True(ua.Finish(true));
+            store.Finish();
+            return cea;
+        }
+
         /// <summary>
         /// Rows of a universal archive read back from a .cea (as the reports read them), evaluated with
         /// the EN 50160 default bands (85..110 % and 90..110 % of 230 V): phase voltages of 240 V are
@@ -28,30 +54,9 @@ namespace ENVIS.Tests.MainLeftovers
         [Fact]
         public void MainLeftovers_PqWeek_VoltagesInsideBands_CountInEveryRow()
         {
-            string cea = Path.Combine(Path.GetTempPath(), "envis_mainleftovers_" + Guid.NewGuid().ToString("N") + ".cea");
+            string cea = MainLeftoversMakeCea(0, 600000, 6, 240f, Enumerable.Range(1, 3).Select(p => new UniPropDesc(typeof(float), "U" + p, "V", "U", "avg")).ToArray());
             try
             {
-                DataLayerHelper.DefaultSessionInit();
-                Session s = Session.DefaultSession;
-                var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 666, Identifycation = CIdentification.SMQ, SoftwareModules = 128 }, s);
-                var store = new UniDataStoreFile(cea);
-                rec = store.SaveRecord(rec);
-                var utd = new UniTypeDescription();
-                for (int p = 1; p <= 3; p++)
-                    utd.Props.Add(new UniPropDesc(typeof(float), "U" + p, "V", "U", "avg"));
-                var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
-                var ua = new UniAppender(rec, uad, 0, 600000, store, s);
-                for (int i = 0; i < 6; i++)
-                {
-                    var ba = new ByteArray(20);
-                    ba.append_DateTime_BE(T0.AddMinutes(10 * i));
-                    for (int p = 0; p < 3; p++)
-                        ba.append_float(240f);
-                    Assert.True(ua.AddRow(ba, out _));
-                }
-                Assert.True(ua.Finish(true));
-                store.Finish();
-
                 var ds = new FileDataSource(cea);
                 Assert.True(ds.Init(null), ds.ErrorMsg);
                 try
@@ -84,28 +89,9 @@ namespace ENVIS.Tests.MainLeftovers
 
         void MainLeftovers_OscillogramGraph_ScrollsToLatestRow_()
         {
-            string cea = Path.Combine(Path.GetTempPath(), "envis_mainleftovers_" + Guid.NewGuid().ToString("N") + ".cea");
+            string cea = MainLeftoversMakeCea((byte)SmpArchiveTypes.RawData, 60000, 3, 1f, new UniPropDesc(typeof(float), "S1", "V", "Wave"));
             try
             {
-                DataLayerHelper.DefaultSessionInit();
-                Session s = Session.DefaultSession;
-                var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 666, Identifycation = CIdentification.SMQ, SoftwareModules = 128 }, s);
-                var store = new UniDataStoreFile(cea);
-                rec = store.SaveRecord(rec);
-                var utd = new UniTypeDescription();
-                utd.Props.Add(new UniPropDesc(typeof(float), "S1", "V", "Wave"));
-                var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
-                var ua = new UniAppender(rec, uad, (byte)SmpArchiveTypes.RawData, 60000, store, s);
-                for (int i = 0; i < 3; i++)
-                {
-                    var ba = new ByteArray(12);
-                    ba.append_DateTime_BE(T0.AddMinutes(i));
-                    ba.append_float(1f);
-                    Assert.True(ua.AddRow(ba, out _));
-                }
-                Assert.True(ua.Finish(true));
-                store.Finish();
-
                 var ds = new FileDataSource(cea);
                 Assert.True(ds.Init(null), ds.ErrorMsg);
                 var old = ENVIS.App.MainForm.dataSource;

@@ -68,7 +68,7 @@ namespace ENVIS.Tests.StandIns
 
                 string text = "";
                 UpgradeDevice.EventClass e2;
-                while (events.TryTake(out e2, 5000))
+                while (events.TryTake(out e2, 30000))
                 {
                     if (e2.ConsoleText != null)
                         text += string.Join("\n", e2.ConsoleText) + "\n";

@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using DeviceStandIn;
 using QUADETOR.GUILib;
 using QUADETOR.Structures;
 using Xunit;
-using TesterMainForm = global::ENVIS.Daq.TesterMainForm;
 
 namespace ENVIS.Tests.Daq
 {
@@ -19,44 +17,26 @@ namespace ENVIS.Tests.Daq
         [Fact]
         public void DaqConfigPages_ArchivePage_ShowsDeviceValueAndWritesEditBack()
         {
-            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-5));
-            device.Start();
-            try
+            DaqTests.DaqWithDevice(5, (device, form) =>
             {
-                WindowThread.Run(() =>
+                UniversalConfigs uni = form.deviceManager.uni;
+                using (var sf = new SettingFormUNI(uni, form.deviceManager.ident, "StandIn", typeof(C_UNI_MainArchive), true, 0))
                 {
-                    var form = new TesterMainForm(new[] { "-DEVURL:tcp://127.0.0.1:" + device.Port + "/1" });
-                    try
-                    {
-                        UniversalConfigs uni = form.deviceManager.uni;
-                        using (var sf = new SettingFormUNI(uni, form.deviceManager.ident, "StandIn", typeof(C_UNI_MainArchive), true, 0))
-                        {
-                            sf.Show();
-                            Assert.Contains(sf.TabControl.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>(), p => p.Controls[0] is C_UNI_Install_KLASA);
-                            DataGridView grid = sf.clist[0].Controls.OfType<DataGridView>().Single();
-                            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Interval_0");
-                            Assert.Equal("300", row.Cells[1].Value);
-                            row.Cells[1].Value = "600";
+                    sf.Show();
+                    Assert.Contains(sf.TabControl.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>(), p => p.Controls[0] is C_UNI_Install_KLASA);
+                    DataGridView grid = sf.clist[0].Controls.OfType<DataGridView>().Single();
+                    DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Interval_0");
+                    Assert.Equal("300", row.Cells[1].Value);
+                    row.Cells[1].Value = "600";
 
-                            Assert.True(form.WriteConfig(sf.GetCFG()));
-                            sf.Close();
-                        }
+                    Assert.True(form.WriteConfig(sf.GetCFG()));
+                    sf.Close();
+                }
 
-                        int ic = uni.GetConfIC("Archive");
-                        Assert.Equal(600, uni.GetValue<int>(ic, "Interval_0", 0));
-                        Assert.Equal(600, device.UniConfig.GetValue<int>(ic, "Interval_0", 0));
-                    }
-                    finally
-                    {
-                        form.deviceManager.Disconnect(false);
-                        form.Dispose();
-                    }
-                });
-            }
-            finally
-            {
-                device.Stop();
-            }
+                int ic = uni.GetConfIC("Archive");
+                Assert.Equal(600, uni.GetValue<int>(ic, "Interval_0", 0));
+                Assert.Equal(600, device.UniConfig.GetValue<int>(ic, "Interval_0", 0));
+            });
         }
     }
 }

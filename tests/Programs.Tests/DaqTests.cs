@@ -25,32 +25,14 @@ namespace ENVIS.Tests.Daq
         [Fact]
         public void Daq_DevUrl_ConnectsAndReadsConfiguration()
         {
-            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-5));
-            device.Start();
-            try
+            DaqWithDevice(5, (device, form) =>
             {
-                WindowThread.Run(() =>
-                {
-                    var form = new TesterMainForm(new[] { "-DEVURL:tcp://127.0.0.1:" + device.Port + "/1" });
-                    try
-                    {
-                        Assert.NotNull(form.deviceManager.ident);
-                        Assert.Equal(device.Identify.DeviceNo, form.deviceManager.ident.DeviceNo);
-                        UniversalConfigs uni = form.deviceManager.uni;
-                        Assert.NotNull(uni);
-                        Assert.Equal(230f, uni.GetValue<float>(uni.GetConfIC("Setting"), "UNom", 0f));
-                    }
-                    finally
-                    {
-                        form.deviceManager.Disconnect(false);
-                        form.Dispose();
-                    }
-                });
-            }
-            finally
-            {
-                device.Stop();
-            }
+                Assert.NotNull(form.deviceManager.ident);
+                Assert.Equal(device.Identify.DeviceNo, form.deviceManager.ident.DeviceNo);
+                UniversalConfigs uni = form.deviceManager.uni;
+                Assert.NotNull(uni);
+                Assert.Equal(230f, uni.GetValue<float>(uni.GetConfIC("Setting"), "UNom", 0f));
+            });
         }
 
         /// <summary>
@@ -60,34 +42,16 @@ namespace ENVIS.Tests.Daq
         [Fact]
         public void Daq_WriteConfig_EditedValueReadsBack()
         {
-            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-5));
-            device.Start();
-            try
+            DaqWithDevice(5, (device, form) =>
             {
-                WindowThread.Run(() =>
-                {
-                    var form = new TesterMainForm(new[] { "-DEVURL:tcp://127.0.0.1:" + device.Port + "/1" });
-                    try
-                    {
-                        var cfg = new UniversalConfigs(form.deviceManager.uni);
-                        int ic = cfg.GetConfIC("Setting");
-                        cfg.SetValue<float>(ic, "UNom", 400f);
+                var cfg = new UniversalConfigs(form.deviceManager.uni);
+                int ic = cfg.GetConfIC("Setting");
+                cfg.SetValue<float>(ic, "UNom", 400f);
 
-                        Assert.True(form.WriteConfig(cfg));
+                Assert.True(form.WriteConfig(cfg));
 
-                        Assert.Equal(400f, form.deviceManager.uni.GetValue<float>(ic, "UNom", 0f));
-                    }
-                    finally
-                    {
-                        form.deviceManager.Disconnect(false);
-                        form.Dispose();
-                    }
-                });
-            }
-            finally
-            {
-                device.Stop();
-            }
+                Assert.Equal(400f, form.deviceManager.uni.GetValue<float>(ic, "UNom", 0f));
+            });
         }
 
         /// <summary>
@@ -100,15 +64,11 @@ namespace ENVIS.Tests.Daq
             string dir = Path.Combine(Path.GetTempPath(), "daq_download_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string file = Path.Combine(dir, "data.cea");
-            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-10));
-            device.Start();
             try
             {
-                WindowThread.Run(() =>
+                DaqWithDevice(10, (device, form) =>
                 {
-                    var form = new TesterMainForm(new[] { "-DEVURL:tcp://127.0.0.1:" + device.Port + "/1" });
-                    var download = new DownloadForm(form.deviceManager, form) { FileName = file };
-                    try
+                    using (var download = new DownloadForm(form.deviceManager, form) { FileName = file })
                     {
                         int before = device.RecordCount(DateTime.UtcNow);
                         download.Start();
@@ -127,17 +87,10 @@ namespace ENVIS.Tests.Daq
                         using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
                             Assert.InRange(rows.Cast<object>().Count(), before, device.RecordCount(DateTime.UtcNow));
                     }
-                    finally
-                    {
-                        download.Dispose();
-                        form.deviceManager.Disconnect(false);
-                        form.Dispose();
-                    }
                 });
             }
             finally
             {
-                device.Stop();
                 Directory.Delete(dir, true);
             }
         }
@@ -150,43 +103,57 @@ namespace ENVIS.Tests.Daq
         [Fact]
         public void Daq_ActData_PanelShowsStandInValues()
         {
-            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-5));
+            DaqWithDevice(5, (device, form) =>
+            {
+                using (var act = new QUADETOR.GUILib.TT.ActDataFormManaged(form.deviceManager))
+                {
+                    act.Show();
+                    var managed = Field<QUADETOR.GUILib.TT.Act_Data.ActDataPanelManaged>(act, "actDataPanelManaged1");
+                    var panel = Assert.IsType<QUADETOR.GUILib.TT.ActDataPanel_KLASA>(managed.panel);
+                    var ui = Field<QUADETOR.GUILib.TT.GridControlTT>(panel, "gridControlTT1");
+                    var pqs = Field<QUADETOR.GUILib.TT.GridControlTT>(panel, "gridControlTT2");
+                    var meter = Field<QUADETOR.GUILib.ElmeterTabUNI>(panel, "elmeterTabUNI1");
+                    DateTime end = DateTime.Now.AddSeconds(20);
+                    while (meter.ELA == null && DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+
+                    // P1 of the stand-in: U1 · I1 · cos 0.3 (U1 227..233 V, I1 8..12 A)
+                    Assert.InRange((float)pqs.TT_Rows[1][1].data, 227f * 8f * 0.955f, 233f * 12f * 0.956f);
+                    Assert.Equal("ULN [V]", ui.TT_Rows[1][0].data);
+                    Assert.InRange((float)ui.TT_Rows[1][1].data, 227f, 233f);
+                    Assert.Equal("I [A]", ui.TT_Rows[3][0].data);
+                    Assert.InRange((float)ui.TT_Rows[3][1].data, 8f, 12f);
+                    // the last page of a reading: the electricity meter's counters (stand-in: 3 phases, 2 tariffs)
+                    Assert.NotNull(meter.ELA);
+                    Assert.Equal(3, meter.ELA.Icnt);
+                    Assert.True(meter.ELA.SumIT(meter.ELA.Pi) > 0);
+                }
+            });
+        }
+
+        /// <summary>
+        /// ENVIS.Daq started as a user does (-DEVURL: a device stand-in with records from minutesBack minutes ago, on a
+        /// free loopback port), the job on its main window on the window thread; then disconnected, closed and the
+        /// stand-in stopped.
+        /// </summary>
+        internal static void DaqWithDevice(int minutesBack, Action<StandIn, TesterMainForm> job)
+        {
+            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-minutesBack));
             device.Start();
             try
             {
                 WindowThread.Run(() =>
                 {
                     var form = new TesterMainForm(new[] { "-DEVURL:tcp://127.0.0.1:" + device.Port + "/1" });
-                    var act = new QUADETOR.GUILib.TT.ActDataFormManaged(form.deviceManager);
                     try
                     {
-                        act.Show();
-                        var managed = Field<QUADETOR.GUILib.TT.Act_Data.ActDataPanelManaged>(act, "actDataPanelManaged1");
-                        var panel = Assert.IsType<QUADETOR.GUILib.TT.ActDataPanel_KLASA>(managed.panel);
-                        var ui = Field<QUADETOR.GUILib.TT.GridControlTT>(panel, "gridControlTT1");
-                        var pqs = Field<QUADETOR.GUILib.TT.GridControlTT>(panel, "gridControlTT2");
-                        var meter = Field<QUADETOR.GUILib.ElmeterTabUNI>(panel, "elmeterTabUNI1");
-                        DateTime end = DateTime.Now.AddSeconds(20);
-                        while (meter.ELA == null && DateTime.Now < end)
-                        {
-                            Application.DoEvents();
-                            System.Threading.Thread.Sleep(20);
-                        }
-
-                        // P1 of the stand-in: U1 · I1 · cos 0.3 (U1 227..233 V, I1 8..12 A)
-                        Assert.InRange((float)pqs.TT_Rows[1][1].data, 227f * 8f * 0.955f, 233f * 12f * 0.956f);
-                        Assert.Equal("ULN [V]", ui.TT_Rows[1][0].data);
-                        Assert.InRange((float)ui.TT_Rows[1][1].data, 227f, 233f);
-                        Assert.Equal("I [A]", ui.TT_Rows[3][0].data);
-                        Assert.InRange((float)ui.TT_Rows[3][1].data, 8f, 12f);
-                        // the last page of a reading: the electricity meter's counters (stand-in: 3 phases, 2 tariffs)
-                        Assert.NotNull(meter.ELA);
-                        Assert.Equal(3, meter.ELA.Icnt);
-                        Assert.True(meter.ELA.SumIT(meter.ELA.Pi) > 0);
+                        job(device, form);
                     }
                     finally
                     {
-                        act.Dispose();
                         form.deviceManager.Disconnect(false);
                         form.Dispose();
                     }

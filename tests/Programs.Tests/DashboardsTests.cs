@@ -81,6 +81,16 @@ namespace ENVIS.Tests.Dashboards
             return n;
         }
 
+        /// <summary>The dashboard's device manager assigned the stand-in (as the connect dialog does) and TestConnect passed.</summary>
+        static DeviceManager Connect(DashboardForm f, StandIn device)
+        {
+            var devM = new DeviceManager(ENVIS.Business.ServiceFacade.serviceBll.deviceOperation, EnvisFacade.GetMRetisBll, ENVIS.Business.ServiceFacade.serviceBll, EnvisFacade.Instance, f, "QUADETOR-Lib", "2.5.24.17692");
+            devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
+            SetField(f, "devM", devM);
+            Assert.True((bool)Call(f, "TestConnect"));
+            return devM;
+        }
+
         [Fact]
         public void Dashboards_DashBoard_ConnectsAndDownloadsArchiveIntoCeaAndCsv() { WindowThread.Run(DashBoard_Download_); }
 
@@ -93,10 +103,7 @@ namespace ENVIS.Tests.Dashboards
             try
             {
                 f = new DashboardForm();
-                var devM = new DeviceManager(ENVIS.Business.ServiceFacade.serviceBll.deviceOperation, EnvisFacade.GetMRetisBll, ENVIS.Business.ServiceFacade.serviceBll, EnvisFacade.Instance, f, "QUADETOR-Lib", "2.5.24.17692");
-                devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
-                SetField(f, "devM", devM);
-                Assert.True((bool)Call(f, "TestConnect"));
+                Connect(f, device);
                 Assert.StartsWith("Dashboard - StandIn/", f.Text);
 
                 Field<DevExpress.XtraEditors.ButtonEdit>(f, "bPath").Text = dir;
@@ -138,10 +145,7 @@ namespace ENVIS.Tests.Dashboards
             try
             {
                 f = new DashboardForm();
-                var devM = new DeviceManager(ENVIS.Business.ServiceFacade.serviceBll.deviceOperation, EnvisFacade.GetMRetisBll, ENVIS.Business.ServiceFacade.serviceBll, EnvisFacade.Instance, f, "QUADETOR-Lib", "2.5.24.17692");
-                devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
-                SetField(f, "devM", devM);
-                Assert.True((bool)Call(f, "TestConnect"));
+                Connect(f, device);
 
                 Field<DevExpress.XtraEditors.ButtonEdit>(f, "bPath").Text = dir;
                 Field<DevExpress.XtraEditors.ComboBoxEdit>(f, "cFileName").Text = "range";
@@ -179,10 +183,7 @@ namespace ENVIS.Tests.Dashboards
             try
             {
                 f = new DashboardForm();
-                var devM = new DeviceManager(ENVIS.Business.ServiceFacade.serviceBll.deviceOperation, EnvisFacade.GetMRetisBll, ENVIS.Business.ServiceFacade.serviceBll, EnvisFacade.Instance, f, "QUADETOR-Lib", "2.5.24.17692");
-                devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
-                SetField(f, "devM", devM);
-                Assert.True((bool)Call(f, "TestConnect"));
+                Connect(f, device);
                 Call(f, "bSetConfig_Click", null, EventArgs.Empty);
                 Assert.InRange(Math.Abs(device.ClockOffset.TotalSeconds), 0, 30);
                 Assert.StartsWith("Dashboard - StandIn/Loopback", f.Text);
@@ -222,10 +223,7 @@ namespace ENVIS.Tests.Dashboards
             {
                 RegENVIS.writeString("DAQ", "DashBoardMaximized", "1");
                 f = new DashboardForm();
-                var devM = new DeviceManager(ENVIS.Business.ServiceFacade.serviceBll.deviceOperation, EnvisFacade.GetMRetisBll, ENVIS.Business.ServiceFacade.serviceBll, EnvisFacade.Instance, f, "QUADETOR-Lib", "2.5.24.17692");
-                devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
-                SetField(f, "devM", devM);
-                Assert.True((bool)Call(f, "TestConnect"));
+                var devM = Connect(f, device);
                 f.WindowState = FormWindowState.Normal;
                 cancel.Start();
                 f.Show();
@@ -242,15 +240,6 @@ namespace ENVIS.Tests.Dashboards
                     f.Dispose();
                 device.Stop();
             }
-        }
-
-        static int FreePort()
-        {
-            var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         /// <summary>
@@ -354,11 +343,9 @@ namespace ENVIS.Tests.Dashboards
 
         void DashBoard3_Server_()
         {
-            int port = FreePort();
-            var broker = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mosquitto", "-p " + port) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
-            try
+            using (var broker = ENVIS.Tests.StandIns.StandInsMosquitto.Start())
             {
-                Thread.Sleep(500);
+                int port = broker.Port;
                 RegENVIS.writeString("Dashboard2", "MQTTBroker", "127.0.0.1");
                 RegENVIS.writeInt("Dashboard2", "MQTTPort", port);
                 var m = new Manager();
@@ -369,11 +356,6 @@ namespace ENVIS.Tests.Dashboards
                 ServerControl.ConnectDisconnect(false);
                 Assert.True(Pump(() => m.mqttms.state == MQTTmanager.EServerState.Disconnected, 10), "not disconnected: " + m.mqttms.state);
                 m.Close();
-            }
-            finally
-            {
-                broker.Kill();
-                broker.WaitForExit();
             }
         }
 
@@ -403,19 +385,9 @@ namespace ENVIS.Tests.Dashboards
                 Assert.Equal(Device.Estatus2.OK, dev2.status2);
                 int ra = MainRows(a), rb = MainRows(b);
 
-                var mng = new CEAManager(m);
-                mng.Init();
-                mng.dest = NewDir();
-                mng.FileName = Path.Combine(mng.dest, "0.cea");
-                mng.UserFileName = Path.Combine(dir, "joined.cea");
-                mng.flist.Add(a);
-                mng.flist.Add(b);
-                mng.Run();
-                Assert.Null(mng.Error);
                 int records;
-                Assert.Equal(ra + rb, MainRows(Path.Combine(dir, "joined.cea"), out records));
+                Assert.Equal(ra + rb, Join(m, dir, a, b, out records));
                 Assert.Equal(2, records);
-                Directory.Delete(mng.dest, true);
             }
             finally
             {
@@ -423,6 +395,23 @@ namespace ENVIS.Tests.Dashboards
                 d2.Stop();
                 Directory.Delete(dir, true);
             }
+        }
+
+        /// <summary>CEA manager: files a and b joined into dir/joined.cea (its work folder removed after); the joined file's main-archive rows and its records.</summary>
+        static int Join(Manager m, string dir, string a, string b, out int records)
+        {
+            var mng = new CEAManager(m);
+            mng.Init();
+            mng.dest = NewDir();
+            mng.FileName = Path.Combine(mng.dest, "0.cea");
+            mng.UserFileName = Path.Combine(dir, "joined.cea");
+            mng.flist.Add(a);
+            mng.flist.Add(b);
+            mng.Run();
+            Assert.Null(mng.Error);
+            int rows = MainRows(Path.Combine(dir, "joined.cea"), out records);
+            Directory.Delete(mng.dest, true);
+            return rows;
         }
 
         /// <summary>
@@ -450,19 +439,9 @@ namespace ENVIS.Tests.Dashboards
                 int ra = MainRows(a), rb = MainRows(b);
                 Assert.True(ra > 0 && rb > 0, ra + " / " + rb);
 
-                var mng = new CEAManager(m);
-                mng.Init();
-                mng.dest = NewDir();
-                mng.FileName = Path.Combine(mng.dest, "0.cea");
-                mng.UserFileName = Path.Combine(dir, "joined.cea");
-                mng.flist.Add(a);
-                mng.flist.Add(b);
-                mng.Run();
-                Assert.Null(mng.Error);
                 int records;
-                Assert.Equal(ra + rb, MainRows(Path.Combine(dir, "joined.cea"), out records));
+                Assert.Equal(ra + rb, Join(m, dir, a, b, out records));
                 Assert.Equal(1, records);
-                Directory.Delete(mng.dest, true);
             }
             finally
             {

@@ -53,6 +53,25 @@ namespace ENVIS.Tests.OnlineClient
                 q.Send(msg);
         }
 
+        /// <summary>The service's queue and an open client (queues) that collects the answers it hands on; the client closed after the job.</summary>
+        private static void WithClient(Action<MessageQueue, queues, List<Msg>> job)
+        {
+            using (MessageQueue service = MessageQueue.Create(ServiceQueue))
+            {
+                var received = new List<Msg>();
+                var q = new queues(m => { lock (received) received.Add(m); });
+                q.Open();
+                try
+                {
+                    job(service, q, received);
+                }
+                finally
+                {
+                    q.Close();
+                }
+            }
+        }
+
         private static bool WaitFor(Func<bool> c, int ms)
         {
             DateTime end = DateTime.Now.AddMilliseconds(ms);
@@ -67,101 +86,71 @@ namespace ENVIS.Tests.OnlineClient
         [Fact]
         public void OnlineClient_RequestSentAndItsAnswerPaired_SecondAnswerDropped()
         {
-            using (MessageQueue service = MessageQueue.Create(ServiceQueue))
+            WithClient((service, q, received) =>
             {
-                var received = new List<Msg>();
-                var q = new queues(m => { lock (received) received.Add(m); });
-                q.Open();
-                try
-                {
-                    int id = q.Send(Requests.GETDEVICELIST, 7);
-                    Msg req = ServiceReceive(service);
-                    Assert.Equal(id, req.hd.msgID);
-                    Assert.Equal(Requests.GETDEVICELIST, req.hd.Req);
-                    Assert.Equal(7, req.hd.Device);
-                    Assert.Equal(q.Qname, req.hd.Qname);
+                int id = q.Send(Requests.GETDEVICELIST, 7);
+                Msg req = ServiceReceive(service);
+                Assert.Equal(id, req.hd.msgID);
+                Assert.Equal(Requests.GETDEVICELIST, req.hd.Req);
+                Assert.Equal(7, req.hd.Device);
+                Assert.Equal(q.Qname, req.hd.Qname);
 
-                    req.bd.ListAvailableDevice = new List<AvailableDevice> { new AvailableDevice(new DeviceUrl("tcp://127.0.0.1:5790/1")) };
-                    ServiceAnswer(req);
-                    Assert.True(WaitFor(() => { lock (received) return received.Count == 1; }, 5000));
-                    Assert.Equal(id, received[0].hd.msgID);
-                    Assert.Equal(5790, received[0].bd.ListAvailableDevice[0].DeviceUrl.Tcp_Port);
+                req.bd.ListAvailableDevice = new List<AvailableDevice> { new AvailableDevice(new DeviceUrl("tcp://127.0.0.1:5790/1")) };
+                ServiceAnswer(req);
+                Assert.True(WaitFor(() => { lock (received) return received.Count == 1; }, 5000));
+                Assert.Equal(id, received[0].hd.msgID);
+                Assert.Equal(5790, received[0].bd.ListAvailableDevice[0].DeviceUrl.Tcp_Port);
 
-                    // A second answer with the same ID (as ADDDEVICE's answer after identifying) finds no
-                    // request waiting any more and is dropped.
-                    ServiceAnswer(req);
-                    Thread.Sleep(500);
-                    lock (received) Assert.Single(received);
-                }
-                finally
-                {
-                    q.Close();
-                }
-            }
+                // A second answer with the same ID (as ADDDEVICE's answer after identifying) finds no
+                // request waiting any more and is dropped.
+                ServiceAnswer(req);
+                Thread.Sleep(500);
+                lock (received) Assert.Single(received);
+            });
         }
 
         [Fact]
         public void OnlineClient_UnansweredPresenceCheckExpires_LateAnswerDropped()
         {
-            using (MessageQueue service = MessageQueue.Create(ServiceQueue))
+            WithClient((service, q, received) =>
             {
-                var received = new List<Msg>();
-                var q = new queues(m => { lock (received) received.Add(m); });
-                q.Open();
-                try
-                {
-                    int other = q.Send(Requests.GETVERSION);
-                    q.Send(Requests.AREYOUTHERE);
-                    Msg version = ServiceReceive(service);
-                    Msg presence = ServiceReceive(service);
-                    Assert.Empty(q.RemoveExpired());
+                int other = q.Send(Requests.GETVERSION);
+                q.Send(Requests.AREYOUTHERE);
+                Msg version = ServiceReceive(service);
+                Msg presence = ServiceReceive(service);
+                Assert.Empty(q.RemoveExpired());
 
-                    // AREYOUTHERE waits 5 s; a request without a timeout (GETVERSION) waits on.
-                    Thread.Sleep(5300);
-                    Assert.Equal(new[] { Requests.AREYOUTHERE }, q.RemoveExpired());
+                // AREYOUTHERE waits 5 s; a request without a timeout (GETVERSION) waits on.
+                Thread.Sleep(5300);
+                Assert.Equal(new[] { Requests.AREYOUTHERE }, q.RemoveExpired());
 
-                    ServiceAnswer(presence);
-                    ServiceAnswer(version);
-                    Assert.True(WaitFor(() => { lock (received) return received.Count == 1; }, 5000));
-                    Thread.Sleep(300);
-                    lock (received)
-                    {
-                        Assert.Single(received);
-                        Assert.Equal(other, received[0].hd.msgID);
-                    }
-                }
-                finally
+                ServiceAnswer(presence);
+                ServiceAnswer(version);
+                Assert.True(WaitFor(() => { lock (received) return received.Count == 1; }, 5000));
+                Thread.Sleep(300);
+                lock (received)
                 {
-                    q.Close();
+                    Assert.Single(received);
+                    Assert.Equal(other, received[0].hd.msgID);
                 }
-            }
+            });
         }
 
         [Fact]
         public void OnlineClient_ErrorAnswerHandedOnWhateverItsID()
         {
-            using (MessageQueue service = MessageQueue.Create(ServiceQueue))
+            WithClient((service, q, received) =>
             {
-                var received = new List<Msg>();
-                var q = new queues(m => { lock (received) received.Add(m); });
-                q.Open();
-                try
-                {
-                    q.Send(Requests.IDENTIFY, 0);
-                    Msg req = ServiceReceive(service);
-                    // The service answers an unknown device's request with ERROR (its own ServiceMessage).
-                    req.hd.Req = Requests.ERROR;
-                    req.hd.msgID = -5;
-                    req.bd.ServiceMessage = "Device not selected";
-                    ServiceAnswer(req);
-                    Assert.True(WaitFor(() => { lock (received) return received.Count == 1; }, 5000));
-                    Assert.Equal("Device not selected", received[0].bd.ServiceMessage);
-                }
-                finally
-                {
-                    q.Close();
-                }
-            }
+                q.Send(Requests.IDENTIFY, 0);
+                Msg req = ServiceReceive(service);
+                // The service answers an unknown device's request with ERROR (its own ServiceMessage).
+                req.hd.Req = Requests.ERROR;
+                req.hd.msgID = -5;
+                req.bd.ServiceMessage = "Device not selected";
+                ServiceAnswer(req);
+                Assert.True(WaitFor(() => { lock (received) return received.Count == 1; }, 5000));
+                Assert.Equal("Device not selected", received[0].bd.ServiceMessage);
+            });
         }
 
         [Fact]

@@ -76,6 +76,24 @@ namespace ENVIS.Tests.Plugins
 
         public static IOperationManager Op() { return new BWOperationManager(new BackgroundWorker { WorkerReportsProgress = true }); }
 
+        /// <summary>The report plug-in's settings page as the host builds it, its settings loaded from the tests' key.</summary>
+        public static ReportPage Page(IReportPlugin plug)
+        {
+            ReportPage page = plug.SettingPanel;
+            page.regKey = RegKey(plug);
+            page.LoadSetting();
+            return page;
+        }
+
+        /// <summary>The report's text for one record over the range, by days.</summary>
+        public static string Report(IReportPlugin plug, SmpMeasNameDB rec, DateRange range, FileDataSource ds)
+        {
+            return ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, ReportInterval.Day, Op()));
+        }
+
+        /// <summary>The report text's lines, without line ends.</summary>
+        public static List<string> Lines(string text) { return text.Split('\n').Select(l => l.TrimEnd('\r')).ToList(); }
+
         /// <summary>Float values of one quantity of an archive of a record, with their times.</summary>
         public static List<(DateTime Time, float Value)> Values(FileDataSource ds, SmpMeasNameDB rec, byte arch, string prop)
         {
@@ -146,11 +164,9 @@ namespace ENVIS.Tests.Plugins
         {
             var ds = file.Open(out SmpMeasNameDB rec, out DateRange range);
             var plug = PluginsHost.Create<IReportPlugin>("EMC_LF Report");
-            ReportPage page = plug.SettingPanel;
-            page.regKey = PluginsHost.RegKey(plug);
-            page.LoadSetting();
+            ReportPage page = PluginsHost.Page(plug);
             page.setting.Enabled = true;
-            string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
+            string text = PluginsHost.Report(plug, rec, range, ds);
 
             Assert.Contains("EN 61000-2-4", text);
             // The first day's page: rows of the PQ main archive (4) on that local day.
@@ -206,18 +222,16 @@ namespace ENVIS.Tests.Plugins
         {
             var ds = file.Open(out SmpMeasNameDB rec, out DateRange range);
             var plug = PluginsHost.Create<IReportPlugin>("Voltage Events Report");
-            ReportPage page = plug.SettingPanel;
-            page.regKey = PluginsHost.RegKey(plug);
-            page.LoadSetting();
+            ReportPage page = PluginsHost.Page(plug);
             page.setting.Enabled = true;
-            string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
+            string text = PluginsHost.Report(plug, rec, range, ds);
 
             List<(byte Type, byte Phase)> ev;
             using (var rows = ds.GetRows(rec, new ArchDescriptionDB((byte)SmpArchiveTypes.PQEvent, rec.identifyDB), range, ds.DefaultSession, 0, false))
                 ev = rows.Cast<UniArchiveBase>().Select(r => ((byte)r.GetType().GetField("Type").GetValue(r), (byte)r.GetType().GetField("Phase").GetValue(r))).ToList();
             Assert.Contains(ev, e => e.Type == 2);
             Assert.Contains(ev, e => e.Type == 1);
-            var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+            var lines = PluginsHost.Lines(text);
             // The counts of a table: its rows (5 for Table 2, 2 for Table 3) after each header line of that phase.
             Func<string, int, int> sum = (header, n) => Enumerable.Range(0, lines.Count).Where(i => lines[i].StartsWith(header))
                 .Sum(i => lines.Skip(i + 1).Take(n).Sum(l => l.Split('\t').Skip(1).Sum(int.Parse)));
@@ -345,16 +359,14 @@ namespace ENVIS.Tests.Plugins
             {
                 var ds = Open(cea, out SmpMeasNameDB rec);
                 var plug = PluginsHost.Create<IReportPlugin>("RCM Report");
-                ReportPage page = plug.SettingPanel;
-                page.regKey = PluginsHost.RegKey(plug);
-                page.LoadSetting();
+                ReportPage page = PluginsHost.Page(plug);
                 page.setting.Enabled = true;
                 Set(page.setting, "LowLimit", 5f); Set(page.setting, "WarningLimit", 100f); Set(page.setting, "CriticalLimit", 200f);
                 Set(page.setting, "Low", true); Set(page.setting, "Warning", true); Set(page.setting, "Critical", true);
                 Set(page.setting, "UseSavedLimits", false); Set(page.setting, "Percent", false); Set(page.setting, "HideOK", false);
                 Set(page.setting, "DetailedSummary", true); Set(page.setting, "CalcFromMax", false);
-                string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, new DateRange(T0, T0.AddHours(1)), ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
-                var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                string text = PluginsHost.Report(plug, rec, new DateRange(T0, T0.AddHours(1)), ds);
+                var lines = PluginsHost.Lines(text);
                 Assert.Contains("Count\t5", lines);
                 Assert.Contains(">200mA\t1", lines);
                 Assert.Contains(">100mA\t2", lines);
@@ -382,9 +394,7 @@ namespace ENVIS.Tests.Plugins
             {
                 var ds = Open(cea, out SmpMeasNameDB rec);
                 var plug = PluginsHost.Create<IReportPlugin>("Demand Report");
-                ReportPage page = plug.SettingPanel;
-                page.regKey = PluginsHost.RegKey(plug);
-                page.LoadSetting();
+                ReportPage page = PluginsHost.Page(plug);
                 page.setting.Enabled = true;
                 PageSetup setting = page.setting;
                 var rowType = setting.GetType().Assembly.GetType("DemandReport.Row");
@@ -403,8 +413,8 @@ namespace ENVIS.Tests.Plugins
                 Set(setting, "AvgType", Enum.Parse(setting.GetType().GetField("AvgType").FieldType, "Floating"));
                 // The page shows the setting (as a user's entries); CreateReport reads it back from the page.
                 page.setting = setting;
-                string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, new DateRange(T0, T0.AddHours(1)), ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
-                var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                string text = PluginsHost.Report(plug, rec, new DateRange(T0, T0.AddHours(1)), ds);
+                var lines = PluginsHost.Lines(text);
                 Assert.Contains("Average interval: 15 minutes, Average type: Floating Max", lines);
                 // Four 15-minute blocks: the two that hold the 40 kW minutes reach 20 kW (warning band 15..25 kW).
                 Assert.Contains("Warning\t2\t30m\t20\t2.5", lines);
@@ -469,12 +479,10 @@ namespace ENVIS.Tests.Plugins
             {
                 var ds = Open(cea, out SmpMeasNameDB rec);
                 var plug = PluginsHost.Create<IReportPlugin>("Voltage Events Report");
-                ReportPage page = plug.SettingPanel;
-                page.regKey = PluginsHost.RegKey(plug);
-                page.LoadSetting();
+                ReportPage page = PluginsHost.Page(plug);
                 page.setting.Enabled = true;
-                string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, new DateRange(T0.AddHours(-1), T0.AddHours(1)), ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
-                var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                string text = PluginsHost.Report(plug, rec, new DateRange(T0.AddHours(-1), T0.AddHours(1)), ds);
+                var lines = PluginsHost.Lines(text);
                 Func<string, int, string> row = (table, n) => lines[lines.FindIndex(l => l.StartsWith(table + "\t10 ≤")) + n];
                 // Phase 1: 200 V (87 %) for 150 ms; phase 2: 150 V (65 %) for 300 ms; phase 3: 50 V (22 %) for 3 s.
                 Assert.Equal("90 > u ≥ 80\t1\t0\t0\t0\t0", row("Phase 1", 1));
@@ -520,15 +528,13 @@ namespace ENVIS.Tests.Plugins
             {
                 var ds = Open(cea, out SmpMeasNameDB rec);
                 var plug = PluginsHost.Create<IReportPlugin>("PQ Trend&Oscillogram Report");
-                ReportPage page = plug.SettingPanel;
-                page.regKey = PluginsHost.RegKey(plug);
-                page.LoadSetting();
+                ReportPage page = PluginsHost.Page(plug);
                 PageSetup setting = page.setting;
                 Set(setting, "Show", 3);
                 page.setting = setting;
                 page.setting.Enabled = true;
-                string text = PluginsHost.ReportText(plug.CreateReport(new List<SmpMeasNameDB> { rec }, new DateRange(T0.AddHours(-1), T0.AddHours(1)), ds, ds.DefaultSession, ReportInterval.Day, PluginsHost.Op()));
-                var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                string text = PluginsHost.Report(plug, rec, new DateRange(T0.AddHours(-1), T0.AddHours(1)), ds);
+                var lines = PluginsHost.Lines(text);
                 string f = QUADETOR.GUILib.GridFunctions.fffTimeFormat;
                 DateTime t = T0.ToLocalTime();
                 int i = lines.IndexOf("Time of event\tStart time\tEnd time\tType");

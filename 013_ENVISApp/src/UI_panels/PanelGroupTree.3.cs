@@ -359,7 +359,7 @@ namespace ENVIS.App.UI_panels
                                         {
                                             // Copy runs outside the transaction below and does not
                                             // trigger a tree refresh here.
-                                            CopyGroups(copyNodes, ids, toNode);
+                                            CopyGroups(tag.Item1, ids, toNode);
                                         }
                                         else
                                         {
