@@ -247,6 +247,9 @@ namespace ENVIS.Tests.MainJobs
                     return null;
                 }, () => Call(pt, "deleteByTimeToolStripMenuItem_Click", null, EventArgs.Empty));
                 WaitUntil(() => MainRows(rec) < before, "rows not deleted by time");
+                // The removal runs on the main form's remove worker: saving waits until it has ended.
+                var remover = (BackgroundWorker)typeof(MainForm).GetField("bwRemove", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                WaitUntil(() => !remover.IsBusy, "removal still running");
                 int kept = MainRows(rec);
                 Assert.InRange(kept, 1, before - 1);
 
@@ -314,8 +317,8 @@ namespace ENVIS.Tests.MainJobs
 
         /// <summary>
         /// Groups tree of a .cea with users and groups: after the file with its administrator was
-        /// saved and opened again, the tree is built with the user's home folder, the record's
-        /// folder under it and "My Folders".
+        /// saved and opened again, the tree is built with the user's home folder at the top and the
+        /// record's folder under it.
         /// </summary>
         [Fact]
         public void GroupsTree_FileWithUsersAndGroups_TreeBuilt()
