@@ -212,8 +212,8 @@ namespace ENVIS.Model
             if (!cR.TryGetValue(recID, out var rec))
             {
                 rec = OList.AddRecordCopy(recID, out SmpMeasNameDB oldRec);
-                // Status and configuration lists are indexed by the old record, so the old record
-                // must already have entries in both.
+                // Status and configuration lists are indexed by the old record; a record without
+                // entries reads as null and the copy gets none.
                 StatusList.Add(rec, StatusList[oldRec]?.Select(a => new UniStatus(a.Session){key = new UniConfigKey {measName = rec, Time = a.key.Time}, Data = a.Data, Description = a.Description}).ToList());
                 ConfList.Add(rec, ConfList[oldRec]?.Select(a => new UniConfig(a.Session){key = new UniConfigKey{measName = rec, Time = a.key.Time}, Data = a.Data, Description = a.Description}).ToList());
                 cR.Add(recID, rec);

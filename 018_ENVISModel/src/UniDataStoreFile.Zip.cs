@@ -47,10 +47,10 @@ namespace ENVIS.Model
 		private List<UniArchiveDefinition> archDefs;
 		private bool rewriteArchDefs;
 
-		private Dictionary<SmpMeasNameDB, List<UniConfig>> ConfList;
+		private RecLists<UniConfig> ConfList;
 		private List<UniConfigBin> ConfBinList;
 		private bool rewriteCfg, rewriteCfgBin;
-		private Dictionary<SmpMeasNameDB, List<UniStatus>> StatusList;
+		private RecLists<UniStatus> StatusList;
 		private List<UniStatusBin> StatusBinList;
 		private bool rewriteStatus, rewriteStatusBin;
 
@@ -682,6 +682,16 @@ namespace ENVIS.Model
 		#endregion
 
 		#region configurations and status
+		/// <summary>
+		/// Configurations (or status) of each record: a record without any reads as null, and a
+		/// null list is not kept (the record has none), as the deep copy expects.
+		/// </summary>
+		private class RecLists<T> : Dictionary<SmpMeasNameDB, List<T>>
+		{
+			public new List<T> this[SmpMeasNameDB rec] { get { return this.TryGetValue(rec, out var l) ? l : null; } set { base[rec] = value; } }
+			public new void Add(SmpMeasNameDB rec, List<T> l) { if (l != null) base.Add(rec, l); }
+		}
+
 		private void ReadConfs()
 		{
 			this.ReadData<UniConfig, UniConfigBin>("UNI/confData.bin", "UNI/conf.bin", ref this.ConfBinList, ref this.ConfList, ref this.rewriteCfgBin, ref this.rewriteCfg);
@@ -697,12 +707,12 @@ namespace ENVIS.Model
 		/// [u32 length][Id, CRC, data], the list entry 20 bytes per item (time, record Id,
 		/// description Id, data Id).
 		/// </summary>
-		private void ReadData<T, TBin>(string dataName, string listName, ref List<TBin> binList, ref Dictionary<SmpMeasNameDB, List<T>> list, ref bool rewriteBin, ref bool rewrite)
+		private void ReadData<T, TBin>(string dataName, string listName, ref List<TBin> binList, ref RecLists<T> list, ref bool rewriteBin, ref bool rewrite)
 		{
 			if (list != null)
 				return;
 			binList = new List<TBin>();
-			list = new Dictionary<SmpMeasNameDB, List<T>>();
+			list = new RecLists<T>();
 			rewriteBin = false;
 			rewrite = false;
 			var bins = new Dictionary<int, object>();

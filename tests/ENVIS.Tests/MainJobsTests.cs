@@ -345,6 +345,36 @@ namespace ENVIS.Tests.MainJobs
             });
         }
 
+        /// <summary>
+        /// Groups tree, Copy to ▸ folder: the record's folder is deep-copied under the user's home
+        /// (a record without stored status/configuration included); the copy holds a new record.
+        /// </summary>
+        [Fact]
+        public void GroupsTree_CopyRecordFolderToFolder_CopyAdded()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                form.CloseDS();
+                var beta = BetaRow.BetaFncs.First(b => b.Name == "Users&Groups");
+                var old = beta.Use;
+                beta.Use = BetaRow.State.CurrentRun;
+                try { WithDialogs(Accept, () => Call(form, "OpenFile", cea)); }
+                finally { beta.Use = old; }
+
+                var pg = Field<PanelGroupTree>(form, "panelGroupTree");
+                Call(pg, "UpdateTreeInternal");
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(pg, "treeList1");
+                var name = Field<DevExpress.XtraTreeList.Columns.TreeListColumn>(pg, "colGroup");
+                var home = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(name) == "admin");
+                var rec = MainForm.dataSource.GetRecords((SmpObjectDB)null).First();
+                var recNode = AllNodes(home.Nodes).First(n => n.GetDisplayText(name) == rec.measName);
+                Call(pg, "CopyGroups", new List<DevExpress.XtraTreeList.Nodes.TreeListNode> { recNode }, Call(pg, "getIDS"), home);
+                WaitUntil(() => MainForm.dataSource.GetRecords((SmpObjectDB)null).Length == 2, "record folder not copied");
+                home = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(name) == "admin");
+                WaitUntil(() => AllNodes(tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(name) == "admin").Nodes).Count(n => n.GetDisplayText(name) == rec.measName) == 2, "copy not in the tree");
+            });
+        }
+
 
         /// <summary>
         /// Setting nodes of the quantity tree (Reports > Data source): create a node, rename it,

@@ -72,7 +72,7 @@ namespace ENVIS.Tests.StandIns
                 {
                     if (e2.ConsoleText != null)
                         text += string.Join("\n", e2.ConsoleText) + "\n";
-                    if (text.Contains(Resources.GlobalTR.DeviceHasNewerFWUpgradeAborted) && text.Contains(Resources.GlobalTR.FileFW))
+                    if (text.Contains(Resources.GlobalTR.DeviceHasNewerFWUpgradeAborted) && text.Contains(Resources.GlobalTR.FileFW + ":\t\t300"))
                         break;
                 }
                 Assert.Contains(Resources.GlobalTR.FileFW + ":\t\t300", text);
