@@ -279,12 +279,7 @@ namespace ENVIS.Tests.MainJobs
             WithFileOpen((form, cea) =>
             {
                 form.CloseDS();
-                // The feature switched on for this run, as Application Setup's preview-features table does.
-                var beta = BetaRow.BetaFncs.First(b => b.Name == "Users&Groups");
-                var old = beta.Use;
-                beta.Use = BetaRow.State.CurrentRun;
-                try { WithDialogs(Accept, () => Call(form, "OpenFile", cea)); }
-                finally { beta.Use = old; }
+                OpenWithUsersAndFolders(form, cea);
                 Assert.Equal(new[] { "admin" }, ((UniDataStoreFile)MainForm.dataSource.DataStore).GetUserNames());
                 WithDialogs(Accept, () => form.SaveChanges(false, false));
                 form.CloseDS();
@@ -295,6 +290,24 @@ namespace ENVIS.Tests.MainJobs
                 Assert.NotEqual(Guid.Empty, uds.UserID);
                 Assert.True((bool)Field<object>(form, "isGroups"));
             });
+        }
+
+        /// <summary>Opens the file with the Users and Folders feature switched on for this run, as Application Setup's preview-features table does.</summary>
+        static void OpenWithUsersAndFolders(MainForm form, string cea)
+        {
+            var beta = BetaRow.BetaFncs.First(b => b.Name == "Users&Groups");
+            var old = beta.Use;
+            beta.Use = BetaRow.State.CurrentRun;
+            try { WithDialogs(Accept, () => Call(form, "OpenFile", cea)); }
+            finally { beta.Use = old; }
+        }
+
+        /// <summary>The groups tree's top node of the file's administrator (its home folder).</summary>
+        static DevExpress.XtraTreeList.Nodes.TreeListNode HomeNode(PanelGroupTree pg)
+        {
+            var tree = Field<DevExpress.XtraTreeList.TreeList>(pg, "treeList1");
+            var name = Field<DevExpress.XtraTreeList.Columns.TreeListColumn>(pg, "colGroup");
+            return tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(name) == "admin");
         }
 
         /// <summary>Answers the name question of a setting node with the name, then OK.</summary>
@@ -326,20 +339,15 @@ namespace ENVIS.Tests.MainJobs
             WithFileOpen((form, cea) =>
             {
                 form.CloseDS();
-                var beta = BetaRow.BetaFncs.First(b => b.Name == "Users&Groups");
-                var old = beta.Use;
-                beta.Use = BetaRow.State.CurrentRun;
-                try { WithDialogs(Accept, () => Call(form, "OpenFile", cea)); }
-                finally { beta.Use = old; }
+                OpenWithUsersAndFolders(form, cea);
                 WithDialogs(Accept, () => form.SaveChanges(false, false));
                 form.CloseDS();
                 WithDialogs(Accept, () => Call(form, "OpenFile", cea));
 
                 var pg = Field<PanelGroupTree>(form, "panelGroupTree");
                 Call(pg, "UpdateTreeInternal");
-                var tree = Field<DevExpress.XtraTreeList.TreeList>(pg, "treeList1");
                 var name = Field<DevExpress.XtraTreeList.Columns.TreeListColumn>(pg, "colGroup");
-                var home = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(name) == "admin");
+                var home = HomeNode(pg);
                 var rec = MainForm.dataSource.GetRecords((SmpObjectDB)null).First();
                 Assert.Contains(AllNodes(home.Nodes), n => n.GetDisplayText(name) == rec.measName);
             });
@@ -355,23 +363,17 @@ namespace ENVIS.Tests.MainJobs
             WithFileOpen((form, cea) =>
             {
                 form.CloseDS();
-                var beta = BetaRow.BetaFncs.First(b => b.Name == "Users&Groups");
-                var old = beta.Use;
-                beta.Use = BetaRow.State.CurrentRun;
-                try { WithDialogs(Accept, () => Call(form, "OpenFile", cea)); }
-                finally { beta.Use = old; }
+                OpenWithUsersAndFolders(form, cea);
 
                 var pg = Field<PanelGroupTree>(form, "panelGroupTree");
                 Call(pg, "UpdateTreeInternal");
-                var tree = Field<DevExpress.XtraTreeList.TreeList>(pg, "treeList1");
                 var name = Field<DevExpress.XtraTreeList.Columns.TreeListColumn>(pg, "colGroup");
-                var home = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(name) == "admin");
+                var home = HomeNode(pg);
                 var rec = MainForm.dataSource.GetRecords((SmpObjectDB)null).First();
                 var recNode = AllNodes(home.Nodes).First(n => n.GetDisplayText(name) == rec.measName);
                 Call(pg, "CopyGroups", new List<DevExpress.XtraTreeList.Nodes.TreeListNode> { recNode }, Call(pg, "getIDS"), home);
                 WaitUntil(() => MainForm.dataSource.GetRecords((SmpObjectDB)null).Length == 2, "record folder not copied");
-                home = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(name) == "admin");
-                WaitUntil(() => AllNodes(tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First(n => n.GetDisplayText(name) == "admin").Nodes).Count(n => n.GetDisplayText(name) == rec.measName) == 2, "copy not in the tree");
+                WaitUntil(() => AllNodes(HomeNode(pg).Nodes).Count(n => n.GetDisplayText(name) == rec.measName) == 2, "copy not in the tree");
             });
         }
 
