@@ -135,7 +135,7 @@ namespace ENVIS.App
 		public RolesForm(UniDataStore ds, Session session)
 		{
 			Text = GlobalTR.EditRole;
-			Size = new Size(500, 400);
+			Size = new Size(760, 400);
 			StartPosition = FormStartPosition.CenterParent;
 			var roles = ds.GetRoles(null, session).Select(r => r.Clone()).ToList();
 			var grid = new DataGridView() { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false };
@@ -143,6 +143,25 @@ namespace ENVIS.App
 			grid.Columns.Add("Description", GlobalTR.Description);
 			foreach (var r in roles)
 				grid.Rows.Add(r.Name, r.Description);
+			// The permissions of the role in the current row (checked: the role has it).
+			var perms = new CheckedListBox() { Dock = DockStyle.Right, Width = 240, CheckOnClick = true };
+			foreach (var p in Permission.All)
+				perms.Items.Add(p.Name + " - " + p.Description);
+			Role cur = null;
+			grid.CurrentCellChanged += (s, e) =>
+			{
+				cur = null;
+				var r = grid.CurrentRow == null ? null : roles[grid.CurrentRow.Index];
+				for (int i = 0; i < Permission.All.Length; i++)
+					perms.SetItemChecked(i, r != null && r.Permissions.Any(p => p.Id == Permission.All[i].Id));
+				cur = r;
+			};
+			perms.ItemCheck += (s, e) =>
+			{
+				if (cur == null) return;
+				cur.Permissions.RemoveAll(p => p.Id == Permission.All[e.Index].Id);
+				if (e.NewValue == CheckState.Checked) cur.Permissions.Add(Permission.All[e.Index]);
+			};
 			var bOK = new SimpleButton() { Text = GlobalTR.OK, Dock = DockStyle.Bottom };
 			bOK.Click += (s, e) =>
 			{
@@ -155,6 +174,7 @@ namespace ENVIS.App
 				DialogResult = DialogResult.OK;
 			};
 			Controls.Add(grid);
+			Controls.Add(perms);
 			Controls.Add(bOK);
 		}
 	}

@@ -517,7 +517,7 @@ namespace ENVIS.Daq
                         return false;
                     }
                 }
-                it.devM.ident = it.devM.GetData<SmpIdentify>();
+                it.devM.IdentifyDevice(false, false);
                 if (it.devM.ident == null)
                 {
                     it.Connected = false;
@@ -679,7 +679,7 @@ namespace ENVIS.Daq
                 ReportLB(id, s);
             }
 
-            public void ReportRS(int id, string[] val)
+            public void ReportRS(int id, params string[] val)
             {
                 for (int i = 0; i < val.Length; i++)
                 {

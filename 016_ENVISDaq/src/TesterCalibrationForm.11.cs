@@ -889,7 +889,7 @@ namespace ENVIS.Daq
                         // The finished PDF is opened only if it was created successfully.
                         if (mpp.CreatePDF(ext, null))
                         {
-                            EnvisFacade.Instance.ExecuteModule(ext);
+                            EnvisFacade.Instance.ExecuteModule(ext, null);
                         }
 
                     }

@@ -317,7 +317,7 @@ namespace ENVIS.Daq
                 if (ap1.ArchiveVersion == 3) ap1.Len = 8 + ap1.EccPB;
                 if (ap1.ArchiveVersion == 4) ap1.Len = 8 + ap1.EccPB;
 
-                CAdvancedArchiveInformation aai = a1.GetAdvancedArchiveInformationUNI(di.devM, (byte)UniversalConfigs.EArchiveType.EventDefault);
+                CAdvancedArchiveInformation aai = a1.GetAdvancedArchiveInformationUNI(di.devM, (byte)EArchiveType.ELOGArchive);
                 if (aai == null)
                 {
                     ipt.ReportLB(cis, p1 + "Can not read logs!");
@@ -340,7 +340,7 @@ namespace ENVIS.Daq
                 // stazeni archivu
                 ServiceBll.UniversalArchiveDownloader Down = new ServiceBll.UniversalArchiveDownloader();
                 // StopRec is cast to ushort, so a log end above 65535 wraps around.
-                QUADETOR.Lib.DownloadRequest U = new DownloadRequest(di.devM, (byte)UniversalConfigs.EArchiveType.EventDefault, 0, (ushort)aai.Info.StopRec, 1, aai.Info.ArchiveLength, 0, 0);
+                QUADETOR.Lib.DownloadRequest U = new DownloadRequest(di.devM, (byte)EArchiveType.ELOGArchive, 0, (ushort)aai.Info.StopRec, 1, aai.Info.ArchiveLength, 0, 0);
                 ServiceBll.UniversalArchiveDownloader.SortedRec.CheckStats cts = new ServiceBll.UniversalArchiveDownloader.SortedRec.CheckStats();
 
                 List<ByteArray> lba = Down.TryGetArchive(U, cts);

@@ -344,7 +344,12 @@ namespace ENVIS.Model
 
 			public void AddCfg(CfgInfo c) => (Cfgs ??= new List<CfgInfo>()).Add(c);
 			public void AddUser(User u) => (Users ??= new List<User>()).Add(u);
-			public void AddArch(ArchiveInfo a) => (Archs ??= new List<ArchiveInfo>()).Add(a);
+			/// <summary>Adds the record's entry; the first one with a filter names the group's record (as the database reader sets Record and RecId).</summary>
+			public void AddArch(ArchiveInfo a)
+			{
+				(Archs ??= new List<ArchiveInfo>()).Add(a);
+				if (Record == null && a.Filter != null) { Record = a.RecObject; RecId = a.Filter.recID; }
+			}
 			public void AddSubGroup(GroupInfo g) => (Subgroups ??= new List<GroupInfo>()).Add(g);
 
 			/// <summary>This group and the groups below it that hold the configuration.</summary>

@@ -471,6 +471,8 @@ namespace ENVIS.Model
             // them.
             var c = new HashSet<Guid>();
             DeleteGroupI(g, c);
+            // The deleted groups are dropped from the subgroup lists that still name them.
+            foreach (var p in Groups.Values) p.Subgroups?.RemoveAll(a => !Groups.ContainsKey(a.ID));
             RemoveUnusedCfgs(c);
             SetGroupsChanged();
             return true;

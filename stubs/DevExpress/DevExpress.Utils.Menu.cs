@@ -87,6 +87,7 @@ namespace DevExpress.Utils.Menu
         {
             var t = new ToolStripMenuItem(Caption, Image ?? ImageOptions.Image) { Enabled = Enabled, Visible = Visible, Tag = this };
             Items.FillInto(t.DropDownItems);
+            t.Click += (s, e) => OnClick();
             return t;
         }
         /// <summary>Builds a context menu of this menu's items.</summary>

@@ -451,6 +451,7 @@ namespace DevExpress.XtraTreeList
                     else pe.Menu.ShowPopup(View, e.Location);
                 }
             };
+            View.PreviewKeyDown += (s, e) => OnPreviewKeyDown(e);
             View.KeyDown += (s, e) => { OnKeyDown(e); if (e.KeyCode == Keys.F2 && !e.Handled) { e.Handled = true; EditNode(FocusedNode); } };
             View.NodeMouseDoubleClick += (s, e) => { if (OptionsBehavior.Editable && e.Button == MouseButtons.Left && (OptionsBehavior.EditorShowMode == TreeListEditorShowMode.DoubleClick || !OptionsBehavior.AllowExpandOnDblClick || e.Node.Nodes.Count == 0)) EditNode(e.Node.Tag as TreeListNode); };
             View.KeyUp += (s, e) => OnKeyUp(e);

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace DevExpress.XtraVerticalGrid
 {
     public class VGridOptionsBehavior { public bool Editable { get; set; } = true; public bool ResizeRowHeaders { get; set; } = true; public bool UseEnterAsTab { get; set; } }
-    public class VGridOptionsView { public bool ShowRootCategories { get; set; } = true; public bool ShowButtons { get; set; } = true; }
+    public class VGridOptionsView { public bool ShowRootCategories { get; set; } = true; public bool ShowButtons { get; set; } = true; public Utils.DefaultBoolean AllowReadOnlyRowAppearance { get; set; } }
 
     /// <summary>Shows and edits an object's properties: a WinForms PropertyGrid.</summary>
     public class PropertyGridControl : PropertyGrid, ISupportInitialize

@@ -28,6 +28,8 @@ namespace DeviceStandIn
     /// (Length, Time, quantities): the download to a data file goes that way. With Universal false
     /// it is a classic device with the main archive only.
     /// With a login (LoginPin) set, a request carrying another PIN is refused with error 8.
+    /// Its calibration constants and calibration-mode measurement frames (0x54/0x55) and flex constants (0x56/0x57):
+    /// see StandInCalibration.cs.
     /// </summary>
     public partial class StandIn
     {
@@ -124,6 +126,7 @@ namespace DeviceStandIn
             Universal = universal;
             CreateArchives();
             CreateUniversal();
+            CreateConstants(EDeviceType.T_F4_V);
         }
 
         /// <summary>
@@ -668,7 +671,6 @@ namespace DeviceStandIn
                 case 0x37:
                 case 0x48:
                 case 0x53:
-                case 0x54:
                     // Other settings structures: kept as written and given back by their read.
                     if (request.messageLength <= 8)
                         answers.Add(Error(addr, type));
@@ -678,6 +680,18 @@ namespace DeviceStandIn
                             Written[ReadOf(type)] = request.read_ByteArray(12, 4 + request.messageLength).bytes;
                         answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(1)));
                     }
+                    break;
+                case 0x54:
+                    answers.Add(CalibrationWrite(request));
+                    break;
+                case 0x55:
+                    answers.Add(CalibrationRead(request));
+                    break;
+                case 0x56:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(FlexConstantsBytes)));
+                    break;
+                case 0x57:
+                    answers.Add(FlexWrite(request));
                     break;
                 default:
                     byte[] kept;
@@ -690,8 +704,8 @@ namespace DeviceStandIn
         }
 
         /// <summary>
-        /// Settings structures written with 0x29, 0x31, 0x33, 0x37, 0x48, 0x53 and 0x54, by the command
-        /// that reads them back (modem string, outputs, meter, profile, screen, PQ settings, constants).
+        /// Settings structures written with 0x29, 0x31, 0x33, 0x37, 0x48 and 0x53, by the command
+        /// that reads them back (modem string, outputs, meter, profile, screen, PQ settings).
         /// The modem string (read with the configuration, SmpConfigPanel) is there from the start: empty.
         /// </summary>
         public readonly Dictionary<byte, byte[]> Written = new Dictionary<byte, byte[]> { { 0x28, new SmpModemInitString().toByteArray().bytes } };
@@ -705,8 +719,7 @@ namespace DeviceStandIn
                 case 0x33: return 0x32;
                 case 0x37: return 0x36;
                 case 0x48: return 0x47;
-                case 0x53: return 0x52;
-                default: return 0x55;
+                default: return 0x52;
             }
         }
 
@@ -751,7 +764,7 @@ namespace DeviceStandIn
             switch (type)
             {
                 case 0x10: case 0x12: case 0x20: case 0x23: case 0x27: case 0x29: case 0x31: case 0x33:
-                case 0x37: case 0x48: case 0x4F: case 0x53: case 0x54: case 0x5F:
+                case 0x37: case 0x48: case 0x4F: case 0x53: case 0x54: case 0x57: case 0x5F:
                     return true;
             }
             return type >= 0x70 && type <= 0x7D;
@@ -1029,6 +1042,8 @@ namespace DeviceStandIn
         /// -fw: the firmware version identify reports. -drift: the device clock runs this many seconds
         /// ahead of the PC (behind when negative) until it is set. -corrupt-block: firmware block n (0xFFFF the
         /// header, 65535) arrives damaged every time it is sent.
+        /// -calibrator &lt;host:port&gt;: in calibration mode the device measures what the calibrator stand-in there puts out
+        /// (else 0 V, 0 A). -constants=&lt;EDeviceType&gt;: the constants table it starts with (T_F4_V; T_F4_V_R3 with current ranges).
         /// </summary>
         static int Main(string[] args)
         {
@@ -1036,7 +1051,7 @@ namespace DeviceStandIn
             int port;
             if (args.Length < 1 || !int.TryParse(args[0], out port))
             {
-                Console.WriteLine("Usage: DeviceStandIn.exe <port> [<start time UTC, yyyy-MM-ddTHH:mm:ss>] [-classic] [-login=<user>:<PIN>] [-fw=<version>] [-drift=<seconds>] [-corrupt-block=<n>]");
+                Console.WriteLine("Usage: DeviceStandIn.exe <port> [<start time UTC, yyyy-MM-ddTHH:mm:ss>] [-classic] [-login=<user>:<PIN>] [-fw=<version>] [-drift=<seconds>] [-corrupt-block=<n>] [-calibrator <host:port>] [-constants=<EDeviceType>]");
                 return 1;
             }
             DateTime start = DateTime.UtcNow.AddHours(-1);
@@ -1045,6 +1060,8 @@ namespace DeviceStandIn
             int fw = -1;
             int corrupt = -1;
             double drift = 0;
+            string calibrator = null;
+            string constants = null;
             for (int i = 1; i < args.Length; i++)
             {
                 if (args[i] == "-classic")
@@ -1062,6 +1079,12 @@ namespace DeviceStandIn
                     corrupt = int.Parse(args[i].Substring(15), CultureInfo.InvariantCulture);
                 else if (args[i] == "-mqtt")
                     i++;
+                else if (args[i] == "-calibrator" && i + 1 < args.Length)
+                    calibrator = args[++i];
+                else if (args[i].StartsWith("-calibrator="))
+                    calibrator = args[i].Substring(12);
+                else if (args[i].StartsWith("-constants="))
+                    constants = args[i].Substring(11);
                 else
                 {
                     DateTime t;
@@ -1076,9 +1099,11 @@ namespace DeviceStandIn
             device.ClockOffset = TimeSpan.FromSeconds(drift);
             if (fw >= 0)
                 device.SetSoftwareVersion((ushort)fw);
+            device.Calibrator = calibrator;
+            device.CreateConstants(constants != null ? (EDeviceType)Enum.Parse(typeof(EDeviceType), constants) : EDeviceType.T_F4_V);
             device.Start();
             MqttPublish.Start(device, args);
-            Console.WriteLine("Listening on 127.0.0.1:" + device.Port + ", records from " + device.StartUtc.ToString("yyyy-MM-dd HH:mm:ss") + " UTC, main archive every " + device.ArcConfig.RecInterval + " s, firmware " + device.Identify.SoftwareVersion + ", clock " + drift.ToString(CultureInfo.InvariantCulture) + " s off" + (login != null ? ", login required" : "") + ".");
+            Console.WriteLine("Listening on 127.0.0.1:" + device.Port + ", records from " + device.StartUtc.ToString("yyyy-MM-dd HH:mm:ss") + " UTC, main archive every " + device.ArcConfig.RecInterval + " s, firmware " + device.Identify.SoftwareVersion + ", clock " + drift.ToString(CultureInfo.InvariantCulture) + " s off" + (login != null ? ", login required" : "") + (calibrator != null ? ", measuring calibrator " + calibrator : "") + ".");
             Console.WriteLine("Reach it with url=tcp://127.0.0.1:" + device.Port + "/<address>. Stop with Ctrl+C.");
             Thread.Sleep(Timeout.Infinite);
             return 0;

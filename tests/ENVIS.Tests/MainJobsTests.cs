@@ -82,7 +82,7 @@ namespace ENVIS.Tests.MainJobs
             return Field<DevExpress.XtraTreeList.TreeList>(form.panelTree, name);
         }
 
-        static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> AllNodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)
+        internal static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> AllNodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)
         {
             foreach (DevExpress.XtraTreeList.Nodes.TreeListNode n in nodes)
             {
@@ -96,7 +96,7 @@ namespace ENVIS.Tests.MainJobs
         /// Answers the dialogs that the job opens (message boxes, forms shown modally) while it
         /// runs: answer gets each new window and returns the result to close it with (null: leave it).
         /// </summary>
-        static List<string> WithDialogs(Func<Form, DialogResult?> answer, Action job)
+        internal static List<string> WithDialogs(Func<Form, DialogResult?> answer, Action job)
         {
             var seen = new List<string>();
             var known = new HashSet<Form>(Application.OpenForms.Cast<Form>());
@@ -117,7 +117,7 @@ namespace ENVIS.Tests.MainJobs
             return seen;
         }
 
-        static IEnumerable<Control> AllControls(Control c)
+        internal static IEnumerable<Control> AllControls(Control c)
         {
             foreach (Control k in c.Controls)
             {
@@ -128,7 +128,7 @@ namespace ENVIS.Tests.MainJobs
         }
 
         /// <summary>Answers a dialog with its OK or Yes button.</summary>
-        static DialogResult? Accept(Form f)
+        internal static DialogResult? Accept(Form f)
         {
             var b = AllControls(f).OfType<IButtonControl>().FirstOrDefault(x => x.DialogResult == DialogResult.OK || x.DialogResult == DialogResult.Yes);
             return b == null ? DialogResult.OK : b.DialogResult;
@@ -149,7 +149,7 @@ namespace ENVIS.Tests.MainJobs
         }
 
         /// <summary>On the window thread: the downloaded .cea opened from the command line, then the job on the window.</summary>
-        static void WithFileOpen(Action<MainForm, string> job)
+        internal static void WithFileOpen(Action<MainForm, string> job)
         {
             // Downloaded off the window thread: e_get's workers report back to the thread's synchronization context.
             string cea = MainJobsDownloadCea();
@@ -182,7 +182,7 @@ namespace ENVIS.Tests.MainJobs
         }
 
         /// <summary>Pumps the window's messages until the condition holds (the program's workers report back on this thread).</summary>
-        static void WaitUntil(Func<bool> done, string what)
+        internal static void WaitUntil(Func<bool> done, string what)
         {
             var until = DateTime.Now.AddSeconds(20);
             while (!done())
@@ -293,7 +293,7 @@ namespace ENVIS.Tests.MainJobs
         }
 
         /// <summary>Opens the file with the Users and Folders feature switched on for this run, as Application Setup's preview-features table does.</summary>
-        static void OpenWithUsersAndFolders(MainForm form, string cea)
+        internal static void OpenWithUsersAndFolders(MainForm form, string cea)
         {
             var beta = BetaRow.BetaFncs.First(b => b.Name == "Users&Groups");
             var old = beta.Use;

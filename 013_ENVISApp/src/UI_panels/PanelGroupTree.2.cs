@@ -178,6 +178,9 @@ namespace ENVIS.App.UI_panels
                     }
                 }
 
+                // Nodes still marked were not reached in this pass (moved away or deleted).
+                foreach (TreeListNode node in treeList1.GetNodeList().Where(a => a.Tag is bool stale && stale).ToArray()) treeList1.DeleteNode(node);
+
                 foreach (TreeListNode node in treeList1.Nodes.ToArray())
                 {
                     ExpandGroup(node);

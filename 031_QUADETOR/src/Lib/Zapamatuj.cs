@@ -155,6 +155,18 @@ namespace QUADETOR.Lib
         }
 
         /// <summary>
+        /// Calibration points of a flex probe (the calibration form's F4Flex): type is the probe type's index + 1 with its
+        /// variant in bits 8 and up, sd1 its range [A], b the turns, probes the current inputs, the last argument the second
+        /// calibrator. The project holds no table of the probes' calibration points, so there are none for any type: the
+        /// probe count is set and false returned.
+        /// </summary>
+        public static bool GetProbeCalibrationPoints(uint type, uint sd1, uint b, uint probes, QUADETOR.Structures.Calibrators.FlexCalibrationPoints points, bool secondCalibrator)
+        {
+            points.Icnt = probes;
+            return false;
+        }
+
+        /// <summary>
         /// A time as text in the given format (the culture's general one when empty); an unset time
         /// (DateTime.MinValue) as nullText.
         /// </summary>

@@ -1087,7 +1087,11 @@ namespace QUADETOR.Structures
 			InfoConfigs,
 			InfoData,
 			Data,
-			CnfChng
+			CnfChng,
+			// Names the calibration form (016) uses: with EDataType.NEWEST (the archive configuration) DEVICE
+			// reads the archive groups and ARCHIVE the archive items, as DeviceManager reads them in turn.
+			DEVICE = InfoConfigs,
+			ARCHIVE = InfoData
 		}
         public enum EUpdateStatus
 		{
@@ -1139,7 +1143,12 @@ namespace QUADETOR.Structures
             // Named by the dashboard (005) for the configuration; no message branch of their own
             // (UniversalConfigsMessage), so they are read and written as Config (0x70/0x71).
             UNIM,
-            Information
+            Information,
+            // Names the calibration form (016) uses: the configuration (a full reload is All) and the
+            // archive configuration.
+            CONFIG = Config,
+            All = Config,
+            NEWEST = Archive
         }
         public void Test(QUADETOR.Lib.DeviceManager devM)
         {

@@ -383,3 +383,16 @@ namespace QUADETOR.Structures.Calibrators
 
     }
 }
+
+namespace QUADETOR.Types
+{
+    /// <summary>
+    /// Calibrator addresses the calibration form (016) passes as the first argument of
+    /// CalibratorsBasic.OpenPort (Globls.Addr): MTspVSYM is the generator at address 18, the address
+    /// the form's other OpenPort call and the Fluke driver use.
+    /// </summary>
+    public enum ECalibrators
+    {
+        MTspVSYM = 18
+    }
+}

@@ -412,8 +412,10 @@ namespace QUADETOR.Structures.SMP
         public CUNB UNB;
         public CKatka katka;
 
+        /// <summary>An empty reading that a caller fills itself (the METEX window writes its value into uLN[0]).</summary>
         public SmpActDataC()
         {
+            uLN = new float[3];
         }
 
         public SmpActDataC(DeviceManager devM)

@@ -83,6 +83,15 @@ namespace QUADETOR.Structures.SMP
             set {_Additional = value;}
         }
         #endregion
+        /// <summary>
+        /// Names the calibration form (016) gives the log's clock events: the time changed and the clock
+        /// (RTC) set, with the device log codes of SMP4hard.logEvents.
+        /// </summary>
+        public enum EEventTypes : ushort
+        {
+            ChangeTime = (ushort)SMP4hard.logEvents.TIME_CHANGED,
+            ChangeRTC = (ushort)SMP4hard.logEvents.TIME_SET
+        }
         #region PUBLIC_METHODS
         public override void fromByteArray(ByteArray data)
         {

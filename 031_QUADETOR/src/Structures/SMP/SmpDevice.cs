@@ -193,6 +193,13 @@ namespace QUADETOR.Structures.SMP
             // knows, so a device answers them with an error.
             RESET_INIT_FN = 0xFFFFFF01,
             RESET_NVRAM_INIT = 0xFFFFFF02,
+            // Names the calibration form (016) uses for codes above: the upgrade into NAND and its fallback
+            // (as UpgradeDevice tries them), the write from NAND, the restart, the reset to factory defaults.
+            UpgradeStart = RESET_TO_UPGRADE_NAND2,
+            UpgradeInNAND = RESET_TO_UPGRADE_NAND,
+            UpgradeFirmware = RESET_TO_UPGRADE_NAND_RESET,
+            RestartAndRetainedReinitialisation = RESET_DEVICE,
+            FactoryDefaultInit = RESET_ERASE_ALL,
 
             // CZ
             RESET_ACT_JALTARO = 0x100,      // nacteni/ulozeni elmeru do ARCH

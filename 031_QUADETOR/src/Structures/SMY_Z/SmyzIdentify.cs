@@ -89,6 +89,14 @@ namespace QUADETOR.Structures.SMY_Z
         }
 
        
+        /// <summary>
+        /// Props types the calibration form (016) compares with: a device manager without an
+        /// identification (disconnected) reports the none identification, props type 0.
+        /// </summary>
+        public static class SmyzPropsType
+        {
+            public const QUADETOR.Lib.EPropsType DISCONNECTED = QUADETOR.Lib.EPropsType.Undefined;
+        }
         public UInt16 PropsType
         {
             get { return _PropsType; }
