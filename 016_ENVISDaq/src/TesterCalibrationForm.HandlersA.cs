@@ -880,7 +880,7 @@ namespace ENVIS.Daq
 				devM.Disconnect(false);
 				bConnect.Text = "Connect";
 			}
-			else if (devM.Connect(false, false) && (devM.ident = devM.GetData<SmpIdentify>()) != null)
+			else if (devM.Connect(false, false) && devM.IdentifyDevice(false, false) != null && devM.ident != null)
 				bConnect.Text = "Disconnect";
 			else
 				MessageErr("Neuspesna operace");

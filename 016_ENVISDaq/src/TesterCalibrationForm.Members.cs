@@ -41,7 +41,7 @@ namespace ENVIS.Daq
             // The form opens connected (its button offers Disconnect): a device the main form handed over unconnected
             // (device type Calibration) is connected and identified here, as CDevices.ConnectTo does.
             if (devM.ConnectedState != DeviceManager.EConnectionState.Connected && devM.Connect(false, false))
-                devM.ident = devM.GetData<QUADETOR.Structures.SMP.SmpIdentify>();
+                devM.IdentifyDevice(false, false);
             if (devM.ConnectedState != DeviceManager.EConnectionState.Connected)
                 bConnect.Text = "Connect";
         }

@@ -18,6 +18,8 @@ namespace CalibratorStandIn
     ///   m133c        Meatest M133C behind its telnet serial bridge (MeatestNewKalibrator2: TCP port 23).
     ///   fluke        Fluke 6100A (FlukeKalibrator: TCP port 1234, found by its UDP discovery on port 3040).
     ///   metex        METEX multimeter sending its readings (TesterMainForm's METEX reader on "COM27"); use with -pty.
+    /// The Meatest M133 kinds also answer FUNC? (the stand-in's own query: the output function in use, PAC, PACE, PHAR
+    /// or EAC), with which DeviceStandIn -calibrator reads the output it measures.
     /// Options:
     ///   -address IP      listen on IP (default 127.0.0.1).
     ///   -pty PATH        also link a pseudo-terminal at PATH to the port (socat), for a serial port name.

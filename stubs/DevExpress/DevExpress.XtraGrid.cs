@@ -62,7 +62,7 @@ namespace DevExpress.XtraGrid
         int updating;
         public GridControl()
         {
-            Grid = new DataGridView
+            Grid = new GridDataGridView
             {
                 Dock = DockStyle.Fill,
                 AllowUserToAddRows = false,
@@ -165,6 +165,8 @@ namespace DevExpress.XtraGrid
             {
                 Grid.SuspendLayout();
                 Grid.DataSource = null;
+                // the list may have changed without notice (RefreshDataSource): the binding's position is read again, or it points past the rows
+                if (dataSource != null) (Grid.BindingContext[dataSource] as CurrencyManager)?.Refresh();
                 Grid.Columns.Clear();
                 if (view == null) { Grid.AutoGenerateColumns = true; Grid.DataSource = dataSource; return; }
                 view.ApplyOptions(Grid);
@@ -184,6 +186,33 @@ namespace DevExpress.XtraGrid
                 view.AfterBind();
             }
             finally { Grid.ResumeLayout(); }
+        }
+    }
+
+    /// <summary>
+    /// The grid's DataGridView. Mono's own new row over a bound IBindingList adds the item twice and then throws
+    /// (ArgumentOutOfRange in MoveCurrentCell/OnCellEnter), so entering the new item row adds the item through the list and
+    /// edits it as a data row; an item so added is removed again if a row above it is entered before any of its values changed
+    /// (as the new item row adds nothing unless edited).
+    /// </summary>
+    sealed class GridDataGridView : DataGridView
+    {
+        object added;
+        bool busy;
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e) { if (added != null && e.RowIndex >= 0 && Rows[e.RowIndex].DataBoundItem == added) added = null; base.OnCellValueChanged(e); }
+        void Rebound(Action change) { var ds = DataSource; busy = true; try { DataSource = null; change(); DataSource = ds; } finally { busy = false; } }
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            var list = DataSource as IBindingList;
+            if (!busy && list != null && rowIndex >= 0 && rowIndex < Rows.Count)
+            {
+                if (added != null && IsCurrentCellInEditMode) EndEdit();
+                int at = added == null ? -1 : list.IndexOf(added);
+                if (Rows[rowIndex].IsNewRow && at >= 0) rowIndex = at;
+                else if (Rows[rowIndex].IsNewRow && list.AllowNew) Rebound(() => added = list.AddNew());
+                else if (at >= 0 && rowIndex < at) { Rebound(() => list.RemoveAt(at)); added = null; }
+            }
+            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
         }
     }
 

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Text;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
-using QUADETOR.Structures.SMP;
 
 namespace DeviceStandIn
 {

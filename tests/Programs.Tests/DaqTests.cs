@@ -135,6 +135,35 @@ namespace ENVIS.Tests.Daq
         }
 
         /// <summary>
+        /// Debug ▸ Calibration (bLeftCalibr_Click): the factory calibration form opens over the connected device with all
+        /// its designer parts and resources, and its Disconnect/Connect button (bConnect_Click) drops and restores the link.
+        /// </summary>
+        [Fact]
+        public void Daq_CalibrationForm_OpensOnConnectedDevice()
+        {
+            DaqWithDevice(5, (device, form) =>
+            {
+                form.GetType().GetMethod("bLeftCalibr_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                var calib = Field<Form>(form, "formCalib");
+                try
+                {
+                    Assert.True(calib.Visible);
+                    var bConnect = Field<Control>(calib, "bConnect");
+                    Assert.Equal("Disconnect", bConnect.Text);
+                    calib.GetType().GetMethod("bConnect_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(calib, new object[] { bConnect, EventArgs.Empty });
+                    Assert.Equal("Connect", bConnect.Text);
+                    calib.GetType().GetMethod("bConnect_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(calib, new object[] { bConnect, EventArgs.Empty });
+                    Assert.Equal("Disconnect", bConnect.Text);
+                    Assert.NotNull(form.deviceManager.IdentifyDevice(false, false));
+                }
+                finally
+                {
+                    calib.Dispose();
+                }
+            });
+        }
+
+        /// <summary>
         /// ENVIS.Daq started as a user does (-DEVURL: a device stand-in with records from minutesBack minutes ago, on a
         /// free loopback port), the job on its main window on the window thread; then disconnected, closed and the
         /// stand-in stopped.
