@@ -17,8 +17,8 @@ namespace DeviceStandIn
     /// configuration (0x14), install configuration (0x26/0x27), configuration (0x4E/0x4F), archive
     /// configuration write (0x23), the other settings writes (0x29, 0x31, 0x33, 0x37, 0x48, 0x53, 0x54,
     /// read back by their read command once written), clock read/set (0x11/0x10, time adjust 0x12), archive reads (0x16),
-    /// resets (0x5F: restart, erase, upgrade), the bootloader (0x50/0x51) and the ES module's
-    /// locator (0x49), and every other request
+    /// resets (0x5F: restart, erase, upgrade), the bootloader (0x50/0x51), the ES module's
+    /// locator (0x49), the electricity meter's values (0x34, from the counters of group El), and every other request
     /// with the protocol's error reply (type | 0x80).
     /// Each archive holds one record per archive interval from the start time; its values follow
     /// from the record's time (see FieldValue). It never asks for an encryption handshake.
@@ -290,18 +290,82 @@ namespace DeviceStandIn
             act.SetValue<float>(0, "F200", (float)(50 + 0.06 * s));
             act.SetValue<float>(0, "PHO", 1f);
             act.SetValue<float>(0, "UnbU", (float)(0.5 + 0.1 * s));
-            // kWh / kvarh: about 2 kW per phase imported
-            double h = (utc - new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalHours;
-            double[] rate = { 2.0, 0.01, 0.6, 0.005, 0.02, 0.001 };
             string[] names = { "EPi", "EPe", "ELi", "ELe", "ECi", "ECe" };
             for (int n = 0; n < names.Length; n++)
             {
                 float[] e = new float[ElmeterIcnt * ElmeterTcnt];
                 for (int t = 0; t < ElmeterTcnt; t++)
                     for (int ph = 0; ph < ElmeterIcnt; ph++)
-                        e[t * ElmeterIcnt + ph] = (float)(h * rate[n] * (t == 0 ? 2.0 / 3 : 1.0 / 3) * (1 + ph * 0.01));
+                        e[t * ElmeterIcnt + ph] = (float)Counter(n, t, ph, utc);
                 act.SetValue<float[]>(1, names[n], e);
             }
+        }
+
+        /// <summary>
+        /// When the energy counters were zero (and the meter's values were cleared).
+        /// </summary>
+        static readonly DateTime CountersFrom = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        static readonly double[] CounterRate = { 2.0, 0.01, 0.6, 0.005, 0.02, 0.001 };
+
+        /// <summary>
+        /// Energy counter n (EPi, EPe, ELi, ELe, ECi, ECe) of tariff t and phase ph at utc, in kWh / kvarh: about 2 kW per
+        /// phase imported since CountersFrom.
+        /// </summary>
+        static double Counter(int n, int t, int ph, DateTime utc)
+        {
+            double h = (utc - CountersFrom).TotalHours;
+            return h * CounterRate[n] * (t == 0 ? 2.0 / 3 : 1.0 / 3) * (1 + ph * 0.01);
+        }
+
+        /// <summary>
+        /// The electricity meter's values as the classic read (0x34, MessageQuadetorLong.getJaltaroActData) gives them:
+        /// the 369 bytes of SmpJaltaroActData in the order its reader takes them. Record address 0, the install
+        /// configuration's transformer ratios, then the counters of group El in Wh / varh — per phase I (EPi), E (EPe),
+        /// L (ELi + ELe), C (ECi + ECe) over the tariffs, per tariff (IT, ET, LT, CT) the phases' sum, a third tariff
+        /// counting nothing — now and, as LM_*, at the start of this month; the device time, the counters' clear time
+        /// (CountersFrom) and the average-power maxima, of which the stand-in keeps none (0 at the clear time).
+        /// </summary>
+        ByteArray MeterActData()
+        {
+            DateTime now = DateTime.UtcNow + ClockOffset;
+            ByteArray ba = new ByteArray(369);
+            ba.append_u8(0);
+            ba.append_u16_BE(InstallConfig.MTN);
+            ba.append_u16_BE(InstallConfig.MTNN);
+            ba.append_u16_BE(InstallConfig.MTP);
+            ba.append_u16_BE(InstallConfig.MTPN);
+            int[][] counters = { new[] { 0 }, new[] { 1 }, new[] { 2, 3 }, new[] { 4, 5 } };
+            foreach (DateTime at in new[] { now, new DateTime(now.Year, now.Month, 1, 0, 0, 0, DateTimeKind.Utc) })
+            {
+                foreach (int[] q in counters)
+                    for (int ph = 0; ph < 3; ph++)
+                    {
+                        double wh = 0;
+                        foreach (int n in q)
+                            for (int t = 0; t < ElmeterTcnt; t++)
+                                wh += Counter(n, t, ph, at) * 1000;
+                        ba.append_u32_BE((uint)wh);
+                    }
+                foreach (int[] q in counters)
+                    for (int t = 0; t < 3; t++)
+                    {
+                        double wh = 0;
+                        if (t < ElmeterTcnt)
+                            foreach (int n in q)
+                                for (int ph = 0; ph < ElmeterIcnt; ph++)
+                                    wh += Counter(n, t, ph, at) * 1000;
+                        ba.append_u32_BE((uint)wh);
+                    }
+            }
+            ba.append_u64_BE(QUADETORTime.timeToMiliseconds(now));
+            ba.append_u64_BE(QUADETORTime.timeToMiliseconds(CountersFrom));
+            for (int p = 0; p < 4 * 3; p++)
+            {
+                ba.append_float_BE(0f);
+                ba.append_u64_BE(QUADETORTime.timeToMiliseconds(CountersFrom));
+            }
+            ba.append_u64_BE(QUADETORTime.timeToMiliseconds(CountersFrom));
+            return ba;
         }
 
         static void AddGroup(UniversalConfigs uc, int idx, string name)
@@ -692,6 +756,9 @@ namespace DeviceStandIn
                     break;
                 case 0x57:
                     answers.Add(FlexWrite(request));
+                    break;
+                case 0x34:
+                    answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, MeterActData()));
                     break;
                 default:
                     byte[] kept;
