@@ -757,6 +757,12 @@ namespace DeviceStandIn
                 case 0x57:
                     answers.Add(FlexWrite(request));
                     break;
+                case 0x58:
+                    answers.Add(IoStepRead(request));
+                    break;
+                case 0x59:
+                    answers.Add(IoStepWrite(request));
+                    break;
                 case 0x34:
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, MeterActData()));
                     break;
@@ -831,7 +837,7 @@ namespace DeviceStandIn
             switch (type)
             {
                 case 0x10: case 0x12: case 0x20: case 0x23: case 0x27: case 0x29: case 0x31: case 0x33:
-                case 0x37: case 0x48: case 0x4F: case 0x53: case 0x54: case 0x57: case 0x5F:
+                case 0x37: case 0x48: case 0x4F: case 0x53: case 0x54: case 0x57: case 0x59: case 0x5F:
                     return true;
             }
             return type >= 0x70 && type <= 0x7D;

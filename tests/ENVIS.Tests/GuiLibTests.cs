@@ -4,8 +4,10 @@ using System.Reflection;
 using System.Threading;
 using DevExpress.XtraEditors;
 using QUADETOR.GUILib;
+using QUADETOR.GUILib.TT;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
+using QUADETOR.Structures.SMP;
 using Xunit;
 
 public class GuiLibTests
@@ -75,5 +77,29 @@ public class GuiLibTests
         Assert.Equal("=(K27/B27)*100", row[11]);
         Assert.Equal("1", row[13]);
         Assert.Equal("=E28-B28", cal.data[27][8]); // the 9th harmonic row refers to its own row
+    }
+
+    /// <summary>
+    /// The METEX window (TesterMainForm connection-panel command "METEX"): a PA33 panel over a fresh SmpActDataC, its graph
+    /// set up by GrafINI; the reading written into uLN[0] (as updatedata does) becomes the U1 curve's point.
+    /// </summary>
+    [Fact]
+    public void MetexReadingIsPlottedOnThePa33Graph() { ENVIS.Tests.WindowThread.Run(MetexReadingIsPlottedOnThePa33Graph_); }
+
+    void MetexReadingIsPlottedOnThePa33Graph_()
+    {
+        using (var panel = new ActDataPanel_PA33())
+        {
+            panel.ActDataC = new SmpActDataC();
+            panel.devM = new DeviceManager();
+            panel.GrafINI();
+
+            panel.ActDataC.uLN[0] = 229.9f;
+            panel.UpdateGraf();
+
+            var u1 = Field<Graf>(panel, "graf1").ZedGraf.GraphPane.CurveList["U1[V]"];
+            Assert.Equal(1, u1.Points.Count);
+            Assert.Equal(229.9, u1.Points[0].Y, 3);
+        }
     }
 }

@@ -412,10 +412,15 @@ namespace QUADETOR.Structures.SMP
         public CUNB UNB;
         public CKatka katka;
 
-        /// <summary>An empty reading that a caller fills itself (the METEX window writes its value into uLN[0]).</summary>
+        /// <summary>An empty reading that a caller fills itself (the METEX window writes its value into uLN[0]); what the
+        /// PA33 panel's graph plots (U, I, P, Q of three phases) is there, and it counts as answered.</summary>
         public SmpActDataC()
         {
             uLN = new float[3];
+            iL = new float[3];
+            pwr = new float[3];
+            this.var = new float[3];
+            FunkcniKomunikace = true;
         }
 
         public SmpActDataC(DeviceManager devM)
