@@ -135,7 +135,7 @@ namespace ENVIS.Tests.Daq
         }
 
         /// <summary>
-        /// Debug ▸ Calibration (bLeftCalibr_Click): the factory calibration form opens over the connected device with all
+        /// The left bar's Calibration button (bLeftCalibr_Click, the same opening as Ctrl+D-E-B-U-G): the factory calibration form opens over the connected device with all
         /// its designer parts and resources, and its Disconnect/Connect button (bConnect_Click) drops and restores the link.
         /// </summary>
         [Fact]
