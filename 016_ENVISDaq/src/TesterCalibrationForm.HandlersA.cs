@@ -425,10 +425,7 @@ namespace ENVIS.Daq
 		private void bFactoryFW_Click(object sender, EventArgs e)
 		{
 			// The firmware in the device becomes its factory firmware (NAND).
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.SET_NAND_FACTORY))
-				MessageOK("Factory FW");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.SET_NAND_FACTORY, "Factory FW");
 		}
 
 		private void bFreeTime_Click(object sender, EventArgs e)
@@ -606,6 +603,14 @@ namespace ENVIS.Daq
 		{
 			ConnectToMeatest();
 			CalibratorsBasic.SetValues(50f, u, i);
+			ResetWithMessage(code, text);
+		}
+
+		/// <summary>
+		/// Sends the reset code; the text tells the operator the device took it.
+		/// </summary>
+		private void ResetWithMessage(SmpDevice.SmpResetCodes code, string text)
+		{
 			if (devM.ResetCmd(code))
 				MessageOK(text);
 			else
@@ -654,18 +659,12 @@ namespace ENVIS.Daq
 
 		private void bKalibraceA_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_A))
-				MessageOK("Kalibrace A");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_A, "Kalibrace A");
 		}
 
 		private void bKalibraceTMP_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_T))
-				MessageOK("Kalibrace T");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_T, "Kalibrace T");
 		}
 
 		private void bKalibraceSimonPQU_Click(object sender, EventArgs e)

@@ -70,10 +70,7 @@ namespace ENVIS.Daq
 
 		private void bNovarT_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_T))
-				MessageOK("Kalibrace T");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_T, "Kalibrace T");
 		}
 
 		#endregion
@@ -311,10 +308,7 @@ namespace ENVIS.Daq
 
 		private void bResetToDefault_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.FactoryDefaultInit))
-				MessageOK("Default Setting - OK");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.FactoryDefaultInit, "Default Setting - OK");
 		}
 
 		private void bSetConfig_Click(object sender, EventArgs e)
@@ -372,10 +366,7 @@ namespace ENVIS.Daq
 
 		private void bSMPzahoreni_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_ZAHORENI))
-				MessageOK("Zahoreni");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.RESET_ZAHORENI, "Zahoreni");
 		}
 
 		private void bSimonPlusZaklad_Click(object sender, EventArgs e)
@@ -396,10 +387,7 @@ namespace ENVIS.Daq
 
 		private void bSIMONplusTeplota_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_T))
-				MessageOK("Kalibrace T");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_T, "Kalibrace T");
 		}
 
 		private void bSIMONPQbaseValues_Click(object sender, EventArgs e)
@@ -439,10 +427,7 @@ namespace ENVIS.Daq
 
 		private void bSMCAnalog_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_A))
-				MessageOK("Kalibrace A");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_A, "Kalibrace A");
 		}
 
 		private void bSMCaOutput_Click(object sender, EventArgs e)
@@ -577,18 +562,12 @@ namespace ENVIS.Daq
 
 		private void bSMZt_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_T))
-				MessageOK("Kalibrace T");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_T, "Kalibrace T");
 		}
 
 		private void bSMZaStart_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_A))
-				MessageOK("Kalibrace A");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.RESET_TO_CALIBR_A, "Kalibrace A");
 		}
 
 		private void bSMZanalog_Click(object sender, EventArgs e)
@@ -616,10 +595,7 @@ namespace ENVIS.Daq
 
 		private void bSMYreset_Click(object sender, EventArgs e)
 		{
-			if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_DEVICE))
-				MessageOK("Reset");
-			else
-				MessageErr("Neuspesna operace");
+			ResetWithMessage(SmpDevice.SmpResetCodes.RESET_DEVICE, "Reset");
 		}
 
 		private void bSMZelmeter_Click(object sender, EventArgs e)
