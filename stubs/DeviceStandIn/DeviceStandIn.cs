@@ -118,15 +118,30 @@ namespace DeviceStandIn
             StartUtc = new DateTime(startUtc.Ticks - startUtc.Ticks % TimeSpan.TicksPerSecond, DateTimeKind.Utc);
 
             Identify = new SmpIdentify { DeviceNo = 666, SoftwareModules = 0x05, SoftwareVersion = 100, HardwareVersion = 1, BootloaderVersion = BootloaderVersion, Identifycation = CIdentification.SMQ };
+            Universal = universal;
+            Defaults();
+            CreateConstants(EDeviceType.T_F4_V);
+        }
+
+        /// <summary>
+        /// The settings the device starts with, and returns to on the factory reset (RESET_ERASE_ALL, FactoryDefaultInit):
+        /// notebook, archive, install and other configurations, the structures kept as written and the universal
+        /// configuration; the archives start at StartUtc.
+        /// </summary>
+        void Defaults()
+        {
             Notebook = new SmpNotebook { objekt = "StandIn", measName = "Loopback" };
             // U L1..L3 and I L1..L3, one feeder, no other quantities: 15 header + 6 + 6 + 2 CRC = 29 bytes.
             ArcConfig = new SmpArcConfig { RecInterval = 60, uLN = SmpArcConfig.MPhase1 | SmpArcConfig.MPhase2 | SmpArcConfig.MPhase3, iL = SmpArcConfig.MPhase1 | SmpArcConfig.MPhase2 | SmpArcConfig.MPhase3, MainStartRecTime = StartUtc };
             InstallConfig = new SmpInstallConfig { MTN = 1, MTP = 1, MTPN = 1, MTNN = 1 };
             Config = new SmpConfig();
-            Universal = universal;
+            lock (Written)
+            {
+                Written.Clear();
+                Written[0x28] = new SmpModemInitString().toByteArray().bytes;
+            }
             CreateArchives();
             CreateUniversal();
-            CreateConstants(EDeviceType.T_F4_V);
         }
 
         /// <summary>
@@ -699,6 +714,15 @@ namespace DeviceStandIn
                         ClockOffset = request.read_DateTime_BE(14) - DateTime.UtcNow;
                         answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(1)));
                     }
+                    else if (request.messageLength == 8)
+                    {
+                        // SmpAdjustTime/SmpAdjustTime2 (the online service's adjust time of a classic device): the PC's local
+                        // time alone; the status byte answers 0x00 (Full) when it was taken, 0x80 (Error) for no valid time.
+                        DateTime t = request.read_DateTime_BE(4);
+                        if (t != QUADETORTime.QuadetorInvalidTime)
+                            ClockOffset = DateTime.SpecifyKind(t, DateTimeKind.Local).ToUniversalTime() - DateTime.UtcNow;
+                        answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, new ByteArray(new byte[] { (byte)(t != QUADETORTime.QuadetorInvalidTime ? 0x00 : 0x80) })));
+                    }
                     else
                         answers.Add(Error(addr, type));
                     break;
@@ -781,7 +805,7 @@ namespace DeviceStandIn
         /// that reads them back (modem string, outputs, meter, profile, screen, PQ settings).
         /// The modem string (read with the configuration, SmpConfigPanel) is there from the start: empty.
         /// </summary>
-        public readonly Dictionary<byte, byte[]> Written = new Dictionary<byte, byte[]> { { 0x28, new SmpModemInitString().toByteArray().bytes } };
+        public readonly Dictionary<byte, byte[]> Written = new Dictionary<byte, byte[]>();
 
         static byte ReadOf(byte set)
         {
@@ -884,7 +908,8 @@ namespace DeviceStandIn
 
         /// <summary>
         /// Reset (0x5F): PIN, four reserved bytes, the code (u32 BE). A restart drops the
-        /// connections, an erase empties every archive (records start again from now), the upgrade
+        /// connections, an erase empties every archive (records start again from now) and the erase of all
+        /// (FactoryDefaultInit) also returns the settings to those it starts with (Defaults), the upgrade
         /// codes enter the bootloader; other codes are taken and change nothing.
         /// </summary>
         MessageQuadetorLong ResetAnswer(MessageQuadetorLong request)
@@ -904,6 +929,13 @@ namespace DeviceStandIn
                 case SmpDevice.SmpResetCodes.RESET_MAIN:
                     StartUtc = new DateTime(DateTime.UtcNow.Ticks - DateTime.UtcNow.Ticks % TimeSpan.TicksPerSecond, DateTimeKind.Utc);
                     ArcConfig.MainStartRecTime = StartUtc;
+                    if ((SmpDevice.SmpResetCodes)code == SmpDevice.SmpResetCodes.RESET_ERASE_ALL)
+                    {
+                        // The configuration changed: its change counter moves on from the one before.
+                        int changes = UniConfig.GetValue<int>(UniConfig.GetConfIC("Message"), "Cnfgchange", 0);
+                        Defaults();
+                        UniConfig.SetValue<byte>(UniConfig.GetConfIC("Message"), "Cnfgchange", (byte)(changes + 1));
+                    }
                     break;
                 case SmpDevice.SmpResetCodes.RESET_TO_UPGRADE:
                 case SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND:

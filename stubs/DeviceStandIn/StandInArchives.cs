@@ -124,9 +124,13 @@ namespace DeviceStandIn
         // Frequency_f, U_U1..3, Symmetrical Components_u2, Harmonics/THDU_THDU1..3,
         // Flicker_Pst1..3, Flicker_Plt1..3; the COMTRADE export (003), the PQ trend/oscillogram
         // report (039) and the oscillogram calculation (034) float-array channels with
-        // Time_Time of event, Sample Rate, Skip and Samples per Period. The RCM report's
-        // I_avg_I\u0394n cannot be served: the description carries names in code page 1250
-        // (QUADETORConvert.encoding), which has no \u0394.
+        // Time_Time of event, Sample Rate, Skip and Samples per Period; the power analysis (036 PowerCalc) and
+        // DashBoard's CSV the main archive's U_avg_U1, I_avg_I1, P_avg_P1, Q_avg_Q1, f_avg_f,
+        // Harmonics/THDU_avg_THDU1, Harmonics/Ufh_U_1fh, Harmonics/Pfh_avg_Pfh1... Names that cannot be
+        // served, as the description carries names in code page 1250 (QUADETORConvert.encoding): the RCM
+        // report's I_avg_I\u0394n (no \u0394), the angles \u03c6U/\u03c6I of the three-phase power
+        // calculation (036 Power3PCalc, no \u03c6; so it has no data) and DashBoard's quadrant powers
+        // Q4Q_avg_Q1\u2160... (no Roman numerals).
         void CreateArchives()
         {
             Archives.Clear();
@@ -134,7 +138,15 @@ namespace DeviceStandIn
             Archives.Add(new StandInArchive { Type = EArchiveType.MainArchive, Name = "Main", Ic = MainArchiveIc, Interval = (int)ArcConfig.RecInterval }
                 .Add("U", "V", F, "U1", "U2", "U3", "U12", "U23", "U31").Add("I", "A", F, "I1", "I2", "I3")
                 .Add("P", "W", F, "P1", "P2", "P3", "3P").Add("Q", "var", F, "Q1", "Q2", "Q3", "3Q").Add("S", "VA", F, "3S")
-                .Add("f", "Hz", F, "f"));
+                .Add("f", "Hz", F, "f")
+                // The same quantities as interval averages (U_avg_U1, P_avg_P1+...), THD and the fundamentals, as the power
+                // analysis (036) and DashBoard's CSV take them.
+                .Add("U", "V", F, 1, "U1", "U2", "U3", "U12", "U23", "U31").Add("I", "A", F, 1, "I1", "I2", "I3")
+                .Add("P", "W", F, 1, "P1", "P2", "P3", "3P", "P1+", "P2+", "P3+", "3P+", "P1-", "P2-", "P3-", "3P-")
+                .Add("Q", "var", F, 1, "Q1", "Q2", "Q3", "3Q").Add("f", "Hz", F, 1, "f")
+                .Add("Harmonics/THDU", "%", F, 1, "THDU1", "THDU2", "THDU3").Add("Harmonics/THDI", "%", F, 1, "THDI1", "THDI2", "THDI3")
+                .Add("Harmonics/Ufh", "V", F, "U_1fh", "U_2fh", "U_3fh").Add("Harmonics/Ifh", "A", F, "I_1fh", "I_2fh", "I_3fh")
+                .Add("Harmonics/Pfh", "W", F, 1, "Pfh1", "Pfh2", "Pfh3").Add("Harmonics/Qfh", "var", F, 1, "Qfh1", "Qfh2", "Qfh3"));
             Archives.Add(new StandInArchive { Type = EArchiveType.SProfile, Name = "SProfile", Ic = 2, Interval = 900 }
                 .Add("P", "W", F, "P").Add("Q", "var", F, "Q"));
             Archives.Add(new StandInArchive { Type = EArchiveType.MProfile, Name = "MProfile", Ic = 3, Interval = 900 }
@@ -204,6 +216,9 @@ namespace DeviceStandIn
                         case "P":
                         case "Q":
                             {
+                                // All imported: nothing exported (P1-...).
+                                if (name.EndsWith("-"))
+                                    return 0;
                                 double one = f.Group == "P" ? 2300 + 800 * wave : 500 + 200 * wave;
                                 if (name.StartsWith("3"))
                                     return 3 * one + (time.Minute % 15) * 10;
@@ -211,6 +226,24 @@ namespace DeviceStandIn
                             }
                         case "S":
                             return 3 * Math.Sqrt(Math.Pow(2300 + 800 * wave, 2) + Math.Pow(500 + 200 * wave, 2));
+                        case "Harmonics/THDU":
+                            return 2.5 + wave + (name[4] - '1') * 0.1;
+                        case "Harmonics/THDI":
+                            return 8 + 2 * wave + (name[4] - '1') * 0.2;
+                        case "Harmonics/Ufh":
+                        case "Harmonics/Ifh":
+                        case "Harmonics/Pfh":
+                        case "Harmonics/Qfh":
+                            {
+                                // The fundamental of U1 (U_1fh) is U1 less its harmonics, U1 / √(1 + THDU1²); of a power
+                                // (Pfh1) 99.5 % of it.
+                                string q = name.Replace("_", "").Replace("fh", "");
+                                double rms = FieldValue(a, a.IndexOf(q), time, i);
+                                if (q[0] == 'P' || q[0] == 'Q')
+                                    return 0.995 * rms;
+                                double thd = FieldValue(a, a.IndexOf("THD" + q), time, i) / 100;
+                                return rms / Math.Sqrt(1 + thd * thd);
+                            }
                         default:
                             return 50 + 0.02 * wave;
                     }

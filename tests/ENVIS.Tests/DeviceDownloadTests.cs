@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -53,6 +54,54 @@ namespace ENVIS.Tests
             finally
             {
                 Environment.CurrentDirectory = cwd;
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The power analysis (036, IEEE 1459) on a .cea e_get downloaded from the device stand-in: the main
+        /// archive carries the averages and fundamentals it takes, and its chapter over the whole file gives each
+        /// phase's active power as the average of the file's values.
+        /// </summary>
+        [Fact]
+        public void EGet_Download_PowerAnalysisComputesFromFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "envis_eget_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-10));
+            device.Start();
+            try
+            {
+                string cea = Path.Combine(dir, "data.cea");
+                Assert.Equal(0, new ENVIS.Get.Manager(new[] { "url=tcp://127.0.0.1:" + device.Port + "/1", "dest=" + cea, "-main" }).Result);
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
+                List<UniArchiveBase> rows;
+                using (var read = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
+                    rows = read.Cast<UniArchiveBase>().ToList();
+                var range = new QUADETOR.Types.DateRange(rows.First().Time, rows.Last().Time.AddSeconds(1));
+                string text = null;
+                WindowThread.Run(() =>
+                {
+                    var sub = new PowerReport.eplug.PowerReport().CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, QUADETOR.Structures.ReportInterval.AllData, null);
+                    Assert.NotNull(sub);
+                    using (var ms = new MemoryStream())
+                    {
+                        ((DevExpress.XtraReports.UI.XtraReport)sub.ReportSource).ExportToText(ms);
+                        text = System.Text.Encoding.UTF8.GetString(ms.ToArray());
+                    }
+                });
+                string[] p = text.Split('\n').Single(l => l.StartsWith("P [kW]\t")).TrimEnd('\r').Split('\t');
+                for (int ph = 1; ph <= 3; ph++)
+                {
+                    double avg = rows.Average(r => (float)r.GetType().GetProperty("P_avg_P" + ph + "_C").GetValue(r)) / 1000;
+                    Assert.InRange(double.Parse(p[ph], System.Globalization.CultureInfo.CurrentCulture), avg - 0.001, avg + 0.001);
+                }
+            }
+            finally
+            {
                 device.Stop();
                 Directory.Delete(dir, true);
             }

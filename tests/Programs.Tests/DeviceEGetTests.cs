@@ -255,6 +255,32 @@ namespace ENVIS.Tests.DeviceEGet
         }
 
         /// <summary>
+        /// locator-es=&lt;first&gt;-&lt;last&gt;: the range reaches the ES module, which lists only the devices
+        /// inside it (3-6: address 5 on COM1, not 2 on COM1 nor 7 on COM2).
+        /// </summary>
+        [Fact]
+        public void DeviceEGet_LocatorEs_ListsOnlyAddressesInRange()
+        {
+            var device = new StandIn(0, DateTime.UtcNow);
+            device.Start();
+            TextWriter console = Console.Out;
+            var printed = new StringWriter();
+            try
+            {
+                Console.SetOut(printed);
+                var m = new Manager(new[] { Url(device), "locator-es=3-6" });
+                Assert.Equal(0, m.Result);
+                string[] found = printed.ToString().Split('\n').Where(l => l.StartsWith("COM")).Select(l => l.Split('(')[0].Trim()).ToArray();
+                Assert.Equal(new[] { "COM1 " + Resources.GlobalTR.Address + " 5" }, found);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                device.Stop();
+            }
+        }
+
+        /// <summary>
         /// u=/p=: with the device's login set, the right PIN downloads, a wrong one ends with
         /// "no permission" (-10).
         /// </summary>

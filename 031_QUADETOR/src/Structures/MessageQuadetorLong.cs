@@ -87,7 +87,7 @@ namespace QUADETOR.Structures
 
         public static MessageQuadetorLong getDataCM(byte address, CMstructure cms)
         {
-            return getData(address, cms.GetCMD());
+            return createQuadetorLongMessage(address, cms.GetCMD(), cms.toByteArray());
         }
 
         /// <summary>
