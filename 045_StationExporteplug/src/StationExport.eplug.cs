@@ -370,7 +370,7 @@ namespace StationExport.eplug
 
         // Any extension other than exactly ".xls" is written as CSV.
         EFileType type = Path.GetExtension(fileName) == ".xls" ? EFileType.XLS : EFileType.CSV;
-        string sdir = Path.GetDirectoryName(fileName);
+        string sdir = Path.GetDirectoryName(Path.GetFullPath(fileName));
         if (Directory.Exists(sdir) == false)
           Directory.CreateDirectory(sdir);
         ExportToXlsCsv export = new ExportToXlsCsv(fileName, type, config);

@@ -229,8 +229,8 @@ namespace ENVIS.Tests.DeviceEGet
         }
 
         /// <summary>
-        /// time-adjust=&lt;tolerance&gt;: a clock 30 s off is left alone with a 60 s tolerance and
-        /// set to the PC's UTC with a 5 s one.
+        /// time-adjust=&lt;tolerance&gt;: a clock 30 s off is left alone with a 60 s tolerance (the
+        /// "Device time" line prints the device's clock, 30 s ahead) and set to the PC's UTC with a 5 s one.
         /// </summary>
         [Fact]
         public void DeviceEGet_TimeAdjust_SetsClockOnlyPastTolerance()
@@ -238,11 +238,18 @@ namespace ENVIS.Tests.DeviceEGet
             var device = new StandIn(0, DateTime.UtcNow);
             device.ClockOffset = TimeSpan.FromSeconds(30);
             device.Start();
+            TextWriter console = Console.Out;
+            var printed = new StringWriter();
             try
             {
+                Console.SetOut(printed);
                 var m = new Manager(new[] { Url(device), "time-adjust=60" });
+                Console.SetOut(console);
                 Assert.Equal(0, m.Result);
                 Assert.Equal(30, device.ClockOffset.TotalSeconds, 0);
+                string line = printed.ToString().Split('\n').First(l => l.StartsWith(Resources.GlobalTR.DeviceTime + ":"));
+                Assert.Equal(DateTime.Now.AddSeconds(30), DateTime.Parse(line.Split('\t').Last().Trim(), CultureInfo.CurrentCulture), TimeSpan.FromSeconds(3));
+                Assert.DoesNotContain("{0}", printed.ToString());
 
                 m = new Manager(new[] { Url(device), "time-adjust=5" });
                 Assert.Equal(0, m.Result);
@@ -250,6 +257,7 @@ namespace ENVIS.Tests.DeviceEGet
             }
             finally
             {
+                Console.SetOut(console);
                 device.Stop();
             }
         }

@@ -194,7 +194,7 @@ namespace ENVIS.Get
                 DeviceManager devM = t.devM;
 
                 // The task number printed here is always 1.
-                Console.WriteLine(GlobalTR.ExecutingTask + ":\t\t1");
+                Console.WriteLine(string.Format(GlobalTR.ExecutingTask, 1));
 
                 if(ti.Quest == TaskInfo.ETaskQuest.Locator)
                 {
@@ -381,7 +381,7 @@ namespace ENVIS.Get
                         // one that is behind are treated the same way.
                         TimeSpan tsDif = t2.deviceDateLocal > t3 ? t2.deviceDateLocal - t3 : t3 - t2.deviceDateLocal;
 
-                        Console.WriteLine(GlobalTR.DeviceTime + ": \t\t" + t2.time.ToLocalTime().ToString());
+                        Console.WriteLine(GlobalTR.DeviceTime + ": \t\t" + t2.deviceDateLocal.ToString());
                         Console.WriteLine(GlobalTR.TimeDifference + ": \t" + tsDif.ToString());
                         Console.WriteLine(GlobalTR.Latency + ": \t\t" + tsLatency.ToString());
                         Console.WriteLine(GlobalTR.AdjustTimeCondition + ":\t" + tsDif.ToString() + " > " + ti.timeAdjust.ToString() + " + " + tsLatency.ToString());
@@ -415,7 +415,7 @@ namespace ENVIS.Get
                             tsLatency = t3 - t1;
                             tsDif = t2.deviceDateLocal > t3 ? t2.deviceDateLocal - t3 : t3 - t2.deviceDateLocal;
 
-                            Console.WriteLine(GlobalTR.DeviceTime + ": \t\t" + t2.time.ToLocalTime().ToString("HH:mm:ss.fff"));
+                            Console.WriteLine(GlobalTR.DeviceTime + ": \t\t" + t2.deviceDateLocal.ToString("HH:mm:ss.fff"));
                             Console.WriteLine(GlobalTR.TimeDifference + ": \t" + tsDif.ToString());
                             Console.WriteLine(GlobalTR.Latency + ": \t\t" + tsLatency.ToString());
                         }
