@@ -678,6 +678,8 @@ namespace ENVIS.Business
 
 
                 object uId = null;
+                var roleNames = new List<string>();
+                var roleValues = new List<object>();
                 try
                 {
                     // Creates the first administrator in one batch. It ensures the ADMIN role and
@@ -700,10 +702,10 @@ INSERT INTO dbo.ENVUserGroupRealation(UserId,GroupId) VALUES(@u,'{6}')
 MERGE INTO dbo.ENVGroup AS t USING (VALUES ('{7}', 'Default')) AS s(Id, Name) ON t.Id = s.Id WHEN NOT MATCHED THEN INSERT (Id, Name) VALUES (s.Id, s.Name);
 SELECT @rr=Id FROM dbo.ENVRole Where Name='READONLY';
 MERGE INTO dbo.ENVUserGroupRole AS t USING (VALUES('{8}','{9}',@r),('{10}','{11}',@rr)) AS s(g,u,r) ON t.GroupId = s.g and t.UserGroupId = s.u and t.RoleId = s.r WHEN NOT MATCHED THEN INSERT (GroupId,UserGroupId,RoleId) VALUES (s.g,s.u,s.r);
-SELECT @u", perms, ChangeRoles(), UniDataStore.UsersGroupId, UniDataStore.UsersGroupId, UniDataStore.UG_Admins, UniDataStore.UG_Users, UniDataStore.UG_Admins, UniDataStore.DefaultGroupId, UniDataStore.DefaultGroupId, UniDataStore.UG_Admins, UniDataStore.DefaultGroupId, UniDataStore.UG_Users);
+SELECT @u", perms, ChangeRoles(roleNames, roleValues), UniDataStore.UsersGroupId, UniDataStore.UsersGroupId, UniDataStore.UG_Admins, UniDataStore.UG_Users, UniDataStore.UG_Admins, UniDataStore.DefaultGroupId, UniDataStore.DefaultGroupId, UniDataStore.UG_Admins, UniDataStore.DefaultGroupId, UniDataStore.UG_Users);
                     uId = s.ExecuteScalar(q,
-                        new string[] { "@User", "@Root", "@Psw", "@r" },
-                        new object[] { user, QUADETORConvert.CorrectFileName(user, '_'), pswH, UniDataStore.RoleAdminId });
+                        new string[] { "@User", "@Root", "@Psw", "@r" }.Concat(roleNames).ToArray(),
+                        new object[] { user, QUADETORConvert.CorrectFileName(user, '_'), pswH, UniDataStore.RoleAdminId }.Concat(roleValues).ToArray());
                 }
                 catch
                 {

@@ -262,18 +262,26 @@ namespace ENVIS.Business
         /// <summary>
         /// SQL for AddUser that declares @rr and adds the default roles the database does not
         /// have yet, like the file store's defaults (UniDataStoreFile.ReadRoles): READONLY with
-        /// the view-root permission only and USER with the user permissions.
+        /// the view-root permission only and USER with the user permissions. The permission ids
+        /// are parameters, added to names and values.
         /// </summary>
-        private static string ChangeRoles()
+        private static string ChangeRoles(List<string> names, List<object> values)
         {
             var viewRootTop = new Guid("7dfbfb5e-ea79-4323-a6b6-b0bb7b7c80fc");
             var sb = new StringBuilder();
             sb.AppendLine("DECLARE @rr uniqueidentifier;");
             sb.AppendLine("IF NOT EXISTS (SELECT 1 FROM dbo.ENVRole WHERE Name='READONLY') BEGIN SET @rr = NEWID(); INSERT INTO dbo.ENVRole(Id,Name) VALUES(@rr, 'READONLY');");
-            sb.AppendLine(string.Format("INSERT INTO dbo.ENVPermissionRelation(PermissionId,RoleId) VALUES('{0}',@rr); END", viewRootTop));
+            names.Add("@pv");
+            values.Add(viewRootTop);
+            sb.AppendLine("INSERT INTO dbo.ENVPermissionRelation(PermissionId,RoleId) VALUES(@pv,@rr); END");
             sb.AppendLine("IF NOT EXISTS (SELECT 1 FROM dbo.ENVRole WHERE Name='USER') BEGIN DECLARE @ru uniqueidentifier = NEWID(); INSERT INTO dbo.ENVRole(Id,Name) VALUES(@ru, 'USER');");
             foreach (var p in UniDataStore.Permission.User)
-                sb.AppendLine(string.Format("INSERT INTO dbo.ENVPermissionRelation(PermissionId,RoleId) VALUES('{0}',@ru);", p.Id));
+            {
+                string n = "@pu" + names.Count;
+                names.Add(n);
+                values.Add(p.Id);
+                sb.AppendLine("INSERT INTO dbo.ENVPermissionRelation(PermissionId,RoleId) VALUES(" + n + ",@ru);");
+            }
             sb.AppendLine("END");
             return sb.ToString();
         }

@@ -48,6 +48,74 @@ namespace ENVIS.Model
 			return range;
 		}
 
+		/// <summary>
+		/// The configurations of dbo.ENVCfg with those ids (unknown ids are left out), each with
+		/// its data and its sub-configurations (dbo.ENVCfgCfg), which the result holds as well.
+		/// </summary>
+		public override Dictionary<Guid, CfgData> ReadCfgData(HashSet<Guid> cID, Session session)
+		{
+			if (cID == null)
+				return null;
+			var result = new Dictionary<Guid, CfgData>();
+			if (cID.Count == 0)
+				return result;
+			CT(session, out SqlConnection sc, out SqlTransaction tr);
+			lock (sc)
+			{
+				using (var cmd = new SqlCommand(null, sc, tr))
+				{
+					var names = new List<string>();
+					foreach (Guid id in cID)
+					{
+						string p = "@c" + names.Count;
+						cmd.Parameters.Add(p, SqlDbType.UniqueIdentifier).Value = id;
+						names.Add(p);
+					}
+					string ids = string.Join(",", names);
+					cmd.CommandText =
+						"SELECT Id,Login,Root FROM dbo.ENVUser\r\n" +
+						"SELECT ParentId,ChildId FROM dbo.ENVCfgCfg WHERE ParentId IN (" + ids + ")\r\n" +
+						"SELECT Id,Type,Name,Result,Created,Modified,ModifiedS,CreatedBy,ModifiedBy,ModifiedSBy,Data,State FROM dbo.ENVCfg WHERE Id IN (" + ids + ") OR Id IN (SELECT ChildId FROM dbo.ENVCfgCfg WHERE ParentId IN (" + ids + "))";
+					var users = new Dictionary<Guid, User>();
+					var subs = new List<(Guid parent, Guid child)>();
+					using (SqlDataReader dr = cmd.ExecuteReader())
+					{
+						while (dr.Read())
+							users.Add(dr.GetGuid(0), new User(dr.GetGuid(0), dr[1] as string) { root = dr[2] is Guid r ? r : Guid.Empty });
+						dr.NextResult();
+						while (dr.Read())
+							subs.Add((dr.GetGuid(0), dr.GetGuid(1)));
+						dr.NextResult();
+						User U(int i) => dr[i] is Guid g && users.TryGetValue(g, out var u) ? u : null;
+						DateTime D(int i) => dr[i] is DateTime d ? d : DateTime.MinValue;
+						while (dr.Read())
+						{
+							Guid id = dr.GetGuid(0);
+							result[id] = new CfgData()
+							{
+								Id = id,
+								Type = (CfgTypeEnum)Convert.ToInt32(dr[1]),
+								Name = dr[2] as string,
+								Result = dr[3] is DBNull ? CfgResultEnum.eUnknown : (CfgResultEnum)Convert.ToInt32(dr[3]),
+								Created = D(4),
+								Modified = D(5),
+								ModifiedS = D(6),
+								CreatedBy = U(7),
+								ModifiedBy = U(8),
+								ModifiedSBy = U(9),
+								Data = dr[10] as byte[],
+								State = dr[11] as byte[],
+							};
+						}
+					}
+					foreach (var g in subs.GroupBy(a => a.parent))
+						if (result.TryGetValue(g.Key, out var c))
+							c.SubCfgs = g.Select(a => result.TryGetValue(a.child, out var s) ? s : null).Where(a => a != null).ToArray();
+				}
+			}
+			return result;
+		}
+
 		#region GetAllGroupInfos readers (result sets in the order of its command text)
 		/// <summary>Id,Type,Name,Result,Created,Modified,ModifiedS,CreatedBy,ModifiedBy,ModifiedSBy of dbo.ENVCfg.</summary>
 		private static Dictionary<Guid, CfgInfo> ReadCfgDir(Dictionary<Guid, User> users, SqlDataReader dr)

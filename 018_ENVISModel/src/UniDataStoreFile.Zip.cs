@@ -182,10 +182,13 @@ namespace ENVIS.Model
 		private void WriteChanges(List<Stream> streams)
 		{
 			ZipEntry e;
+			// Each name is deleted once: the ZIP counts every Delete of an entry, and a file whose
+			// count is short loses its last entries when opened.
+			var deleted = new HashSet<string>();
 			foreach (ZipEntry ze in this.ToDelete)
 			{
 				e = this.zFile.GetEntry(ze.Name);
-				if (e != null)
+				if (e != null && deleted.Add(ze.Name))
 					this.zFile.Delete(e);
 			}
 			// Packs and download infos changed in the temp folder.
@@ -193,7 +196,7 @@ namespace ENVIS.Model
 			{
 				string name = "UNI/" + f.Replace('\\', '/');
 				e = this.zFile.GetEntry(name);
-				if (e != null)
+				if (e != null && deleted.Add(name))
 					this.zFile.Delete(e);
 				string path = this.dir + "\\" + f;
 				if (File.Exists(path))

@@ -60,14 +60,14 @@ namespace ENVIS.Tests.MainJobs
             Call(form, "MainForm_Shown", form, EventArgs.Empty);
         }
 
-        static object Call(object target, string name, params object[] args)
+        internal static object Call(object target, string name, params object[] args)
         {
             var t = target.GetType();
             var m = t.GetMethods(Any).First(x => x.Name == name && x.GetParameters().Length == args.Length);
             return m.Invoke(target, args);
         }
 
-        static T Field<T>(object target, string name) where T : class
+        internal static T Field<T>(object target, string name) where T : class
         {
             for (var t = target.GetType(); t != null; t = t.BaseType)
             {
@@ -77,7 +77,7 @@ namespace ENVIS.Tests.MainJobs
             throw new MissingFieldException(name);
         }
 
-        static DevExpress.XtraTreeList.TreeList Tree(MainForm form, string name)
+        internal static DevExpress.XtraTreeList.TreeList Tree(MainForm form, string name)
         {
             return Field<DevExpress.XtraTreeList.TreeList>(form.panelTree, name);
         }
@@ -171,7 +171,7 @@ namespace ENVIS.Tests.MainJobs
             });
         }
 
-        static DevExpress.XtraTreeList.Nodes.TreeListNode RecordNode(MainForm form)
+        internal static DevExpress.XtraTreeList.Nodes.TreeListNode RecordNode(MainForm form)
         {
             return AllNodes(Tree(form, "InstrumentList").Nodes).FirstOrDefault(n => n.GetValue("Objekt") is SmpMeasNameDB);
         }

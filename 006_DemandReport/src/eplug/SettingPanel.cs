@@ -81,7 +81,10 @@ namespace DemandReport.eplug
         {
             get
             {
-                RefreshSetting();
+                // The report runs after its window (and this page) is disposed: the settings
+                // taken at OK stay, a disposed grid holds no rows.
+                if (!IsDisposed)
+                    RefreshSetting();
                 return set;
             }
             set
