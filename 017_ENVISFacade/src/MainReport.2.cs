@@ -155,6 +155,9 @@ using ReportInterval = QUADETOR.Structures.ReportInterval;
 			BackgroundWorker bw = pr.bw;
 			bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
 			pr.countDown = 0;
+			// Stop (or closing the window) cancels the work, which CreateReport checks between its
+			// steps; the window stays until the work has stopped.
+			pr.CLoseOnClose = false;
 			pr.Show();
 			
 			DownloadProgressSummary dps = new DownloadProgressSummary(0, null);

@@ -13,7 +13,7 @@ namespace QUADETOR.GUILib
     /// </summary>
     public class PluginSetup : XtraUserControl
     {
-        public List<PluginInfo> plugins = new List<PluginInfo>();
+        public List<PluginInfo> plugins = PluginCollection.GetAllPlugins();
         List<PluginInfo> installed = new List<PluginInfo>();
         List<PluginInfo> removed = new List<PluginInfo>();
         ListBox lbPlugins;

@@ -180,6 +180,8 @@ namespace QUADETOR.GUILib
                 SetServer();
             SaveTrTable();
             BetaRow.SaveBetaTable();
+            foreach (BetaPluginRow row in ((gcBeta.DataSource as List<BetaRow>) ?? new List<BetaRow>()).OfType<BetaPluginRow>())
+                row.Save();
             if (InstallPlugins())
             {
                 Restart = true;
@@ -484,6 +486,9 @@ namespace QUADETOR.GUILib
             gcBeta.ViewCollection.Add(gvBeta);
             gcBeta.RepositoryItems.Add(riCBUse);
             gcBeta.Dock = DockStyle.Fill;
+            gvBeta.Columns.Add(new GridColumn { FieldName = "NameT", Caption = GlobalTR.Name, Visible = true, OptionsColumn = { AllowEdit = false } });
+            gvBeta.Columns.Add(new GridColumn { FieldName = "Use", Caption = GlobalTR.Use, Visible = true, ColumnEdit = riCBUse });
+            gvBeta.Columns.Add(new GridColumn { FieldName = "Description", Caption = GlobalTR.Description, Visible = true, OptionsColumn = { AllowEdit = false } });
             pgBeta.Controls.Add(gcBeta);
 
             xtraTabControl1.TabPages.AddRange(new XtraTabPage[] { tabGeneral, tabServer, tabLog, tabTranslate, PluginPage, pgBeta });

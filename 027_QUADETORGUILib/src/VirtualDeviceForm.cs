@@ -142,9 +142,9 @@ namespace QUADETOR.GUILib
             RecInfo recinf;
             riCBRecord.Items.Clear();
             riCBArchive.Items.Clear();
-            var ardb = new ArchDescriptionDB(QUADETOR.Structures.SMP.SmpArchiveTypes.minutove);
-            var eardb = new ArchDescriptionDB(QUADETOR.Structures.SMP.SmpArchiveTypes.EK_Minutove_zaznamy_elektroenergie);
-            var cadb = new ArchDescriptionDB(QUADETOR.Structures.SMP.SmpArchiveTypes.casova_tridy_napeti);
+            var ardb = new ArchDescriptionDB(QUADETOR.Structures.SMP.SmpArchiveTypes.Main);
+            var eardb = new ArchDescriptionDB(QUADETOR.Structures.SMP.SmpArchiveTypes.Jaltaro);
+            var cadb = new ArchDescriptionDB(QUADETOR.Structures.SMP.SmpArchiveTypes.PQMain);
             foreach (var item in records)
             {
                 riCBRecord.Items.Add(item);

@@ -113,7 +113,7 @@ namespace DevExpress.XtraGrid.Columns
             if (ColumnEdit is RepositoryItemCheckEdit || (UnboundType == UnboundColumnType.Boolean)) c = new DataGridViewCheckBoxColumn();
             else if (ColumnEdit is RepositoryItemComboBox && !(ColumnEdit is RepositoryItemImageComboBox))
             {
-                var cb = new DataGridViewComboBoxColumn { DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton, FlatStyle = FlatStyle.Flat };
+                var cb = new DataGridViewComboBoxColumn { CellTemplate = new RepositoryComboBoxCell(), DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton, FlatStyle = FlatStyle.Flat };
                 foreach (var i in ((RepositoryItemComboBox)ColumnEdit).Items) cb.Items.Add(i);
                 c = cb;
             }
@@ -142,6 +142,33 @@ namespace DevExpress.XtraGrid.Columns
             if (AppearanceCell.TextOptions.WordWrap == WordWrap.Wrap) st.WrapMode = DataGridViewTriState.True;
             if (!OptionsColumn.ShowCaption) c.HeaderText = "";
             return c;
+        }
+    }
+
+    /// <summary>
+    /// The cell of a combo box column: as DevExpress's combo box editor, the value edited is the list item chosen or
+    /// typed (auto-complete, unless the text editor is disabled), not its text.
+    /// </summary>
+    sealed class RepositoryComboBoxCell : DataGridViewComboBoxCell
+    {
+        RepositoryItemComboBox Repository { get { return (OwningColumn?.Tag as GridColumn)?.ColumnEdit as RepositoryItemComboBox; } }
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            var box = DataGridView.EditingControl as ComboBox;
+            var repo = Repository;
+            if (box == null || repo == null || repo.TextEditStyle != XtraEditors.Controls.TextEditStyles.Standard) return;
+            box.DropDownStyle = ComboBoxStyle.DropDown;
+            box.AutoCompleteSource = AutoCompleteSource.ListItems;
+            box.AutoCompleteMode = repo.AutoComplete ? AutoCompleteMode.Append : AutoCompleteMode.None;
+        }
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+        {
+            var repo = Repository;
+            if (repo != null && formattedValue is string)
+                foreach (object item in repo.Items)
+                    if (string.Equals(repo.GetDisplayText(item), (string)formattedValue, StringComparison.CurrentCultureIgnoreCase)) return item;
+            return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
         }
     }
 

@@ -207,6 +207,19 @@ namespace DevExpress.XtraReports.UI
             PrintOnPage?.Invoke(this, new PrintOnPageEventArgs(page, count));
             foreach (XRControl c in Controls) c.RaisePrintOnPage(page, count);
         }
+
+        /// <summary>Each control printed among the bricks hears PrintOnPage with the page it stands on; one whose handler cancels it is left off.</summary>
+        internal static void RaisePrintOnPage(List<Brick> bricks, int page, int count)
+        {
+            for (int i = 0; i < bricks.Count; i++)
+            {
+                XRControl c = bricks[i].Tag as XRControl;
+                PrintOnPageEventArgs e = new PrintOnPageEventArgs(page, count);
+                if (c != null) c.PrintOnPage?.Invoke(c, e);
+                if (e.Cancel) { bricks.RemoveAt(i--); continue; }
+                RaisePrintOnPage(bricks[i].InnerBricks, page, count);
+            }
+        }
     }
 
     /// <summary>Which of the control's own style values win over the report style.</summary>
@@ -673,6 +686,7 @@ namespace DevExpress.XtraReports.UI
             int count = p.Pages.Count;
             for (int i = 0; i < count; i++)
             {
+                RaisePrintOnPage(p.Pages[i].InnerBricks, i, count);
                 if (header != null) { header.RaisePrintOnPage(i, count); Brick h = header.Build(p); if (h != null) p.Pages[i].InnerBricks.InsertRange(0, h.InnerBricks); }
                 if (footer != null)
                 {

@@ -431,6 +431,8 @@ namespace ENVIS.App.UI_panels
 			MeasureSelected = record;
 			IdentifySelected = record.identifyDB;
 			Range = range;
+			// The device's panels and their View buttons, as a layout reset sets them for the selected record.
+			mainForm.SetPanels(record.identifyDB, true);
 			if (PanelWithDataNavig.PanelsList != null)
 				foreach (PanelWithDataNavig p in PanelWithDataNavig.PanelsList)
 					if (p != null)

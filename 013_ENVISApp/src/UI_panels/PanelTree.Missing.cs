@@ -661,14 +661,29 @@ namespace ENVIS.App.UI_panels
 			}
 		}
 
+		/// <summary>Create Virtual Device: the editor over the selected records; a saved device is listed.</summary>
 		private void createVirtualDeviceToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			// No virtual device editor is in the project.
+			var records = GetSelectedObjects<SmpMeasNameDB>();
+			if (records.Count == 0) return;
+			using (var f = new VirtualDeviceForm(records, MainForm.dataSource.DataStore, records[0].Session))
+			{
+				f.ShowDialog(this);
+				if (f.Saved) RefreshInstrumentList();
+			}
 		}
 
+		/// <summary>Edit Virtual Device: the editor of the focused record's virtual archives.</summary>
 		private void editVirtualDeviceToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			// No virtual device editor is in the project.
+			var node = InstrumentList.FocusedNode;
+			var rec = node == null ? null : node.GetValue("Objekt") as SmpMeasNameDB;
+			if (rec == null) return;
+			using (var f = new VirtualDeviceForm(rec, MainForm.dataSource.DataStore, rec.Session))
+			{
+				f.ShowDialog(this);
+				if (f.Saved) RefreshInstrumentList();
+			}
 		}
 		#endregion
 

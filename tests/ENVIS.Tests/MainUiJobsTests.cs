@@ -1,0 +1,122 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ENVIS.App;
+using Xunit;
+using static ENVIS.Tests.MainJobs.MainJobsTests;
+
+namespace ENVIS.Tests.MainUiJobs
+{
+    /// <summary>
+    /// The main program's window jobs on a .cea that e_get downloaded from the device stand-in: the
+    /// View menu's submenus, the report's Stop and the virtual-device editor of the object list.
+    /// </summary>
+    public class MainUiJobsTests
+    {
+        static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static T Field<T>(object target, string name) where T : class
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Any);
+                if (f != null) return f.GetValue(target) as T;
+            }
+            throw new MissingFieldException(name);
+        }
+
+        /// <summary>The record's node of the object list, double-clicked (PanelTree.SelectMeasure).</summary>
+        static void SelectRecord(MainForm form)
+        {
+            var tree = Field<DevExpress.XtraTreeList.TreeList>(form.panelTree, "InstrumentList");
+            var node = AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") is ENVIS.Model.SmpMeasNameDB);
+            typeof(ENVIS.App.UI_panels.PanelTree).GetMethod("SelectMeasure", Any, null, new[] { typeof(DevExpress.XtraTreeList.Nodes.TreeListNode) }, null).Invoke(form.panelTree, new object[] { node });
+        }
+
+        /// <summary>
+        /// View ▸ Electricity meter of the selected record: the submenu opens with the panel's
+        /// item, and clicking it shows the electricity-meter panel.
+        /// </summary>
+        [Fact]
+        public void MainUi_ViewMenu_SubmenuOpensAndItsItemShowsThePanel()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                SelectRecord(form);
+                var view = AllControls(form).OfType<MenuStrip>().SelectMany(m => m.Items.OfType<ToolStripMenuItem>()).First(i => i.Text.Replace("&", "") == Resources.GlobalTR.View);
+                view.ShowDropDown();
+                var meter = view.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == Resources.GlobalTR.ElectricityMeter);
+                meter.ShowDropDown();
+                var item = meter.DropDownItems.OfType<ToolStripMenuItem>().FirstOrDefault(i => i.Available);
+                Assert.NotNull(item);
+                var panel = Field<DevExpress.XtraBars.Docking.DockPanel>(form, "dockPanelUniJaltaro");
+                panel.Visibility = DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+                item.PerformClick();
+                view.HideDropDown();
+                Assert.Equal(DevExpress.XtraBars.Docking.DockVisibility.Visible, panel.Visibility);
+            });
+        }
+
+        /// <summary>
+        /// Object list ▸ Create Virtual Device over the selected record: the editor opens with the
+        /// definitions over it, a name and OK store the virtual device; Edit Virtual Device on the
+        /// new record opens the editor with the stored main-archive definition.
+        /// </summary>
+        [Fact]
+        public void MainUi_VirtualDevice_CreatedOverTheRecordThenEdited()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                // The window shown, as the program runs (the editor shows its owner again when it closes).
+                form.Show();
+                var pt = form.panelTree;
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(pt, "InstrumentList");
+                tree.Selection.Set(AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") is ENVIS.Model.SmpMeasNameDB));
+                string created = null;
+                WithDialogs(f =>
+                {
+                    created = Field<DevExpress.XtraEditors.MemoEdit>(f, "memoMain").Text;
+                    Field<DevExpress.XtraEditors.TextEdit>(f, "textEdit1").Text = "Virtual/Sum";
+                    Field<DevExpress.XtraEditors.SimpleButton>(f, "btnOK").PerformClick();
+                    return null;
+                }, () => pt.GetType().GetMethod("createVirtualDeviceToolStripMenuItem_Click", Any).Invoke(pt, new object[] { null, EventArgs.Empty }));
+                Assert.Contains("U_avg_U1", created);
+                var virt = MainForm.dataSource.GetRecords((ENVIS.Model.SmpObjectDB)null).Single(r => r.measName == "Sum");
+                Assert.Contains(MainForm.dataSource.DataStore.GetVirtualArchives(virt, virt.Session), v => v.key.ArchID == 0);
+
+                tree.FocusedNode = AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") == virt);
+                string edited = null;
+                WithDialogs(f =>
+                {
+                    edited = Field<DevExpress.XtraEditors.MemoEdit>(f, "memoMain").Text;
+                    return DialogResult.Cancel;
+                }, () => pt.GetType().GetMethod("editVirtualDeviceToolStripMenuItem_Click", Any).Invoke(pt, new object[] { null, EventArgs.Empty }));
+                Assert.Contains("U_avg_U1", edited);
+            });
+        }
+
+        /// <summary>
+        /// Reports ▸ Default ▸ Statistics, Stop in its progress window at once: the report's work is
+        /// cancelled, the window closes when the work has stopped and no report is shown.
+        /// </summary>
+        [Fact]
+        public void MainUi_ReportStop_CancelsTheReport()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                SelectRecord(form);
+                var open = Application.OpenForms.OfType<QUADETOR.GUILib.FormProgress>().ToList();
+                typeof(ENVIS.App.UI_panels.PanelTree).GetMethod("OpenReport", Any, null, new[] { typeof(string), typeof(bool), typeof(bool) }, null)
+                    .Invoke(form.panelTree, new object[] { "DEFAULT/Statistics", false, true });
+                var progress = Application.OpenForms.OfType<QUADETOR.GUILib.FormProgress>().Single(f => !open.Contains(f));
+                var work = progress.bw;
+                Field<DevExpress.XtraEditors.SimpleButton>(progress, "simpleButton1").PerformClick();
+                WaitUntil(() => !work.IsBusy && progress.IsDisposed, "report work not ended");
+                var until = DateTime.Now.AddSeconds(1);
+                while (DateTime.Now < until) Application.DoEvents();
+                Assert.Empty(AllControls(form).OfType<DevExpress.XtraPrinting.Control.PrintControl>());
+            });
+        }
+    }
+}
