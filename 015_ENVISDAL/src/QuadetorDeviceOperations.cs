@@ -419,7 +419,7 @@ namespace ENVIS.DAL
                         else if (typ == typeof(QUADETOR.Structures.SMP.SmpAdjustTime2))
                             msg = QUADETOR.Structures.MessageQuadetorLong.adjustTime2(deviceAddress, DateTime.Now);
                         else if (typ == typeof(QUADETOR.Structures.SMP.SmpAdjustTime))
-                            msg = QUADETOR.Structures.MessageQuadetorLong.adjustTime(deviceAddress, InputData != null ? (DateTime)InputData : DateTime.MinValue);
+                            msg = QUADETOR.Structures.MessageQuadetorLong.adjustTime(deviceAddress, InputData != null ? (DateTime)InputData : DateTime.Now);
                         else if (typ == typeof(QUADETOR.Structures.SMP.SmpScreen))
                             msg = QUADETOR.Structures.MessageQuadetorLong.getDisplay(deviceAddress, Convert.ToByte(InputData));
                         else if (typ == typeof(QUADETOR.Structures.KM_GPRS.ASCType))

@@ -51,6 +51,7 @@ namespace Client
         private SplitContainer SC_Main;
         private Timer timerService;
         private int ticks;
+        private bool filling;
 
         // Panels open at the moment, which the answers are handed to.
         public PNL_AlarmTable AlarmTable;
@@ -336,10 +337,16 @@ namespace Client
             for (int i = 0; i < SlcDevice.Count; i++)
                 selected.Add(SlcDevice.GetByIndex(i));
             DataGridView t = DevicesPanel.DeviceTable;
+            // The refill keeps the selection: the grid's selection events while it is emptied and
+            // filled again are not the user's (Mono selects the first row added, its current cell,
+            // before its Tag is set, and Selected set below on a row already selected raises none).
+            filling = true;
             t.Rows.Clear();
             foreach (AvailableDevice ad in list)
             {
                 DeviceUrl url = ad.DeviceUrl;
+                // The device-type flags are not in the service's XML: made again from the identify numbers.
+                ad.Identify?.Identifycation.SetByIdent(ad.Identify);
                 string type = ad.Identify != null ? ad.Identify.Identifycation.GetDeviceTypeString(false) : "-----";
                 int r = t.Rows.Add(ad.DevIdentNmbr.ToString(), type, url != null ? url.deviceAddress.ToString() : "", Location(url),
                     url != null && !url.isTCP ? url.BoundRate.ToString() : "", url?.TimeOut_Connection.ToString(), url?.TimeOut_Byte.ToString(),
@@ -348,12 +355,16 @@ namespace Client
                 t.Rows[r].Tag = ad;
                 t.Rows[r].Selected = selected.Contains(ad.DevIdentNmbr);
             }
+            filling = false;
+            SlcDevice.Set(selected.Where(id => list.Exists(a => a.DevIdentNmbr == id)));
             DevicesPanel.ShowHideLabel(false);
             Text = string.Format("{0} - {1} ({2})", VersionInformation.AssemblyName, global::Resources.GlobalTR.Devices, list.Count);
         }
 
         private void DeviceTable_SelectionChanged(object sender, EventArgs e)
         {
+            if (filling)
+                return;
             List<int> ids = new List<int>();
             foreach (DataGridViewRow row in DevicesPanel.DeviceTable.Rows)
                 if (row.Selected && row.Tag is AvailableDevice ad)
@@ -379,8 +390,11 @@ namespace Client
             {
                 if (f.ShowDialog(this) != DialogResult.OK)
                     return;
+                DeviceUrl url = ParseUrl(f.TB_Url.Text.Trim());
+                if (url == null)
+                    return;
                 MsgBody bd = new MsgBody();
-                bd.AvailableDevice = new AvailableDevice(new DeviceUrl(f.TB_Url.Text.Trim()));
+                bd.AvailableDevice = new AvailableDevice(url);
                 queues.Send(Requests.ADDDEVICE, bd);
             }
         }
@@ -400,10 +414,27 @@ namespace Client
             {
                 if (f.ShowDialog(this) != DialogResult.OK)
                     return;
-                ad.DeviceUrl = new DeviceUrl(f.TB_Url.Text.Trim());
+                ad.DeviceUrl = ParseUrl(f.TB_Url.Text.Trim());
+                if (ad.DeviceUrl == null)
+                    return;
                 MsgBody bd = new MsgBody();
                 bd.AvailableDevice = ad;
                 queues.Send(Requests.EDITDEVICE, bd, ad.DevIdentNmbr);
+            }
+        }
+
+        /// <summary>The URL the user typed, or null (said in the status bar) when it is not a valid device URL.</summary>
+        private DeviceUrl ParseUrl(string url)
+        {
+            try
+            {
+                return new DeviceUrl(url);
+            }
+            catch (Exception ex)
+            {
+                log.Debug(ex);
+                ShowMessage(string.Format(global::Resources.GlobalTR.TheUrl0IsNotValid, url));
+                return null;
             }
         }
 
@@ -438,7 +469,7 @@ namespace Client
         /// <summary>GETTIME's answer: in the adjust-time panel when it is open, else in its own window.</summary>
         private void ShowTime(MsgBody bd)
         {
-            DateTime? time = bd.SmpRTCTime != null ? bd.SmpRTCTime.time : (DateTime?)null;
+            DateTime? time = bd.SmpRTCTime != null ? bd.SmpRTCTime.deviceDateLocal : (DateTime?)null;
             if (AdjustForm != null && !AdjustForm.IsDisposed)
             {
                 AdjustForm.PANEL_AdjTime.ShowDeviceTime(time);
@@ -622,7 +653,7 @@ namespace Client
             {
                 MsgBody bd = new MsgBody();
                 bd.SmpRTCTime = new SmpRTCTime();
-                bd.SmpRTCTime.time = p.DTP_Time.Value.ToUniversalTime();
+                bd.SmpRTCTime.deviceDateUTC = p.DTP_Time.Value.ToUniversalTime();
                 queues.Send(Requests.SETTIME, bd, id);
             };
             AdjustForm.Show(this);

@@ -1012,14 +1012,33 @@ namespace DevExpress.XtraEditors
     {
         readonly FlowLayoutPanel panel = new FlowLayoutPanel();
         int shown = -1;
+        // The item chosen last: items may share a value (a designer leaves them all null), so the
+        // index is kept beside the edit value; with the value alone the first such item would win.
+        int chosen = -1;
         public RadioGroup() { Host(panel); }
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemRadioGroup(); }
         public new RepositoryItemRadioGroup Properties { get { return (RepositoryItemRadioGroup)base.Properties; } }
         public event EventHandler SelectedIndexChanged;
         public int SelectedIndex
         {
-            get { for (int i = 0; i < Properties.Items.Count; i++) if (Equals(Properties.Items[i].Value, editValue)) return i; return -1; }
-            set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; }
+            get
+            {
+                if (chosen >= 0 && chosen < Properties.Items.Count && Equals(Properties.Items[chosen].Value, editValue)) return chosen;
+                for (int i = 0; i < Properties.Items.Count; i++) if (Equals(Properties.Items[i].Value, editValue)) return i;
+                return -1;
+            }
+            set { Choose(value >= 0 && value < Properties.Items.Count ? value : -1, false); }
+        }
+        void Choose(int index, bool byUser)
+        {
+            int was = SelectedIndex;
+            object value = index >= 0 ? Properties.Items[index].Value : null;
+            chosen = index;
+            if (!Equals(editValue, value)) { if (byUser) SetValueFromInner(value); else EditValue = value; return; }
+            // Same value, another item: only the index changes.
+            if (SelectedIndex == was) return;
+            if (!byUser) ShowValue();
+            SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
         }
         protected override void OnEditValueChanged() { base.OnEditValueChanged(); SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
         public override void OnPropertiesChanged()
@@ -1028,18 +1047,20 @@ namespace DevExpress.XtraEditors
             shown = Properties.Items.Version;
             panel.Controls.Clear();
             panel.FlowDirection = Properties.Columns == 1 ? FlowDirection.TopDown : FlowDirection.LeftToRight;
-            foreach (RadioGroupItem item in Properties.Items)
+            for (int i = 0; i < Properties.Items.Count; i++)
             {
-                var it = item;
+                RadioGroupItem item = Properties.Items[i];
+                int index = i;
                 var rb = new RadioButton { Text = item.Description, AutoSize = true, Enabled = item.Enabled, Tag = item };
-                rb.CheckedChanged += (s, e) => { if (rb.Checked && !Applying) SetValueFromInner(it.Value); };
+                rb.CheckedChanged += (s, e) => { if (rb.Checked && !Applying) Choose(index, true); };
                 panel.Controls.Add(rb);
             }
             ShowValue();
         }
         protected override void ShowValue()
         {
-            foreach (RadioButton rb in panel.Controls) rb.Checked = Equals(((RadioGroupItem)rb.Tag).Value, editValue);
+            int selected = SelectedIndex;
+            for (int i = 0; i < panel.Controls.Count; i++) ((RadioButton)panel.Controls[i]).Checked = i == selected;
         }
     }
 

@@ -23,7 +23,7 @@ namespace Client.Panels
             DevType.HeaderText = Resources.GlobalTR.DevType;
             ID.HeaderText = Resources.GlobalTR.ID;
 
-            label1.Text = Resources.GlobalTR.SynchronizationInterval + " ("+ Resources.GlobalTR.Hours + "):";
+            label1.Text = string.Format(Resources.GlobalTR.SynchronizationInterval, "").TrimEnd(' ', '=') + " ("+ Resources.GlobalTR.Hours + "):";
             SyncInterval.HeaderText = Resources.GlobalTR.SyncInterval;
         }
 

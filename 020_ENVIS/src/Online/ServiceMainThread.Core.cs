@@ -415,8 +415,15 @@ namespace ENVIS.Online
                     Msg m = new Msg { hd = new MsgHead { Device = DevID, Req = "ADJUSTTIME" }, bd = new MsgBody() };
                     try
                     {
-                        lock (GetCmChannelLockProperty(dev.deviceUrl))
-                            AdjustTime(m);
+                        // A device not identified yet (added while it did not answer) is identified
+                        // first: AdjustTime picks the device's way of setting its clock from that.
+                        if (dev.ident == null)
+                            DevList.Reidentify(DevID);
+                        if (dev.ident == null)
+                            m.bd.ServiceMessage = Resources.GlobalTR.FailedToIdentifyDevice;
+                        else
+                            lock (GetCmChannelLockProperty(dev.deviceUrl))
+                                AdjustTime(m);
                         ServiceLog.Info(string.Format("Time sync, Device {0}: {1}", DevID, m.bd?.ServiceMessage));
                     }
                     catch (Exception ex)

@@ -33,7 +33,7 @@ namespace QUADETOR.Remoting.Structures {
             }
         }
 
-        public EmailGroupS() { }
+        public EmailGroupS() { this.MailList = new System.Collections.Generic.List<Email>(); }
 
         public EmailGroupS(string mailgroup, System.Collections.Generic.List<Email> maillist) 
         {
