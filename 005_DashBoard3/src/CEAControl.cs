@@ -214,9 +214,9 @@ namespace DashBoard3
 
             var i = intervalPanel1.setting;
             ReportInterval ri = i.DivisionEnabled ? i.Division : ReportInterval.AllData;
-            // The date range is set only when the interval is not AllData; otherwise mng.dr keeps
-            // whatever CEAManager gives it after Init.
-            if (i.IntervalE != QUADETOR.Structures.ReportIntervalEnum.AllData)
+            // The date range is set only when the interval is not all data (the panel's ALL); otherwise
+            // mng.dr keeps whatever CEAManager gives it after Init.
+            if (i.IntervalE != QUADETOR.Structures.ReportIntervalEnum.ALL)
                 mng.dr = new DateRange(i.DateFromR.ToUniversalTime(), i.DateToR.ToUniversalTime());
             if (i.AggEnabled)
             {

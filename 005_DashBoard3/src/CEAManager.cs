@@ -18,7 +18,8 @@ namespace DashBoard3
     /// <summary>
     /// The CEA manager's job: every chosen .cea is read and written again (all its records and
     /// archives, cut to the chosen range and aggregated as chosen) through the data layer's export
-    /// into the temp folder dest; the results are then joined into one .cea (FileName), each file's
+    /// into the temp folder dest (a record already written takes the later file's rows into its part, without the
+    /// rows it holds); the results are then joined into one .cea (FileName), each file's
     /// records numbered on after the previous file's, and copied to UserFileName (its name
     /// placeholders filled from the first record and the range).
     /// </summary>
@@ -57,6 +58,8 @@ namespace DashBoard3
         public void Run()
         {
             List<string> parts = new List<string>();
+            // the records written so far and the part each went into
+            List<KeyValuePair<SmpMeasNameDB, string>> taken = new List<KeyValuePair<SmpMeasNameDB, string>>();
             SmpMeasNameDB first = null;
             for (int i = 0; i < flist.Count && !st.stop; i++)
             {
@@ -80,12 +83,38 @@ namespace DashBoard3
                         archs.Add(a);
                 string part = Path.Combine(dest, "part" + i + ".cea");
                 bool transactionStarted = false;
+                BackgroundWorker bw = new BackgroundWorker() { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+                // A record already written (same object, identification and record name) takes this file's rows into its
+                // part through the data layer, which leaves out the rows the part already holds.
+                foreach (var t in taken.Where(t => recs.Any(r => r.Equals(t.Key))).ToList())
+                {
+                    SmpMeasNameDB r = recs.First(x => x.Equals(t.Key));
+                    UniDataStore store = new UniDataStoreFile(t.Value);
+                    IDisposable s = ds.NewSession();
+                    ds.DataStore.BeginTransactionG(s as DevExpress.Xpo.Session);
+                    foreach (SmpArchiveTypes a in archs)
+                    {
+                        ArchDescriptionDB ad = ArchDescriptionDB.CreateArchiveDescription((byte)a, r.identifyDB);
+                        if (ad != null)
+                            using (RowCollection rc = (RowCollection)ds.GetRows(r, ad, dr, s, 0, false, false, true))
+                                Export.ExportFileUni(store, r, ad, rc, bw, dr, new DownloadProgressSummary(0, null), s,
+                                    a == SmpArchiveTypes.Main ? aggregation : a == SmpArchiveTypes.PQEvent ? aggPQ : a == SmpArchiveTypes.Jaltaro ? aggElmeter : 0, aggRoundTime, aggSyncTick, aggAverage);
+                    }
+                    ds.DataStore.CommitTransactionG(s as DevExpress.Xpo.Session);
+                    s.Dispose();
+                    store.Finish();
+                    recs = recs.Where(x => !x.Equals(r)).ToArray();
+                }
                 EFileOperation op = EFileOperation.Overwrite;
-                Export.ExportArch(part, EFileType.CEA, new ExportConfig(), archs.ToArray(), dr, null, recs, recs, ds, null, new BackgroundWorker() { WorkerReportsProgress = true, WorkerSupportsCancellation = true }, null, ref transactionStarted,
-                    aggregation, aggPQ, aggElmeter, aggRoundTime, aggSyncTick, aggAverage, default(EEnergyAggType), false, true, null, ref op);
+                if (recs.Length > 0)
+                    Export.ExportArch(part, EFileType.CEA, new ExportConfig(), archs.ToArray(), dr, null, recs, recs, ds, null, bw, null, ref transactionStarted,
+                        aggregation, aggPQ, aggElmeter, aggRoundTime, aggSyncTick, aggAverage, default(EEnergyAggType), false, true, null, ref op);
                 ds.Close();
                 if (File.Exists(part))
+                {
                     parts.Add(part);
+                    taken.AddRange(recs.Select(r => new KeyValuePair<SmpMeasNameDB, string>(r, part)));
+                }
             }
             if (st.stop)
                 return;

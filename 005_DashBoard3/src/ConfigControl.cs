@@ -160,8 +160,9 @@ namespace DashBoard3
         {
             switch (pr)
             {
-                // None leaves Visible unchanged; it does not hide the panel by itself.
+                // None hides the panel, so the editor behind it shows.
                 case Eprogress.None:
+                    progressPanel1.Visible = false;
                     break;
                 case Eprogress.Receiving:
                     progressPanel1.Visible = true;

@@ -48,7 +48,7 @@ namespace QUADETOR.GUILib
             return def;
         }
 
-        /// <summary>Sets (or adds) a note; it reaches the device with the next SetFromGUI.</summary>
+        /// <summary>Sets (or adds) a note, in the table too (the user's edits there stay); it reaches the device with the next SetFromGUI.</summary>
         public void SetValue(string key, string value)
         {
             int i = notes.FindIndex(n => n.Key == key);
@@ -56,7 +56,13 @@ namespace QUADETOR.GUILib
                 notes[i] = new KeyValuePair<string, string>(key, value);
             else
                 notes.Add(new KeyValuePair<string, string>(key, value));
-            ShowNotes();
+            foreach (DataGridViewRow r in grid.Rows)
+                if (!r.IsNewRow && key.Equals(r.Cells[0].Value))
+                {
+                    r.Cells[1].Value = value;
+                    return;
+                }
+            grid.Rows.Add(key, value);
         }
 
         void Read(UniversalConfigs uni)

@@ -140,10 +140,13 @@ namespace DevExpress.XtraBars.Navigation
         {
             if (updating > 0) return;
             SuspendLayout();
-            foreach (var c in built) { Controls.Remove(c); if (!(c.Tag is AccordionControlElement)) c.Dispose(); }
+            // only the header buttons made here are disposed; the code's header controls are kept for the next build
+            foreach (var c in built) { Controls.Remove(c); if (c.Tag == this) c.Dispose(); }
             built.Clear();
             var order = new List<Control>();
             Add(Elements, 0, order);
+            // the header controls of elements not shown (in a collapsed group) are hidden
+            foreach (var e in Walk(Elements)) if (e.HeaderControl != null && !order.Contains(e.HeaderControl)) e.HeaderControl.Visible = false;
             for (int i = 0; i < order.Count; i++) { if (!Controls.Contains(order[i])) Controls.Add(order[i]); order[i].BringToFront(); built.Add(order[i]); }
             ResumeLayout();
         }
@@ -155,11 +158,11 @@ namespace DevExpress.XtraBars.Navigation
                 var el = e;
                 if (e.HeaderVisible)
                 {
-                    var b = new Button { Text = (e.Style == ElementStyle.Group ? (e.Expanded ? "- " : "+ ") : "") + e.Text, Dock = DockStyle.Top, Height = 24, TextAlign = ContentAlignment.MiddleLeft, FlatStyle = FlatStyle.Flat, Padding = new Padding(level * 12, 0, 0, 0), Enabled = e.Enabled };
+                    var b = new Button { Text = (e.Style == ElementStyle.Group ? (e.Expanded ? "- " : "+ ") : "") + e.Text, Dock = DockStyle.Top, Height = 24, TextAlign = ContentAlignment.MiddleLeft, FlatStyle = FlatStyle.Flat, Padding = new Padding(level * 12, 0, 0, 0), Enabled = e.Enabled, Tag = this };
                     b.Click += (s, a) => { if (el.Style == ElementStyle.Group) el.Expanded = !el.Expanded; SelectedElement = el; el.RaiseClick(); ElementClick?.Invoke(el, EventArgs.Empty); };
                     order.Add(b);
                 }
-                if (e.HeaderControl != null) { e.HeaderControl.Dock = DockStyle.Top; e.HeaderControl.Visible = true; e.HeaderControl.Tag = e.HeaderControl.Tag ?? e; order.Add(e.HeaderControl); }
+                if (e.HeaderControl != null) { e.HeaderControl.Dock = DockStyle.Top; e.HeaderControl.Visible = true; order.Add(e.HeaderControl); }
                 if (e.Style == ElementStyle.Group && e.Expanded) Add(e.Elements, level + 1, order);
                 if (e.ContentContainer != null && e.Expanded) { e.ContentContainer.Dock = DockStyle.Top; order.Add(e.ContentContainer); }
             }

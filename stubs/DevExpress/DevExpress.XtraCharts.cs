@@ -148,10 +148,22 @@ namespace DevExpress.XtraCharts
             ArgumentObject = a;
             if (a is DateTime) { DateTimeArgument = (DateTime)a; NumericalArgument = ((DateTime)a).ToOADate(); }
             else if (a is IConvertible && !(a is string)) NumericalArgument = Convert.ToDouble(a);
-            Argument = Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture);
+            argument = Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture);
         }
         public object ArgumentObject { get; private set; }
-        public string Argument { get; set; }
+        string argument;
+        /// <summary>The argument as text; on a point of a numeric argument a number set here (as the code writes it, in the current culture) moves the point.</summary>
+        public string Argument
+        {
+            get { return argument; }
+            set
+            {
+                argument = value;
+                double d;
+                if (!(ArgumentObject is string) && double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out d))
+                    NumericalArgument = d;
+            }
+        }
         public double NumericalArgument { get; set; }
         public DateTime DateTimeArgument { get; set; }
         public double[] Values { get; set; }

@@ -118,7 +118,8 @@ namespace DevExpress.XtraEditors
     {
         public GroupControl()
         {
-            AppearanceCaption.Changed += (s, e) => AppearanceCaption.ApplyTo(this);
+            // The caption's appearance is the caption's alone (OnPaint draws it); the children keep the control's font.
+            AppearanceCaption.Changed += (s, e) => Invalidate();
             Appearance.Changed += (s, e) => Appearance.ApplyTo(this);
         }
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel(null);
@@ -137,6 +138,61 @@ namespace DevExpress.XtraEditors
         public event XtraBars.Docking2010.BaseButtonEventHandler CustomButtonUnchecked;
         public void BeginInit() { }
         public void EndInit() { }
+        /// <summary>The frame and the caption in AppearanceCaption's font and colour.</summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            Font f = AppearanceCaption.GetFont(Font);
+            Size t = ShowCaption ? TextRenderer.MeasureText(Text, f) : Size.Empty;
+            ControlPaint.DrawBorder(e.Graphics, new Rectangle(0, t.Height / 2, Width, Height - t.Height / 2), SystemColors.ControlDark, ButtonBorderStyle.Solid);
+            if (t.Width == 0)
+                return;
+            using (Brush b = new SolidBrush(BackColor))
+                e.Graphics.FillRectangle(b, 6, 0, t.Width, t.Height);
+            TextRenderer.DrawText(e.Graphics, Text, f, new Point(6, 0), AppearanceCaption.ForeColor.IsEmpty ? ForeColor : AppearanceCaption.ForeColor);
+        }
+        /// <summary>
+        /// The custom header buttons after the caption, ButtonInterval apart (captioned with their tool tip where they have
+        /// only an image): a click raises CustomButtonClick, on a check button it first toggles it and raises
+        /// CustomButtonChecked or CustomButtonUnchecked.
+        /// </summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            foreach (ButtonPanel.IBaseButton b in CustomHeaderButtons)
+            {
+                var gb = b as ButtonsPanelControl.GroupBoxButton;
+                string text = string.IsNullOrEmpty(b.Caption) && gb != null ? gb.ToolTip : b.Caption;
+                var c = new Button { Text = text, Visible = b.Visible, Enabled = b.Enabled, Size = new Size(TextRenderer.MeasureText(text ?? "", Font).Width + 16, 22) };
+                c.Click += (s, e) =>
+                {
+                    if (gb != null && gb.Style == XtraBars.Docking2010.ButtonStyle.CheckButton)
+                    {
+                        b.Checked = !b.Checked;
+                        (b.Checked ? CustomButtonChecked : CustomButtonUnchecked)?.Invoke(this, new XtraBars.Docking2010.BaseButtonEventArgs(b));
+                    }
+                    CustomButtonClick?.Invoke(this, new XtraBars.Docking2010.BaseButtonEventArgs(b));
+                };
+                Controls.Add(c);
+                c.BringToFront();
+                headerButtons.Add(c);
+            }
+            PlaceHeaderButtons();
+        }
+        readonly List<Button> headerButtons = new List<Button>();
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            PlaceHeaderButtons();
+        }
+        void PlaceHeaderButtons()
+        {
+            int x = 8 + (ShowCaption ? TextRenderer.MeasureText(Text, AppearanceCaption.GetFont(Font)).Width : 0) + ButtonInterval;
+            foreach (Button c in headerButtons)
+            {
+                c.Location = new Point(x, 0);
+                x += c.Width + ButtonInterval;
+            }
+        }
     }
     public class GroupCaptionImageOptions : ImageOptions { }
 

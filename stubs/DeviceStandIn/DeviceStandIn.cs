@@ -185,9 +185,10 @@ namespace DeviceStandIn
                 AddItem(UniConfig, "ArchPeriod_" + a.Ic, 0, UniversalConfigs.Etyp.ET_u32, 0, (uint)(a.Interval * 1000));
             // When the configuration was set (ms since 2000): the start of the records.
             AddItem(UniConfig, "CfgSetTime", 0, UniversalConfigs.Etyp.ET_u64, 0, QUADETOR.Types.QUADETORTime.timeToMiliseconds(StartUtc));
-            // Feature flags (DevV.B1): bit 7, the device keeps a real-time clock, so its configuration time counts.
+            // Feature flags (DevV.B1): bit 7, the device keeps a real-time clock, so its configuration time counts; bit 21,
+            // it keeps its archives in NAND memory (with the clock, the meter window shows its periods and consumptions).
             AddGroup(UniConfig, 4, "DevV");
-            AddItem(UniConfig, "B1", 4, UniversalConfigs.Etyp.ET_u32, 0, (uint)(1 << 7));
+            AddItem(UniConfig, "B1", 4, UniversalConfigs.Etyp.ET_u32, 0, (uint)(1 << 7 | 1 << 21));
             AddGroup(UniConfig, 1, "Identification");
             AddItem(UniConfig, "ProjectVersion", 1, UniversalConfigs.Etyp.ET_string, 16, "1.0.0");
             AddItem(UniConfig, "SoftwareVersion", 1, UniversalConfigs.Etyp.ET_u16, 0, (ushort)Identify.SoftwareVersion);
@@ -240,6 +241,8 @@ namespace DeviceStandIn
                 AddItem(UniAct, n, 0, UniversalConfigs.Etyp.ET_floatArray, 4, new float[4]);
             AddGroup(UniAct, 1, "El");
             AddItem(UniAct, "Mode", 1, UniversalConfigs.Etyp.ET_u8, 0, (byte)0);
+            // When the counters were cleared (ms since 2000, as the device's other times; 031 SmpActDataC reads it).
+            AddItem(UniAct, "TimeClear", 1, UniversalConfigs.Etyp.ET_u64, 0, QUADETORTime.timeToMiliseconds(CountersFrom));
             foreach (string n in new[] { "EPi", "EPe", "ELi", "ELe", "ECi", "ECe" })
                 AddItem(UniAct, n, 1, UniversalConfigs.Etyp.ET_floatArray, ElmeterIcnt * ElmeterTcnt, new float[ElmeterIcnt * ElmeterTcnt]);
         }
@@ -976,6 +979,8 @@ namespace DeviceStandIn
             {
                 if (start + count > UniConfig.lInfoData.Count || UniConfig.ProcesData(ba) == UniversalConfigs.EUpdateStatus.Error)
                     return Error(addr, request.messageType);
+                // Archive/Notebook is the notebook itself: the notebook read (0x1F) gives what was written here.
+                Notebook = new SmpNotebook(new ByteArray(UniConfig.GetValue<byte[]>(ArchiveIc, "Notebook")));
                 int cnf = UniConfig.GetConfIC("Message");
                 UniConfig.SetValue<byte>(cnf, "Cnfgchange", (byte)(UniConfig.GetValue<byte>(cnf, "Cnfgchange", 0) + 1));
             }

@@ -24,7 +24,7 @@ namespace ENVIS.Tests.Dashboards
     /// </summary>
     public class DashboardsJobTests
     {
-        static T Field<T>(object o, string name)
+        internal static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
         }
@@ -34,13 +34,13 @@ namespace ENVIS.Tests.Dashboards
             o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).SetValue(o, value);
         }
 
-        static object Call(object o, string name, params object[] args)
+        internal static object Call(object o, string name, params object[] args)
         {
             return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(o, args);
         }
 
         /// <summary>Pumps the window thread's messages until done() or the timeout.</summary>
-        static bool Pump(Func<bool> done, int seconds)
+        internal static bool Pump(Func<bool> done, int seconds)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!done())
@@ -53,7 +53,7 @@ namespace ENVIS.Tests.Dashboards
             return true;
         }
 
-        static string NewDir()
+        internal static string NewDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "envis_dash_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -67,7 +67,7 @@ namespace ENVIS.Tests.Dashboards
         }
 
         /// <summary>The main-archive rows of all records of a .cea and the number of its records.</summary>
-        static int MainRows(string cea, out int records)
+        internal static int MainRows(string cea, out int records)
         {
             var ds = new FileDataSource(cea);
             Assert.True(ds.Init((BackgroundWorker)null), "cannot open " + cea);
@@ -82,7 +82,7 @@ namespace ENVIS.Tests.Dashboards
         }
 
         /// <summary>The dashboard's device manager assigned the stand-in (as the connect dialog does) and TestConnect passed.</summary>
-        static DeviceManager Connect(DashboardForm f, StandIn device)
+        internal static DeviceManager Connect(DashboardForm f, StandIn device)
         {
             var devM = new DeviceManager(ENVIS.Business.ServiceFacade.serviceBll.deviceOperation, EnvisFacade.GetMRetisBll, ENVIS.Business.ServiceFacade.serviceBll, EnvisFacade.Instance, f, "QUADETOR-Lib", "2.5.24.17692");
             devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));

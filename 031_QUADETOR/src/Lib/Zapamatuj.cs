@@ -10,14 +10,14 @@ using QUADETOR.Types;
 namespace QUADETOR.Lib
 {
     /// <summary>
-    /// Remembered user settings (registry values under HKCU\Software\ENVIS) and small conversions
+    /// Remembered user settings (registry values under HKCU\SOFTWARE\ENVIS-2.5, RegENVIS's key) and small conversions
     /// the libraries share.
     /// </summary>
     public static class Zapamatuj
     {
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(Zapamatuj));
 
-        public const string RegKey = @"Software\ENVIS";
+        public static string RegKey => RegENVIS.EnvisRegKey;
 
         /// <summary>
         /// Items of the last list given to Zpracuj.

@@ -533,13 +533,21 @@ namespace QUADETOR.Types
         }
 
         /// <summary>
-        /// The file name from a pattern: "%DT%" stands for the archive name.
+        /// The file name from a pattern: "%DT%" stands for the archive name, "%OB%" (or "%O") for the
+        /// object path, "%RE%" (or "%R") for the record name, "%RPATH%" for both, "%SN%" (or "%N") for
+        /// the device number, "%DN%" for the device type, "%DTB fmt%", "%DTE fmt%" and "%DTN fmt%" (or
+        /// "%DTB:fmt%"...) for the begin, end and current time in the format fmt.
         /// </summary>
         public static string ConvertFilename(string fileName, string objectPath, string measName, string deviceNo, string deviceType, string arch, DateTime tB, DateTime tE)
         {
             if (fileName == null)
                 return null;
-            return fileName.Replace("%DT%", CorrectFileName(arch ?? ""));
+            fileName = System.Text.RegularExpressions.Regex.Replace(fileName, "%DT([BEN])[ :]([^%]*)%",
+                m => CorrectFileName((m.Groups[1].Value == "B" ? tB : m.Groups[1].Value == "E" ? tE : DateTime.Now).ToString(m.Groups[2].Value)));
+            return fileName.Replace("%DT%", CorrectFileName(arch ?? "")).Replace("%RPATH%", CorrectFileName(objectPath + "/ " + measName))
+                .Replace("%OB%", CorrectFileName(objectPath)).Replace("%RE%", CorrectFileName(measName)).Replace("%SN%", CorrectFileName(deviceNo))
+                .Replace("%DN%", CorrectFileName(deviceType)).Replace("%O", CorrectFileName(objectPath)).Replace("%R", CorrectFileName(measName))
+                .Replace("%N", CorrectFileName(deviceNo));
         }
 
         /// <summary>

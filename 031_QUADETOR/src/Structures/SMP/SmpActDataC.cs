@@ -716,6 +716,8 @@ namespace QUADETOR.Structures.SMP
                 EL.Le = UNI.GetValue<float[]>(ic, "ELe") ?? EL.Le;
                 EL.Ci = UNI.GetValue<float[]>(ic, "ECi") ?? EL.Ci;
                 EL.Ce = UNI.GetValue<float[]>(ic, "ECe") ?? EL.Ce;
+                // the counters' clear time, ms since 2000 as the device's other times (name assumed: no reader names it)
+                EL.TimeClear = QUADETOR.Types.QUADETORTime.milisecondsToTime(UNI.GetValue<ulong>(ic, "TimeClear", 0));
                 EL.Time = DateTime.UtcNow;
             }
         }
