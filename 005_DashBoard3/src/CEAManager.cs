@@ -133,13 +133,10 @@ namespace DashBoard3
         }
 
         /// <summary>
-        /// Joins .cea files (ZIP packages) into one. A record that the data layer takes for one
-        /// already taken (same object path, identification and record name: SmpMeasNameDB.Equals)
-        /// is merged into it: its packs are added to that record's pack lists (a pack of a start
-        /// time already there is left out, as its .arch of the same name); each other record gets
-        /// the next free number, its folders UNI/&lt;n&gt;/ are renumbered and its objects are added
-        /// to Info/TreeList.xml with that number. Archive definitions and configuration entries
-        /// already present are kept.
+        /// Joins .cea files (ZIP packages) into one, each holding other records (Run writes a record
+        /// already taken into that record's part): each record gets the next free number, its folders
+        /// UNI/&lt;n&gt;/ are renumbered and its objects are added to Info/TreeList.xml with that number.
+        /// Archive definitions and configuration entries already present are kept.
         /// </summary>
         public static void Join(List<string> files, string target)
         {
@@ -153,8 +150,6 @@ namespace DashBoard3
             List<string> order = new List<string>();
             Dictionary<string, byte[]> entries = new Dictionary<string, byte[]>();
             Dictionary<string, DateTime> times = new Dictionary<string, DateTime>();
-            // records taken so far, with their numbers in the joined file
-            List<KeyValuePair<SmpMeasNameDB, int>> taken = new List<KeyValuePair<SmpMeasNameDB, int>>();
             int last = 0;
             foreach (string f in files)
             {
@@ -168,19 +163,8 @@ namespace DashBoard3
                         XMLObjectList ol = new XMLObjectList();
                         using (MemoryStream ms = new MemoryStream(data))
                             ol.LoadFromStream(ms);
-                        List<int> merged = new List<int>();
                         foreach (SmpMeasNameDB r in ol.GetRecord().OrderBy(x => x.Id))
-                        {
-                            int same = taken.FindIndex(x => x.Key.Equals(r));
-                            if (same >= 0)
-                            {
-                                ids[r.Id] = taken[same].Value;
-                                merged.Add(r.Id);
-                                continue;
-                            }
                             ids[r.Id] = ++last;
-                            taken.Add(new KeyValuePair<SmpMeasNameDB, int>(r, last));
-                        }
                         XmlDocument doc = new XmlDocument();
                         using (MemoryStream ms = new MemoryStream(data))
                             doc.Load(ms);
@@ -190,30 +174,10 @@ namespace DashBoard3
                             int rid;
                             if (id == null || !int.TryParse(id.InnerText, out rid))
                                 continue;
-                            if (!merged.Contains(rid))
-                            {
-                                // a record the object list could not read keeps a number of its own
-                                if (!ids.ContainsKey(rid))
-                                    ids[rid] = ++last;
-                                id.InnerText = ids[rid].ToString();
-                                continue;
-                            }
-                            // merged into a record already in the tree: the node goes, and with it
-                            // the identification and objects left without records
-                            XmlNode n = rn;
-                            while (n.ParentNode != null && n.ParentNode != doc.DocumentElement && n.ParentNode != doc)
-                            {
-                                XmlNode p = n.ParentNode;
-                                p.RemoveChild(n);
-                                if (p.SelectNodes(".//Record").Count > 0)
-                                {
-                                    n = null;
-                                    break;
-                                }
-                                n = p;
-                            }
-                            if (n != null && n.ParentNode == doc.DocumentElement)
-                                doc.DocumentElement.RemoveChild(n);
+                            // a record the object list could not read keeps a number of its own
+                            if (!ids.ContainsKey(rid))
+                                ids[rid] = ++last;
+                            id.InnerText = ids[rid].ToString();
                         }
                         if (tree == null)
                             tree = doc;
@@ -235,11 +199,7 @@ namespace DashBoard3
                         }
                         byte[] data = Read(zf, ze);
                         if (entries.ContainsKey(name))
-                        {
-                            if (p.Length == 4 && p[3] == "Packs.bin")
-                                entries[name] = AddPacks(entries[name], data);
                             continue;
-                        }
                         order.Add(name);
                         entries.Add(name, data);
                         times.Add(name, ze.DateTime);
@@ -276,36 +236,6 @@ namespace DashBoard3
                 s.CopyTo(ms);
                 return ms.ToArray();
             }
-        }
-
-        /// <summary>
-        /// A record's pack list (Packs.bin: packs back to back, each a length, then its start time)
-        /// with the packs of another list added, except those of a start time already listed.
-        /// </summary>
-        static byte[] AddPacks(byte[] packs, byte[] more)
-        {
-            List<byte[]> have = Packs(packs);
-            List<byte> res = new List<byte>(packs);
-            foreach (byte[] pk in Packs(more))
-                if (!have.Any(h => h.Skip(4).Take(8).SequenceEqual(pk.Skip(4).Take(8))))
-                    res.AddRange(pk);
-            return res.ToArray();
-        }
-
-        static List<byte[]> Packs(byte[] data)
-        {
-            List<byte[]> list = new List<byte[]>();
-            ByteArray ba = new ByteArray(data);
-            while (ba.counter + 12 <= data.Length)
-            {
-                int at = ba.counter;
-                uint l = ba.read_u32();
-                if (at + 4 + l > data.Length)
-                    break;
-                list.Add(data.Skip(at).Take(4 + (int)l).ToArray());
-                ba.counter = at + 4 + (int)l;
-            }
-            return list;
         }
     }
 }
