@@ -56,7 +56,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn() { DisplayFormat = new FormatInfo(); GroupFormat = new FormatInfo(); }
         public string FieldName { get; set; } = "";
         string caption;
-        public string Caption { get { return caption; } set { caption = value; Changed(); } }
+        public string Caption { get { return caption; } set { if (caption == value) return; caption = value; Changed(); } }
         public string CustomizationCaption { get; set; }
         public string Name { get; set; }
         public object Tag { get; set; }

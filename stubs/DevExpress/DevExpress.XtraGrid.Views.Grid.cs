@@ -464,6 +464,23 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (!string.IsNullOrEmpty(re.Info.DisplayText) && !re.Handled)
                     TextRenderer.DrawText(e.Graphics, re.Info.DisplayText, g.RowHeadersDefaultCellStyle.Font ?? g.Font, re.Bounds, g.RowHeadersDefaultCellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Right);
             };
+            // a column header being painted: the handler may change its caption and caption rectangle, which are then drawn
+            g.CellPainting += (s, e) =>
+            {
+                if (CustomDrawColumnHeader == null || e.RowIndex != -1 || e.ColumnIndex < 0) return;
+                var dc = g.Columns[e.ColumnIndex];
+                var col = ColumnOf(dc);
+                if (col == null) return;
+                var he = new ColumnHeaderCustomDrawEventArgs(new Utils.Drawing.GraphicsCache(e.Graphics), col, e.CellBounds);
+                he.Info.Column = col;
+                he.Info.Caption = dc.HeaderText;
+                he.Info.CaptionRect = e.CellBounds;
+                CustomDrawColumnHeader(this, he);
+                if (he.Info.Caption == dc.HeaderText && he.Info.CaptionRect == e.CellBounds) return;
+                e.Paint(e.ClipBounds, e.PaintParts & ~DataGridViewPaintParts.ContentForeground);
+                TextRenderer.DrawText(e.Graphics, he.Info.Caption, e.CellStyle.Font ?? g.Font, he.Info.CaptionRect, e.CellStyle.ForeColor, TextFormatFlags.VerticalCenter);
+                e.Handled = true;
+            };
         }
         internal override RepositoryItem CellEditor(int rowHandle, GridColumn column)
         {

@@ -125,6 +125,8 @@ namespace ENVIS.Tests.MainDataJobs
                     var rows = (System.Collections.IList)grid.DataSource;
                     Assert.NotEmpty(rows);
                     Assert.True((double)rows[0].GetType().GetProperty("I").GetValue(rows[0]) > 0);
+                    string import = Resources.GlobalTR.Import + " [" + Field<string>(energy, "Epref") + "Wh]";
+                    WaitUntil(() => grid.InnerGrid.Columns.Cast<DataGridViewColumn>().Any(c => c.HeaderText == import), "header not " + import);
                 }
                 finally { energy.Close(); }
             });
