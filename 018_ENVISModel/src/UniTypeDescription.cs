@@ -95,9 +95,10 @@ namespace ENVIS.Model
 				string sub = null;
 				if (dd.info1 == 0)
 					sub = dd.info2 == 1 ? "avg" : dd.info2 == 2 ? "min" : dd.info2 == 3 ? "max" : null;
-				// A field of the archive's own group carries no group name (the readers take
-				// "Type", "Phase", "Max", "Sample Rate", "Skip"); a subgroup names its fields.
-				string grp = dd.ac.idxs == 0 && dd.ac.idxss == 0 ? null : dd.ac.name;
+				// A field of the archive's own group (subgroup 0, also of a part of it that gives its
+				// fields another unit) carries no group name (the readers take "Type", "Phase", "Max",
+				// "Sample Rate", "Skip"); a subgroup names its fields.
+				string grp = dd.ac.idxs == 0 ? null : dd.ac.name;
 				var p = new UniPropDesc(tt, dd.name, dd.ac.unit, grp, sub, dd.ac.k, DataTypeEnum.Normal, (byte)dd.info1, (byte)dd.info2, (ushort)n) { BigEndian = true };
 				fields.Add((dd.name, p, tlen));
 			}

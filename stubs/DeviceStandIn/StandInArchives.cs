@@ -157,10 +157,11 @@ namespace DeviceStandIn
                 .Add("Frequency", "Hz", F, "f").Add("U", "V", F, "U1", "U2", "U3").Add("Symmetrical Components", "%", F, "u2")
                 .Add("Harmonics/THDU", "%", F, "THDU1", "THDU2", "THDU3").Add("Flicker", "", F, "Pst1", "Pst2", "Pst3", "Plt1", "Plt2", "Plt3"));
             // PQ events: each record is taken when the event ends; U1res..U3res are the extreme
-            // voltages of the phases, Max the extreme of the event's phase.
+            // voltages of the phases, Max the extreme of the event's phase (in V, Type in the
+            // archive's unit VE, as the quantity tree and the event type text take them).
             Archives.Add(new StandInArchive { Type = EArchiveType.PQEvents, Name = "PQevents", Unit = "VE", Ic = 6, Interval = 1800 }
                 .Add("U", "V", F, "U1res", "U2res", "U3res").Add("Time", "", DT, "Start Time")
-                .Add(null, "VE", U8, "Type", "Phase").Add(null, "VE", F, "Max"));
+                .Add(null, "VE", U8, "Type", "Phase").Add(null, "V", F, "Max"));
             Archives.Add(new StandInArchive { Type = EArchiveType.JaltaroArchive, Name = "Elmeter", Ic = 7, Interval = 900 }
                 .Add("T/+A", "Wh", F, "+A").Add("T/-A", "Wh", F, "-A").Add("T/+R-R", "varh", F, "+R", "-R"));
             // Waveform records: one period of each voltage and current channel.
@@ -404,7 +405,8 @@ namespace DeviceStandIn
         /// <summary>
         /// The universal archive description (0x74): per archive a group (its name) with a
         /// subgroup per quantity group, and the record items Length, Time and the quantities
-        /// (those without a group in the archive's own group).
+        /// (those without a group in the archive's own group; those of them with a unit other than
+        /// the archive's in a part of the own group, subgroup 0, named after the unit).
         /// </summary>
         void CreateArchiveDescription()
         {
@@ -412,24 +414,29 @@ namespace DeviceStandIn
             foreach (StandInArchive a in Archives)
             {
                 UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(a.Ic, 0, 0, 0, 1f, a.Unit, a.Name));
-                List<string> groups = new List<string>();
+                List<string> groups = new List<string>(), units = new List<string>();
                 foreach (StandInField f in a.Fields)
                 {
+                    if (f.Group == null && f.Unit != a.Unit && !units.Contains(f.Unit))
+                    {
+                        units.Add(f.Unit);
+                        UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(a.Ic, 0, units.Count, 0, 1f, f.Unit, f.Unit));
+                    }
                     if (f.Group == null || groups.Contains(f.Group))
                         continue;
                     groups.Add(f.Group);
                     UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(a.Ic, groups.Count, 0, 0, 1f, f.Unit, f.Group));
                 }
-                AddRecordItem(a.Ic, "Length", 0, UniversalConfigs.Etyp.ET_u16, 0, 0);
-                AddRecordItem(a.Ic, "Time", 0, UniversalConfigs.Etyp.ET_datetime, 0, 0);
+                AddRecordItem(a.Ic, "Length", 0, 0, UniversalConfigs.Etyp.ET_u16, 0, 0);
+                AddRecordItem(a.Ic, "Time", 0, 0, UniversalConfigs.Etyp.ET_datetime, 0, 0);
                 foreach (StandInField f in a.Fields)
-                    AddRecordItem(a.Ic, f.Name, f.Group == null ? 0 : groups.IndexOf(f.Group) + 1, f.Typ, f.Info2, f.Count);
+                    AddRecordItem(a.Ic, f.Name, f.Group == null ? 0 : groups.IndexOf(f.Group) + 1, f.Group == null ? units.IndexOf(f.Unit) + 1 : 0, f.Typ, f.Info2, f.Count);
             }
         }
 
-        void AddRecordItem(int ic, string name, int ics, UniversalConfigs.Etyp typ, int info2, int count)
+        void AddRecordItem(int ic, string name, int ics, int icss, UniversalConfigs.Etyp typ, int info2, int count)
         {
-            UniversalConfigs.InfoArchiveD d = new UniversalConfigs.InfoArchiveD { name = name, ic = ic, ics = ics, icss = 0, typ = typ, info2 = info2, pb = count, zapis = true };
+            UniversalConfigs.InfoArchiveD d = new UniversalConfigs.InfoArchiveD { name = name, ic = ic, ics = ics, icss = icss, typ = typ, info2 = info2, pb = count, zapis = true };
             UniArchive.lInfoArchiveD.Add(d);
         }
     }
