@@ -86,26 +86,12 @@ namespace ENVIS.Model
 						while (dr.Read())
 							subs.Add((dr.GetGuid(0), dr.GetGuid(1)));
 						dr.NextResult();
-						User U(int i) => dr[i] is Guid g && users.TryGetValue(g, out var u) ? u : null;
-						DateTime D(int i) => dr[i] is DateTime d ? d : DateTime.MinValue;
 						while (dr.Read())
 						{
-							Guid id = dr.GetGuid(0);
-							result[id] = new CfgData()
-							{
-								Id = id,
-								Type = (CfgTypeEnum)Convert.ToInt32(dr[1]),
-								Name = dr[2] as string,
-								Result = dr[3] is DBNull ? CfgResultEnum.eUnknown : (CfgResultEnum)Convert.ToInt32(dr[3]),
-								Created = D(4),
-								Modified = D(5),
-								ModifiedS = D(6),
-								CreatedBy = U(7),
-								ModifiedBy = U(8),
-								ModifiedSBy = U(9),
-								Data = dr[10] as byte[],
-								State = dr[11] as byte[],
-							};
+							CfgData c = ReadCfgInfo(new CfgData(), users, dr);
+							c.Data = dr[10] as byte[];
+							c.State = dr[11] as byte[];
+							result[c.Id] = c;
 						}
 					}
 					foreach (var g in subs.GroupBy(a => a.parent))
@@ -120,27 +106,31 @@ namespace ENVIS.Model
 		/// <summary>Id,Type,Name,Result,Created,Modified,ModifiedS,CreatedBy,ModifiedBy,ModifiedSBy of dbo.ENVCfg.</summary>
 		private static Dictionary<Guid, CfgInfo> ReadCfgDir(Dictionary<Guid, User> users, SqlDataReader dr)
 		{
-			User U(int i) => dr[i] is Guid g && users.TryGetValue(g, out var u) ? u : null;
-			DateTime D(int i) => dr[i] is DateTime d ? d : DateTime.MinValue;
 			var ret = new Dictionary<Guid, CfgInfo>();
 			while (dr.Read())
 			{
-				Guid id = dr.GetGuid(0);
-				ret[id] = new CfgInfo()
-				{
-					Id = id,
-					Type = (CfgTypeEnum)Convert.ToInt32(dr[1]),
-					Name = dr[2] as string,
-					Result = dr[3] is DBNull ? CfgResultEnum.eUnknown : (CfgResultEnum)Convert.ToInt32(dr[3]),
-					Created = D(4),
-					Modified = D(5),
-					ModifiedS = D(6),
-					CreatedBy = U(7),
-					ModifiedBy = U(8),
-					ModifiedSBy = U(9),
-				};
+				CfgInfo c = ReadCfgInfo(new CfgInfo(), users, dr);
+				ret[c.Id] = c;
 			}
 			return ret;
+		}
+
+		/// <summary>The current row's Id,Type,Name,Result,Created,Modified,ModifiedS,CreatedBy,ModifiedBy,ModifiedSBy into c.</summary>
+		private static T ReadCfgInfo<T>(T c, Dictionary<Guid, User> users, SqlDataReader dr) where T : CfgInfo
+		{
+			User U(int i) => dr[i] is Guid g && users.TryGetValue(g, out var u) ? u : null;
+			DateTime D(int i) => dr[i] is DateTime d ? d : DateTime.MinValue;
+			c.Id = dr.GetGuid(0);
+			c.Type = (CfgTypeEnum)Convert.ToInt32(dr[1]);
+			c.Name = dr[2] as string;
+			c.Result = dr[3] is DBNull ? CfgResultEnum.eUnknown : (CfgResultEnum)Convert.ToInt32(dr[3]);
+			c.Created = D(4);
+			c.Modified = D(5);
+			c.ModifiedS = D(6);
+			c.CreatedBy = U(7);
+			c.ModifiedBy = U(8);
+			c.ModifiedSBy = U(9);
+			return c;
 		}
 
 		/// <summary>GroupId,CfgId of dbo.ENVCfgGroup; each link counts one clone of the configuration.</summary>

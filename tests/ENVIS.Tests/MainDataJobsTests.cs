@@ -32,10 +32,11 @@ namespace ENVIS.Tests.MainDataJobs
         /// <summary>
         /// Delete By Time "in interval" over 20 minutes inside the record's data, File > Save, Close
         /// and the file reopened: the main archive lost the rows of the range, every other archive
-        /// is still there (the hourly ones, with no row in the range, whole).
+        /// is still there (the hourly ones, with no row in the range, whole); Delete Selected Items
+        /// then removes the record.
         /// </summary>
         [Fact]
-        public void MainDataJobs_DeleteByTimeInInterval_SaveReopen_OtherArchivesKept()
+        public void MainDataJobs_DeleteByTimeInInterval_SaveReopen_OtherArchivesKept_ThenDeleteSelected()
         {
             WithFileOpen((form, cea) =>
             {
@@ -62,6 +63,10 @@ namespace ENVIS.Tests.MainDataJobs
                 Assert.InRange(before[0] - after[0], 19, 21);
                 Assert.Equal(before.Keys, after.Keys);
                 Assert.Equal(before[3], after[3]);
+
+                tree.Selection.Set(RecordNode(form));
+                WithDialogs(Accept, () => Call(form.panelTree, "deleteObjectToolStripMenuItem_Click", null, EventArgs.Empty));
+                WaitUntil(() => MainForm.dataSource.GetRecords((SmpObjectDB)null).Length == 0, "record not deleted");
             });
         }
 

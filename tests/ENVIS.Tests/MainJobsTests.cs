@@ -176,11 +176,6 @@ namespace ENVIS.Tests.MainJobs
             return AllNodes(Tree(form, "InstrumentList").Nodes).FirstOrDefault(n => n.GetValue("Objekt") is SmpMeasNameDB);
         }
 
-        static int MainRows(SmpMeasNameDB rec)
-        {
-            return MainForm.dataSource.GetRowsCount(rec, ArchDescriptionDB.GetArchiveList(rec.identifyDB).First(a => a.ArchNum == 0));
-        }
-
         /// <summary>Pumps the window's messages until the condition holds (the program's workers report back on this thread).</summary>
         internal static void WaitUntil(Func<bool> done, string what)
         {
@@ -221,50 +216,6 @@ namespace ENVIS.Tests.MainJobs
                 var download = Field<ToolStripMenuItem>(pt, "downloadToolStripMenuItem");
                 Call(pt, "downloadToolStripMenuItem_DropDownOpening", download, EventArgs.Empty);
                 Assert.Contains(download.DropDownItems.Cast<ToolStripItem>(), i => i.Text.Contains("tcp://127.0.0.1:"));
-            });
-        }
-
-        /// <summary>
-        /// Delete By Time on the record (its last hour), File > Save, Close, and the file reopened
-        /// from the recent files holds only the rest; Delete Selected Items then removes the record.
-        /// </summary>
-        [Fact]
-        public void MainJobs_DeleteByTimeSaveReopen_ThenDeleteSelected()
-        {
-            WithFileOpen((form, cea) =>
-            {
-                var pt = form.panelTree;
-                var tree = Tree(form, "InstrumentList");
-                var rec = (SmpMeasNameDB)RecordNode(form).GetValue("Objekt");
-                int before = MainRows(rec);
-                tree.Selection.Set(RecordNode(form));
-                WithDialogs(f =>
-                {
-                    var from = f.Controls.OfType<DateTimePicker>().FirstOrDefault();
-                    if (from == null) return Accept(f);
-                    from.Value = from.Value.AddHours(1);
-                    f.Controls.OfType<DevExpress.XtraEditors.SimpleButton>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
-                    return null;
-                }, () => Call(pt, "deleteByTimeToolStripMenuItem_Click", null, EventArgs.Empty));
-                WaitUntil(() => MainRows(rec) < before, "rows not deleted by time");
-                // The removal runs on the main form's remove worker: saving waits until it has ended.
-                var remover = (BackgroundWorker)typeof(MainForm).GetField("bwRemove", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                WaitUntil(() => !remover.IsBusy, "removal still running");
-                int kept = MainRows(rec);
-                Assert.InRange(kept, 1, before - 1);
-
-                Call(form, "bBSave_ItemClick", null, null);
-                Call(form, "bBClose_ItemClick", null, null);
-                Assert.Null(MainForm.dataSource);
-                var recent = form.RecentFiles.GetRecentFiles().First();
-                Assert.Equal(Path.GetFullPath(cea), Path.GetFullPath(recent.GetFileName()));
-                Call(form, "OpenRecent", recent);
-                rec = (SmpMeasNameDB)RecordNode(form).GetValue("Objekt");
-                Assert.Equal(kept, MainRows(rec));
-
-                tree.Selection.Set(RecordNode(form));
-                WithDialogs(Accept, () => Call(pt, "deleteObjectToolStripMenuItem_Click", null, EventArgs.Empty));
-                WaitUntil(() => MainForm.dataSource.GetRecords((SmpObjectDB)null).Length == 0, "record not deleted");
             });
         }
 

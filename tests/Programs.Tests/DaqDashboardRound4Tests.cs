@@ -110,42 +110,6 @@ namespace ENVIS.Tests.Dashboards
             });
         }
 
-        /// <summary>Archive Download with the default name pattern: StandIn_Loopback_666.cea and .CSV, the CSV's U, I, f, THD and P columns filled.</summary>
-        [Fact]
-        public void DashBoard_Download_DefaultPatternNamesFilesAndCsvHasValues()
-        {
-            WindowThread.Run(() =>
-            {
-                string dir = NewDir();
-                var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-10));
-                device.Start();
-                try
-                {
-                    using (var f = new DashboardForm())
-                    {
-                        Connect(f, device);
-                        Field<DevExpress.XtraEditors.ButtonEdit>(f, "bPath").Text = dir;
-                        Field<DevExpress.XtraEditors.ComboBoxEdit>(f, "cFileName").Text = "%O_%R_%N";
-                        Field<DevExpress.XtraEditors.DateEdit>(f, "dStartTime").DateTime = DateTime.Now.AddHours(-1);
-                        Field<DevExpress.XtraEditors.CheckEdit>(f, "chkNow").Checked = true;
-                        Call(f, "bDownload_Click_1", null, EventArgs.Empty);
-                        string csv = Path.Combine(dir, "StandIn_Loopback_666.CSV");
-                        Assert.True(Pump(() => File.Exists(csv) && new FileInfo(csv).Length > 0 && Field<DevExpress.XtraEditors.SimpleButton>(f, "bDownload").Enabled, 60), "files: " + string.Join(" ", Directory.GetFiles(dir)));
-                        System.Threading.Thread.Sleep(500);
-                        Assert.True(File.Exists(Path.Combine(dir, "StandIn_Loopback_666.cea")));
-                        string[] head = File.ReadAllLines(csv)[0].Split(','), row = File.ReadAllLines(csv)[2].Split(',');
-                        foreach (string col in new[] { "U L1", "I L1", "Freq", "THD U1", "P1" })
-                            Assert.NotEqual("", row[Array.IndexOf(head, col)]);
-                    }
-                }
-                finally
-                {
-                    device.Stop();
-                    Directory.Delete(dir, true);
-                }
-            });
-        }
-
         /// <summary>Config ▸ Receive shows the device's configuration (the progress panel goes); a value edited there and sent is on the device.</summary>
         [Fact]
         public void DashBoard3_Config_ReceiveShowsConfigurationAndSendWrites()

@@ -107,12 +107,13 @@ namespace ENVIS.Tests.Dashboards
                 Assert.StartsWith("Dashboard - StandIn/", f.Text);
 
                 Field<DevExpress.XtraEditors.ButtonEdit>(f, "bPath").Text = dir;
-                Field<DevExpress.XtraEditors.ComboBoxEdit>(f, "cFileName").Text = "data";
+                Field<DevExpress.XtraEditors.ComboBoxEdit>(f, "cFileName").Text = "%O_%R_%N";
                 Field<DevExpress.XtraEditors.DateEdit>(f, "dStartTime").DateTime = DateTime.Now.AddHours(-1);
                 Field<DevExpress.XtraEditors.CheckEdit>(f, "chkNow").Checked = true;
                 Call(f, "bDownload_Click_1", null, EventArgs.Empty);
 
-                string cea = Path.Combine(dir, "data.cea"), csv = Path.Combine(dir, "data.CSV");
+                // the default name pattern: object, record and device number
+                string cea = Path.Combine(dir, "StandIn_Loopback_666.cea"), csv = Path.Combine(dir, "StandIn_Loopback_666.CSV");
                 Assert.True(Pump(() => File.Exists(csv) && new FileInfo(csv).Length > 0 && Field<DevExpress.XtraEditors.SimpleButton>(f, "bDownload").Enabled, 60), "no CSV: " + string.Join(" ", Directory.GetFiles(dir)) + " | " + Field<DevExpress.XtraEditors.LabelControl>(f, "lProgress").Text + " | " + Field<DeviceManager>(f, "devM").dowMan.Result);
                 Thread.Sleep(500);
                 int rows = MainRows(cea);
@@ -122,6 +123,9 @@ namespace ENVIS.Tests.Dashboards
                 Assert.StartsWith("Datum a čas,U L1,", lines[0]);
                 Assert.Equal(rows + 2, lines.Length);
                 Assert.Equal(lines[0].Split(',').Length, lines[2].Split(',').Length);
+                string[] head = lines[0].Split(','), row = lines[2].Split(',');
+                foreach (string col in new[] { "U L1", "I L1", "Freq", "THD U1", "P1" })
+                    Assert.NotEqual("", row[Array.IndexOf(head, col)]);
             }
             finally
             {
@@ -297,46 +301,6 @@ namespace ENVIS.Tests.Dashboards
             }
         }
 
-        /// <summary>Devices ▸ Config: Receive reads the device's configuration into the editor; Send writes the editor's values to the device.</summary>
-        [Fact]
-        public void Dashboards_DashBoard3_ConfigReceivesAndSends() { WindowThread.Run(DashBoard3_Config_); }
-
-        void DashBoard3_Config_()
-        {
-            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-5));
-            device.Start();
-            ConfigControl cc = null;
-            try
-            {
-                var m = new Manager();
-                var d = new Device(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
-                m.ListD.Add(d);
-                m.AIdentify(d);
-                Assert.True(Pump(() => d.bw == null && d.status != Device.Estatus.None, 20), "not identified");
-                cc = new ConfigControl();
-                var host = new Form();
-                host.Controls.Add(cc);
-                host.Show();
-                cc.InitializeManager(m, new System.Collections.Generic.List<Device> { d });
-                Assert.True(Pump(() => Field<bool>(cc, "InitializedUniM"), 30), "configuration not received; error shown: " + Field<bool>(cc, "HideProgressOnClick"));
-
-                // The device's value changes behind the editor's back; Send writes the editor's (read) value again.
-                int ic = device.UniConfig.GetConfIC("Setting");
-                device.UniConfig.SetValue<float>(ic, "UNom", 250f);
-                var gc = Field<DevExpress.XtraEditors.GroupControl>(cc, "gcConfig");
-                var send = gc.CustomHeaderButtons.Cast<DevExpress.XtraEditors.ButtonsPanelControl.GroupBoxButton>().Single(b => (b.Tag as string) == "Send");
-                Call(cc, "groupControl1_CustomButtonClick", gc, new DevExpress.XtraBars.Docking2010.BaseButtonEventArgs(send));
-                Assert.True(Pump(() => device.UniConfig.GetValue<float>(ic, "UNom", 0f) == 230f, 20), "configuration not sent");
-                Assert.False(Field<bool>(cc, "HideProgressOnClick"));
-                host.Close();
-            }
-            finally
-            {
-                if (cc != null) cc.Dispose();
-                device.Stop();
-            }
-        }
-
         /// <summary>Devices ▸ Server ▸ Start/Stop: the MQTT client reaches a local mosquitto and leaves it.</summary>
         [Fact]
         public void Dashboards_DashBoard3_ServerStartConnectsMqttClientToBroker() { WindowThread.Run(DashBoard3_Server_); }
@@ -412,42 +376,6 @@ namespace ENVIS.Tests.Dashboards
             int rows = MainRows(Path.Combine(dir, "joined.cea"), out records);
             Directory.Delete(mng.dest, true);
             return rows;
-        }
-
-        /// <summary>
-        /// CEA manager: two downloads of one instrument (the same record, two time spans) join into
-        /// one record that holds the rows of both.
-        /// </summary>
-        [Fact]
-        public void Dashboards_DashBoard3_CeaManagerMergesOneInstrumentsFiles() { WindowThread.Run(DashBoard3_JoinSame_); }
-
-        void DashBoard3_JoinSame_()
-        {
-            string dir = NewDir();
-            var d1 = new StandIn(0, DateTime.UtcNow.AddMinutes(-40));
-            d1.Start();
-            try
-            {
-                var m = new Manager();
-                string a = Path.Combine(dir, "a.cea"), b = Path.Combine(dir, "b.cea");
-                var dev = new Device(new DeviceUrl("tcp://127.0.0.1:" + d1.Port + "/1"));
-                DateTime split = DateTime.Now.AddMinutes(-20);
-                new DManager(m, dev).Start(a, DateTime.Now.AddHours(-2), split);
-                Assert.True(Pump(() => dev.bw == null, 60), "first download did not end");
-                new DManager(m, dev).Start(b, split.AddSeconds(1), DateTime.Now);
-                Assert.True(Pump(() => dev.bw == null, 60), "second download did not end");
-                int ra = MainRows(a), rb = MainRows(b);
-                Assert.True(ra > 0 && rb > 0, ra + " / " + rb);
-
-                int records;
-                Assert.Equal(ra + rb, Join(m, dir, a, b, out records));
-                Assert.Equal(1, records);
-            }
-            finally
-            {
-                d1.Stop();
-                Directory.Delete(dir, true);
-            }
         }
     }
 }
