@@ -297,6 +297,10 @@ namespace ENVIS.Facade
             var desc = ArchDescriptionDB.CreateArchiveDescription(5, rec.identifyDB);
             if (desc == null) return;
             RowCollection rows = ds.GetRows(rec, desc, range, session, 0, false);
+            // The first interval is taken before the rows, so a row at the range's very start
+            // joins it (and, over all data, the rows after it the same interval entry).
+            interval.AddInterval(stime, ref ctime);
+            stime = ctime;
 
             if (desc.archType == typeof(UniArchiveBase))
             {
@@ -407,7 +411,7 @@ namespace ENVIS.Facade
                                         U *= (float)Math.Sqrt(3);
                                 }
                             }
-                            T = ((TimeSpan)pTime.GetValue(row)).Ticks;
+                            T = TimeSpan.FromSeconds(Convert.ToDouble(pTime.GetValue(row))).Ticks;
                             Max = (float)pMax.GetValue(row);
                             // Size is the event extreme relative to nominal. For example, 207 V at
                             // 230 V gives 0.9.

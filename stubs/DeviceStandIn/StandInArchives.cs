@@ -118,7 +118,7 @@ namespace DeviceStandIn
 
         // The group and quantity names are those the program's readers look up: the voltage
         // events report (038), EN 50160 (012), the events graph and export (017) take
-        // Type/Phase/Max/Time_Start Time; the station export (045) U_U12, P_3P, S_3S, I_I1 and
+        // Type/Phase/Max/Time_Start Time and Time_Duration (s, as the event's start and end give it); the station export (045) U_U12, P_3P, S_3S, I_I1 and
         // T/+A_+A...; the demand report (006) P_P1..P_3P, Q_Q1..Q_3Q and, from archive 14,
         // Demand_3MD, Demand_MD1..3 with Demand_Time_*; EMC-LF (011) and EN 50160 (012) the PQ main archive's
         // Frequency_f, U_U1..3, Symmetrical Components_u2, Harmonics/THDU_THDU1..3,
@@ -158,9 +158,10 @@ namespace DeviceStandIn
                 .Add("Harmonics/THDU", "%", F, "THDU1", "THDU2", "THDU3").Add("Flicker", "", F, "Pst1", "Pst2", "Pst3", "Plt1", "Plt2", "Plt3"));
             // PQ events: each record is taken when the event ends; U1res..U3res are the extreme
             // voltages of the phases, Max the extreme of the event's phase (in V, Type in the
-            // archive's unit VE, as the quantity tree and the event type text take them).
+            // archive's unit VE, as the quantity tree and the event type text take them), Duration
+            // the time from Start Time to the record (in s).
             Archives.Add(new StandInArchive { Type = EArchiveType.PQEvents, Name = "PQevents", Unit = "VE", Ic = 6, Interval = 1800 }
-                .Add("U", "V", F, "U1res", "U2res", "U3res").Add("Time", "", DT, "Start Time")
+                .Add("U", "V", F, "U1res", "U2res", "U3res").Add("Time", "", DT, "Start Time").Add("Time", "s", F, "Duration")
                 .Add(null, "VE", U8, "Type", "Phase").Add(null, "V", F, "Max"));
             Archives.Add(new StandInArchive { Type = EArchiveType.JaltaroArchive, Name = "Elmeter", Ic = 7, Interval = 900 }
                 .Add("T/+A", "Wh", F, "+A").Add("T/-A", "Wh", F, "-A").Add("T/+R-R", "varh", F, "+R", "-R"));
@@ -273,6 +274,7 @@ namespace DeviceStandIn
                             case "Phase": return phase;
                             case "Max": return extreme;
                             case "Start Time": return QUADETORTime.timeToMiliseconds(time.AddSeconds(-PQEventDuration(i)));
+                            case "Duration": return PQEventDuration(i);
                             default:
                                 // U1res..U3res: the event's phase (all three for an interruption) at the extreme.
                                 return kind == EventInterruption || name[1] - '1' == phase ? extreme : 230 + wave;
@@ -406,7 +408,8 @@ namespace DeviceStandIn
         /// The universal archive description (0x74): per archive a group (its name) with a
         /// subgroup per quantity group, and the record items Length, Time and the quantities
         /// (those without a group in the archive's own group; those of them with a unit other than
-        /// the archive's in a part of the own group, subgroup 0, named after the unit).
+        /// the archive's in a part of the own group, subgroup 0, named after the unit; a field of a
+        /// group with a unit other than the group's first in a part of that subgroup, named as it).
         /// </summary>
         void CreateArchiveDescription()
         {
@@ -414,13 +417,18 @@ namespace DeviceStandIn
             foreach (StandInArchive a in Archives)
             {
                 UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(a.Ic, 0, 0, 0, 1f, a.Unit, a.Name));
-                List<string> groups = new List<string>(), units = new List<string>();
+                List<string> groups = new List<string>(), units = new List<string>(), parts = new List<string>();
                 foreach (StandInField f in a.Fields)
                 {
                     if (f.Group == null && f.Unit != a.Unit && !units.Contains(f.Unit))
                     {
                         units.Add(f.Unit);
                         UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(a.Ic, 0, units.Count, 0, 1f, f.Unit, f.Unit));
+                    }
+                    if (f.Group != null && groups.Contains(f.Group) && f.Unit != a.Fields.Find(g => g.Group == f.Group).Unit && !parts.Contains(f.Group + "\t" + f.Unit))
+                    {
+                        parts.Add(f.Group + "\t" + f.Unit);
+                        UniArchive.lInfoArchiveC.Add(new UniversalConfigs.InfoArchiveC(a.Ic, groups.IndexOf(f.Group) + 1, parts.Count, 0, 1f, f.Unit, f.Group));
                     }
                     if (f.Group == null || groups.Contains(f.Group))
                         continue;
@@ -430,7 +438,7 @@ namespace DeviceStandIn
                 AddRecordItem(a.Ic, "Length", 0, 0, UniversalConfigs.Etyp.ET_u16, 0, 0);
                 AddRecordItem(a.Ic, "Time", 0, 0, UniversalConfigs.Etyp.ET_datetime, 0, 0);
                 foreach (StandInField f in a.Fields)
-                    AddRecordItem(a.Ic, f.Name, f.Group == null ? 0 : groups.IndexOf(f.Group) + 1, f.Group == null ? units.IndexOf(f.Unit) + 1 : 0, f.Typ, f.Info2, f.Count);
+                    AddRecordItem(a.Ic, f.Name, f.Group == null ? 0 : groups.IndexOf(f.Group) + 1, f.Group == null ? units.IndexOf(f.Unit) + 1 : parts.IndexOf(f.Group + "\t" + f.Unit) + 1, f.Typ, f.Info2, f.Count);
             }
         }
 

@@ -108,6 +108,52 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
+        /// EN 50160 (012) on a .cea e_get downloaded from the device stand-in (its events archive, an hour
+        /// long: a dip on L1, a swell on L2, a dip on L3, of 20-100 ms): the chapter over the whole file lists
+        /// the three events in one table, each with its duration, phase and class, not "No events have been found".
+        /// </summary>
+        [Fact]
+        public void EGet_Download_EN50160ChapterCountsFileEvents()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "envis_eget_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var device = new StandIn(0, DateTime.UtcNow.AddHours(-1));
+            device.Start();
+            try
+            {
+                string cea = Path.Combine(dir, "data.cea");
+                Assert.Equal(0, new ENVIS.Get.Manager(new[] { "url=tcp://127.0.0.1:" + device.Port + "/1", "dest=" + cea }).Result);
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
+                var range = new QUADETOR.Types.DateRange(device.StartUtc, DateTime.UtcNow);
+                string text = null;
+                WindowThread.Run(() =>
+                {
+                    // As e_report does before a report: the value-list and report plug-ins the chapters look up.
+                    PluginCollection.LoadPlugins(typeof(IValueListFunction), typeof(IReportPlugin));
+                    var sub = new EN50160Report.eplug.EN50160Report().CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, QUADETOR.Structures.ReportInterval.AllData, null);
+                    using (var ms = new MemoryStream())
+                    {
+                        ((DevExpress.XtraReports.UI.XtraReport)sub.ReportSource).ExportToText(ms);
+                        text = System.Text.Encoding.UTF8.GetString(ms.ToArray());
+                    }
+                });
+                Assert.DoesNotContain(Resources.GlobalTR.NoEventsHaveBeenFound, text);
+                // One table over all data, though the first event ends at the file's first instant.
+                Assert.Single(text.Split('\n'), l => l.TrimEnd('\r') == Resources.GlobalTR.VoltageEventsInDISDIPTable);
+                // Event rows: start, duration, phase, class, extreme.
+                for (int i = 0; i < 3; i++)
+                    Assert.Contains("\t" + StandIn.PQEventDuration(i) * 1000 + "ms\t" + (StandIn.PQEventPhase(i) + 1) + "\t" + SmpArchivePQEventDB.eventTypeTable[StandIn.PQEventKind(i)] + "\t", text);
+            }
+            finally
+            {
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
         /// An identify answer whose props/device type pair names no known device is refused:
         /// the device manager ends without an identification.
         /// </summary>

@@ -465,7 +465,7 @@ namespace ENVIS.App.UI_panels
                     // holds 110–120 %.
                     if (mc >= 110)
                     {
-                        System.TimeSpan ts = (System.TimeSpan)td.GetValue(ua);
+                        System.TimeSpan ts = System.TimeSpan.FromSeconds(System.Convert.ToDouble(td.GetValue(ua)));
                         int INN = (mc < 120) ? 1 : 0;
                         float f = (float)ts.TotalMilliseconds;
                         // Events shorter than 10 ms are dropped. Each duration bucket includes its
@@ -489,7 +489,7 @@ namespace ENVIS.App.UI_panels
                     }
                     else if (mc < 90)
                     {
-                        System.TimeSpan ts = (System.TimeSpan)td.GetValue(ua);
+                        System.TimeSpan ts = System.TimeSpan.FromSeconds(System.Convert.ToDouble(td.GetValue(ua)));
 
                         int INN;
                         // The thresholds are tested from the highest down, so each event falls

@@ -1127,6 +1127,10 @@ namespace EN50160Report.eplug
             if (archDescr == null)
                 return;
             RowCollection rw = ds.GetRows(rec, archDescr, range, session, 0, true, false, true);
+            // The first interval is taken before the rows, so a row at the range's very start
+            // joins it (and, over all data, the rows after it the same interval entry).
+            interval.AddInterval(startTimeL, ref endTimeL);
+            startTimeL = endTimeL;
             if (archDescr.archType == typeof(UniArchiveBase))
                 foreach (UniArchiveBase a in rw)
                 {
@@ -1220,7 +1224,7 @@ namespace EN50160Report.eplug
                                         urms *= (float)Math.Sqrt(3);
                                 }
                             }
-                            dur = ((TimeSpan)prpTime.GetValue(a)).Ticks;
+                            dur = TimeSpan.FromSeconds(Convert.ToDouble(prpTime.GetValue(a))).Ticks;
                             max = (float)prpMax.GetValue(a);
                             // The magnitude relative to nominal, e.g. 260 V / 230 V ≈ 1.13. Values
                             // below 1 are dips and values at or above 1 are swells.
