@@ -108,6 +108,41 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
+        /// Actual data ▸ Electricity meter ▸ Consumptions over the stand-in's meter archive (records every 15 min from
+        /// 65 min ago, +A 1725 Wh more each): the tab reads the record after the first (+A 3450 Wh) and the last
+        /// (8625 Wh), and their difference is 5.175 kWh.
+        /// </summary>
+        [Fact]
+        public void ElectricityMeter_ConsumptionIsTheArchivesEnergyOverThePeriod()
+        {
+            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-65));
+            device.Start();
+            var devM = new DeviceManager(ENVIS.Business.ServiceBll.serviceBll.quadetorDeviceOperation, ENVIS.Business.EnvisBusiness.m_retisBll, ENVIS.Business.ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
+            try
+            {
+                devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
+                Assert.True(devM.Connect(false, false));
+                devM.IdentifyDevice(false, false);
+                var act = new SmpActDataC(devM);
+                act.UpdateData();
+                WindowThread.Run(() =>
+                {
+                    using (var tab = new QUADETOR.GUILib.ElmeterTabUNI())
+                    {
+                        tab.InitEL(devM, act);
+                        tab.ELP.Dif(tab.ELF, tab.ELT);
+                        Assert.Equal(5.175f, tab.ELP.SumIT(tab.ELP.Pi), 3);
+                    }
+                });
+            }
+            finally
+            {
+                devM.Disconnect(false);
+                device.Stop();
+            }
+        }
+
+        /// <summary>
         /// An identify answer whose props/device type pair names no known device is refused:
         /// the device manager ends without an identification.
         /// </summary>

@@ -46,7 +46,7 @@ namespace QUADETOR.Structures.SMP
             public DateTime Time;
             public DateTime TimeClear;
             public float[] Pi, Pe, Li, Le, Ci, Ce;
-            /// <summary>Type of the electricity-meter archive record (GetValuesFromArchive reads its members of the same names).</summary>
+            /// <summary>Type of the electricity-meter archive record (GetValuesFromArchive reads its +A, -A, +R, -R members).</summary>
             public Type t;
 
             public Cel(int Icnt, int Tcnt, int Mode)
@@ -127,19 +127,19 @@ namespace QUADETOR.Structures.SMP
             }
 
             /// <summary>
-            /// Takes the energies from an electricity-meter archive record, from its members named
-            /// as the act-data items ("EPi", "EPe", "ELi", "ELe", "ECi", "ECe"; assumed).
+            /// Takes the energies from an electricity-meter archive record, from its members as the
+            /// archive names them (014's energy readers): +A, -A, +R, -R of the "T/" (all tariffs)
+            /// groups, in Wh/varh, shown here in kWh/kvarh. The archive has no inductive/capacitive
+            /// split: +R goes to L, -R to C, Le and Ce stay 0.
             /// </summary>
             public void GetValuesFromArchive(object rec)
             {
                 if (rec == null)
                     return;
-                Pi = Read(rec, "EPi", Pi);
-                Pe = Read(rec, "EPe", Pe);
-                Li = Read(rec, "ELi", Li);
-                Le = Read(rec, "ELe", Le);
-                Ci = Read(rec, "ECi", Ci);
-                Ce = Read(rec, "ECe", Ce);
+                Pi = Read(rec, "T/+A_+A_C", Pi);
+                Pe = Read(rec, "T/-A_-A_C", Pe);
+                Li = Read(rec, "T/+R-R_+R_C", Li);
+                Ci = Read(rec, "T/+R-R_-R_C", Ci);
             }
 
             static float[] Read(object rec, string name, float[] def)
@@ -155,12 +155,12 @@ namespace QUADETOR.Structures.SMP
                     if (fi != null)
                         v = fi.GetValue(rec);
                 }
-                Array a = v as Array;
+                Array a = v as Array ?? (v != null ? new[] { v } : null);
                 if (a == null)
                     return def;
                 float[] r = new float[a.Length];
                 for (int i = 0; i < a.Length; i++)
-                    r[i] = Convert.ToSingle(a.GetValue(i));
+                    r[i] = Convert.ToSingle(a.GetValue(i)) / 1000;
                 return r;
             }
         }
