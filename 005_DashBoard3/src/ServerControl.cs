@@ -36,7 +36,7 @@ namespace DashBoard3
             bStart = new SimpleButton() { Text = "Start", Location = new Point(120, y), Width = 90 };
             bStop = new SimpleButton() { Text = GlobalTR.Stop, Location = new Point(220, y), Width = 90 };
             lState = new LabelControl() { Location = new Point(12, y + 36), AutoSizeMode = LabelAutoSizeMode.Horizontal };
-            bStart.Click += (s, e) => { SaveSettings(); InicializeMS(m); ConnectDisconnect(true); };
+            bStart.Click += (s, e) => { SaveSettings(); m.mqttms.ServerEvent -= OnServerEvent; InicializeMS(m); m.mqttms.ServerEvent += OnServerEvent; ConnectDisconnect(true); };
             bStop.Click += (s, e) => ConnectDisconnect(false);
             Controls.AddRange(new Control[] { bStart, bStop, lState });
         }
@@ -59,7 +59,7 @@ namespace DashBoard3
             tUser.Text = RegENVIS.Read("Dashboard2", "MQTTUser", "");
             tPass.Text = RegENVIS.Read("Dashboard2", "MQTTPassword", "");
             InicializeMS(m);
-            m.mqttms.ServerEvent += e => { if (IsHandleCreated) BeginInvoke((MethodInvoker)ShowState); };
+            m.mqttms.ServerEvent += OnServerEvent;
             ShowState();
         }
 
@@ -79,6 +79,8 @@ namespace DashBoard3
             if (m != null && m.mqttms != null)
                 lState.Text = GlobalTR.Status + ": " + m.mqttms.state + "  (" + m.mqttms.Broker + ":" + m.mqttms.BrokerPort + ")";
         }
+
+        private void OnServerEvent(MQTTmanager.Server.EventClass e) { if (IsHandleCreated) BeginInvoke((MethodInvoker)ShowState); }
 
         /// <summary>Makes (or finds) the MQTT client of the registry's broker settings as m.mqttms.</summary>
         public static void InicializeMS(Manager m)
