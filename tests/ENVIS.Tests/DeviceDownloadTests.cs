@@ -150,7 +150,10 @@ namespace ENVIS.Tests
             {
                 device.Stop();
                 Directory.Delete(dir, true);
+            }
+        }
 
+        /// <summary>
         /// Actual data ▸ Electricity meter ▸ Consumptions over the stand-in's meter archive (records every 15 min from
         /// 65 min ago, +A 1725 Wh more each): the tab reads the record after the first (+A 3450 Wh) and the last
         /// (8625 Wh), and their difference is 5.175 kWh.
