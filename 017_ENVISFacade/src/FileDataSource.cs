@@ -2332,7 +2332,7 @@ namespace ENVIS.Facade
                             {
                                 ot = f.Remove(0, or);
                                 //UniFile is not in Zip File
-                                if (ot.StartsWith(@"UNI\") || ot.StartsWith(@"Info\"))
+                                if (ot.StartsWith("UNI" + Path.DirectorySeparatorChar) || ot.StartsWith("Info" + Path.DirectorySeparatorChar))
                                     continue;
                                 resFiles.Add(ot.Replace('\\', '/'));
                             }

@@ -33,7 +33,7 @@ namespace ENVIS.Tests.MainDataJobs
         /// Delete By Time "in interval" over 20 minutes inside the record's data, File > Save, Close
         /// and the file reopened: the main archive lost the rows of the range, every other archive
         /// is still there (the hourly ones, with no row in the range, whole); Delete Selected Items
-        /// then removes the record.
+        /// then removes the record, and after Save and Save As the file and its copy open without it.
         /// </summary>
         [Fact]
         public void MainDataJobs_DeleteByTimeInInterval_SaveReopen_OtherArchivesKept_ThenDeleteSelected()
@@ -67,6 +67,16 @@ namespace ENVIS.Tests.MainDataJobs
                 tree.Selection.Set(RecordNode(form));
                 WithDialogs(Accept, () => Call(form.panelTree, "deleteObjectToolStripMenuItem_Click", null, EventArgs.Empty));
                 WaitUntil(() => MainForm.dataSource.GetRecords((SmpObjectDB)null).Length == 0, "record not deleted");
+
+                string copy = Path.Combine(Path.GetDirectoryName(cea), "copy.cea");
+                Call(form, "bBSave_ItemClick", null, null);
+                Assert.True((bool)Call(form, "SaveToFile", copy), "Save As");
+                foreach (string file in new[] { cea, copy })
+                {
+                    Call(form, "bBClose_ItemClick", null, null);
+                    Call(form, "OpenFile", file);
+                    Assert.Empty(MainForm.dataSource.GetRecords((SmpObjectDB)null));
+                }
             });
         }
 
