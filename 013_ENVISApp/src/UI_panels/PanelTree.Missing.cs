@@ -115,8 +115,8 @@ namespace ENVIS.App.UI_panels
 			{
 				SmpMeasNameDB[] recs = null;
 				var obj = node.GetValue("Objekt");
-				if (obj is SmpIdentifyDB) recs = MainForm.dataSource.GetRecords(obj as SmpIdentifyDB);
-				else if (obj is SmpObjectDB) recs = MainForm.dataSource.GetRecords(obj as SmpObjectDB);
+				if (obj is SmpIdentifyDB) recs = MainForm.dataSource?.GetRecords(obj as SmpIdentifyDB);
+				else if (obj is SmpObjectDB) recs = MainForm.dataSource?.GetRecords(obj as SmpObjectDB);
 				if (recs != null)
 					foreach (var r in recs)
 						if (!list.Contains(r as T)) list.Add(r as T);
