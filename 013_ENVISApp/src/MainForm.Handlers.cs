@@ -104,13 +104,11 @@ namespace ENVIS.App
 		}
 		#endregion
 
-		/// <summary>A closed graph or added panel is removed; the View menu follows the others.</summary>
+		/// <summary>A closed graph or added panel is removed; the View buttons of the others follow their panel's visibility.</summary>
 		private void dockManager1_ClosedPanel(object sender, DockPanelEventArgs e)
 		{
 			if (e.Panel.Tag == GuiHelper.GraphTag || e.Panel.Tag is GuiHelper.AdvPanel)
 				dockManager1.RemovePanel(e.Panel);
-			else
-				setView();
 		}
 
 		#region Database

@@ -110,6 +110,22 @@ namespace ENVIS.Tests.MainApp
         }
 
         [Fact]
+        public void MainApp_ViewMenu_PanelClosedTwice_ItemsStayOnce()
+        {
+            WindowThread.Run(() =>
+            {
+                using (var form = MainAppCreateMainForm())
+                {
+                    var view = MainAppMenu(form, "View");
+                    var before = MainAppOpen(view);
+                    var panel = (DevExpress.XtraBars.Docking.DockPanel)typeof(MainForm).GetField("dockPanelLog4Net", Any).GetValue(form);
+                    for (int i = 0; i < 2; i++) { panel.Show(); panel.Close(); }
+                    Assert.Equal(before, MainAppOpen(view));
+                }
+            });
+        }
+
+        [Fact]
         public void MainApp_FileMenu_OpenedAgain_ShowsExitOnce()
         {
             WindowThread.Run(() =>

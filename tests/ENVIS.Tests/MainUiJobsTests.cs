@@ -59,9 +59,9 @@ namespace ENVIS.Tests.MainUiJobs
         }
 
         /// <summary>
-        /// Object list ▸ Create Virtual Device over the selected record: the editor opens with the
-        /// definitions over it, a name and OK store the virtual device; Edit Virtual Device on the
-        /// new record opens the editor with the stored main-archive definition.
+        /// Object list ▸ Edit Virtual Device on an ordinary record: the editor opens over the selected
+        /// record with the definitions over it, `+` adds a row, a name and OK store the virtual device;
+        /// Edit Virtual Device on the new record opens the editor with the stored main-archive definition.
         /// </summary>
         [Fact]
         public void MainUi_VirtualDevice_CreatedOverTheRecordThenEdited()
@@ -72,16 +72,21 @@ namespace ENVIS.Tests.MainUiJobs
                 form.Show();
                 var pt = form.panelTree;
                 var tree = Field<DevExpress.XtraTreeList.TreeList>(pt, "InstrumentList");
-                tree.Selection.Set(AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") is ENVIS.Model.SmpMeasNameDB));
+                tree.FocusedNode = AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") is ENVIS.Model.SmpMeasNameDB);
+                tree.Selection.Set(tree.FocusedNode);
                 string created = null;
+                int rows = 0;
                 WithDialogs(f =>
                 {
                     created = Field<DevExpress.XtraEditors.MemoEdit>(f, "memoMain").Text;
+                    Field<DevExpress.XtraEditors.SimpleButton>(f, "btnPlusMain").PerformClick();
+                    rows = Field<System.Collections.IList>(f, "RA").Count;
                     Field<DevExpress.XtraEditors.TextEdit>(f, "textEdit1").Text = "Virtual/Sum";
                     Field<DevExpress.XtraEditors.SimpleButton>(f, "btnOK").PerformClick();
                     return null;
-                }, () => pt.GetType().GetMethod("createVirtualDeviceToolStripMenuItem_Click", Any).Invoke(pt, new object[] { null, EventArgs.Empty }));
+                }, () => pt.GetType().GetMethod("editVirtualDeviceToolStripMenuItem_Click", Any).Invoke(pt, new object[] { null, EventArgs.Empty }));
                 Assert.Contains("U_avg_U1", created);
+                Assert.Equal(2, rows);
                 var virt = MainForm.dataSource.GetRecords((ENVIS.Model.SmpObjectDB)null).Single(r => r.measName == "Sum");
                 Assert.Contains(MainForm.dataSource.DataStore.GetVirtualArchives(virt, virt.Session), v => v.key.ArchID == 0);
 

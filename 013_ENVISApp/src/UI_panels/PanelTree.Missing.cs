@@ -673,12 +673,13 @@ namespace ENVIS.App.UI_panels
 			}
 		}
 
-		/// <summary>Edit Virtual Device: the editor of the focused record's virtual archives.</summary>
+		/// <summary>Edit Virtual Device: the editor of the focused record's virtual archives; a record without any creates one over the selected records.</summary>
 		private void editVirtualDeviceToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			var node = InstrumentList.FocusedNode;
 			var rec = node == null ? null : node.GetValue("Objekt") as SmpMeasNameDB;
 			if (rec == null) return;
+			if (MainForm.dataSource.DataStore.GetVirtualArchives(rec, rec.Session).Count == 0) { createVirtualDeviceToolStripMenuItem_Click(sender, e); return; }
 			using (var f = new VirtualDeviceForm(rec, MainForm.dataSource.DataStore, rec.Session))
 			{
 				f.ShowDialog(this);
