@@ -335,6 +335,8 @@ namespace ENVIS.Model
                     if (group.Roles != null)
                         foreach (var role in group.Roles)
                         {
+                            if (role.UsersG != null)
+                                aa.UGRoles = (aa.UGRoles ?? new (Guid, Guid)[0]).Concat(role.UsersG.Select(g => (g, role.ID))).ToArray();
                             if (role.Users == null)
                                 continue;
                             foreach (var user in role.Users)

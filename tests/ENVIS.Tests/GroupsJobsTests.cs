@@ -141,8 +141,9 @@ namespace ENVIS.Tests.MainJobs
         }
 
         /// <summary>
-        /// Assign role on the object's folder gives admin the READ role there (the folder's Users
-        /// then hold it); Users ▸ Edit role gives the READ role the Rename permission.
+        /// Assign role on the object's folder gives admin and the user group Users the READ role there
+        /// (the folder's Users then hold it, Assign role opened again shows both ticked); Users ▸ Edit
+        /// role gives the READ role the Rename permission.
         /// </summary>
         [Fact]
         public void GroupsJobs_AssignRoleAndEditRolePermissions_Stored()
@@ -152,10 +153,14 @@ namespace ENVIS.Tests.MainJobs
                 var ds = MainForm.dataSource.DataStore;
                 var read = ds.GetRoles(null, DevExpress.Xpo.Session.DefaultSession).First(r => r.Name == "READ");
                 var objName = Name(pg, Node(pg, rec.measName).ParentNode);
-                Click(Item(Menu(pg, Node(pg, objName)), "admin", GlobalTR.AssignRole), Check(s => s == "admin - READ"));
+                Click(Item(Menu(pg, Node(pg, objName)), "admin", GlobalTR.AssignRole), Check(s => s == "admin - READ" || s == "Users - READ"));
                 var users = Node(pg, objName).GetValue("Users");
                 var roles = (List<UniDataStore.RoleUser>)users.GetType().GetField("Roles").GetValue(users);
                 Assert.Contains(roles, r => r.RoleID == read.Id && r.User.Login == "admin");
+                List<string> ticked = null;
+                Click(Item(Menu(pg, Node(pg, objName)), "admin", GlobalTR.AssignRole), Check(s => false,
+                    f => ticked = MainJobsTests.AllControls(f).OfType<CheckedListBox>().First().CheckedItems.Cast<object>().Select(o => o.ToString()).ToList()));
+                Assert.Equal(new[] { "admin - READ", "Users - READ" }, ticked.OrderBy(t => t));
 
                 var rename = UniDataStore.Permission.All.First(p => p.Name == "Rename");
                 Assert.DoesNotContain(read.Permissions, p => p.Id == rename.Id);
