@@ -265,7 +265,6 @@ namespace Client
                             TopologyForm.pnL_Topology1.initFill(Mes);
                         break;
                     case Requests.MQTT_GETSETTING:
-                    case Requests.MQTT_SETSETTING:
                         if (MQTTPanel != null && !MQTTPanel.IsDisposed && bd.MQTTSettting != null)
                             MQTTPanel.MQTTConfig = bd.MQTTSettting;
                         break;

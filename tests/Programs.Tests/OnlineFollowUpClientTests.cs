@@ -87,6 +87,63 @@ namespace ENVIS.Tests.OnlineClient
             }
         }
 
+        /// <summary>
+        /// Settings ▸ MQTT, Save twice with the service echoing MQTT_SETSETTING as 020 does: the panel keeps
+        /// its one GUID and the second Save sends it once.
+        /// </summary>
+        [Fact]
+        public void OnlineClient_MqttSaveTwice_KeepsTheGuidListOnce()
+        {
+            using (MessageQueue service = MessageQueue.Create(ServiceQueue))
+            {
+                ENVIS.Tests.WindowThread.Run(() =>
+                {
+                    using (var f = new Devices_Form())
+                    {
+                        f.Show();
+                        var saved = new List<Msg>();
+                        bool stop = false;
+                        var serving = new Thread(() =>
+                        {
+                            while (!stop)
+                            {
+                                Msg m;
+                                try { m = ServiceReceive(service); }
+                                catch (MessageQueueException) { continue; }
+                                if (m.hd.Req == Requests.MQTT_GETSETTING)
+                                    m.bd = new MsgBody { MQTTSettting = new MQTTSetting { Broker = "127.0.0.1", BrokerPort = 42401, GUIDList = new List<string> { "0000029a-5354-4e44-4445-564943450001" } } };
+                                else if (m.hd.Req == Requests.MQTT_SETSETTING)
+                                    lock (saved) saved.Add(m);
+                                ServiceAnswer(m);
+                            }
+                        }) { IsBackground = true };
+                        serving.Start();
+                        try
+                        {
+                            typeof(Devices_Form).GetMethod("MQTT_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+                            Assert.True(Pump(() => f.MQTTPanel.MQTTConfig.GUIDList != null, 10000));
+                            var save = (Button)f.MQTTPanel.Parent.Controls["BTN_SaveMQTT"];
+                            save.PerformClick();
+                            Assert.True(Pump(() => { lock (saved) return saved.Count == 1; }, 10000));
+                            Pump(() => false, 500);
+                            save.PerformClick();
+                            Assert.True(Pump(() => { lock (saved) return saved.Count == 2; }, 10000));
+                            Pump(() => false, 500);
+
+                            Assert.Single(saved[1].bd.MQTTSettting.GUIDList);
+                            Assert.Single(f.MQTTPanel.MQTTConfig.GUIDList);
+                        }
+                        finally
+                        {
+                            stop = true;
+                            f.MQTTPanel.Parent?.Dispose();
+                            f.Close();
+                        }
+                    }
+                });
+            }
+        }
+
         private static bool Pump(Func<bool> c, int ms)
         {
             DateTime end = DateTime.Now.AddMilliseconds(ms);
