@@ -287,7 +287,7 @@ namespace DevExpress.XtraReports.UI
 
     public class XRLabel : XRControl
     {
-        public XRLabel() { }
+        public XRLabel() { SizeF = new SizeF(100F, 23F); }
         public string Summary { get; set; }
         public string FormatString { get; set; }
         public float Angle { get; set; }

@@ -116,6 +116,12 @@ namespace DeviceStandIn
         public const int WaveSamples = 64;
         public const float WaveRate = 3200f;
 
+        /// <summary>
+        /// Values an event trend record holds per voltage (one RMS value a 50 Hz period, 2 s) and their rate.
+        /// </summary>
+        public const int TrendSamples = 100;
+        public const float TrendRate = 50f;
+
         // The group and quantity names are those the program's readers look up: the voltage
         // events report (038), EN 50160 (012), the events graph and export (017) take
         // Type/Phase/Max/Time_Start Time and Time_Duration (s, as the event's start and end give it); the station export (045) U_U12, P_3P, S_3S, I_I1 and
@@ -178,8 +184,10 @@ namespace DeviceStandIn
                 .Add("Unb", "%", F, "UnbU", "UnbI"));
             Archives.Add(new StandInArchive { Type = EArchiveType.ELOGArchive, Name = "Event Log", Ic = 12, Interval = 2400 }
                 .Add("Log", "", U16, "Code").Add("Value", "V", F, "Value"));
+            // Harmonics, and an event trend that starts at the record's time (the PQ trend report's Trend charts).
             Archives.Add(new StandInArchive { Type = EArchiveType.TrendArchive, Name = "Trend", Ic = 13, Interval = 600 }
-                .Add("Harm", "%", F, "H2", "H3", "H4", "H5", "H6", "H7", "H8", "H9", "H10", "H11"));
+                .Add("Harm", "%", F, "H2", "H3", "H4", "H5", "H6", "H7", "H8", "H9", "H10", "H11")
+                .Add("Time", "", DT, "Time of event").Add(null, "", F, "Sample Rate").AddArray("U", "V", TrendSamples, "U1", "U2", "U3"));
             Archives.Add(new StandInArchive { Type = EArchiveType.AvgArchive, Name = "Avg", Ic = 14, Interval = 600 }
                 .Add("U", "V", F, "U1", "U2", "U3"));
         }
@@ -309,6 +317,10 @@ namespace DeviceStandIn
                 case EArchiveType.ELOGArchive:
                     return n == 0 ? 200 + i % 4 : 230 + i % 10;
                 case EArchiveType.TrendArchive:
+                    if (name == "Time of event")
+                        return QUADETORTime.timeToMiliseconds(time);
+                    if (name == "Sample Rate")
+                        return TrendRate;
                     return 3.0 / (n + 2) + 0.2 * wave;
                 default:
                     return 230 + wave;
@@ -324,6 +336,16 @@ namespace DeviceStandIn
             double peak = f.Group == "U" ? 325 : 15;
             int phase = f.Name[1] - '1';
             return peak * Math.Sin(2 * Math.PI * (k / (double)WaveSamples - phase / 3.0));
+        }
+
+        /// <summary>
+        /// Value k of an event trend's voltage: 230 V (each phase 1 V above the one before), U1 dipping
+        /// to 150 V for its first half second.
+        /// </summary>
+        public static double TrendSample(StandInField f, int k)
+        {
+            int phase = f.Name[1] - '1';
+            return phase == 0 && k < TrendSamples / 4 ? 150 : 230 + phase;
         }
 
         /// <summary>
@@ -389,7 +411,7 @@ namespace DeviceStandIn
                 if (f.Typ == FA)
                 {
                     for (int k = 0; k < f.Count; k++)
-                        rec.append_float_BE((float)WaveSample(f, k));
+                        rec.append_float_BE((float)(a.Type == EArchiveType.TrendArchive ? TrendSample(f, k) : WaveSample(f, k)));
                     continue;
                 }
                 double v = FieldValue(a, n, time, index);

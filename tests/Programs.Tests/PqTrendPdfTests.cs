@@ -80,7 +80,8 @@ namespace ENVIS.Tests.Plugins
 
         /// <summary>
         /// A report of the title page and the PQ trend &amp; oscillogram chapter (017 MainReport as e_report
-        /// runs it), exported to PDF: the chapter follows the title page, and its pages draw its charts.
+        /// runs it), exported to PDF: the chapter follows the title page, its heading stands first, and its pages
+        /// draw its charts, the Trend charts among them.
         /// </summary>
         [Fact]
         public void PqTrend_ReportToPdf_ChapterAfterTheTitleWithItsCharts() { WindowThread.Run(ReportToPdf_); }
@@ -118,6 +119,9 @@ namespace ENVIS.Tests.Plugins
                 Assert.Equal(0, title);
                 Assert.True(chapter > title, "chapter on page " + chapter);
                 Assert.Contains(pages.Skip(chapter), x => x.Contains(" Do "));
+                // The heading stands before the first chart, and the events' Trend charts come from the file's trend archive.
+                Assert.DoesNotContain(" Do ", pages[chapter].Substring(0, pages[chapter].IndexOf("(" + Resources.GlobalTR.PQTrendsOscillograms + ")")));
+                Assert.Contains(pages.Skip(chapter), x => x.Contains(", " + Resources.GlobalTR.Trend + ") Tj"));
             }
             finally { ds.Close(); System.IO.File.Delete(pdf); }
         }
