@@ -66,7 +66,7 @@ namespace ENVIS.Tests.MainDataJobs
 
                 tree.Selection.Set(RecordNode(form));
                 WithDialogs(Accept, () => Call(form.panelTree, "deleteObjectToolStripMenuItem_Click", null, EventArgs.Empty));
-                WaitUntil(() => MainForm.dataSource.GetRecords((SmpObjectDB)null).Length == 0, "record not deleted");
+                WaitUntil(() => !remover.IsBusy && MainForm.dataSource.GetRecords((SmpObjectDB)null).Length == 0, "record not deleted");
 
                 string copy = Path.Combine(Path.GetDirectoryName(cea), "copy.cea");
                 Call(form, "bBSave_ItemClick", null, null);
