@@ -67,44 +67,20 @@ namespace ENVIS.Tests
         [Fact]
         public void EGet_Download_PowerAnalysisComputesFromFile()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "envis_eget_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-10));
-            device.Start();
-            try
+            WithEGetFile(DateTime.UtcNow.AddMinutes(-10), new[] { "-main" }, (device, ds, rec) =>
             {
-                string cea = Path.Combine(dir, "data.cea");
-                Assert.Equal(0, new ENVIS.Get.Manager(new[] { "url=tcp://127.0.0.1:" + device.Port + "/1", "dest=" + cea, "-main" }).Result);
-                var ds = new FileDataSource(cea);
-                Assert.True(ds.Init((BackgroundWorker)null));
-                SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
                 List<UniArchiveBase> rows;
                 using (var read = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
                     rows = read.Cast<UniArchiveBase>().ToList();
                 var range = new QUADETOR.Types.DateRange(rows.First().Time, rows.Last().Time.AddSeconds(1));
-                string text = null;
-                WindowThread.Run(() =>
-                {
-                    var sub = new PowerReport.eplug.PowerReport().CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, QUADETOR.Structures.ReportInterval.AllData, null);
-                    Assert.NotNull(sub);
-                    using (var ms = new MemoryStream())
-                    {
-                        ((DevExpress.XtraReports.UI.XtraReport)sub.ReportSource).ExportToText(ms);
-                        text = System.Text.Encoding.UTF8.GetString(ms.ToArray());
-                    }
-                });
+                string text = ChapterText(() => new PowerReport.eplug.PowerReport().CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, QUADETOR.Structures.ReportInterval.AllData, null));
                 string[] p = text.Split('\n').Single(l => l.StartsWith("P [kW]\t")).TrimEnd('\r').Split('\t');
                 for (int ph = 1; ph <= 3; ph++)
                 {
                     double avg = rows.Average(r => (float)r.GetType().GetProperty("P_avg_P" + ph + "_C").GetValue(r)) / 1000;
                     Assert.InRange(double.Parse(p[ph], System.Globalization.CultureInfo.CurrentCulture), avg - 0.001, avg + 0.001);
                 }
-            }
-            finally
-            {
-                device.Stop();
-                Directory.Delete(dir, true);
-            }
+            });
         }
 
         /// <summary>
@@ -115,29 +91,14 @@ namespace ENVIS.Tests
         [Fact]
         public void EGet_Download_EN50160ChapterCountsFileEvents()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "envis_eget_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var device = new StandIn(0, DateTime.UtcNow.AddHours(-1));
-            device.Start();
-            try
+            WithEGetFile(DateTime.UtcNow.AddHours(-1), new string[0], (device, ds, rec) =>
             {
-                string cea = Path.Combine(dir, "data.cea");
-                Assert.Equal(0, new ENVIS.Get.Manager(new[] { "url=tcp://127.0.0.1:" + device.Port + "/1", "dest=" + cea }).Result);
-                var ds = new FileDataSource(cea);
-                Assert.True(ds.Init((BackgroundWorker)null));
-                SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
                 var range = new QUADETOR.Types.DateRange(device.StartUtc, DateTime.UtcNow);
-                string text = null;
-                WindowThread.Run(() =>
+                string text = ChapterText(() =>
                 {
                     // As e_report does before a report: the value-list and report plug-ins the chapters look up.
                     PluginCollection.LoadPlugins(typeof(IValueListFunction), typeof(IReportPlugin));
-                    var sub = new EN50160Report.eplug.EN50160Report().CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, QUADETOR.Structures.ReportInterval.AllData, null);
-                    using (var ms = new MemoryStream())
-                    {
-                        ((DevExpress.XtraReports.UI.XtraReport)sub.ReportSource).ExportToText(ms);
-                        text = System.Text.Encoding.UTF8.GetString(ms.ToArray());
-                    }
+                    return new EN50160Report.eplug.EN50160Report().CreateReport(new List<SmpMeasNameDB> { rec }, range, ds, ds.DefaultSession, QUADETOR.Structures.ReportInterval.AllData, null);
                 });
                 Assert.DoesNotContain(Resources.GlobalTR.NoEventsHaveBeenFound, text);
                 // One table over all data, though the first event ends at the file's first instant.
@@ -145,12 +106,49 @@ namespace ENVIS.Tests
                 // Event rows: start, duration, phase, class, extreme.
                 for (int i = 0; i < 3; i++)
                     Assert.Contains("\t" + StandIn.PQEventDuration(i) * 1000 + "ms\t" + (StandIn.PQEventPhase(i) + 1) + "\t" + SmpArchivePQEventDB.eventTypeTable[StandIn.PQEventKind(i)] + "\t", text);
+            });
+        }
+
+        /// <summary>
+        /// A .cea e_get downloads (url=, dest=, and the args given) from a device stand-in started at startUtc,
+        /// opened as the program opens a file, handed on with its one record; the folder is removed afterwards.
+        /// </summary>
+        static void WithEGetFile(DateTime startUtc, string[] args, Action<StandIn, FileDataSource, SmpMeasNameDB> job)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "envis_eget_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var device = new StandIn(0, startUtc);
+            device.Start();
+            try
+            {
+                string cea = Path.Combine(dir, "data.cea");
+                Assert.Equal(0, new ENVIS.Get.Manager(new[] { "url=tcp://127.0.0.1:" + device.Port + "/1", "dest=" + cea }.Concat(args).ToArray()).Result);
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                job(device, ds, ds.GetRecords((SmpObjectDB)null).Single());
             }
             finally
             {
                 device.Stop();
                 Directory.Delete(dir, true);
             }
+        }
+
+        /// <summary>The chapter the report plug-in makes (on a window thread, as the report window runs it), as text.</summary>
+        static string ChapterText(Func<DevExpress.XtraReports.UI.XRSubreport> create)
+        {
+            string text = null;
+            WindowThread.Run(() =>
+            {
+                var sub = create();
+                Assert.NotNull(sub);
+                using (var ms = new MemoryStream())
+                {
+                    ((DevExpress.XtraReports.UI.XtraReport)sub.ReportSource).ExportToText(ms);
+                    text = System.Text.Encoding.UTF8.GetString(ms.ToArray());
+                }
+            });
+            return text;
         }
 
         /// <summary>

@@ -34,31 +34,23 @@ namespace ENVIS.Tests.OnlineClient
                         f.Show();
                         Msg set = null;
                         bool stop = false;
-                        var serving = new Thread(() =>
+                        Serve(service, () => stop || set != null, m =>
                         {
-                            while (!stop && set == null)
-                            {
-                                Msg m;
-                                try { m = ServiceReceive(service); }
-                                catch (MessageQueueException) { continue; }
-                                if (m.hd.Req == Requests.GETVERSION)
-                                    m.bd = new MsgBody { VersionInfoString = "ENVIS.Online rev. test" };
-                                else if (m.hd.Req == Requests.GETDEVICELIST)
-                                    m.bd.ListAvailableDevice = new List<AvailableDevice> { new AvailableDevice(new DeviceUrl("tcp://127.0.0.1:6290/1")) { DevIdentNmbr = 4 } };
-                                else if (m.hd.Req == Requests.GETSMPCONFIG)
-                                    m.bd = new MsgBody
-                                    {
-                                        SmpConfig = new SmpConfig { DeviceAddr = 5 },
-                                        ListQuadetorStructure = new List<QuadetorStructure> { new SmpModemInitString() },
-                                        SmpIdentify = new SmpIdentify { DeviceNo = 666, Identifycation = CIdentification.SMQ },
-                                        DeviceUrl = new DeviceUrl("tcp://127.0.0.1:6290/1")
-                                    };
-                                else if (m.hd.Req == Requests.SETSMPCONFIG)
-                                    set = m;
-                                ServiceAnswer(m);
-                            }
-                        }) { IsBackground = true };
-                        serving.Start();
+                            if (m.hd.Req == Requests.GETVERSION)
+                                m.bd = new MsgBody { VersionInfoString = "ENVIS.Online rev. test" };
+                            else if (m.hd.Req == Requests.GETDEVICELIST)
+                                m.bd.ListAvailableDevice = new List<AvailableDevice> { new AvailableDevice(new DeviceUrl("tcp://127.0.0.1:6290/1")) { DevIdentNmbr = 4 } };
+                            else if (m.hd.Req == Requests.GETSMPCONFIG)
+                                m.bd = new MsgBody
+                                {
+                                    SmpConfig = new SmpConfig { DeviceAddr = 5 },
+                                    ListQuadetorStructure = new List<QuadetorStructure> { new SmpModemInitString() },
+                                    SmpIdentify = new SmpIdentify { DeviceNo = 666, Identifycation = CIdentification.SMQ },
+                                    DeviceUrl = new DeviceUrl("tcp://127.0.0.1:6290/1")
+                                };
+                            else if (m.hd.Req == Requests.SETSMPCONFIG)
+                                set = m;
+                        });
                         try
                         {
                             Assert.True(Pump(() => f.DevicesPanel.DeviceTable.Rows.Count == 1, 10000));
@@ -103,21 +95,13 @@ namespace ENVIS.Tests.OnlineClient
                         f.Show();
                         var saved = new List<Msg>();
                         bool stop = false;
-                        var serving = new Thread(() =>
+                        Serve(service, () => stop, m =>
                         {
-                            while (!stop)
-                            {
-                                Msg m;
-                                try { m = ServiceReceive(service); }
-                                catch (MessageQueueException) { continue; }
-                                if (m.hd.Req == Requests.MQTT_GETSETTING)
-                                    m.bd = new MsgBody { MQTTSettting = new MQTTSetting { Broker = "127.0.0.1", BrokerPort = 42401, GUIDList = new List<string> { "0000029a-5354-4e44-4445-564943450001" } } };
-                                else if (m.hd.Req == Requests.MQTT_SETSETTING)
-                                    lock (saved) saved.Add(m);
-                                ServiceAnswer(m);
-                            }
-                        }) { IsBackground = true };
-                        serving.Start();
+                            if (m.hd.Req == Requests.MQTT_GETSETTING)
+                                m.bd = new MsgBody { MQTTSettting = new MQTTSetting { Broker = "127.0.0.1", BrokerPort = 42401, GUIDList = new List<string> { "0000029a-5354-4e44-4445-564943450001" } } };
+                            else if (m.hd.Req == Requests.MQTT_SETSETTING)
+                                lock (saved) saved.Add(m);
+                        });
                         try
                         {
                             typeof(Devices_Form).GetMethod("MQTT_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
@@ -142,6 +126,22 @@ namespace ENVIS.Tests.OnlineClient
                     }
                 });
             }
+        }
+
+        /// <summary>The service's side on a background thread: each request, until stop, filled in by answer and answered.</summary>
+        private static void Serve(MessageQueue service, Func<bool> stop, Action<Msg> answer)
+        {
+            new Thread(() =>
+            {
+                while (!stop())
+                {
+                    Msg m;
+                    try { m = ServiceReceive(service); }
+                    catch (MessageQueueException) { continue; }
+                    answer(m);
+                    ServiceAnswer(m);
+                }
+            }) { IsBackground = true }.Start();
         }
 
         private static bool Pump(Func<bool> c, int ms)
