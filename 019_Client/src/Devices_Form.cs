@@ -741,13 +741,13 @@ namespace Client
 
         private void MQTT_Click(object sender, EventArgs e)
         {
-            MQTTPanel = new PNL_MQTT(this);
+            PNL_MQTT panel = MQTTPanel = new PNL_MQTT(this);
             Form f = ShowInForm(MQTTPanel, global::Resources.GlobalTR.MQTTConfiguration, new Size(640, 520));
             Button save = new Button { Text = global::Resources.GlobalTR.Save, Dock = DockStyle.Bottom, Name = "BTN_SaveMQTT" };
             save.Click += (s, a) =>
             {
                 MsgBody bd = new MsgBody();
-                bd.MQTTSettting = MQTTPanel.MQTTConfig;
+                bd.MQTTSettting = panel.MQTTConfig;
                 queues.Send(Requests.MQTT_SETSETTING, bd);
             };
             f.Controls.Add(save);

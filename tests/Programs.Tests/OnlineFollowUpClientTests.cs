@@ -128,6 +128,45 @@ namespace ENVIS.Tests.OnlineClient
             }
         }
 
+        /// <summary>Settings ▸ MQTT opened twice: Save on the first window sends the first window's settings.</summary>
+        [Fact]
+        public void OnlineClient_MqttOpenedTwice_SaveSendsItsOwnWindow()
+        {
+            using (MessageQueue service = MessageQueue.Create(ServiceQueue))
+            {
+                ENVIS.Tests.WindowThread.Run(() =>
+                {
+                    using (var f = new Devices_Form())
+                    {
+                        f.Show();
+                        Msg set = null;
+                        bool stop = false;
+                        Serve(service, () => stop || set != null, m => { if (m.hd.Req == Requests.MQTT_SETSETTING) set = m; });
+                        MethodInfo open = typeof(Devices_Form).GetMethod("MQTT_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                        open.Invoke(f, new object[] { null, EventArgs.Empty });
+                        var first = f.MQTTPanel;
+                        open.Invoke(f, new object[] { null, EventArgs.Empty });
+                        try
+                        {
+                            first.MQTTConfig = new MQTTSetting { Broker = "127.0.0.1", BrokerPort = 41901 };
+                            f.MQTTPanel.MQTTConfig = new MQTTSetting { Broker = "127.0.0.2", BrokerPort = 41902 };
+                            ((Button)first.Parent.Controls["BTN_SaveMQTT"]).PerformClick();
+                            Assert.True(Pump(() => set != null, 10000));
+                            Assert.Equal("127.0.0.1", set.bd.MQTTSettting.Broker);
+                            Assert.Equal(41901, set.bd.MQTTSettting.BrokerPort);
+                        }
+                        finally
+                        {
+                            stop = true;
+                            first.Parent?.Dispose();
+                            f.MQTTPanel.Parent?.Dispose();
+                            f.Close();
+                        }
+                    }
+                });
+            }
+        }
+
         /// <summary>The service's side on a background thread: each request, until stop, filled in by answer and answered.</summary>
         private static void Serve(MessageQueue service, Func<bool> stop, Action<Msg> answer)
         {
