@@ -24,7 +24,7 @@ namespace QUADETOR.GUILib
         /// <summary>Folder of the data files and the e-reporter program.</summary>
         public string DataPath = "";
         public string EreporterPath = "";
-        public ExportConfig exportConfig = new ExportConfig();
+        public ExportConfig exportConfig = new ExportConfig(true);
         /// <summary>How energy counters are shown in the tree (0: none).</summary>
         public int CountersView;
         /// <summary>Rows per dashboard table; 0 hides the table.</summary>

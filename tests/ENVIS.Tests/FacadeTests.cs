@@ -107,6 +107,32 @@ namespace ENVIS.Tests
         }
 
         [Fact]
+        public void Export_ToCsv_WithTheMainProgramsSettings_FormatsNumbersAndNaN() { WindowThread.Run(Export_ToCsv_WithTheMainProgramsSettings_FormatsNumbersAndNaN_); }
+
+        void Export_ToCsv_WithTheMainProgramsSettings_FormatsNumbersAndNaN_()
+        {
+            string cea = MakeCea(0, new UniPropDesc(typeof(float), "U1", "V", "U", "avg"), new[] { 0.02f, float.NaN }, 1);
+            string csv = Path.ChangeExtension(cea, ".csv");
+            try
+            {
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
+                // The main program's settings (MainForm.setup) as it starts: the registry's export settings, default number format 0.00 (cs-CZ) and NaN "- -".
+                Export.ExportArch(csv, EFileType.CSV, new QUADETOR.GUILib.ENVISSetup().exportConfig, new[] { (SmpArchiveTypes)0 }, null, null,
+                    new[] { rec }, null, ds, new BackgroundWorker { WorkerReportsProgress = true }, EFileOperation.Overwrite);
+                string[] lines = File.ReadAllLines(csv);
+                Assert.EndsWith(";0,02", lines[lines.Length - 2]);
+                Assert.EndsWith(";- -", lines[lines.Length - 1]);
+            }
+            finally
+            {
+                File.Delete(cea);
+                File.Delete(csv);
+            }
+        }
+
+        [Fact]
         public void MainReport_Overview_TextHoldsDeviceAndValue() { WindowThread.Run(MainReport_Overview_TextHoldsDeviceAndValue_); }
 
         void MainReport_Overview_TextHoldsDeviceAndValue_()
