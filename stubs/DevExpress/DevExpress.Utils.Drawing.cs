@@ -63,7 +63,7 @@ namespace DevExpress.Utils.Drawing
 
     public class ObjectPainter
     {
-        public static void DrawObject(GraphicsCache cache, ObjectPainter painter, ObjectInfoArgs info) { }
+        public static void DrawObject(GraphicsCache cache, ObjectPainter painter, ObjectInfoArgs info) { if (painter == null || info == null) return; info.Cache = cache; painter.DrawObject(info); }
         public virtual void DrawObject(ObjectInfoArgs e) { }
     }
 

@@ -553,6 +553,8 @@ namespace DevExpress.XtraEditors
     public class TextEdit : BaseEdit
     {
         protected readonly Control inner;
+        // While the TextChanged of the user's edit is raised, a value set by its handlers is shown once they are done.
+        bool raising, pending;
         public TextEdit()
         {
             inner = CreateInner();
@@ -575,8 +577,16 @@ namespace DevExpress.XtraEditors
         }
         protected override void ShowValue()
         {
+            if (raising) { pending = true; return; }
             string s = inner.Focused ? Properties.FormatEditValue(editValue) : FormatDisplay(editValue);
             if (inner.Text != s) inner.Text = s;
+        }
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (raising || Applying) { base.OnTextChanged(e); return; }
+            raising = true;
+            try { base.OnTextChanged(e); } finally { raising = false; }
+            if (pending) { pending = false; ShowValue(); }
         }
         public override void OnPropertiesChanged()
         {
@@ -606,7 +616,7 @@ namespace DevExpress.XtraEditors
         public new bool Focus() { return inner.Focus(); }
         public override bool Focused { get { return inner.Focused || base.Focused; } }
         protected override void OnEnabledChanged(EventArgs e) { base.OnEnabledChanged(e); inner.Enabled = Enabled; }
-        protected override void OnEnter(EventArgs e) { base.OnEnter(e); if (!Applying && !(inner is ComboBox)) { string s = Properties.FormatEditValue(editValue); if (inner.Text != s && !IsModified) inner.Text = s; } }
+        protected override void OnEnter(EventArgs e) { base.OnEnter(e); if (!Applying && !(inner is ComboBox || inner is DateTimePicker)) { string s = Properties.FormatEditValue(editValue); if (inner.Text != s && !IsModified) inner.Text = s; } }
     }
 
     /// <summary>A text editor with buttons beside it.</summary>
@@ -892,7 +902,7 @@ namespace DevExpress.XtraEditors
             if (editValue is DateTime)
             {
                 var d = (DateTime)editValue;
-                if (d < p.MinDate) d = p.MinDate;
+                if (d < p.MinDate) d = p.MinDate.Date + d.TimeOfDay;
                 if (d > p.MaxDate) d = p.MaxDate;
                 if (p.Value != d) p.Value = d;
             }

@@ -70,7 +70,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public delegate void RowIndicatorCustomDrawEventHandler(object sender, RowIndicatorCustomDrawEventArgs e);
     public class RowIndicatorCustomDrawEventArgs : EventArgs
     {
-        public RowIndicatorCustomDrawEventArgs(Utils.Drawing.GraphicsCache cache, int rowHandle, Rectangle bounds) { Cache = cache; RowHandle = rowHandle; Bounds = bounds; Info = new IndicatorObjectInfoArgs(); }
+        public RowIndicatorCustomDrawEventArgs(Utils.Drawing.GraphicsCache cache, int rowHandle, Rectangle bounds) { Cache = cache; RowHandle = rowHandle; Bounds = bounds; Info = new IndicatorObjectInfoArgs { Cache = cache, Bounds = bounds }; }
         public Utils.Drawing.GraphicsCache Cache { get; private set; }
         public Graphics Graphics { get { return Cache?.Graphics; } }
         public int RowHandle { get; private set; }
@@ -78,8 +78,19 @@ namespace DevExpress.XtraGrid.Views.Grid
         public IndicatorObjectInfoArgs Info { get; private set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool Handled { get; set; }
-        public Utils.Drawing.ObjectPainter Painter { get; } = new Utils.Drawing.ObjectPainter();
+        public Utils.Drawing.ObjectPainter Painter { get; } = new IndicatorObjectPainter();
         public void DefaultDraw() { }
+    }
+    /// <summary>Draws a row indicator: its face (without the grid's glyph) and its display text.</summary>
+    public class IndicatorObjectPainter : Utils.Drawing.ObjectPainter
+    {
+        public override void DrawObject(Utils.Drawing.ObjectInfoArgs e)
+        {
+            var i = e as IndicatorObjectInfoArgs;
+            if (i?.Graphics == null) return;
+            i.Graphics.FillRectangle(SystemBrushes.Control, i.Bounds.X, i.Bounds.Y, i.Bounds.Width - 1, i.Bounds.Height - 1);
+            TextRenderer.DrawText(i.Graphics, i.DisplayText, i.Appearance.GetFont(Control.DefaultFont), i.Bounds, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+        }
     }
     public class IndicatorObjectInfoArgs : Utils.Drawing.ObjectInfoArgs
     {
@@ -412,6 +423,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!Appearance.Row.BackColor.IsEmpty) g.RowsDefaultCellStyle.BackColor = Appearance.Row.BackColor;
             if (!Appearance.Row.ForeColor.IsEmpty) g.RowsDefaultCellStyle.ForeColor = Appearance.Row.ForeColor;
             if (Appearance.Row.IsFontSet || Appearance.Row.FontSizeDelta != 0 || Appearance.Row.FontStyleDelta != FontStyle.Regular) g.RowsDefaultCellStyle.Font = Appearance.Row.GetFont(g.Font);
+            // the rows are as high as their font needs (a text higher than the cell is not drawn)
+            if (RowHeight <= 0 && g.RowsDefaultCellStyle.Font != null) g.RowTemplate.Height = Math.Max(22, g.RowsDefaultCellStyle.Font.Height + 7);
             if (Appearance.HeaderPanel.IsFontSet || Appearance.HeaderPanel.FontSizeDelta != 0 || Appearance.HeaderPanel.FontStyleDelta != FontStyle.Regular) g.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.GetFont(g.Font);
             if (!Appearance.SelectedRow.BackColor.IsEmpty) g.DefaultCellStyle.SelectionBackColor = Appearance.SelectedRow.BackColor;
             else if (!Appearance.FocusedRow.BackColor.IsEmpty) g.DefaultCellStyle.SelectionBackColor = Appearance.FocusedRow.BackColor;

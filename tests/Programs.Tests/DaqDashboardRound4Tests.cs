@@ -64,6 +64,54 @@ namespace ENVIS.Tests.Dashboards
             });
         }
 
+        /// <summary>
+        /// Actual data ▸ Electricity meter ▸ Consumptions, a period of one's own: each chooser, opened on Time, shows whole
+        /// in its tab strip and takes the date and the time entered in its time field; OK reads the meter archive there
+        /// (From's counters from the record after the From time, To's at the To time). From ▸ Month starts the month.
+        /// </summary>
+        [Fact]
+        public void Daq_ElectricityMeter_ConsumptionFollowsChosenPeriod()
+        {
+            ENVIS.Tests.Daq.DaqTests.DaqWithDevice(200, (device, form) =>
+            {
+                using (var w = new Elmeter_UNI(form.deviceManager))
+                {
+                    w.Show();
+                    var tab = (ElmeterTabUNI)Get(w, "elmeterTab");
+                    Assert.True(Pump(() => tab.ActDataC != null, 20), "no reading");
+                    var tc4 = (DevExpress.XtraTab.XtraTabControl)Get(tab, "tc4");
+                    tc4.SelectedTabPage = tc4.TabPages[1];
+                    var from = (TimeChooser2)Get(tab, "timeChooserQ4F");
+                    // the chooser's drop-down button, then a segment: 0 Month, 2 Time
+                    Action<TimeChooser2, int> open = (c, segment) =>
+                    {
+                        var tb = (DevExpress.XtraEditors.ButtonEdit)Get(c, "tb1");
+                        tb.PerformClick(tb.Properties.Buttons[0]);
+                        ((DevExpress.XtraEditors.RadioGroup)Get(c, "rg1")).SelectedIndex = segment;
+                    };
+                    // the stand-in's meter records: every 15 min from its start, +A 1725 Wh more each; From at +30 min
+                    // reads the record at +45 min, To at +2 h 45 min the one there: 2 h, 8 records
+                    DateTime t = device.StartUtc.AddMinutes(30).ToLocalTime();
+                    foreach (var c in new[] { from, (TimeChooser2)Get(tab, "timeChooserQ4T") })
+                    {
+                        open(c, 2);
+                        Assert.True(c.Expanded && c.Bottom <= c.Parent.ClientSize.Height, "chooser closed or cut off");
+                        ((DevExpress.XtraScheduler.DateNavigator)Get(c, "dn1")).DateTime = t.Date;
+                        var time = (DevExpress.XtraEditors.TimeEdit)Get(c, "tt1");
+                        time.Focus();
+                        time.Time = new DateTime(1, 1, 1) + t.TimeOfDay;
+                        ((DevExpress.XtraEditors.SimpleButton)Get(c, "bOK")).PerformClick();
+                        t = t.AddMinutes(135);
+                    }
+                    Assert.Equal(TimeSpan.FromHours(2), tab.ELT.Time - tab.ELF.Time);
+                    Assert.Equal(8 * 1.725f, tab.ELP.SumIT(tab.ELP.Pi), 3);
+
+                    open(from, 0);
+                    Assert.Equal(new DateTime(from.Time.Year, from.Time.Month, 1), from.Time);
+                }
+            });
+        }
+
         /// <summary>The connect dialog shows the address stored as README says, under HKCU\SOFTWARE\ENVIS-2.5.</summary>
         [Fact]
         public void DashBoard_ConnectForm_ShowsAddressStoredUnderEnvis25()

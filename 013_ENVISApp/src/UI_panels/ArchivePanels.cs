@@ -71,6 +71,7 @@ namespace ENVIS.App.UI_panels
 		{
 			var grid = new GridControl() { Dock = DockStyle.Fill };
 			var view = new DevExpress.XtraGrid.Views.BandedGrid.BandedGridView();
+			view.OptionsView.ColumnAutoWidth = false;
 			grid.MainView = view;
 			Controls.Add(grid);
 			dataNavigator1 = new DataNavig(grid);
