@@ -598,7 +598,11 @@ namespace ENVIS.Model
 				}
 			}
 			if (min > max)
-				return null;
+			{
+				// A virtual record has no packs: the range of its first source (as UniDataStoreDB gives it).
+				VirtualArch va = objekt is SmpMeasNameDB r && r.identifyDB.PropsTypeDB == EPropsType.Virtual ? this.GetVirtualArchive(r, arch, r.Session) : null;
+				return va != null && va.UsedRecs != null && va.UsedRecs.Count > 0 ? GetDateRange(va.UsedRecs[0].Rec, va.UsedRecs[0].Arch) : null;
+			}
 			return new DateRange(min, max);
 		}
 		#endregion
@@ -667,6 +671,13 @@ namespace ENVIS.Model
 		public override List<UniArchiveDefinition> GetArchDefs(SmpMeasNameDB rec, byte arch, DateRange range)
 		{
 			var ret = new List<UniArchiveDefinition>();
+			// A virtual archive's rows are of its own definition (as UniDataStoreDB gives it).
+			VirtualArch va = this.GetVirtualArchive(rec, arch, rec.Session);
+			if (va != null && va.ArchDef != null)
+			{
+				ret.Add(va.ArchDef);
+				return ret;
+			}
 			foreach (var p in this.GetBinPacks(rec, arch, range, this.ses))
 				if (p.ArchDef != null && !ret.Contains(p.ArchDef))
 					ret.Add(p.ArchDef);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -353,6 +354,9 @@ namespace ENVIS.Model
 			this.CheckProps();
 			TypeBuilder tb = MB.DefineType("ENVISUni" + index.ToString(), TypeAttributes.Public | TypeAttributes.Class, typeof(UniArchiveBase));
 			tb.SetCustomAttribute(new CustomAttributeBuilder(typeof(NonPersistentAttribute).GetConstructor(Type.EmptyTypes), new object[0]));
+			// The source rows and their value readers a virtual row is made with (VirtualRowCollection).
+			srcFld = tb.DefineField("srcFld", typeof(QuadetorStructure[]), FieldAttributes.Public);
+			descFld = tb.DefineField("descFld", typeof(MyPropDesc[]), FieldAttributes.Public);
 			var names = new List<(UniPropDesc, string)>();
 			foreach (var p in Props)
 			{
@@ -362,6 +366,9 @@ namespace ENVIS.Model
 				if (p is UniPropDesc u && fb != null)
 					names.Add((u, fb.Name));
 			}
+			// A formula may read properties listed after it, so the formulas are compiled once all exist.
+			foreach (var v in Props.OfType<VirtualPropDesc>())
+				v.Compile(this, Props);
 			Type[] sesArg = { typeof(Session) };
 			ConstructorInfo baseCtor = typeof(UniArchiveBase).GetConstructor(sesArg);
 
@@ -378,6 +385,40 @@ namespace ENVIS.Model
 			il.Emit(OpCodes.Ldarg_0);
 			il.Emit(OpCodes.Ldarg_2);
 			il.Emit(OpCodes.Call, baseCtor);
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_1);
+			il.Emit(OpCodes.Callvirt, fromBA);
+			il.Emit(OpCodes.Ret);
+
+			// A row of a virtual device: its sources, their value readers and the time.
+			ConstructorBuilder c3 = tb.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, new Type[] { typeof(QuadetorStructure[]), typeof(MyPropDesc[]), typeof(DateTime), typeof(Session) });
+			il = c3.GetILGenerator();
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_S, (byte)4);
+			il.Emit(OpCodes.Call, baseCtor);
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_1);
+			il.Emit(OpCodes.Stfld, srcFld);
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_2);
+			il.Emit(OpCodes.Stfld, descFld);
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_3);
+			il.Emit(OpCodes.Stfld, typeof(UniArchiveBase).GetField("Time"));
+			il.Emit(OpCodes.Ret);
+
+			// A device row with the sources its virtual quantities read.
+			ConstructorBuilder c4 = tb.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, new Type[] { typeof(ByteArray), typeof(QuadetorStructure[]), typeof(MyPropDesc[]), typeof(Session) });
+			il = c4.GetILGenerator();
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_S, (byte)4);
+			il.Emit(OpCodes.Call, baseCtor);
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_2);
+			il.Emit(OpCodes.Stfld, srcFld);
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_3);
+			il.Emit(OpCodes.Stfld, descFld);
 			il.Emit(OpCodes.Ldarg_0);
 			il.Emit(OpCodes.Ldarg_1);
 			il.Emit(OpCodes.Callvirt, fromBA);
@@ -555,6 +596,239 @@ namespace ENVIS.Model
 		public VirtualPropDesc(string userName, string unit, string group, string subGroup, DataTypeEnum dataType, int[] arrayIndexes) : this(userName, unit, group, subGroup, dataType)
 		{
 			this.ArrayIndexes = arrayIndexes;
+		}
+
+		private PropertyBuilder pb;
+
+		/// <summary>The read-only property; its getter is emitted by Compile.</summary>
+		public override FieldBuilder CreateProperty(TypeBuilder tb, List<PropDesc> sortedList)
+		{
+			retType = typeof(double);
+			pb = tb.DefineProperty(PropName + "_C", PropertyAttributes.HasDefault, retType, null);
+			MethodBuilder gb = tb.DefineMethod("get_" + PropName + "_C", getSetAttr, retType, Type.EmptyTypes);
+			this.GetMethod = gb;
+			pb.SetGetMethod(gb);
+			pb.SetCustomAttribute(new CustomAttributeBuilder(QAtrC, new object[] { UserName, Unit, Group, SubGroup, DataType, false }));
+			return null;
+		}
+
+		public override GetVal GetMSILVal(UniTypeDescription typeDesc, int index)
+		{
+			return new MethodVal(this.GetMethod);
+		}
+
+		/// <summary>
+		/// Emits Vzorec as the getter. The formula: numbers (also hex, 0xF0), 'Name' of a quantity of
+		/// the row (also a virtual one), 'N.Name' of source row N, 'N.Cfg.Field' of its settings and
+		/// 'Cfg.Field' of the row's own, + - * / ^, parentheses and Sum, Avg, Max, Min4Q, Abs, Sqrt,
+		/// CosFi, Bit(n;x), BitsMask(mask;x) with ';' between arguments; "sA;B" is the sum of the
+		/// unquoted names A and B. A name the row lacks reads NaN.
+		/// </summary>
+		public void Compile(UniTypeDescription typeDesc, List<PropDesc> props)
+		{
+			var f = new Formula { s = Vzorec ?? "", il = ((MethodBuilder)this.GetMethod).GetILGenerator(), typeDesc = typeDesc, props = props };
+			if (f.s.Length > 0 && f.s[0] == 's')
+			{
+				string[] names = f.s.Substring(1).Split(';');
+				for (int i = 0; i < names.Length; i++)
+				{
+					f.To(f.Name(names[i]), typeof(double));
+					if (i > 0)
+						f.il.Emit(OpCodes.Add);
+				}
+			}
+			else
+				f.To(f.Sum(), typeof(double));
+			f.il.Emit(OpCodes.Ret);
+			UsedProps = f.used.ToArray();
+			if (f.usedSrcs != null)
+				pb.SetCustomAttribute(new CustomAttributeBuilder(SourceAtrC, new object[] { f.usedSrcs.ToArray() }));
+		}
+
+		/// <summary>Recursive descent over the formula, emitting each part as it is read; each part returns the type it left on the stack.</summary>
+		private class Formula
+		{
+			internal string s;
+			internal int pos;
+			internal ILGenerator il;
+			internal UniTypeDescription typeDesc;
+			internal List<PropDesc> props;
+			internal List<PropDesc> used = new List<PropDesc>();
+			internal HashSet<int> usedSrcs;
+
+			char Peek()
+			{
+				while (pos < s.Length && s[pos] == ' ')
+					pos++;
+				return pos < s.Length ? s[pos] : '\0';
+			}
+
+			void Expect(char c)
+			{
+				if (Peek() != c)
+					throw new Exception(String.Format("Formula '{0}': '{1}' expected at {2}", s, c, pos));
+				pos++;
+			}
+
+			internal void To(Type t, Type want)
+			{
+				if (t == want)
+					return;
+				if (want == typeof(ulong))
+				{
+					il.Emit(OpCodes.Conv_U8);
+					return;
+				}
+				if (t == typeof(byte) || t == typeof(ushort) || t == typeof(uint) || t == typeof(ulong))
+					il.Emit(OpCodes.Conv_R_Un);
+				il.Emit(OpCodes.Conv_R8);
+			}
+
+			internal Type Sum()
+			{
+				Type t = Term();
+				for (char c; (c = Peek()) == '+' || c == '-'; t = typeof(double))
+				{
+					To(t, typeof(double));
+					pos++;
+					To(Term(), typeof(double));
+					il.Emit(c == '+' ? OpCodes.Add : OpCodes.Sub);
+				}
+				return t;
+			}
+
+			Type Term()
+			{
+				Type t = Power();
+				for (char c; (c = Peek()) == '*' || c == '/'; t = typeof(double))
+				{
+					To(t, typeof(double));
+					pos++;
+					To(Power(), typeof(double));
+					il.Emit(c == '*' ? OpCodes.Mul : OpCodes.Div);
+				}
+				return t;
+			}
+
+			Type Power()
+			{
+				Type t = Primary();
+				if (Peek() != '^')
+					return t;
+				To(t, typeof(double));
+				pos++;
+				To(Power(), typeof(double));
+				il.Emit(OpCodes.Call, typeof(Math).GetMethod("Pow"));
+				return typeof(double);
+			}
+
+			Type Primary()
+			{
+				char c = Peek();
+				if (c == '(')
+				{
+					pos++;
+					Type t = Sum();
+					Expect(')');
+					return t;
+				}
+				if (c == '\'')
+				{
+					int end = s.IndexOf('\'', pos + 1);
+					if (end < 0)
+						throw new Exception(String.Format("Formula '{0}': name not closed", s));
+					string name = s.Substring(pos + 1, end - pos - 1);
+					pos = end + 1;
+					return Name(name);
+				}
+				int start = pos;
+				while (pos < s.Length && (char.IsLetterOrDigit(s[pos]) || s[pos] == '.'))
+					pos++;
+				string w = s.Substring(start, pos - start);
+				if (w.StartsWith("0x"))
+				{
+					il.Emit(OpCodes.Ldc_I8, (long)ulong.Parse(w.Substring(2), NumberStyles.HexNumber));
+					return typeof(ulong);
+				}
+				if (w.Length > 0 && char.IsDigit(w[0]))
+				{
+					il.Emit(OpCodes.Ldc_R8, double.Parse(w, CultureInfo.InvariantCulture));
+					return typeof(double);
+				}
+				bool sum = w == "Sum" || w == "Avg";
+				Type at = w == "Bit" || w == "BitsMask" ? typeof(ulong) : typeof(double);
+				MethodInfo mi = w == "Max" ? typeof(Math).GetMethod("Max", new Type[] { at, at })
+					: w == "Abs" || w == "Sqrt" ? typeof(Math).GetMethod(w, new Type[] { at })
+					: typeof(VirtualPropDesc).GetMethod(w, BindingFlags.Public | BindingFlags.Static);
+				if (w.Length == 0 || (!sum && mi == null))
+					throw new Exception(String.Format("Formula '{0}': unknown function '{1}' at {2}", s, w, start));
+				Expect('(');
+				int n = 0;
+				do
+				{
+					if (n > 0)
+						pos++;
+					To(Sum(), at);
+					if (++n > 1 && sum)
+						il.Emit(OpCodes.Add);
+					else if (n > 1 && w == "Max")
+						il.Emit(OpCodes.Call, mi);
+				} while (Peek() == ';');
+				Expect(')');
+				if (w == "Avg")
+				{
+					il.Emit(OpCodes.Ldc_R8, (double)n);
+					il.Emit(OpCodes.Div);
+				}
+				else if (!sum && w != "Max")
+				{
+					if (mi.GetParameters().Length != n)
+						throw new Exception(String.Format("Formula '{0}': {1} takes {2} arguments", s, w, mi.GetParameters().Length));
+					il.Emit(OpCodes.Call, mi);
+				}
+				return typeof(double);
+			}
+
+			/// <summary>A quantity of the row, 'Cfg.Field' of its settings, or 'N.Name' / 'N.Cfg.Field' of source row N.</summary>
+			internal Type Name(string name)
+			{
+				PropDesc p = props.Find(a => a != null && a.PropName == name)
+					?? (name.StartsWith("Cfg.") ? CfgPropDesc.Create(name.Substring(4)) : (PropDesc)SourceProp.FromString(name, false, ref usedSrcs));
+				GetVal v = p?.GetMSILVal(typeDesc, -1);
+				if (v == null)
+				{
+					UniTypeDescription.Log.Error("Formula '" + s + "': quantity '" + name + "' not found");
+					il.Emit(OpCodes.Ldc_R8, double.NaN);
+					return typeof(double);
+				}
+				used.Add(p);
+				v.AdToMSIL(il);
+				return v is VPropVal ? typeof(double) : v is FieldVal ? ((UniPropDesc)p).Type : p.retType;
+			}
+		}
+
+		/// <summary>Bit n of v, 0 or 1.</summary>
+		public static double Bit(ulong n, ulong v)
+		{
+			return (v >> (int)n) & 1;
+		}
+
+		/// <summary>1 when v has any bit of the mask set, else 0.</summary>
+		public static double BitsMask(ulong mask, ulong v)
+		{
+			return (v & mask) != 0 ? 1 : 0;
+		}
+
+		/// <summary>cos φ of P and Q as CosVal gives it (NaN when both are 0).</summary>
+		public static double CosFi(double p, double q)
+		{
+			return (float)new CosVal((float)p, (float)q);
+		}
+
+		/// <summary>The smaller minimum of two quadrants; a quadrant the power was not in (0 or NaN) is passed over.</summary>
+		public static double Min4Q(double a, double b)
+		{
+			return a == 0 || double.IsNaN(a) ? b : b == 0 || double.IsNaN(b) ? a : Math.Min(a, b);
 		}
 	}
 

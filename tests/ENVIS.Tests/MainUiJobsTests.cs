@@ -102,6 +102,45 @@ namespace ENVIS.Tests.MainUiJobs
         }
 
         /// <summary>
+        /// Edit Virtual Device with a definition of U1x2 = '0.U_U1' * 2 over the record: the virtual
+        /// device's main archive lists U1x2 with the record's time range and, read as the program reads
+        /// it, holds twice the record's U1 at each time.
+        /// </summary>
+        [Fact]
+        public void MainUi_VirtualDevice_FormulaGivesTwiceU1()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                form.Show();
+                var pt = form.panelTree;
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(pt, "InstrumentList");
+                tree.FocusedNode = AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") is ENVIS.Model.SmpMeasNameDB);
+                tree.Selection.Set(tree.FocusedNode);
+                var rec = (ENVIS.Model.SmpMeasNameDB)tree.FocusedNode.GetValue("Objekt");
+                var utd = new ENVIS.Model.UniTypeDescription();
+                utd.Props.Add(new ENVIS.Model.VirtualPropDesc("U1x2", "V", null) { Vzorec = "'0.U_U1' * 2" });
+                WithDialogs(f =>
+                {
+                    Field<DevExpress.XtraEditors.MemoEdit>(f, "memoMain").Text = ENVIS.Model.UniTypeDescription.Serialize(utd);
+                    Field<DevExpress.XtraEditors.TextEdit>(f, "textEdit1").Text = "VirtObj/VD1";
+                    Field<DevExpress.XtraEditors.SimpleButton>(f, "btnOK").PerformClick();
+                    return null;
+                }, () => pt.GetType().GetMethod("editVirtualDeviceToolStripMenuItem_Click", Any).Invoke(pt, new object[] { null, EventArgs.Empty }));
+                var virt = MainForm.dataSource.GetRecords((ENVIS.Model.SmpObjectDB)null).Single(r => r.measName == "VD1");
+                var ds = MainForm.dataSource;
+                Assert.Contains(ds.DataStore.GetProperties(virt, 0, null, false), p => p.QuantityAtribute.userName == "U1x2");
+                Assert.NotNull(ds.DataStore.GetDateRange(virt, 0));
+                var u1 = ds.GetRows(rec, new ENVIS.Model.ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false).Cast<ENVIS.Model.UniArchiveBase>()
+                    .ToDictionary(r => r.Time, r => Convert.ToDouble(r.GetType().GetProperty("U_U1_C").GetValue(r)));
+                var x2 = ds.GetRows(virt, new ENVIS.Model.ArchDescriptionDB(0, virt.identifyDB), null, ds.DefaultSession, 0, false).Cast<ENVIS.Model.UniArchiveBase>()
+                    .Select(r => (r.Time, (double)r.GetType().GetProperty("U1x2_C").GetValue(r))).ToList();
+                Assert.NotEmpty(x2);
+                Assert.Equal(u1.Count, x2.Count);
+                Assert.All(x2, r => Assert.Equal(2 * u1[r.Time], r.Item2, 3));
+            });
+        }
+
+        /// <summary>
         /// Reports ▸ Default ▸ Statistics, Stop in its progress window at once: the report's work is
         /// cancelled, the window closes when the work has stopped and no report is shown.
         /// </summary>
