@@ -686,26 +686,24 @@ namespace ENVIS.Model
 
 			internal Type Sum()
 			{
-				Type t = Term();
-				for (char c; (c = Peek()) == '+' || c == '-'; t = typeof(double))
-				{
-					To(t, typeof(double));
-					pos++;
-					To(Term(), typeof(double));
-					il.Emit(c == '+' ? OpCodes.Add : OpCodes.Sub);
-				}
-				return t;
+				return Binary(Term, '+', '-', OpCodes.Add, OpCodes.Sub);
 			}
 
 			Type Term()
 			{
-				Type t = Power();
-				for (char c; (c = Peek()) == '*' || c == '/'; t = typeof(double))
+				return Binary(Power, '*', '/', OpCodes.Mul, OpCodes.Div);
+			}
+
+			/// <summary>Operands joined left to right by the two operators a and b of one level.</summary>
+			Type Binary(Func<Type> operand, char a, char b, OpCode opA, OpCode opB)
+			{
+				Type t = operand();
+				for (char c; (c = Peek()) == a || c == b; t = typeof(double))
 				{
 					To(t, typeof(double));
 					pos++;
-					To(Power(), typeof(double));
-					il.Emit(c == '*' ? OpCodes.Mul : OpCodes.Div);
+					To(operand(), typeof(double));
+					il.Emit(c == a ? opA : opB);
 				}
 				return t;
 			}

@@ -34,6 +34,22 @@ namespace ENVIS.Tests.MainUiJobs
             typeof(ENVIS.App.UI_panels.PanelTree).GetMethod("SelectMeasure", Any, null, new[] { typeof(DevExpress.XtraTreeList.Nodes.TreeListNode) }, null).Invoke(form.panelTree, new object[] { node });
         }
 
+        /// <summary>The window shown, as the program runs (the editor shows its owner again when it closes), and the object list's first record focused and selected.</summary>
+        static DevExpress.XtraTreeList.TreeList FocusFirstRecord(MainForm form)
+        {
+            form.Show();
+            var tree = Field<DevExpress.XtraTreeList.TreeList>(form.panelTree, "InstrumentList");
+            tree.FocusedNode = AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") is ENVIS.Model.SmpMeasNameDB);
+            tree.Selection.Set(tree.FocusedNode);
+            return tree;
+        }
+
+        /// <summary>Object list ▸ Edit Virtual Device.</summary>
+        static void EditVirtualDevice(object panelTree)
+        {
+            panelTree.GetType().GetMethod("editVirtualDeviceToolStripMenuItem_Click", Any).Invoke(panelTree, new object[] { null, EventArgs.Empty });
+        }
+
         /// <summary>
         /// View ▸ Electricity meter of the selected record: the submenu opens with the panel's
         /// item, and clicking it shows the electricity-meter panel.
@@ -68,12 +84,8 @@ namespace ENVIS.Tests.MainUiJobs
         {
             WithFileOpen((form, cea) =>
             {
-                // The window shown, as the program runs (the editor shows its owner again when it closes).
-                form.Show();
                 var pt = form.panelTree;
-                var tree = Field<DevExpress.XtraTreeList.TreeList>(pt, "InstrumentList");
-                tree.FocusedNode = AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") is ENVIS.Model.SmpMeasNameDB);
-                tree.Selection.Set(tree.FocusedNode);
+                var tree = FocusFirstRecord(form);
                 string created = null;
                 int rows = 0;
                 WithDialogs(f =>
@@ -84,7 +96,7 @@ namespace ENVIS.Tests.MainUiJobs
                     Field<DevExpress.XtraEditors.TextEdit>(f, "textEdit1").Text = "Virtual/Sum";
                     Field<DevExpress.XtraEditors.SimpleButton>(f, "btnOK").PerformClick();
                     return null;
-                }, () => pt.GetType().GetMethod("editVirtualDeviceToolStripMenuItem_Click", Any).Invoke(pt, new object[] { null, EventArgs.Empty }));
+                }, () => EditVirtualDevice(pt));
                 Assert.Contains("U_avg_U1", created);
                 Assert.Equal(2, rows);
                 var virt = MainForm.dataSource.GetRecords((ENVIS.Model.SmpObjectDB)null).Single(r => r.measName == "Sum");
@@ -96,7 +108,7 @@ namespace ENVIS.Tests.MainUiJobs
                 {
                     edited = Field<DevExpress.XtraEditors.MemoEdit>(f, "memoMain").Text;
                     return DialogResult.Cancel;
-                }, () => pt.GetType().GetMethod("editVirtualDeviceToolStripMenuItem_Click", Any).Invoke(pt, new object[] { null, EventArgs.Empty }));
+                }, () => EditVirtualDevice(pt));
                 Assert.Contains("U_avg_U1", edited);
             });
         }
@@ -111,11 +123,8 @@ namespace ENVIS.Tests.MainUiJobs
         {
             WithFileOpen((form, cea) =>
             {
-                form.Show();
                 var pt = form.panelTree;
-                var tree = Field<DevExpress.XtraTreeList.TreeList>(pt, "InstrumentList");
-                tree.FocusedNode = AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") is ENVIS.Model.SmpMeasNameDB);
-                tree.Selection.Set(tree.FocusedNode);
+                var tree = FocusFirstRecord(form);
                 var rec = (ENVIS.Model.SmpMeasNameDB)tree.FocusedNode.GetValue("Objekt");
                 var utd = new ENVIS.Model.UniTypeDescription();
                 utd.Props.Add(new ENVIS.Model.VirtualPropDesc("U1x2", "V", null) { Vzorec = "'0.U_U1' * 2" });
@@ -125,7 +134,7 @@ namespace ENVIS.Tests.MainUiJobs
                     Field<DevExpress.XtraEditors.TextEdit>(f, "textEdit1").Text = "VirtObj/VD1";
                     Field<DevExpress.XtraEditors.SimpleButton>(f, "btnOK").PerformClick();
                     return null;
-                }, () => pt.GetType().GetMethod("editVirtualDeviceToolStripMenuItem_Click", Any).Invoke(pt, new object[] { null, EventArgs.Empty }));
+                }, () => EditVirtualDevice(pt));
                 var virt = MainForm.dataSource.GetRecords((ENVIS.Model.SmpObjectDB)null).Single(r => r.measName == "VD1");
                 var ds = MainForm.dataSource;
                 Assert.Contains(ds.DataStore.GetProperties(virt, 0, null, false), p => p.QuantityAtribute.userName == "U1x2");
