@@ -67,7 +67,8 @@ namespace ENVIS.Tests.Dashboards
         /// <summary>
         /// Actual data ▸ Electricity meter ▸ Consumptions, a period of one's own: each chooser, opened on Time, shows whole
         /// in its tab strip and takes the date and the time entered in its time field; OK reads the meter archive there
-        /// (From's counters from the record after the From time, To's at the To time). From ▸ Month starts the month.
+        /// (From's counters from the record after the From time, To's at the To time); Current week takes To to the
+        /// archive's end. From ▸ Month starts the month.
         /// </summary>
         [Fact]
         public void Daq_ElectricityMeter_ConsumptionFollowsChosenPeriod()
@@ -105,6 +106,9 @@ namespace ENVIS.Tests.Dashboards
                     }
                     Assert.Equal(TimeSpan.FromHours(2), tab.ELT.Time - tab.ELF.Time);
                     Assert.Equal(8 * 1.725f, tab.ELP.SumIT(tab.ELP.Pi), 3);
+                    // Current week: To goes to the archive's end (the record at +3 h 15 min)
+                    ((DevExpress.XtraEditors.SimpleButton)Get(tab, "bCW4Q")).PerformClick();
+                    Assert.True(tab.ELT.Time > device.StartUtc.AddMinutes(165), "Current week left the period");
 
                     open(from, 0);
                     Assert.Equal(new DateTime(from.Time.Year, from.Time.Month, 1), from.Time);
