@@ -293,10 +293,10 @@ namespace ENVIS.Model
 			}
 		}
 
-		/// <summary>The row type of this description.</summary>
+		/// <summary>The row type of this description, which takes the formula slots of the equal description already built.</summary>
 		public Type Get()
 		{
-			GetEqualIfExist(out Type t);
+			VirtProps = GetEqualIfExist(out Type t).VirtProps;
 			return t;
 		}
 

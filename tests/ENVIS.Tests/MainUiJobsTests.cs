@@ -116,7 +116,7 @@ namespace ENVIS.Tests.MainUiJobs
         /// <summary>
         /// Edit Virtual Device with a definition of U1x2 = '0.U_U1' * 2 over the record: the virtual
         /// device's main archive lists U1x2 with the record's time range and, read as the program reads
-        /// it, holds twice the record's U1 at each time.
+        /// it, holds twice the record's U1 at each time, also after the editor's OK on it without a change.
         /// </summary>
         [Fact]
         public void MainUi_VirtualDevice_FormulaGivesTwiceU1()
@@ -141,11 +141,21 @@ namespace ENVIS.Tests.MainUiJobs
                 Assert.NotNull(ds.DataStore.GetDateRange(virt, 0));
                 var u1 = ds.GetRows(rec, new ENVIS.Model.ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false).Cast<ENVIS.Model.UniArchiveBase>()
                     .ToDictionary(r => r.Time, r => Convert.ToDouble(r.GetType().GetProperty("U_U1_C").GetValue(r)));
-                var x2 = ds.GetRows(virt, new ENVIS.Model.ArchDescriptionDB(0, virt.identifyDB), null, ds.DefaultSession, 0, false).Cast<ENVIS.Model.UniArchiveBase>()
-                    .Select(r => (r.Time, (double)r.GetType().GetProperty("U1x2_C").GetValue(r))).ToList();
-                Assert.NotEmpty(x2);
-                Assert.Equal(u1.Count, x2.Count);
-                Assert.All(x2, r => Assert.Equal(2 * u1[r.Time], r.Item2, 3));
+                Func<System.Collections.Generic.List<(DateTime Time, double)>> x2 = () => ds.GetRows(virt, new ENVIS.Model.ArchDescriptionDB(0, virt.identifyDB), null, ds.DefaultSession, 0, false)
+                    .Cast<ENVIS.Model.UniArchiveBase>().Select(r => (r.Time, (double)r.GetType().GetProperty("U1x2_C").GetValue(r))).ToList();
+                Assert.NotEmpty(x2());
+                Assert.Equal(u1.Count, x2().Count);
+                Assert.All(x2(), r => Assert.Equal(2 * u1[r.Time], r.Item2, 3));
+
+                // the editor's OK on VD1 without a change keeps its formula
+                tree.FocusedNode = AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") == virt);
+                WithDialogs(f =>
+                {
+                    Field<DevExpress.XtraEditors.SimpleButton>(f, "btnOK").PerformClick();
+                    return null;
+                }, () => EditVirtualDevice(pt));
+                Assert.Equal(u1.Count, x2().Count);
+                Assert.All(x2(), r => Assert.Equal(2 * u1[r.Time], r.Item2, 3));
             });
         }
 
