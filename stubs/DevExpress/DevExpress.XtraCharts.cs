@@ -969,7 +969,7 @@ namespace DevExpress.XtraCharts
         protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); DrawPlain(e.Graphics, ClientRectangle); }
 
         /// <summary>Draws the series plainly into the rectangle.</summary>
-        public void DrawPlain(Graphics g, Rectangle r) { ChartPainter.Draw(g, r, Series, Titles, Legend, Diagram, BackColor, Font); }
+        public void DrawPlain(Graphics g, Rectangle r) { ChartPainter.Draw(g, r, Series, Titles, Legend, Diagram, BackColor, Font, e => CustomDrawSeriesPoint?.Invoke(this, e)); }
     }
 
     /// <summary>Plain drawing of a chart's series: lines, bars and ranges on an XY plot, polar lines on a radar diagram, titles on top and the series names as a legend.</summary>
@@ -979,7 +979,7 @@ namespace DevExpress.XtraCharts
 
         static double Arg(SeriesPoint p, int i) { return p.ArgumentObject is string ? i : p.NumericalArgument; }
 
-        public static void Draw(Graphics g, Rectangle r, SeriesCollection Series, ChartTitleCollection Titles, Legend Legend, Diagram Diagram, Color BackColor, Font font)
+        public static void Draw(Graphics g, Rectangle r, SeriesCollection Series, ChartTitleCollection Titles, Legend Legend, Diagram Diagram, Color BackColor, Font font, Action<CustomDrawSeriesPointEventArgs> customDrawPoint = null)
         {
             g.Clear(BackColor.A == 0 ? Color.White : BackColor);
             Font f = font ?? SystemFonts.DefaultFont;
@@ -1003,7 +1003,7 @@ namespace DevExpress.XtraCharts
                     g.DrawString(visible[i].Name ?? "", f, Brushes.Black, plot.Right + 22, plot.Top + i * 16);
                 }
             }
-            if (Diagram is RadarDiagram) { DrawRadar(g, plot, visible); return; }
+            if (Diagram is RadarDiagram) { DrawRadar(g, plot, visible, (RadarDiagram)Diagram, f, customDrawPoint); return; }
             List<double> xs = new List<double>(), ys = new List<double>();
             foreach (Series s in visible)
                 for (int i = 0; i < s.Points.Count; i++)
@@ -1048,30 +1048,72 @@ namespace DevExpress.XtraCharts
             }
         }
 
-        static void DrawRadar(Graphics g, Rectangle plot, List<Series> visible)
+        /// <summary>
+        /// Polar lines: an argument's angle runs from StartAngleInDegrees (0 is at the top) in the diagram's
+        /// RotationDirection. Each point is offered to CustomDrawSeriesPoint; its marker and label are drawn over the
+        /// lines, the labels beyond their points, and the circle leaves them room.
+        /// </summary>
+        static void DrawRadar(Graphics g, Rectangle plot, List<Series> visible, RadarDiagram d, Font f, Action<CustomDrawSeriesPointEventArgs> customDrawPoint)
         {
-            float cx = plot.Left + plot.Width / 2f, cy = plot.Top + plot.Height / 2f, rad = Math.Min(plot.Width, plot.Height) / 2f - 4;
-            g.DrawEllipse(Pens.LightGray, cx - rad, cy - rad, 2 * rad, 2 * rad);
             double max = 0;
             foreach (Series s in visible) foreach (SeriesPoint pt in s.Points) foreach (double v in pt.Values) if (!double.IsNaN(v) && Math.Abs(v) > max) max = Math.Abs(v);
+            if (!d.AxisY.WholeRange.Auto && d.AxisY.WholeRange.MaxValueInternal > 0) max = d.AxisY.WholeRange.MaxValueInternal;
             if (max <= 0) max = 1;
+            var pts = new List<Tuple<Series, SeriesPoint, CustomDrawSeriesPointEventArgs>>();
+            SizeF room = SizeF.Empty;
             for (int si = 0; si < visible.Count; si++)
             {
                 Series s = visible[si];
                 Color c = s.View != null && s.View.Color.A != 0 ? s.View.Color : palette[si % palette.Length];
-                using (Pen p = new Pen(c, 1.5f))
+                foreach (SeriesPoint pt in s.Points)
                 {
-                    PointF? last = null;
-                    foreach (SeriesPoint pt in s.Points)
-                    {
-                        if (pt.Values.Length == 0 || double.IsNaN(pt.Values[0])) continue;
-                        double a = (pt.ArgumentObject is string ? 0 : pt.NumericalArgument) * Math.PI / 180.0;
-                        float rr = (float)(Math.Abs(pt.Values[0]) / max * rad);
-                        PointF cur = new PointF(cx + rr * (float)Math.Sin(a), cy - rr * (float)Math.Cos(a));
-                        if (last != null) g.DrawLine(p, last.Value, cur);
-                        last = cur;
-                    }
+                    if (pt.Values.Length == 0 || double.IsNaN(pt.Values[0])) continue;
+                    var e = new CustomDrawSeriesPointEventArgs { Series = s, SeriesPoint = pt, LabelText = pt.Values[0].ToString("G4"), SeriesDrawOptions = new LineDrawOptions { Color = c, MarkerVisible = (s.View as RadarLineSeriesView)?.MarkerVisibility == DefaultBoolean.True } };
+                    customDrawPoint?.Invoke(e);
+                    pts.Add(Tuple.Create(s, pt, e));
+                    if (s.LabelsVisibility != DefaultBoolean.True || string.IsNullOrEmpty(e.LabelText)) continue;
+                    SizeF sz = g.MeasureString(e.LabelText, s.Label?.Font ?? f);
+                    room = new SizeF(Math.Max(room.Width, sz.Width), Math.Max(room.Height, sz.Height));
                 }
+            }
+            float cx = plot.Left + plot.Width / 2f, cy = plot.Top + plot.Height / 2f, rad = Math.Max(10, Math.Min(plot.Width - 2 * room.Width, plot.Height - 2 * room.Height) / 2f - 12);
+            g.DrawEllipse(Pens.LightGray, cx - rad, cy - rad, 2 * rad, 2 * rad);
+            int dir = d.RotationDirection == RadarDiagramRotationDirection.Counterclockwise ? -1 : 1;
+            Func<SeriesPoint, double> angle = pt => dir * (d.StartAngleInDegrees + (pt.ArgumentObject is string ? 0 : pt.NumericalArgument)) * Math.PI / 180.0;
+            Func<SeriesPoint, PointF> at = pt => { float rr = (float)(Math.Abs(pt.Values[0]) / max * rad); return new PointF(cx + rr * (float)Math.Sin(angle(pt)), cy - rr * (float)Math.Cos(angle(pt))); };
+            for (int i = 1; i < pts.Count; i++)
+                if (pts[i].Item1 == pts[i - 1].Item1)
+                    using (Pen p = new Pen(pts[i].Item3.SeriesDrawOptions.Color, 1.5f)) g.DrawLine(p, at(pts[i - 1].Item2), at(pts[i].Item2));
+            var placed = new List<RectangleF>();
+            foreach (var t in pts)
+            {
+                PointF cur = at(t.Item2);
+                LineDrawOptions o = (LineDrawOptions)t.Item3.SeriesDrawOptions;
+                MarkerBase m = (t.Item1.View as RadarLineSeriesView)?.LineMarkerOptions;
+                if (m != null && o.MarkerVisible)
+                    using (System.Drawing.Drawing2D.GraphicsPath path = m.CalculatePolygon(new DevExpress.Charts.Native.GRealPoint2D(cur.X, cur.Y), false).GetPath())
+                    using (Brush b = new SolidBrush(m.Color.A != 0 ? m.Color : o.Color))
+                    using (Pen p = new Pen(m.BorderColor.A != 0 ? m.BorderColor : o.Color))
+                    {
+                        g.FillPath(b, path);
+                        if (m.BorderVisible) g.DrawPath(p, path);
+                    }
+                if (t.Item1.LabelsVisibility != DefaultBoolean.True || string.IsNullOrEmpty(t.Item3.LabelText)) continue;
+                Font lf = t.Item1.Label?.Font ?? f;
+                SizeF sz = g.MeasureString(t.Item3.LabelText, lf);
+                float off = (m != null ? m.Size : 0) / 2f + 4, a = (float)angle(t.Item2);
+                RectangleF box = new RectangleF(cur.X + (float)Math.Sin(a) * (off + sz.Width / 2) - sz.Width / 2, cur.Y - (float)Math.Cos(a) * (off + sz.Height / 2) - sz.Height / 2, sz.Width, sz.Height);
+                // a label over one drawn before moves away from it (ResolveOverlappingMode)
+                for (int n = 0; n < 200 && placed.Any(r => r.IntersectsWith(box)); n++)
+                {
+                    RectangleF r = placed.First(x => x.IntersectsWith(box));
+                    float dx = box.X + box.Width / 2 - r.X - r.Width / 2, dy = box.Y + box.Height / 2 - r.Y - r.Height / 2, l = (float)Math.Sqrt(dx * dx + dy * dy);
+                    box.Offset(l < 1 ? 0 : 2 * dx / l, l < 1 ? 2 : 2 * dy / l);
+                }
+                placed.Add(box);
+                g.FillRectangle(Brushes.White, box);
+                g.DrawRectangle(Pens.Gray, box.X, box.Y, box.Width, box.Height);
+                g.DrawString(t.Item3.LabelText, lf, Brushes.Black, box.Location);
             }
         }
     }

@@ -154,9 +154,12 @@ namespace DevExpress.XtraGrid.Columns
         RepositoryItemComboBox Repository { get { return (OwningColumn?.Tag as GridColumn)?.ColumnEdit as RepositoryItemComboBox; } }
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
+            var repo = Repository;
+            // the list drops down as the repository item holds it now (items may be added after the column was built)
+            if (repo != null) { Items.Clear(); foreach (var i in repo.Items) Items.Add(i); }
             base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
             var box = DataGridView.EditingControl as ComboBox;
-            var repo = Repository;
+            if (box != null) box.SelectedItem = Value;
             if (box == null || repo == null || repo.TextEditStyle != XtraEditors.Controls.TextEditStyles.Standard) return;
             box.DropDownStyle = ComboBoxStyle.DropDown;
             box.AutoCompleteSource = AutoCompleteSource.ListItems;

@@ -426,6 +426,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             // the rows are as high as their font needs (a text higher than the cell is not drawn)
             if (RowHeight <= 0 && g.RowsDefaultCellStyle.Font != null) g.RowTemplate.Height = Math.Max(22, g.RowsDefaultCellStyle.Font.Height + 7);
             if (Appearance.HeaderPanel.IsFontSet || Appearance.HeaderPanel.FontSizeDelta != 0 || Appearance.HeaderPanel.FontStyleDelta != FontStyle.Regular) g.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.GetFont(g.Font);
+            // so is the header (a caption higher than the header is not drawn)
+            if (g.ColumnHeadersDefaultCellStyle.Font != null) g.ColumnHeadersHeight = Math.Max(23, g.ColumnHeadersDefaultCellStyle.Font.Height + 7);
             if (!Appearance.SelectedRow.BackColor.IsEmpty) g.DefaultCellStyle.SelectionBackColor = Appearance.SelectedRow.BackColor;
             else if (!Appearance.FocusedRow.BackColor.IsEmpty) g.DefaultCellStyle.SelectionBackColor = Appearance.FocusedRow.BackColor;
             if (!Appearance.FocusedRow.ForeColor.IsEmpty) g.DefaultCellStyle.SelectionForeColor = Appearance.FocusedRow.ForeColor;

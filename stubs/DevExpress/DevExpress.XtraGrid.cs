@@ -214,6 +214,24 @@ namespace DevExpress.XtraGrid
             }
             return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
         }
+        static readonly System.Reflection.FieldInfo firstColumn = typeof(DataGridView).GetField("first_col_index", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        /// <summary>
+        /// Mono starts the view at the column under the horizontal bar's value, or at its end at the columns that fit counted from
+        /// the column shown first; either can leave the last column partly hidden. At the bar's end the view starts at the first
+        /// of the trailing columns that fit whole.
+        /// </summary>
+        protected override void OnScroll(ScrollEventArgs e)
+        {
+            var bar = HorizontalScrollBar;
+            if (firstColumn != null && bar.Visible && HorizontalScrollingOffset >= bar.Maximum - bar.LargeChange + 1)
+            {
+                var cols = Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).ToList();
+                int room = ClientSize.Width - (RowHeadersVisible ? RowHeadersWidth : 0) - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0), first = cols.Count - 1;
+                for (int i = cols.Count - 1; i >= 0 && (!cols[i].Visible || cols[i].Width <= room); i--) { if (cols[i].Visible) room -= cols[i].Width; first = i; }
+                if (first >= 0 && (int)firstColumn.GetValue(this) != first) { firstColumn.SetValue(this, first); Invalidate(); }
+            }
+            base.OnScroll(e);
+        }
     }
 
     public class GridControlCollection : List<GridControl> { }

@@ -40,6 +40,7 @@ namespace ENVIS.App.UI_panels
 			if (record != null && arch != null && arch.archType != null && MainForm.dataSource != null)
 				collection = MainForm.dataSource.GetRows(record, arch, range, 0, (object)MainForm.dataSource.DefaultSession, false);
 			grid.DataSource = collection;
+			GridFunctions.BestFitAllColumns(grid);
 			return collection != null && collection.Count > 0;
 		}
 	}
