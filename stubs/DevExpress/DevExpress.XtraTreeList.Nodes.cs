@@ -182,16 +182,8 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode Add(params object[] nodeData) { return TreeList.AppendNode(nodeData, ParentNode); }
         public void Remove(TreeListNode node) { TreeList.DeleteNode(node); }
         public void RemoveAt(int index) { TreeList.DeleteNode(list[index]); }
-        /// <summary>Removes the nodes: the tree's focus and selection leave them, as when they are deleted.</summary>
-        public void Clear()
-        {
-            var gone = Walk().ToList();
-            TreeList.Selection.Raw.RemoveAll(gone.Contains);
-            if (gone.Contains(TreeList.FocusedNode)) TreeList.FocusedNode = null;
-            foreach (var n in list) n.TreeNode.Remove();
-            list.Clear();
-            TreeList.RaiseSelectionChanged();
-        }
+        /// <summary>Deletes the nodes: the tree's focus and selection leave them.</summary>
+        public void Clear() { foreach (var n in list.ToList()) TreeList.DeleteNode(n); TreeList.RaiseSelectionChanged(); }
         public TreeListNode FirstNodeEx { get { return FirstNode; } }
         internal IEnumerable<TreeListNode> Walk() { foreach (var n in list.ToList()) { yield return n; foreach (var c in n.Nodes.Walk()) yield return c; } }
         public IEnumerator<TreeListNode> GetEnumerator() { return list.ToList().GetEnumerator(); }

@@ -621,7 +621,7 @@ namespace DevExpress.XtraTreeList
         {
             if (node == null) return;
             if (node == focused || node.HasAsChild(focused)) FocusedNode = null;
-            Selection.Raw.Remove(node);
+            Selection.Raw.RemoveAll(n => n == node || node.HasAsChild(n));
             node.Owner.RemoveNode(node);
             RaiseNodeChanged(node, NodeChangeTypeEnum.Remove);
         }

@@ -143,9 +143,10 @@ namespace ENVIS.Tests.MainUiJobs
                     .ToDictionary(r => r.Time, r => Convert.ToDouble(r.GetType().GetProperty("U_U1_C").GetValue(r)));
                 Func<System.Collections.Generic.List<(DateTime Time, double)>> x2 = () => ds.GetRows(virt, new ENVIS.Model.ArchDescriptionDB(0, virt.identifyDB), null, ds.DefaultSession, 0, false)
                     .Cast<ENVIS.Model.UniArchiveBase>().Select(r => (r.Time, (double)r.GetType().GetProperty("U1x2_C").GetValue(r))).ToList();
-                Assert.NotEmpty(x2());
-                Assert.Equal(u1.Count, x2().Count);
-                Assert.All(x2(), r => Assert.Equal(2 * u1[r.Time], r.Item2, 3));
+                var rows = x2();
+                Assert.NotEmpty(rows);
+                Assert.Equal(u1.Count, rows.Count);
+                Assert.All(rows, r => Assert.Equal(2 * u1[r.Time], r.Item2, 3));
 
                 // the editor's OK on VD1 without a change keeps its formula
                 tree.FocusedNode = AllNodes(tree.Nodes).First(n => n.GetValue("Objekt") == virt);
@@ -154,8 +155,9 @@ namespace ENVIS.Tests.MainUiJobs
                     Field<DevExpress.XtraEditors.SimpleButton>(f, "btnOK").PerformClick();
                     return null;
                 }, () => EditVirtualDevice(pt));
-                Assert.Equal(u1.Count, x2().Count);
-                Assert.All(x2(), r => Assert.Equal(2 * u1[r.Time], r.Item2, 3));
+                rows = x2();
+                Assert.Equal(u1.Count, rows.Count);
+                Assert.All(rows, r => Assert.Equal(2 * u1[r.Time], r.Item2, 3));
             });
         }
 
