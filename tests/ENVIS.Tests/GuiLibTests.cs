@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
@@ -49,6 +50,40 @@ public class GuiLibTests
         panel.SetFromGUI(uni);
         Assert.Equal(12, uni.GetValue<byte>(5, "DeviceAddr", 0));
         Assert.Equal(9600u, uni.GetValue<uint>(5, "Speed_0", 0));
+    }
+
+    /// <summary>
+    /// Novar 2500 configuration (C_UNI_PFC) ▸ Control: ReqPF, an angle in rad, shown in the form chosen in "Power factor as"
+    /// (cos φ with the angle's sign, tg φ); an edit is read back in the form shown, an unedited one keeps its value.
+    /// </summary>
+    [Fact]
+    public void PfcControlShowsReqPFInTheChosenFormAndWritesEditBack() { ENVIS.Tests.WindowThread.Run(PfcControlShowsReqPFInTheChosenFormAndWritesEditBack_); }
+
+    void PfcControlShowsReqPFInTheChosenFormAndWritesEditBack_()
+    {
+        var uni = new UniversalConfigs();
+        var conf = new UniversalConfigs.InfoConfig(9, 0, "Device");
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("PFC_C_AvgRegTime", 9, 0, 0, 0) { val = (byte)10 });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("PFC_C_R1_ReqPF", 9, 4, 1, 0) { val = (float)Math.Acos(0.95) });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("PFC_C_R2_ReqPF", 9, 4, 5, 0) { val = (float)-Math.Acos(0.9) });
+        uni.lInfoConfig.Add(conf);
+        var page = new C_UNI_PFC(new DeviceManager { uni = uni, ident = new SmpIdentify() }, uni);
+        page.SetToGUI(uni);
+        var control = Field<Novar2500ConfigPanelPFCcontrol>(page, "novar2500ConfigPanelPFCcontrol1");
+
+        Assert.Equal(10m, Field<SpinEdit>(control, "seAvgRegTime").Value);
+        Assert.Equal(0.95m, Field<SpinEdit>(control, "seRP1ReqPF").Value);
+        Assert.Equal(-0.9m, Field<SpinEdit>(control, "seRP2ReqPF").Value);
+        control.cPC_CS.SelectedIndex = 1; // tg φ
+        Assert.Equal(0.33m, Field<SpinEdit>(control, "seRP1ReqPF").Value);
+        Assert.Equal(-0.48m, Field<SpinEdit>(control, "seRP2ReqPF").Value);
+
+        Field<SpinEdit>(control, "seRP1ReqPF").Value = 0.5m;
+        Field<SpinEdit>(control, "seAvgRegTime").Value = 20;
+        page.SetFromGUI(uni);
+        Assert.Equal((float)Math.Atan(0.5), uni.GetValue<float>(9, "PFC_C_R1_ReqPF", 0));
+        Assert.Equal((float)-Math.Acos(0.9), uni.GetValue<float>(9, "PFC_C_R2_ReqPF", 0));
+        Assert.Equal(20, uni.GetValue<byte>(9, "PFC_C_AvgRegTime", 0));
     }
 
     [Fact]
