@@ -290,7 +290,7 @@ namespace QUADETOR.GUILib
           break;
 
         case TimeChooser3.ETimeState.nM:
-          t = QUADETOR.Structures.ReportInterval.Month.GetStartOfInterval(t.AddSeconds(-1)).AddMonths(1).AddSeconds(-1);
+          t = QUADETOR.Structures.ReportInterval.Month.GetStartOfInterval(t.AddSeconds(1)).AddMonths(1).AddSeconds(-1);
           break;
       }
       if (Q4)
@@ -630,7 +630,7 @@ namespace QUADETOR.GUILib
       DateTime tLW = QUADETOR.Structures.ReportInterval.Week.GetStartOfInterval(t.AddSeconds(1)).AddDays(7).AddSeconds(-1);
 
       DateTime tRM = QUADETOR.Structures.ReportInterval.Month.GetStartOfInterval(t.AddSeconds(-1));
-      DateTime tLM = QUADETOR.Structures.ReportInterval.Month.GetStartOfInterval(t.AddSeconds(-1)).AddMonths(1).AddSeconds(-1);
+      DateTime tLM = QUADETOR.Structures.ReportInterval.Month.GetStartOfInterval(t.AddSeconds(1)).AddMonths(1).AddSeconds(-1);
 
       // An invalid Rec disables all six buttons. The checks below only ever clear flags, so
       // nothing turns them back on.

@@ -311,10 +311,10 @@ namespace QUADETOR.GUILib
             this.bandedGridColumn18.Visible = true;
             this.advBandedGridView3.Columns.Add(this.bandedGridColumn19);
             this.bandedGridColumn19.Visible = true;
-            this.advBandedGridView3.Columns.Add(this.bandedGridColumn20);
-            this.bandedGridColumn20.Visible = true;
             this.advBandedGridView3.Columns.Add(this.bandedGridColumn21);
             this.bandedGridColumn21.Visible = true;
+            this.advBandedGridView3.Columns.Add(this.bandedGridColumn20);
+            this.bandedGridColumn20.Visible = true;
             this.advBandedGridView3.Columns.Add(this.bandedGridColumn22);
             this.bandedGridColumn22.Visible = true;
             this.g4qph.MainView = this.advBandedGridView2;

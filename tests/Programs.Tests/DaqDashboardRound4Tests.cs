@@ -68,12 +68,13 @@ namespace ENVIS.Tests.Dashboards
         /// Actual data ▸ Electricity meter ▸ Consumptions, a period of one's own: each chooser, opened on Time, shows whole
         /// in its tab strip and takes the date and the time entered in its time field; OK reads the meter archive there
         /// (From's counters from the record after the From time, To's at the To time); Current week takes To to the
-        /// archive's end. From ▸ Month starts the month.
+        /// archive's end. From ▸ Month starts the month; From's <<< Month steps back to a month's start, its >>> Month
+        /// on to a month's last second.
         /// </summary>
         [Fact]
         public void Daq_ElectricityMeter_ConsumptionFollowsChosenPeriod()
         {
-            ENVIS.Tests.Daq.DaqTests.DaqWithDevice(200, (device, form) =>
+            ENVIS.Tests.Daq.DaqTests.DaqWithDevice(100 * 24 * 60, (device, form) =>
             {
                 using (var w = new Elmeter_UNI(form.deviceManager))
                 {
@@ -106,12 +107,23 @@ namespace ENVIS.Tests.Dashboards
                     }
                     Assert.Equal(TimeSpan.FromHours(2), tab.ELT.Time - tab.ELF.Time);
                     Assert.Equal(8 * 1.725f, tab.ELP.SumIT(tab.ELP.Pi), 3);
-                    // Current week: To goes to the archive's end (the record at +3 h 15 min)
+                    // Current week: To goes to the archive's end
                     ((DevExpress.XtraEditors.SimpleButton)Get(tab, "bCW4Q")).PerformClick();
                     Assert.True(tab.ELT.Time > device.StartUtc.AddMinutes(165), "Current week left the period");
 
                     open(from, 0);
-                    Assert.Equal(new DateTime(from.Time.Year, from.Time.Month, 1), from.Time);
+                    DateTime month = new DateTime(from.Time.Year, from.Time.Month, 1);
+                    Assert.Equal(month, from.Time);
+                    // two months back by <<< Month, then >>> Month twice: each month's last second (the archive holds both)
+                    var navigator = (TimeChooser3)Get(tab, "timeChooser3Q4F");
+                    navigator.bpM.PerformClick();
+                    navigator.bpM.PerformClick();
+                    Assert.Equal(month.AddMonths(-2), from.Time);
+                    foreach (int i in new[] { -1, 0 })
+                    {
+                        navigator.bnM.PerformClick();
+                        Assert.Equal(month.AddMonths(i).AddSeconds(-1), from.Time);
+                    }
                 }
             });
         }
