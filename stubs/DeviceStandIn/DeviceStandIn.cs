@@ -245,6 +245,16 @@ namespace DeviceStandIn
             AddItem(UniAct, "TimeClear", 1, UniversalConfigs.Etyp.ET_u64, 0, QUADETORTime.timeToMiliseconds(CountersFrom));
             foreach (string n in new[] { "EPi", "EPe", "ELi", "ELe", "ECi", "ECe" })
                 AddItem(UniAct, n, 1, UniversalConfigs.Etyp.ET_floatArray, ElmeterIcnt * ElmeterTcnt, new float[ElmeterIcnt * ElmeterTcnt]);
+            // Group "Wave" (the act data panel's wave page): one period of U1..U3 and I1..I3, the waveform archive's samples.
+            AddGroup(UniAct, 2, "Wave");
+            foreach (StandInField f in GetArchive((int)EArchiveType.VLNYArchive).Fields)
+                if (f.Typ == UniversalConfigs.Etyp.ET_floatArray)
+                {
+                    float[] w = new float[f.Count];
+                    for (int k = 0; k < w.Length; k++)
+                        w[k] = (float)WaveSample(f, k);
+                    AddItem(UniAct, f.Name, 2, f.Typ, f.Count, w);
+                }
         }
 
         /// <summary>

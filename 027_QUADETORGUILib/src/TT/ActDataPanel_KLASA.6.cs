@@ -82,6 +82,9 @@ namespace QUADETOR.GUILib.TT
                 // The I/O grid: 12 channels of 12 values (ROZ03) or the inputs and outputs, one per row.
                 this.gcIO.Tag = new MyGridFunctions(this.gcIO, this.gvIO, 13, 40);
                 this.gcHistMin.Tag = new MyGridFunctions(this.gcHistMin, this.gvHistMin, 13, 3);
+                // The wave page: U and I panes one above the other, each the full width (GrafWave starts with the I pane
+                // at half the width of the row below the U pane).
+                this.grafWave1.SetPanesVisibility(true, true);
                 InitMM();
                 // the blocks a device gives (UpdateD updates them on the same condition)
                 if (ActDataC.RCM != null)

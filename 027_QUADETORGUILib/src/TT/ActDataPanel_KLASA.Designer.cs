@@ -71,6 +71,7 @@ namespace QUADETOR.GUILib.TT
         private global::GridIO.PanelCenter pcEMIE;
         private global::GridIO.PanelCenter pcQ8;
         private global::GridIO.PanelCenter pcRCM;
+        private global::GridIO.PanelCenter pc9K;
         private DevExpress.XtraNavBar.NavBarGroup navBarGroup_U;
         private DevExpress.XtraNavBar.NavBarGroup navBarGroup_I;
         private DevExpress.XtraNavBar.NavBarGroup navBarGroup_iU;
@@ -163,6 +164,7 @@ namespace QUADETOR.GUILib.TT
             this.pcEMIE = new global::GridIO.PanelCenter();
             this.pcQ8 = new global::GridIO.PanelCenter();
             this.pcRCM = new global::GridIO.PanelCenter();
+            this.pc9K = new global::GridIO.PanelCenter();
             this.navBarGroup_U = new DevExpress.XtraNavBar.NavBarGroup();
             this.navBarGroup_I = new DevExpress.XtraNavBar.NavBarGroup();
             this.navBarGroup_iU = new DevExpress.XtraNavBar.NavBarGroup();
@@ -210,11 +212,13 @@ namespace QUADETOR.GUILib.TT
             this.pcEMIE.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pcQ8.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pcRCM.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pc9K.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pcEMI.Controls.Add(this.gcEMI);
             this.pcEMIA.Controls.Add(this.gcEMIA);
             this.pcEMIE.Controls.Add(this.gcEMIE);
             this.pcQ8.Controls.Add(this.gcQ8);
             this.pcRCM.Controls.Add(this.gcRCM);
+            this.pc9K.Controls.Add(this.gc9K);
             this.gvAVG.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.gvAVG_FocusedRowChanged);
             this.barCheckU.Caption = "U";
             this.barCheckU.Checked = true;
@@ -338,7 +342,7 @@ namespace QUADETOR.GUILib.TT
             this.pcEMIE.Text = "EMI E";
             this.pcQ8.Text = "Q8";
             this.pcRCM.Text = "RCM";
-            this.gc9K.Text = "2-9 kHz";
+            this.pc9K.Text = "2-9 kHz";
             this.gcpEMIA.Controls.Add(this.pcEMIA);
             this.gcpEMIA.Controls.Add(this.cbEMIA);
             this.gc9K.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -360,7 +364,7 @@ namespace QUADETOR.GUILib.TT
             AddPage(this.pcEMIE);
             AddPage(this.pcQ8);
             AddPage(this.pcRCM);
-            AddPage(this.gc9K);
+            AddPage(this.pc9K);
             this.Controls.Add(this.tabs);
             this.Name = "ActDataPanel_KLASA";
             this.Size = new System.Drawing.Size(1000, 700);

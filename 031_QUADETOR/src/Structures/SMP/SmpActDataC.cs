@@ -720,6 +720,11 @@ namespace QUADETOR.Structures.SMP
                 EL.TimeClear = QUADETOR.Types.QUADETORTime.milisecondsToTime(UNI.GetValue<ulong>(ic, "TimeClear", 0));
                 EL.Time = DateTime.UtcNow;
             }
+            // Wave page: the samples of one period as float arrays of the "Wave" group, U1..U4 then I1..I4 as the
+            // classic waveSamples (names assumed: no reader names them); a channel the device does not give stays null.
+            ic = UNI.GetConfIC("Wave");
+            if (ic != -1 && cUpd.Wave)
+                waveSamples = Array.ConvertAll(new[] { "U1", "U2", "U3", "U4", "I1", "I2", "I3", "I4" }, n => UNI.GetValue<float[]>(ic, n));
         }
 
         /// <summary>
