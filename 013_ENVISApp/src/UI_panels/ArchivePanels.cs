@@ -375,25 +375,97 @@ namespace ENVIS.App.UI_panels
 		{
 			// The scroll range follows the data (AxisChange), so ScrollMaxX is the latest row's time (the dashboard's caption).
 			graf = new ZedGraph.ZedGraphControl() { Dock = DockStyle.Fill, IsAutoScrollRange = true };
+			// A time axis, and small fonts in points at any size (not scaled down with the pane), so the dashboard's box stays readable.
+			var pane = graf.GraphPane;
+			pane.XAxis.Type = ZedGraph.AxisType.Date;
+			pane.XAxis.Title.IsVisible = false;
+			pane.IsFontsScaled = false;
+			foreach (var f in new[] { pane.Title.FontSpec, pane.Legend.FontSpec, pane.XAxis.Scale.FontSpec, pane.YAxis.Scale.FontSpec, pane.YAxis.Title.FontSpec, pane.Y2Axis.Scale.FontSpec, pane.Y2Axis.Title.FontSpec })
+				f.Size = 9;
+			pane.Margin.All = 4;
 			Controls.Add(graf);
 			graf.BringToFront();
 		}
 
+		/// <summary>The row's parameters of its float[] channels (039 OscilogramGrafData), not drawn themselves.</summary>
+		static readonly string[] waveParams = { "Sample Rate", "Skip", "Samples per Period" };
+
 		/// <summary>Reads the archive of the record and draws its values; false when there is nothing.</summary>
 		public bool Set(SmpMeasNameDB record, DateRange range)
 		{
-			bool any = SetRecord(record, range);
+			return SetRecord(record, range);
+		}
+
+		/// <summary>
+		/// Draws the rows: each float[] channel as its samples from the row's time at the row's Sample Rate (after its
+		/// Skip; without a rate a row lasts 200 ms), as 039's OscilogramGrafData reads them, the other number quantities
+		/// at the row's time; one Y axis per unit. The last row with samples is in view.
+		/// </summary>
+		public override bool SetRecord(SmpMeasNameDB record, DateRange range)
+		{
+			bool any = base.SetRecord(record, range);
 			var pane = graf.GraphPane;
 			pane.CurveList.Clear();
+			pane.Title.Text = ArchDescriptionDB.GetName(archNum);
+			pane.YAxis.Title.Text = "";
+			pane.Y2Axis.IsVisible = false;
+			while (pane.Y2AxisList.Count > 1) pane.Y2AxisList.RemoveAt(1);
+			pane.XAxis.Scale.MinAuto = pane.XAxis.Scale.MaxAuto = true;
+			double start = 0, end = 0;
 			if (any)
 			{
-				var coll = dataNavigator1.collection;
-				var pts = new ZedGraph.PointPairList();
-				for (int i = 0; i < coll.Count; i++)
-					pts.Add(new ZedGraph.XDate(RowTime(coll[i])), i);
-				pane.AddCurve(PanelName, pts, Color.Blue, ZedGraph.SymbolType.None);
-				graf.AxisChange();
+				var curves = new Dictionary<string, ZedGraph.PointPairList>();
+				var units = new List<string>();
+				Type t = null;
+				List<PropertyDescEx> props = null;
+				foreach (UniArchiveBase row in dataNavigator1.collection)
+				{
+					if (row.GetType() != t) props = PropertyDescEx.GetProperties(t = row.GetType());
+					double time = ZedGraph.XDate.DateTimeToXLDate(row.Time);
+					object rate = props.Find(p => p.QuantityAtribute.userName == "Sample Rate")?.GetValue(row);
+					int skip = props.Find(p => p.QuantityAtribute.userName == "Skip")?.GetValue(row) as ushort? ?? 0;
+					foreach (PropertyDescEx p in props)
+					{
+						var q = p.QuantityAtribute;
+						object v = p.GetValue(row);
+						var wave = v as float[];
+						var tc = v == null ? TypeCode.Empty : Type.GetTypeCode(v.GetType());
+						if (wave == null && (tc < TypeCode.SByte || tc > TypeCode.Decimal || waveParams.Contains(q.userName)))
+							continue;
+						if (!curves.TryGetValue(p.GetName(), out ZedGraph.PointPairList pts))
+						{
+							curves.Add(p.GetName(), pts = new ZedGraph.PointPairList());
+							int u = units.IndexOf(q.unit);
+							if (u < 0)
+							{
+								units.Add(q.unit);
+								u = units.Count - 1;
+								ZedGraph.Axis axis = u == 0 ? pane.YAxis : u == 1 ? pane.Y2Axis : (ZedGraph.Axis)pane.Y2AxisList[pane.Y2AxisList.Add(q.unit)];
+								axis.Title.Text = q.unit;
+								axis.IsVisible = true;
+							}
+							var curve = pane.AddCurve(q.userName, pts, Graf.FindNewColor(pane.CurveList.Select(c => c.Color).ToList()), ZedGraph.SymbolType.None);
+							curve.IsY2Axis = u > 0;
+							curve.YAxisIndex = Math.Max(u - 1, 0);
+						}
+						if (wave == null)
+						{
+							pts.Add(time, Convert.ToDouble(v));
+							continue;
+						}
+						double dt = 1 / ZedGraph.XDate.SecondsPerDay / (rate == null ? wave.Length * 5 : (float)rate);
+						// A break, so that the rows' samples are not joined.
+						pts.Add(time, ZedGraph.PointPair.Missing);
+						for (int i = skip; i < wave.Length; i++)
+							pts.Add(time + i * dt, wave[i]);
+						start = time + skip * dt;
+						end = time + (wave.Length - 1) * dt;
+					}
+				}
 			}
+			graf.AxisChange();
+			if (end > start)
+				Scale(start, end);
 			graf.Invalidate();
 			return any;
 		}
@@ -403,6 +475,7 @@ namespace ENVIS.App.UI_panels
 		{
 			graf.GraphPane.XAxis.Scale.Min = min;
 			graf.GraphPane.XAxis.Scale.Max = max;
+			graf.AxisChange();
 			graf.Invalidate();
 		}
 	}
@@ -424,6 +497,12 @@ namespace ENVIS.App.UI_panels
 			this.mainForm = mainForm;
 		}
 
+		/// <summary>The archive panels and the three graph panels that PanelsList leaves out (MainForm.AddPanelsControls).</summary>
+		IEnumerable<PanelWithDataNavig> Panels
+		{
+			get { return PanelWithDataNavig.PanelsList.Concat(new PanelWithDataNavig[] { mainForm.panelUniGO, mainForm.panelUniUnbalance, mainForm.panelUniTrend }); }
+		}
+
 		/// <summary>Selects the record (an object or device selects nothing); true when selected.</summary>
 		public bool SelectMeasure(IInstrumentList rec, DateRange range)
 		{
@@ -436,7 +515,7 @@ namespace ENVIS.App.UI_panels
 			// The device's panels and their View buttons, as a layout reset sets them for the selected record.
 			mainForm.SetPanels(record.identifyDB, true);
 			if (PanelWithDataNavig.PanelsList != null)
-				foreach (PanelWithDataNavig p in PanelWithDataNavig.PanelsList)
+				foreach (PanelWithDataNavig p in Panels)
 					if (p != null)
 					{
 						// A panel whose archive the device does not have stays empty; the others still fill.
@@ -460,7 +539,7 @@ namespace ENVIS.App.UI_panels
 			MeasureSelected = null;
 			IdentifySelected = null;
 			if (PanelWithDataNavig.PanelsList != null)
-				foreach (PanelWithDataNavig p in PanelWithDataNavig.PanelsList)
+				foreach (PanelWithDataNavig p in Panels)
 					if (p != null) p.SetRecord(null, null);
 		}
 	}
