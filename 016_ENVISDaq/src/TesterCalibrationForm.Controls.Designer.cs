@@ -1627,7 +1627,7 @@ namespace ENVIS.Daq
             this.splitContainerControl1.Panel2.Controls.Add(this.panelControl1);
             this.splitContainerControl1.Panel2.Name = "Panel2";
             this.splitContainerControl1.Size = new System.Drawing.Size(1546, 739);
-            this.splitContainerControl1.SplitterPosition = 1024;
+            this.splitContainerControl1.SplitterPosition = 518;
             this.splitContainerControl1.TabIndex = 1;
             this.xtraTabControl2.TabPages.AddRange(new DevExpress.XtraTab.XtraTabPage[] {
             this.xtraTabPage13,

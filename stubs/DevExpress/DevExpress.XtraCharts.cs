@@ -992,7 +992,9 @@ namespace DevExpress.XtraCharts
             }
             List<Series> visible = Series.Where(s => s.Visible).ToList();
             int legendW = Legend.Visible && visible.Count > 0 ? Math.Min(r.Width / 3, (int)visible.Max(s => g.MeasureString(s.Name ?? "", f).Width) + 24) : 0;
-            Rectangle plot = new Rectangle(r.Left + 40, top + 4, Math.Max(1, r.Width - 50 - legendW), Math.Max(1, r.Bottom - top - 30));
+            // a radar has no axis values beside or under it: only the XY plot keeps margins for them
+            Rectangle plot = Diagram is RadarDiagram ? new Rectangle(r.Left + 4, top + 4, Math.Max(1, r.Width - 8 - legendW), Math.Max(1, r.Bottom - top - 8))
+                : new Rectangle(r.Left + 40, top + 4, Math.Max(1, r.Width - 50 - legendW), Math.Max(1, r.Bottom - top - 30));
             g.DrawRectangle(Pens.Gray, plot);
             for (int i = 0; i < visible.Count; i++)
             {

@@ -220,7 +220,12 @@ namespace DevExpress.XtraEditors
         /// <summary>True: the panels stand side by side.</summary>
         public bool Horizontal { get { return Orientation == Orientation.Vertical; } set { Orientation = value ? Orientation.Vertical : Orientation.Horizontal; } }
         public event EventHandler SplitterPositionChanged { add { SplitterMoved += (s, e) => value(s, e); } remove { } }
-        public int SplitterPosition { get { return SplitterDistance; } set { if (value > 0) try { SplitterDistance = value; } catch (InvalidOperationException) { } catch (ArgumentException) { } } }
+        /// <summary>The splitter's distance from the fixed panel's side (from the left or top without one).</summary>
+        public int SplitterPosition
+        {
+            get { return FixedPanel == SplitFixedPanel.Panel2 ? (Horizontal ? Width : Height) - SplitterWidth - SplitterDistance : SplitterDistance; }
+            set { if (value > 0) try { SplitterDistance = FixedPanel == SplitFixedPanel.Panel2 ? (Horizontal ? Width : Height) - SplitterWidth - value : value; } catch (InvalidOperationException) { } catch (ArgumentException) { } }
+        }
         public SplitPanelVisibility PanelVisibility
         {
             get { return visibility; }

@@ -422,23 +422,38 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (OptionsView.EnableAppearanceOddRow && !Appearance.OddRow.BackColor.IsEmpty) g.AlternatingRowsDefaultCellStyle.BackColor = Appearance.OddRow.BackColor;
             if (!Appearance.Row.BackColor.IsEmpty) g.RowsDefaultCellStyle.BackColor = Appearance.Row.BackColor;
             if (!Appearance.Row.ForeColor.IsEmpty) g.RowsDefaultCellStyle.ForeColor = Appearance.Row.ForeColor;
-            if (Appearance.Row.IsFontSet || Appearance.Row.FontSizeDelta != 0 || Appearance.Row.FontStyleDelta != FontStyle.Regular) g.RowsDefaultCellStyle.Font = Appearance.Row.GetFont(g.Font);
+            // (a delta set back to 0 gives the grid's own font again)
+            g.RowsDefaultCellStyle.Font = Appearance.Row.IsFontSet || Appearance.Row.FontSizeDelta != 0 || Appearance.Row.FontStyleDelta != FontStyle.Regular ? Appearance.Row.GetFont(g.Font) : null;
             // the rows are as high as their font needs (a text higher than the cell is not drawn)
-            if (RowHeight <= 0 && g.RowsDefaultCellStyle.Font != null) g.RowTemplate.Height = Math.Max(22, g.RowsDefaultCellStyle.Font.Height + 7);
-            if (Appearance.HeaderPanel.IsFontSet || Appearance.HeaderPanel.FontSizeDelta != 0 || Appearance.HeaderPanel.FontStyleDelta != FontStyle.Regular) g.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.GetFont(g.Font);
+            if (RowHeight <= 0) g.RowTemplate.Height = Math.Max(22, (g.RowsDefaultCellStyle.Font ?? g.Font).Height + 7);
+            g.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.GetFont(g.Font);
             // so is the header (a caption higher than the header is not drawn)
             if (g.ColumnHeadersDefaultCellStyle.Font != null) g.ColumnHeadersHeight = Math.Max(23, g.ColumnHeadersDefaultCellStyle.Font.Height + 7);
-            if (!Appearance.SelectedRow.BackColor.IsEmpty) g.DefaultCellStyle.SelectionBackColor = Appearance.SelectedRow.BackColor;
-            else if (!Appearance.FocusedRow.BackColor.IsEmpty) g.DefaultCellStyle.SelectionBackColor = Appearance.FocusedRow.BackColor;
-            if (!Appearance.FocusedRow.ForeColor.IsEmpty) g.DefaultCellStyle.SelectionForeColor = Appearance.FocusedRow.ForeColor;
+            ApplySelection(g, g.ContainsFocus);
             if (!Appearance.Empty.BackColor.IsEmpty) g.BackgroundColor = Appearance.Empty.BackColor;
             g.EditMode = OptionsBehavior.EditorShowMode == EditorShowMode.MouseDown || OptionsBehavior.EditorShowMode == EditorShowMode.MouseUp || OptionsBehavior.EditorShowMode == EditorShowMode.Click ? DataGridViewEditMode.EditOnEnter : DataGridViewEditMode.EditOnKeystrokeOrF2;
+        }
+        /// <summary>
+        /// The selected rows' colours: SelectedRow's (else FocusedRow's) while the grid has the focus; without it HideSelectionRow's,
+        /// whose text keeps the rows' colour unless it sets one, as DevExpress draws a hidden selection with dark text.
+        /// </summary>
+        void ApplySelection(DataGridView g, bool focused)
+        {
+            bool hide = !focused && OptionsSelection.EnableAppearanceHideSelection;
+            Color back = hide && !Appearance.HideSelectionRow.BackColor.IsEmpty ? Appearance.HideSelectionRow.BackColor : !Appearance.SelectedRow.BackColor.IsEmpty ? Appearance.SelectedRow.BackColor : Appearance.FocusedRow.BackColor;
+            Color fore = hide ? Appearance.HideSelectionRow.ForeColor : Appearance.FocusedRow.ForeColor;
+            if (hide && fore.IsEmpty && !back.IsEmpty) fore = g.RowsDefaultCellStyle.ForeColor.IsEmpty ? g.DefaultCellStyle.ForeColor : g.RowsDefaultCellStyle.ForeColor;
+            g.DefaultCellStyle.SelectionBackColor = back.IsEmpty ? SystemColors.Highlight : back;
+            g.DefaultCellStyle.SelectionForeColor = fore.IsEmpty ? SystemColors.HighlightText : fore;
+            g.Invalidate();
         }
         bool gridHooked;
         internal override void HookMore(DataGridView g)
         {
             if (gridHooked) return;
             gridHooked = true;
+            g.Enter += (s, e) => ApplySelection(g, true);
+            g.Leave += (s, e) => ApplySelection(g, false);
             g.CellMouseClick += (s, e) =>
             {
                 if (e.RowIndex < 0) return;
