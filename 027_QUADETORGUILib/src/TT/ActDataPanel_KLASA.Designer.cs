@@ -302,7 +302,7 @@ namespace QUADETOR.GUILib.TT
             this.gcWave.Text = "Wave";
             this.grafWave1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.phasorDiagram1.Dock = System.Windows.Forms.DockStyle.Right;
-            this.phasorDiagram1.Width = 360;
+            this.phasorDiagram1.Width = 500;
             this.gcWave.Controls.Add(this.grafWave1);
             this.gcWave.Controls.Add(this.phasorDiagram1);
             this.gcPFC.Text = "PFC";
