@@ -157,10 +157,20 @@ namespace QUADETOR.GUILib
         }
     }
 
-    /// <summary>The identification box of the dashboard for a classic (SMP) device; isSMP and ReadOnly as its host sets them.</summary>
-    public class SmpIdentifyPanel : XtraUserControl
+    /// <summary>The identification box of the dashboard: the SMYIdentifyPanel; ReadOnly hides Send/Receive and makes the fields read-only.</summary>
+    public class SmpIdentifyPanel : SMYIdentifyPanel
     {
+        bool readOnly;
         public bool isSMP { get; set; }
-        public bool ReadOnly { get; set; }
+        public bool ReadOnly
+        {
+            get { return readOnly; }
+            set
+            {
+                readOnly = value;
+                bConfIdentifySet.Visible = bConfIdentifyReceive.Visible = !value;
+                teConfIdentifyObject.Properties.ReadOnly = teConfIdentifyMeasName.Properties.ReadOnly = value;
+            }
+        }
     }
 }

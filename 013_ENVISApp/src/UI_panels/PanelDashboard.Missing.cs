@@ -129,6 +129,13 @@ namespace ENVIS.App.UI_panels
 			PanelLayout();
 		}
 
+		/// <summary>Laid out again when shown: while the dashboard's tab is not in front its groups read Visible false, so SetMeasure's layout skips them.</summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			PanelLayout();
+		}
+
 		/// <summary>The visible groups are laid out one under the other at the panel's width.</summary>
 		private void PanelLayout()
 		{
@@ -145,11 +152,20 @@ namespace ENVIS.App.UI_panels
 		/// <summary>The selected record's identification.</summary>
 		private void SetIdentPanel(SmpMeasNameDB record)
 		{
-			gcIdent.Visible = record != null && record.identifyDB != null;
-			if (gcIdent.Visible)
+			// Not read back from gcIdent.Visible: that stays false while the dashboard's tab is not in front.
+			bool show = record != null && record.identifyDB != null;
+			gcIdent.Visible = show;
+			if (show)
 			{
-				smpIdentifyPanel1.isSMP = !record.identifyDB.IsUniArch;
+				var ident = record.identifyDB;
+				smpIdentifyPanel1.isSMP = !ident.IsUniArch;
 				smpIdentifyPanel1.ReadOnly = true;
+				smpIdentifyPanel1.lConfIdentifyIdent.Text = ident.IdentifyString;
+				smpIdentifyPanel1.lConfIdentifyDN.Text = ident.DeviceNo.ToString();
+				smpIdentifyPanel1.lConfIdentifyDA.Text = ident.DeviceAddr.ToString();
+				smpIdentifyPanel1.lConfIdentifySV.Text = ident.SoftwareVersion.ToString();
+				smpIdentifyPanel1.teConfIdentifyObject.Text = ident.objekt.objekt;
+				smpIdentifyPanel1.teConfIdentifyMeasName.Text = record.measName;
 				gcIdent.Text = Resources.GlobalTR.SelectedMeasurement + ": " + record.MeasurementPathFull + " [" + record.identifyDB + "]";
 			}
 		}
@@ -254,19 +270,26 @@ namespace ENVIS.App.UI_panels
 			e.Cancel = record == null;
 		}
 
-		/// <summary>Show Last Config: the stored configuration of the record.</summary>
+		/// <summary>Show Last Config: the configuration screen on the record's last stored configuration (as the object list's Show Configs).</summary>
 		private void showConfigToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			if (lastCfg != null)
-				AdvancedMessageBox.Show(this, lastCfg.ToString(), showConfigToolStripMenuItem.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				using (var f = new SettingFormUNI(lastCfg, record.identifyDB, record.MeasurementPath, null, false, record.identifyDB.Archives))
+				{
+					f.StartPosition = FormStartPosition.CenterParent;
+					f.ShowDialog(this);
+				}
 		}
 
-		/// <summary>Go to New Trend: a graph of the PQ main quantities of the focused day.</summary>
+		/// <summary>Go to New Trend: a graph of the PQ main quantities of the focused day (U, THDU, Plt and unbalance named as PQMRow.Set names them, and f; not the 24 harmonic orders).</summary>
 		private void goToNewTrendToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			var row = gvPQMain.GetFocusedRow() as PQMRow;
-			mainForm.panelUniPQMain.setTimeAndFocusedRow(row == null ? DateTime.MinValue : row.From.ToUniversalTime());
-			mainForm.ShowDockPanelByArch(new ArchDescriptionDB(4, record.identifyDB));
+			if (row == null) return;
+			string[] phases = row.LL ? new[] { "12", "23", "31" } : new[] { "1", "2", "3" };
+			var names = new[] { "U_U{0}_C", "Harmonics/THDU_THDU{0}_C", "THDU_THDU{0}_C", "Flicker_Plt{0}_C" }.SelectMany(n => phases.Select(p => string.Format(n, p)))
+				.Concat(new[] { "Frequency_f_C", "Symmetrical Components_u2_C", "Symmetrical Components_unbU_C" }).ToArray();
+			mainForm.AddNewGrafUniStr(new DateRange(row.From.ToUniversalTime(), row.To.ToUniversalTime()), record, 4, names);
 		}
 
 		private void goToTableToolStripMenuItem1_Click(object sender, EventArgs e)
