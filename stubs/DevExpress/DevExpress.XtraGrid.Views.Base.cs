@@ -262,7 +262,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public ColumnViewOptionsFind OptionsFind { get; } = new ColumnViewOptionsFind();
         public virtual bool IsEditable { get { return OptionsBehaviorBase.Editable && !OptionsBehaviorBase.ReadOnly; } }
         public string ActiveFilterString { get; set; }
-        public object ActiveFilterCriteria { get; set; }
+        object activeFilterCriteria;
+        /// <summary>The rows shown are the data source's items that meet it (CriteriaOperator.Fit); setting it binds the grid again.</summary>
+        public object ActiveFilterCriteria { get { return activeFilterCriteria; } set { activeFilterCriteria = value; GridControl?.Rebind(); } }
         public bool ActiveFilterEnabled { get; set; } = true;
         public object ActiveFilter { get { return null; } }
         public object SortInfo { get { return null; } }
@@ -529,6 +531,21 @@ namespace DevExpress.XtraGrid.Views.Base
             columns.Clear();
             foreach (PropertyDescriptor p in props) { var c = columns.AddField(p.Name); c.Caption = p.DisplayName; c.Visible = true; c.ColumnType = p.PropertyType; }
             GridControl?.Rebind();
+        }
+        /// <summary>What the grid binds: the data source, or with an active filter a list of its items that meet it (with the source's item properties).</summary>
+        internal object Filtered(object dataSource)
+        {
+            var criteria = activeFilterCriteria as DevExpress.Data.Filtering.CriteriaOperator;
+            var list = ListOf(dataSource);
+            if (ReferenceEquals(criteria, null) || !ActiveFilterEnabled || list == null) return dataSource;
+            return new FilteredList(list.Cast<object>().Where(o => DevExpress.Data.Filtering.CriteriaOperator.Fit(criteria, o)), ListBindingHelper.GetListItemProperties(dataSource));
+        }
+        sealed class FilteredList : List<object>, ITypedList
+        {
+            readonly PropertyDescriptorCollection properties;
+            public FilteredList(IEnumerable<object> items, PropertyDescriptorCollection properties) : base(items) { this.properties = properties; }
+            public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors) { return properties; }
+            public string GetListName(PropertyDescriptor[] listAccessors) { return ""; }
         }
         public object GetSelectedRow(int index) { var s = GetSelectedRows(); return index < s.Length ? GetRow(s[index]) : null; }
 

@@ -174,14 +174,14 @@ namespace DevExpress.XtraGrid
                 if (cols.Count == 0 && view.Columns.Count == 0)
                 {
                     Grid.AutoGenerateColumns = true;
-                    Grid.DataSource = dataSource;
+                    Grid.DataSource = view.Filtered(dataSource);
                     if (view.OptionsBehaviorBase.AutoPopulateColumns) view.PopulateFrom(Grid);
                 }
                 else
                 {
                     Grid.AutoGenerateColumns = false;
                     foreach (var c in cols) Grid.Columns.Add(c.CreateGridColumn(view));
-                    Grid.DataSource = dataSource;
+                    Grid.DataSource = view.Filtered(dataSource);
                 }
                 view.AfterBind();
             }

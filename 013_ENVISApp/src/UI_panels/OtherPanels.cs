@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -131,11 +132,56 @@ namespace ENVIS.App.UI_panels
 			Controls.Add(grid);
 		}
 
-		/// <summary>Lists the curves (record, quantity, unit) for the interval.</summary>
+		/// <summary>
+		/// Lists the values of the curves over the interval: a row per time with a column per quantity of each record
+		/// (groupRecords: a row per record and time with a column per quantity); a row of an archive that has a filter is
+		/// listed only when the filter keeps it. The PQ events of a record share their columns (the checked kinds are the filter).
+		/// </summary>
 		public void Set(List<CurveData> curves, IntervalSetting interval, Dictionary<byte, Export.IFilterCollection> filters, bool groupRecords)
 		{
 			tableName = string.Join(", ", curves.Where(c => c.measName != null).Select(c => c.measName.ToString()).Distinct());
-			grid.DataSource = curves.Select(c => new { Record = c.measName == null ? "" : c.measName.ToString(), Quantity = c.userName ?? c.velicina, Unit = c.jednotka }).ToList();
+			DateRange range = interval == null || interval.IntervalE == QUADETOR.Structures.ReportIntervalEnum.ALL ? null : new DateRange(interval.DateFromR, interval.DateToR);
+			bool manyRecords = curves.Where(c => c.measName != null).Select(c => c.measName).Distinct().Count() > 1;
+			var table = new DataTable();
+			var colTime = table.Columns.Add(Resources.GlobalTR.Time, typeof(DateTime));
+			var colRecord = groupRecords ? table.Columns.Add(Resources.GlobalTR.Record, typeof(string)) : null;
+			var rows = new Dictionary<Tuple<SmpMeasNameDB, DateTime>, DataRow>();
+			foreach (var arch in curves.Where(c => c.prop != null && c.measName != null).GroupBy(c => new { c.measName, c.collectionNum }))
+			{
+				SmpMeasNameDB record = arch.Key.measName;
+				var cols = new Dictionary<DataColumn, PropDescMulty>();
+				foreach (var c in arch)
+				{
+					string name = (c.collectionNum == (int)CollectionType.Events ? c.prop.GetUserName(false, false) : c.userName ?? c.velicina)
+						+ (string.IsNullOrWhiteSpace(c.jednotka) ? "" : " [" + c.jednotka + "]");
+					if (!groupRecords && manyRecords) name = record.ToString() + ": " + name;
+					var col = table.Columns[name] ?? table.Columns.Add(name, c.prop.GetReturnType() ?? typeof(object));
+					cols[col] = c.prop;
+				}
+				Export.IFilterCollection filter = null;
+				if (filters != null) filters.TryGetValue((byte)arch.Key.collectionNum, out filter);
+				using (var rc = MainForm.dataSource.GetRows(record, new ArchDescriptionDB((byte)arch.Key.collectionNum, record.identifyDB), range, MainForm.dataSource.DefaultSession, 0, false, false, true))
+					foreach (object row in rc)
+					{
+						if (filter != null && !filter.Filter(row as UniArchiveBase)) continue;
+						DateTime time = PanelWithDataNavig.RowTime(row);
+						var key = Tuple.Create(groupRecords ? record : null, time);
+						DataRow dr;
+						if (!rows.TryGetValue(key, out dr))
+						{
+							dr = table.NewRow();
+							dr[colTime] = time.ToLocalTime();
+							if (groupRecords) dr[colRecord] = record.ToString();
+							table.Rows.Add(dr);
+							rows.Add(key, dr);
+						}
+						foreach (var col in cols)
+							dr[col.Key] = col.Value.GetValue(row) ?? DBNull.Value;
+					}
+			}
+			table.DefaultView.Sort = groupRecords ? "[" + colRecord.ColumnName + "], [" + colTime.ColumnName + "]" : "[" + colTime.ColumnName + "]";
+			grid.DataSource = table.DefaultView;
+			GridFunctions.BestFitAllColumns(grid);
 		}
 
 		public void RefreshEnergyColumns()

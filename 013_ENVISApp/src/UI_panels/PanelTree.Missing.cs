@@ -155,10 +155,25 @@ namespace ENVIS.App.UI_panels
 			}
 		}
 
-		/// <summary>The export-setting menu lists the archives the selected records have.</summary>
+		/// <summary>
+		/// The export-setting menu lists the archives of the selected records in a checked list, checked when a record has
+		/// data in the archive; its last item runs the export setting on the checked archives.
+		/// </summary>
 		void setExportedArchive(ToolStripMenuItem item, List<SmpMeasNameDB> records, List<SmpArchiveTypes> types, List<bool> allowed)
 		{
 			item.Enabled = records != null && records.Count > 0 && allowed.Any(a => a);
+			item.DropDownItems.Clear();
+			var list = new CheckedListBox() { CheckOnClick = true, BorderStyle = BorderStyle.None, IntegralHeight = false, Width = 220, Font = item.Font };
+			for (int i = 0; i < types.Count; i++)
+				list.Items.Add(ArchDescriptionDB.GetName((byte)types[i]), allowed[i]);
+			list.Height = list.PreferredHeight;
+			item.DropDownItems.Add(new ToolStripControlHost(list));
+			item.DropDownItems.Add(new ToolStripSeparator());
+			item.DropDownItems.Add(new ToolStripMenuItem(GlobalTR.Export, null, (s, e) =>
+			{
+				var arch = list.CheckedIndices.Cast<int>().Select(i => types[i]).ToArray();
+				if (arch.Length > 0 && ValuesList.FocusedNode != null) ExportSet(ValuesList.FocusedNode, GetNodeStr(ValuesList.FocusedNode), true, arch);
+			}));
 		}
 
 		/// <summary>Text of "Export Selected Quantities"; valid when quantities and records are selected.</summary>
@@ -348,8 +363,8 @@ namespace ENVIS.App.UI_panels
 			SaveRepQuantNodeChanges(node);
 		}
 
-		/// <summary>Runs the export setting of the node on the selected records (Shift: without its dialog).</summary>
-		void ExportSet(TreeListNode node, string path, bool hideSetting)
+		/// <summary>Runs the export setting of the node on the selected records, on the given archives or those with data (Shift: without its dialog).</summary>
+		void ExportSet(TreeListNode node, string path, bool hideSetting, SmpArchiveTypes[] arch = null)
 		{
 			var data = node.GetValue("ID") as string;
 			if (data == null || data.Length <= 25) return;
@@ -357,8 +372,11 @@ namespace ENVIS.App.UI_panels
 			using (var sr = new StringReader(data))
 				config = new XmlSerializer(typeof(ExportConfig)).Deserialize(sr) as ExportConfig ?? MainForm.setup.exportConfig;
 			var records = GetSelectedObjects<SmpMeasNameDB>();
-			GetArchives(records, out var types, out var allowed, out _);
-			var arch = types.Where((t, i) => allowed[i]).ToArray();
+			if (arch == null)
+			{
+				GetArchives(records, out var types, out var allowed, out _);
+				arch = types.Where((t, i) => allowed[i]).ToArray();
+			}
 			Export.ExportArchive(null, arch, records.ToArray(), records.Cast<IInstrumentList>().ToArray(), mainForm.panelExport, config, MainForm.dataSource, mainForm, selRange);
 		}
 
@@ -375,12 +393,45 @@ namespace ENVIS.App.UI_panels
 		/// <summary>Event filter of the checked event quantities (null: all events).</summary>
 		DevExpress.Data.Filtering.CriteriaOperator GetEventFilter(List<CurveData> curves)
 		{
-			return null;
+			return GetEventFilter(curves.Select(c => c.velicina).ToList());
 		}
 
+		/// <summary>Event filter of the event kinds checked under the node (null: all events).</summary>
 		DevExpress.Data.Filtering.CriteriaOperator GetEventFilter(TreeListNode node)
 		{
-			return null;
+			var kinds = new List<string>();
+			Action<TreeListNode> add = null;
+			add = n => { foreach (TreeListNode c in n.Nodes) { if (c.Checked && c.Tag is string) kinds.Add((string)c.Tag); add(c); } };
+			add(node);
+			return GetEventFilter(kinds);
+		}
+
+		/// <summary>
+		/// Event filter of the kinds (null: none or all of them): the Type and Phase of the rows Export.FilterPQEvent keeps
+		/// for an export of them, asked of it for each event type it knows and each phase.
+		/// </summary>
+		static DevExpress.Data.Filtering.CriteriaOperator GetEventFilter(List<string> kinds)
+		{
+			var filter = kinds.Count == 0 ? null : Export.FilterPQEvent.GetFilter(kinds);
+			if (filter == null) return null;
+			var row = new EventKind();
+			var ops = new List<DevExpress.Data.Filtering.CriteriaOperator>();
+			foreach (byte type in new byte[] { 1, 2, 3, 8, 9, 10 })
+			{
+				row.Type = type;
+				var phases = Enumerable.Range(0, 256).Select(p => (byte)p).Where(p => { row.Phase = p; return filter.Filter(row); }).ToList();
+				if (phases.Count == 256) ops.Add(new DevExpress.Data.Filtering.BinaryOperator("Type", type));
+				else if (phases.Count > 0) ops.Add(new DevExpress.Data.Filtering.BinaryOperator("Type", type) & new DevExpress.Data.Filtering.InOperator("Phase", phases));
+			}
+			return DevExpress.Data.Filtering.GroupOperator.Combine(DevExpress.Data.Filtering.GroupOperatorType.Or, ops.ToArray());
+		}
+
+		/// <summary>An event row of a Type and Phase only, to ask Export.FilterPQEvent which events it keeps.</summary>
+		[DevExpress.Xpo.NonPersistent]
+		class EventKind : UniArchiveBase
+		{
+			public byte Type, Phase;
+			public EventKind() : base(DevExpress.Xpo.Session.DefaultSession) { }
 		}
 		#endregion
 
@@ -700,16 +751,24 @@ namespace ENVIS.App.UI_panels
 			UnSelectAllCheckBox();
 		}
 
-		/// <summary>Table of Selected Values 2019 / 2021: the checked quantities of the selected records in one table.</summary>
+		/// <summary>
+		/// Table of Selected Values 2019 / 2021: the checked quantities (archive trees and quantity sets) of the selected
+		/// records in one table (2021: a row per record), the PQ events filtered to the checked kinds as for an export.
+		/// </summary>
 		private void tableOfSelectedValues2019ToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			var records = GetSelectedObjects<SmpMeasNameDB>();
 			if (records.Count == 0 && mainForm.panelDataNavig.MeasureSelected != null) records.Add(mainForm.panelDataNavig.MeasureSelected);
-			var data = new DragDropData(null, null) { RData = GetSelQuantsData(), Rrec = records, curRec = mainForm.panelDataNavig.MeasureSelected };
+			var quants = GetCurveDataFromList(ValuesList, mainForm.panelDataNavig.MeasureSelected).Select(CurveDataToQuantsData).Where(q => q != null).ToList();
+			quants.AddRange(GetSelQuantsData() ?? new List<object[]>());
+			GetPropsToExport(records, out List<string> events);
+			var pqFilter = events == null ? null : Export.FilterPQEvent.GetFilter(events);
+			var filters = pqFilter == null ? null : new Dictionary<byte, Export.IFilterCollection> { { (byte)SmpArchiveTypes.PQEvent, pqFilter } };
+			var data = new DragDropData(null, null) { RData = quants, Rrec = records, curRec = mainForm.panelDataNavig.MeasureSelected };
 			var curves = data.GetAllCurves(MainForm.dataSource, out List<object[]> unavail);
 			if (curves == null || curves.Length == 0) return;
 			var dt = new MultyRecordTable();
-			dt.Set(curves.ToList(), mainForm.Interval, null, sender == tableOfSelectedValues2019ToolStripMenuItem);
+			dt.Set(curves.ToList(), mainForm.Interval, filters, sender == tableOfSelectedValues2021ToolStripMenuItem);
 			mainForm.AddPanel(dt, dt.tableName + " - " + GlobalTR.DataGrid, null);
 			UnSelectAllCheckBox();
 		}
