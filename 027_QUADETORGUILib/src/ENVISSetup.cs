@@ -27,8 +27,8 @@ namespace QUADETOR.GUILib
         public ExportConfig exportConfig = new ExportConfig(true);
         /// <summary>How energy counters are shown in the tree (0: none).</summary>
         public int CountersView;
-        /// <summary>Rows per dashboard table; 0 hides the table.</summary>
-        public int DMainRows, DPQMainRows, DLogRows, DVERows, DJaltaroRows;
+        /// <summary>Rows per dashboard table (500, the count PanelDashboard.GetCaption's "last N rows" takes as its example); 0 hides the table.</summary>
+        public int DMainRows = 500, DPQMainRows = 500, DLogRows = 500, DVERows = 500, DJaltaroRows = 500;
         /// <summary>Days since the last database backup after which a warning is shown; 0 never.</summary>
         public int backUpWarning;
         public bool AutoConnectDB;

@@ -1120,7 +1120,7 @@ namespace DeviceStandIn
             StandInArchive archive = GetArchive(request.read_u8(end - 9));
             if (archive == null)
                 return Error(addr, request.messageType);
-            ulong startMs = QUADETORTime.timeToMiliseconds(StartUtc);
+            ulong startMs = QUADETORTime.timeToMiliseconds(RecordTime(archive, 0));
             int written = RecordCount(archive, DateTime.UtcNow);
             int cur = -1;
             if (written > 0)

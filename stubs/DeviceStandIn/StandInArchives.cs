@@ -1,6 +1,7 @@
 // Stand-in for one analyser on this machine: its archives (one per kind the universal archive description names), records made from a rule of time, no real device.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using QUADETOR.Structures;
 using QUADETOR.Types;
 
@@ -159,9 +160,13 @@ namespace DeviceStandIn
                 .Add("P", "W", F, "Pmax").Add("Q", "var", F, "Qmax"));
             Archives.Add(new StandInArchive { Type = EArchiveType.LOG, Name = "Log", Ic = 4, Interval = 3600 }
                 .Add("Log", "", U16, "Code"));
+            // With the frequency counters (Frequency_Counters_Always...: 10 s values of the record) and the voltage harmonics
+            // 1..25 (Harmonics/Uh_U1_h,1...) the Dashboard's PQ main table (013 PanelDashboard PQMRow) takes.
             Archives.Add(new StandInArchive { Type = EArchiveType.PQMainArchive, Name = "MainPQ", Ic = 5, Interval = 600 }
                 .Add("Frequency", "Hz", F, "f").Add("U", "V", F, "U1", "U2", "U3").Add("Symmetrical Components", "%", F, "u2")
-                .Add("Harmonics/THDU", "%", F, "THDU1", "THDU2", "THDU3").Add("Flicker", "", F, "Pst1", "Pst2", "Pst3", "Plt1", "Plt2", "Plt3"));
+                .Add("Harmonics/THDU", "%", F, "THDU1", "THDU2", "THDU3").Add("Flicker", "", F, "Pst1", "Pst2", "Pst3", "Plt1", "Plt2", "Plt3")
+                .Add("Frequency", "", U16, "Counters_Above", "Counters_Bellow", "Counters_Mostly", "Counters_Always")
+                .Add("Harmonics/Uh", "V", F, Enumerable.Range(0, 75).Select(k => "U" + (k / 25 + 1) + "_h," + (k % 25 + 1)).ToArray()));
             // PQ events: each record is taken when the event ends; U1res..U3res are the extreme
             // voltages of the phases, Max the extreme of the event's phase (in V, Type in the
             // archive's unit VE, as the quantity tree and the event type text take them), Duration
@@ -265,7 +270,18 @@ namespace DeviceStandIn
                 case EArchiveType.PQMainArchive:
                     switch (f.Group)
                     {
-                        case "Frequency": return 50 + 0.02 * wave;
+                        // The record's 60 10-s frequency values all lie in both bands (f is 50 ± 0.02 Hz).
+                        case "Frequency": return f.Typ == U16 ? (name == "Counters_Mostly" || name == "Counters_Always" ? 60 : 0) : 50 + 0.02 * wave;
+                        case "Harmonics/Uh":
+                            {
+                                // h,1 the fundamental (U less its THD, as the main archive's U_1fh); h,n % of it: 1 % the 3rd,
+                                // 2 % the 5th, 1.2 % the 7th, 0.3 % the other odd, 0.1 % the even orders.
+                                string u = name.Substring(0, 2);
+                                int h = int.Parse(name.Substring(5));
+                                double thd = FieldValue(a, a.IndexOf("THD" + u), time, i) / 100;
+                                double fund = FieldValue(a, a.IndexOf(u), time, i) / Math.Sqrt(1 + thd * thd);
+                                return h == 1 ? fund : fund * (h == 3 ? 1 : h == 5 ? 2 : h == 7 ? 1.2 : h % 2 == 1 ? 0.3 : 0.1) / 100;
+                            }
                         case "U": return 230 + 2 * wave + (name[1] - '1') * 0.5;
                         case "Symmetrical Components": return 0.8 + 0.3 * wave;
                         case "Harmonics/THDU": return 2.5 + wave + (name[4] - '1') * 0.1;
@@ -383,15 +399,24 @@ namespace DeviceStandIn
         /// </summary>
         public int RecordCount(StandInArchive a, DateTime utcNow)
         {
-            if (utcNow < StartUtc)
+            DateTime first = RecordTime(a, 0);
+            if (utcNow < first)
                 return 0;
-            long n = (long)((utcNow - StartUtc).TotalSeconds / a.Interval) + 1;
+            long n = (long)((utcNow - first).TotalSeconds / a.Interval) + 1;
             return (int)Math.Min(n, MainMaxRecs);
         }
 
+        /// <summary>
+        /// Record i is taken i intervals after StartUtc; the electricity meter's on the marks of its
+        /// interval (the quarter hours), where a meter reads its counters and the meter chart's bars
+        /// (017 GrafN) begin and end.
+        /// </summary>
         public DateTime RecordTime(StandInArchive a, int index)
         {
-            return StartUtc.AddSeconds((double)index * a.Interval);
+            long start = StartUtc.Ticks, interval = a.Interval * TimeSpan.TicksPerSecond;
+            if (a.Type == EArchiveType.JaltaroArchive)
+                start = (start + interval - 1) / interval * interval;
+            return new DateTime(start, DateTimeKind.Utc).AddSeconds((double)index * a.Interval);
         }
 
         /// <summary>

@@ -44,7 +44,8 @@ namespace ENVIS.Tests.Cbema
                 Assert.True(Field<ToolStripMenuItem>(pt, "cBEMAToolStripMenuItem").Enabled);
 
                 Call(pt, "cBEMAToolStripMenuItem_Click", null, EventArgs.Empty);
-                var pane = AllControls(form).OfType<GrafN>().Single().ZedGraf.GraphPane;
+                // Not the dashboard's electricity meter chart.
+                var pane = AllControls(form).OfType<GrafN>().Single(g => !form.panelDashboard.Contains(g)).ZedGraf.GraphPane;
                 Func<ZedGraph.PointPair[]> points = () => pane.CurveList.Where(c => c.Label.Text != "RegionsCurve")
                     .SelectMany(c => Enumerable.Range(0, c.Points.Count).Select(i => c.Points[i])).ToArray();
                 WaitUntil(() => points().Length > 0, "CBEMA not drawn");

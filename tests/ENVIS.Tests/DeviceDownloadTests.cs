@@ -152,14 +152,15 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
-        /// Actual data ▸ Electricity meter ▸ Consumptions over the stand-in's meter archive (records every 15 min from
-        /// 65 min ago, +A 1725 Wh more each): the tab reads the record after the first (+A 3450 Wh) and the last
-        /// (8625 Wh), and their difference is 5.175 kWh.
+        /// Actual data ▸ Electricity meter ▸ Consumptions over the stand-in's meter archive (records every 15 min on
+        /// the quarter hours, from the one 60 to 75 min ago: 5 records, +A 1725 Wh more each): the tab reads the record
+        /// after the first (+A 3450 Wh) and the last (8625 Wh), and their difference is 5.175 kWh.
         /// </summary>
         [Fact]
         public void ElectricityMeter_ConsumptionIsTheArchivesEnergyOverThePeriod()
         {
-            var device = new StandIn(0, DateTime.UtcNow.AddMinutes(-65));
+            DateTime start = DateTime.UtcNow.AddMinutes(-60);
+            var device = new StandIn(0, new DateTime(start.Ticks - start.Ticks % (15 * TimeSpan.TicksPerMinute), DateTimeKind.Utc));
             device.Start();
             var devM = new DeviceManager(ENVIS.Business.ServiceBll.serviceBll.quadetorDeviceOperation, ENVIS.Business.EnvisBusiness.m_retisBll, ENVIS.Business.ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
             try

@@ -29,6 +29,8 @@ namespace ENVIS.App.UI_panels
 			GridView = new DevExpress.XtraGrid.Views.BandedGrid.AdvBandedGridView();
 			GridControl.MainView = GridView;
 			Controls.Add(GridControl);
+			// As PanelUni: each (unbound) column reads its quantity from the row.
+			GridView.CustomUnboundColumnData += (s, e) => { if (e.IsGetData) e.Value = (e.Column.Tag as PropDescMulty)?.GetValue(e.Row); };
 			GridView.DoubleClick += (s, e) =>
 			{
 				if (panelTableToShow == null) return;
@@ -38,10 +40,12 @@ namespace ENVIS.App.UI_panels
 			};
 		}
 
-		/// <summary>Columns follow the rows of the archive (set by SetDataSource).</summary>
+		/// <summary>A column (in its band) for each quantity the archive's row types hold, as PanelUni lists them (field names Name^unit: TimeLocal^s).</summary>
 		public void SetColumns(ArchDescriptionDB arch, SmpMeasNameDB record)
 		{
 			GridView.Columns.Clear();
+			GridView.Bands.Clear();
+			GridFunctions.AddColumns(GridView, MainForm.dataSource.DataStore.GetProperties(record, arch.ArchNum, null, false), null);
 		}
 
 		public void SetDataSource(object rows)
