@@ -686,12 +686,15 @@ namespace ENVIS.Model
 		#endregion
 
 		#region records
-		/// <summary>Adds the record (with its device and object) to the tree of the file.</summary>
+		/// <summary>
+		/// Adds the record (with its device and object) to the tree of the file and returns the
+		/// tree's record: an equal record already there is returned instead of the one given.
+		/// </summary>
 		public override SmpMeasNameDB SaveRecord(SmpMeasNameDB record)
 		{
-			this.OList.AddRecord(record);
+			var recT = this.OList.AddRecord(record);
 			this.SetUnsavedChange();
-			return record;
+			return recT.Record;
 		}
 		#endregion
 

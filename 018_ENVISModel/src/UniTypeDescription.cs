@@ -217,7 +217,7 @@ namespace ENVIS.Model
 			}
 		}
 
-		/// <summary>Null when the text is no description.</summary>
+		/// <summary>Null for empty text; text that is no description throws (the error is logged).</summary>
 		public static UniTypeDescription Deserialize(string xml)
 		{
 			if (string.IsNullOrEmpty(xml))
@@ -230,7 +230,7 @@ namespace ENVIS.Model
 			catch (Exception ex)
 			{
 				Log.Error("Archive definition can't be read", ex);
-				return null;
+				throw;
 			}
 		}
 		#endregion

@@ -174,16 +174,17 @@ namespace QUADETOR.Lib
     {
         /// <summary>
         /// Number of alarm outputs and inputs the device type offers; the flags carry no such
-        /// count, so none is known.
+        /// count, so none is known and 255 is returned, which the callers take as no limit (the
+        /// quantity tree hides no I/O item, the status and alarm lists keep their own caps).
         /// </summary>
         public int GetMaxOutputs()
         {
-            return 0;
+            return 255;
         }
 
         public int GetMaxInput()
         {
-            return 0;
+            return 255;
         }
 
         /// <summary>

@@ -162,6 +162,63 @@ namespace ENVIS.Tests.MainUiJobs
         }
 
         /// <summary>
+        /// Edit Virtual Device with a definition missing its closing '&gt;': OK shows the XML error and
+        /// the editor stays open; the mended definition's OK stores the device keyed to its own record,
+        /// and the saved file opens again with the device's values.
+        /// </summary>
+        [Fact]
+        public void MainUi_VirtualDevice_RetryAfterBadDefinitionIsSavedUnderItsOwnRecord()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                var pt = form.panelTree;
+                var rec = (ENVIS.Model.SmpMeasNameDB)FocusFirstRecord(form).FocusedNode.GetValue("Objekt");
+                var utd = new ENVIS.Model.UniTypeDescription();
+                utd.Props.Add(new ENVIS.Model.VirtualPropDesc("U1x2", "V", null) { Vzorec = "'0.U_U1' * 2" });
+                string xml = ENVIS.Model.UniTypeDescription.Serialize(utd), error = null;
+                var handled = new System.Collections.Generic.HashSet<Form>();
+                WithDialogs(f =>
+                {
+                    if (!handled.Add(f)) return null;
+                    if (!(f is QUADETOR.GUILib.VirtualDeviceForm))
+                    {
+                        error = Field<DevExpress.XtraEditors.LabelControl>(f, "lblText").Text;
+                        return DialogResult.OK;
+                    }
+                    var memo = Field<DevExpress.XtraEditors.MemoEdit>(f, "memoMain");
+                    var ok = Field<DevExpress.XtraEditors.SimpleButton>(f, "btnOK");
+                    Field<DevExpress.XtraEditors.TextEdit>(f, "textEdit1").Text = "VirtObj/VD1";
+                    // outside this tick: the first OK's error box is answered by a later tick
+                    f.BeginInvoke((Action)(() =>
+                    {
+                        memo.Text = xml.Substring(0, xml.Length - 1);
+                        ok.PerformClick();
+                        memo.Text = xml;
+                        ok.PerformClick();
+                    }));
+                    return null;
+                }, () => EditVirtualDevice(pt));
+                Assert.Contains("XML", error);
+                var virt = MainForm.dataSource.GetRecords((ENVIS.Model.SmpObjectDB)null).Single(r => r.measName == "VD1");
+                Assert.NotEqual(rec.Id, virt.Id);
+                Assert.Equal(virt.Id, MainForm.dataSource.DataStore.GetVirtualArchive(virt, 0, virt.Session).key.measName.Id);
+
+                WithDialogs(Accept, () => form.SaveChanges(false, false));
+                form.CloseDS();
+                WithDialogs(Accept, () => Call(form, "OpenFile", cea));
+                var ds = MainForm.dataSource;
+                rec = ds.GetRecords((ENVIS.Model.SmpObjectDB)null).Single(r => r.Id == rec.Id);
+                virt = ds.GetRecords((ENVIS.Model.SmpObjectDB)null).Single(r => r.measName == "VD1");
+                var u1 = ds.GetRows(rec, new ENVIS.Model.ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false).Cast<ENVIS.Model.UniArchiveBase>()
+                    .ToDictionary(r => r.Time, r => Convert.ToDouble(r.GetType().GetProperty("U_U1_C").GetValue(r)));
+                var rows = ds.GetRows(virt, new ENVIS.Model.ArchDescriptionDB(0, virt.identifyDB), null, ds.DefaultSession, 0, false).Cast<ENVIS.Model.UniArchiveBase>().ToList();
+                Assert.NotEmpty(rows);
+                Assert.Equal(u1.Count, rows.Count);
+                Assert.All(rows, r => Assert.Equal(2 * u1[r.Time], (double)r.GetType().GetProperty("U1x2_C").GetValue(r), 3));
+            });
+        }
+
+        /// <summary>
         /// Reports ▸ Default ▸ Statistics, Stop in its progress window at once: the report's work is
         /// cancelled, the window closes when the work has stopped and no report is shown.
         /// </summary>

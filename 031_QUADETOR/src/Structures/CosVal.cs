@@ -14,7 +14,7 @@ namespace QUADETOR.Structures
         public CosVal(float P, float Q)
         {
             float s = (float)Math.Sqrt(P * P + Q * Q);
-            Val = s == 0 ? float.NaN : Math.Abs(P) / s * Math.Sign(P == 0 ? 1 : P);
+            Val = s == 0 ? float.NaN : Math.Abs(P) / s * (P < 0 ? -1 : 1);
             isL = Q > 0;
         }
 
