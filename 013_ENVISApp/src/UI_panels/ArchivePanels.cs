@@ -418,12 +418,18 @@ namespace ENVIS.App.UI_panels
 				var units = new List<string>();
 				Type t = null;
 				List<PropertyDescEx> props = null;
+				PropertyDescEx pRate = null, pSkip = null;
 				foreach (UniArchiveBase row in dataNavigator1.collection)
 				{
-					if (row.GetType() != t) props = PropertyDescEx.GetProperties(t = row.GetType());
+					if (row.GetType() != t)
+					{
+						props = PropertyDescEx.GetProperties(t = row.GetType());
+						pRate = props.Find(p => p.QuantityAtribute.userName == "Sample Rate");
+						pSkip = props.Find(p => p.QuantityAtribute.userName == "Skip");
+					}
 					double time = ZedGraph.XDate.DateTimeToXLDate(row.Time);
-					object rate = props.Find(p => p.QuantityAtribute.userName == "Sample Rate")?.GetValue(row);
-					int skip = props.Find(p => p.QuantityAtribute.userName == "Skip")?.GetValue(row) as ushort? ?? 0;
+					object rate = pRate?.GetValue(row);
+					int skip = pSkip?.GetValue(row) as ushort? ?? 0;
 					foreach (PropertyDescEx p in props)
 					{
 						var q = p.QuantityAtribute;
