@@ -18,7 +18,8 @@ namespace DeviceStandIn
     /// configuration write (0x23), the other settings writes (0x29, 0x31, 0x33, 0x37, 0x48, 0x53, 0x54,
     /// read back by their read command once written), clock read/set (0x11/0x10, time adjust 0x12), archive reads (0x16),
     /// resets (0x5F: restart, erase, upgrade), the bootloader (0x50/0x51), the ES module's
-    /// locator (0x49), the electricity meter's values (0x34, from the counters of group El), and every other request
+    /// locator (0x49), the electricity meter's values (0x34, from the counters of group El), its Wi-Fi module's AT
+    /// command (0x60, StandInWifi.cs), and every other request
     /// with the protocol's error reply (type | 0x80).
     /// Each archive holds one record per archive interval from the start time; its values follow
     /// from the record's time (see FieldValue). It never asks for an encryption handshake.
@@ -99,6 +100,11 @@ namespace DeviceStandIn
         bool universal;
 
         /// <summary>
+        /// Identifies as a Novar 2500 (-novar) with the PFC settings in its configuration.
+        /// </summary>
+        public readonly bool Novar;
+
+        /// <summary>
         /// Time of record 0 (UTC). Record i is taken at StartUtc + i * RecInterval seconds.
         /// </summary>
         public DateTime StartUtc;
@@ -112,12 +118,21 @@ namespace DeviceStandIn
         {
         }
 
-        public StandIn(int port, DateTime startUtc, bool universal)
+        public StandIn(int port, DateTime startUtc, bool universal) : this(port, startUtc, universal, false)
+        {
+        }
+
+        /// <summary>
+        /// With novar, a universal Novar 2500 power-factor controller (PropsType Novar, device type 0x1204: the model
+        /// DT2_M_2500 with 18 outputs, DT2_M_18) whose configuration carries the PFC settings (CreateNovarPages).
+        /// </summary>
+        public StandIn(int port, DateTime startUtc, bool universal, bool novar)
         {
             listener = new TcpListener(IPAddress.Loopback, port);
             StartUtc = new DateTime(startUtc.Ticks - startUtc.Ticks % TimeSpan.TicksPerSecond, DateTimeKind.Utc);
 
-            Identify = new SmpIdentify { DeviceNo = 666, SoftwareModules = 0x05, SoftwareVersion = 100, HardwareVersion = 1, BootloaderVersion = BootloaderVersion, Identifycation = CIdentification.SMQ };
+            Novar = novar;
+            Identify = new SmpIdentify { DeviceNo = 666, SoftwareModules = 0x05, SoftwareVersion = 100, HardwareVersion = 1, BootloaderVersion = BootloaderVersion, Identifycation = novar ? new CIdentification((ushort)EPropsType.Novar, 0x1204) : CIdentification.SMQ };
             Universal = universal;
             Defaults();
             CreateConstants(EDeviceType.T_F4_V);
@@ -185,10 +200,13 @@ namespace DeviceStandIn
                 AddItem(UniConfig, "ArchPeriod_" + a.Ic, 0, UniversalConfigs.Etyp.ET_u32, 0, (uint)(a.Interval * 1000));
             // When the configuration was set (ms since 2000): the start of the records.
             AddItem(UniConfig, "CfgSetTime", 0, UniversalConfigs.Etyp.ET_u64, 0, QUADETOR.Types.QUADETORTime.timeToMiliseconds(StartUtc));
-            // Feature flags (DevV.B1): bit 7, the device keeps a real-time clock, so its configuration time counts; bit 21,
-            // it keeps its archives in NAND memory (with the clock, the meter window shows its periods and consumptions).
+            // Feature flags (DevV.B1): bit 7, the device keeps a real-time clock, so its configuration time counts; bit 15,
+            // it has a Wi-Fi module (answering at_command, StandInWifi.cs); bit 21, it keeps its archives in NAND memory
+            // (with the clock, the meter window shows its periods and consumptions). DevV.B2 bit 11 (isComS): it pushes
+            // values over UDP (the Modbus master's UDP settings).
             AddGroup(UniConfig, 4, "DevV");
-            AddItem(UniConfig, "B1", 4, UniversalConfigs.Etyp.ET_u32, 0, (uint)(1 << 7 | 1 << 21));
+            AddItem(UniConfig, "B1", 4, UniversalConfigs.Etyp.ET_u32, 0, (uint)(1 << 7 | 1 << 15 | 1 << 21));
+            AddItem(UniConfig, "B2", 4, UniversalConfigs.Etyp.ET_u32, 0, (uint)(1 << 11));
             AddGroup(UniConfig, 1, "Identification");
             AddItem(UniConfig, "ProjectVersion", 1, UniversalConfigs.Etyp.ET_string, 16, "1.0.0");
             AddItem(UniConfig, "SoftwareVersion", 1, UniversalConfigs.Etyp.ET_u16, 0, (ushort)Identify.SoftwareVersion);
@@ -803,6 +821,9 @@ namespace DeviceStandIn
                 case 0x34:
                     answers.Add(MessageQuadetorLong.createQuadetorLongMessage(addr, type, MeterActData()));
                     break;
+                case (byte)SmpDevice.SmpCommandTypes.at_command:
+                    answers.Add(AtCommand(request));
+                    break;
                 default:
                     byte[] kept;
                     lock (Written)
@@ -1162,6 +1183,7 @@ namespace DeviceStandIn
         /// -fw: the firmware version identify reports. -drift: the device clock runs this many seconds
         /// ahead of the PC (behind when negative) until it is set. -corrupt-block: firmware block n (0xFFFF the
         /// header, 65535) arrives damaged every time it is sent.
+        /// -novar: a universal Novar 2500 power-factor controller (its PFC settings in the configuration).
         /// -calibrator &lt;host:port&gt;: in calibration mode the device measures what the calibrator stand-in there puts out
         /// (else 0 V, 0 A). -constants=&lt;EDeviceType&gt;: the constants table it starts with (T_F4_V; T_F4_V_R3 with current ranges).
         /// </summary>
@@ -1171,11 +1193,11 @@ namespace DeviceStandIn
             int port;
             if (args.Length < 1 || !int.TryParse(args[0], out port))
             {
-                Console.WriteLine("Usage: DeviceStandIn.exe <port> [<start time UTC, yyyy-MM-ddTHH:mm:ss>] [-classic] [-login=<user>:<PIN>] [-fw=<version>] [-drift=<seconds>] [-corrupt-block=<n>] [-calibrator <host:port>] [-constants=<EDeviceType>]");
+                Console.WriteLine("Usage: DeviceStandIn.exe <port> [<start time UTC, yyyy-MM-ddTHH:mm:ss>] [-classic] [-novar] [-login=<user>:<PIN>] [-fw=<version>] [-drift=<seconds>] [-corrupt-block=<n>] [-calibrator <host:port>] [-constants=<EDeviceType>]");
                 return 1;
             }
             DateTime start = DateTime.UtcNow.AddHours(-1);
-            bool classic = false;
+            bool classic = false, novar = false;
             uint? login = null;
             int fw = -1;
             int corrupt = -1;
@@ -1186,6 +1208,8 @@ namespace DeviceStandIn
             {
                 if (args[i] == "-classic")
                     classic = true;
+                else if (args[i] == "-novar")
+                    novar = true;
                 else if (args[i].StartsWith("-login="))
                 {
                     string[] up = args[i].Substring(7).Split(new[] { ':' }, 2);
@@ -1213,7 +1237,7 @@ namespace DeviceStandIn
                 }
             }
 
-            StandIn device = new StandIn(port, start, !classic);
+            StandIn device = new StandIn(port, start, !classic, novar);
             device.LoginPin = login;
             device.CorruptBlock = corrupt;
             device.ClockOffset = TimeSpan.FromSeconds(drift);
@@ -1223,7 +1247,7 @@ namespace DeviceStandIn
             device.CreateConstants(constants != null ? (EDeviceType)Enum.Parse(typeof(EDeviceType), constants) : EDeviceType.T_F4_V);
             device.Start();
             MqttPublish.Start(device, args);
-            Console.WriteLine("Listening on 127.0.0.1:" + device.Port + ", records from " + device.StartUtc.ToString("yyyy-MM-dd HH:mm:ss") + " UTC, main archive every " + device.ArcConfig.RecInterval + " s, firmware " + device.Identify.SoftwareVersion + ", clock " + drift.ToString(CultureInfo.InvariantCulture) + " s off" + (login != null ? ", login required" : "") + (calibrator != null ? ", measuring calibrator " + calibrator : "") + ".");
+            Console.WriteLine("Listening on 127.0.0.1:" + device.Port + ", records from " + device.StartUtc.ToString("yyyy-MM-dd HH:mm:ss") + " UTC, main archive every " + device.ArcConfig.RecInterval + " s, firmware " + device.Identify.SoftwareVersion + (novar ? ", Novar 2500" : "") + ", clock " + drift.ToString(CultureInfo.InvariantCulture) + " s off" + (login != null ? ", login required" : "") + (calibrator != null ? ", measuring calibrator " + calibrator : "") + ".");
             Console.WriteLine("Reach it with url=tcp://127.0.0.1:" + device.Port + "/<address>. Stop with Ctrl+C.");
             Thread.Sleep(Timeout.Infinite);
             return 0;
