@@ -154,8 +154,10 @@ namespace ENVIS.Daq
             bool uniDev = deviceManager.uni != null;
             foreach (NavBarItem i in new NavBarItem[] { nbConfInstall, nbConfArchive, nbConfIO, nbConfJaltaro, nbConfGeneral, nbConfMM, nbConfWifi, nbConfMSProfile, nbConfPQSettings, nbConfigurationSetting, nbConfModules, nbConfigs })
                 i.Visible = uniDev;
-            foreach (NavBarItem i in new NavBarItem[] { nbConfSMY, nbConfArchiveSMY, nbConfIOSMY, nbConfJaltaroSMY, nbConfNovar, nbConfSMM, nbConfNovar2500 })
+            foreach (NavBarItem i in new NavBarItem[] { nbConfSMY, nbConfArchiveSMY, nbConfIOSMY, nbConfJaltaroSMY, nbConfNovar, nbConfSMM })
                 i.Visible = !uniDev;
+            // The Novar 2500's power-factor settings: a universal device that lists GUI number 16 (the PFC "Device" page).
+            nbConfNovar2500.Visible = uniDev && ConfigSummaryString.HasConfig(deviceManager.uni, 16);
             bLeftStatus.Enabled = uniDev && deviceManager.uniS != null;
             SetVisibility(navBarGroup1);
             SetVisibility(navBarGroup3);
@@ -238,7 +240,8 @@ namespace ENVIS.Daq
                 else if (i == nbConfMSProfile) OpenConfig(typeof(C_UNI_MainArchive));
                 else if (i == nbConfPQSettings) OpenConfig(typeof(C_UNI_MainPQ));
                 else if (i == nbConfModules) OpenConfig(typeof(C_UNI_Modules));
-                else if (i == nbConfigurationSetting || i == nbConfigs || i == nbConfNovar2500) OpenConfig(null);
+                else if (i == nbConfNovar2500) OpenConfig(typeof(C_UNI_PFC));
+                else if (i == nbConfigurationSetting || i == nbConfigs) OpenConfig(null);
                 else if (i == nbConfSMY) new SettingFormManaged(SettingFormManaged.EConfig.ALL, deviceManager);
                 else if (i == nbConfArchiveSMY) new SettingFormManaged(SettingFormManaged.EConfig.CONFIG, deviceManager);
                 else if (i == nbConfIOSMY) new SettingFormManaged(SettingFormManaged.EConfig.INOUT, deviceManager);
@@ -345,7 +348,7 @@ namespace ENVIS.Daq
             if (SF != null && !SF.IsDisposed)
                 SF.Close();
             string title = deviceManager.notebookSMP != null ? deviceManager.notebookSMP.objekt + "/" + deviceManager.notebookSMP.measName : deviceManager.deviceUrl.ToString();
-            SF = new SettingFormUNI(deviceManager.uni, deviceManager.ident, title, firstPanel, true, 0);
+            SF = new SettingFormUNI(deviceManager.uni, deviceManager.ident, title, firstPanel, true, 0, deviceManager);
             if (SF.ShowDialog(this) == DialogResult.OK)
                 WriteConfig(SF.GetCFG());
         }

@@ -86,6 +86,43 @@ public class GuiLibTests
         Assert.Equal(20, uni.GetValue<byte>(9, "PFC_C_AvgRegTime", 0));
     }
 
+    /// <summary>
+    /// The settings form (SettingFormUNI) on a Novar 2500's configuration, whose GUI slot lists page 16 (the PFC "Device"
+    /// group): the PFC tab with its outputs K1… (18 on this model), and the summary as the last tab with the PFC rows.
+    /// </summary>
+    [Fact]
+    public void SettingsFormOnNovar2500ShowsPfcTabWithOutputsAndSummary() { ENVIS.Tests.WindowThread.Run(SettingsFormOnNovar2500ShowsPfcTabWithOutputsAndSummary_); }
+
+    void SettingsFormOnNovar2500ShowsPfcTabWithOutputsAndSummary_()
+    {
+        // GUI slot 0 lists page 16, the "Device" group that holds the PFC values; Install holds TU and TI.
+        var read = new UniversalConfigs();
+        read.lInfoConfig.Add(new UniversalConfigs.InfoConfig(0, 0, "Device"));
+        read.lInfoConfig.Add(new UniversalConfigs.InfoConfig(1, 0, "Install"));
+        read.lInfoData.AddRange(new[]
+        {
+            new UniversalConfigs.InfoData("GUI_0", 0, 8, 0, 0) { val = 16 },
+            new UniversalConfigs.InfoData("GUI_0S", 0, 8, 4, 0) { val = 0 },
+            new UniversalConfigs.InfoData("TU", 1, 4, 0, 0) { val = 1f },
+            new UniversalConfigs.InfoData("TI", 1, 4, 4, 0) { val = 1f },
+        });
+        var uni = new UniversalConfigs(read); // each value in its group, as a config read from the device
+        var ident = new SmpIdentify { Identifycation = new CIdentification(0x40, 0x1204) }; // Novar, 0x12xx: DT2_M_2500, 0x..04: DT2_M_18
+
+        using (var sf = new SettingFormUNI(uni, ident, "Novar 2500", null, true, 0))
+        {
+            sf.Show();
+            var pfc = Assert.IsType<C_UNI_PFC>(sf.TabControl.TabPages[0].Controls[0]);
+            var outputs = Field<Novar2500ConfigPanelOutputs>(pfc, "novar2500ConfigPanelOutputs1");
+            Assert.Equal("K1", outputs.o1.lNumber.Text);
+            Assert.True(GuiHelper.GetVisibleState(outputs.o1));
+            Assert.True(GuiHelper.GetVisibleState(outputs.o18));
+
+            var summary = Assert.IsType<C_UNI_Summary>(sf.TabControl.TabPages[sf.TabControl.TabPages.Count - 1].Controls[0]);
+            Assert.Contains(summary.ListR, r => r != null && r.cName == "PFC Output");
+        }
+    }
+
     [Fact]
     public void CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow() { ENVIS.Tests.WindowThread.Run(CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow_); }
 
