@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using QUADETOR.GUILib.settings_forms.UNI;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
 
@@ -9,11 +12,16 @@ namespace QUADETOR.GUILib
 {
     /// <summary>
     /// Main archive settings (Archive group): the group's values in a name/value list, scalar
-    /// values editable. The Install page tells it the connection type and the nominal frequency.
+    /// values editable; an archive with harmonic-selection keys (HarU_n, HarI_n) shows them for
+    /// voltage and current in a C_UNI_Comp_Harm each. The Install page tells it the connection type
+    /// and the nominal frequency.
     /// </summary>
     public class C_UNI_MainArchive : AbstractSettingUniPanel
     {
         protected DataGridView grid;
+        /// <summary>The harmonic selections, a caption per archive, then its U and I.</summary>
+        protected FlowLayoutPanel harm;
+        readonly List<C_UNI_Comp_Harm> harms = new List<C_UNI_Comp_Harm>();
         protected string group;
         /// <summary>Connection type (icbMeasureMethod) and whether the nominal frequency is 60 Hz.</summary>
         public int cType = -1;
@@ -54,11 +62,15 @@ namespace QUADETOR.GUILib
         public override void SetToGUI(UniversalConfigs uni)
         {
             grid.Rows.Clear();
+            harm.Controls.Clear();
+            harms.Clear();
             UniversalConfigs.InfoConfig conf = uni == null ? null : uni.GetConfBeIC(ic);
             if (conf == null)
                 return;
             foreach (UniversalConfigs.InfoData d in conf.lDataInfo)
             {
+                if (AddHarm(uni, conf, d.name))
+                    continue;
                 int r = grid.Rows.Add(d.name, d.val is Array ? string.Join(" ", ToStrings((Array)d.val)) : Convert.ToString(d.val, CultureInfo.InvariantCulture));
                 grid.Rows[r].Tag = d;
                 grid.Rows[r].ReadOnly = d.val == null || d.val is Array;
@@ -92,6 +104,33 @@ namespace QUADETOR.GUILib
                     log.Debug(d.name, ex);
                 }
             }
+            foreach (C_UNI_Comp_Harm h in harms)
+                h.GetValue(uni, h.lName.Text == "U", (string)h.Tag, ic);
+        }
+
+        /// <summary>
+        /// At the first HarU_n or HarI_n key of archive n, shows the archive's harmonic selection: a
+        /// caption, then U and I for the keys it has. True for the keys the selection edits (HarU_,
+        /// HarUc_, HarI_, HarIc_), which the list leaves out.
+        /// </summary>
+        bool AddHarm(UniversalConfigs uni, UniversalConfigs.InfoConfig conf, string name)
+        {
+            if (!name.StartsWith("HarU_") && !name.StartsWith("HarI_"))
+                return name.StartsWith("HarUc_") || name.StartsWith("HarIc_");
+            string n = name.Substring(5);
+            if (harms.Exists(x => (string)x.Tag == n))
+                return true;
+            harm.Controls.Add(new LabelControl { Text = global::Resources.GlobalTR.Harmonics + " " + n, Margin = new Padding(5, 6, 3, 3) });
+            foreach (string q in new[] { "U", "I" })
+                if (conf.lDataInfo.Exists(x => x.name == "Har" + q + "_" + n))
+                {
+                    C_UNI_Comp_Harm h = new C_UNI_Comp_Harm { Tag = n };
+                    h.lName.Text = q;
+                    h.Setvalue(uni, q == "U", n, ic);
+                    harm.Controls.Add(h);
+                    harms.Add(h);
+                }
+            return true;
         }
 
         static string[] ToStrings(Array a)
@@ -105,6 +144,7 @@ namespace QUADETOR.GUILib
         void InitializeComponent()
         {
             grid = new DataGridView();
+            harm = new FlowLayoutPanel();
             SuspendLayout();
             grid.Dock = DockStyle.Fill;
             grid.AllowUserToAddRows = false;
@@ -114,7 +154,11 @@ namespace QUADETOR.GUILib
             grid.Columns.Add("name", global::Resources.GlobalTR.Name);
             grid.Columns.Add("value", global::Resources.GlobalTR.Value);
             grid.Columns[0].ReadOnly = true;
+            harm.Dock = DockStyle.Top;
+            harm.FlowDirection = FlowDirection.TopDown;
+            harm.AutoSize = true;
             Controls.Add(grid);
+            Controls.Add(harm);
             Name = GetType().Name;
             Size = new Size(600, 400);
             ResumeLayout(false);

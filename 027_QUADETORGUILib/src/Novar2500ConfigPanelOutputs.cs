@@ -48,7 +48,7 @@ namespace QUADETOR.GUILib
             Novar2500StepItem[] items = Items;
             for (int i = 0; i < items.Length; i++)
             {
-                bool shown = items[i].Visible;
+                bool shown = GuiHelper.GetVisibleState(items[i]);
                 items[i].SetValue(i, cCType, TU, TI, NOVAR_Outputs, devM);
                 items[i].Visible = shown && i < NOVAR_Outputs;
                 items[i].lNumber.Text = "K" + (i + 1);

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using QUADETOR.Structures.Novar;
@@ -7,13 +8,15 @@ using QUADETOR.Structures.Novar;
 namespace QUADETOR.GUILib
 {
     /// <summary>
-    /// One output (step) of the power-factor controller: its number, its reactive power (CLVal row 0,
-    /// in var) and whether it is a fixed step (bit of FixedSteps).
+    /// One output (step) of the power-factor controller: its number, its type and power (the six
+    /// CLVal bands, Q1..Q3 and P1..P3 in var, in a Novar2500ConfigPowerItem) and whether it is a
+    /// fixed step (bit of FixedSteps).
     /// </summary>
     public class Novar2500StepItem : XtraUserControl
     {
         public LabelControl lNumber;
-        SpinEdit seQ;
+        Novar2500ConfigPowerItem power;
+        float[] shown;
         CheckEdit cFixed;
         int index;
         NovPCType c;
@@ -30,7 +33,7 @@ namespace QUADETOR.GUILib
             set
             {
                 readOnly = value;
-                seQ.Properties.ReadOnly = value;
+                GuiHelper.setControlsReadOnly(power.Controls, value, 1);
                 cFixed.Properties.ReadOnly = value;
             }
         }
@@ -43,7 +46,10 @@ namespace QUADETOR.GUILib
             Visible = index < NOVAR_Outputs;
             if (c == null)
                 return;
-            seQ.Value = (decimal)c.CLVal[0, index];
+            power.TU = TU;
+            power.TI = TI;
+            power.SetValue(new[] { c.CLVal[0, index], c.CLVal[1, index], c.CLVal[2, index], c.CLVal[3, index], c.CLVal[4, index], c.CLVal[5, index] }, c, null);
+            shown = power.GetValue(c);
             cFixed.Checked = (c.FixedSteps & (1u << index)) != 0;
         }
 
@@ -52,7 +58,11 @@ namespace QUADETOR.GUILib
         {
             if (c == null || readOnly)
                 return;
-            c.CLVal[0, index] = (float)seQ.Value;
+            float[] val = power.GetValue(c);
+            // An unedited step keeps its bands, which its type and kvar give back only approximately.
+            if (!val.SequenceEqual(shown))
+                for (int b = 0; b < 6; b++)
+                    c.CLVal[b, index] = val[b];
             if (cFixed.Checked)
                 c.FixedSteps |= 1u << index;
             else
@@ -62,23 +72,20 @@ namespace QUADETOR.GUILib
         void InitializeComponent()
         {
             lNumber = new LabelControl();
-            seQ = new SpinEdit();
+            power = new Novar2500ConfigPowerItem();
             cFixed = new CheckEdit();
             SuspendLayout();
             lNumber.Location = new Point(3, 6);
             lNumber.Size = new Size(40, 13);
-            seQ.Location = new Point(46, 3);
-            seQ.Size = new Size(90, 20);
-            seQ.Properties.MinValue = -100000000;
-            seQ.Properties.MaxValue = 100000000;
-            cFixed.Location = new Point(140, 3);
+            power.Location = new Point(46, 0);
+            cFixed.Location = new Point(142, 3);
             cFixed.Size = new Size(60, 20);
             cFixed.Properties.Caption = "Fixed";
             Controls.Add(lNumber);
-            Controls.Add(seQ);
+            Controls.Add(power);
             Controls.Add(cFixed);
             Name = "Novar2500StepItem";
-            Size = new Size(205, 26);
+            Size = new Size(205, 46);
             ResumeLayout(false);
         }
     }

@@ -86,6 +86,34 @@ public class GuiLibTests
         Assert.Equal(20, uni.GetValue<byte>(9, "PFC_C_AvgRegTime", 0));
     }
 
+    /// <summary>
+    /// Novar 2500 configuration (C_UNI_PFC) ▸ Outputs, filled before its window is shown as the settings form does it:
+    /// a 16-output model (DT2_M_16) shows K1…K7 and K10…K16 (o8/o9 are hidden for this model, o17/o18 lie past its outputs).
+    /// </summary>
+    [Fact]
+    public void PfcOutputsShowTheModelsOutputs() { ENVIS.Tests.WindowThread.Run(PfcOutputsShowTheModelsOutputs_); }
+
+    void PfcOutputsShowTheModelsOutputs_()
+    {
+        var uni = new UniversalConfigs();
+        uni.lInfoConfig.Add(new UniversalConfigs.InfoConfig(9, 0, "Device"));
+        var ident = new SmpIdentify { Identifycation = new CIdentification((ushort)EPropsType.Novar, 0x1203) };
+        var page = new C_UNI_PFC(new DeviceManager { uni = uni, ident = ident }, uni);
+        page.SetToGUI(uni);
+        using (var form = new System.Windows.Forms.Form())
+        {
+            form.Controls.Add(page);
+            form.Show();
+            Field<DevExpress.XtraTab.XtraTabControl>(page, "TabControl").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(page, "TabCompens");
+            var outputs = Field<Novar2500ConfigPanelOutputs>(page, "novar2500ConfigPanelOutputs1");
+            var shown = new List<string>();
+            foreach (Novar2500StepItem o in outputs.Controls[0].Controls)
+                if (o.Visible)
+                    shown.Add(o.lNumber.Text);
+            Assert.Equal("K1 K2 K3 K4 K5 K6 K7 K10 K11 K12 K13 K14 K15 K16", string.Join(" ", shown));
+        }
+    }
+
     [Fact]
     public void CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow() { ENVIS.Tests.WindowThread.Run(CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow_); }
 
