@@ -343,6 +343,12 @@ namespace ENVIS.App
 					{
 					tmpPanel.ShowColumnsByCurves(curves, arch);
 					}
+				// A table opened without curves lists all its rows: the filter of an earlier
+				// Table of Selected Values does not stay on it.
+				if (curves == null && tmpPanel is PanelUni)
+					{
+					(tmpPanel as PanelUni).SetFilter(null);
+					}
 				}
 			// A panel inside a nested dock form has to have its outer DockPanel shown first, or
 			// showing the inner panel leaves it out of view.

@@ -300,6 +300,10 @@ namespace ENVIS.App{
 				if (pa != null)
 				{
 					pa.setByButton();
+					// The button opens the voltage events table without a filter: none stays
+					// from an earlier Table of Selected Values.
+					if (pa.panel == dockPanelUniPQEvent)
+						panelUniPQEvent.SetFilter(null);
 				}
 			}
 		}

@@ -793,9 +793,33 @@ namespace ENVIS.App.UI_panels
 			if (ValuesList.FocusedNode != null) FilterSet(ValuesList.FocusedNode, GetNodeStr(ValuesList.FocusedNode), false);
 		}
 
+		/// <summary>
+		/// Create new export setting: a setting beside the focused one (or in the focused folder) made from the setup's
+		/// export defaults, to a .cea in Documents named after their export file name (as the group tree's new export
+		/// setting), edited in the export-setting form, whose Save stores it in the node.
+		/// </summary>
 		private void createNewExportSettingToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			createNewSettingToolStripMenuItem_Click(sender, e);
+			TreeListNode selNode = ValuesList.FocusedNode;
+			if (selNode == null || selNode.Level == 0) return;
+			var id = selNode.GetValue("ID") as string;
+			TreeListNode parentNode = id != null && id.Length > 25 ? selNode.ParentNode : selNode;
+			using (AdvancedMessageBox PopUp = new AdvancedMessageBox(GlobalTR.SettingName, GlobalTR.EnterNameOfNewSetting, MessageBoxIcon.Question, GlobalTR.NewSetting, false, MessageBoxButtons.OKCancel))
+			{
+				PopUp.IgnoredChars = "/|";
+				if (PopUp.ShowDialog(this) != DialogResult.OK) return;
+				var config = MainForm.setup.exportConfig.Clone();
+				config.FilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\" + config.FileName + ".cea";
+				selNode = ValuesList.AppendNode(new object[] { PopUp.EditText, config.SerializeToString(), true, false, true }, parentNode);
+				ValuesList.FocusedNode = selNode;
+				using (var form = new ExportForm(PluginCollection.GetPluginObjects<IExportPlugin>(), null, PopUp.EditText))
+				{
+					form.SetConfig(config, true, out _);
+					form.SetSaveChanges(string.Format(GlobalTR.SaveSettingTo0, PopUp.EditText), new ExportForm.SaveChanges(new SChangesExport(selNode, this).SaveChanges));
+					form.ShowDialog(this);
+				}
+				SaveRepQuantNodeChanges(selNode);
+			}
 		}
 
 		private void createNewFilterSettingToolStripMenuItem_Click(object sender, EventArgs e)
