@@ -177,7 +177,8 @@ namespace QUADETOR.GUILib
             this.tc6.TabPages.Add(this.xtraTabPageDp2);
             this.tc6.TabPages.Add(this.xtraTabPageDm2);
             // period panels: from/to choosers with their labels and the period buttons beside them; below them the
-            // from and to navigators (added after the choosers, so an opened chooser lies over them)
+            // from and to navigators (added after the choosers, so an opened chooser lies over them; the from navigator
+            // hidden, as tc4_SelectedPageChanged hides it on the first page, the meter reading, which is shown first)
             this.pcP4.Dock = System.Windows.Forms.DockStyle.Fill;
             this.xtraTabPage6.Controls.Add(this.pcP4);
             this.labelControl1.Location = new System.Drawing.Point(8, 10);
@@ -192,6 +193,7 @@ namespace QUADETOR.GUILib
             this.timeChooserQ4T.Expanded = false;
             this.pcP4.Controls.Add(this.timeChooserQ4T);
             this.timeChooser3Q4F.Location = new System.Drawing.Point(40, 72);
+            this.timeChooser3Q4F.Visible = false;
             this.pcP4.Controls.Add(this.timeChooser3Q4F);
             this.timeChooser3Q4T.Location = new System.Drawing.Point(40, 116);
             this.pcP4.Controls.Add(this.timeChooser3Q4T);
@@ -221,6 +223,7 @@ namespace QUADETOR.GUILib
             this.timeChooserQ6T.Expanded = false;
             this.pcP6.Controls.Add(this.timeChooserQ6T);
             this.timeChooser3Q6F.Location = new System.Drawing.Point(40, 72);
+            this.timeChooser3Q6F.Visible = false;
             this.pcP6.Controls.Add(this.timeChooser3Q6F);
             this.timeChooser3Q6T.Location = new System.Drawing.Point(40, 116);
             this.pcP6.Controls.Add(this.timeChooser3Q6T);

@@ -78,6 +78,8 @@ namespace DevExpress.XtraBars.Docking
         DockVisibility visibility = DockVisibility.Visible;
         readonly Label caption = new Label { Dock = System.Windows.Forms.DockStyle.Top, Height = 20, TextAlign = ContentAlignment.MiddleLeft, BackColor = SystemColors.ActiveCaption, ForeColor = SystemColors.ActiveCaptionText, Padding = new Padding(4, 0, 0, 0) };
         TabControl tabs;
+        // Every tab page of a tabbed panel in order; a hidden child panel's page is out of the tabs (its Tag, the tabbed panel, stays its parent panel).
+        readonly List<TabPage> pages = new List<TabPage>();
         Form floatForm;
         bool arranged;
         public DockPanel() : this(true) { }
@@ -109,7 +111,7 @@ namespace DevExpress.XtraBars.Docking
         public Image Image { get { return ImageOptions.Image; } set { ImageOptions.Image = value; } }
         public override string Text { get { return base.Text; } set { base.Text = value; caption.Text = value; if (floatForm != null) floatForm.Text = value; UpdateTab(); } }
         public DockPanel ParentPanel { get { return FindParentPanel(Parent); } }
-        static DockPanel FindParentPanel(Control c) { while (c != null && !(c is DockPanel)) c = c.Parent; return (DockPanel)c; }
+        static DockPanel FindParentPanel(Control c) { while (c != null && !(c is DockPanel)) c = c is TabPage && c.Parent == null ? c.Tag as DockPanel : c.Parent; return (DockPanel)c; }
         public DockPanel RootPanel { get { var p = this; while (p.ParentPanel != null) p = p.ParentPanel; return p; } }
         public int Index { get { var p = ParentPanel; return p == null ? -1 : p.ChildPanels.IndexOf(this); } }
         public List<DockPanel> ChildPanels
@@ -160,7 +162,7 @@ namespace DevExpress.XtraBars.Docking
                 visibility = value;
                 bool v = value != DockVisibility.Hidden;
                 if (floatForm != null) { if (v) floatForm.Show(); else floatForm.Hide(); }
-                else base.Visible = v;
+                else { base.Visible = v; var page = Parent as TabPage; (page?.Tag as DockPanel)?.ShowTab(page, v); }
                 var e = new VisibilityChangedEventArgs(this, value, old);
                 VisibilityChanged?.Invoke(this, e);
                 DockManager?.RaiseVisibilityChanged(e);
@@ -225,13 +227,14 @@ namespace DevExpress.XtraBars.Docking
             var host = panel.ParentPanel;
             if (host == null || host.tabs == null) { DockTo(panel); return; }
             Parent?.Controls.Remove(this);
-            var page = AsTabPage();
-            if (index < 0 || index >= host.tabs.TabPages.Count) host.tabs.TabPages.Add(page); else host.tabs.TabPages.Insert(index, page);
+            var page = AsTabPage(host);
+            if (index < 0 || index >= host.tabs.TabPages.Count) host.pages.Add(page); else host.pages.Insert(host.pages.IndexOf(host.tabs.TabPages[index]), page);
+            host.ShowTab(page, visibility != DockVisibility.Hidden);
         }
-        /// <summary>This panel on a tab page of its own, captioned with its tab text.</summary>
-        TabPage AsTabPage()
+        /// <summary>This panel on a tab page of its own (of the tabbed panel given), captioned with its tab text.</summary>
+        TabPage AsTabPage(DockPanel host)
         {
-            var page = new TabPage(string.IsNullOrEmpty(TabText) ? Text : TabText);
+            var page = new TabPage(string.IsNullOrEmpty(TabText) ? Text : TabText) { Tag = host };
             caption.Visible = false;
             Dock = DockingStyle.Fill;
             page.Controls.Add(this);
@@ -270,7 +273,8 @@ namespace DevExpress.XtraBars.Docking
                 foreach (var k in kids)
                 {
                     Controls.Remove(k);
-                    tabs.TabPages.Add(k.AsTabPage());
+                    pages.Add(k.AsTabPage(this));
+                    ShowTab(pages[pages.Count - 1], k.Visibility != DockVisibility.Hidden);
                 }
                 Controls.Add(tabs);
                 if (activeChild != null) ActiveChild = activeChild;
@@ -296,6 +300,24 @@ namespace DevExpress.XtraBars.Docking
                 foreach (var k in kids) if (k.Dock == DockingStyle.Fill) k.BringToFront();
             }
         }
+        /// <summary>A hidden panel has no tab: its page leaves the tabs, and comes back at its place when the panel is shown.</summary>
+        void ShowTab(TabPage page, bool show)
+        {
+            if (tabs == null || show == tabs.TabPages.Contains(page)) return;
+            var selected = tabs.SelectedTab;
+            if (show) tabs.TabPages.Insert(pages.TakeWhile(p => p != page).Count(p => tabs.TabPages.Contains(p)), page);
+            else
+            {
+                // A selected page leaving hands the selection to a neighbour first.
+                int i = tabs.TabPages.IndexOf(page);
+                if (selected == page) { selected = tabs.TabPages.Count > 1 ? tabs.TabPages[i > 0 ? i - 1 : 1] : null; if (selected != null) tabs.SelectedTab = selected; }
+                tabs.TabPages.Remove(page);
+            }
+            // The page shown stays the one selected (the selected index alone may now point at another page).
+            if (selected != null && tabs.SelectedTab != selected) tabs.SelectedTab = selected;
+        }
+        /// <summary>The child panels with the hidden ones, in their order.</summary>
+        internal IEnumerable<DockPanel> AllChildPanels { get { return Controls.OfType<DockPanel>().Concat(pages.SelectMany(p => p.Controls.OfType<DockPanel>())); } }
         void UpdateTab()
         {
             var page = Parent as TabPage;
@@ -371,7 +393,7 @@ namespace DevExpress.XtraBars.Docking
         {
             p.DockManager = this;
             all.Add(p);
-            foreach (var c in p.ChildPanels) AddAll(c, all);
+            foreach (var c in p.AllChildPanels) AddAll(c, all);
         }
         public DockPanel ActivePanel { get; set; }
         public StringCollection TopZIndexControls { get; } = new StringCollection();

@@ -563,8 +563,9 @@ namespace DevExpress.XtraEditors
         public TextEdit()
         {
             inner = CreateInner();
-            Host(inner);
+            // The edit value takes the user's text before TextChanged is raised, so its handlers read and may set it back.
             inner.TextChanged += (s, e) => { if (!Applying) SetValueFromInner(InnerValue()); };
+            Host(inner);
             inner.Leave += (s, e) => { if (!Applying && IsModified) ShowValue(); };
         }
         protected virtual Control CreateInner() { return new TextBox(); }

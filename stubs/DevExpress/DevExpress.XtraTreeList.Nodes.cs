@@ -51,9 +51,8 @@ namespace DevExpress.XtraTreeList.Nodes
         public CheckState CheckState
         {
             get { return checkState; }
-            set { checkState = value; if (TreeNode.Checked != (value == CheckState.Checked)) TreeNode.Checked = value == CheckState.Checked; }
+            set { if (checkState == value) return; checkState = value; TreeList.ShowCheck(this); TreeList.RaiseNodeChanged(this, NodeChangeTypeEnum.CheckedState); }
         }
-        internal void SetCheckQuiet(CheckState value) { checkState = value; }
         public bool Visible
         {
             get { return visible; }

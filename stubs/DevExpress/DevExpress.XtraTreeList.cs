@@ -427,10 +427,12 @@ namespace DevExpress.XtraTreeList
                 BeforeCheckNode?.Invoke(this, a);
                 if (!a.CanCheck) e.Cancel = true;
             };
+            // A click on a node's check box: its new state (with AllowRecursiveNodeChecking its children's and parents' too), then AfterCheckNode.
             View.AfterCheck += (s, e) =>
             {
                 var n = e.Node.Tag as TreeListNode; if (n == null || syncing) return;
-                n.SetCheckQuiet(e.Node.Checked ? CheckState.Checked : CheckState.Unchecked);
+                var state = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked;
+                if (OptionsBehavior.AllowRecursiveNodeChecking) SetNodeCheckState(n, state, true); else n.CheckState = state;
                 AfterCheckNode?.Invoke(this, new NodeEventArgs(n));
             };
             View.NodeMouseClick += (s, e) =>
@@ -563,6 +565,14 @@ namespace DevExpress.XtraTreeList
         public event EventHandler LeftCoordChanged;
         internal void RaiseSelectionChanged() { SelectionChanged?.Invoke(this, EventArgs.Empty); }
         internal void RaiseNodeChanged(TreeListNode n, NodeChangeTypeEnum t) { NodeChanged?.Invoke(this, new NodeChangedEventArgs(n, t)); }
+        /// <summary>Shows a node's check state in its TreeNode without the check events of a click.</summary>
+        internal void ShowCheck(TreeListNode n)
+        {
+            bool c = n.CheckState == CheckState.Checked, was = syncing;
+            if (n.TreeNode.Checked == c) return;
+            syncing = true;
+            try { n.TreeNode.Checked = c; } finally { syncing = was; }
+        }
         internal void RaiseCellValueChanged(TreeListNode n, TreeListColumn c, object v, bool byUser) { CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(c, n, v) { ChangedByUser = byUser }); }
         internal void RaiseCellValueChanging(TreeListNode n, TreeListColumn c, object v, bool byUser) { CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(c, n, v) { ChangedByUser = byUser }); }
         internal int NewId() { return nextId++; }
@@ -857,7 +867,7 @@ namespace DevExpress.XtraTreeList
         void RefreshTexts() { View.BeginUpdate(); foreach (var n in AllNodes()) n.UpdateText(); View.EndUpdate(); }
         void ApplyOptions()
         {
-            View.CheckBoxes = OptionsView.ShowCheckBoxes;
+            View.CheckBoxes = OptionsView.ShowCheckBoxes || OptionsView.CheckBoxStyle == DefaultNodeCheckBoxStyle.Check;
             View.ShowRootLines = OptionsView.ShowRoot;
             View.ShowPlusMinus = OptionsView.ShowButtons;
             View.ShowLines = OptionsView.ShowTreeLines;
