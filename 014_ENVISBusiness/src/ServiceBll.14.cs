@@ -623,7 +623,7 @@ namespace ENVIS.Business
           ByteArray archiveTmpl = ((UniversalArchiveBase)Activator.CreateInstance(archDes.archType, session)).toByteArray(true);
           ExportBin export = null;
           ExportToXlsCsv exportXLS = null;
-          if (TypSouboru == EFileType.BIN)
+          if (TypSouboru == EFileType.bin)
           {
             export = new ExportBinSort(st, new MemoryStream(), mn, archDes, 0, (ushort)archiveTmpl.bytes.Length);
           }
@@ -673,7 +673,7 @@ namespace ENVIS.Business
           }
           return;
         }
-        if (TypSouboru == EFileType.BIN)
+        if (TypSouboru == EFileType.bin)
         {
           CArchiveFinderInformation finderInformation = DevInfo.Information(wi.archiveType);
           int count = 1000;
@@ -710,7 +710,7 @@ namespace ENVIS.Business
             continue;
           arch.key.measName = unie.record;
           arch.key.Time = data.Time;
-          if (TypSouboru == EFileType.BIN)
+          if (TypSouboru == EFileType.bin)
             unie.export.WriteRecord(arch);
           else
             unie.exportXLS.AddCellsData(arch);
@@ -721,7 +721,7 @@ namespace ENVIS.Business
       {
         try
         {
-          if (TypSouboru != EFileType.BIN)
+          if (TypSouboru != EFileType.bin)
           {
             if (wi.archiveType == 12)
             {
@@ -806,7 +806,7 @@ namespace ENVIS.Business
           }
           if (archive != null)
           {
-            if (TypSouboru != EFileType.BIN)
+            if (TypSouboru != EFileType.bin)
             {
               export.AddCellsData(storeStandard ? ModelFunc.ArchiveToArchiveDB(archive, DevInfo.configs, DevInfo.mName) : archive);
             }
@@ -837,7 +837,7 @@ namespace ENVIS.Business
             oldest = CombPQOsc.Add((SmpArchivePqOscilogramDB)null);
           else if (CombRaw != null)
             oldest = CombRaw.Add(null, DevInfo.mName, DevInfo.configs);
-          if (TypSouboru != EFileType.BIN)
+          if (TypSouboru != EFileType.bin)
           {
             if (wi.archiveType == 12)
             {

@@ -189,17 +189,18 @@ namespace ENVIS.Business
             }
             else
             {
+                // StopRec is the count of records written (the range's end is not read): all of them.
                 start = 0;
-                stop = AFI.CurRec;
+                stop = AFI.StopRec;
             }
             return stop >= start;
         }
 
         /// <summary>
         /// Worker body of DownloadArchive for a device without universal configuration (classic
-        /// SMP): each archive of dowMan.ArchiveNumbers is read in the range of the download mode
-        /// by bw_download_DoWork_Archive, which writes the file (.arch, .xls, .csv) or the database
-        /// of dowMan.
+        /// SMP): each archive of dowMan.ArchiveNumbers that the device's archive list names is read
+        /// in the range of the download mode by bw_download_DoWork_Archive, which writes the file
+        /// (.arch, .xls, .csv) or the database of dowMan.
         /// </summary>
         private void DownloadClassicWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
@@ -208,6 +209,9 @@ namespace ENVIS.Business
             {
                 if (dowMan.Stop)
                     break;
+                // e_get asks every archive number (TaskInfo.AddAllArchives); the device has only those of its type.
+                if (dowMan.devM.aList != null && dowMan.devM.aList.GetByNumber(archive).ArchiveType == EArchiveType.Undefined)
+                    continue;
                 dowMan.Archive = (byte)archive;
                 DeviceInformation di = new DeviceInformation(dowMan);
                 CArchiveFinderInformation AFI = di.Information(archive);
@@ -225,6 +229,9 @@ namespace ENVIS.Business
                 di.TaskList = taskList;
                 bw_download_DoWork_Archive(sender, new System.ComponentModel.DoWorkEventArgs(di));
             }
+            // On a worker, a result left Running ends as BWQuit (DownloadManager.bw_RunWorkerCompleted).
+            if (dowMan.Result == DownloadManager.EDownloadResul.Running)
+                dowMan.Result = DownloadManager.EDownloadResul.Completed_OK;
         }
 
         /// <summary>

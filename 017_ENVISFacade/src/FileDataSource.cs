@@ -526,6 +526,8 @@ namespace ENVIS.Facade
         string GetFilesInfo()
         {
             string fileVersion = Path.Combine(dir, "Info", "VersionHistory.txt");
+            // A classic download's file (.arch files only) has no Info folder.
+            Directory.CreateDirectory(Path.GetDirectoryName(fileVersion));
             if (!File.Exists(fileVersion))
                 File.WriteAllText(fileVersion, "NEW");
             this.fsVH = new StreamReader(fileVersion);

@@ -27,7 +27,7 @@ namespace DeviceStandIn
     /// configuration (0x70, written with 0x71), actual values (0x72), status (0x76) and archive
     /// description (0x74) and the record-by-time query, and its archives take the universal layout
     /// (Length, Time, quantities): the download to a data file goes that way. With Universal false
-    /// it is a classic device with the main archive only.
+    /// it is a classic device with the main archive only (the other archives of its type answer empty).
     /// With a login (LoginPin) set, a request carrying another PIN is refused with error 8.
     /// Its calibration constants and calibration-mode measurement frames (0x54/0x55) and flex constants (0x56/0x57):
     /// see StandInCalibration.cs.
@@ -148,12 +148,21 @@ namespace DeviceStandIn
             Notebook = new SmpNotebook { objekt = "StandIn", measName = "Loopback" };
             // U L1..L3 and I L1..L3, one feeder, no other quantities: 15 header + 6 + 6 + 2 CRC = 29 bytes.
             ArcConfig = new SmpArcConfig { RecInterval = 60, uLN = SmpArcConfig.MPhase1 | SmpArcConfig.MPhase2 | SmpArcConfig.MPhase3, iL = SmpArcConfig.MPhase1 | SmpArcConfig.MPhase2 | SmpArcConfig.MPhase3, MainStartRecTime = StartUtc };
-            InstallConfig = new SmpInstallConfig { MTN = 1, MTP = 1, MTPN = 1, MTNN = 1 };
+            // The classic device's currents (up to 33 A, ClassicRecord) need a current transformer ratio: 25/5 A.
+            InstallConfig = new SmpInstallConfig { MTN = 1, MTP = (ushort)(universal ? 1 : 5), MTPN = 1, MTNN = 1 };
             Config = new SmpConfig();
             lock (Written)
             {
                 Written.Clear();
                 Written[0x28] = new SmpModemInitString().toByteArray().bytes;
+                if (!universal)
+                {
+                    // The classic download (014 DeviceInformation) also reads the outputs (0x30: four events, none
+                    // set), the electricity meter (0x32: a 15-minute interval) and the PQ settings (0x52).
+                    Written[0x30] = new byte[SmpOutputConfig.GetLength()];
+                    Written[0x32] = new SmpElectricityMeterConfig { interval = 1 }.toByteArray().bytes;
+                    Written[0x52] = new SmpPqSettings().toByteArray().bytes;
+                }
             }
             CreateArchives();
             CreateUniversal();
@@ -539,7 +548,9 @@ namespace DeviceStandIn
 
         /// <summary>
         /// Main archive record i in the layout SmpArchiveMain reads: status byte 0, time (ms, BE),
-        /// overflow, underflow, flags, IO, then U L1..L3 and I L1..L3 (u16 BE), then the CRC.
+        /// overflow, underflow, flags, IO, then U L1..L3 and I L1..L3 (u16 BE), then the CRC. The
+        /// values are in the scale the classic reader takes them (018 SmpArchiveMainUDB, SmpArchiveMainIDB):
+        /// U = raw * MTN / 40 V, I = raw * MTP / 5000 A, with the install configuration's ratios.
         /// </summary>
         public ByteArray ClassicRecord(int index)
         {
@@ -553,9 +564,9 @@ namespace DeviceStandIn
             rec.append_u16_BE((ushort)0);
             rec.append_u16_BE((ushort)0);
             for (int ph = 0; ph < 3; ph++)
-                rec.append_u16_BE(Voltage(time, ph));
+                rec.append_u16_BE((ushort)Math.Round(Voltage(time, ph) / 100.0 * 40 / InstallConfig.MTNc));
             for (int ph = 0; ph < 3; ph++)
-                rec.append_u16_BE(Current(time, ph));
+                rec.append_u16_BE((ushort)Math.Round(Current(time, ph) / 1000.0 * 5000 / InstallConfig.MTPc));
             rec.genCrc();
             return rec;
         }
@@ -1021,7 +1032,8 @@ namespace DeviceStandIn
         /// <summary>
         /// Archive read: archive type (offset 4), first record (u32 BE, offset 5), records per answer
         /// (u16 BE, offset 9) and answers beyond the first (offset 11). Each answer is status bytes
-        /// followed by the records that exist from its first record on.
+        /// followed by the records that exist from its first record on. The classic device keeps the
+        /// main archive only: the other archives of its type (QUADETOR.Types.ArchiveList) are empty.
         /// </summary>
         List<MessageQuadetorLong> ArchiveAnswers(MessageQuadetorLong request)
         {
@@ -1029,7 +1041,8 @@ namespace DeviceStandIn
             byte addr = request.deviceAddress;
             byte number = request.messageLength < 8 ? (byte)255 : request.read_u8(4);
             StandInArchive archive = universal ? GetArchive(number) : null;
-            if (request.messageLength < 8 || (number != 0 && archive == null))
+            bool listed = !universal && new ArchiveList(Identify.Identifycation).GetByNumber(number).ArchiveType != EArchiveType.Undefined;
+            if (request.messageLength < 8 || (number != 0 && archive == null && !listed))
             {
                 answers.Add(Error(addr, request.messageType));
                 return answers;
@@ -1037,7 +1050,7 @@ namespace DeviceStandIn
             uint start = request.read_u32_BE(5);
             int perAnswer = request.read_u16_BE(9);
             int count = 1 + request.read_u8(11);
-            int written = archive != null ? RecordCount(archive, DateTime.UtcNow) : RecordCount(DateTime.UtcNow);
+            int written = archive != null ? RecordCount(archive, DateTime.UtcNow) : number == 0 ? RecordCount(DateTime.UtcNow) : 0;
             int recLen = archive != null ? archive.RecordLength : RecordLength;
             long next = start;
             for (int a = 0; a < count; a++)
@@ -1178,7 +1191,7 @@ namespace DeviceStandIn
         /// DeviceStandIn.exe &lt;port&gt; [&lt;start time of record 0, UTC, e.g. 2026-12-14T08:00:00&gt;] [-classic]
         /// [-login=&lt;user&gt;:&lt;PIN&gt;] [-fw=&lt;firmware version&gt;] [-drift=&lt;seconds&gt;] [-corrupt-block=&lt;n&gt;]
         /// Without a start time the archives begin one hour ago. -classic: SoftwareModules bit 7 clear,
-        /// no universal configuration (the client then takes the classic path, which writes no data file).
+        /// no universal configuration (the client then takes the classic path: a .cea of .arch files).
         /// -login: requests carrying a PIN must carry this user's; others get error 8.
         /// -fw: the firmware version identify reports. -drift: the device clock runs this many seconds
         /// ahead of the PC (behind when negative) until it is set. -corrupt-block: firmware block n (0xFFFF the

@@ -93,6 +93,11 @@ namespace DeviceStandIn
             AddItem(uc, "FlickerOffset", ic, u16, 0, (ushort)0);
 
             // ModbusMaster (C_UNI_MM, 031 MM.Conf): enabled, no values read from slaves yet.
+            // Its tables' capacities (the program names none: the stand-in's choice) and the tables by the names and
+            // types MM.Conf reads and writes them: per value the message (msg_*) and its name and unit (val_*), per
+            // message type its function, conversion and multiplier (cfg_*), per set its type, first value and name
+            // (MTVTT, MTVT: 65535 for a set without values, MTVN), the names in chunks of 500 bytes (ST0...).
+            const int valueCnt = 64, stringCnt = 500, msgTypeCnt = 16, mtvtCnt = 8;
             ic = 10;
             AddGroup(uc, ic, "ModbusMaster");
             AddItem(uc, "CFG", ic, u8, 0, (byte)1);
@@ -102,8 +107,28 @@ namespace DeviceStandIn
             AddItem(uc, "UDP_IP", ic, u32, 0, 0x7F000001u);
             AddItem(uc, "UDP_Port", ic, s32, 0, 5000);
             AddItem(uc, "UDP_Interval", ic, s32, 0, 5);
-            foreach (string n in new[] { "Value_CNT", "String_CNT", "MsgType_CNT", "MTVT_CNT", "ValuesCnt", "MessageCnt" })
-                AddItem(uc, n, ic, s32, 0, 0);
+            AddItem(uc, "Value_CNT", ic, s32, 0, valueCnt);
+            AddItem(uc, "String_CNT", ic, s32, 0, stringCnt);
+            AddItem(uc, "MsgType_CNT", ic, s32, 0, msgTypeCnt);
+            AddItem(uc, "MTVT_CNT", ic, s32, 0, mtvtCnt);
+            AddItem(uc, "ValuesCnt", ic, s32, 0, 0);
+            AddItem(uc, "MessageCnt", ic, s32, 0, 0);
+            UniversalConfigs.Etyp u8a = UniversalConfigs.Etyp.ET_u8Array, u16a = UniversalConfigs.Etyp.ET_u16Array, s32a = UniversalConfigs.Etyp.ET_s32Array;
+            foreach (string n in new[] { "msg_typ", "msg_cnt", "msg_dadr", "val_typ" })
+                AddItem(uc, n, ic, u8a, valueCnt, new byte[valueCnt]);
+            foreach (string n in new[] { "msg_radr", "val_pV", "val_pU", "val_pQ" })
+                AddItem(uc, n, ic, u16a, valueCnt, new int[valueCnt]);
+            foreach (string n in new[] { "cfg_c", "cfg_typ", "cfg_fnc" })
+                AddItem(uc, n, ic, u8a, msgTypeCnt, new byte[msgTypeCnt]);
+            AddItem(uc, "cfg_k", ic, UniversalConfigs.Etyp.ET_floatArray, msgTypeCnt, new float[msgTypeCnt]);
+            for (int x = 0; x < stringCnt / 500; x++)
+                AddItem(uc, "ST" + x, ic, u8a, 500, new byte[500]);
+            AddItem(uc, "MTVTT", ic, s32a, mtvtCnt, new int[mtvtCnt]);
+            int[] noValues = new int[mtvtCnt];
+            for (int x = 0; x < mtvtCnt; x++)
+                noValues[x] = 65535;
+            AddItem(uc, "MTVT", ic, s32a, mtvtCnt, noValues);
+            AddItem(uc, "MTVN", ic, s32a, mtvtCnt, new int[mtvtCnt]);
             // IEC 60870-5-104 server (C_UNI_MM SetToGUI104/SetFromGUI104, the types it writes): version 1, common
             // address 1, the standard's sizes (CA 2, COT 2, IOA 3), port 2404, k 12, w 8, t1 15 s, t2 10 s, t3 20 s.
             AddItem(uc, "104_Ver", ic, u8, 0, (byte)1);

@@ -60,6 +60,26 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
+        /// e_get (url=, dest=*.cea, every archive) against the classic stand-in (-classic): the .cea it writes opens as
+        /// a data file whose main archive holds the device's records, U1 in volts (to the record's 25 mV).
+        /// </summary>
+        [Fact]
+        public void EGet_ClassicDownload_OpensAsDataFileWithMainArchiveRows()
+        {
+            WithEGetFile(new StandIn(0, DateTime.UtcNow.AddMinutes(-10), false), new string[0], (device, ds, rec) =>
+            {
+                using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
+                {
+                    var read = rows.Cast<SmpArchiveMainDB>().ToList();
+                    Assert.InRange(read.Count, 11, device.RecordCount(DateTime.UtcNow));
+                    Assert.Equal(Enumerable.Range(0, read.Count).Select(device.RecordTime), read.Select(r => r.key.Time));
+                    foreach (var r in read)
+                        Assert.InRange(r.avg_uLN.u1C, StandIn.Voltage(r.key.Time, 0) / 100f - 0.02f, StandIn.Voltage(r.key.Time, 0) / 100f + 0.02f);
+                }
+            });
+        }
+
+        /// <summary>
         /// The power analysis (036, IEEE 1459) on a .cea e_get downloaded from the device stand-in: the main
         /// archive carries the averages and fundamentals it takes, and its chapter over the whole file gives each
         /// phase's active power as the average of the file's values.
@@ -115,9 +135,13 @@ namespace ENVIS.Tests
         /// </summary>
         static void WithEGetFile(DateTime startUtc, string[] args, Action<StandIn, FileDataSource, SmpMeasNameDB> job)
         {
+            WithEGetFile(new StandIn(0, startUtc), args, job);
+        }
+
+        static void WithEGetFile(StandIn device, string[] args, Action<StandIn, FileDataSource, SmpMeasNameDB> job)
+        {
             string dir = Path.Combine(Path.GetTempPath(), "envis_eget_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            var device = new StandIn(0, startUtc);
             device.Start();
             try
             {

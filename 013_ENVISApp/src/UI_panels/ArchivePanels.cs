@@ -86,6 +86,9 @@ namespace ENVIS.App.UI_panels
 			this.uni = uni;
 			PanelName = name;
 			Name = name;
+			// A classic row keeps its quantities in parts (avg_uLN.u1C): each column reads its quantity from the row.
+			if (!uni)
+				(dataNavigator1.grid.MainView as GridView).CustomUnboundColumnData += (s, e) => { if (e.IsGetData) e.Value = (e.Column.Tag as PropertyDescEx)?.GetValue(e.Row); };
 		}
 
 		/// <summary>Lists the rows of this panel's archive of the record (null clears it).</summary>
@@ -98,6 +101,24 @@ namespace ENVIS.App.UI_panels
 					: record.identifyDB.Identifycation.propsType == devType.propsType ? new ArchDescriptionDB(archNum, devType) : null;
 				if (arch != null && (arch.archType == typeof(UniArchiveBase)) == uni && (onlyType == null || arch.archType == onlyType))
 					dataNavigator1.arch = arch;
+			}
+			if (!uni)
+			{
+				// A column per quantity of the classic archive, as the quantity tree lists them (the main archive's
+				// configured ones); its field name is the quantity's property path, the tree's ID.
+				var view = dataNavigator1.grid.MainView as DevExpress.XtraGrid.Views.BandedGrid.BandedGridView;
+				view.Columns.Clear();
+				view.Bands.Clear();
+				Type t = dataNavigator1.arch == null ? null : dataNavigator1.arch.archType;
+				if (t != null && MainForm.dataSource != null)
+				{
+					GridFunctions.AddColumns(view, t, t.IsSubclassOf(typeof(SmpSimonMainDBBase)) ? SmpArcConfigDB.GetSumArcConfig(MainForm.dataSource.GetAllArcConfigs(record)) : null, PanelName);
+					foreach (DevExpress.XtraGrid.Columns.GridColumn c in view.Columns)
+					{
+						c.Tag = PropertyDescEx.GetByName(c.FieldName, t);
+						c.UnboundType = DevExpress.Data.UnboundColumnType.Object;
+					}
+				}
 			}
 			bool any = dataNavigator1.SetData(dataNavigator1.arch == null ? null : record, range);
 			activePanelsList.Remove(this);
@@ -123,8 +144,10 @@ namespace ENVIS.App.UI_panels
 		{
 			var names = new HashSet<string>(curves.Where(c => c != null && c.velicina != null).Select(c => c.velicina));
 			if (names.Count == 0) return;
+			// The first column (the time) stays; a banded column's VisibleIndex does not tell it.
+			var first = (dataNavigator1.grid.MainView as GridView).Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().FirstOrDefault();
 			foreach (DevExpress.XtraGrid.Columns.GridColumn c in (dataNavigator1.grid.MainView as GridView).Columns)
-				c.Visible = names.Contains(c.FieldName.Split('^')[0]) || c.VisibleIndex == 0;
+				c.Visible = names.Contains(c.FieldName.Split('^')[0]) || c == first;
 		}
 
 		/// <summary>Shows the dock panel that holds this panel.</summary>
@@ -160,6 +183,9 @@ namespace ENVIS.App.UI_panels
 			if (f != null && f.FieldType == typeof(DateTime)) return (DateTime)f.GetValue(row);
 			var p = row == null ? null : row.GetType().GetProperty("Time");
 			if (p != null && p.PropertyType == typeof(DateTime)) return (DateTime)p.GetValue(row, null);
+			// A classic row's time is its key's (key.Time).
+			var k = row == null ? null : row.GetType().GetField("key");
+			if (k != null) return RowTime(k.GetValue(row));
 			return DateTime.MinValue;
 		}
 

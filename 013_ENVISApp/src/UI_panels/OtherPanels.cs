@@ -146,6 +146,14 @@ namespace ENVIS.App.UI_panels
 			var colTime = table.Columns.Add(Resources.GlobalTR.Time, typeof(DateTime));
 			var colRecord = groupRecords ? table.Columns.Add(Resources.GlobalTR.Record, typeof(string)) : null;
 			var rows = new Dictionary<Tuple<SmpMeasNameDB, DateTime>, DataRow>();
+			// A classic quantity names its property path (the quantity tree's ID), read as the graph reads it.
+			foreach (var c in curves.Where(c => c.prop == null && c.measName != null && c.velicina != null))
+			{
+				var pd = PropertyDescEx.GetByName(c.velicina, new ArchDescriptionDB((byte)c.collectionNum, c.measName.identifyDB).archType);
+				if (pd == null) continue;
+				c.prop = new PropDescMulty(pd);
+				c.userName = c.userName ?? c.prop.GetUserName(false, false);
+			}
 			foreach (var arch in curves.Where(c => c.prop != null && c.measName != null).GroupBy(c => new { c.measName, c.collectionNum }))
 			{
 				SmpMeasNameDB record = arch.Key.measName;

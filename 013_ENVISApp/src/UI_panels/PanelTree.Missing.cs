@@ -759,12 +759,14 @@ namespace ENVIS.App.UI_panels
 		{
 			var records = GetSelectedObjects<SmpMeasNameDB>();
 			if (records.Count == 0 && mainForm.panelDataNavig.MeasureSelected != null) records.Add(mainForm.panelDataNavig.MeasureSelected);
-			var quants = GetCurveDataFromList(ValuesList, mainForm.panelDataNavig.MeasureSelected).Select(CurveDataToQuantsData).Where(q => q != null).ToList();
+			var checkedCurves = GetCurveDataFromList(ValuesList, mainForm.panelDataNavig.MeasureSelected);
+			var quants = checkedCurves.Select(CurveDataToQuantsData).Where(q => q != null).ToList();
 			quants.AddRange(GetSelQuantsData() ?? new List<object[]>());
 			GetPropsToExport(records, out List<string> events);
 			var pqFilter = events == null ? null : Export.FilterPQEvent.GetFilter(events);
 			var filters = pqFilter == null ? null : new Dictionary<byte, Export.IFilterCollection> { { (byte)SmpArchiveTypes.PQEvent, pqFilter } };
-			var data = new DragDropData(null, null) { RData = quants, Rrec = records, curRec = mainForm.panelDataNavig.MeasureSelected };
+			// A classic quantity has no quantity definition (CurveDataToQuantsData gives none): its curve goes as it is.
+			var data = new DragDropData(checkedCurves.Where(c => CurveDataToQuantsData(c) == null).ToArray(), null) { RData = quants, Rrec = records, curRec = mainForm.panelDataNavig.MeasureSelected };
 			var curves = data.GetAllCurves(MainForm.dataSource, out List<object[]> unavail);
 			if (curves == null || curves.Length == 0) return;
 			var dt = new MultyRecordTable();

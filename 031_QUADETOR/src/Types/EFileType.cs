@@ -21,7 +21,7 @@ namespace QUADETOR.Types
         ff_EXCEL_ZIP,
 
         // Other names the callers use for the formats above.
-        bin = BIN,
+        bin = CEA,
         ff_CSV = CSV,
         FILETYPE_CSV = CSV,
         ff_EXCEL = XLS,
