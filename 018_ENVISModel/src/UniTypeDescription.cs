@@ -278,6 +278,8 @@ namespace ENVIS.Model
 		private static readonly object lockList = new object();
 		private static readonly List<UniTypeDescription> CreatedList = new List<UniTypeDescription>();
 		private static readonly Dictionary<Type, UniTypeDescription> ByType = new Dictionary<Type, UniTypeDescription>();
+		/// <summary>Types defined in the module, also those whose formulas failed to compile (their names stay taken).</summary>
+		private static int definedCount;
 		private static ModuleBuilder mb;
 
 		private static ModuleBuilder MB
@@ -316,7 +318,7 @@ namespace ENVIS.Model
 						return d;
 					}
 				}
-				this.typ = typ = this.Create(CreatedList.Count);
+				this.typ = typ = this.Create(definedCount++);
 				CreatedList.Add(this);
 				ByType[typ] = this;
 				return this;
@@ -600,10 +602,10 @@ namespace ENVIS.Model
 
 		private PropertyBuilder pb;
 
-		/// <summary>The read-only property; its getter is emitted by Compile.</summary>
+		/// <summary>The read-only property, a float as the device's quantities (the dashboard takes them as float); its getter is emitted by Compile.</summary>
 		public override FieldBuilder CreateProperty(TypeBuilder tb, List<PropDesc> sortedList)
 		{
-			retType = typeof(double);
+			retType = typeof(float);
 			pb = tb.DefineProperty(PropName + "_C", PropertyAttributes.HasDefault, retType, null);
 			MethodBuilder gb = tb.DefineMethod("get_" + PropName + "_C", getSetAttr, retType, Type.EmptyTypes);
 			this.GetMethod = gb;
@@ -639,6 +641,7 @@ namespace ENVIS.Model
 			}
 			else
 				f.To(f.Sum(), typeof(double));
+			f.il.Emit(OpCodes.Conv_R4);
 			f.il.Emit(OpCodes.Ret);
 			UsedProps = f.used.ToArray();
 			if (f.usedSrcs != null)

@@ -142,7 +142,7 @@ namespace ENVIS.Tests.MainUiJobs
                 var u1 = ds.GetRows(rec, new ENVIS.Model.ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false).Cast<ENVIS.Model.UniArchiveBase>()
                     .ToDictionary(r => r.Time, r => Convert.ToDouble(r.GetType().GetProperty("U_U1_C").GetValue(r)));
                 Func<System.Collections.Generic.List<(DateTime Time, double)>> x2 = () => ds.GetRows(virt, new ENVIS.Model.ArchDescriptionDB(0, virt.identifyDB), null, ds.DefaultSession, 0, false)
-                    .Cast<ENVIS.Model.UniArchiveBase>().Select(r => (r.Time, (double)r.GetType().GetProperty("U1x2_C").GetValue(r))).ToList();
+                    .Cast<ENVIS.Model.UniArchiveBase>().Select(r => (r.Time, Convert.ToDouble(r.GetType().GetProperty("U1x2_C").GetValue(r)))).ToList();
                 var rows = x2();
                 Assert.NotEmpty(rows);
                 Assert.Equal(u1.Count, rows.Count);
@@ -162,9 +162,10 @@ namespace ENVIS.Tests.MainUiJobs
         }
 
         /// <summary>
-        /// Edit Virtual Device with a definition missing its closing '&gt;': OK shows the XML error and
-        /// the editor stays open; the mended definition's OK stores the device keyed to its own record,
-        /// and the saved file opens again with the device's values.
+        /// Edit Virtual Device with a definition missing its closing '&gt;', then with a formula missing
+        /// its ')': OK shows the XML error, then the formula's, and the editor stays open; the mended
+        /// definition's OK (no "Duplicate type name" left by the failed formula) stores the device keyed
+        /// to its own record, and the saved file opens again with the device's values.
         /// </summary>
         [Fact]
         public void MainUi_VirtualDevice_RetryAfterBadDefinitionIsSavedUnderItsOwnRecord()
@@ -174,15 +175,16 @@ namespace ENVIS.Tests.MainUiJobs
                 var pt = form.panelTree;
                 var rec = (ENVIS.Model.SmpMeasNameDB)FocusFirstRecord(form).FocusedNode.GetValue("Objekt");
                 var utd = new ENVIS.Model.UniTypeDescription();
-                utd.Props.Add(new ENVIS.Model.VirtualPropDesc("U1x2", "V", null) { Vzorec = "'0.U_U1' * 2" });
-                string xml = ENVIS.Model.UniTypeDescription.Serialize(utd), error = null;
+                utd.Props.Add(new ENVIS.Model.VirtualPropDesc("U1x2", "V", null) { Vzorec = "('0.U_U1' * 2)" });
+                string xml = ENVIS.Model.UniTypeDescription.Serialize(utd);
+                var errors = new System.Collections.Generic.List<string>();
                 var handled = new System.Collections.Generic.HashSet<Form>();
                 WithDialogs(f =>
                 {
                     if (!handled.Add(f)) return null;
                     if (!(f is QUADETOR.GUILib.VirtualDeviceForm))
                     {
-                        error = Field<DevExpress.XtraEditors.LabelControl>(f, "lblText").Text;
+                        errors.Add(Field<DevExpress.XtraEditors.LabelControl>(f, "lblText").Text);
                         return DialogResult.OK;
                     }
                     var memo = Field<DevExpress.XtraEditors.MemoEdit>(f, "memoMain");
@@ -193,12 +195,17 @@ namespace ENVIS.Tests.MainUiJobs
                     {
                         memo.Text = xml.Substring(0, xml.Length - 1);
                         ok.PerformClick();
+                        memo.Text = xml.Replace("* 2)", "* 2");
+                        ok.PerformClick();
                         memo.Text = xml;
                         ok.PerformClick();
+                        if (f.Visible) f.DialogResult = DialogResult.Cancel; // an OK that failed left the editor open
                     }));
                     return null;
                 }, () => EditVirtualDevice(pt));
-                Assert.Contains("XML", error);
+                Assert.Equal(2, errors.Count);
+                Assert.Contains("XML", errors[0]);
+                Assert.Contains("')' expected at 13", errors[1]);
                 var virt = MainForm.dataSource.GetRecords((ENVIS.Model.SmpObjectDB)null).Single(r => r.measName == "VD1");
                 Assert.NotEqual(rec.Id, virt.Id);
                 Assert.Equal(virt.Id, MainForm.dataSource.DataStore.GetVirtualArchive(virt, 0, virt.Session).key.measName.Id);
@@ -214,7 +221,7 @@ namespace ENVIS.Tests.MainUiJobs
                 var rows = ds.GetRows(virt, new ENVIS.Model.ArchDescriptionDB(0, virt.identifyDB), null, ds.DefaultSession, 0, false).Cast<ENVIS.Model.UniArchiveBase>().ToList();
                 Assert.NotEmpty(rows);
                 Assert.Equal(u1.Count, rows.Count);
-                Assert.All(rows, r => Assert.Equal(2 * u1[r.Time], (double)r.GetType().GetProperty("U1x2_C").GetValue(r), 3));
+                Assert.All(rows, r => Assert.Equal(2 * u1[r.Time], Convert.ToDouble(r.GetType().GetProperty("U1x2_C").GetValue(r)), 3));
             });
         }
 
