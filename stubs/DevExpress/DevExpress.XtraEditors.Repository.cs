@@ -520,6 +520,12 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemRichTextEdit : RepositoryItem
     {
         public XtraRichEdit.DocumentFormat DocumentFormat { get; set; }
+        /// <summary>An HTML document shows as its text: tags are not printed, entities (&amp;nbsp;) are decoded.</summary>
+        public override string FormatValue(object value)
+        {
+            string text = base.FormatValue(value);
+            return DocumentFormat == XtraRichEdit.DocumentFormat.Html ? System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(text, "<[^>]*>", "")) : text;
+        }
         public string EncodingWebName { get; set; }
         public string OptionsExport { get; set; }
         public Size CustomHeight { get; set; }

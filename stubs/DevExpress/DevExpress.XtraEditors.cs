@@ -77,7 +77,21 @@ namespace DevExpress.XtraEditors
         public string HtmlText { get; set; }
         /// <summary>Whether the title bar shows a close button; without it the title bar shows no buttons.</summary>
         public bool CloseBox { get { return ControlBox; } set { ControlBox = value; } }
-        public override string Text { get { return base.Text; } set { base.Text = value; } }
+        /// <summary>
+        /// Without a control box the title bar comes with the text. A form keeps its client size then, as WinForms does;
+        /// before the handle exists Mono keeps the window size, and the title bar would take its height from the client area.
+        /// </summary>
+        public override string Text
+        {
+            get { return base.Text; }
+            set
+            {
+                bool caption = ControlBox || !string.IsNullOrEmpty(base.Text);
+                Size client = ClientSize;
+                base.Text = value;
+                if (!IsHandleCreated && caption != (ControlBox || !string.IsNullOrEmpty(value))) ClientSize = client;
+            }
+        }
         protected override void OnLoad(EventArgs e) { if (IconOptions.Icon != null) Icon = IconOptions.Icon; base.OnLoad(e); }
     }
 
@@ -865,7 +879,9 @@ namespace DevExpress.XtraEditors
         protected override void ShowValue()
         {
             decimal v = ToDecimal(editValue);
-            num.DecimalPlaces = Math.Max(Properties.DecimalPlaces(), Properties.IsFloatValue ? Math.Min(6, Scale(v)) : 0);
+            // set only when it changes: a set that leaves the text as it was makes Mono's NumericUpDown take the next keystroke for no edit
+            int places = Math.Max(Properties.DecimalPlaces(), Properties.IsFloatValue ? Math.Min(6, Scale(v)) : 0);
+            if (num.DecimalPlaces != places) num.DecimalPlaces = places;
             if (num.Value != v) num.Value = v;
         }
         static int Scale(decimal v) { return (decimal.GetBits(v)[3] >> 16) & 0xFF; }
