@@ -363,7 +363,11 @@ namespace ENVIS.App.UI_panels
 			SaveRepQuantNodeChanges(node);
 		}
 
-		/// <summary>Runs the export setting of the node on the selected records, on the given archives or those with data (Shift: without its dialog).</summary>
+		/// <summary>
+		/// Runs the export setting of the node on the selected records, on the given archives or those with data; without
+		/// hideSetting (Shift) the setting is first shown in the export-setting form (as the group tree's), whose Save stores
+		/// it in the node and whose Continue exports with it.
+		/// </summary>
 		void ExportSet(TreeListNode node, string path, bool hideSetting, SmpArchiveTypes[] arch = null)
 		{
 			var data = node.GetValue("ID") as string;
@@ -371,6 +375,18 @@ namespace ENVIS.App.UI_panels
 			ExportConfig config;
 			using (var sr = new StringReader(data))
 				config = new XmlSerializer(typeof(ExportConfig)).Deserialize(sr) as ExportConfig ?? MainForm.setup.exportConfig;
+			if (!hideSetting)
+				using (var form = new ExportForm(PluginCollection.GetPluginObjects<IExportPlugin>(), GlobalTR.Continue, node.GetDisplayText("Text")))
+				{
+					if (!form.SetConfig(config, out bool incompS))
+					{
+						AdvancedMessageBox.Show(this, string.Format(incompS ? GlobalTR.IncompatibleExportSettingForPlugin0 : GlobalTR.Plugin0WasNotFound, config.Plugin), GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+						return;
+					}
+					form.SetSaveChanges(string.Format(GlobalTR.SaveSettingTo0, node.GetDisplayText("Text")), new ExportForm.SaveChanges(new SChangesExport(node, this).SaveChanges));
+					if (form.ShowDialog(this) != DialogResult.OK) return;
+					config = form.Config;
+				}
 			var records = GetSelectedObjects<SmpMeasNameDB>();
 			if (arch == null)
 			{
@@ -380,12 +396,27 @@ namespace ENVIS.App.UI_panels
 			Export.ExportArchive(null, arch, records.ToArray(), records.Cast<IInstrumentList>().ToArray(), mainForm.panelExport, config, MainForm.dataSource, mainForm, selRange);
 		}
 
-		/// <summary>Applies the time filter of the node as the selected interval.</summary>
+		/// <summary>
+		/// Applies the time filter of the node as the selected interval; without hideSetting (Shift) it is first shown in
+		/// the time-filter form (as the group tree's), whose Save stores it in the node and whose OK applies it.
+		/// </summary>
 		void FilterSet(TreeListNode node, string path, bool hideSetting)
 		{
 			var data = node.GetValue("ID") as string;
 			if (data == null || data.Length <= 25) return;
 			var filter = IntervalSetting.LoadFromString(data);
+			if (!hideSetting)
+			{
+				var ds = MainForm.dataSource;
+				var records = GetSelectedObjects<SmpMeasNameDB>();
+				GetArchives(records, out var types, out var allowed, out _);
+				using (var form = new TimeFilterForm(filter, node.GetDisplayText("Text"), records, types.Where((t, i) => allowed[i]).ToList(), ds.DefaultSession, ds.DataStore, ds.GetRows, ds.GetRowsCount))
+				{
+					form.SetGDesign((Form f, byte[] d, Guid[] c, BtnTypeE b, out Guid id) => { id = Guid.Empty; new SChangesFilter(node, this).SaveChanges(f, form.Config, false); return null; }, path);
+					if (form.ShowDialog(this) != DialogResult.OK) return;
+					filter = form.Config;
+				}
+			}
 			if (filter != null)
 				mainForm.SetInterval(filter);
 		}
@@ -824,9 +855,25 @@ namespace ENVIS.App.UI_panels
 			}
 		}
 
+		/// <summary>
+		/// Create new filter setting: a time filter beside the focused one (or in the focused folder) made from a new
+		/// interval setting, then opened as an existing one (FilterSet: the time-filter form, whose Save stores it).
+		/// </summary>
 		private void createNewFilterSettingToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			createNewSettingToolStripMenuItem_Click(sender, e);
+			TreeListNode selNode = ValuesList.FocusedNode;
+			if (selNode == null || selNode.Level == 0) return;
+			var id = selNode.GetValue("ID") as string;
+			TreeListNode parentNode = id != null && id.Length > 25 ? selNode.ParentNode : selNode;
+			using (AdvancedMessageBox PopUp = new AdvancedMessageBox(GlobalTR.SettingName, GlobalTR.EnterNameOfNewSetting, MessageBoxIcon.Question, GlobalTR.NewSetting, false, MessageBoxButtons.OKCancel))
+			{
+				PopUp.IgnoredChars = "/|";
+				if (PopUp.ShowDialog(this) != DialogResult.OK) return;
+				selNode = ValuesList.AppendNode(new object[] { PopUp.EditText, new IntervalSetting().SaveToString(), true, false, true }, parentNode);
+				ValuesList.FocusedNode = selNode;
+				FilterSet(selNode, GetNodeStr(selNode), false);
+				SaveRepQuantNodeChanges(selNode);
+			}
 		}
 		#endregion
 	}
