@@ -102,7 +102,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public GridBand Add() { var b = new GridBand(); Add(b); return b; }
         public GridBand AddBand(string caption) { var b = new GridBand { Caption = caption }; Add(b); return b; }
         public void AddRange(GridBand[] bands) { foreach (var b in bands) Add(b); }
-        public void Insert(int index, GridBand band) { band.Collection = this; band.ParentBand = parent; List.Insert(index, band); }
+        public void Insert(int index, GridBand band) { band.Collection = this; band.ParentBand = parent; band.View = view ?? parent?.View; List.Insert(index, band); }
         public void Remove(GridBand band) { if (List.Contains(band)) List.Remove(band); }
         public bool Contains(GridBand band) { return List.Contains(band); }
         public int IndexOf(GridBand band) { return List.IndexOf(band); }
