@@ -17,6 +17,14 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public int ColVIndex { get; set; }
         public int RowCount { get; set; } = 1;
         public bool AutoFillDown { get; set; }
+        /// <summary>Band headers are not drawn: a column of a nested band whose caption another shown column shares shows its band's caption first (avg U1[V]).</summary>
+        internal override System.Windows.Forms.DataGridViewColumn CreateGridColumn(Base.ColumnView view)
+        {
+            var c = base.CreateGridColumn(view);
+            if (OwnerBand?.ParentBand != null && !string.IsNullOrEmpty(OwnerBand.Caption) && view.ShownColumns().Any(o => o != this && o.GetCaption() == GetCaption()))
+                c.HeaderText = OwnerBand.Caption + " " + c.HeaderText;
+            return c;
+        }
     }
 
     public class BandedGridColumnCollection : GridColumnCollection
@@ -130,11 +138,11 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             var h = base.CalcHitInfo(pt);
             return new ViewInfo.BandedGridHitInfo { HitTest = h.HitTest, RowHandle = h.RowHandle, Column = h.Column, HitPoint = h.HitPoint, View = this, Band = (h.Column as BandedGridColumn)?.OwnerBand };
         }
-        /// <summary>Columns in band order, then columns with no band.</summary>
+        /// <summary>Columns in band order (bands fixed at the left first, at the right last), then columns with no band.</summary>
         internal override IEnumerable<GridColumn> ShownColumns()
         {
             var result = new List<GridColumn>();
-            foreach (GridBand b in Bands) Walk(b, result);
+            foreach (GridBand b in Bands.OrderBy(b => b.Fixed == FixedStyle.Left ? 0 : b.Fixed == FixedStyle.Right ? 2 : 1)) Walk(b, result);
             var loose = base.ShownColumns().Where(c => ((BandedGridColumn)c).OwnerBand == null).ToList();
             if (Bands.Count == 0) return loose;
             result.AddRange(loose.Where(c => !result.Contains(c)));
@@ -143,8 +151,9 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         static void Walk(GridBand b, List<GridColumn> result)
         {
             if (!b.Visible) return;
-            foreach (GridBand c in b.Children) Walk(c, result);
+            // Columns a band got before its child bands show before them, as in the unnamed first child band GridFunctions.AddColumns adds for them.
             foreach (var c in b.Columns.Where(x => x.Visible).OrderBy(x => x.ColVIndex).ThenBy(x => x.VisibleIndex < 0 ? int.MaxValue : x.VisibleIndex)) result.Add(c);
+            foreach (GridBand c in b.Children) Walk(c, result);
         }
     }
 

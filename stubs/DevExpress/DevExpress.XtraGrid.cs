@@ -171,6 +171,7 @@ namespace DevExpress.XtraGrid
                 if (view == null) { Grid.AutoGenerateColumns = true; Grid.DataSource = dataSource; return; }
                 view.ApplyOptions(Grid);
                 var cols = view.ShownColumns().ToList();
+                (Grid as GridDataGridView)?.ScrollHome(cols.Count);
                 if (cols.Count == 0 && view.Columns.Count == 0)
                 {
                     Grid.AutoGenerateColumns = true;
@@ -215,6 +216,8 @@ namespace DevExpress.XtraGrid
             return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
         }
         static readonly System.Reflection.FieldInfo firstColumn = typeof(DataGridView).GetField("first_col_index", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        /// <summary>Mono keeps the first shown column's index when the columns are made again, and paints past fewer ones: the view then starts at the first column.</summary>
+        internal void ScrollHome(int count) { if (firstColumn != null && (int)firstColumn.GetValue(this) >= count) { firstColumn.SetValue(this, 0); HorizontalScrollingOffset = 0; } }
         /// <summary>
         /// Mono starts the view at the column under the horizontal bar's value, or at its end at the columns that fit counted from
         /// the column shown first; either can leave the last column partly hidden. At the bar's end the view starts at the first

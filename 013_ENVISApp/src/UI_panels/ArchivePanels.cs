@@ -144,8 +144,9 @@ namespace ENVIS.App.UI_panels
 		{
 			var names = new HashSet<string>(curves.Where(c => c != null && c.velicina != null).Select(c => c.velicina));
 			if (names.Count == 0) return;
-			// The first column (the time) stays; a banded column's VisibleIndex does not tell it.
-			var first = (dataNavigator1.grid.MainView as GridView).Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().FirstOrDefault();
+			// The time (the column of the band fixed at the left, else the first) stays; a banded column's VisibleIndex does not tell it.
+			var cols = (dataNavigator1.grid.MainView as GridView).Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>();
+			var first = cols.FirstOrDefault(c => (c as DevExpress.XtraGrid.Views.BandedGrid.BandedGridColumn)?.OwnerBand?.Fixed == DevExpress.XtraGrid.Columns.FixedStyle.Left) ?? cols.FirstOrDefault();
 			foreach (DevExpress.XtraGrid.Columns.GridColumn c in (dataNavigator1.grid.MainView as GridView).Columns)
 				c.Visible = names.Contains(c.FieldName.Split('^')[0]) || c == first;
 		}
