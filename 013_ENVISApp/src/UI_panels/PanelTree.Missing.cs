@@ -833,26 +833,18 @@ namespace ENVIS.App.UI_panels
 		/// </summary>
 		private void createNewExportSettingToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			TreeListNode selNode = ValuesList.FocusedNode;
-			if (selNode == null || selNode.Level == 0) return;
-			var id = selNode.GetValue("ID") as string;
-			TreeListNode parentNode = id != null && id.Length > 25 ? selNode.ParentNode : selNode;
-			using (AdvancedMessageBox PopUp = new AdvancedMessageBox(GlobalTR.SettingName, GlobalTR.EnterNameOfNewSetting, MessageBoxIcon.Question, GlobalTR.NewSetting, false, MessageBoxButtons.OKCancel))
+			var config = MainForm.setup.exportConfig.Clone();
+			config.FilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\" + config.FileName + ".cea";
+			TreeListNode selNode = AppendNewSetting(config.SerializeToString());
+			if (selNode == null) return;
+			string name = selNode.GetDisplayText("Text");
+			using (var form = new ExportForm(PluginCollection.GetPluginObjects<IExportPlugin>(), null, name))
 			{
-				PopUp.IgnoredChars = "/|";
-				if (PopUp.ShowDialog(this) != DialogResult.OK) return;
-				var config = MainForm.setup.exportConfig.Clone();
-				config.FilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\" + config.FileName + ".cea";
-				selNode = ValuesList.AppendNode(new object[] { PopUp.EditText, config.SerializeToString(), true, false, true }, parentNode);
-				ValuesList.FocusedNode = selNode;
-				using (var form = new ExportForm(PluginCollection.GetPluginObjects<IExportPlugin>(), null, PopUp.EditText))
-				{
-					form.SetConfig(config, true, out _);
-					form.SetSaveChanges(string.Format(GlobalTR.SaveSettingTo0, PopUp.EditText), new ExportForm.SaveChanges(new SChangesExport(selNode, this).SaveChanges));
-					form.ShowDialog(this);
-				}
-				SaveRepQuantNodeChanges(selNode);
+				form.SetConfig(config, true, out _);
+				form.SetSaveChanges(string.Format(GlobalTR.SaveSettingTo0, name), new ExportForm.SaveChanges(new SChangesExport(selNode, this).SaveChanges));
+				form.ShowDialog(this);
 			}
+			SaveRepQuantNodeChanges(selNode);
 		}
 
 		/// <summary>
@@ -861,19 +853,30 @@ namespace ENVIS.App.UI_panels
 		/// </summary>
 		private void createNewFilterSettingToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			TreeListNode selNode = AppendNewSetting(new IntervalSetting().SaveToString());
+			if (selNode == null) return;
+			FilterSet(selNode, GetNodeStr(selNode), false);
+			SaveRepQuantNodeChanges(selNode);
+		}
+
+		/// <summary>
+		/// A new setting holding data, under the name the user gives, beside the focused setting (or in the focused folder),
+		/// and focused; null when there is no such place or the name is cancelled.
+		/// </summary>
+		TreeListNode AppendNewSetting(string data)
+		{
 			TreeListNode selNode = ValuesList.FocusedNode;
-			if (selNode == null || selNode.Level == 0) return;
+			if (selNode == null || selNode.Level == 0) return null;
 			var id = selNode.GetValue("ID") as string;
 			TreeListNode parentNode = id != null && id.Length > 25 ? selNode.ParentNode : selNode;
 			using (AdvancedMessageBox PopUp = new AdvancedMessageBox(GlobalTR.SettingName, GlobalTR.EnterNameOfNewSetting, MessageBoxIcon.Question, GlobalTR.NewSetting, false, MessageBoxButtons.OKCancel))
 			{
 				PopUp.IgnoredChars = "/|";
-				if (PopUp.ShowDialog(this) != DialogResult.OK) return;
-				selNode = ValuesList.AppendNode(new object[] { PopUp.EditText, new IntervalSetting().SaveToString(), true, false, true }, parentNode);
-				ValuesList.FocusedNode = selNode;
-				FilterSet(selNode, GetNodeStr(selNode), false);
-				SaveRepQuantNodeChanges(selNode);
+				if (PopUp.ShowDialog(this) != DialogResult.OK) return null;
+				selNode = ValuesList.AppendNode(new object[] { PopUp.EditText, data, true, false, true }, parentNode);
 			}
+			ValuesList.FocusedNode = selNode;
+			return selNode;
 		}
 		#endregion
 	}
