@@ -300,10 +300,13 @@ namespace ENVIS.App{
 				if (pa != null)
 				{
 					pa.setByButton();
-					// The button opens the voltage events table without a filter: none stays
-					// from an earlier Table of Selected Values.
+					// The button opens the voltage events table without a filter and with all its
+					// columns: neither stays from an earlier Table of Selected Values.
 					if (pa.panel == dockPanelUniPQEvent)
+					{
 						panelUniPQEvent.SetFilter(null);
+						panelUniPQEvent.OnResetButton(null, null);
+					}
 				}
 			}
 		}

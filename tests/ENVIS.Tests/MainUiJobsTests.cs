@@ -226,6 +226,28 @@ namespace ENVIS.Tests.MainUiJobs
         }
 
         /// <summary>
+        /// Quantity tree ▸ Voltage event ▸ Voltage dip ▸ U1res ▸ Table of selected values: the events table
+        /// shows the dip of phase L1 (the stand-in's first event, 150 V for 20 ms) with the event's columns.
+        /// </summary>
+        [Fact]
+        public void MainUi_EventTableOfSelectedValues_ShowsTheEventsColumnsWithItsRow()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                SelectRecord(form);
+                var values = Field<DevExpress.XtraTreeList.TreeList>(form.panelTree, "ValuesList");
+                var u1res = AllNodes(values.Nodes).First(n => n.Tag as string == "U1res");
+                Call(form.panelTree, "SetNodeCheck", u1res, CheckState.Checked);
+                values.FocusedNode = u1res;
+                Call(form.panelTree, "tableOfSelectedValuesToolStripMenuItem_Click", null, EventArgs.Empty);
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)form.panelUniPQEvent.dataNavigator1.grid.MainView;
+                Assert.Equal(new[] { "Duration[s]", "Max[V]", "Phase", "Type" }, view.VisibleColumns.Select(c => c.Caption).Where(c => c != "Start time").OrderBy(c => c));
+                Assert.Equal(1, view.RowCount);
+                Assert.Equal(150f, view.GetRowCellValue(0, view.VisibleColumns.Single(c => c.Caption == "Max[V]")));
+            });
+        }
+
+        /// <summary>
         /// Reports ▸ Default ▸ Statistics, Stop in its progress window at once: the report's work is
         /// cancelled, the window closes when the work has stopped and no report is shown.
         /// </summary>

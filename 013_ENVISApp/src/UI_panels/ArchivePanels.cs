@@ -143,6 +143,9 @@ namespace ENVIS.App.UI_panels
 		public void ShowColumnsByCurves(List<CurveData> curves, ArchDescriptionDB arch)
 		{
 			var names = new HashSet<string>(curves.Where(c => c != null && c.velicina != null).Select(c => c.velicina));
+			// An event's curve is named by its kind (U1res): its columns are those an export of the curves names (the
+			// event's start time, duration, phase and type, then its quantity).
+			names.UnionWith(Export.GetProps(curves.Where(c => c != null && c.prop != null).Select(c => c.collectionNum + "\r" + c.prop.Name + "\r\r\r\r" + c.velicina), out _).Select(p => p.Split('\r')[1]));
 			if (names.Count == 0) return;
 			// The time (the column of the band fixed at the left, else the first) stays; a banded column's VisibleIndex does not tell it.
 			var cols = (dataNavigator1.grid.MainView as GridView).Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>();
