@@ -227,7 +227,18 @@ namespace ENVIS.Business
                 taskList.ArchiveLength = AFI.ArchiveLength;
                 taskList.AddTask(new WorkerInput(dowMan, AFI, (byte)archive, new ArchiveInterval((uint)start, (uint)stop), null));
                 di.TaskList = taskList;
+                // The download items e_get and ENVIS.Daq show, filled as the universal download fills
+                // them: the archive's records downloaded of those to download, and the records stored.
+                CDownloadItem item = dowMan.downloadItem?.GetItemByArchNumber(archive) ?? new CDownloadItem();
+                CDownloadItem stored = dowMan.downloadItem?.GetItemByArchNumber(-1) ?? new CDownloadItem();
+                item.ArchiveCnt = taskList.TotalRecords;
                 bw_download_DoWork_Archive(sender, new System.ComponentModel.DoWorkEventArgs(di));
+                item.ArchiveDownloaded = taskList.CompletedRecords;
+                item.sProgress = item.ArchiveDownloaded + " / " + item.ArchiveCnt;
+                stored.ArchiveCnt = stored.ArchiveDownloaded = dowMan.downloadReport.RecordsStored;
+                stored.sProgress = stored.ArchiveDownloaded + " / " + stored.ArchiveCnt;
+                if (dowMan.bw != null)
+                    dowMan.bw.ReportProgress(0, dowMan);
             }
             // On a worker, a result left Running ends as BWQuit (DownloadManager.bw_RunWorkerCompleted).
             if (dowMan.Result == DownloadManager.EDownloadResul.Running)
