@@ -22,7 +22,8 @@ using System.Windows.Forms;
 namespace QUADETOR.GUILib
 {
     // InitializeComponent of C_UNI_MM: creates the control fields the other pieces declare and use, wires their
-    // handlers by name and lays the controls out in a plain flow, each inside the container declared before it.
+    // handlers by name and lays the controls out in a plain flow, each inside the container declared before it
+    // (a field at x 120 stands beside its caption).
     public partial class C_UNI_MM
     {
         private void InitializeComponent()
@@ -215,9 +216,9 @@ namespace QUADETOR.GUILib
             this.pUDP.Controls.Add(this.labelControl7);
             this.tUDPid.Location = new System.Drawing.Point(8, 270);
             this.pUDP.Controls.Add(this.tUDPid);
-            this.tUDPip.Location = new System.Drawing.Point(8, 300);
+            this.tUDPip.Location = new System.Drawing.Point(120, 388);
             this.pUDP.Controls.Add(this.tUDPip);
-            this.nUDPport.Location = new System.Drawing.Point(8, 330);
+            this.nUDPport.Location = new System.Drawing.Point(120, 358);
             this.pUDP.Controls.Add(this.nUDPport);
             this.labelControl8.Location = new System.Drawing.Point(8, 360);
             this.pUDP.Controls.Add(this.labelControl8);
@@ -391,28 +392,33 @@ namespace QUADETOR.GUILib
             this.labelControl32.Location = new System.Drawing.Point(8, 564);
             this.pIEC104.Controls.Add(this.labelControl32);
             this.labelControl31.Location = new System.Drawing.Point(8, 594);
+            this.labelControl31.Text = "t3:";
             this.pIEC104.Controls.Add(this.labelControl31);
-            this.n104T3.Location = new System.Drawing.Point(8, 624);
+            this.n104T3.Location = new System.Drawing.Point(120, 592);
             this.pIEC104.Controls.Add(this.n104T3);
             this.labelControl30.Location = new System.Drawing.Point(8, 654);
+            this.labelControl30.Text = "t2:";
             this.pIEC104.Controls.Add(this.labelControl30);
-            this.n104T2.Location = new System.Drawing.Point(8, 684);
+            this.n104T2.Location = new System.Drawing.Point(120, 652);
             this.pIEC104.Controls.Add(this.n104T2);
             this.labelControl29.Location = new System.Drawing.Point(8, 714);
+            this.labelControl29.Text = "t1:";
             this.pIEC104.Controls.Add(this.labelControl29);
-            this.n104T1.Location = new System.Drawing.Point(8, 744);
+            this.n104T1.Location = new System.Drawing.Point(120, 712);
             this.pIEC104.Controls.Add(this.n104T1);
             this.labelControl28.Location = new System.Drawing.Point(8, 774);
+            this.labelControl28.Text = "w:";
             this.pIEC104.Controls.Add(this.labelControl28);
-            this.n104W.Location = new System.Drawing.Point(8, 804);
+            this.n104W.Location = new System.Drawing.Point(120, 772);
             this.pIEC104.Controls.Add(this.n104W);
             this.labelControl27.Location = new System.Drawing.Point(8, 834);
+            this.labelControl27.Text = "k:";
             this.pIEC104.Controls.Add(this.labelControl27);
-            this.n104K.Location = new System.Drawing.Point(8, 864);
+            this.n104K.Location = new System.Drawing.Point(120, 832);
             this.pIEC104.Controls.Add(this.n104K);
             this.labelControl52.Location = new System.Drawing.Point(8, 894);
             this.pIEC104.Controls.Add(this.labelControl52);
-            this.n104Port.Location = new System.Drawing.Point(8, 924);
+            this.n104Port.Location = new System.Drawing.Point(120, 892);
             this.pIEC104.Controls.Add(this.n104Port);
             this.labelControl48.Location = new System.Drawing.Point(8, 954);
             this.pIEC104.Controls.Add(this.labelControl48);

@@ -78,14 +78,15 @@ namespace QUADETOR.GUILib
             lNumber.Location = new Point(3, 6);
             lNumber.Size = new Size(40, 13);
             power.Location = new Point(46, 0);
-            cFixed.Location = new Point(142, 3);
+            // Beside the power item as it is sized (it scales with its font, 92 px at 6x13 gives 142).
+            cFixed.Location = new Point(power.Right + 4, 3);
             cFixed.Size = new Size(60, 20);
             cFixed.Properties.Caption = "Fixed";
             Controls.Add(lNumber);
             Controls.Add(power);
             Controls.Add(cFixed);
             Name = "Novar2500StepItem";
-            Size = new Size(205, 46);
+            Size = new Size(cFixed.Right + 3, 46);
             ResumeLayout(false);
         }
     }
