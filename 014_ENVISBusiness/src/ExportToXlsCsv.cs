@@ -45,6 +45,8 @@ namespace ENVIS.Business
         public List<PropertyDescEx> exportedProperties = new List<PropertyDescEx>();
         private string caption;
         private int rowsCount;
+        /// <summary>Set while the column names wait for the first record, whose arrays give their element count.</summary>
+        private bool arrayNames;
 
         private StreamWriter csvWriter;
         private readonly List<string> csvRow = new List<string>();
@@ -62,7 +64,9 @@ namespace ENVIS.Business
             this.fileName = fileName;
             this.fileType = fileType;
             this.config = config ?? new ExportConfig(true);
-            culture = this.config.culture ?? CultureInfo.CurrentCulture;
+            // A setting read back from XML keeps no culture (decimalInd 0 is not stored); it is the culture its
+            // decimalInd names, as the export form's own setter makes it.
+            culture = this.config.culture ?? new CultureInfo(this.config.decimalInd == 0 ? "cs-CZ" : "en-US", false);
             timeZone = this.config.GetTimeZone();
             csv = fileType == EFileType.CSV || string.Equals(Path.GetExtension(fileName), ".csv", StringComparison.OrdinalIgnoreCase);
 
@@ -135,7 +139,8 @@ namespace ENVIS.Business
         }
 
         /// <summary>
-        /// Writes the caption (and the configured header text) and the column names with units.
+        /// Writes the caption (and the configured header text) and the column names with units (with an array
+        /// column, at the first record).
         /// </summary>
         public void AddExportColumns()
         {
@@ -149,9 +154,27 @@ namespace ENVIS.Business
                 SetCellData(caption);
                 NextRow();
             }
+            // An array column (the Trend's and oscillograms' float[] channels) takes one column per element.
+            arrayNames = exportedProperties.Exists(p => p.GetReturnType().IsArray);
+            if (!arrayNames)
+                AddColumnNames(null);
+        }
+
+        /// <summary>
+        /// Writes the column names; an array's elements are named by the array's name and the element's
+        /// number from 1, as the first commit names an array quantity's elements (U1_h,1, U1_h,2...).
+        /// </summary>
+        private void AddColumnNames(object record)
+        {
+            arrayNames = false;
             foreach (PropertyDescEx p in exportedProperties)
             {
-                SetCellData(p.GetUserNameWithUnit(false, false));
+                Array a = record == null ? null : GetValue(p, record) as Array;
+                if (a == null)
+                    SetCellData(p.GetUserNameWithUnit(false, false));
+                else
+                    for (int j = 1; j <= a.Length; j++)
+                        SetCellData(p.GetUserName(false, false) + j + "[" + p.QuantityAtribute.GetUnitStr() + "]");
                 if (IsCounter(p))
                     SetCellData("\u0394 " + p.GetUserNameWithUnit(false, false));
             }
@@ -165,21 +188,14 @@ namespace ENVIS.Business
         {
             if (record == null)
                 return;
+            if (arrayNames)
+                AddColumnNames(record);
             if (lastCounter == null || lastCounter.Length != exportedProperties.Count)
                 lastCounter = new double?[exportedProperties.Count];
             for (int i = 0; i < exportedProperties.Count; i++)
             {
                 PropertyDescEx p = exportedProperties[i];
-                object v;
-                try
-                {
-                    v = p.GetValue(record);
-                }
-                catch (Exception ex)
-                {
-                    log.Debug("Can't read " + p.GetName(), ex);
-                    v = null;
-                }
+                object v = GetValue(p, record);
                 SetCellData(v);
                 if (IsCounter(p))
                 {
@@ -191,6 +207,18 @@ namespace ENVIS.Business
                 }
             }
             NextRow();
+        }
+        private static object GetValue(PropertyDescEx p, object record)
+        {
+            try
+            {
+                return p.GetValue(record);
+            }
+            catch (Exception ex)
+            {
+                log.Debug("Can't read " + p.GetName(), ex);
+                return null;
+            }
         }
         private bool IsCounter(PropertyDescEx p)
         {
@@ -217,6 +245,13 @@ namespace ENVIS.Business
         /// </summary>
         public void SetCellData(object value)
         {
+            // An array (a Trend or oscillogram channel) is written as its elements, one cell each.
+            if (value is Array)
+            {
+                foreach (object o in (Array)value)
+                    SetCellData(o);
+                return;
+            }
             if (csv)
                 csvRow.Add(ToText(value));
             else
@@ -307,6 +342,9 @@ namespace ENVIS.Business
         {
             try
             {
+                // An archive without records still gets its column names.
+                if (arrayNames)
+                    AddColumnNames(null);
                 if (csv)
                 {
                     if (csvWriter != null)

@@ -2043,6 +2043,7 @@ namespace ENVIS.Facade
 			// The progress form owns the worker and is the parent form, so overwrite prompts and
 			// ratio dialogs are shown for this path.
 			FormMultiProgress fmp = new FormMultiProgress(global::Resources.GlobalTR.Export, new DoWorkEventHandler(bw_DoWorkExport), global::Resources.GlobalTR.Rows, global::Resources.GlobalTR.Intervals, global::Resources.GlobalTR.Groups);
+			fmp.bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
 			fmp.Show();
 			fmp.bw.RunWorkerAsync(new WIFile(
 				fileName, record, objekts, archList, dr, ds, fileType, config, arc, iExport, Props, division, aggregation, aggPQ, aggJaltaro,

@@ -206,8 +206,10 @@ namespace ENVIS.Tests.Plugins
             string[] head = lines.First(l => l.StartsWith("Object;")).Split(';');
             string[] row = lines.First(l => l.Contains(";" + rec.measName + ";")).Split(';');
             int col = Array.FindIndex(head, h => h.StartsWith("Max current"));
-            Assert.Equal(max.Value, float.Parse(row[col], CultureInfo.CurrentCulture), 3);
-            Assert.Equal(max.Time.ToLocalTime(), DateTime.Parse(row[col + 1], CultureInfo.CurrentCulture));
+            // A setting with no decimal choice (decimalInd 0) writes cs-CZ numbers and times.
+            var cs = new CultureInfo("cs-CZ");
+            Assert.Equal(max.Value, float.Parse(row[col], cs), 3);
+            Assert.Equal(max.Time.ToLocalTime(), DateTime.Parse(row[col + 1], cs));
         }
 
         /// <summary>
