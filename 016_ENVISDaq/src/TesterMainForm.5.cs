@@ -162,6 +162,7 @@ namespace ENVIS.Daq
             SetVisibility(navBarGroup1);
             SetVisibility(navBarGroup3);
             SetVisibility(navBarGroup10);
+            navBarGroup5.Expanded = true;
             navBarGroup1.Expanded = true;
             navBarGroup3.Expanded = true;
             navBarGroup10.Expanded = true;

@@ -128,6 +128,7 @@ namespace QUADETOR.GUILib
                 return;
             EDestinationStahovani dest = rFile.Checked ? EDestinationStahovani.File : EDestinationStahovani.Database;
             devM.dowMan = new DownloadManager(devM, null, EZpusobStahovani.AllData, dest, archives);
+            devM.dowMan.RecPath = new SmpMeasNameDB(devM.notebookSMP, devM.ident, DevExpress.Xpo.Session.DefaultSession);
             if (dest == EDestinationStahovani.Database)
                 devM.dowMan.Dest_Set(tServerName.Text, tDatabaseName.Text, null, null);
             else

@@ -259,13 +259,13 @@ namespace DevExpress.XtraEditors.Repository
         public SpinStyles SpinStyle { get; set; }
         public bool AllowNullInputSpin { get; set; }
         public event SpinEventHandler Spin;
-        /// <summary>Decimal places to show: from the mask or display format ("n2", "f3", "0.00"), else from the increment.</summary>
-        public int DecimalPlaces()
+        /// <summary>Decimal places to show value with: from the mask or display format ("n2", "f3", "0.00"), else value's own (at least the increment's).</summary>
+        public int DecimalPlaces(decimal value)
         {
             if (!IsFloatValue) return 0;
             int d;
             if (Places(Mask.EditMask, out d) || Places(DisplayFormat.FormatString, out d)) return d;
-            return Math.Min(6, (decimal.GetBits(Increment)[3] >> 16) & 0xFF);
+            return Math.Min(6, Math.Max((decimal.GetBits(Increment)[3] >> 16) & 0xFF, (decimal.GetBits(value)[3] >> 16) & 0xFF));
         }
         static bool Places(string f, out int d)
         {

@@ -844,7 +844,8 @@ namespace DevExpress.XtraEditors
         {
             editValue = 0m;
             Host(num);
-            num.ValueChanged += (s, e) => { if (!Applying) SetValueFromInner(Clamp(num.Value)); };
+            // the box shows the value taken (limited, rounded, with its places), as DevExpress on leaving the edit
+            num.ValueChanged += (s, e) => { if (!Applying) { SetValueFromInner(Clamp(num.Value)); ShowValue(); } };
         }
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemSpinEdit(); }
         public new RepositoryItemSpinEdit Properties { get { return (RepositoryItemSpinEdit)base.Properties; } }
@@ -880,11 +881,10 @@ namespace DevExpress.XtraEditors
         {
             decimal v = ToDecimal(editValue);
             // set only when it changes: a set that leaves the text as it was makes Mono's NumericUpDown take the next keystroke for no edit
-            int places = Math.Max(Properties.DecimalPlaces(), Properties.IsFloatValue ? Math.Min(6, Scale(v)) : 0);
+            int places = Properties.DecimalPlaces(v);
             if (num.DecimalPlaces != places) num.DecimalPlaces = places;
             if (num.Value != v) num.Value = v;
         }
-        static int Scale(decimal v) { return (decimal.GetBits(v)[3] >> 16) & 0xFF; }
         public override void OnPropertiesChanged()
         {
             num.ReadOnly = Properties.ReadOnly;

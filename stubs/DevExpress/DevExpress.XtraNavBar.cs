@@ -231,7 +231,9 @@ namespace DevExpress.XtraNavBar
         public event EventHandler ActiveGroupChanged;
         internal void RaiseLinkClicked(NavBarItemLink link) { LinkPressed?.Invoke(this, new NavBarLinkEventArgs(link)); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(link)); }
         public void BeginInit() { updating++; }
-        public void EndInit() { if (updating > 0) updating--; Rebuild(); }
+        /// <summary>As DevExpress, lays the groups out once shown, not inside the designer's suspended layout: a container sized
+        /// there would keep its anchored controls at the designer's size (the layout takes their distances on ResumeLayout).</summary>
+        public void EndInit() { if (updating > 0) updating--; if (IsHandleCreated) Rebuild(); }
         public void BeginUpdate() { updating++; }
         public void EndUpdate() { EndInit(); }
         internal void GroupExpandedChanged(NavBarGroup g)

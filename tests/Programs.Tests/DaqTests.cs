@@ -96,6 +96,47 @@ namespace ENVIS.Tests.Daq
         }
 
         /// <summary>
+        /// The main window's Archive downloader: with only Main archive ticked, Store to file and a .cea name, its
+        /// Download button (inside the group) writes a file holding the main archive alone.
+        /// </summary>
+        [Fact]
+        public void Daq_ArchiveDownloader_DownloadsOnlyTickedArchives()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "daq_downloader_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "main.cea");
+            try
+            {
+                DaqWithDevice(10, (device, form) =>
+                {
+                    form.Show();
+                    var panel = Field<QUADETOR.GUILib.DownloadPanel>(form, "downloadPanel1");
+                    var archives = Field<CheckedListBox>(panel, "clArchives");
+                    for (int i = 1; i < archives.Items.Count; i++)
+                        archives.SetItemChecked(i, false);
+                    Assert.Equal("Main archive", archives.CheckedItems.Cast<object>().Single().ToString());
+                    Field<RadioButton>(panel, "rFile").Checked = true;
+                    panel.tFileName.Text = file;
+                    var download = panel.Controls.OfType<Button>().Single();
+                    var group = Field<Control>(form, "navBarGroupControlContainer3");
+                    Assert.True(group.ClientRectangle.Contains(group.PointToClient(download.PointToScreen(new System.Drawing.Point(download.Width / 2, download.Height / 2)))));
+
+                    download.PerformClick();
+
+                    var ds = new FileDataSource(file);
+                    Assert.True(ds.Init((BackgroundWorker)null));
+                    SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
+                    var stored = ArchDescriptionDB.GetArchiveList(rec.identifyDB).Where(a => a != null && a.archType != null && ds.GetRowsCount(rec, a) > 0);
+                    Assert.Equal("Main archive", stored.Single().Name);
+                });
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
         /// Actual Data ▸ Main (the window ENVIS.Daq opens, ActDataFormManaged): its class-A panel shows the stand-in's
         /// live values — the voltages and currents in the U, I grid, the phase powers in the P, Q, S grid and, last of
         /// a reading, the electricity meter's counters.
