@@ -170,11 +170,16 @@ namespace ENVIS.Business
             foreach (PropertyDescEx p in exportedProperties)
             {
                 Array a = record == null ? null : GetValue(p, record) as Array;
+                string name = p.GetUserNameWithUnit(false, false);
                 if (a == null)
-                    SetCellData(p.GetUserNameWithUnit(false, false));
+                    SetCellData(name);
                 else
+                {
+                    // the element's number goes between the name and its unit
+                    int unit = p.GetUserName(false, false).Length;
                     for (int j = 1; j <= a.Length; j++)
-                        SetCellData(p.GetUserName(false, false) + j + "[" + p.QuantityAtribute.GetUnitStr() + "]");
+                        SetCellData(name.Insert(unit, j.ToString()));
+                }
                 if (IsCounter(p))
                     SetCellData("\u0394 " + p.GetUserNameWithUnit(false, false));
             }

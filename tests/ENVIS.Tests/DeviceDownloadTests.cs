@@ -70,19 +70,25 @@ namespace ENVIS.Tests
             TextWriter console = Console.Out;
             var printed = new StringWriter();
             Console.SetOut(printed);
-            WithEGetFile(new StandIn(0, DateTime.UtcNow.AddMinutes(-10), false), new string[0], (device, ds, rec) =>
+            try
+            {
+                WithEGetFile(new StandIn(0, DateTime.UtcNow.AddMinutes(-10), false), new string[0], (device, ds, rec) =>
+                {
+                    using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
+                    {
+                        var read = rows.Cast<SmpArchiveMainDB>().ToList();
+                        Assert.InRange(read.Count, 11, device.RecordCount(DateTime.UtcNow));
+                        Assert.Contains(Resources.GlobalTR.StoredRecords + "\t\t" + read.Count + " / " + read.Count, printed.ToString());
+                        Assert.Equal(Enumerable.Range(0, read.Count).Select(device.RecordTime), read.Select(r => r.key.Time));
+                        foreach (var r in read)
+                            Assert.InRange(r.avg_uLN.u1C, StandIn.Voltage(r.key.Time, 0) / 100f - 0.02f, StandIn.Voltage(r.key.Time, 0) / 100f + 0.02f);
+                    }
+                });
+            }
+            finally
             {
                 Console.SetOut(console);
-                using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
-                {
-                    var read = rows.Cast<SmpArchiveMainDB>().ToList();
-                    Assert.InRange(read.Count, 11, device.RecordCount(DateTime.UtcNow));
-                    Assert.Contains(Resources.GlobalTR.StoredRecords + "\t\t" + read.Count + " / " + read.Count, printed.ToString());
-                    Assert.Equal(Enumerable.Range(0, read.Count).Select(device.RecordTime), read.Select(r => r.key.Time));
-                    foreach (var r in read)
-                        Assert.InRange(r.avg_uLN.u1C, StandIn.Voltage(r.key.Time, 0) / 100f - 0.02f, StandIn.Voltage(r.key.Time, 0) / 100f + 0.02f);
-                }
-            });
+            }
         }
 
         /// <summary>
