@@ -144,6 +144,14 @@ namespace ENVIS.Daq
             connectionPanel1.ConState = DeviceManager.EConnectionState.Connected;
             connectionPanel1.Visible = false;
             pLeftMenu.Visible = true;
+            // The left menu stands in the download panel's group: the panel moves right of it (once) and the window
+            // grows by the same, so the panel keeps its width.
+            if (downloadPanel1.Left < pLeftMenu.Right)
+            {
+                downloadPanel1.Width -= pLeftMenu.Right;
+                downloadPanel1.Left += pLeftMenu.Right;
+                Width += pLeftMenu.Right;
+            }
             pan_main.Enabled = true;
             bbText.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
             Text = DefaultText + " - " + deviceManager.ident.IdentifyString + " " + deviceManager.ident.DeviceNo + " (" + deviceManager.deviceUrl + ")";

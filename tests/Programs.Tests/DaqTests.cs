@@ -120,6 +120,10 @@ namespace ENVIS.Tests.Daq
                     var download = panel.Controls.OfType<Button>().Single();
                     var group = Field<Control>(form, "navBarGroupControlContainer3");
                     Assert.True(group.ClientRectangle.Contains(group.PointToClient(download.PointToScreen(new System.Drawing.Point(download.Width / 2, download.Height / 2)))));
+                    // no other visible control of the group (the left menu shown on identification) covers the file name, the store choice or Download
+                    foreach (Control c in group.Controls.Cast<Control>().Where(c => c != panel && c.Visible))
+                        foreach (Control used in new Control[] { panel.tFileName, Field<RadioButton>(panel, "rFile"), download })
+                            Assert.False(group.RectangleToScreen(c.Bounds).IntersectsWith(used.Parent.RectangleToScreen(used.Bounds)), c.Name + " covers " + used.Text);
 
                     download.PerformClick();
 
