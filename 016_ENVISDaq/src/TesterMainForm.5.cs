@@ -78,6 +78,7 @@ namespace ENVIS.Daq
             identifyPanelManaged1.AsignDeviceManager(deviceManager);
             statusBarManaged1.AsignDeviceManager(deviceManager);
             ServiceFacade.serviceBll.threadManager.ReportWorkCompleted += threadManager_ReportWorkCompleted;
+            ServiceFacade.serviceBll.threadManager.ReportProgress += threadManager_ReportProgress;
             MouseWheel += TesterMainForm_MouseWheel;
             KeyPreview = true;
 
@@ -294,7 +295,14 @@ namespace ENVIS.Daq
 
         void backGroundOperationPanel1_SizeChanged(object sender, EventArgs e)
         {
-            nbgDownload.Visible = backGroundOperationPanel1.list.Count > 0;
+            nbgDownload.Expanded = nbgDownload.Visible = backGroundOperationPanel1.list.Count > 0;
+        }
+
+        /// <summary>A running download of the ThreadManager goes to the Recently Downloaded list.</summary>
+        void threadManager_ReportProgress(object sender, EventArgs e)
+        {
+            if (sender is DownloadManager)
+                backGroundOperationPanel1.ReportProgress((DownloadManager)sender);
         }
         #endregion
 

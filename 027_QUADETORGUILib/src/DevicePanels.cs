@@ -13,8 +13,9 @@ namespace QUADETOR.GUILib
 {
     /// <summary>
     /// Download of the connected device's archives: the archives (checked ones are downloaded),
-    /// into a database (server and database name) or a file of the chosen type. Download hands
-    /// the job to the business layer, which reports through the device's progress window.
+    /// into a database (server and database name) or a file of the chosen type. Download runs
+    /// the job of the business layer on a worker of the service's ThreadManager, whose progress
+    /// and end the window shows in its background downloads.
     /// </summary>
     public class DownloadPanel : XtraUserControl
     {
@@ -133,7 +134,10 @@ namespace QUADETOR.GUILib
                 devM.dowMan.Dest_Set(tServerName.Text, tDatabaseName.Text, null, null);
             else
                 devM.dowMan.Dest_Set(tFileName.Text, cbFileType.SelectedItem is EFileType ? (EFileType)cbFileType.SelectedItem : EFileType.CEA);
-            ServiceBll.serviceBll.DownloadArchive(devM.dowMan);
+            // The manager keeps no worker, so DownloadArchive works in place on the ThreadManager's one.
+            DownloadManager dowMan = devM.dowMan;
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker() { WorkerReportsProgress = true };
+            ServiceBll.serviceBll.threadManager.AddThread(bw, delegate { bw.ReportProgress(0, dowMan); ServiceBll.serviceBll.DownloadArchive(dowMan); }, dowMan);
         }
     }
 
@@ -149,12 +153,27 @@ namespace QUADETOR.GUILib
             Controls.Add(box);
         }
 
+        /// <summary>A running download (ThreadManager progress) is listed once.</summary>
+        public void ReportProgress(DownloadManager dow)
+        {
+            if (!list.Contains(dow))
+                list.Add(dow);
+            ShowList();
+        }
+
         public void ReportWorkCompleted(DownloadManager dow)
         {
             list.Remove(dow);
+            ShowList();
+        }
+
+        /// <summary>One line a download; the panel is as high as its lines, so its SizeChanged shows or hides the group.</summary>
+        void ShowList()
+        {
             box.Items.Clear();
             foreach (DownloadManager d in list)
                 box.Items.Add(d.devM != null && d.devM.deviceUrl != null ? d.devM.deviceUrl.ToString() : d.CreateIndex.ToString());
+            Height = (list.Count + 1) * box.ItemHeight;
         }
     }
 

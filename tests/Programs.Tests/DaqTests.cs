@@ -122,6 +122,20 @@ namespace ENVIS.Tests.Daq
                     Assert.True(group.ClientRectangle.Contains(group.PointToClient(download.PointToScreen(new System.Drawing.Point(download.Width / 2, download.Height / 2)))));
 
                     download.PerformClick();
+                    // the window is told of the download: Recently Downloaded shows it while it runs, its end takes it off
+                    var running = Field<QUADETOR.GUILib.BackGroundOperationPanel>(form, "backGroundOperationPanel1");
+                    var recent = Field<DevExpress.XtraNavBar.NavBarGroup>(form, "nbgDownload");
+                    bool listed = false;
+                    running.SizeChanged += delegate { listed |= recent.Visible && running.list.Contains(form.deviceManager.dowMan); };
+                    DateTime end = DateTime.Now.AddSeconds(60);
+                    while ((!listed || running.list.Count > 0) && DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    Assert.True(listed);
+                    Assert.False(recent.Visible);
+                    Assert.Equal(DownloadManager.EDownloadResul.Completed_OK, form.deviceManager.dowMan.Result);
 
                     var ds = new FileDataSource(file);
                     Assert.True(ds.Init((BackgroundWorker)null));
