@@ -80,7 +80,7 @@ namespace QUADETOR.GUILib
             if (devM != null && devM.aList != null)
                 for (int i = 0; i < devM.aList.list.Count; i++)
                     if (devM.aList.list[i] != null && devM.aList.list[i].ArchiveType != EArchiveType.Undefined)
-                        clArchives.Items.Add(new ArchiveItem(i, devM.aList.list[i]), true);
+                        clArchives.Items.Add(new ArchiveItem((byte)devM.aList.list[i].ArchiveType, devM.aList.list[i]), true);
         }
 
         class ArchiveItem

@@ -96,8 +96,8 @@ namespace ENVIS.Tests.Daq
         }
 
         /// <summary>
-        /// The main window's Archive downloader: with only Main archive ticked, Store to file and a .cea name, its
-        /// Download button (inside the group) writes a file holding the main archive alone.
+        /// The main window's Archive downloader: with only Main archive and Electricity meter ticked, Store to file and a .cea name, its
+        /// Download button (inside the group) writes a file holding those two archives alone.
         /// </summary>
         [Fact]
         public void Daq_ArchiveDownloader_DownloadsOnlyTickedArchives()
@@ -107,14 +107,15 @@ namespace ENVIS.Tests.Daq
             string file = Path.Combine(dir, "main.cea");
             try
             {
-                DaqWithDevice(10, (device, form) =>
+                DaqWithDevice(30, (device, form) =>
                 {
                     form.Show();
                     var panel = Field<QUADETOR.GUILib.DownloadPanel>(form, "downloadPanel1");
                     var archives = Field<CheckedListBox>(panel, "clArchives");
-                    for (int i = 1; i < archives.Items.Count; i++)
-                        archives.SetItemChecked(i, false);
-                    Assert.Equal("Main archive", archives.CheckedItems.Cast<object>().Single().ToString());
+                    // Electricity meter stands at another position of the device's list than its type (6); 30 min back hold a quarter-hour mark, so it has a record
+                    for (int i = 0; i < archives.Items.Count; i++)
+                        archives.SetItemChecked(i, new[] { "Main archive", "Electricity meter" }.Contains(archives.Items[i].ToString()));
+                    Assert.Equal(new[] { "Main archive", "Electricity meter" }, archives.CheckedItems.Cast<object>().Select(o => o.ToString()));
                     Field<RadioButton>(panel, "rFile").Checked = true;
                     panel.tFileName.Text = file;
                     var download = panel.Controls.OfType<Button>().Single();
@@ -145,7 +146,7 @@ namespace ENVIS.Tests.Daq
                     Assert.True(ds.Init((BackgroundWorker)null));
                     SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
                     var stored = ArchDescriptionDB.GetArchiveList(rec.identifyDB).Where(a => a != null && a.archType != null && ds.GetRowsCount(rec, a) > 0);
-                    Assert.Equal("Main archive", stored.Single().Name);
+                    Assert.Equal(new[] { "Electricity meter", "Main archive" }, stored.Select(a => a.Name).OrderBy(n => n));
                 });
             }
             finally
