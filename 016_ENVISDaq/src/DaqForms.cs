@@ -395,7 +395,7 @@ namespace ENVIS.Daq
                 archives = new List<int>();
                 for (int i = 0; i < devM.aList.list.Count; i++)
                     if (devM.aList.list[i] != null && devM.aList.list[i].ArchiveType != EArchiveType.Undefined)
-                        archives.Add(i);
+                        archives.Add((byte)devM.aList.list[i].ArchiveType);
             }
             string ext = Path.GetExtension(file).ToLowerInvariant();
             EFileType ft = ext == ".csv" ? EFileType.CSV : ext == ".xls" ? EFileType.XLS : EFileType.CEA;

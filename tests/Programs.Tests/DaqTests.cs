@@ -56,7 +56,7 @@ namespace ENVIS.Tests.Daq
 
         /// <summary>
         /// DOWNLOAD (Debug ▸ Download all): every archive of the connected device goes into the .cea chosen; the file
-        /// holds the stand-in's main archive records.
+        /// holds the stand-in's main archive records, and its Event Log and Trend too.
         /// </summary>
         [Fact]
         public void Daq_Download_WritesStandInArchiveIntoCea()
@@ -86,6 +86,10 @@ namespace ENVIS.Tests.Daq
                         SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
                         using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
                             Assert.InRange(rows.Cast<object>().Count(), before, device.RecordCount(DateTime.UtcNow));
+                        // archives listed past the first positions too: their types (Event Log 16, Trend 17) exceed every position
+                        var stored = ArchDescriptionDB.GetArchiveList(rec.identifyDB).Where(a => a != null && a.archType != null && ds.GetRowsCount(rec, a) > 0);
+                        Assert.Contains(stored, a => a.Name == "Event Log");
+                        Assert.Contains(stored, a => a.Name == "Trend");
                     }
                 });
             }
