@@ -334,8 +334,9 @@ namespace COMTRADEExport.eplug
                 var nextConfigUpgrade = cfg[0].NextCfg;
                 int confID = 0;
 
-                // Each event adds its trigger time to this base name, so one export can produce
-                // many .cfg/.dat pairs next to the chosen file.
+                // Each event adds its trigger time to this base name (a pair started by a
+                // configuration change within an event uses its row time), so one export can
+                // produce many .cfg/.dat pairs next to the chosen file.
                 var filename = directory + "\\" + Path.GetFileNameWithoutExtension(fileName);
 
                 StreamWriter asciiFS = null;
@@ -343,6 +344,7 @@ namespace COMTRADEExport.eplug
                 var rc_ts = rcl.Count;
                 DateTime ets_time = DateTime.MinValue;
                 DateTime time = DateTime.MinValue;
+                DateTime fileTime = DateTime.MinValue;
                 Type rc_type = null;
                 DateRange resultRange = null;
                 var reportTime = DateTime.Now;
@@ -392,7 +394,7 @@ namespace COMTRADEExport.eplug
                             t_prop = PropertyDescEx.GetByName2("Time_Time of event_C", ty);
                             rate_prop = PropertyDescEx.GetByName2("Sample Rate_C", ty);
                             enable_prop = PropertyDescEx.GetByName2("Skip_C", ty);
-                            if (enable_prop.GetReturnType() != typeof(ushort))
+                            if (enable_prop != null && enable_prop.GetReturnType() != typeof(ushort))
                                 enable_prop = null;
                             // In spite of its name, this flag means "skip rows of this type". It
                             // is set when the event time or sample rate property is missing or has
@@ -426,7 +428,7 @@ namespace COMTRADEExport.eplug
                             //save old data/config
                             if (schema != null)
                             {
-                                var tFile = filename + "_" + time.ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".cfg";
+                                var tFile = filename + "_" + fileTime.ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".cfg";
                                 if (ENVIS.Facade.Export.ExistFile(ref tFile, parentForm, ref Auto))
                                     return null;
                                 //save file
@@ -470,7 +472,8 @@ namespace COMTRADEExport.eplug
 
                             schema.AnalogChannels = channels;
 
-                            var tFileName = filename + "_" + ets_time.ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".dat";
+                            fileTime = time == ets_time ? rc_at : ets_time;
+                            var tFileName = filename + "_" + fileTime.ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".dat";
                             if (ENVIS.Facade.Export.ExistFile(ref tFileName, parentForm, ref Auto))
                                 return null;
 
@@ -567,7 +570,7 @@ namespace COMTRADEExport.eplug
                     if (schema != null)
                     {
                         //save old data/config
-                        var tFile = filename + "_" + time.ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".cfg";
+                        var tFile = filename + "_" + fileTime.ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".cfg";
                         if (ENVIS.Facade.Export.ExistFile(ref tFile, parentForm, ref Auto))
                             return null;
                         //save file
@@ -592,6 +595,9 @@ namespace COMTRADEExport.eplug
                         // second time.
                         binaryFS = null;
                     }
+                    schema = null;
+                    asciiFS = null;
+                    time = DateTime.MinValue;
                 }
 
                 ps.OperationsCompleted = completed;

@@ -502,15 +502,18 @@ namespace ENVIS.Tests.Plugins
         /// A raw-data (oscillogram) archive as the universal devices keep it: one event at T0, two
         /// rows of four U1 samples at 1000 Hz, the first sample of each row skipped.
         /// </summary>
-        static string MakeWaveCea()
+        static string MakeWaveCea(bool skip = true)
         {
             var props = new[] { new UniPropDesc(typeof(DateTime), "Time of event", "", "Time"), new UniPropDesc(typeof(float), "Sample Rate", "Hz", null),
                 new UniPropDesc(typeof(ushort), "Skip", "", null), new UniPropDesc(typeof(float[]), "U1", "V", "Wave", null, 1f, DataTypeEnum.Custom, 0, 0, 4) };
+            if (!skip)
+                props = new[] { props[0], props[1], props[3] };
             return MakeCea((byte)SmpArchiveTypes.RAW_UD, props, 2, 1000, (ba, i) =>
             {
                 ba.append_DateTime(T0);
                 ba.append_float(1000f);
-                ba.append_u16(1);
+                if (skip)
+                    ba.append_u16(1);
                 for (int k = 0; k < 4; k++) ba.append_float(100 * i + k);
             });
         }
@@ -627,6 +630,15 @@ namespace ENVIS.Tests.Plugins
                 Assert.Equal("ASCII", cfg[8]);
                 // Sample number, microseconds from the row's time, value; the skipped first samples keep their time offset.
                 Assert.Equal(new[] { "1,1000,1", "2,2000,2", "3,3000,3", "4,1001000,101", "5,1002000,102", "6,1003000,103" }, File.ReadAllLines(name + ".dat"));
+
+                // A waveform archive without a Skip column: nothing is skipped.
+                File.Delete(cea);
+                cea = MakeWaveCea(false);
+                ds = Open(cea, out rec);
+                done = plug.Export(Path.Combine(dir, "noskip.cfg"), new ExportConfig { PluginConfig = setting }, plug.SupportedArchives, null, new DateRange(T0.AddHours(-1), T0.AddHours(1)), null,
+                    new[] { rec }, ds, PluginsHost.Op(), ds.DefaultSession, ref tr, null, ref auto, false);
+                Assert.NotNull(done);
+                Assert.Equal(8, File.ReadAllLines(Path.Combine(dir, "noskip_" + T0.ToLocalTime().ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".dat")).Length);
             }
             finally { File.Delete(cea); Directory.Delete(dir, true); }
         }
