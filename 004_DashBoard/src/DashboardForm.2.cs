@@ -558,6 +558,7 @@ namespace DashBoard
 					{
 						Close();
 					}
+					btnDisconnect.Enabled = true;
 					return;
 				}
 				devM = new DeviceManager(ENVIS.Business.ServiceFacade.serviceBll.deviceOperation, ENVIS.Facade.EnvisFacade.GetMRetisBll, ENVIS.Business.ServiceFacade.serviceBll, ENVIS.Facade.EnvisFacade.Instance, this, "QUADETOR-Lib", "2.5.24.17692");
