@@ -155,12 +155,14 @@ namespace DashBoard3
 			try
 			{
 				// Only the window whose first page is Devices (the main form) closes all others.
-				// It closes from the last index because each closed form leaves OpenForms.
+				// It closes each other form once, from the last index of a snapshot of OpenForms.
 				if (TC.Pages.Count > 0 && TC.Pages[0] == pDevices)
 				{
-					while (Application.OpenForms.Count > 0)
+					Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
+					for (int i = forms.Length - 1; i >= 0; i--)
 					{
-						Application.OpenForms[Application.OpenForms.Count - 1].Close();
+						if (forms[i] != this)
+							forms[i].Close();
 					}
 				}
 			}
@@ -406,6 +408,7 @@ namespace DashBoard3
 			// DesignMode depends on that site.
 			bool bDesignMode = DesignMode;
 
+			DevExpress.LookAndFeel.UserLookAndFeel.Default.StyleChanged -= new EventHandler(Default_StyleChanged);
 			if (disposing && (components != null))
 			{
 				components.Dispose();
