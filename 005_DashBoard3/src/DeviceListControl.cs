@@ -503,7 +503,7 @@ namespace DashBoard3
                 // there.
                 DevExpress.XtraTreeList.Nodes.TreeListNode origin = td.GetNode(origd);
                 DevExpress.XtraTreeList.Nodes.TreeListNode link = td.GetNode(ndev.Odev);
-                if (!origin.Nodes.Contains(link))
+                if (origin != null && !origin.Nodes.Contains(link))
                     td.tlDevices.MoveNode(link, origin);
             }
             td.RefreshTreeList();
