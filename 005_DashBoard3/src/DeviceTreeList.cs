@@ -286,7 +286,7 @@ namespace DashBoard3
 
 
                     //Переносимо додаток в корінь
-                    if (!dSrc.isLink && dsp.nodetype == Device.NodeType.Locator || dsp.nodetype == Device.NodeType.Import)
+                    if (!dSrc.isLink && (dsp.nodetype == Device.NodeType.Locator || dsp.nodetype == Device.NodeType.Import))
                     {
                         Device dor = ListD.Find(x => { return x.nodetype == Device.NodeType.Origins; });
                         if (dor != null)
@@ -802,7 +802,7 @@ namespace DashBoard3
             // A node whose device is no longer in ListD is removed together with its children.
             if (!ListD.Contains(d))
             {
-                tlDevices.Nodes.Remove(n);//видаляємо
+                (n.ParentNode == null ? tlDevices.Nodes : n.ParentNode.Nodes).Remove(n);//видаляємо
                 return true;
             }
             if (n.Nodes != null)
