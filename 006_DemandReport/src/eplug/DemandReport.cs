@@ -1003,7 +1003,7 @@ namespace DemandReport.eplug
                             warnDataI += this.minWarning - this.minOK;
                             critDataI += d - this.minWarning;
                         }
-                        else if (d > 0)
+                        else if (d > this.maxOK)
                         {
                             normDataI += this.maxOK;
                             warnDataI += d - this.maxOK;
