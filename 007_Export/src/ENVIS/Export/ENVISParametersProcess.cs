@@ -174,6 +174,11 @@ namespace ENVIS.Export {
 
 		private void bwExport_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (e.Error != null)
+			{
+				WriteLineToConsole("Error while export at: " + DateTime.Now.ToString() + "\r\n" + e.Error.ToString());
+				return;
+			}
 			WriteLineToConsole("Export finished at: " + DateTime.Now.ToString());
 		}
 		private int line;
