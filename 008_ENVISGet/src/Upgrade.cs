@@ -250,7 +250,7 @@ namespace ENVIS.Get
                 Array.Resize(ref wd.FileData, (int)br.BaseStream.Length + 3000);
                 wd.FileDelka =  (int)br.BaseStream.Length;
                 br.Close();
-                if (wd.FileData[12] != 'S' && wd.FileData[15] != '\x10' && wd.FileData[18] != '\x81')
+                if (wd.FileData[12] != 'S' || wd.FileData[15] != '\x10' || wd.FileData[18] != '\x81')
                 {
                     Console.WriteLine("Bad file");
                     return false;
