@@ -363,13 +363,13 @@ namespace EMC_LFReport.eplug
                     AddProp(props, types, ods, "U_U2_C");
                     AddProp(props, types, ods, "U_U3_C");
                     AddProp(props, types, ods, "Symmetrical Components_u2_C", "Symmetrical Components_unbU_C");
-                    if (setting.HarmTable)
+                    if (setting.HarmTable && limits != null)
                     {
                         for (int j = 2; j <= 50; j++)
                         {
-                            // limits must already be filled here; CreateReport calls
-                            // CalculatePQWeek before PreparePlugins, and with no successful
-                            // archive description limits stays null and this line throws.
+                            // limits is filled by CalculatePQWeek, which CreateReport calls
+                            // before PreparePlugins; with no successful archive description
+                            // limits stays null and the harmonic properties are skipped.
                             pe = ds.DataStore.GetPropertyPerc(types, ch, limits[j], "Harmonics/Uh_U1_h," + j + "_C", "Harmonics/Uh_U1_h,1_C");
                             if (pe != null) props.Add(pe);
                         }
@@ -410,7 +410,7 @@ namespace EMC_LFReport.eplug
                     AddProp(props, types, ods, "U_avg_U2_C", "U_U2_C");
                     AddProp(props, types, ods, "U_avg_U3_C", "U_U3_C");
                     AddProp(props, types, ods, "Symmetrical Components_u2_C", "Symmetrical components_UnbU_C");
-                    if (setting.HarmTable)
+                    if (setting.HarmTable && limits != null)
                     {
                         for (int j = 2; j <= 50; j++)
                         {
@@ -1472,7 +1472,7 @@ namespace EMC_LFReport.eplug
                     tms.Add(endTimeL);
                     List<SummaryRow> clms = new List<SummaryRow>();
                     SummaryRow d;
-                    foreach (SmpMeasNameDB rec in records)
+                    foreach (SmpMeasNameDB rec in okRecs)
                     {
                         d = new SummaryRow(rec);
                         d.data.Add(new TupleS<int, int, int>(0, 0, 0));
@@ -1480,8 +1480,8 @@ namespace EMC_LFReport.eplug
                     }
                     SummaryData nuevo = new SummaryData(tms, clms);
                     // Adds a one-column table with every record marked OK in all classes; it is
-                    // drawn whenever at least one record is fully compliant, and it lists every
-                    // record, including those shown in the error table.
+                    // drawn whenever at least one record is fully compliant, and it lists only
+                    // those fully compliant records.
                     nuevo.AddReportTable(0, clms.Count, 0, 1, ReportInterval.Custom, startTimeL, report, ref panel, ref y, ref yy, Class1, Class2, Class3, EN4);
                 }
 
