@@ -1858,7 +1858,7 @@ namespace EN50160Report.eplug
                     time.Add(endTimeL);
                     var lRow = new List<SummaryRow>();
                     SummaryRow sr;
-                    foreach (var r in records)
+                    foreach (var r in okRecs)
                     {
                         sr = new SummaryRow(r);
                         sr.data.Add(new TupleS<int, int, int>(0, 0, 0));
