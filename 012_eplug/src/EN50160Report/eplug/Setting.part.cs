@@ -77,6 +77,7 @@ namespace EN50160Report.eplug
             RegENVIS.writeInt(key, "ShowSumOver", ShowSumOver ? 1 : 0);
             RegENVIS.writeInt(key, "Summary", Summary ? 1 : 0);
             RegENVIS.writeInt(key, "Details", Details ? 1 : 0);
+            base.Save(key);
 
         }
 
