@@ -388,6 +388,11 @@ namespace ENVIS.App
                                 table = null;
                             }
                         }
+                        else
+                        {
+                            Am = 0;
+                            Headers = new int[0];
+                        }
                     }
                     else
                     {
@@ -847,13 +852,13 @@ namespace ENVIS.App
         private bool SetHarmCol(string str, string unit, Editor edit)
         {
             Group g = null;
-            int n0, n1;
+            int n0, n1 = 0;
             string n;
             string Typ, hc, rd;
             hc = QUADETORConvert.FindFirstNum(str, out n0);
-            rd = QUADETORConvert.FindFirstNum(str, n0 + hc.Length, out n1);
+            rd = string.IsNullOrEmpty(hc) ? null : QUADETORConvert.FindFirstNum(str, n0 + hc.Length, out n1);
 
-            if (hc != null && rd != null)
+            if (!string.IsNullOrEmpty(hc) && !string.IsNullOrEmpty(rd))
             {
                 Typ = str.Remove(n0);
                 n = str.Substring(n0 + hc.Length, n1 - n0 - hc.Length);
@@ -909,7 +914,7 @@ namespace ENVIS.App
                     // The order is a 1-based position in the subgroup's quantities. When it is not
                     // a number or exceeds the count, the quantity is set by name instead, e.g.
                     // "h,5".
-                    if (int.TryParse(rd, out i) && edit.SubGroup.Quants.Count>=i)
+                    if (int.TryParse(rd, out i) && i >= 1 && edit.SubGroup.Quants.Count>=i)
                     {
                         edit.SetQuant(edit.SubGroup.Quants[i-1]);
                         edit.Prefix = GetPrefix(unit, edit.Unit);

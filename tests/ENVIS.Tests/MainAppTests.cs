@@ -170,6 +170,31 @@ namespace ENVIS.Tests.MainApp
             }
         }
 
+        /// <summary>
+        /// CSV import as its window opens a file: the automatic column setup skips a header with the
+        /// harmonic marker but no number ("Uh,") and still sets the column after it (U2 in V).
+        /// </summary>
+        [Fact]
+        public void MainApp_CsvImport_HarmonicHeaderWithoutNumber_NextColumnSet()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), "envis_mainapp_" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(csv, "Export\r\nTime;Uh,;U2[V]\r\n02.01.2024 00:00:00;1;230\r\n");
+            try
+            {
+                WindowThread.Run(() =>
+                {
+                    using (var panel = new ImportCsvPanel())
+                    {
+                        panel.Init(csv, null, null, null);
+                        var editors = (ImportCsvPanel.Editor[])typeof(ImportCsvPanel).GetField("Editors", Any).GetValue(panel);
+                        Assert.Equal("U2", editors[2].Name);
+                        Assert.Equal("V", editors[2].Unit);
+                    }
+                });
+            }
+            finally { File.Delete(csv); }
+        }
+
         [Fact]
         public void MainApp_MessageBoxLongText_ShowsAllItsLines()
         {
