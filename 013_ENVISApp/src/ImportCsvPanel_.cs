@@ -82,7 +82,7 @@ namespace ENVIS.App {
                     return ulong.TryParse(str, NumberStyles.Integer, culture, out var result);
                 if (decimal.TryParse(str, NumberStyles.Float, culture, out var result2)) {
                     result2 *= (decimal)mul;
-                    if (result2 <= decimal.Zero)
+                    if (result2 < decimal.Zero)
                         return false;
                     if (result2 >= ulong.MaxValue)
                         return false;
