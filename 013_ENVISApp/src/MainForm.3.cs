@@ -193,6 +193,7 @@ namespace ENVIS.App
          // The export submenu is cleared and rebuilt on every popup so it follows the current tree
          // selection.
          barSubItemData.Reset();
+         bsiExportSelOld.ClearLinks();
          SetBarExportMenu();
       }
 

@@ -171,6 +171,25 @@ namespace ENVIS.Tests.MainApp
         }
 
         /// <summary>
+        /// The Data menu opened twice with a record selected in the tree: its Export Data submenu
+        /// holds the record's items once, not a second copy of them.
+        /// </summary>
+        [Fact]
+        public void MainApp_DataMenuOpenedTwice_ExportItemsOnce()
+        {
+            MainJobs.MainJobsTests.WithFileOpen((form, cea) =>
+            {
+                MainJobs.MainJobsTests.Tree(form, "InstrumentList").Selection.Set(MainJobs.MainJobsTests.RecordNode(form));
+                var export = (DevExpress.XtraBars.BarSubItem)typeof(MainForm).GetField("bsiExportSelOld", Any).GetValue(form);
+                MainJobs.MainJobsTests.Call(form, "bBData_Popup", null, EventArgs.Empty);
+                int once = export.ItemLinks.Count;
+                MainJobs.MainJobsTests.Call(form, "bBData_Popup", null, EventArgs.Empty);
+                Assert.True(once > 2, once + " items");
+                Assert.Equal(once, export.ItemLinks.Count);
+            });
+        }
+
+        /// <summary>
         /// CSV import as its window opens a file: the automatic column setup skips a header with the
         /// harmonic marker but no number ("Uh,") and still sets the column after it (U2 in V).
         /// </summary>
