@@ -389,6 +389,15 @@ namespace ENVIS.App {
 
         public static void SetRemWorker() {
             bwRemove.DoWork += bw_DoWorkRemove;
+            bwRemove.RunWorkerCompleted += bw_RemoveCompleted;
+        }
+
+        private static void bw_RemoveCompleted(object sender, RunWorkerCompletedEventArgs e) {
+            lock (RemoveQ) {
+                if (RemoveQ.Count > 0 && !bwRemove.IsBusy) {
+                    bwRemove.RunWorkerAsync();
+                }
+            }
         }
 
         private void InitPQBW() {
@@ -456,7 +465,10 @@ namespace ENVIS.App {
         private void PQBW_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
             PQProgress.Dispose();
             PQProgress = null;
-            panelPQweek.NactiData(e.Result as QUADETOR.Structures.PqStatistics);
+            if (e.Error != null) {
+                log.Error(e.Error.Message, e.Error);
+            }
+            panelPQweek.NactiData((e.Error == null) ? e.Result as QUADETOR.Structures.PqStatistics : null);
             panelPQweek.Enabled = true;
         }
 
@@ -499,7 +511,8 @@ namespace ENVIS.App {
         public static void AddRemoveOperation(WIRem RemInfo) {
             lock (RemoveQ) {
                 RemoveQ.Enqueue(RemInfo);
-                // The worker is started only by the item that makes the queue non-empty; later
+                // The worker is started by the item that makes the queue non-empty, or again on
+                // completion when items remain; later
                 // items are picked up by the running loop, which reads the queue under the same
                 // lock.
                 if (RemoveQ.Count == 1 && !bwRemove.IsBusy) {
