@@ -250,10 +250,9 @@ namespace ENVIS.App
                     // and the moved ones.
                     subPanel.ControlContainer.Controls.Clear();
                     subPanel.Tag = panel.Tag;
-                    // Adding a control to another container removes it from this collection while
-                    // it is being enumerated; with several children this can skip items or throw,
-                    // and the exception is caught in ResetPanelsControls.
-                    foreach (Control c in panel.ControlContainer.Controls)
+                    // Adding a control to another container removes it from this collection, so
+                    // a copy of the children is enumerated instead.
+                    foreach (Control c in panel.ControlContainer.Controls.Cast<Control>().ToArray())
                     {
                         subPanel.ControlContainer.Controls.Add(c);
                     }
