@@ -126,6 +126,7 @@ namespace ENVIS.App
 
 							steps = 0;
 							cmps = 0;
+							maxAct = 0;
 							// The pass stops once all gn test points are filled, even if more rows
 							// follow.
 							if (index == gn)
@@ -568,6 +569,8 @@ namespace ENVIS.App
 						bool res = FixDBMessageBox.CheckDB2025_2(session, ded, mer);
 						e.Result = new object[] { e.Argument, res, ded, mer };
 					}
+					else
+						e.Result = new object[] { e.Argument, true, ded, mer };
 				}
 				else
 					e.Result = new object[] { e.Argument, null };
