@@ -333,7 +333,7 @@ namespace ENVIS.App
                 string envisApp = QUADETOR.Types.Association.GetAssociatedApplication(".cea");
                 bool ceaAssociated = !string.IsNullOrEmpty(envisApp) && envisApp.ToLower().Contains(envisPath.ToLower());
 
-                string envisUpgToolPath = System.IO.Path.GetDirectoryName(envisPath) + "\\UpgradeFirmwareTool";
+                string envisUpgToolPath = System.IO.Path.GetDirectoryName(envisPath) + "\\UpgradeFirmwareTool.exe";
                 bool isEnvisUpgToolPath = true;
                 string envisUpgToolApp = null;
 
