@@ -54,10 +54,10 @@ namespace ENVIS.App {
 				ds1 = ds.DataStore;
 				session = DBDataSource.GetSessionFromDS(ds.DefaultSession);
 				DeviceUrl du = new DeviceUrl("tcp://10.20.30.40:1234/1");
-				// The flag is set before BeginTransactionG. If that call throws, the finally block
-				// still tries to commit.
-				lck = true;
+				// The flag is set after BeginTransactionG succeeds, so the finally block commits
+				// only an open transaction.
 				ds1.BeginTransactionG(session);
+				lck = true;
 				Stream s = ds.LoadSetting<ENVISSettings>("DS.ArcloopList", out var dt, true, session);
 				SettingTreeNode root = SettingTreeNode.LoadNodes(s, "ARCLOOP");
 				if (root == null)
@@ -66,9 +66,10 @@ namespace ENVIS.App {
 					foreach (SettingTreeNode node in root.Nodes) {
 						DeviceUrl du1 = new DeviceUrl(node.Data);
 						if (du.isSameDevice(du1)) {
-							// Rolls back here, but lck stays true, so the finally block also calls
+							// Rolls back here and clears lck, so the finally block does not call
 							// CommitTransactionG after this return.
 							ds1.RollBackTransactionG(session);
+							lck = false;
 							AdvancedMessageBox.Show(m, GlobalTR.DeviceIsAlreadyInList, GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 							return;
 						}
@@ -133,6 +134,10 @@ namespace ENVIS.App {
 				ds.SaveSetting(new ENVISStatus(session) { Name = id + ".ArcUrl", Data = sms }, session);
 			} catch (Exception ex) {
 				log.Error(ex);
+				if (lck == true) {
+					ds1.RollBackTransactionG(session);
+					lck = false;
+				}
 			} finally {
 				if (lck == true)
 					ds1.CommitTransactionG(session);
@@ -267,8 +272,7 @@ namespace ENVIS.App {
 
 		/// <summary>
 		/// Expects names shaped like "dd.MM.yyyy HH:mm - dd.MM.yyyy HH:mm &lt;text&gt; [..." and
-		/// keeps only &lt;text&gt;. Names shorter than 35 characters make Substring throw, and that
-		/// throw is not caught.
+		/// keeps only &lt;text&gt;. Names shorter than 35 characters are skipped.
 		/// </summary>
 		public void FixRecordNames() {
 			var records = MainForm.dataSource.GetRecords();
@@ -279,13 +283,13 @@ namespace ENVIS.App {
 			int i;
 			foreach (var r in dtr) {
 				s = r.measName;
-				if (DateTime.TryParseExact(s.Substring(0, 16), "dd.MM.yyyy HH:mm", di, DateTimeStyles.None, out dt1) && DateTime.TryParseExact(s.Substring(19, 16), "dd.MM.yyyy HH:mm", di, DateTimeStyles.None, out dt2)) {
+				if (s.Length >= 35 && DateTime.TryParseExact(s.Substring(0, 16), "dd.MM.yyyy HH:mm", di, DateTimeStyles.None, out dt1) && DateTime.TryParseExact(s.Substring(19, 16), "dd.MM.yyyy HH:mm", di, DateTimeStyles.None, out dt2)) {
 					i = s.IndexOf('[');
 					if (i > 30) {
-						// The text starts at 37, which is the two 16-character dates, a
+						// The text starts at 36, which is the two 16-character dates, a
 						// 3-character separator, and one more character. It ends one character
 						// before '['.
-						s = s.Substring(37, i - 38);
+						s = s.Substring(36, i - 37);
 						r.measName = s;
 						r.Save();
 					}
