@@ -165,7 +165,7 @@ namespace ENVIS.App {
                 TestFunction.bwX.RunWorkerAsync();
 
             if(!t.IsAlive)
-                t.Start();
+                (t = new Thread(this.THXXX)).Start();
 
             for(int i = 0; i < 1000000; i++) {
             }
