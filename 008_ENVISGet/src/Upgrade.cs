@@ -243,7 +243,7 @@ namespace ENVIS.Get
             {
                 // The whole file is read into memory. The stored length excludes the padding added
                 // below.
-                BinaryReader br = new BinaryReader(File.Open(file, FileMode.Open));
+                BinaryReader br = new BinaryReader(File.Open(file, FileMode.Open, FileAccess.Read, FileShare.Read));
                 wd.FileData = br.ReadBytes((int)br.BaseStream.Length);
                 // The 3000 spare zero bytes let the last, partial block still copy a full 1024
                 // bytes without running past the array, so its tail is sent as zeros.

@@ -751,7 +751,7 @@ namespace ENVIS.Report
                 // false.
                 if (File.Exists(reportPath))
                 {
-                    nodes = ENVIS.Model.SettingTreeNode.LoadReportNodes(new FileStream(reportPath, FileMode.Open));
+                    nodes = ENVIS.Model.SettingTreeNode.LoadReportNodes(new FileStream(reportPath, FileMode.Open, FileAccess.Read, FileShare.Read));
                 }
                 repTyp = repTyp.Remove(0, 5);
             }

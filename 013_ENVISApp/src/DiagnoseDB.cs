@@ -609,7 +609,7 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                 int cnt = 0;
                 string value;
                 char t;
-                using (var fs = new FileStream(from, FileMode.Open))
+                using (var fs = new FileStream(from, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     var buf = new byte[5];
                     fs.Read(buf, 0, 5);

@@ -367,7 +367,7 @@ using DevExpress.XtraEditors.ButtonPanel;
           {
             return null;
           }
-          using (var fs = new FileStream(file, FileMode.Open))
+          using (var fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
           {
             return formatter.Deserialize(fs) as ConvertTables;
           }

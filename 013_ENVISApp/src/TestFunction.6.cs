@@ -168,9 +168,8 @@ namespace ENVIS.App
         }
         public void CreatePQOscilogram(DateTime time, SmpMeasNameDB record, SmpConfigsDB conf, Session s, float fiU, float fiI, float fU, float fI, float UAmp, float Iamp)
         {
-            // The record is made in Session.DefaultSession, not in the session passed in, so it is
-            // saved through the default session.
-            SmpArchivePqOscilogramDB rec = new SmpArchivePqOscilogramDB(Session.DefaultSession);
+            // The record is made in the session passed in, so it is saved through that session.
+            SmpArchivePqOscilogramDB rec = new SmpArchivePqOscilogramDB(s);
             rec.conf = conf;
             rec.StartTime = time;
             // Sets the event time 200 ms after the record start.
@@ -1060,7 +1059,7 @@ namespace ENVIS.App
             public ByteReader(string file, long start, long length)
             {
                 // The file opens when the object is built and stays open until Dispose.
-                this.fs = new FileStream(file, FileMode.Open);
+                this.fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read);
                 this.fs.Seek(start, SeekOrigin.Begin);
                 this.length = length;
             }

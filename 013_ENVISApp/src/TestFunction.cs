@@ -481,7 +481,7 @@ namespace ENVIS.App
         {
             try
             {
-                FileStream fs = new FileStream("C:\\Tree.xml", FileMode.Open);
+                FileStream fs = new FileStream("C:\\Tree.xml", FileMode.Open, FileAccess.Read, FileShare.Read);
                 // The derived type has to be listed, or the serializer cannot read the
                 // SmpObjectDBTreeAdv elements written by CreateXML.
                 XmlSerializer xmlFormater = new XmlSerializer(typeof(ObjTree), new Type[] { typeof(SmpObjectDBTreeAdv) });

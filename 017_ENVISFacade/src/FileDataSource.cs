@@ -2198,7 +2198,7 @@ namespace ENVIS.Facade
                 for (int i = 0; i < grs.Length; i++)
                 {
                     f = files[i];
-                    fs = File.Open(f, FileMode.Open);
+                    fs = File.Open(f, FileMode.Open, FileAccess.Read, FileShare.Read);
                     using (XmlReader xr = XmlReader.Create(fs, settings))
                         grs[i] = ser.Deserialize(xr) as GrafInfo;
                     fs.Close();

@@ -599,7 +599,7 @@ namespace ENVIS.App.UI_panels
                 dialog.Filter = fStr;
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
-                    FileStream stream = new FileStream(dialog.FileName, FileMode.Open);
+                    FileStream stream = new FileStream(dialog.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                     SettingTreeNode root; switch (DTN)
                     {
                         case 1:
@@ -723,7 +723,7 @@ namespace ENVIS.App.UI_panels
             {
                 string fileName = System.IO.Directory.GetParent(Application.LocalUserAppDataPath).Parent.FullName + "\\User.RepCfgs";
                 if (File.Exists(fileName))
-                    childnodesUser = SettingTreeNode.LoadReportNodes(new FileStream(fileName, FileMode.Open));
+                    childnodesUser = SettingTreeNode.LoadReportNodes(new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read));
                 childnodesDS = SettingTreeNode.LoadReportNodes(MainForm.dataSource.LoadSetting<ENVISSettings>("Reports.RepCfgs", out _, false, null));
                 // The default nodes are renamed by index, so the embedded resource must contain at
                 // least five top-level entries. Otherwise an exception is logged here.

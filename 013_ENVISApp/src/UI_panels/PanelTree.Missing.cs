@@ -242,7 +242,7 @@ namespace ENVIS.App.UI_panels
 			{
 				string fileName = UserSettingFile(userExt);
 				if (File.Exists(fileName))
-					using (var fs = new FileStream(fileName, FileMode.Open))
+					using (var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
 						childnodesUser = SettingTreeNode.LoadNodes(fs, kind);
 				childnodesDS = SettingTreeNode.LoadNodes(MainForm.dataSource.LoadSetting<ENVISSettings>(dsName, out _, false, null), kind);
 			}

@@ -432,7 +432,7 @@ namespace QUADETOR.GUILib.TT
 
 			if (od.ShowDialog() != DialogResult.OK)
 				return;
-			BinaryReader reader = new BinaryReader(File.Open(od.FileName, FileMode.Open));
+			BinaryReader reader = new BinaryReader(File.Open(od.FileName, FileMode.Open, FileAccess.Read, FileShare.Read));
 
 			byte[] fw = reader.ReadBytes((int)reader.BaseStream.Length);
 			int len = (int)reader.BaseStream.Length;

@@ -852,7 +852,7 @@ namespace QUADETOR.Communication
             FileStream fs = null;
             try
             {
-                fs = new FileStream(@"C:\Temp\FakeSMP\conf." + typ.Name, FileMode.Open);
+                fs = new FileStream(@"C:\Temp\FakeSMP\conf." + typ.Name, FileMode.Open, FileAccess.Read, FileShare.Read);
 
                 var ser = new XmlSerializer(typ);
                 return ser.Deserialize(fs) as QuadetorStructure;

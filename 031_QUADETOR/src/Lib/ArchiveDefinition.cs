@@ -96,7 +96,7 @@ namespace QUADETOR.Lib
 
         public static ArchiveDefinition ReadFromFile(String file, Session session)
         {
-            using (FileStream fs = new FileStream(file, FileMode.Open))
+            using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 TypeBuildDesc tb = TypeBuildDesc.formatter.Deserialize(fs) as TypeBuildDesc;
                 if (tb != null)

@@ -983,7 +983,7 @@ namespace QUADETOR.Lib
             FileStream fs = null;
             try
             {
-                fs = new FileStream(file, FileMode.Open);
+                fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read);
                 // Six bytes are needed for the tag; a shorter file is rejected before reading.
                 if(fs.Length < 6)
                 {

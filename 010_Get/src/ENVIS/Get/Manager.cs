@@ -444,7 +444,7 @@ namespace ENVIS.Get
                         string FileName = ti.FileName;
                         UniversalConfigs uniconf = new UniversalConfigs();
 
-                        Stream fileS = new FileStream(FileName, FileMode.Open);
+                        Stream fileS = new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                         byte[] data = new byte[fileS.Length];
                         fileS.Read(data, 0, (int)fileS.Length);
 

@@ -209,7 +209,7 @@ namespace EN50160Report.eplug
             {
                 try
                 {
-                    FileStream stream = File.Open(LastPositionFile, FileMode.Open);
+                    FileStream stream = File.Open(LastPositionFile, FileMode.Open, FileAccess.Read, FileShare.Read);
                     this.pqConf = QuadetorStructure.loadStructureFromStream(stream, typeof(SmpPqSettings)) as SmpPqSettings;
                     stream.Close();
                 }
