@@ -258,7 +258,7 @@ namespace ENVIS.App.UI_panels
       else
       {
         if (count > 1)
-          gridView.Bands[0].Visible = true;
+          gridView.Bands[1].Visible = true;
         for (int index = 2; index < count; ++index)
           gridView.Bands[index].Visible = false;
       }
@@ -1441,7 +1441,7 @@ namespace ENVIS.App.UI_panels
       AddData(ref data, "THDU", "%", (object) d.ThdU1c, (object) d.ThdU2c, (object) d.ThdU3c);
       AddData(ref data, "THDI", "%", (object) d.ThdI1c, (object) d.ThdI2c, (object) d.ThdI3c);
       AddData(ref data, "f", "Hz", (object) d.Frc, (object) d.Frc, (object) d.Frc, (object) d.Frc);
-      AddData(ref data, "Temp", "°C", (object) d.Tc, (object) d.Tc, (object) d.Tc, (object) d.Frc);
+      AddData(ref data, "Temp", "°C", (object) d.Tc, (object) d.Tc, (object) d.Tc, (object) d.Tc);
       gridCVoltage.DataSource = (object) data;
     }
 
