@@ -155,8 +155,8 @@ namespace ENVIS.App.UI_panels
                         // for null.
                         if (denyReadRoles != null && denyReadRoles.Count == 0) denyReadRoles = null;
 
-                        // defaultCfgs can remain null. It is only dereferenced (in
-                        // UpdateCfgGroupNode) when the group actually has configs.
+                        // defaultCfgs can remain null; UpdateCfgGroupNode then marks no config
+                        // as default.
                         defaultCfgs = uds.GetCfgUserDefault(uID, session)?.ToHashSet();
                     }
 
@@ -313,8 +313,8 @@ namespace ENVIS.App.UI_panels
                         creatingCN.SetValue(colGroup, c.Name);
                         creatingCN.SetValue(colClones, c.CurrentClones);
                     }
-                    // This line throws if defCfgs is null while g has configs.
-                    creatingCN.SetValue(colIsDefault, defCfgs.Contains(c.Id));
+                    // A null defCfgs means no config is marked as default.
+                    creatingCN.SetValue(colIsDefault, defCfgs != null && defCfgs.Contains(c.Id));
                     creatingCN.Tag = null;
                 }
             }
