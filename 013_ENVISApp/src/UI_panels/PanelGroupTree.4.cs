@@ -206,7 +206,7 @@ namespace ENVIS.App.UI_panels
                         {
                             // Settings nodes cannot hold child folders, so "add child folder" is
                             // disabled for them whatever the permission.
-                            ccutem2.Enabled = false;
+                            if (ccutem2 != null) ccutem2.Enabled = false;
 
                             selMenu.Items.Add(new DXMenuItem(GetCfgAction(cfgType).Item1 + " (" + GlobalTR.DoubleClick + ")", openToolStripMenuItem_Click) { Tag = node });
                             selMenu.Items.Add(new DXMenuItem(GlobalTR.UseAsDefault, usAsDefaultToolStripMenuItem_Click) { Tag = node });
