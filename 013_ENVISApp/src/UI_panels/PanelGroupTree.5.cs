@@ -143,6 +143,7 @@ namespace ENVIS.App.UI_panels
   /// </summary>
   private void addNodeStripMenuItem_Click(object sender, EventArgs e)
   {
+   cancelEdit = false;
    var node = treeList1.AppendNode(null, null);
    treeList1.FocusedNode = node;
    treeList1.FocusedColumn = colGroup;
