@@ -141,6 +141,27 @@ namespace ENVIS.Tests.MainJobs
         }
 
         /// <summary>
+        /// Delete data on the object's folder while the tree's filter hides the record's folder
+        /// under it: only shown items are deleted, so the hidden folder and its record stay.
+        /// </summary>
+        [Fact]
+        public void GroupsJobs_DeleteFolderWithFilteredOutRecord_RecordStays()
+        {
+            WithFolders((form, pg, rec) =>
+            {
+                var objNode = Node(pg, rec.measName).ParentNode;
+                var menu = Menu(pg, objNode);
+                Node(pg, rec.measName).Visible = false;
+                Click(Item(menu, "admin", GlobalTR.DeleteData), Accept);
+
+                Assert.NotNull(Node(pg, rec.measName));
+                var until = DateTime.Now.AddSeconds(2);
+                while (DateTime.Now < until) Application.DoEvents();
+                Assert.Single(MainForm.dataSource.GetRecords((SmpObjectDB)null));
+            });
+        }
+
+        /// <summary>
         /// Assign role on the object's folder gives admin and the user group Users the READ role there
         /// (the folder's Users then hold it, Assign role opened again shows both ticked); Users ▸ Edit
         /// role gives the READ role the Rename permission.

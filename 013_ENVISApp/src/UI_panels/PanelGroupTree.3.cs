@@ -283,7 +283,7 @@ namespace ENVIS.App.UI_panels
         private DialogResult DropMSG(int cnt, int dropType, TreeListNode toNode)
         {
             string msg;
-            string toName = toNode.GetValue(colGroup) as string;
+            string toName = toNode == null ? GlobalTR.Root : toNode.GetValue(colGroup) as string;
             // Counts below 5 and counts of 5 or more use different resource strings, which lets
             // languages with several plural forms word each range correctly.
             if (cnt < 5)

@@ -180,7 +180,7 @@ namespace ENVIS.App.UI_panels
         void CopyGroups(List<DevExpress.XtraTreeList.Nodes.TreeListNode> copyNodes, IDataSource ids, TreeListNode dNode)
         {
             Guid pId;
-            var guidObj = dNode.GetValue(colGUID);
+            var guidObj = dNode?.GetValue(colGUID);
             if (guidObj is Guid guid1) pId = guid1;
             else return;
             var req = from a in copyNodes
@@ -314,11 +314,13 @@ namespace ENVIS.App.UI_panels
                             var ConfigurationEdit = new Guid("68b50613-3641-4482-941a-a32a0055de66");
                             // Every permission is checked before anything is removed, so a single
                             // refusal leaves the whole selection untouched. The open transaction
-                            // is left to be closed by the refresh or a later commit.
+                            // is closed before returning.
                             foreach (var nn in selNodes)
                             {
                                 if (!ds.HasPermission(GetFullPathGUID(nn), ds.UserID, nn.GetValue(colType) is CfgTypeEnum ? ConfigurationEdit : RecordMeasures, s))
                                 {
+                                    ds.CommitTransaction(s);
+                                    tr = false;
                                     AdvancedMessageBox.Show(this, Resources.GlobalTR.YouDontHaveRequiredPermissions, Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                                     UpdateTreeInternal();
                                     return;
@@ -597,6 +599,7 @@ namespace ENVIS.App.UI_panels
         /// </summary>
         void AddVisibleChilds(TreeListNode node, HashSet<TreeListNode> nodes)
         {
+            if (!node.Visible) return;
             if (IsAllChildVisible(node))
                 nodes.Add(node);
             else
