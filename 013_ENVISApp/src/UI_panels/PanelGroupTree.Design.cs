@@ -115,7 +115,7 @@ namespace ENVIS.App.UI_panels
 						finally
 						{
 							mainForm.panelTree.ValueList.AfterCheckNode -= ValueList_AfterCheckNode;
-							mainForm.panelTree.AdvNodesVisible(false);
+							mainForm.panelTree.AdvNodesVisible(true);
 							// Compared with the panel itself rather than with its current parent,
 							// so the condition holds whenever a parent was captured; the panel is
 							// then re-added to the container it had before the dialog.
