@@ -307,7 +307,7 @@ namespace ENVIS.App.UI_panels
 							outliers.Add(val);
 					}
 
-					min = x > cnt2 ? data[x + 1] : val;
+					min = x > cnt2 ? data[x] : val;
 					cnt2 = cnt > 24 ? cnt - 24 : 0;
 					int y;
 					for (y = cnt; y >= cnt2; y--)
@@ -318,7 +318,7 @@ namespace ENVIS.App.UI_panels
 						else
 							outliers.Add(val);
 					}
-					max = y < cnt2 ? data[y - 1] : val;
+					max = y < cnt2 ? data[y] : val;
 
 					// The mean covers only the values between the whisker ends (indexes x to y),
 					// so outliers do not shift it.
