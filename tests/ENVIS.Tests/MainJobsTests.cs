@@ -330,6 +330,29 @@ namespace ENVIS.Tests.MainJobs
 
 
         /// <summary>
+        /// Quantity sets: with the user's own sets file unreadable, the object list filled again
+        /// still lists the data source's stored set under Quantities sets > Data source.
+        /// </summary>
+        [Fact]
+        public void MainJobs_QuantitySets_DataSourceSetShownBesideUnreadableUserFile()
+        {
+            WithFileOpen((form, cea) =>
+            {
+                var root = new SettingTreeNode();
+                new SettingTreeNode("MainJobs Q", null, root);
+                root.SaveQuantNode(MainForm.dataSource.SaveSetting<ENVISSettings>("Quants.QTree", null, null));
+                string user = Directory.GetParent(Application.LocalUserAppDataPath).Parent.FullName + "\\User.QTree";
+                string kept = File.Exists(user) ? File.ReadAllText(user) : null;
+                File.WriteAllText(user, "not a quantity tree");
+                try { form.panelTree.Zobraz_pristroje(false, int.MinValue, null); }
+                finally { if (kept != null) File.WriteAllText(user, kept); else File.Delete(user); }
+
+                var ds = AllNodes(Tree(form, "ValuesList").Nodes).First(n => n.GetValue("ID") as string == "QUANTDS");
+                Assert.Contains(AllNodes(ds.Nodes), n => n.GetDisplayText("Text") == "MainJobs Q");
+            });
+        }
+
+        /// <summary>
         /// Setting nodes of the quantity tree (Reports > Data source): create a node, rename it,
         /// copy it and delete the copy; each change is stored in the data source's settings.
         /// </summary>

@@ -269,7 +269,14 @@ namespace ENVIS.App.UI_panels
             {
                 string FileName = Directory.GetParent(Application.LocalUserAppDataPath).Parent.FullName + "\\User.QTree";
                 if (File.Exists(FileName))
-                    userSetting = SettingTreeNode.LoadQuantNodes(new FileStream(FileName, FileMode.Open));
+                    userSetting = SettingTreeNode.LoadQuantNodes(new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.Read));
+            }
+            catch (Exception ex)
+            {
+                log.Error("Cant' read report settings", ex);
+            }
+            try
+            {
                 dataSetting = SettingTreeNode.LoadQuantNodes(MainForm.dataSource.LoadSetting<ENVISSettings>("Quants.QTree", out _, false));
             }
             catch (Exception ex)

@@ -724,6 +724,10 @@ namespace ENVIS.App.UI_panels
                 string fileName = System.IO.Directory.GetParent(Application.LocalUserAppDataPath).Parent.FullName + "\\User.RepCfgs";
                 if (File.Exists(fileName))
                     childnodesUser = SettingTreeNode.LoadReportNodes(new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read));
+            }
+            catch (Exception e) { log.Error("Cant' read report settings", e); }
+            try
+            {
                 childnodesDS = SettingTreeNode.LoadReportNodes(MainForm.dataSource.LoadSetting<ENVISSettings>("Reports.RepCfgs", out _, false, null));
                 // The default nodes are renamed by index, so the embedded resource must contain at
                 // least five top-level entries. Otherwise an exception is logged here.

@@ -244,6 +244,10 @@ namespace ENVIS.App.UI_panels
 				if (File.Exists(fileName))
 					using (var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
 						childnodesUser = SettingTreeNode.LoadNodes(fs, kind);
+			}
+			catch (Exception e) { log.Error("Cant' read settings " + kind, e); }
+			try
+			{
 				childnodesDS = SettingTreeNode.LoadNodes(MainForm.dataSource.LoadSetting<ENVISSettings>(dsName, out _, false, null), kind);
 			}
 			catch (Exception e) { if (UniDataStoreDB.IsOfflineEx(e)) throw; log.Error("Cant' read settings " + kind, e); }
