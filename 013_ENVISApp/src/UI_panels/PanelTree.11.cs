@@ -580,7 +580,7 @@ namespace ENVIS.App.UI_panels
             this.ValuesList.OptionsView.ShowHorzLines = false;
             this.ValuesList.OptionsView.ShowIndicator = false;
             this.ValuesList.OptionsView.ShowVertLines = false;
-            this.ValuesList.Size = new System.Drawing.Size(306, 421);
+            this.ValuesList.Size = new System.Drawing.Size(306, 401);
             this.ValuesList.TabIndex = 8;
             this.ValuesList.BeforeDragNode += new DevExpress.XtraTreeList.BeforeDragNodeEventHandler(this.ValuesList_BeforeDragNode);
             this.ValuesList.AfterExpand += new DevExpress.XtraTreeList.NodeEventHandler(this.ValuesList_AfterExpand);
