@@ -212,20 +212,26 @@ namespace ENVIS.App.UI_panels
 			{
 				// A refresh rebuilds only the instrument tree, while ValuesList and its quantity,
 				// report, communication, export and filter branches keep their state.
+				InstrumentList.BeginUpdate();
+				InstrumentList.BeginSort();
 				if (!refresh)
 				{
 					ValuesList.BeginUpdate();
-					ValuesList.Nodes.Clear();
-					AddQuantTree();
-					AddReportTree();
-					AddComTree();
-					AddExportTree();
-					AddFilterTree();
-					ValuesList.EndUpdate();
+					try
+					{
+						ValuesList.Nodes.Clear();
+						AddQuantTree();
+						AddReportTree();
+						AddComTree();
+						AddExportTree();
+						AddFilterTree();
+					}
+					finally
+					{
+						ValuesList.EndUpdate();
+					}
 				}
 
-				InstrumentList.BeginUpdate();
-				InstrumentList.BeginSort();
 				HideIdent();
 
 				InstrumentList.Nodes.Clear();
@@ -448,6 +454,19 @@ namespace ENVIS.App.UI_panels
             return null;
         }
 
+        private DevExpress.XtraTreeList.Nodes.TreeListNode FindNodeByIdent(string ident, DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)
+        {
+            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in nodes)
+            {
+                if (node.GetValue("Ident") as string == ident)
+                    return node;
+                DevExpress.XtraTreeList.Nodes.TreeListNode node2 = FindNodeByIdent(ident, node.Nodes);
+                if (node2 != null)
+                    return node2;
+            }
+            return null;
+        }
+
 		public void Disable()
 		{
 			InstrumentList.Nodes.Clear();
@@ -654,7 +673,7 @@ namespace ENVIS.App.UI_panels
                         var dnd = node.Level == 3 ? node.ParentNode.ParentNode : node.ParentNode.ParentNode.ParentNode;
                         for (int i = 0; i < 2; i++)
                         {
-                            nd = InstrumentList.FindNodeByFieldValue("Ident", ident);
+                            nd = FindNodeByIdent(ident, dnd.Nodes);
                             if (nd == null) break;
                             if (nd.Level == 3 && nd.ParentNode.ParentNode == dnd ||
                                 nd.Level == 4 && nd.ParentNode.ParentNode.ParentNode == dnd)
