@@ -139,9 +139,8 @@ namespace ENVIS.App.UI_panels
         /// <summary>
         /// Deletes a node and then walks up to the root, pruning ancestors left without content. At
         /// the root level (Level 0) an ancestor is removed only when it has no children at all.
-        /// Below the root, an ancestor is removed when it lacks either leaf children or children
-        /// that have their own children. A month node keeping only week nodes, for example, is
-        /// removed.
+        /// Below the root, an ancestor is removed only when it has neither leaf children nor
+        /// children that have their own children.
         /// </summary>
         private void RemoveNode(TreeListNode delNode)
         {
@@ -178,7 +177,7 @@ namespace ENVIS.App.UI_panels
                 }
                 else
                 {
-                    if (childWithChild == 0 || child == 0)
+                    if (childWithChild == 0 && child == 0)
                         InstrumentList.DeleteNode(delNode);
                 }
 
@@ -634,8 +633,8 @@ namespace ENVIS.App.UI_panels
                 InstrumentList.BeginSort();
 
                 // While children are built, the list is disabled and shows a wait cursor.
-                // Invalidate repaints it in that state first. An exception skips the re-enable
-                // step here.
+                // Invalidate repaints it in that state first. The re-enable step runs in finally,
+                // so an exception does not skip it.
                 if (AutoInvalidate)
                 {
                     //Pause before redraw...
@@ -657,12 +656,6 @@ namespace ENVIS.App.UI_panels
                 {
                     SetRangesNodeView3(e.Node);
                 }
-
-                if (AutoInvalidate)
-                {
-                    InstrumentList.Cursor = Cursors.Default;
-                    InstrumentList.Enabled = true;
-                }
             }
             catch (Exception ex)
             {
@@ -670,6 +663,11 @@ namespace ENVIS.App.UI_panels
             }
             finally
             {
+                if (AutoInvalidate)
+                {
+                    InstrumentList.Cursor = Cursors.Default;
+                    InstrumentList.Enabled = true;
+                }
                 this.InstrumentList.EndSort();
                 this.InstrumentList.EndUpdate();
             }
