@@ -337,7 +337,10 @@ namespace ENVIS.App.UI_panels
                 // The bold font is derived from the font currently in use, so it follows skin and
                 // zoom changes.
                 if (!object.ReferenceEquals(oldFntPrototype, fnt))
+                {
                     FntBold = new Font(fnt, FontStyle.Bold);
+                    oldFntPrototype = fnt;
+                }
 
                 var obj = e.Node.GetValue("Exist");
                 // Entries marked as not existing are only greyed out. The early return skips all
