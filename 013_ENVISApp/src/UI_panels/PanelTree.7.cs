@@ -472,13 +472,19 @@ namespace ENVIS.App.UI_panels
                     // The whole tree is rebuilt inside BeginUpdate/EndUpdate to avoid a repaint
                     // after each section is added.
                     ValuesList.BeginUpdate();
-                    ValuesList.Nodes.Clear();
-                    AddQuantTree();
-                    AddReportTree();
-                    AddComTree();
-                    AddExportTree();
-                    AddFilterTree();
-                    ValuesList.EndUpdate();
+                    try
+                    {
+                        ValuesList.Nodes.Clear();
+                        AddQuantTree();
+                        AddReportTree();
+                        AddComTree();
+                        AddExportTree();
+                        AddFilterTree();
+                    }
+                    finally
+                    {
+                        ValuesList.EndUpdate();
+                    }
                 }
                 else
                 {
