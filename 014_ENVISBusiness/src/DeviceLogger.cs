@@ -107,7 +107,9 @@ namespace ENVIS.Business
                         // The whole entry is buffered in memory, so an entry larger than
                         // int.MaxValue bytes cannot be read this way.
                         byte[] dta = new byte[e.Length];
-                        stream.Read(dta, 0, dta.Length);
+                        int off = 0, n;
+                        while (off < dta.Length && (n = stream.Read(dta, off, dta.Length - off)) > 0)
+                            off += n;
 
                         trans = true;
                         dataStore.BeginTransaction(session);
