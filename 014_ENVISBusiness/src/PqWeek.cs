@@ -908,7 +908,7 @@ namespace ENVIS.Business
         WS.f_count = AR.f_count;
       }
       bool[] harmU = new bool[3] { WS.OKv.HarmU1, WS.OKv.HarmU2, WS.OKv.HarmU3 };
-      bool[] voltages = new bool[3] { WS.OKv.uLN1, WS.OKv.uLN2, WS.OKv.uLN3 };
+      bool[] voltages = (pqSet != null && (pqSet.pqSetup & 1) != 0) ? new bool[3] { WS.OKv.uLL1, WS.OKv.uLL2, WS.OKv.uLL3 } : new bool[3] { WS.OKv.uLN1, WS.OKv.uLN2, WS.OKv.uLN3 };
       for (int Pfz = 0; Pfz < 3; Pfz++)
       {
         if (voltages[Pfz])
@@ -947,7 +947,7 @@ namespace ENVIS.Business
       }
       for (int Pfz = 0; Pfz < 3; Pfz++)
       {
-        if (WS.OKv.uLN1)
+        if (voltages[Pfz])
         {
           if (AR.U_vzdy[Pfz] == PM)
           {
@@ -1136,9 +1136,8 @@ namespace ENVIS.Business
       {
         AR.U_vzdy[i] = AR.U_vetsinou[i] = AR.THD[i] = AR.Harm[i] = AR.flicker[i] = AR.flickerPst[i] = 0;
         int[] j = AR.Harm2[i];
-        // Only the first 25 harmonic counters are reset. The UNI path fills indices up to 49, so
-        // higher harmonic counts carry over into later periods.
-        for (int l = 0; l < 25; l++)
+        // All harmonic counters are reset, including indices up to 49 filled by the UNI path.
+        for (int l = 0; l < j.Length; l++)
           j[l] = 0;
       }
       AR.UNB_vzdy = 0;
@@ -1349,6 +1348,13 @@ namespace ENVIS.Business
         dt = dt.AddTicks(-1);
         Day = dt.DayOfYear;
       }
+      else
+        if (data is UniArchiveBase)
+      {
+        DateTime dt = (data as UniArchiveBase).TimeLocal;
+        dt = dt.AddTicks(-199);
+        Day = dt.DayOfYear;
+      }
       else return false;
       return true;
     }
@@ -1438,6 +1444,13 @@ namespace ENVIS.Business
       PqWeek pq = new PqWeek();
       pq.Progress += Progress;
       pq.PqSettingUser = UserSetting;
+      if (UserSetting != null)
+      {
+        // An all-zero setting (the PQ week panel's new one) takes the defaults first, as the
+        // device settings do before SetLimits.
+        UserSetting.CheckToZeroes();
+        pq.SetLimits(UserSetting);
+      }
       pq.CreateWSlist(data, KalendarniTyden);
       PqStatistics ps = new PqStatistics(pq.PQSlist, pq.WSlist);
       return ps;

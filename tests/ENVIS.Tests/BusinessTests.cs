@@ -54,6 +54,66 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
+        /// Universal-archive rows with phase voltages over two weeks (Tuesday to Thursday): 240 V in
+        /// every row of the first week; in the second every sixteenth row is 300 V.
+        /// </summary>
+        static List<UniArchiveBase> PqWeekUniRows()
+        {
+            Session session = Session.DefaultSession;
+            var utd = new UniTypeDescription();
+            for (int p = 1; p <= 3; p++)
+                utd.Props.Add(new UniPropDesc(typeof(float), "U" + p, "V", "U", "avg"));
+            utd.CheckProps();
+            Type rowType = utd.Get();
+            var u = Enumerable.Range(1, 3).Select(p => PropertyDescEx.GetByName2("U_avg_U" + p + "_C", rowType)).ToArray();
+            Assert.DoesNotContain(null, u);
+
+            var rows = new List<UniArchiveBase>();
+            var monday = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            for (int week = 0; week < 2; week++)
+                for (int i = 0; i < 3 * 144; i++)
+                {
+                    var row = (UniArchiveBase)Activator.CreateInstance(rowType, session);
+                    row.Time = monday.AddDays(7 * week + 1).AddMinutes(10 * i);
+                    foreach (var pd in u)
+                        pd.SetValue(row, week == 1 && i % 16 == 0 ? 300f : 240f);
+                    rows.Add(row);
+                }
+            return rows;
+        }
+
+        /// <summary>
+        /// Calendar weeks of universal-archive rows, evaluated with the PQ week panel's own user
+        /// setting (a new, all-zero SmpPqSettings, so the EN 50160 defaults: 85..110 % of 230 V):
+        /// 240 V is inside the band, 300 V outside.
+        /// </summary>
+        [Fact]
+        public void PqWeek_UniRowsWithUserSetting_EvaluatesVoltageBands()
+        {
+            PqStatistics stats = PqWeek.PqWeekCalculateStatistics(PqWeekUniRows(), true, new SmpPqSettings(), null);
+
+            var weeks = stats.WeekStatus.Where(w => w.PlatnaData).ToList();
+            Assert.Equal(2, weeks.Count);
+            Assert.Equal(new float[] { 100, 100, 100 }, weeks[0].U_vzdy);
+            Assert.Equal(new float[] { 93.75f, 93.75f, 93.75f }, weeks[1].U_vzdy);
+        }
+
+        /// <summary>
+        /// Rolling (not calendar) weeks of the same universal-archive rows give the same two
+        /// periods.
+        /// </summary>
+        [Fact]
+        public void PqWeek_UniRowsRollingWeeks_GivesEachPeriod()
+        {
+            PqStatistics stats = PqWeek.PqWeekCalculateStatistics(PqWeekUniRows(), false, new SmpPqSettings(), null);
+
+            var weeks = stats.WeekStatus.Where(w => w.PlatnaData).ToList();
+            Assert.Equal(2, weeks.Count);
+            Assert.Equal(new float[] { 100, 100, 100 }, weeks[0].U_vzdy);
+            Assert.Equal(new float[] { 93.75f, 93.75f, 93.75f }, weeks[1].U_vzdy);
+        }
+
+        /// <summary>
         /// StoreClass as the download uses it: records of one archive are stored, Finish writes
         /// them into a .cea data file, and the file reads back with the same records.
         /// </summary>
