@@ -444,7 +444,10 @@ namespace ENVIS.Business
                 archiCTU_db.IT1 = (uint)(e_data.Tot_T.I[1] * 1000f);
                 archiCTU_db.IT2 = (uint)(e_data.Tot_T.I[2] * 1000f);
 
-                ((EnvisBusiness)devM.envisBusiness).AddXPliteObject(archiCTU_db);
+                if (((EnvisBusiness)devM.envisBusiness).AddXPliteObject(archiCTU_db))
+                    dow.downloadReport.RecordsStored++;
+                else
+                    dow.downloadReport.BadRecords++;
 
                 dow.summary1.OperationsCompleted++;
                 dow.summary1.Caption = "KWZ Finished";
