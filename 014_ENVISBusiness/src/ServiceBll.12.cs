@@ -407,6 +407,11 @@ namespace ENVIS.Business
                 // text.
                 using (var connection = new LdapConnection(new LdapDirectoryIdentifier(adServer, port, true, false)))
                 {
+                    if (string.IsNullOrEmpty(ENVISPassword))
+                    {
+                        msg = global::Resources.GlobalTR.BadUserNameOrPassword;
+                        return Guid.Empty;
+                    }
                     connection.AuthType = AuthType.Basic;
                     connection.Credential = new NetworkCredential(ENVISUser + "@" + realm, ENVISPassword);
                     // Caps the wait on an unreachable directory server at 10 seconds.
