@@ -626,8 +626,8 @@ namespace ENVIS.Business
 
             /// <summary>
             /// Maps a linear index (0 = oldest) to a physical ring slot by adding Offset; identity
-            /// when the archive has not wrapped. Only negative results are wrapped, so inputs must
-            /// keep rec+Offset below MaxRec.
+            /// when the archive has not wrapped. Results below zero or at or above MaxRec are
+            /// wrapped back into the ring.
             /// </summary>
             public int TransformRec(int rec)
             {
@@ -637,6 +637,10 @@ namespace ENVIS.Business
                     if (rec < 0)
                     {
                         rec = MaxRec + rec;
+                    }
+                    else if (rec >= MaxRec)
+                    {
+                        rec -= MaxRec;
                     }
                 }
                 return rec;
