@@ -449,9 +449,9 @@ namespace ENVIS.Business
                         {
                             if (!ap.Initialize2(devM.uniA.lInfoArchiveC, devM.uniA.lInfoArchiveD, at, devM.uni))
                             {
-                                // The conversion stops here without calling store.Finish; the
+                                // The conversion stops here; store.Finish still runs and the
                                 // temporary folder is still deleted afterwards.
-                                return;
+                                break;
                             }
                             if (!devM.DevV.isRTC)
                             {
