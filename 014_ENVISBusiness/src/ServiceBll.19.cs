@@ -512,6 +512,9 @@ namespace ENVIS.Business {
 										return ((ei.DateMax - ei.DateMin).TotalMilliseconds > 10);
 									}).ToList();
 								}
+								else {
+									EmptyIntervals = new List<DateRange> { new DateRange(AIT.DateMin, AIT.DateMax) };
+								}
 								bool planB = true;
 								// A first gap starting exactly at the archive's first record, or
 								// an archive with MaxRec 1, has its start record downloaded rather
