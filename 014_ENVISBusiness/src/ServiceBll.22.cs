@@ -210,6 +210,13 @@ namespace ENVIS.Business
 							AP.InfoD.Set((int)DR.archiveStartAddress + i, reason);
 						}
 					}
+					if (listA.Count < DR.archiveCount)
+					{
+						for (int j = listA.Count; j < DR.archiveCount; j++)
+						{
+							AP.InfoD.Set((int)DR.archiveStartAddress + j, 1);
+						}
+					}
 					// The new list is added only after its first batch is processed, so a later
 					// call with the same archive type finds it and appends to it.
 					list.Add(sl);
