@@ -490,7 +490,7 @@ namespace ENVIS.Business
                                 // Apparent energy is the square root of active squared plus
                                 // reactive squared. For example, A = 3 and R = 4 give S = 5.
                                 GetELv2(data, "T/+S-S", "+S", "VAh", "Sqrt(('T/+A_+A$')^2+('T/Rq_+Ri$'+'T/Rq_-Rc$')^2)");
-                                GetELv2(data, "T/+S-S", "-S", "VAh", "Sqrt(('T/-A_-A$')^2+('T/Rq_-Rc$'+'T/Rq_-Ri$')^2)");
+                                GetELv2(data, "T/+S-S", "-S", "VAh", "Sqrt(('T/-A_-A$')^2+('T/Rq_+Rc$'+'T/Rq_-Ri$')^2)");
                             }
                             else
                             {
