@@ -133,7 +133,7 @@ namespace ENVIS.Business
                         int fz = findFirstZero(data, spp2, skip);
                         if (fz >= 0)
                         {
-                            fz = fz % spp2 + skip / spp2;
+                            fz = (fz - skip) % spp2 + skip;
                             // errrz is the length the half-period split by this block would have;
                             // if it is more than 5 samples away from spp2, the carried sums are
                             // dropped and counting starts again.
