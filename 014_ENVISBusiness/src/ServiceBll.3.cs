@@ -427,9 +427,9 @@ namespace ENVIS.Business
             if (Min && dataMin == null)
                 return null;
 
-            // dataAvg is dereferenced even when Avg is false. Only configuration slot 2 supplies
-            // the quantity list. The min and max data are not read here.
-            List<UniversalConfigs.InfoData> listAvg = dataAvg.lInfoConfig[2].lDataInfo;
+            // The average config is preferred; without it, the max or min config supplies the
+            // quantity list. Only configuration slot 2 supplies the quantity list.
+            List<UniversalConfigs.InfoData> listAvg = (dataAvg ?? dataMax ?? dataMin).lInfoConfig[2].lDataInfo;
 
             foreach (UniversalConfigs.InfoData item in listAvg)
             {
