@@ -287,7 +287,7 @@ namespace ENVIS.Business
                 }
                 public Stream GetSource()
                 {
-                    return File.Open(FilePath, FileMode.Open);
+                    return File.Open(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 }
             }
             /// <summary>
