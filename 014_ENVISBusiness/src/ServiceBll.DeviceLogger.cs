@@ -342,6 +342,12 @@ namespace ENVIS.Business
                 if (devGUID == Guid.Empty)
                     devGUID = GetGUID(propsType, devType, devNo);
 
+                Init();
+                for (int w = 0; w < nextRange && !lastOnline; w++)
+                    Thread.Sleep(15);
+                if (dataStore == null)
+                    throw new Exception("Nepodarilo se pripojit k DB");
+
                 // byl to nastavovacci subjekt. Tak nejprve priradim MAC do DB.:
                 try
                 {
