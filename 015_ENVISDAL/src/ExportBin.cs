@@ -163,9 +163,13 @@ namespace ENVIS.DAL {
                 return true;
             try {
                 FileStream oStream = new FileStream(fileName + "2", FileMode.CreateNew);
-                CreateStreamInReverseOrder(stream, oStream, DevExpress.Xpo.Session.DefaultSession);
+                bool ok = CreateStreamInReverseOrder(stream, oStream, DevExpress.Xpo.Session.DefaultSession);
                 stream.Close();
                 oStream.Close();
+                if (!ok) {
+                    File.Delete(fileName + "2");
+                    return false;
+                }
                 File.Delete(fileName);
                 System.Threading.Thread.Sleep(200);
                 File.Move(fileName + "2", fileName);
