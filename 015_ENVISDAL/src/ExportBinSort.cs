@@ -92,7 +92,7 @@ namespace ENVIS.DAL {
                 Stream buffer;
                 // This is the expected buffer size in bytes, for example 1,000,000 records of 120
                 // bytes give 120,000,000 bytes.
-                int bufferSize = arcCount * arcLen;
+                long bufferSize = (long)arcCount * arcLen;
                 // Buffers above 100,000,000 bytes go to a temporary file instead of memory.
                 if (bufferSize > 100000000) {
                     string tempFile = ModelFunc.GetAppTempPath();
@@ -110,7 +110,7 @@ namespace ENVIS.DAL {
                     }
                 }
                 else {
-                    buffer = new MemoryStream(bufferSize);
+                    buffer = new MemoryStream((int)bufferSize);
                 }
                 // For these archive types the supplied arcLen is trusted as the record length.
                 if (who.archType.IsSubclassOf(typeof(SmpSimonMainDBBase))) {
