@@ -229,19 +229,21 @@ namespace ENVIS.DAL
                {
                    log.Error(String.Format("Database error: {0}", ex.Message));
                    log.Debug(ex.StackTrace);
+                   return false;
                }
                catch (Exception ex)
                {
                    log.Error(String.Format("Unsupported exception {0}", ex.Message));
                    log.Debug(ex.StackTrace);
+                   return false;
                }
                finally
                {
                    closeSqlConnection(conn);
                }
            }
-           // This always returns true, even when the call failed and only a log entry was written,
-           // so callers cannot detect failure from the result.
+           // This returns true only when the call succeeded; on failure a log entry is written
+           // and false is returned.
            return true;
        }
 
@@ -270,18 +272,20 @@ namespace ENVIS.DAL
                {
                    log.Error(String.Format("Database error: {0}", ex.Message));
                    log.Debug(ex.StackTrace);
+                   return false;
                }
                catch (Exception ex)
                {
                    log.Error(String.Format("Unsupported exception {0}", ex.Message));
                    log.Debug(ex.StackTrace);
+                   return false;
                }
                finally
                {
                    closeSqlConnection(conn);
                }
            }
-           // This always returns true regardless of whether the procedure failed.
+           // This returns true only when the procedure succeeded, and false when it failed.
            return true;
        }
 
