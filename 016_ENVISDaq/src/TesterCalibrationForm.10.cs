@@ -144,7 +144,7 @@ namespace ENVIS.Daq
             {
                 try
                 {
-                    System.IO.BinaryReader sr = new System.IO.BinaryReader(System.IO.File.Open(file, System.IO.FileMode.Open));
+                    System.IO.BinaryReader sr = new System.IO.BinaryReader(System.IO.File.Open(file, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read));
                     wd.FileData = sr.ReadBytes((int)sr.BaseStream.Length);
                     // Pads the buffer by 3000 bytes past the file length so PripravBootData can
                     // always copy a full 1024-byte block, even for the last partial segment;
@@ -491,6 +491,10 @@ namespace ENVIS.Daq
                 /// </summary>
                 public int SINC_POINT;
                 /// <summary>
+                /// Počet průchodů synchronizací
+                /// </summary>
+                public int SINC_COUNT;
+                /// <summary>
                 /// identifikační číslo zařízení ve skupině
                 /// </summary>
                 public int id;
@@ -800,9 +804,11 @@ namespace ENVIS.Daq
             {
                 pt.ReportLB(it.id, s + " Wait: " + num.ToString());
                 // Barrier: records this device's sync point and waits until every device that is
-                // not Stoped has reached the same point, or Stop is set. A device that drops out
-                // must set Stoped, or the others wait forever.
+                // not Stoped has made at least as many sync calls, or Stop is set. A device that
+                // drops out must set Stoped, or the others wait forever.
                 it.SINC_POINT = num;
+                it.SINC_COUNT++;
+                int count = it.SINC_COUNT;
                 // kontrola na přeskočení osazení destiček
                 bool wait = true;
                 while (wait && !Stop)
@@ -810,9 +816,9 @@ namespace ENVIS.Daq
                     wait = false;
                     for (int i = 0; i < d.list.Count; i++)
                     {
-                        // Compares against the current number, so a device that has already moved
-                        // on to a later point also holds the others here.
-                        if (d.list[i].SINC_POINT != num && !d.list[i].Stoped)
+                        // Compares call counts, so a device that has already moved on to a later
+                        // point does not hold the others here.
+                        if (d.list[i].SINC_COUNT < count && !d.list[i].Stoped)
                             wait = true;
                     }
 
@@ -830,8 +836,7 @@ namespace ENVIS.Daq
             {
                 // Only the first device in the group drives the source. Point 1 makes all devices
                 // wait before the output is set, and point 100 holds them until after the settling
-                // sleep. Reusing 1 or 100 as another sync number elsewhere could let devices pass
-                // early.
+                // sleep.
                 Wait(1, it);
                 if (!Stop && d.list[0] == it)
                 {

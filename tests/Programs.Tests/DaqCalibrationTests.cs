@@ -81,5 +81,38 @@ namespace ENVIS.Tests.Daq
                 device.Stop();
             }
         }
+
+        /// <summary>
+        /// Two devices of a protocol run go through a list of 60 points together (per point the sync 10 + point, then
+        /// CPCalibrate.set_cmk's syncs 1 and 100, device 0 setting the output between them): both get to the end.
+        /// </summary>
+        [Fact]
+        public void DaqCalibration_TwoDevicesPassTheSyncsOfEveryPoint()
+        {
+            var d = new TesterCalibrationForm.CDevices();
+            var pcal = new TesterCalibrationForm.CPCalibrate { d = d, pt = new TesterCalibrationForm.CParaleTask() };
+            var threads = new System.Collections.Generic.List<System.Threading.Thread>();
+            for (int n = 0; n < 2; n++)
+            {
+                var it = new TesterCalibrationForm.CDevices.DeviceItem { id = n };
+                d.list.Add(it);
+                threads.Add(new System.Threading.Thread(() =>
+                {
+                    for (int cy = 0; cy < 60; cy++)
+                    {
+                        pcal.Wait(10 + cy, it);
+                        pcal.Wait(1, it);
+                        if (it.id == 0)
+                            System.Threading.Thread.Sleep(5);
+                        pcal.Wait(100, it);
+                    }
+                }));
+            }
+            threads.ForEach(t => t.Start());
+            bool done = threads.TrueForAll(t => t.Join(30000));
+            pcal.Stop = true;
+            threads.ForEach(t => t.Join());
+            Assert.True(done, "the devices wait for each other at the sync points");
+        }
     }
 }
