@@ -26,7 +26,7 @@ namespace ENVIS.Daq
             /// Runs the whole calibration sequence for one device. Every device on the bench runs
             /// this in parallel, and only the one with id 0 drives the calibrator. Afterwards it
             /// writes the results ini, the device settings file and the PDF protocol. Any exception
-            /// is swallowed by the outer catch, so a failure ends the run without notice.
+            /// ends the run; the outer catch switches the calibrator off and shows the error.
             /// </summary>
             public void Protokol(CDevices.DeviceItem it)
             {
@@ -899,9 +899,19 @@ namespace ENVIS.Daq
                     }
                     Thread.CurrentThread.CurrentUICulture = currentCult;
                 }
-                catch (Exception)
+                catch (Exception exc)
                 {
-
+                    if (it.id == 0 && pt.ff.bINItoPDF == false)
+                    {
+                        try
+                        {
+                            CalibratorsBasic.Vypni();
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                    AdvancedMessageBox.Show(exc.Message, null, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 }
             }
         }
