@@ -347,13 +347,12 @@ namespace ENVIS.Daq
 
                         if (d.HsgU != null)
                         {
-                            // Only phase 0 harmonics are scaled, and the code assumes HsgI exists
-                            // whenever HsgU does. Because this sits inside the ch loop, the same
-                            // phase 0 arrays are divided three times.
-                            for (int l = 0; l < d.HsgU[0].Length; l++)
+                            // The harmonics of phase ch are scaled, and the code assumes HsgI exists
+                            // whenever HsgU does.
+                            for (int l = 0; l < d.HsgU[ch].Length; l++)
                             {
-                                d.HsgU[0][l] /= Uprim;
-                                d.HsgI[0][l] /= Iprim;
+                                d.HsgU[ch][l] /= Uprim;
+                                d.HsgI[ch][l] /= Iprim;
                             }
                         }
                     }
