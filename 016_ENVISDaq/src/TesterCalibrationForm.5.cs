@@ -390,7 +390,13 @@ namespace ENVIS.Daq
                 // change: with an offset of 30 s over 100 h, 136.5 * 30 / 100 = 40.95, rounded to
                 // 41. If the last ChangeTime log is newer than now, hrs is negative and the sign
                 // of the result flips.
-                int ts2i = (int)Math.Round(136.5 * ts1.TotalSeconds / hrs);
+                double ts2d = Math.Round(136.5 * ts1.TotalSeconds / hrs);
+                if (!(ts2d >= short.MinValue && ts2d <= short.MaxValue))
+                {
+                    ipt.ReportLB(cis, p1 + "RTC_SYNCH out of range");
+                    return;
+                }
+                int ts2i = (int)ts2d;
 
 
                 ((UniversalConstants.TCalibSpecial.S_F4)CNST.special.d).RTC_SINCH = (short)ts2i;
