@@ -417,6 +417,7 @@ namespace ENVIS.Daq
       // further in that same call.
       if (Klasa_IO == 2)
       {
+        if (krok2 < 4)
         switch (krok2)
         {
           case 0:
@@ -534,6 +535,7 @@ namespace ENVIS.Daq
             Data.SetInput(0, 0, 0, 0);
             while (!devM.SetData(Data) && cnt++ <= 10 && !KRP.SkipTask)
             { }
+            pokracuj = true;
           }
         }
 
