@@ -324,10 +324,9 @@ namespace ENVIS.Daq
                             deviceManager.Disconnect(false); //pri neideal ALIPU nebude odpojen
                         }
                     }
-                    // Both flags are reset only when a device URL was given. Without "-DEVURL:",
-                    // Patch keeps its value and the patch failure message below still runs.
+                    // ActData is reset only when a device URL was given. Patch is reset at the
+                    // end, after the patch checks below have run.
                     ActData = false;
-                    Patch = false;
                 }
             } catch (IOException exp) {
                 showMessage(exp.Message);
@@ -361,6 +360,8 @@ namespace ENVIS.Daq
                     this.Load += CloseOnLoad;
                 }
             }
+            if (synch.Length > 0)
+                Patch = false;
         }
 
         void CloseOnLoad(object sender, EventArgs e)
@@ -511,8 +512,12 @@ namespace ENVIS.Daq
             {                
                 string najeceno = uSerialPort.ReadLine();
                 string[] sss = najeceno.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (sss.Length < 3)
+                    continue;
                 string identifier = sss[0];
-                float udata = float.Parse(sss[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                float udata;
+                if (!float.TryParse(sss[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture.NumberFormat, out udata))
+                    continue;
                 string komentar= sss[2];
                 zobrazeni.Invoke(new delegat(updatedata), udata);
             }
