@@ -75,7 +75,7 @@ namespace ENVIS.Daq
             {
                 // The stream is closed after the try block so that a failed load still releases
                 // the file before returning null.
-                stream = File.Open(F, FileMode.Open);
+                stream = File.Open(F, FileMode.Open, FileAccess.Read, FileShare.Read);
                 config = QuadetorStructure.loadStructureFromStream(stream, typeof(T));
             }
             catch (Exception e)
@@ -529,7 +529,7 @@ namespace ENVIS.Daq
         public void TestSMM()
         {
             pan_main.Enabled = true;
-            if (infoForm == null)
+            if (infoForm == null || infoForm.IsDisposed)
             {
                 infoForm = new QUADETOR.GUILib.DebugInfoForm();
             }
