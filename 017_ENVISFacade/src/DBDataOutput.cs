@@ -97,8 +97,13 @@ namespace ENVIS.Facade
                 else if (pack.configs != data.conf ||
                     pack.measName != rec)
                 {
-                    pack.Save();
+                    bool saved = pack.Save();
                     pack = new SmpMainPack(data.conf, sess, rec, data is SIMONArchiveMainDB);
+                    if (!saved)
+                    {
+                        pack.addData(data.toByteArray());
+                        return false;
+                    }
                 }
                 // Packed rows are returned here and never reach AddXPliteObject.
                 return pack.addData(data.toByteArray());
