@@ -96,8 +96,8 @@ namespace ENVIS.Facade
 			return Init(bw, Guid.Empty, null, null);
 		}
 		/// <summary>
-		/// Always returns true and clears both messages, even when building the store fails. That
-		/// failure only reaches the log and leaves uds null.
+		/// Returns true and clears both messages when the store is built. When building the store
+		/// fails, the failure is logged, ErrorMsg is set and false is returned.
 		/// </summary>
 		public bool Init(BackgroundWorker bw, Guid envisUser, string eUser, string ePsw)
 		{
@@ -111,6 +111,8 @@ namespace ENVIS.Facade
 			catch (Exception e)
 			{
 				Log.Error(e);
+				_ErrorMsg = e.Message;
+				return false;
 			}
 			_ErrorMsg = null;
 			_WarningMsg = null;
@@ -1532,8 +1534,8 @@ namespace ENVIS.Facade
                 byte[] ret = this.ToArray();
                 // Updates the row or inserts it if none exists. OUTPUT returns the server-side
                 // modification time, which is passed to the callback.
-                object o = (ret == null) ? s.ExecuteScalar("UPDATE dbo." + typeof(T).Name + " SET Modified = getdate(), Data = NULL OUTPUT Inserted.Modified WHERE Name=@name; IF @@ROWCOUNT = 0 INSERT INTO dbo." + typeof(T).Name + " OUTPUT Inserted.Modified VALUES(@name,NULL,getdate())", new string[] { "name" }, new object[] { Name })
-                    : s.ExecuteScalar("UPDATE dbo." + typeof(T).Name + " SET Modified = getdate(), Data = @p1 OUTPUT Inserted.Modified WHERE Name=@name; IF @@ROWCOUNT = 0 INSERT INTO dbo." + typeof(T).Name + " OUTPUT Inserted.Modified VALUES(@name,@p1,getdate())", new string[] { "p1", "name" }, new object[] { ret, Name });
+                object o = (ret == null) ? s.ExecuteScalar("IF EXISTS(SELECT 1 FROM dbo." + typeof(T).Name + " WHERE Name=@name) UPDATE dbo." + typeof(T).Name + " SET Modified = getdate(), Data = NULL OUTPUT Inserted.Modified WHERE Name=@name ELSE INSERT INTO dbo." + typeof(T).Name + " OUTPUT Inserted.Modified VALUES(@name,NULL,getdate())", new string[] { "name" }, new object[] { Name })
+                    : s.ExecuteScalar("IF EXISTS(SELECT 1 FROM dbo." + typeof(T).Name + " WHERE Name=@name) UPDATE dbo." + typeof(T).Name + " SET Modified = getdate(), Data = @p1 OUTPUT Inserted.Modified WHERE Name=@name ELSE INSERT INTO dbo." + typeof(T).Name + " OUTPUT Inserted.Modified VALUES(@name,@p1,getdate())", new string[] { "p1", "name" }, new object[] { ret, Name });
                 Action<DateTime> a = GetModified;
                 if (a != null)
                     a((o is DateTime) ? (DateTime)o : DateTime.MinValue);
