@@ -138,6 +138,8 @@ namespace ENVIS.Facade
 
 			if (tariffs == null)
 				dpTariff.Visibility = DevExpress.XtraBars.Docking.DockVisibility.Hidden;
+			else
+				tarifs.SetTariffs(DevTarifTable);
 		}
 
 
