@@ -401,7 +401,7 @@ namespace ENVIS.Facade
                     iVals = 6;
                     break;
                 case QUADETOR.Structures.ReportIntervalEnum._10Min:
-                    iVals = 36;
+                    iVals = 60;
                     break;
                 case QUADETOR.Structures.ReportIntervalEnum._2Hour:
                     iVals = 720;
