@@ -37,6 +37,7 @@ namespace ENVIS.Facade
                 {
                     v.Save(key);
                 }
+                base.Save(key);
             }
         }
 
