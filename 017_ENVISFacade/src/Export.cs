@@ -1159,12 +1159,12 @@ namespace ENVIS.Facade
 					foreach (var ch in changes)
 					{
 						if (ch.Key < usedRC)
-							NewUsedRec.Add(usedR[ch.Value]);
+							NewUsedRec.Add(usedR[ch.Key]);
 					}
 					int lastCh = changes.Count - 1;
-					// An identity mapping (first and last indexes already in place) needs no
-					// remapping, so changes is set to null.
-					if (changes[0] == 0 && changes[lastCh] == lastCh)
+					// An identity mapping (the largest of the sorted indexes is n-1, so they are
+					// 0..n-1) needs no remapping, so changes is set to null.
+					if (tmpU[lastCh] == lastCh)
 						changes = null;
 					VA.UsedRecs = NewUsedRec;
 					if (NewUsedRec.Count == 0)
@@ -3737,7 +3737,7 @@ namespace ENVIS.Facade
 								if (period != uObj.Period)
 								{
 									period = uObj.Period;
-									aggr = period != 0 && period < aggregation || eType == EEnergyAggType.Delta;
+									aggr = period != 0 && period < aggregation || energyAgg == EEnergyAggType.Delta;
 								}
 								if (aggr)
 								{
