@@ -121,8 +121,8 @@ namespace ENVIS.Facade
             if (exp != null)
             {
                 exp.Finish();
-                // A reversed copy is always written to this temp name; without ReverseOrder it
-                // stays in the folder and goes into the zip too.
+                // Only with ReverseOrder does the exporter write a reversed copy to this temp
+                // name; without it no copy is made.
                 String tmpFileName = Path + System.IO.Path.GetRandomFileName();
                 if (!exp.CloseStreamAndCreateReverseFile(tmpFileName))
                 {
