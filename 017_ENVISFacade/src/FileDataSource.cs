@@ -1358,7 +1358,7 @@ namespace ENVIS.Facade
             if (File.Exists(file.FileName))
             {
                 read = file.Import.Stream.CanRead;
-                long csPos = file.Import.Stream.Position;
+                long csPos = read ? file.Import.Stream.Position : 0;
                 file.Import.Close();
                 try
                 {
@@ -1437,13 +1437,18 @@ namespace ENVIS.Facade
                     // The last argument limits deletion to records lying wholly inside the range.
                     FileIndexN first = this.FindFileIndexN(_file, file.Import.Archive, range.DateMin, true, false, true);
                     FileIndexN last = this.FindFileIndexN(_file, file.Import.Archive, range.DateMax, false, true, true);
-                    // A range that touches no whole record in this file ends the whole job, not
-                    // just this file.
+                    // A range that touches no whole record in this file skips just this file.
                     if (first == null || last == null)
-                        return;
+                    {
+                        _file.Import.Close();
+                        file.Import.Stream = File.Open(file.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+                        continue;
+                    }
                     if (first.ArchiveIndex > last.ArchiveIndex)
                     {
-                        return;
+                        _file.Import.Close();
+                        file.Import.Stream = File.Open(file.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+                        continue;
                     }
                     //get indexes which record is in range.
                     //a - is first index that is out of range and
@@ -1468,6 +1473,7 @@ namespace ENVIS.Facade
                     if (all >= _file.RecordCount)
                     {
                         //remove whole file.
+                        _file.Import.Close();
                         RemoveFileInfo(ref file);
                     }
                     else

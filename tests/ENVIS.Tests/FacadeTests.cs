@@ -187,5 +187,46 @@ namespace ENVIS.Tests
                 File.Delete(cea);
             }
         }
+
+        /// <summary>Keeps what the remove job reports when it finishes.</summary>
+        class RemoveDone : IAsyncTaskFinishedCallback
+        {
+            public readonly System.Threading.ManualResetEventSlim Done = new System.Threading.ManualResetEventSlim();
+            public object[] Result;
+            public void BeginInvoke(Delegate d, object param) { Result = param as object[]; Done.Set(); }
+            public void taskFinishedCallback(object result) { }
+        }
+
+        /// <summary>
+        /// Removing by date over every record of a classic download (e_get from the classic stand-in): each archive
+        /// file wholly in the range is deleted, the job reports success and the main archive has no rows left.
+        /// </summary>
+        [Fact]
+        public void FileDataSource_RemoveByDate_OverAllRecords_RemovesArchiveFiles()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "envis_facade_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var device = new DeviceStandIn.StandIn(0, DateTime.UtcNow.AddMinutes(-10), false);
+            device.Start();
+            try
+            {
+                string cea = Path.Combine(dir, "data.cea");
+                Assert.Equal(0, new ENVIS.Get.Manager(new[] { "url=tcp://127.0.0.1:" + device.Port + "/1", "dest=" + cea }).Result);
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
+                var done = new RemoveDone();
+                ds.RemoveObjectByDate(rec, new DateRange(device.StartUtc.AddDays(-400), DateTime.UtcNow.AddDays(1)), done);
+                Assert.True(done.Done.Wait(60000));
+                Assert.StartsWith("Execution Remove - Success", (string)done.Result[0]);
+                using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
+                    Assert.Empty(rows.Cast<object>());
+            }
+            finally
+            {
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
