@@ -91,7 +91,8 @@ namespace ENVIS.Facade
             else
             {
                 // The loop rotates by one step at a time and repeats while the front axis is LOG.
-                // If every axis were LOG, it would never end.
+                // If every axis is LOG, it stops after one full round.
+                int steps = 0;
                 do
                 {
                     ax[0].MajorGrid.IsVisible = false;
@@ -125,7 +126,7 @@ namespace ENVIS.Facade
                     }
                     if (ax[0].Title.Text != "[IO]")
                         ax[0].MajorGrid.IsVisible = true;
-                } while ((string)ax[0].Tag == "LOG"); //preskakuje logaritmické pozice
+                } while ((string)ax[0].Tag == "LOG" && ++steps < ax.Count); //preskakuje logaritmické pozice
             }
 
             AxisChange();
@@ -514,6 +515,8 @@ namespace ENVIS.Facade
                             {
                                 if (i >= crvs.Count)
                                     i = crvs.Count - 1;
+                                if (i < 0)
+                                    break;
                                 if (getCurvePhase((crvs[i].Tag as CurveData)) == ph)
                                 {
                                     RemoveCurve(crvs[i]);
@@ -536,6 +539,8 @@ namespace ENVIS.Facade
                         {
                             if (i >= crvs.Count)
                                 i = crvs.Count - 1;
+                            if (i < 0)
+                                break;
                             if (getCurveName((crvs[i].Tag as CurveData)) == snp)
                             {
                                 RemoveCurve(crvs[i]);
