@@ -669,6 +669,8 @@ namespace ENVIS.App
 					}
 
             Control ctrl = GrafN.CreateGrafTicket(ticket, dockManager1, miop, dataSource, DevExpress.Xpo.Session.DefaultSession) as Control;
+			if (ctrl == null)
+				return;
 			ctrl.DragEnter += MainForm_DragEnter;
 			ctrl.DragDrop += MainForm_DragDrop;
 		}

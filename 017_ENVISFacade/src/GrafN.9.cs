@@ -272,8 +272,7 @@ namespace ENVIS.Facade
 
         /// <summary>
         /// Builds a graph from the ticket's saved bytes and shows the ticket's comment thread
-        /// beside it. The FromBytes result is not checked, so the graph is built from whatever
-        /// values were read.
+        /// beside it. Returns null when the saved graph cannot be read.
         /// </summary>
         public static GrafN CreateGrafTicket(Ticket ticket, DevExpress.XtraBars.Docking.DockManager dockmanager, MainInterop mainform, IDataSource DS, Session s)
         {
@@ -287,7 +286,8 @@ namespace ENVIS.Facade
             IntervalSetting interval;
             int unfindedCurves;
 
-            FromBytes(ticket.Graph, DS, s, out grinfo, out selCurve, out selGP, out StackType, out scaleMinX, out scaleMaxX, out paneInfos, out interval, out unfindedCurves);
+            if (!FromBytes(ticket.Graph, DS, s, out grinfo, out selCurve, out selGP, out StackType, out scaleMinX, out scaleMaxX, out paneInfos, out interval, out unfindedCurves))
+                return null;
             GrafN gr = new GrafN(grinfo, dockmanager, mainform, DS, true, true, true, true, paneInfos, null, true, false, scaleMinX, scaleMaxX, selCurve, selGP, interval, int.MaxValue, StackType, 0);
 
             List<Ticket> ctc = new List<Ticket>();
