@@ -62,7 +62,7 @@ namespace ENVIS.Facade
             Stream fs = null;
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 //Spracuj podla pripony subora. Odoslame dalej.
                 if (Path.GetExtension(fileName).ToLower() == ".zip")
                 {
@@ -258,7 +258,7 @@ namespace ENVIS.Facade
         /// </summary>
         void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result is Wi wi)
+            if (!e.Cancelled && e.Result is Wi wi)
             {
                 if (!e.Cancelled)
                 {
@@ -353,7 +353,10 @@ namespace ENVIS.Facade
                     }
 
                     if (bw.CancellationPending)
+                    {
+                        e.Cancel = true;
                         break;
+                    }
 
                     // Rate in thousands of bytes per second, rounded to one decimal. Example: 5000
                     // records of 200 bytes after 10 s gives 100.0.
