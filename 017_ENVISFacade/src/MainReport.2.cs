@@ -443,9 +443,9 @@ using ReportInterval = QUADETOR.Structures.ReportInterval;
 					return;
 				}
 								
-				// e.Cancel is only read here; once the process is killed, the next HasExited check
+				// The pending cancel is only read here; once the process is killed, the next HasExited check
 				// ends the loop through the exit path, not the timeout path.
-				if (e.Cancel) //user abort
+				if (((BackgroundWorker)sender).CancellationPending) //user abort
 				{
 					exeProcess.Kill();
 				}
