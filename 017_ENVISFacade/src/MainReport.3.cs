@@ -585,7 +585,7 @@ namespace ENVIS.Facade
                 if (last < 0) break;
                 c = MasterReport.Detail.Controls[last];
                 MasterReport.Detail.Controls.RemoveAt(last);
-            } while (c is XRPageBreak);
+            } while (!(c is XRPageBreak));
 
             RefreshReport();
         }
