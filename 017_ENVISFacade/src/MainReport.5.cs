@@ -256,7 +256,7 @@ namespace ENVIS.Facade
                 // The table needs one header row, one "All" row and one row per shown archive, so
                 // 2 + arCount rows. It is narrowed to 500 when a device image sits beside it.
                 recordCount = new Report_UT(2 + arCount, 4, DeviceImages ? 500 : 650, true, 1.3f, Report_UT.HeaderColor);
-                recordCount.SetText(0, new string[] { GlobalTR.Archive, GlobalTR.Count, GlobalTR.From, GlobalTR.To, GlobalTR.Pg });
+                recordCount.SetText(0, new string[] { GlobalTR.Archive, GlobalTR.Count, GlobalTR.From, GlobalTR.To });
 
                 recordCount.SetText(1, new string[] { GlobalTR.All });
                 int row = 2;
