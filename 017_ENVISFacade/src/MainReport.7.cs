@@ -1810,13 +1810,13 @@ namespace ENVIS.Facade
                         }
 
                         // A block with no tables from this device hides this sub-report. The
-                        // return then ends the whole method, so no later devices or intervals are
-                        // processed. SomethingToShow is not reset per device, so this applies only
+                        // continue then moves on to the next device, so later devices and intervals
+                        // are still processed. SomethingToShow is not reset per device, so this applies only
                         // while nothing has been shown yet.
                         if (!SomethingToShow)
                         {
                             report.Visible = false;
-                            return;
+                            continue;
                         }
 
                         Ry += sy;
