@@ -322,9 +322,9 @@ namespace ENVIS.Facade
 					table.SetText(5, GlobalTR.Time, "", "", "", "");
 					table.Table.Rows[5].Cells[0].TextAlignment = TextAlignment.MiddleRight;
 
-					// For the cells, the P block is read with the extra 4 offset. The multiplier
-					// above scanned 980 + k without it.
-					I1 = 980 + k + 4;
+					// For the cells, the P block is read at the same offset that the multiplier
+					// above scanned, 980 + k.
+					I1 = 980 + k;
 					SetCells2(table, nasobitel, 1, new object[] { MP.sum[I1 + 0], MP.min[I1 + 0], MP.max[I1 + 0], MP.minT[I1 + 0], MP.maxT[I1 + 0] });
 					SetCells2(table, nasobitel, 2, new object[] { MP.sum[I1 + 1], MP.min[I1 + 1], MP.max[I1 + 1], MP.minT[I1 + 1], MP.maxT[I1 + 1] });
 					SetCells2(table, nasobitel, 3, new object[] { MP.sum[I1 + 2], MP.min[I1 + 2], MP.max[I1 + 2], MP.minT[I1 + 2], MP.maxT[I1 + 2] });
