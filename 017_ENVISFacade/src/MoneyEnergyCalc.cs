@@ -463,7 +463,7 @@ namespace ENVIS.Facade
                     IntervalSec = 360;
                     break;
                 case ReportIntervalEnum.Hour:
-                    IntervalSec = 8640;
+                    IntervalSec = 360;
                     break;
                 case ReportIntervalEnum.Week:
                     IntervalSec = 60480;

@@ -33,6 +33,12 @@ namespace ENVIS.Tests
         /// <summary>Record "Plant/Feeder 1" with archive arch holding one float property, one row per value, stepSec apart.</summary>
         static string MakeCea(byte arch, UniPropDesc prop, float[] values, int stepSec)
         {
+            return MakeCea(arch, prop, values, stepSec, Enumerable.Range(0, values.Length).Select(i => i * stepSec).ToArray());
+        }
+
+        /// <summary>As above, the rows at the given seconds after T0.</summary>
+        static string MakeCea(byte arch, UniPropDesc prop, float[] values, int stepSec, int[] secs)
+        {
             string cea = Path.Combine(Path.GetTempPath(), "envis_facade_" + Guid.NewGuid().ToString("N") + ".cea");
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
@@ -46,7 +52,7 @@ namespace ENVIS.Tests
             for (int i = 0; i < values.Length; i++)
             {
                 var ba = new ByteArray(12);
-                ba.append_DateTime_BE(T0.AddSeconds(i * stepSec));
+                ba.append_DateTime_BE(T0.AddSeconds(secs[i]));
                 ba.append_float(values[i]);
                 Assert.True(ua.AddRow(ba, out _));
             }
@@ -181,6 +187,31 @@ namespace ENVIS.Tests
                 Assert.NotNull(res);
                 DValue total = res.Total.Data.Single(v => v.Desc.Quantity.Name == "3EP+");
                 Assert.Equal(75.0, total.Value, 6);
+            }
+            finally
+            {
+                File.Delete(cea);
+            }
+        }
+
+        [Fact]
+        public void MoneyEnergyCalc_HourlyItemMissing_AddsDifferenceRow() { WindowThread.Run(MoneyEnergyCalc_HourlyItemMissing_AddsDifferenceRow_); }
+
+        void MoneyEnergyCalc_HourlyItemMissing_AddsDifferenceRow_()
+        {
+            // Hourly readings of the +A counter with the one at 2 h missing: the gap is marked
+            // by a difference row.
+            string cea = MakeCea(6, new UniPropDesc(typeof(float), "3EP+", "Wh", null), new[] { 100f, 150f, 250f, 300f }, 3600, new[] { 0, 3600, 3 * 3600, 4 * 3600 });
+            try
+            {
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                var recs = new List<SmpMeasNameDB>(ds.GetRecords((SmpObjectDB)null));
+                var quant = new QuantSetting { Name = "3EP+", Enabled = true, Energy = true };
+                JaltaroResults res = MoneyEnergyCalc.Calc(recs, new DateRange(T0.AddHours(-1), T0.AddHours(5)), ds, ds.DefaultSession,
+                    ReportInterval.Day, ReportInterval.Hour, new[] { quant }, new BWOperationManager(new BackgroundWorker()));
+                Assert.NotNull(res);
+                Assert.Contains(res.Values, r => r.Rozdilovy);
             }
             finally
             {
