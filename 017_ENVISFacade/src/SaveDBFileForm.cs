@@ -142,10 +142,10 @@ namespace ENVIS.Facade
                         nodes = node.Nodes;
                     }
                     if (sel != null)
-                        treeFiles.FocusedNode = sel;
+                        treeFiles.FocusedNode = selectDir && node != null && sel.ParentNode != null ? sel.ParentNode : sel;
                     // In directory mode the last part of the path is also shown as the name in the
-                    // file box. Because OK joins the path and this name, the folder passed in can
-                    // be accepted again as it is.
+                    // file box, and a fully found path focuses its parent folder. Because OK joins
+                    // the path and this name, the folder passed in can be accepted again as it is.
                     if (selectDir)
                         teFile.Text = paths[paths.Length - 1];
                 }
