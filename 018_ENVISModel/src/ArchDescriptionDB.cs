@@ -464,7 +464,7 @@ namespace ENVIS.Model
 			{
 				archs = new SmpArchiveTypes[] { SmpArchiveTypes.Main, SmpArchiveTypes.Jaltaro };
 			}
-			else if ( deviceType.isDeviceType( new EDeviceType[] { EDeviceType.SMP, EDeviceType.SMP3 } ) )
+			else if ( deviceType.isDeviceType( new EDeviceType[] { EDeviceType.SMP, EDeviceType.SMP3, EDeviceType.SMP130 } ) )
 			{
 				archs = new SmpArchiveTypes[] { SmpArchiveTypes.Main, SmpArchiveTypes.Log, SmpArchiveTypes.PQEvent, SmpArchiveTypes.Jaltaro };
 			}
