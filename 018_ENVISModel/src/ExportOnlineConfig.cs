@@ -248,8 +248,8 @@ namespace ENVIS.Model
             }
             set
             {
-                // The value is stored as given, with no conversion back from local time.
-                From = value.HasValue ? value.Value : DateTime.MinValue;
+                // The value is converted back from local time to UTC before it is stored.
+                From = value.HasValue ? value.Value.ToUniversalTime() : DateTime.MinValue;
             }
         }
         public DateTime? ToLocal
@@ -260,7 +260,7 @@ namespace ENVIS.Model
             }
             set
             {
-                To = value.HasValue ? value.Value : DateTime.MinValue;
+                To = value.HasValue ? value.Value.ToUniversalTime() : DateTime.MinValue;
             }
         }
         public bool Main, Harmonics, MM, Min, Max;
