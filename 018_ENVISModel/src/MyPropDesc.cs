@@ -59,8 +59,8 @@ namespace ENVIS.Model
 			TypeBuilder tb = QUADETOR.Lib.TypeBuildDesc.MB.DefineType("MyPropDescNULL", TypeAttributes.Public, typeof(MyPropDesc));
 			MethodBuilder mb = tb.DefineMethod("GetValueDouble", propMethodAttrs, typeof(double), new Type[] { typeof(object) });
 			ILGenerator il = mb.GetILGenerator();
-			// Always-null property result used as a placeholder descriptor.
-			il.Emit(OpCodes.Ldnull);
+			// Always-NaN property result used as a placeholder descriptor.
+			il.Emit(OpCodes.Ldc_R8, Double.NaN);
 			il.Emit(OpCodes.Ret);
 
 			return Activator.CreateInstance(tb.CreateType()) as MyPropDesc;
