@@ -50,7 +50,7 @@ namespace ENVIS.Model
                 byte[] data1, data2;           
                 if (oscilogram.Data != null)
                 {                    
-                    data1 = ExpandBA(oscilogram.Data, oscilogram.WaveIndexN);
+                    data1 = ExpandBA(oscilogram.Data, oscilogram.WaveIndexN < 255 ? oscilogram.WaveIndexN : 0);
                     data2 = COscilogram.Data;
                     CombineBA(ref data2, data1);
                     COscilogram.Data = data2;                    
