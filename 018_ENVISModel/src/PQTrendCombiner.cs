@@ -30,7 +30,7 @@ namespace ENVIS.Model
 
             bool nph = false;
             // A record without current data and without the extra channels is a single-phase part.
-            // Its phase is copied into bits 4 and 5 so its channels move to the matching slot.
+            // Its phase is moved into bits 4 and 5 so its channels move to the matching slot.
             if (ph < 3)
             {
                 if (PQ is SmpArchivePqEventTrendArchiveDB)
@@ -44,7 +44,7 @@ namespace ENVIS.Model
                 }
             }
             if (nph)
-                ph |= ph << 4;
+                ph = ph << 4;
             if (CTrend == null)
             {
                 NewTrend(PQ, record, confs, (byte)(ph + 1));

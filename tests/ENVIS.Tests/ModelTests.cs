@@ -100,5 +100,30 @@ namespace ENVIS.Tests
                 read.Add(ba.bytes);
             Assert.Equal(written, read);
         }
+
+        /// <summary>
+        /// Voltage-only PQ trend parts for phase one and then phase two of one event are merged
+        /// into one trend, each part in its own phase slot.
+        /// </summary>
+        [Fact]
+        public void PQTrend_PhaseParts_MergeIntoOneTrend()
+        {
+            DataLayerHelper.DefaultSessionInit();
+            Session s = Session.DefaultSession;
+            var rec = new SmpMeasNameDB("Plant/Feeder 4", new SmpIdentify { DeviceNo = 4, Identifycation = CIdentification.SMQ }, s);
+            var tEvent = new DateTime(2024, 6, 1, 10, 0, 1, DateTimeKind.Utc);
+            var tStart = tEvent.AddSeconds(-1);
+            byte[] u1 = Enumerable.Repeat((byte)1, 1200).ToArray(), u2 = Enumerable.Repeat((byte)2, 1200).ToArray();
+            var comb = new PQTrendCombiner();
+
+            Assert.Null(comb.Add(new SmpArchivePqEventTrendArchive { TimeOfEventN = tEvent, StartTime = tStart, PhaseN = 1, Data = u1 }, rec, null));
+            Assert.Null(comb.Add(new SmpArchivePqEventTrendArchive { TimeOfEventN = tEvent, StartTime = tStart, PhaseN = 2, Data = u2 }, rec, null));
+            var trend = comb.Add((SmpArchivePqEventTrendArchiveDB)null);
+
+            Assert.NotNull(trend);
+            Assert.Equal(u1, trend.Data);
+            Assert.Equal(u2, trend.DataU2);
+            Assert.Null(comb.Add((SmpArchivePqEventTrendArchiveDB)null));
+        }
     }
 }
