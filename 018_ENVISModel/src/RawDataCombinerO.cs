@@ -138,6 +138,7 @@ namespace ENVIS.Model
             I3 = new byte[300][];
             IN = new byte[300][];
             Time = DateTime.MinValue;
+            Time2 = DateTime.MinValue;
         }
 
         public SmpArchiveRawDataDB Build(SmpMeasNameDB rec, SmpConfigsDB confs)
