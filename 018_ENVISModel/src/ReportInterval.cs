@@ -440,6 +440,10 @@ namespace ENVIS.Model
 					units = Translate.Minutes5;
 					ccount *= 6;
 					break;
+				case ReportIntervalEnum.Minute15:
+					units = Translate.Minutes5;
+					ccount *= 15;
+					break;
 				case ReportIntervalEnum.Hour6:
 					units = Translate.Hours5;
 					ccount *= 6;
