@@ -1133,7 +1133,7 @@ namespace ENVIS.Model
                     var harDef = this.HarmDefinedValues();
                     // Loops over harDef.Length, which is empty after a harmonic read error, so
                     // then no feeder is rescued by harmonics.
-                    for (int sn = 0; sn < harDef.Length; sn++)
+                    for (int sn = 0; sn < harDef.Length && sn < sets.Length; sn++)
                     {
                         if (sets[sn] != null && harDef[sn])
                         {
@@ -1704,9 +1704,8 @@ namespace ENVIS.Model
                 //15 unbalance
                 if (this.Ufh == null)
                 {
-                    // The undefined form is sized from the unbalance config byte itself, while
-                    // reading used the fixed value 15.
-                    SmpArchiveMainUDB.AddBAUndefined(arcConfig.unbalance, ref ret);
+                    // The undefined form is sized with the fixed value 15, as reading uses.
+                    SmpArchiveMainUDB.AddBAUndefined(15, ref ret);
                 }
                 else
                 {
@@ -1716,7 +1715,7 @@ namespace ENVIS.Model
                 {
                     if (sets[sn] == null || sets[sn].Ifh == null)
                     {
-                        SmpArchiveMainIDB.AddBAUndefined(arcConfig.unbalance, ref ret);
+                        SmpArchiveMainIDB.AddBAUndefined(15, ref ret);
                     }
                     else
                     {
