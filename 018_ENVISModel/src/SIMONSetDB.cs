@@ -140,6 +140,7 @@ namespace ENVIS.Model
 			min_Qfh = _min_Qfh;
 			min_Qfhminus = _min_Qfhminus;
 			min_Qminus = _min_Qminus;
+			min_S = _min_S;
 		}
 
 
