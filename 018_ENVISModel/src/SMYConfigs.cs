@@ -46,7 +46,7 @@ namespace ENVIS.Model
         {
             if (a is null || b is null)
             {
-                return false;
+                return a is null && b is null;
             }
             // Blocks with equal content but distinct instances compare unequal.
             return ReferenceEquals(a.status, b.status) && ReferenceEquals(a.config, b.config);
