@@ -149,7 +149,7 @@ namespace ENVIS.Model
         /// </summary>
         public override ByteArray toByteArray()
         {
-            int len = 0;
+            int len = int.MaxValue;
             byte mask = 0;
             // Mask bits 0x01 to 0x80 stand for U1, U2, U3, UN, I1, I2, I3 and IN.
             if (U1 != null) { len = U1.Length; mask = 0x01; }
@@ -160,8 +160,9 @@ namespace ENVIS.Model
             if (I2 != null) { if (len > I2.Length) len = I2.Length; mask |= 0x20; }
             if (I3 != null) { if (len > I3.Length) len = I3.Length; mask |= 0x40; }
             if (IN != null) { if (len > IN.Length) len = IN.Length; mask |= 0x80; }
+            if (mask == 0) len = 0;
 
-            byte phase_cnt = QUADETORConvert.NumberOfOnes[mask];
+            byte phase_cnt = (byte)(QUADETORConvert.NumberOfOnes[mask & 15] + QUADETORConvert.NumberOfOnes[mask >> 4]);
 
             int SamplesCnt = conf == null || conf.pqSetting == null ? 128 : 1 << conf.pqSetting.RawWaveSamples;
             int mestime_cnt = len / (SamplesCnt * 10);
@@ -172,17 +173,16 @@ namespace ENVIS.Model
             data.append_u8(mask);
             if (phase_cnt > 0)
             {
-                Resize(Freq, mestime_cnt);
-                data.append_ByteArray(Freq);
+                data.append_ByteArray(Resized(Freq, mestime_cnt));
 
-                if (U1 != null) { Resize(U1, len); data.append_ByteArray(U1); }
-                if (U2 != null) { Resize(U2, len); data.append_ByteArray(U2); }
-                if (U3 != null) { Resize(U3, len); data.append_ByteArray(U3); }
-                if (UN != null) { Resize(UN, len); data.append_ByteArray(UN); }
-                if (I1 != null) { Resize(I1, len); data.append_ByteArray(I1); }
-                if (I2 != null) { Resize(I2, len); data.append_ByteArray(I2); }
-                if (I3 != null) { Resize(I3, len); data.append_ByteArray(I3); }
-                if (IN != null) { Resize(IN, len); data.append_ByteArray(IN); }
+                if (U1 != null) { data.append_ByteArray(Resized(U1, len)); }
+                if (U2 != null) { data.append_ByteArray(Resized(U2, len)); }
+                if (U3 != null) { data.append_ByteArray(Resized(U3, len)); }
+                if (UN != null) { data.append_ByteArray(Resized(UN, len)); }
+                if (I1 != null) { data.append_ByteArray(Resized(I1, len)); }
+                if (I2 != null) { data.append_ByteArray(Resized(I2, len)); }
+                if (I3 != null) { data.append_ByteArray(Resized(I3, len)); }
+                if (IN != null) { data.append_ByteArray(Resized(IN, len)); }
             }
             return data;
         }
@@ -190,6 +190,12 @@ namespace ENVIS.Model
         private void Resize(byte[] array, int len)
         {
             System.Array.Resize(ref array, len);
+        }
+
+        private byte[] Resized(byte[] array, int len)
+        {
+            System.Array.Resize(ref array, len);
+            return array;
         }
 
         /// <summary>
@@ -204,7 +210,7 @@ namespace ENVIS.Model
             TimeOfEvent = structure.read_DateTime_BE();
 
             byte mask = structure.read_u8();
-            byte phase_cnt = QUADETORConvert.NumberOfOnes[mask];
+            byte phase_cnt = (byte)(QUADETORConvert.NumberOfOnes[mask & 15] + QUADETORConvert.NumberOfOnes[mask >> 4]);
 
             int SamplesCnt = conf == null || conf.pqSetting == null ? 1280 : (1 << conf.pqSetting.RawWaveSamples) * 10;
             int mestime_cnt = (structure.bytes.Length - 1 - 8 - 8 - 1) / (SamplesCnt * phase_cnt + 1);

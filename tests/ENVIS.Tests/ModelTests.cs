@@ -125,5 +125,27 @@ namespace ENVIS.Tests
             Assert.Equal(u2, trend.DataU2);
             Assert.Null(comb.Add((SmpArchivePqEventTrendArchiveDB)null));
         }
+
+        /// <summary>
+        /// A raw-data record holding only a current channel (no U1) is written with toByteArray
+        /// and parsed back: the channel and its frequency byte come back whole.
+        /// </summary>
+        [Fact]
+        public void RawData_CurrentOnly_WriteThenParse()
+        {
+            DataLayerHelper.DefaultSessionInit();
+            Session s = Session.DefaultSession;
+            var rec = new SmpMeasNameDB("Plant/Feeder 3", new SmpIdentify { DeviceNo = 3, Identifycation = CIdentification.SMQ }, s);
+            var t0 = new DateTime(2024, 5, 1, 8, 0, 0, DateTimeKind.Utc);
+            byte[] i1 = Enumerable.Range(0, 1280).Select(i => (byte)i).ToArray();
+            var raw = new SmpArchiveRawDataDB(s) { key = new SmpArchiveDBKey(rec, t0), TimeOfEvent = t0, Freq = new byte[] { 50 }, I1 = i1 };
+
+            var back = new SmpArchiveRawDataDB(raw.toByteArray(), s, rec, null);
+
+            Assert.Null(back.U1);
+            Assert.Equal(i1, back.I1);
+            Assert.Equal(new byte[] { 50 }, back.Freq);
+            Assert.Equal(t0, back.key.Time);
+        }
     }
 }
