@@ -228,14 +228,15 @@ namespace ENVIS.Model
         /// </summary>
         public static SmpArchiveJaltaroDB FromActData(SmpJaltaroActData aData, Session session, SmpConfigsDB cfg, SmpMeasNameDB rec, DateTime time)
         {
-            // mtnMtp is set in the initializer because setMTN is not called on this path; isDelta
-            // keeps its default of false.
+            // mtnMtp is set in the initializer; setMTN below also sets isDelta once conf and the
+            // key are set.
             SmpArchiveJaltaroDB res = new SmpArchiveJaltaroDB(session) { mtnMtp = new MTNMTP(cfg, rec) };
             res.key = new SmpArchiveDBKey {
                 measName = rec,
                 Time = time
             };
             res.conf = cfg;
+            res.setMTN();
             int len = aData.C == null ? 0 : aData.C.Length;
             res.C0 = (uint)(len > 0 ? aData.C[0] : uint.MaxValue);
             res.C1 = (uint)(len > 1 ? aData.C[1] : uint.MaxValue);
