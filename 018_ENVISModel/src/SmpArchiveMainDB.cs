@@ -1538,13 +1538,13 @@ namespace ENVIS.Model
             if (flikr == null) SmpArchiveMainFlickerDB.AddBAUndefined(conf.flicker, ref resultBA);
             else flikr.toByteArray(ref resultBA);
 
-            // This test uses any nonzero unbalance byte, while the parser only checks bit 0x01.
-            if (conf.unbalance > 0)
+            // This test checks bit 0x01 and writes all four channels, mirroring the parser.
+            if ((conf.unbalance & 0x01) != 0)
             {
-                if (this.Ufh == null) SmpArchiveMainUDB.AddBAUndefined(conf.unbalance, ref resultBA);
+                if (this.Ufh == null) SmpArchiveMainUDB.AddBAUndefined((byte)0x0f, ref resultBA);
                 else this.Ufh.toByteArray(ref resultBA);
 
-                if (this.Ifh == null) SmpArchiveMainIDB.AddBAUndefined(conf.unbalance, ref resultBA);
+                if (this.Ifh == null) SmpArchiveMainIDB.AddBAUndefined((byte)0x0f, ref resultBA);
                 else this.Ifh.toByteArray(ref resultBA);
 
                 if (this.fiUfh == null) SmpArchiveMainFiDB.AddBAUndefined(ref resultBA);
