@@ -160,7 +160,7 @@ namespace ENVIS.Model
             }
             set
             {
-                _p4 = value / mtnMtp.MTNc / mtnMtp.MTPc[3];
+                _p4 = value / mtnMtp.MTNNc / mtnMtp.MTPc[3];
             }
         }
 
