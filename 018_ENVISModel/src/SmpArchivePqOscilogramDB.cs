@@ -151,18 +151,21 @@ namespace ENVIS.Model
             // Trim the output to the slots actually written by the compacted 60 Hz layout.
             if (is60hz && outind > 0)
             {
-                count = outind * 32;
+                count = outind * 32 + ((blocks - 1) % 10 == 9 ? 0 : num);
                 Array.Resize(ref res, count);
             }
             if (setRange && sets.Count > 0)
             {
                 // The still-open final range is assigned to the next set after the last one
-                // recorded, wrapping to 0 at the active feeder count. This step reads conf without
-                // a null check.
+                // recorded, wrapping to 0 at the active feeder count when a configuration is
+                // present.
                 cSet = (byte)(sets[sets.Count - 1].Set + 1);
-                int feeders = conf.arcConfig.NumberOfActiveFeeders;
-                if (cSet >= feeders)
-                    cSet = 0;
+                if (conf != null)
+                {
+                    int feeders = conf.arcConfig.NumberOfActiveFeeders;
+                    if (cSet >= feeders)
+                        cSet = 0;
+                }
                 sets.Add(new SetRange(cSet, start, count));
             }
             return res;
