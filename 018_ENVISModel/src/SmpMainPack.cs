@@ -862,6 +862,7 @@ namespace ENVIS.Model
                 ba.append_u16_BE((ushort)(HarmCntr[i] == 0 ? 65535 : sumHarm[i] / HarmCntr[i]));
             for (int i = unsignedLength; i < len; i++)		// short
                 ba.append_s16_BE((short)(HarmCntr[i] == 0 ? 32767 : sumHarm[i] / HarmCntr[i]));
+            avgMain.HarmBA = ba.bytes;
         }
 
         /// <summary>
@@ -973,6 +974,22 @@ namespace ENVIS.Model
                 fdb.avg_f = (ushort)(DataCntr[cntr] == 0 ? 0 : sumData[cntr] / DataCntr[cntr]);
                 cntr++;
                 fdb.avg_temp = CalcUshortAVG();
+            }
+            SmpArchiveMainDCDB dcudcdb = avgMain.Udc;
+            SmpArchiveMainDCDB dcidcdb = avgMain.Idc;
+            if (dcudcdb != null && cntr + 4 <= sumData.Length)
+            {
+                dcudcdb.dc1 = CalcFloatAVG();
+                dcudcdb.dc2 = CalcFloatAVG();
+                dcudcdb.dc3 = CalcFloatAVG();
+                dcudcdb.dc4 = CalcFloatAVG();
+            }
+            if (dcidcdb != null && cntr + 4 <= sumData.Length)
+            {
+                dcidcdb.dc1 = CalcFloatAVG();
+                dcidcdb.dc2 = CalcFloatAVG();
+                dcidcdb.dc3 = CalcFloatAVG();
+                dcidcdb.dc4 = CalcFloatAVG();
             }
         }
 
@@ -1353,7 +1370,8 @@ namespace ENVIS.Model
                 if (ptr >= topReturnedObject && topReturnedObject > 0)
                     break;
             }
-            // Sorting is added here only when Descending is requested.
+            // Sorting is added here only when Descending is requested: the newest rows, gathered
+            // newest first, are put back in ascending order, as DBDataSource does for its Last rows.
             if (Descending)
             {
                 DevExpress.Xpo.DB.SortingDirection order = DevExpress.Xpo.DB.SortingDirection.Ascending;
