@@ -149,8 +149,8 @@ namespace ENVIS.Model
             if (measname.Length > 32)
             {
                 _measName = measname.Remove(32);
-                // Alias compares UserName with measName, which is already set here; UserName is
-                // still null at this point, so the full name is stored.
+                // Alias compares the new value with measName, which is already set here; the full
+                // name differs from it, so the full name is stored.
                 Alias = measname;
             }
             else
@@ -315,10 +315,8 @@ namespace ENVIS.Model
             }
             set
             {
-                // An empty string clears the alias. The check compares the current UserName with
-                // the name, not the new value, so when the old alias equals the name the new value
-                // is dropped.
-                UserName = value == "" || UserName == measName ? null : value;
+                // An empty string clears the alias, and so does a value equal to the name.
+                UserName = value == "" || value == measName ? null : value;
             }
         }
 
@@ -376,8 +374,8 @@ namespace ENVIS.Model
             else
             {
                 _objekt = obj.Remove(32);
-                // Alias gets the already cut name here, not the full original text.
-                Alias = _objekt;
+                // Alias keeps the full original text.
+                Alias = obj;
             }
         }
 
@@ -483,7 +481,7 @@ namespace ENVIS.Model
             }
             set
             {
-                UserName = value == "" || UserName == objekt ? null : value;
+                UserName = value == "" || value == objekt ? null : value;
             }
         }
 
@@ -510,7 +508,7 @@ namespace ENVIS.Model
         public string GetPath(string path, int i, bool detail)
         {
             if (Parent != null && i <= 100)
-                return Parent.GetPath("/ " + this.ToString(detail) + path, i + 1);
+                return Parent.GetPath("/ " + this.ToString(detail) + path, i + 1, detail);
             return this.ToString(detail) + path;
         }
 
