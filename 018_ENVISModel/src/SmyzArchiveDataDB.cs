@@ -749,10 +749,14 @@ namespace ENVIS.Model {
                 }
                 int start = 0;
                 for (int i = 0; i < harmIndex; i++)
-                    if (((modeHarmOtherBytes & 1 << i) == 0))
+                    if (((modeHarmOtherBytes & 1 << i) != 0))
                         start++;
+                if (start < thdBytes.Length) {
+                    return QUADETORConvert.calculateHarm(thdBytes[start]);
+                }
+                return float.NaN;
             }
-            // The byte is taken from the harmonic's own position, not from a packed offset.
+            // Otherwise the byte is taken from the harmonic's own position.
             if (harmIndex < thdBytes.Length) {
                 return QUADETORConvert.calculateHarm(thdBytes[harmIndex]);
             }
