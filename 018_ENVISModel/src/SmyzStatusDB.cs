@@ -47,7 +47,7 @@ namespace ENVIS.Model
         {
             uint aa = a & mask;
             uint bb = b & mask;
-            return (aa > bb ? aa : bb) & (a | b | mask);
+            return (aa > bb ? aa : bb) | ((a | b) & ~mask);
         }
 
         private static uint OrTHDConf(uint a, uint b)
