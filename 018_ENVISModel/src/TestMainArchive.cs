@@ -17,7 +17,7 @@ namespace ENVIS.Model
         public SmpArchiveDBKey key { get { return _key; } set { SetPropertyValue("key", ref _key, value); } }
         public byte[] byteArray;
 
-        public TestMainArchive(Session session) { }
+        public TestMainArchive(Session session) : base(session) { }
         /// <summary>
         /// Parses a raw record. Byte 0 is skipped, then bytes 1 to 8 hold the big-endian
         /// millisecond timestamp, and the remaining bytes become byteArray.
