@@ -23,7 +23,7 @@ namespace ENVIS.Model
         public byte[] Data { get { return TimesBA.bytes; } set { TimesBA = new ByteArray(value); } }
 
         public UTimes(Session s) : base(s) { }
-        public UTimes(SmpMeasNameDB Record, int ArchiveIndex, int cnt)
+        public UTimes(SmpMeasNameDB Record, int ArchiveIndex, int cnt) : base(Record != null ? Record.Session : XpoDefault.Session)
         {
             this.Record = Record;
             this.ArchiveIndex = ArchiveIndex;
