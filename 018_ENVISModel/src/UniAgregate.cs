@@ -59,7 +59,7 @@ namespace ENVIS.Model
 						// smaller name, which is where the base name without its number would
 						// sort.
 						ind = ~ind - 1;
-						if( ind > 0 && sBase == row_props[ind].PropName )
+						if( ind >= 0 && sBase == row_props[ind].PropName )
 							AddAgrProp( row_props[ind], num, ret );
 					}
 				}
