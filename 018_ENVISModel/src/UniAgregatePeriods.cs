@@ -74,6 +74,7 @@ namespace ENVIS.Model
             }
             else if (period != lastP)
             {
+                lastP = period;
                 limit = period * 1.5f;
                 foreach (var p in propsA)
                 {
@@ -109,8 +110,8 @@ namespace ENVIS.Model
             }
             else if (SyncTick)
             {
-                // 6 000 000 000 ticks is one minute, so a tick means the two records fall in
-                // different minutes.
+                // 6 000 000 000 ticks is ten minutes (the Synchronize10min option), so a tick means
+                // the two records fall in different ten-minute intervals.
                 isTick = lastTime.Ticks / 6000000000 != time.Ticks / 6000000000;
             }
 
