@@ -464,6 +464,7 @@ namespace ENVIS.Model
                     // earliest new record. t becomes that record's time, or DateTime.MaxValue past
                     // the end. Everything from ll onward is rewritten.
                     uint ll = FindGreater(ref t);
+                    var oldTiL = new List<TimeIndex>(tiL);
 
                     if (!isCont)
                     {
@@ -661,6 +662,10 @@ namespace ENVIS.Model
                             }
                         }
 
+                    }
+                    else
+                    {
+                        tiL = oldTiL;
                     }
                 }
 
