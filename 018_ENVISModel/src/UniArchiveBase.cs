@@ -250,8 +250,8 @@ namespace ENVIS.Model
     /// The inverse of GetFlags. After each label, the scan skips the label plus one space and reads
     /// digits 2 characters apart, in ascending order only. A gap such as " 1 3" still works,
     /// because the mismatched digit just falls through to the next test. The plain words are found
-    /// by IndexOf. "Time" also matches anywhere in the text, "SyncError" for example would not, but
-    /// any label containing "Time" sets bit 14.
+    /// by IndexOf, except "Time", which has to be a whole space-separated word, so a label merely
+    /// containing "Time" does not set bit 14.
     /// </summary>
     public static uint SetFlags(string flag)
     {
@@ -381,7 +381,7 @@ namespace ENVIS.Model
       pos = flag.IndexOf("FLEX");
       if (pos >= 0)
         num |= 8192U;
-      pos = flag.IndexOf("Time");
+      pos = Array.IndexOf(flag.Split(' '), "Time");
       if (pos >= 0)
         num |= 16384U;
       pos = flag.IndexOf("10mTick");
@@ -1690,7 +1690,7 @@ namespace ENVIS.Model
         // Apparent energy is taken as the root of active squared plus reactive squared. For
         // example, +A 30 and reactive 40 give +S 50 VAh.
         AddVirtual(str + "/+S-S", "+S", "VAh", "Sqrt(('" + str + "/+A_+A#')^2+('" + str + "/Rq_+Ri#'+'" + str + "/Rq_-Rc#')^2)", dt);
-        AddVirtual(str + "/+S-S", "-S", "VAh", "Sqrt(('" + str + "/-A_-A#')^2+('" + str + "/Rq_-Rc#'+'" + str + "/Rq_-Ri#')^2)", dt);
+        AddVirtual(str + "/+S-S", "-S", "VAh", "Sqrt(('" + str + "/-A_-A#')^2+('" + str + "/Rq_+Rc#'+'" + str + "/Rq_-Ri#')^2)", dt);
       }
       nProps.Sort(new Comparison<PropDesc>(SortEL));
       // The insert point is the index after the last property starting with "T". If any PropName
