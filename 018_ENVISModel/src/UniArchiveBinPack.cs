@@ -454,7 +454,7 @@ namespace ENVIS.Model {
             // The header is 32 bytes: a 4-byte length, two 8-byte times and three 4-byte integers.
             // The stored length excludes its own 4 bytes, so the header after it is 28 bytes,
             // which FromByteArray subtracts.
-            int l = 32 + TimeIndexes.Length;
+            int l = 32 + (TimeIndexes == null ? 0 : TimeIndexes.Length);
             ByteArray b = new ByteArray(l);
             b.append_u32((uint)(l - 4));
 
@@ -467,7 +467,9 @@ namespace ENVIS.Model {
 
             b.append_u32(Period);
 
-            b.append_Bytes(TimeIndexes);
+            if (TimeIndexes != null) {
+                b.append_Bytes(TimeIndexes);
+            }
 
             return b;
         }
