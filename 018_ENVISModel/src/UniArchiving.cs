@@ -98,7 +98,7 @@ namespace ENVIS.Model
         /// </summary>
         public static UniArchiveDefinition ReadFromFile(string file,Session session)
         {
-            using (FileStream fs = new FileStream(file, FileMode.Open))
+            using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read))
             {
                 UniTypeDescription tbd=UniTypeDescription.formatter.Deserialize(fs) as UniTypeDescription;
                 if (tbd!=null)
