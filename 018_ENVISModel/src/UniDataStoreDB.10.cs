@@ -48,33 +48,33 @@ namespace ENVIS.Model
             try
             {
                 var lst = new List<DateRange>();
-                // Each row of the first result is a gap longer than minSpaceInHours: Prev ends one
+                // Each row of the second result is a gap longer than minSpaceInHours: Prev ends one
                 // span and Time starts the next. DATEDIFF counts hour boundaries crossed, so with
                 // 5, a gap from 10:00 to 20:00 gives the row (10:00, 20:00). minSpaceInHours is
                 // put into the SQL text directly as an int.
-                using (var cmd = new SqlCommand($"SELECT Prev,Time FROM (SELECT TIME,LAG(Time) OVER(ORDER BY Time ASC) AS Prev FROM dbo.ENVDevLog) a WHERE DATEDIFF(hour,Prev,Time)>{minSpaceInHours};SELECT MAX(Time) FROM dbo.ENVDevLog", con, tr))
+                using (var cmd = new SqlCommand($"SELECT MIN(Time),MAX(Time) FROM dbo.ENVDevLog;SELECT Prev,Time FROM (SELECT TIME,LAG(Time) OVER(ORDER BY Time ASC) AS Prev FROM dbo.ENVDevLog) a WHERE DATEDIFF(hour,Prev,Time)>{minSpaceInHours}", con, tr))
                 {
                     using (var r = cmd.ExecuteReader())
                     {
-                        // With no gap rows the list stays empty, even if logs exist. The first
-                        // span starts at the first gap's Time.
-                        if (r.Read())
+                        // With no logs the list stays empty. The first span starts at the first
+                        // log's Time.
+                        if (r.Read() && !r.IsDBNull(0))
                         {
-                            var start = r.GetDateTime(1);
-                            // Each later gap closes the current span at its Prev and opens the
+                            var start = r.GetDateTime(0);
+                            var last = r.GetDateTime(1);
+                            // Each gap closes the current span at its Prev and opens the
                             // next one at its Time.
-                            while (r.Read())
+                            if (r.NextResult())
                             {
-                                var end = r.GetDateTime(0);
-                                lst.Add(new DateRange(start, end));
-                                start = r.GetDateTime(1);
+                                while (r.Read())
+                                {
+                                    var end = r.GetDateTime(0);
+                                    lst.Add(new DateRange(start, end));
+                                    start = r.GetDateTime(1);
+                                }
                             }
-                            // The second result, MAX(Time), closes the last open span.
-                            if(r.NextResult() && r.Read())
-                            {
-                                var end = r.GetDateTime(0);
-                                lst.Add(new DateRange(start, end));
-                            }
+                            // MAX(Time) from the first result closes the last open span.
+                            lst.Add(new DateRange(start, last));
                         }
                     }
                 }
