@@ -377,6 +377,7 @@ namespace ENVIS.Model {
                 if (!sesL.Contains(id)) { s.ExplicitCommitTransaction(); FileStreamGC(s); }
             } catch (Exception ex) {
                 log.Debug("Can't Commit Transaction", ex);
+                throw;
             }
         }
         public override void RollBackTransaction(Session s) {
@@ -423,6 +424,7 @@ namespace ENVIS.Model {
                 FileStreamGC(s);
             } catch (Exception ex) {
                 log.Debug("Can't Commit Transaction", ex);
+                throw;
             }
         }
         public override void RollBackTransactionG(Session s) {
