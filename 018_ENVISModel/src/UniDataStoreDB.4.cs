@@ -355,11 +355,12 @@ namespace ENVIS.Model
 								// A null Archive becomes Byte.MaxValue.
 								byte arciveType = (v is byte b) ? b : Byte.MaxValue;
 								Byte[] data = dr[3] as Byte[];
-								// Only the first filter row per group is kept, because RecId
-								// leaves -1 once it has been set.
-								if (groups.TryGetValue(gr, out groupInfo) && groupInfo.RecId == -1)
+								// The first filter row per group sets RecId; every row is kept
+								// as a filter.
+								if (groups.TryGetValue(gr, out groupInfo))
 								{
-									groupInfo.RecId = recId;
+									if (groupInfo.RecId == -1)
+										groupInfo.RecId = recId;
 									ArchiveFilter af = new ArchiveFilter(gr, recId, arciveType, data);
 									if (groupInfo.Filters == null)
 										groupInfo.Filters = new List<ArchiveFilter> { af };
