@@ -152,7 +152,7 @@ namespace ENVIS.Model
 			while (dr.Read())
 			{
 				if (groups.TryGetValue(dr.GetGuid(0), out var g) && users.TryGetValue(dr.GetGuid(1), out var u))
-					(g.Roles ??= new List<RoleUser>()).Add(new RoleUser(dr.GetGuid(2), u));
+					(g.Roles ??= new List<RoleUser>()).Add(new RoleUser(dr.IsDBNull(2) ? Guid.Empty : dr.GetGuid(2), u));
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace ENVIS.Model
 				// server login. QUOTENAME wraps the name in brackets and the password in single
 				// quotes, doubling any embedded quote, because ALTER LOGIN cannot take variables
 				// and must be built as dynamic SQL.
-				s = "DECLARE @up table(Password binary(32))\r\nUPDATE dbo.ENVUser SET Password=@p OUTPUT deleted.Password INTO @up WHERE Id=@id and Login=@n\r\nDECLARE @r int=(SELECT COUNT(1) FROM @up)\r\nIF @r=1\r\nBEGIN\r\nDeclare @s varchar(MAX)='ALTER LOGIN '+QUOTENAME(@n)+' WITH PASSWORD ='+QUOTENAME(@psw,'''');\r\nEXEC(@s);\r\nSELECT 1;\r\nEND\r\nSELECT @r";
+				s = "DECLARE @up table(Password binary(32))\r\nUPDATE dbo.ENVUser SET Password=@p OUTPUT deleted.Password INTO @up WHERE Id=@id and Login=@n\r\nDECLARE @r int=(SELECT COUNT(1) FROM @up)\r\nIF @r=1\r\nBEGIN\r\nDeclare @s nvarchar(MAX)='ALTER LOGIN '+QUOTENAME(@n)+' WITH PASSWORD ='+QUOTENAME(@psw,'''');\r\nEXEC(@s);\r\nSELECT 1;\r\nEND\r\nSELECT @r";
 			}
 			else
 			{
@@ -242,7 +242,7 @@ namespace ENVIS.Model
 									Guid t = (Guid)sr[0];
 									if (r.TryGetValue(t, out var g))
 									{
-										g.AddRole((Guid)sr[1], (Guid)sr[2]);
+										g.AddRole((sr[1] as Guid?) ?? Guid.Empty, (Guid)sr[2]);
 									}
 								}
 								if (sr.NextResult())
