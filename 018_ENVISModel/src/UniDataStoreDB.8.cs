@@ -293,7 +293,7 @@ DECLARE @b int=0;
 DECLARE @m bigint
 DECLARE @pt int, @dt int, @sn int;
 SELECT @m=MAC, @idCPU=IdCPU,@pt=PropsType,@dt=DeviceType,@sn=SN,@b=1 FROM dbo.ENVDevice with(TABLOCKX) WHERE Id=@id
-IF (@b=0) SELECT 0,@m
+IF (@b=0) SELECT 0,CAST(0 AS bigint)
 ELSE IF (@m>0) SELECT 1,@m
 ELSE BEGIN
 	IF (@idCPU is not null) SELECT @m=max(MAC),@b=2 FROM dbo.ENVDevice WHERE IdCPU=@idCPU and MAC>0
@@ -337,7 +337,7 @@ END", c, t);
 		using (var command = new SqlCommand(FormattableString.Invariant($@"DECLARE @f bigint;
 SELECT @f=MAX([To]) FROM dbo.ENVDevMACRange with(TABLOCKX);
 if (@f is NULL) SET @f={quadetorF - 1};
-if (@f>={quadetorT}) SELECT -1,-1
+if (@f+@c>{quadetorT}) SELECT CAST(-1 AS bigint),CAST(-1 AS bigint)
 ELSE BEGIN
 INSERT INTO dbo.ENVDevMACRange([From],[To],Time,UserId) VALUES(@f+1,@f+@c,SYSUTCDATETIME(),@u);
 SELECT @f+1,@f+@c;END"), c, t))
