@@ -152,7 +152,7 @@ namespace ENVIS.Model {
 					// The next configuration time is the earliest key time after the requested
 					// time, or DateTime.MaxValue when there is none. The time is formatted to
 					// milliseconds inside the SQL text.
-					var nt = s.ExecuteScalar(@"SELECT TOP 1 [keyTime] FROM dbo.[UniConfig] WHERE keymeasName={0} and [keyTime]>'{1:yyyy-MM-dd HH':'mm':'ss.fff}'".F(rec.Id, time));
+					var nt = s.ExecuteScalar(@"SELECT TOP 1 [keyTime] FROM dbo.[UniConfig] WHERE keymeasName={0} and [keyTime]>'{1:yyyy-MM-dd HH':'mm':'ss.fff}' ORDER BY [keyTime]".F(rec.Id, time));
 					nextCfgTime = nt is DateTime dt ? dt : DateTime.MaxValue;
 					return tmp[0];
 				}
@@ -162,7 +162,7 @@ namespace ENVIS.Model {
 				if (tmp.Count > 0) {
 					// Here the returned entry starts after the requested time, so the next time is
 					// looked up after that entry's own time.
-					var nt = s.ExecuteScalar(@"SELECT TOP 1 [keyTime] FROM dbo.[UniConfig] WHERE keymeasName={0} and [keyTime]>'{1:yyyy-MM-dd HH':'mm':'ss.fff}'".F(rec.Id, tmp[0].key.Time));
+					var nt = s.ExecuteScalar(@"SELECT TOP 1 [keyTime] FROM dbo.[UniConfig] WHERE keymeasName={0} and [keyTime]>'{1:yyyy-MM-dd HH':'mm':'ss.fff}' ORDER BY [keyTime]".F(rec.Id, tmp[0].key.Time));
 					nextCfgTime = nt is DateTime dt ? dt : DateTime.MaxValue;
 					return tmp[0];
 				}
