@@ -442,7 +442,7 @@ namespace ENVIS.Model
                         GroupsChanged = true;
                         // Queued in UsersNew so that the next SaveGroups rewrites the user entry
                         // with the new root.
-                        UsersNew.Add(ui.name, ui);
+                        UsersNew[ui.Login] = ui;
                     }
 
                     users.Add(uid, new User(uid, ui.Login) { root = ui.root });
