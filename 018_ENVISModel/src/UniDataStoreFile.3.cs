@@ -495,7 +495,7 @@ namespace ENVIS.Model
             // name, and is not linked under the Users group here.
             Groups.Add(rootGroup, new GroupF{ID = rootGroup, Name = user.CorrectFileName()});
             Users.Add(id, new User(id, user){root = rootGroup});
-            UsersNew.Add(user, new UserInfo{ID = id, Login = user, hashPassword = hP, status = 0});
+            UsersNew.Add(user, new UserInfo{ID = id, Login = user, hashPassword = hP, status = 0, root = rootGroup});
             return id;
         }
 
