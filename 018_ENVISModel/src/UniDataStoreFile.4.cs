@@ -76,6 +76,7 @@ namespace ENVIS.Model
             DateTime now = DateTime.UtcNow;
             cfgF.Changed = true;
             cfgF.State = Copy(state);
+            cfgF.Result = result;
             cfgF.ModifiedBy = u;
             cfgF.Modified = now;
             SetUnsavedChange();
@@ -199,7 +200,7 @@ namespace ENVIS.Model
             Dictionary<Guid, User> dictUser = new Dictionary<Guid, User>();
             foreach (var ID in cID)
             {
-                if (!result.ContainsKey(ID))
+                if (!result.TryGetValue(ID, out cfgData) || cfgData.SubCfgs == null)
                 {
                     cfgF = null;
                     if (!Cfgs.TryGetValue(ID, out cfgF) || !cfgF.Changed)
@@ -213,8 +214,11 @@ namespace ENVIS.Model
                     }
                     if (cfgF != null)
                     {
-                        cfgData = cfgF.ToCfgData(dictUser);
-                        result.Add(ID, cfgData);
+                        if (cfgData == null)
+                        {
+                            cfgData = cfgF.ToCfgData(dictUser);
+                            result.Add(ID, cfgData);
+                        }
                         subs = cfgF.SubCfgs;
                         if (subs != null && subs.Length > 0)
                         {
@@ -437,7 +441,7 @@ namespace ENVIS.Model
             // success, parked in UsersNew so the new hash is kept until the next save. A user
             // without an archive entry makes ui null here.
             ui = ReadUser(user.ID, true);
-            if (QUADETORConvert.CompareByteArrays(oldHash, ui.hashPassword))
+            if (ui != null && QUADETORConvert.CompareByteArrays(oldHash, ui.hashPassword))
             {
                 ui.hashPassword = HashPsw(userName, newPassword);
                 UsersNew.Add(userName, ui);
@@ -555,9 +559,13 @@ namespace ENVIS.Model
                 else
                 {
                     ui = ReadUser(uid, false);
+                    if (ui == null)
+                    {
+                        continue;
+                    }
                 }
                 // Role membership is derived from the user's root group: every role in that group
-                // listing the user's id. A user with no readable archive entry makes ui null here.
+                // listing the user's id. A user with no readable archive entry is left out.
                 if (ui.root != Guid.Empty && Groups.TryGetValue(ui.root, out GroupF gF))
                 {
                     var uid2 = ui.ID;
