@@ -109,7 +109,9 @@ namespace ENVIS.Model
       {
         if (!newGroups.TryGetValue(DefaultGroupId, out var g))
         {
-          g = new GroupF() { Name = "DEFAULT", ID = DefaultGroupId };
+          g = Groups.TryGetValue(DefaultGroupId, out var dg)
+            ? new GroupF() { Name = dg.Name, ID = DefaultGroupId, Roles = dg.Roles, Filters = dg.Filters, Subgroups = dg.Subgroups?.ToList(), ConfigIDs = dg.ConfigIDs?.ToList() }
+            : new GroupF() { Name = "DEFAULT", ID = DefaultGroupId };
           newGroups.Add(DefaultGroupId, g);
         }
         if (g.Subgroups == null)
@@ -178,8 +180,8 @@ namespace ENVIS.Model
         pg.Subgroups = newSubgroups;
         pg.Name = nG.Name;
         pg.Roles = nG.Roles;
-        pg.Filters = nG.Filters;
-        pg.ConfigIDs = nG.ConfigIDs;
+        pg.Filters = nG.Filters ?? pg.Filters;
+        pg.ConfigIDs = nG.ConfigIDs ?? pg.ConfigIDs;
       }
       // Import groups nested list to config
       foreach (var nG in newRoots)
@@ -342,7 +344,7 @@ namespace ENVIS.Model
           {
             // This regroups the pairs by role. For example, (R1,U1), (R1,U2), (R2,U1) becomes
             // R1:[U1,U2] and R2:[U1].
-            gTo.Roles = (from rk in rFrom
+            gTo.Roles = rFrom == null ? null : (from rk in rFrom
                          group rk by rk.Item1 into rG
                          select new RoleF()
                          {
@@ -457,7 +459,10 @@ namespace ENVIS.Model
       {
         foreach (var g in gFrom.Subgroups)
         {
-          ImportGroup(g, newGroups, changedUserIDs, msg);
+          if (!ImportGroup(g, newGroups, changedUserIDs, msg))
+          {
+            return false;
+          }
         }
       }
       return true;
