@@ -241,7 +241,7 @@ namespace ENVIS.Model
 
 			public bool HasOffspring(Guid g, HashSet<Guid> used)
 			{
-				used.Add(g);
+				used.Add(ID);
 
 				if (Subgroups == null)
 					return false;
@@ -379,6 +379,8 @@ namespace ENVIS.Model
 
 			// User data
 			UserInfo u = ReadUser(user, false);
+			if (u == null)
+				return false;
 			HashSet<Guid> ug = u.userGroupsGUID;
 			bool noGu = ug == null || ug.Count == 0;
 
