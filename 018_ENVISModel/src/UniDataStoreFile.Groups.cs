@@ -93,16 +93,21 @@ namespace ENVIS.Model
             {
                 // The starting group of a walk begins with one clone. Groups reached only as
                 // subgroups begin with zero.
+                if (groupsI.ContainsKey(g.ID))
+                    return;
                 var gi = new GroupInfo() { ID = g.ID, Name = g.Name, CurrentClones = isRoot ? 1 : 0 };
                 groupsI.Add(g.ID, gi);
                 foreach (var a in g.ConfigIDs ?? Enumerable.Empty<Guid>())
                 {
                     if (Cfgs.TryGetValue(a, out var cfg))
                     {
-                        var ai = cfg.ToCfgInfo(usersI);
-                        // In this listing, configurations are always reported as not checked out.
-                        ai.CheckedOut = false;
-                        cfgsI.Add(cfg.Id, ai);
+                        if (!cfgsI.TryGetValue(cfg.Id, out var ai))
+                        {
+                            ai = cfg.ToCfgInfo(usersI);
+                            // In this listing, configurations are always reported as not checked out.
+                            ai.CheckedOut = false;
+                            cfgsI.Add(cfg.Id, ai);
+                        }
                         gi.AddCfg(ai);
                     }
                 }
@@ -355,9 +360,12 @@ namespace ENVIS.Model
                         {
                             if (Cfgs.TryGetValue(cfg, out var cObj))
                             {
-                                var cInfo = cObj.ToCfgInfo(usersI);
+                                if (!cfgsI.TryGetValue(cfg, out var cInfo))
+                                {
+                                    cInfo = cObj.ToCfgInfo(usersI);
 
-                                cfgsI.Add(cfg, cInfo);
+                                    cfgsI.Add(cfg, cInfo);
+                                }
                                 aa.AddCfg(cInfo);
                             }
                         }
