@@ -377,8 +377,9 @@ namespace ENVIS.Model
                 ByteArray ba = new ByteArray(dstate);
                 DateTime start, end, dMin = range.DateMin, dMax = range.DateMax;
                 long fLength = fs.Length;
-                // delFrom stays at MaxValue when no record ends on or after DateMin, meaning
-                // nothing overlaps and the file is left as it is.
+                // delFrom stays at MaxValue when no record ends on or after DateMin, or the first
+                // such record starts after DateMax, meaning nothing overlaps and the file is left
+                // as it is.
                 long delFrom = long.MaxValue;
                 long delTo = fLength;
                 while (fs.Read(dstate, 0, 25) == 25)
@@ -388,7 +389,8 @@ namespace ENVIS.Model
                     {
                         // The start offset of the first overlapping record is Position minus 25,
                         // because the record has already been read.
-                        delFrom = fs.Position - 25;
+                        if (ba.read_DateTime_BE(0) <= dMax)
+                            delFrom = fs.Position - 25;
                         break;
                     }
                 }
@@ -509,11 +511,29 @@ namespace ENVIS.Model
             writeStream.Position = To;
             var buf = new byte[bufLen];
             int fact;
-            do
+            if (To > From)
             {
-                fact = readStream.Read(buf, 0, bufLen);
-                writeStream.Write(buf, 0, fact);
-            } while (fact == bufLen);
+                // Moving forward, the tail is copied from its end backward so no bytes are
+                // overwritten before they have been read.
+                long pos = FileLen;
+                while (pos > From)
+                {
+                    int n = (int)Math.Min(bufLen, pos - From);
+                    pos -= n;
+                    readStream.Position = pos;
+                    fact = readStream.Read(buf, 0, n);
+                    writeStream.Position = To + (pos - From);
+                    writeStream.Write(buf, 0, fact);
+                }
+            }
+            else
+            {
+                do
+                {
+                    fact = readStream.Read(buf, 0, bufLen);
+                    writeStream.Write(buf, 0, fact);
+                } while (fact == bufLen);
+            }
             writeStream.Flush();
             // When the data moves backward, the file shrinks by From minus To; when it moves
             // forward, it grows by the same amount.
@@ -633,7 +653,7 @@ namespace ENVIS.Model
                 if (version != 1)
                     throw new Exception("Incompatible version");
                 VirtualArch newvar;
-                do
+                while (cum < total)
                 {
                     uint length = br.ReadUInt32();
                     // cum counts the bytes consumed against the uncompressed entry size, so the
@@ -643,7 +663,7 @@ namespace ENVIS.Model
                     newvar = VirtualArch.FromByteArray(new ByteArray(br.ReadBytes((int)length)), Session.DefaultSession, dict);
                     if (newvar != null)
                         this.virtualList.Add(new RecArch(newvar.key.measName, newvar.key.ArchID), newvar);
-                } while (cum < total);
+                }
                 s.Close();
                 s.Dispose();
             }
