@@ -910,9 +910,9 @@ namespace ENVIS.Model
         {
             if (index >= 0)
             {
-                // An index only matters for byte buffers read as floats; the offset assumes 4-byte
-                // elements. Example: index 3 reads at byte 12.
-                if (this.fb.FieldType == typeof(byte[]) && this.retType == typeof(float))
+                // An index only matters for float arrays stored as byte buffers; the offset uses
+                // 4-byte elements. Example: index 3 reads at byte 12.
+                if (this.fb.FieldType == typeof(byte[]) && this.Type == typeof(float[]) && this.retType == typeof(float))
                 {
                     return new FieldArrayToFloat(this.fb, index * 4, this.BigEndian ? "read_float_BE" : "read_float");
                 }
