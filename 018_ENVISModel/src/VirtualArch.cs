@@ -131,7 +131,7 @@ namespace ENVIS.Model
 
         public override string ToString()
         {
-            return Rec.Id.ToString() +","+Arch.ToString();
+            return (Rec == null ? -1 : Rec.Id).ToString() +","+Arch.ToString();
         }
 
         public override int GetHashCode()
