@@ -147,8 +147,11 @@ namespace ENVIS.Model
                 else
                     cols[i++] = new UniRowCollection(uds, r.Rec, new ArchDescriptionDB(r.Arch, r.Rec.identifyDB), range, s, MaxRows, Last, AdjustRange, txContext, false);
             }
-            this._Count = cols[0].Count;
-            this.isLast = cols[0].isLast;
+            if (cols.Length > 0 && cols[0] != null)
+            {
+                this._Count = cols[0].Count;
+                this.isLast = cols[0].isLast;
+            }
         }
         public override int Count
         {
@@ -179,7 +182,7 @@ namespace ENVIS.Model
 
         public override IEnumerator<QuadetorStructure> GetEnumerator()
         {
-            if (cols == null || cols.Length == 0)
+            if (cols == null || cols.Length == 0 || cols[0] == null)
                 yield break;
             int n = this.cols.Length;
             int m;
