@@ -399,7 +399,11 @@ namespace ENVIS.Model
             // A tree loaded from one document must not be written into another; a fresh
             // "ObjectList" root is created when the root belongs to no or a different document.
             if (TreeTistNode == null || TreeTistNode.OwnerDocument != document)
+            {
+                if (document.DocumentElement != null)
+                    document.RemoveChild(document.DocumentElement);
                 TreeTistNode = document.AppendChild(document.CreateNode(XmlNodeType.Element, "ObjectList", null));
+            }
 
 
             // Removal runs before editing so that new elements are appended only under nodes that
@@ -511,7 +515,7 @@ namespace ENVIS.Model
         {
             RefreshXML();
             string path = Path.GetDirectoryName(FileName);
-            if (!Directory.Exists(path))
+            if (!string.IsNullOrEmpty(path) && !Directory.Exists(path))
                 Directory.CreateDirectory(path);
             document.Save(FileName);
         }
