@@ -104,6 +104,33 @@ namespace Client
 			{
 				this.Controls.Remove(PANEL_SmyOutputConfigPanel);
 			}
+			if (this.Controls.Contains(PANEL_NRCoutput))
+			{
+				this.Controls.Remove(PANEL_NRCoutput);
+			}
+			if (this.Controls.Contains(PANEL_SMCInstalPanel))
+			{
+				this.Controls.Remove(PANEL_SMCInstalPanel);
+			}
+			if (this.Controls.Contains(PANEL_SMCioPanel))
+			{
+				this.Controls.Remove(PANEL_SMCioPanel);
+			}
+			PANEL_NovarConfig = null;
+			PANEL_SmpConfig = null;
+			PANEL_SmyInsallConfigPanel = null;
+			PANEL_SmlmnConfig = null;
+			PANEL_SmpArcConfigPanel = null;
+			PANEL_SmpJaltaroConfigPanel = null;
+			PANEL_SmpInstallConfigPanel = null;
+			PANEL_SmpOutputConfigPanel = null;
+			PANEL_SmpPqSettingsPanel = null;
+			PANEL_SmyArcConfigPanel = null;
+			PANEL_SmyJaltaroConfigPanel = null;
+			PANEL_SmyOutputConfigPanel = null;
+			PANEL_NRCoutput = null;
+			PANEL_SMCInstalPanel = null;
+			PANEL_SMCioPanel = null;
 			// Stays disabled until SetSize shows a new panel.
 			BTN_send.Enabled = false;
 		}
@@ -562,8 +589,8 @@ namespace Client
 		{
 			ConfigManager con = new ConfigManager();
 			// The first non-null panel field in this fixed order decides what is saved.
-			// RemoveControls only detaches panels from Controls and leaves these fields set, so
-			// after a second Create call more than one field can be non-null.
+			// RemoveControls detaches panels from Controls and clears these fields, so only the
+			// panel from the latest Create call is non-null.
 			if (PANEL_SmpConfig != null)
 			{
 				con.Set(PANEL_SmpConfig.config, PANEL_SmpConfig.identify, PANEL_SmpConfig.modemInitString);
