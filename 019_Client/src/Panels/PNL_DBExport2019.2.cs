@@ -449,11 +449,11 @@ namespace Client.Panels
             t = _Setting.FileType;
             if (_Setting.InstrumentList)
             {
-                ((DevExpress.XtraEditors.BaseCheckedListBoxControl)checkedListBoxControl1).Items[checkedListBoxControl1.Items.Count - 1].CheckState =
-                       System.Windows.Forms.CheckState.Checked;
                 chk = new MyChkItem2019(GlobalTR.ObjectList);
                 chk.Tag = GlobalTR.ObjectList;
                 checkedListBoxControl1.Items.Add(chk);
+                ((DevExpress.XtraEditors.BaseCheckedListBoxControl)checkedListBoxControl1).Items[checkedListBoxControl1.Items.Count - 1].CheckState =
+                       System.Windows.Forms.CheckState.Checked;
             }
             // A missing plugin type, or the bool type, marks an export with no plugin. In that
             // case bool is used as the placeholder type.
@@ -586,7 +586,7 @@ namespace Client.Panels
                 {
                     if ((checkedItem.Value as MyChkItem2019).Tag is String)
                     {
-                        _Setting.InstrumentList = false;
+                        _Setting.InstrumentList = true;
 
                     }
                     else if ((checkedItem.Value as MyChkItem2019).Tag is bool)
