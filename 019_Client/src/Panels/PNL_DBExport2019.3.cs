@@ -235,11 +235,12 @@ namespace Client.Panels
             treeList1.FocusedNodeChanged -= treeList1_FocusedNodeChanged;
             if (nodes.Count > 1)
             {
+                TreeListNode parentNode = null;
                 for (int i = 0; i < nodes.Count; i++)
                 {
                     // Only the last path element carries the export data. The elements before it
                     // are plain grouping nodes.
-                    treeList1.AppendNode(new object[] { nodes[i], i == nodes.Count - 1 ? data : null }, i > 0 ? i - 1 : 0);
+                    parentNode = treeList1.AppendNode(new object[] { nodes[i], i == nodes.Count - 1 ? data : null }, parentNode);
                 }
 
             }
@@ -439,7 +440,7 @@ namespace Client.Panels
                 treeListColumn1.SortOrder = System.Windows.Forms.SortOrder.None;
                 treeListColumnAlias.SortOrder = System.Windows.Forms.SortOrder.None;
                 SmpObjectDB[] objs = DataSource.GetObjects();
-                if (objs == null) return;
+                if (objs == null) objs = new SmpObjectDB[0];
                 int Ocount = 0;
                 InstrumentList.Nodes.Clear();
                 TreeListNode firstNodeToCheck = null;
@@ -475,13 +476,13 @@ namespace Client.Panels
                 treeListColumnAlias.SortIndex = col2Sort;
                 treeListColumnAlias.SortOrder = col2sorder;
                
-                InstrumentList.EndUpdate();
             }
             catch (Exception e)
             {
                 
                 log.Error("Unexpected exception.", e);
             }
+            InstrumentList.EndUpdate();
             // These lines run after a logged exception too, so the list and mode buttons are
             // re-enabled even after a failed fill.
             InstrumentList.Enabled = true;
@@ -636,6 +637,8 @@ namespace Client.Panels
             SmpIdentifyDB tmp;
             foreach (MnameObject each in list)
             {
+                if (each.Object != p[0] || each.ObjectAlias != p[1])
+                    continue;
                 bool add = false;
                 foreach (SmpIdentifyDB ids in outp)
                 {
