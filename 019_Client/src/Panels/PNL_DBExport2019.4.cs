@@ -166,6 +166,7 @@ namespace Client.Panels
                   }
                }
             }
+            InstrumentList_DontUpdate = false;
          }
       }
 
