@@ -142,6 +142,7 @@ namespace Client.Panels
                 te_ClientID.Text = _Config.ClientID;
                 te_ClientName.Text = _Config.Client_user;
                 te_ClientPass.Text = _Config.Client_pass;
+                lb_GUIDList.Items.Clear();
                 if (_Config.GUIDList != null)
                 {
                     foreach (string item in _Config.GUIDList)
@@ -152,6 +153,8 @@ namespace Client.Panels
 
                 // A database target wins over a folder. With neither set, the radio selection is
                 // left as it was.
+                lb_database.Items.Clear();
+                lb_file.Items.Clear();
                 if (_Config.ToDB != null)
                 {
                     rgDataType.SelectedIndex = 0;
