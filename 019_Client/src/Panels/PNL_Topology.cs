@@ -66,7 +66,7 @@ namespace Client.Panels
             {
                 if (ctrl is PNL_MovableResizablePanel)
                 {
-                    (ctrl as PNL_MovableResizablePanel).Editable = false;
+                    (ctrl as PNL_MovableResizablePanel).Editable = !BTNc_view.Checked;
                 }
             }
         }
@@ -78,7 +78,7 @@ namespace Client.Panels
             {
                 if (ctrl is PNL_MovableResizablePanel)
                 {
-                    (ctrl as PNL_MovableResizablePanel).Editable = true;
+                    (ctrl as PNL_MovableResizablePanel).Editable = BTNc_edit.Checked;
                 }
             }
         }
@@ -180,7 +180,7 @@ namespace Client.Panels
             {
                 TreeListNode a = treeList1.AppendNode(new object[] { ad.ToString(), ad }, null);
                 a.Tag = ad;
-                foreach (AlarmC_NEW alm in Mes.bd.ListAlarmC)
+                foreach (AlarmC_NEW alm in Mes.bd.ListAlarmC ?? new List<AlarmC_NEW>())
                 {
                     if (alm.DevID == ad.DevIdentNmbr)
                     {
