@@ -169,17 +169,46 @@ namespace ENVIS.Online
                                                 return data;
                                             }
                                         }
-                                        if (!last.ContainsKey(DeviceID))
+                                        lock (ZamekData)
                                         {
-                                            last.Add(DeviceID, new Res(DateTime.Now, true));
-                                        }
-                                        else
-                                        {
-                                            last[DeviceID].last = DateTime.Now;
-                                            last[DeviceID].result = true;
+                                            if (!last.ContainsKey(DeviceID))
+                                            {
+                                                last.Add(DeviceID, new Res(DateTime.Now, true));
+                                            }
+                                            else
+                                            {
+                                                last[DeviceID].last = DateTime.Now;
+                                                last[DeviceID].result = true;
+                                            }
                                         }
                                     }
                                     else
+                                    {
+                                        lock (ZamekData)
+                                        {
+                                            if (!last.ContainsKey(DeviceID))
+                                            {
+                                                last.Add(DeviceID, new Res(DateTime.Now, false));
+                                            }
+                                            else
+                                            {
+                                                last[DeviceID].last = DateTime.Now;
+                                                last[DeviceID].result = false;
+                                            }
+                                            if (!Data.ContainsKey(DeviceID))
+                                            {
+                                                Data.Add(DeviceID, new LimitedListActualDataStructure<ActualDataStructure>());
+                                            }
+                                            // The failure is cached as an entry with null data and the
+                                            // current time. G_Last then points at it, and a later
+                                            // GetData call sees no data and tries again.
+                                            Data[DeviceID].G_Add(new ActualDataStructure(DateTime.Now, null));
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    lock (ZamekData)
                                     {
                                         if (!last.ContainsKey(DeviceID))
                                         {
@@ -190,26 +219,6 @@ namespace ENVIS.Online
                                             last[DeviceID].last = DateTime.Now;
                                             last[DeviceID].result = false;
                                         }
-                                        if (!Data.ContainsKey(DeviceID))
-                                        {
-                                            Data.Add(DeviceID, new LimitedListActualDataStructure<ActualDataStructure>());
-                                        }
-                                        // The failure is cached as an entry with null data and the
-                                        // current time. G_Last then points at it, and a later
-                                        // GetData call sees no data and tries again.
-                                        Data[DeviceID].G_Add(new ActualDataStructure(DateTime.Now, null));
-                                    }
-                                }
-                                else
-                                {
-                                    if (!last.ContainsKey(DeviceID))
-                                    {
-                                        last.Add(DeviceID, new Res(DateTime.Now, false));
-                                    }
-                                    else
-                                    {
-                                        last[DeviceID].last = DateTime.Now;
-                                        last[DeviceID].result = false;
                                     }
                                 }
                             }
