@@ -339,6 +339,7 @@ namespace ENVIS.Online
                             {
                                 Dict_Loops[urlstring].ArcTypeDB.Remove(delArcTypeDB);
                                 Save();
+                                return true;
                             }
                         }
                     }
@@ -348,7 +349,7 @@ namespace ENVIS.Online
             {
                 ServiceLog.Error(e);
             }
-            // Returns false on every path, including a successful removal.
+            // Returns false on every path except a successful removal.
             return false;
         }
 
@@ -545,10 +546,12 @@ namespace ENVIS.Online
                     string urlo = Old.UrlString;
                     string urln = New.UrlString;
                     ArcPatch op;
-                    // The same ArcPatch object becomes the value for both URLs, so changes through
-                    // either key affect both; its DevUrl is not updated to the new device.
+                    // The ArcPatch object is moved from the old URL to the new one and its DevUrl
+                    // is updated to the new device.
                     if (Dict_Loops.TryGetValue(urlo, out op))
                     {
+                        op.DevUrl = New;
+                        Dict_Loops.Remove(urlo);
                         if (Dict_Loops.ContainsKey(urln))
                         {
                             Dict_Loops[urln] = op;
