@@ -834,18 +834,18 @@ namespace ENVIS.Online
                     {
                         int month = 4;
                         int year = dt_now.Year;
-                        // Quarterly uses Month/3: months 1-2 give April, 3-5 July, 6-8 October and
-                        // 9-12 January of the next year, so March counts with the second quarter.
-                        if (dt_now.Month / 3 > 2)
+                        // Quarterly uses (Month-1)/3: months 1-3 give April, 4-6 July, 7-9 October and
+                        // 10-12 January of the next year.
+                        if ((dt_now.Month - 1) / 3 > 2)
                         {
                             year++;
                             month = 1;
                         }
-                        else if (dt_now.Month / 3 > 1)
+                        else if ((dt_now.Month - 1) / 3 > 1)
                         {
                             month = 10;
                         }
-                        else if (dt_now.Month / 3 > 0)
+                        else if ((dt_now.Month - 1) / 3 > 0)
                         {
                             month = 7;
                         }
