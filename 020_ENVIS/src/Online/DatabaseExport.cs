@@ -1330,8 +1330,8 @@ namespace ENVIS.Online
             }
             else
             {
-                // Range is seeded only for day, week and month; for quarter and year it stays null
-                // when unset, and the Range.DateMax reads below then throw.
+                // Range is seeded for every calendar period when unset, so the Range.DateMax reads
+                // below have a start.
                 if (setting.Range == null)
                 {
                     switch (setting.BackInterval)
@@ -1350,6 +1350,13 @@ namespace ENVIS.Online
                             break;
                         case -3:
                             setting.Range = new DateRange(DateTime.MinValue, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1, 0, 0, 0).AddMonths(-1)).ToUniversal();
+                            break;
+                        case -4:
+                            int qm = ((DateTime.Now.Month - 1) / 3) * 3 + 1;
+                            setting.Range = new DateRange(DateTime.MinValue, new DateTime(DateTime.Now.Year, qm, 1, 0, 0, 0).AddMonths(-3)).ToUniversal();
+                            break;
+                        case -5:
+                            setting.Range = new DateRange(DateTime.MinValue, new DateTime(DateTime.Now.Year, 1, 1, 0, 0, 0).AddYears(-1)).ToUniversal();
                             break;
                     }
                 }
@@ -1508,16 +1515,14 @@ namespace ENVIS.Online
                         return new DateTime(present.Year, present.Month, 1, sendtime.Hour, sendtime.Minute, sendtime.Second).AddMonths(1);
 
                 case -4:
-                    // Quarter start is picked by Month / 3 with integer division: months 1-2 give
-                    // 0 and launch on 1 April, 3-5 give 1 and launch on 1 July, 6-8 give 2 and
-                    // launch on 1 October, 9-12 give 3 and launch on 1 January of the next year.
-                    // March, June and September therefore fall into the following bucket, not the
-                    // current quarter's.
+                    // Quarter start is picked by (Month - 1) / 3 with integer division: months 1-3
+                    // give 0 and launch on 1 April, 4-6 give 1 and launch on 1 July, 7-9 give 2 and
+                    // launch on 1 October, 10-12 give 3 and launch on 1 January of the next year.
                     int month = 4;
                     int year = present.Year;
-                    if (present.Month / 3 > 2) { year += 1; month = 1; }
-                    else if (present.Month / 3 > 1) { month = 10; }
-                    else if (present.Month / 3 > 0) { month = 7; }
+                    if ((present.Month - 1) / 3 > 2) { year += 1; month = 1; }
+                    else if ((present.Month - 1) / 3 > 1) { month = 10; }
+                    else if ((present.Month - 1) / 3 > 0) { month = 7; }
                     else month = 4;
 
                     return new DateTime(year, month, 1, sendtime.Hour, sendtime.Minute, sendtime.Second);
