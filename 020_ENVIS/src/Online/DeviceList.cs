@@ -425,6 +425,7 @@ namespace ENVIS.Online {
 							tmpDevMgr.AssignDevice(item.DeviceUrl);
 
 							tmpDevMgr.e_uds = item.KWZDataSource;
+							tmpDevMgr.MUDS = item.TypeBuildDesc;
 							
 							bool added = false;
 							foreach (var dev in AvDevD) {
@@ -1071,7 +1072,7 @@ namespace ENVIS.Online {
 		private bool IdentifyAndCheckLicense(int id, DeviceManager devMold, ushort devtype, DeviceManager deviceManager) {
 			using var Track = Start(28);
 			lock (List_Lock) {
-				if (AvDevD.Count == 0) {
+				if (!AvDevD.TryGetValue(id, out DeviceManager current) || current != devMold) {
 					return false;
 				}
 				
