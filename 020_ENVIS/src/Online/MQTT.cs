@@ -90,16 +90,15 @@ namespace ENVIS.Online
                 {
                     if (value != null)
                     {
-                        // With no settings loaded yet, a non-null value is dropped and nothing is
-                        // saved or restarted; only the getter creates an empty instance that later
-                        // sets can replace.
+                        // With no settings loaded yet, a non-null value is stored, then saved and
+                        // the client restarted to match it.
                         if (_MQTTSetting == null)
                         {
-                            return;
+                            _MQTTSetting = value;
                         }
                         // Skips saving and restarting when the new settings equal the current
                         // ones, so re-sending unchanged settings leaves the running client alone.
-                        if (_MQTTSetting.Equals(value))
+                        else if (_MQTTSetting.Equals(value))
                         {
                             return;
                         }
