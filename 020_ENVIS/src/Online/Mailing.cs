@@ -487,7 +487,10 @@ namespace ENVIS.Online
                 DateTime.Now.ToLongTimeString(),
                 DateTime.Now.ToShortDateString(),
                 str);
-            list.Add(tmp);
+            lock (List_Lock)
+            {
+                list.Add(tmp);
+            }
 
 
             if (list.Count > 50)
@@ -505,7 +508,10 @@ namespace ENVIS.Online
                 DateTime.Now.ToLongTimeString(),
                 DateTime.Now.ToShortDateString(),
                 ex.Message);
-            list.Add(tmp);
+            lock (List_Lock)
+            {
+                list.Add(tmp);
+            }
 
 
             if (list.Count > 50)
@@ -543,19 +549,26 @@ namespace ENVIS.Online
         /// </summary>
         private void send(bool attachment)
         {
-            string s = "";
-
-            foreach (string str in list)
+            lock (MailLock)
             {
-                s += str + "\r\n\r\n";
-            }
-            bool send_done = send(s, attachment, false);
-
-            if (send_done == true)
-            {
+                string s = "";
+                int count;
                 lock (List_Lock)
                 {
-                    list.Clear();
+                    count = list.Count;
+                    foreach (string str in list)
+                    {
+                        s += str + "\r\n\r\n";
+                    }
+                }
+                bool send_done = send(s, attachment, false);
+
+                if (send_done == true)
+                {
+                    lock (List_Lock)
+                    {
+                        list.RemoveRange(0, count);
+                    }
                 }
             }
         }
@@ -689,7 +702,10 @@ namespace ENVIS.Online
 
 
                             //adding attachment
-                            attach = CreateAttachment();
+                            if (attachment)
+                            {
+                                attach = CreateAttachment();
+                            }
                             if (attach != null)
                             {
                                 msg.Attachments.Add(attach);
@@ -823,7 +839,10 @@ namespace ENVIS.Online
             text);
             if (Store)
             {
-                list.Add(tmp);
+                lock (List_Lock)
+                {
+                    list.Add(tmp);
+                }
             }
 
             return send(tmp, attachment, HTML);
@@ -837,7 +856,10 @@ namespace ENVIS.Online
                 text);
             if (Store)
             {
-                list.Add(tmp);
+                lock (List_Lock)
+                {
+                    list.Add(tmp);
+                }
             }
 
             send(tmp, false, false);
