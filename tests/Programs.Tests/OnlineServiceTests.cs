@@ -50,9 +50,9 @@ namespace ENVIS.Tests.OnlineService
             return d;
         }
 
-        public void Send(string req, int device, MsgBody body = null)
+        public void Send(string req, int device, MsgBody body = null, string qname = ReplyQueueName)
         {
-            var m = new Msg { hd = new MsgHead { Qname = ReplyQueueName, Req = req, Device = device }, bd = body ?? new MsgBody() };
+            var m = new Msg { hd = new MsgHead { Qname = qname, Req = req, Device = device }, bd = body ?? new MsgBody() };
             var message = new Message();
             Xml.Serialize(message.BodyStream, m);
             using (var q = new MessageQueue(@".\private$\ENVIS_Online_2_5_Service"))
@@ -146,6 +146,35 @@ namespace ENVIS.Tests.OnlineService
             Assert.Equal(Resources.GlobalTR.NoLicense, r.bd.String);
             Assert.Equal(0, r.bd.ListAvailableDevice.Single(a => a.DevIdentNmbr == id).Licensed);
             Assert.False(f.Service.LicDevManage.isLicensedNew(f.Service.DevList.GetDevMgr(id)));
+        }
+
+        /// <summary>
+        /// Two clients in turn, each with its own reply queue: each gets its reply, and a reply client A
+        /// has not read yet is still there after one went to client B.
+        /// </summary>
+        [Fact]
+        public void OnlineService_TwoClients_EachGetsItsReplies()
+        {
+            string a = OnlineServiceFixture.ReplyQueueName + "_a", b = OnlineServiceFixture.ReplyQueueName + "_b";
+            Func<MessageQueue, Message> get = q =>
+            {
+                try { return q.Receive(TimeSpan.FromSeconds(30)); }
+                catch (MessageQueueException) { return null; }
+            };
+            using (MessageQueue qa = MessageQueue.Create(@".\private$\" + a))
+            using (MessageQueue qb = MessageQueue.Create(@".\private$\" + b))
+            {
+                f.Send("GETDEVICELIST", 0, null, a);
+                Message unread = get(qa);
+                Assert.NotNull(unread);
+                qa.Send(unread); // not read by client A yet
+                f.Send("GETDEVICELIST", 0, null, b);
+                Assert.NotNull(get(qb));
+                f.Send("GETDEVICELIST", 0, null, a);
+                System.Threading.Thread.Sleep(2000);
+                Assert.NotNull(get(qa));
+                Assert.NotNull(get(qa));
+            }
         }
 
         [Fact]

@@ -201,11 +201,15 @@ namespace ENVIS.Online
 
                     lock (Zamek_SendQ)
                     {
-                        if (send_Q == null)
+                        if (send_Q == null || !string.Equals(send_Q.Path, string.Format(@".\private$\{0}", Ms.hd.Qname), StringComparison.OrdinalIgnoreCase))
                         {
+                            // Only the first queue opened is purged; a switch to another client's
+                            // queue must not drop replies it has not read yet.
+                            bool first = send_Q == null;
                             send_Q = new MessageQueue(string.Format(@".\private$\{0}", Ms.hd.Qname));
                             send_Q.Formatter = new XmlMessageFormatter(new Type[] { typeof(string) });
-                            send_Q.Purge();
+                            if (first)
+                                send_Q.Purge();
                         }
                         send_Q.Send(msg);
                         send_Q.Close();
