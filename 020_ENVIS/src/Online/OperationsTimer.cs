@@ -318,7 +318,7 @@ namespace ENVIS.Online
 
             #region OperationTimer class stuff
             /// <summary>
-            /// Returns every entry whose time is below the earliest time plus 10,000,000, then
+            /// Returns every entry whose time is at or below the earliest time plus 10,000,000, then
             /// removes them from the list. Example: with times 1000 and 5,000,000 the bound is
             /// 10,001,000, so both are returned. Returns null when the list is empty.
             /// </summary>
@@ -333,7 +333,7 @@ namespace ENVIS.Online
                         long time = this.FindMin(2);
                         long treshold = 10000000;
                         List<LaunchTimes> NextTimes
-                            = _list.FindAll(a => a.OperIdent[2] < time + treshold);
+                            = _list.FindAll(a => a.OperIdent[2] <= time + treshold);
                         RemoveAllByTime(time, treshold);
                         SetTimerNext();
                         return NextTimes;
