@@ -189,5 +189,15 @@ namespace ENVIS.Tests.OnlineService
             Assert.NotNull(r);
             Assert.Equal(Resources.GlobalTR.ThisKindOfRequestIsNotAvailableUnknownRequest, r.bd.ServiceMessage);
         }
+
+        /// <summary>SNMP integers and counters of 128 or more get their leading zero byte (BER: the top bit is the sign).</summary>
+        [Fact]
+        public void OnlineService_SnmpInteger200_HasLeadingZero()
+        {
+            var data = new List<byte>();
+            SNMPLogic.instance.AddInt32(data, 200);
+            SNMPLogic.instance.AddCounter32(data, 200);
+            Assert.Equal(new byte[] { 0x02, 0x02, 0x00, 0xC8, 0x41, 0x02, 0x00, 0xC8 }, data.ToArray());
+        }
     }
 }

@@ -271,12 +271,12 @@ namespace ENVIS.Online
                 do
                 {
                     rv.Insert(0, (byte)(diggit & 0xFF));
-                    // The arithmetic shift keeps the sign, so a negative value eventually reaches
-                    // -1 and never 0. The loop only ends for non-negative input.
+                    // The arithmetic shift keeps the sign, so the loop stops at 0 or -1 once the
+                    // top bit of the first byte matches the sign.
                     diggit = diggit >> 8;
-                } while (diggit != 0);
+                } while (!(diggit == 0 && (rv[0] & 0x80) == 0) && !(diggit == -1 && (rv[0] & 0x80) != 0));
                 // BER encodes the sign in the top bit of the first byte. For 128 this loop emits
-                // only 0x80, with no leading 0x00.
+                // 0x00 0x80.
                 rv.InsertRange(0, GetLengthInBytes(rv.Count));
                 rv.Insert(0, (byte)SMI.Integer);
                 data.AddRange(rv);
@@ -298,14 +298,14 @@ namespace ENVIS.Online
             try
             {
                 List<byte> rv = new List<byte>();
-                // Same byte loop as AddInt32, so only non-negative values terminate. Values from
-                // 2^31 upward cannot be passed in this int.
-                int diggit = value;
+                // Same byte loop as AddInt32. Counter32 is unsigned, so a negative int (a counter
+                // past 2^31) is encoded as its unsigned value, e.g. -1 as 0x00 0xFF 0xFF 0xFF 0xFF.
+                long diggit = (uint)value;
                 do
                 {
                     rv.Insert(0, (byte)(diggit & 0xFF));
                     diggit = diggit >> 8;
-                } while (diggit != 0);
+                } while (!(diggit == 0 && (rv[0] & 0x80) == 0) && !(diggit == -1 && (rv[0] & 0x80) != 0));
                 rv.InsertRange(0, GetLengthInBytes(rv.Count));
                 rv.Insert(0, (byte)SMI.Counter32);
                 data.AddRange(rv);
@@ -355,7 +355,7 @@ namespace ENVIS.Online
                 {
                     rv.Insert(0, (byte)(diggit & 0xFF));
                     diggit = diggit >> 8;
-                } while (diggit != 0);
+                } while (!(diggit == 0 && (rv[0] & 0x80) == 0) && !(diggit == -1 && (rv[0] & 0x80) != 0));
                 rv.InsertRange(0, GetLengthInBytes(rv.Count));
                 rv.Insert(0, (byte)SMI.Integer);
                 data.InsertRange(index, rv);
@@ -511,7 +511,7 @@ namespace ENVIS.Online
                 {
                     rv.Insert(0, (byte)(diggit & 0xFF));
                     diggit = diggit >> 8;
-                } while (diggit != 0);
+                } while (!(diggit == 0 && (rv[0] & 0x80) == 0) && !(diggit == -1 && (rv[0] & 0x80) != 0));
                 rv.InsertRange(0, GetLengthInBytes(rv.Count));
                 rv.Insert(0, (byte)SMI.Integer);
             }
