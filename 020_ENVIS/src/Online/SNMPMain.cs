@@ -398,6 +398,14 @@ namespace ENVIS.Online
                                             }
                                             inTotalReqVars++;
                                         }
+                                        else
+                                        {
+                                            throw (new Exception("Invalid message"));
+                                        }
+                                    }
+                                    else
+                                    {
+                                        throw (new Exception("Invalid message"));
                                     }
                                 }
                             }
