@@ -397,6 +397,8 @@ namespace ENVIS.Online
 			{
 				Mes.bd.ServiceMessage = Resources.GlobalTR.FailedToRestoreBackup;
 				ServiceLog.Error(ex);
+				if (DevList != null)
+					DevList.PauseRefresh = false;
 				return;
 			}
 			DevList.PauseRefresh = false;
