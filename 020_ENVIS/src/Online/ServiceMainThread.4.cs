@@ -162,6 +162,11 @@ namespace ENVIS.Online
                 // The job parameters are reloaded after the pause and licence waits, so edits made
                 // during those waits take effect for this run.
                 MsBody = ArcList.GetLoop(MsBody);
+                if (MsBody == null)
+                {
+                    ServiceLog.Debug("Failed to get loop parameters (Msg==null),Loop removed?, returning");
+                    return;
+                }
 
                 ServiceLog.Debug("Loop is not paused");
 
@@ -645,12 +650,12 @@ namespace ENVIS.Online
                     {
                         DateTime dt = DateTime.Now;
                         wakeup = new DateTime(dt.Year, dt.Month, dt.Day, StartTime.Hour, StartTime.Minute, StartTime.Second).AddDays(-1);
-                        // If the repeat interval is zero, the wake-up time never moves and this
-                        // loop does not end. The zero-interval check above removes only jobs that
-                        // are not one-time.
+                        // If the repeat interval is zero, the wake-up time steps a day at a time
+                        // instead. The zero-interval check above removes only jobs that are not
+                        // one-time.
                         while (wakeup < DateTime.Now)
                         {
-                            wakeup = wakeup.AddSeconds(timespan.TotalSeconds);
+                            wakeup = timespan.Ticks > 0 ? wakeup.AddSeconds(timespan.TotalSeconds) : wakeup.AddDays(1);
                         }
 
                     }
@@ -690,7 +695,7 @@ namespace ENVIS.Online
                                 wakeup = new DateTime(dt.Year, dt.Month, dt.Day, StartTime.Hour, StartTime.Minute, StartTime.Second);
                                 while (wakeup < DateTime.Now)
                                 {
-                                    wakeup = wakeup.AddSeconds(timespan.TotalSeconds);
+                                    wakeup = timespan.Ticks > 0 ? wakeup.AddSeconds(timespan.TotalSeconds) : wakeup.AddDays(1);
                                 }
                             }
                         }
