@@ -861,8 +861,8 @@ namespace ENVIS.Online
 		{
 			bool success = false;
 			DeviceManager devMgr = this.DevList.GetDevMgr(Mes.hd.Device);
-			// The guard checks SmyzStatus, but SmyzConfig is what gets written.
-			if (devMgr != null && Mes.bd != null && Mes.bd.SmyzStatus != null && Mes.bd.SmpNotebook != null)
+			// The guard checks SmyzConfig, which is what gets written.
+			if (devMgr != null && Mes.bd != null && Mes.bd.SmyzConfig != null && Mes.bd.SmpNotebook != null)
 			{
 				success = devMgr.SetData(Mes.bd.SmyzConfig);
 				success &= devMgr.SetData(Mes.bd.SmpNotebook);
