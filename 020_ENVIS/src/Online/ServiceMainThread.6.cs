@@ -824,6 +824,7 @@ namespace ENVIS.Online
                 if (_time == null)
                 {
                     Mes.bd.ServiceMessage += GlobalTR.Error;
+                    queues.SerializeAndSend(Mes);
                     return;
                 }
                 TimeSpan timeDifference = DateTime.Now - time1;
@@ -834,6 +835,7 @@ namespace ENVIS.Online
                 if (!dev.SetData(at))
                 {
                     Mes.bd.ServiceMessage += GlobalTR.Error;
+                    queues.SerializeAndSend(Mes);
                     return;
                 }
 
