@@ -347,11 +347,11 @@ namespace ENVIS.Online
                     {
                         if (Dict.ContainsKey(newurlstring))
                         {
-                            Dict[newurlstring] = oldOps;
+                            Dict[newurlstring] = new QUADETOR.Remoting.Structures.TimeSync(newurl, oldOps);
                         }
                         else
                         {
-                            Dict.Add(newurlstring, oldOps);
+                            Dict.Add(newurlstring, new QUADETOR.Remoting.Structures.TimeSync(newurl, oldOps));
                         }
                     }
                     else
