@@ -267,6 +267,8 @@ namespace ENVIS.Online.Installer
                     while (sc.Status != ServiceControllerStatus.Running)
                     {
                         sc.Refresh();
+                        if (sc.Status == ServiceControllerStatus.Stopped)
+                            throw new InvalidOperationException(ServiceName + " stopped during startup.");
                         Application.DoEvents();
                     }
                     ReportStatus(ServiceName + " is running.");

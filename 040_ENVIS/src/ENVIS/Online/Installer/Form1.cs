@@ -244,11 +244,13 @@ namespace ENVIS.Online.Installer
                     {
                         sc.Start();
                     }
-                    // Polls with no time limit until the service reports Running. DoEvents keeps
-                    // messages flowing during the wait.
+                    // Polls with no time limit until the service reports Running; a service that stops
+                    // during startup ends the wait with an error. DoEvents keeps messages flowing.
                     while (sc.Status != ServiceControllerStatus.Running)
                     {
                         sc.Refresh();
+                        if (sc.Status == ServiceControllerStatus.Stopped)
+                            throw new InvalidOperationException(ServiceName + " stopped during startup.");
                         Application.DoEvents();
                     }
                     ReportStatus(ServiceName + " is running.");
