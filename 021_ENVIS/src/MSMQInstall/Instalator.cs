@@ -179,9 +179,9 @@ namespace MSMQInstall
                             this.WindowsServer = true;
                         else
                             this.WindowsServer = false;
-                        // This is reached only with major version 6 or above. A minor version of 2
-                        // or more selects dism, and lower ones select ocsetup.
-                        if (osVersionInfo.dwMinorVersion >= 2)
+                        // This is reached only with major version 6 or above. A major version above 6,
+                        // or a minor version of 2 or more, selects dism; otherwise ocsetup is used.
+                        if (osVersionInfo.dwMajorVersion > 6 || osVersionInfo.dwMinorVersion >= 2)
                             this.Windows8 = true;
                         else
                             this.Windows8 = false;
