@@ -90,8 +90,15 @@ namespace FSEnabler
                     //Permission denied
                     if (adminRun == false && adminRunStarted == false)
                     {
-                        Program.FilestreamEnabler.StartAsAdmin(serverName, userName, password, level);
-                        return;
+                        try
+                        {
+                            Program.FilestreamEnabler.StartAsAdmin(serverName, userName, password, level);
+                            return;
+                        }
+                        catch (Exception ex)
+                        {
+                            ConsoleErrorWrite(ex.ToString());
+                        }
                     }
                 }
 

@@ -75,8 +75,15 @@ namespace Filestream.Installer
 				{
 					if (!adminRun && !adminRunStarted)
 					{
-						RunMain.FilestreamEnabler.StartAsAdmin(server, user, password, level);
-						return;
+						try
+						{
+							RunMain.FilestreamEnabler.StartAsAdmin(server, user, password, level);
+							return;
+						}
+						catch (Exception ex2)
+						{
+							ConsoleErrorWrite(ex2.ToString());
+						}
 					}
 				}
 				ConsoleErrorWrite(ex.ToString());
