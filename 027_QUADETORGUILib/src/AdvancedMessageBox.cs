@@ -448,9 +448,9 @@ namespace QUADETOR.GUILib
             using (AdvancedMessageBox mb = new AdvancedMessageBox(caption, text, icon, false, buttons))
             {
                 if (defaultButton == MessageBoxDefaultButton.Button2)
-                    mb.btn2.Focus();
+                    mb.ActiveControl = mb.btn2;
                 else if (defaultButton == MessageBoxDefaultButton.Button3)
-                    mb.btn3.Focus();
+                    mb.ActiveControl = mb.btn3;
                 DialogResult ret = (window == null) ? mb.ShowDialog() : mb.ShowDialog(window);
                 // For OK-only boxes, closing by any means, such as the close box or Esc, still
                 // reports OK.

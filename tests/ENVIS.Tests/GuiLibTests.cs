@@ -202,4 +202,35 @@ public class GuiLibTests
             Assert.Equal(229.9, u1.Points[0].Y, 3);
         }
     }
+
+    /// <summary>
+    /// A Yes/No question with the second button as its default (AdvancedMessageBox.Show): the box opens with No as its
+    /// active button, so Enter answers No.
+    /// </summary>
+    [Fact]
+    public void MessageBoxDefaultSecondButtonAnswersEnterWithNo() { ENVIS.Tests.WindowThread.Run(MessageBoxDefaultSecondButtonAnswersEnterWithNo_); }
+
+    void MessageBoxDefaultSecondButtonAnswersEnterWithNo_()
+    {
+        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+            {
+                if (!(f is AdvancedMessageBox) || !f.Visible) continue;
+                timer.Stop();
+                var active = f.ActiveControl as System.Windows.Forms.IButtonControl;
+                if (active != null) active.PerformClick(); // Enter presses the active button
+                else f.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                return;
+            }
+        };
+        timer.Start();
+        try
+        {
+            Assert.Equal(System.Windows.Forms.DialogResult.No, AdvancedMessageBox.Show("Delete?", "Question", System.Windows.Forms.MessageBoxButtons.YesNo,
+                System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2));
+        }
+        finally { timer.Stop(); timer.Dispose(); }
+    }
 }
