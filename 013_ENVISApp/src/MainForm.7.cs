@@ -126,6 +126,7 @@ namespace ENVIS.App
 
 							steps = 0;
 							cmps = 0;
+							maxAct = 0;
 							// The pass stops once all gn test points are filled, even if more rows
 							// follow.
 							if (index == gn)
@@ -568,6 +569,8 @@ namespace ENVIS.App
 						bool res = FixDBMessageBox.CheckDB2025_2(session, ded, mer);
 						e.Result = new object[] { e.Argument, res, ded, mer };
 					}
+					else
+						e.Result = new object[] { e.Argument, true, ded, mer };
 				}
 				else
 					e.Result = new object[] { e.Argument, null };
@@ -666,6 +669,8 @@ namespace ENVIS.App
 					}
 
             Control ctrl = GrafN.CreateGrafTicket(ticket, dockManager1, miop, dataSource, DevExpress.Xpo.Session.DefaultSession) as Control;
+			if (ctrl == null)
+				return;
 			ctrl.DragEnter += MainForm_DragEnter;
 			ctrl.DragDrop += MainForm_DragDrop;
 		}

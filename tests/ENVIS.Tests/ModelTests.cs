@@ -100,5 +100,52 @@ namespace ENVIS.Tests
                 read.Add(ba.bytes);
             Assert.Equal(written, read);
         }
+
+        /// <summary>
+        /// Voltage-only PQ trend parts for phase one and then phase two of one event are merged
+        /// into one trend, each part in its own phase slot.
+        /// </summary>
+        [Fact]
+        public void PQTrend_PhaseParts_MergeIntoOneTrend()
+        {
+            DataLayerHelper.DefaultSessionInit();
+            Session s = Session.DefaultSession;
+            var rec = new SmpMeasNameDB("Plant/Feeder 4", new SmpIdentify { DeviceNo = 4, Identifycation = CIdentification.SMQ }, s);
+            var tEvent = new DateTime(2024, 6, 1, 10, 0, 1, DateTimeKind.Utc);
+            var tStart = tEvent.AddSeconds(-1);
+            byte[] u1 = Enumerable.Repeat((byte)1, 1200).ToArray(), u2 = Enumerable.Repeat((byte)2, 1200).ToArray();
+            var comb = new PQTrendCombiner();
+
+            Assert.Null(comb.Add(new SmpArchivePqEventTrendArchive { TimeOfEventN = tEvent, StartTime = tStart, PhaseN = 1, Data = u1 }, rec, null));
+            Assert.Null(comb.Add(new SmpArchivePqEventTrendArchive { TimeOfEventN = tEvent, StartTime = tStart, PhaseN = 2, Data = u2 }, rec, null));
+            var trend = comb.Add((SmpArchivePqEventTrendArchiveDB)null);
+
+            Assert.NotNull(trend);
+            Assert.Equal(u1, trend.Data);
+            Assert.Equal(u2, trend.DataU2);
+            Assert.Null(comb.Add((SmpArchivePqEventTrendArchiveDB)null));
+        }
+
+        /// <summary>
+        /// A raw-data record holding only a current channel (no U1) is written with toByteArray
+        /// and parsed back: the channel and its frequency byte come back whole.
+        /// </summary>
+        [Fact]
+        public void RawData_CurrentOnly_WriteThenParse()
+        {
+            DataLayerHelper.DefaultSessionInit();
+            Session s = Session.DefaultSession;
+            var rec = new SmpMeasNameDB("Plant/Feeder 3", new SmpIdentify { DeviceNo = 3, Identifycation = CIdentification.SMQ }, s);
+            var t0 = new DateTime(2024, 5, 1, 8, 0, 0, DateTimeKind.Utc);
+            byte[] i1 = Enumerable.Range(0, 1280).Select(i => (byte)i).ToArray();
+            var raw = new SmpArchiveRawDataDB(s) { key = new SmpArchiveDBKey(rec, t0), TimeOfEvent = t0, Freq = new byte[] { 50 }, I1 = i1 };
+
+            var back = new SmpArchiveRawDataDB(raw.toByteArray(), s, rec, null);
+
+            Assert.Null(back.U1);
+            Assert.Equal(i1, back.I1);
+            Assert.Equal(new byte[] { 50 }, back.Freq);
+            Assert.Equal(t0, back.key.Time);
+        }
     }
 }
