@@ -858,7 +858,7 @@ namespace ENVIS.App
             hc = QUADETORConvert.FindFirstNum(str, out n0);
             rd = string.IsNullOrEmpty(hc) ? null : QUADETORConvert.FindFirstNum(str, n0 + hc.Length, out n1);
 
-            if (!string.IsNullOrEmpty(hc) && !string.IsNullOrEmpty(rd))
+            if (!string.IsNullOrEmpty(rd))
             {
                 Typ = str.Remove(n0);
                 n = str.Substring(n0 + hc.Length, n1 - n0 - hc.Length);

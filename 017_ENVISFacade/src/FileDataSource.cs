@@ -1438,13 +1438,7 @@ namespace ENVIS.Facade
                     FileIndexN first = this.FindFileIndexN(_file, file.Import.Archive, range.DateMin, true, false, true);
                     FileIndexN last = this.FindFileIndexN(_file, file.Import.Archive, range.DateMax, false, true, true);
                     // A range that touches no whole record in this file skips just this file.
-                    if (first == null || last == null)
-                    {
-                        _file.Import.Close();
-                        file.Import.Stream = File.Open(file.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-                        continue;
-                    }
-                    if (first.ArchiveIndex > last.ArchiveIndex)
+                    if (first == null || last == null || first.ArchiveIndex > last.ArchiveIndex)
                     {
                         _file.Import.Close();
                         file.Import.Stream = File.Open(file.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);

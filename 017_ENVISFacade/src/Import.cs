@@ -260,10 +260,7 @@ namespace ENVIS.Facade
         {
             if (!e.Cancelled && e.Result is Wi wi)
             {
-                if (!e.Cancelled)
-                {
-                    readNextEntry(wi.zIS, wi.notebook, wi.fileName, wi.useUserNotebook);
-                }
+                readNextEntry(wi.zIS, wi.notebook, wi.fileName, wi.useUserNotebook);
             }
         }
 

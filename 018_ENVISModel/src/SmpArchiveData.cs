@@ -173,26 +173,21 @@ namespace ENVIS.Model
             data.append_u8(mask);
             if (phase_cnt > 0)
             {
-                data.append_ByteArray(Resized(Freq, mestime_cnt));
+                data.append_ByteArray(Resize(Freq, mestime_cnt));
 
-                if (U1 != null) { data.append_ByteArray(Resized(U1, len)); }
-                if (U2 != null) { data.append_ByteArray(Resized(U2, len)); }
-                if (U3 != null) { data.append_ByteArray(Resized(U3, len)); }
-                if (UN != null) { data.append_ByteArray(Resized(UN, len)); }
-                if (I1 != null) { data.append_ByteArray(Resized(I1, len)); }
-                if (I2 != null) { data.append_ByteArray(Resized(I2, len)); }
-                if (I3 != null) { data.append_ByteArray(Resized(I3, len)); }
-                if (IN != null) { data.append_ByteArray(Resized(IN, len)); }
+                if (U1 != null) { data.append_ByteArray(Resize(U1, len)); }
+                if (U2 != null) { data.append_ByteArray(Resize(U2, len)); }
+                if (U3 != null) { data.append_ByteArray(Resize(U3, len)); }
+                if (UN != null) { data.append_ByteArray(Resize(UN, len)); }
+                if (I1 != null) { data.append_ByteArray(Resize(I1, len)); }
+                if (I2 != null) { data.append_ByteArray(Resize(I2, len)); }
+                if (I3 != null) { data.append_ByteArray(Resize(I3, len)); }
+                if (IN != null) { data.append_ByteArray(Resize(IN, len)); }
             }
             return data;
         }
 
-        private void Resize(byte[] array, int len)
-        {
-            System.Array.Resize(ref array, len);
-        }
-
-        private byte[] Resized(byte[] array, int len)
+        private byte[] Resize(byte[] array, int len)
         {
             System.Array.Resize(ref array, len);
             return array;

@@ -216,20 +216,7 @@ namespace ENVIS.App.UI_panels
 				InstrumentList.BeginSort();
 				if (!refresh)
 				{
-					ValuesList.BeginUpdate();
-					try
-					{
-						ValuesList.Nodes.Clear();
-						AddQuantTree();
-						AddReportTree();
-						AddComTree();
-						AddExportTree();
-						AddFilterTree();
-					}
-					finally
-					{
-						ValuesList.EndUpdate();
-					}
+					FillValuesList();
 				}
 
 				HideIdent();

@@ -463,28 +463,35 @@ namespace ENVIS.App.UI_panels
                 GuiHelper.SetContextMenuColors(MenuValueList, cFore, cBack);
             }
         }
+        /// <summary>
+        /// Rebuilds the quantity, report, communication, export and filter branches of ValuesList.
+        /// The whole tree is rebuilt inside BeginUpdate/EndUpdate to avoid a repaint after each
+        /// section is added.
+        /// </summary>
+        private void FillValuesList()
+        {
+            ValuesList.BeginUpdate();
+            try
+            {
+                ValuesList.Nodes.Clear();
+                AddQuantTree();
+                AddReportTree();
+                AddComTree();
+                AddExportTree();
+                AddFilterTree();
+            }
+            finally
+            {
+                ValuesList.EndUpdate();
+            }
+        }
         private void RefreshToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             try
             {
                 if (mainForm.panelDataNavig.MeasureSelected == null)
                 {
-                    // The whole tree is rebuilt inside BeginUpdate/EndUpdate to avoid a repaint
-                    // after each section is added.
-                    ValuesList.BeginUpdate();
-                    try
-                    {
-                        ValuesList.Nodes.Clear();
-                        AddQuantTree();
-                        AddReportTree();
-                        AddComTree();
-                        AddExportTree();
-                        AddFilterTree();
-                    }
-                    finally
-                    {
-                        ValuesList.EndUpdate();
-                    }
+                    FillValuesList();
                 }
                 else
                 {

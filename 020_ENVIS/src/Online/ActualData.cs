@@ -169,32 +169,13 @@ namespace ENVIS.Online
                                                 return data;
                                             }
                                         }
-                                        lock (ZamekData)
-                                        {
-                                            if (!last.ContainsKey(DeviceID))
-                                            {
-                                                last.Add(DeviceID, new Res(DateTime.Now, true));
-                                            }
-                                            else
-                                            {
-                                                last[DeviceID].last = DateTime.Now;
-                                                last[DeviceID].result = true;
-                                            }
-                                        }
+                                        SetLast(DeviceID, true);
                                     }
                                     else
                                     {
                                         lock (ZamekData)
                                         {
-                                            if (!last.ContainsKey(DeviceID))
-                                            {
-                                                last.Add(DeviceID, new Res(DateTime.Now, false));
-                                            }
-                                            else
-                                            {
-                                                last[DeviceID].last = DateTime.Now;
-                                                last[DeviceID].result = false;
-                                            }
+                                            SetLast(DeviceID, false);
                                             if (!Data.ContainsKey(DeviceID))
                                             {
                                                 Data.Add(DeviceID, new LimitedListActualDataStructure<ActualDataStructure>());
@@ -208,18 +189,7 @@ namespace ENVIS.Online
                                 }
                                 else
                                 {
-                                    lock (ZamekData)
-                                    {
-                                        if (!last.ContainsKey(DeviceID))
-                                        {
-                                            last.Add(DeviceID, new Res(DateTime.Now, false));
-                                        }
-                                        else
-                                        {
-                                            last[DeviceID].last = DateTime.Now;
-                                            last[DeviceID].result = false;
-                                        }
-                                    }
+                                    SetLast(DeviceID, false);
                                 }
                             }
                             catch (Exception ex)
@@ -253,6 +223,23 @@ namespace ENVIS.Online
                 actDataC.configSMC = null;
                 actDataC.configSMCoutput = null;
                 actDataC.ident = null;
+            }
+        }
+
+        /// <summary>Records the time and result of a fetch attempt for one device.</summary>
+        private void SetLast(int DeviceID, bool result)
+        {
+            lock (ZamekData)
+            {
+                if (!last.ContainsKey(DeviceID))
+                {
+                    last.Add(DeviceID, new Res(DateTime.Now, result));
+                }
+                else
+                {
+                    last[DeviceID].last = DateTime.Now;
+                    last[DeviceID].result = result;
+                }
             }
         }
 

@@ -260,6 +260,15 @@ namespace ENVIS.Online
             }
         }
 
+        /// <summary>
+        /// True once the bytes written so far hold the whole value: what is left after the shifts is
+        /// only sign (0 or -1), and the top bit of the first byte already shows that sign.
+        /// </summary>
+        static bool IsWhole(long rest, byte first)
+        {
+            return rest == 0 && (first & 0x80) == 0 || rest == -1 && (first & 0x80) != 0;
+        }
+
         public void AddInt32(List<byte> data, int value)
         {
             try
@@ -274,7 +283,7 @@ namespace ENVIS.Online
                     // The arithmetic shift keeps the sign, so the loop stops at 0 or -1 once the
                     // top bit of the first byte matches the sign.
                     diggit = diggit >> 8;
-                } while (!(diggit == 0 && (rv[0] & 0x80) == 0) && !(diggit == -1 && (rv[0] & 0x80) != 0));
+                } while (!IsWhole(diggit, rv[0]));
                 // BER encodes the sign in the top bit of the first byte. For 128 this loop emits
                 // 0x00 0x80.
                 rv.InsertRange(0, GetLengthInBytes(rv.Count));
@@ -305,7 +314,7 @@ namespace ENVIS.Online
                 {
                     rv.Insert(0, (byte)(diggit & 0xFF));
                     diggit = diggit >> 8;
-                } while (!(diggit == 0 && (rv[0] & 0x80) == 0) && !(diggit == -1 && (rv[0] & 0x80) != 0));
+                } while (!IsWhole(diggit, rv[0]));
                 rv.InsertRange(0, GetLengthInBytes(rv.Count));
                 rv.Insert(0, (byte)SMI.Counter32);
                 data.AddRange(rv);
@@ -355,7 +364,7 @@ namespace ENVIS.Online
                 {
                     rv.Insert(0, (byte)(diggit & 0xFF));
                     diggit = diggit >> 8;
-                } while (!(diggit == 0 && (rv[0] & 0x80) == 0) && !(diggit == -1 && (rv[0] & 0x80) != 0));
+                } while (!IsWhole(diggit, rv[0]));
                 rv.InsertRange(0, GetLengthInBytes(rv.Count));
                 rv.Insert(0, (byte)SMI.Integer);
                 data.InsertRange(index, rv);
@@ -511,7 +520,7 @@ namespace ENVIS.Online
                 {
                     rv.Insert(0, (byte)(diggit & 0xFF));
                     diggit = diggit >> 8;
-                } while (!(diggit == 0 && (rv[0] & 0x80) == 0) && !(diggit == -1 && (rv[0] & 0x80) != 0));
+                } while (!IsWhole(diggit, rv[0]));
                 rv.InsertRange(0, GetLengthInBytes(rv.Count));
                 rv.Insert(0, (byte)SMI.Integer);
             }
