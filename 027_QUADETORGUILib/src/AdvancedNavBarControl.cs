@@ -92,7 +92,7 @@ namespace QUADETOR.GUILib
                         {
                             iDest = nbc.Groups.IndexOf(nChi.Group);
                         }
-                        if ((iDest >= 0) && (iCurr >= 0))
+                        if ((iDest >= 0) && (iCurr >= 0) && (iDest != iCurr))
                         {
                             // The target index is shifted down by one. For example, dropping past
                             // the last of 4 groups gives iDest 4, which becomes 3, the last
