@@ -441,9 +441,9 @@ namespace QUADETOR.GUILib
                 this.LB_atype.ClearSelected();
                 this.LB_atype.SelectedIndex = 0;
             }
-            // Either list may carry the selection: LB_atype for loops, LB_arctypepatch for
-            // patching.
-            if (this.LB_atype.SelectedItems.Count == 0 && this.LB_arctypepatch.SelectedItems.Count == 0)
+            // The selection is read from LB_arctypepatch on the patching tab and from LB_atype
+            // otherwise.
+            if (this.DownMethodTab.SelectedTabPage == this.TB_DownMethodTab_ArcPatching ? this.LB_arctypepatch.SelectedItems.Count == 0 : this.LB_atype.SelectedItems.Count == 0)
             {
                 AdvancedMessageBox.Show(global::Resources.GlobalTR.SelectArchiveType, global::Resources.GlobalTR.Warning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);                
                 return Mess;
