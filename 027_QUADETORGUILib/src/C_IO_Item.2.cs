@@ -109,9 +109,9 @@ namespace QUADETOR.GUILib
                 {
                     
                     if (it.con.list[i].list[j].TypIO == C_UNI_IO.EIO.I && it.con.list[i].list[j].TypI == C_UNI_IO.EI.DS && it.con.list[i].list[j].I_typ2 == 9
-                        && (it.con.list[i].list[j].I_rule < RCMc) && it.con.list[i].list[j] != it)
+                        && ((it.con.list[i].list[j].I_rule & 0xF) < RCMc) && it.con.list[i].list[j] != it)
                     {
-                        ids.Add(it.con.list[i].list[j].I_rule);
+                        ids.Add(it.con.list[i].list[j].I_rule & 0xF);
                     }
                 }
 
@@ -487,8 +487,8 @@ namespace QUADETOR.GUILib
 
             if (ConvertActDStoString(SelectedbyString(cI_State_V)) != 9) return;
             if (it.RCM == null) return;
-            if (it.I_rule>= RCMc) return; //ERROR
-            int id = it.I_rule;
+            if ((it.I_rule & 0xF) >= RCMc) return; //ERROR
+            int id = it.I_rule & 0xF;
             // cmd = 1 asks for the condition to be cleared. cRCMr2_EditValueChanged rebuilds cmd
             // from cRCMcm2, so any later edit there replaces this request.
             it.RCM[id].cmd = 1;
