@@ -232,7 +232,7 @@ namespace QUADETOR.GUILib
 			{
 				it.O_typ2 |= 0x00;
 			}
-			if (cO_AI_4_0.SelectedIndex == 0)
+			if (cO_AI_20_10.SelectedIndex == 0 && cO_AI_4_0.SelectedIndex == 0)
 			{
 				it.O_typ2 |= 0x10;
 			}
@@ -372,7 +372,7 @@ namespace QUADETOR.GUILib
 				{
 					if (ReferenceEquals(sender, seDCPulseI))
 					{
-						it.DI[n].k1 = 1 / (float)(seDCPulseI.Value);
+						it.DI[n].k1 = seDCPulseI.Value == 0 ? 0f : 1 / (float)(seDCPulseI.Value);
 						if (seDCPulseI.Value == (0))
 						{
 							seDCPulse.Value = 0;
@@ -451,7 +451,7 @@ namespace QUADETOR.GUILib
 			it.DI[n].Offset = (float)seDCOffset.Value;
 			if (ReferenceEquals(sender, seDCPulseI2))
 			{
-				it.DI[n].k2 = 1 / (float)(seDCPulseI2.Value);
+				it.DI[n].k2 = seDCPulseI2.Value == 0 ? 0f : 1 / (float)(seDCPulseI2.Value);
 				if (seDCPulseI2.Value == 0)
 				{
 					seDCPulse2.Value = 0;
