@@ -377,6 +377,7 @@ namespace QUADETOR.GUILib
             this.simpleButton26.Size = new System.Drawing.Size(46, 20);
             this.simpleButton26.TabIndex = 19;
             this.simpleButton26.Text = "Delete";
+            this.simpleButton26.Click += new System.EventHandler(this.bDel1_Click);
             // 
             // gcI_Act_MM
             // 
