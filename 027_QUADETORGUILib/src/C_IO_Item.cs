@@ -235,7 +235,7 @@ namespace QUADETOR.GUILib
                 return "8";
             if (v == 9)
                 return "3p";
-            // When turning a code back into text, the 8-channel or 3-channel spelling is chosen
+            // When turning a code back into text, the 8-, 5- or 3-channel spelling is chosen
             // from HW_I.
             if (HW_I == 8)
             {
@@ -243,6 +243,13 @@ namespace QUADETOR.GUILib
                     return "1&...&8";
                 if (v == 11)
                     return "1|...|8";
+            }
+            else if (HW_I == 5)
+            {
+                if (v == 10)
+                    return "1&...&5";
+                if (v == 11)
+                    return "1|...|5";
             }
             else
             {
@@ -873,6 +880,7 @@ namespace QUADETOR.GUILib
 					sePostTrigger.Value = 1.0M;
 				sePostTrigger.Enabled = true;
 			}
+			UpdateGO();
 		}
 		private void sePreTrigger_EditValueChanged(object sender, EventArgs e)
 		{
