@@ -31,23 +31,27 @@ namespace QUADETOR.GUILib
 			uni.SetValue<ushort>(ic, "Pin", pin.pin);
 			uni.SetValue<byte>(ic, "DeviceAddr", numAddress.Value);
 
+			int speed;
 			if (G1.Tag != null)
 			{
-				uni.SetValue<uint>(ic, "Speed_0", Convert.ToInt32(cbSpeed.Text));
+				if (int.TryParse(cbSpeed.Text, out speed))
+					uni.SetValue<uint>(ic, "Speed_0", speed);
 				uni.SetValue<byte>(ic, "Parity_0", cbParity.SelectedIndex);
 				uni.SetValue<byte>(ic, "DataBi_0", cbDataBits.SelectedIndex);
 				uni.SetValue<byte>(ic, "StopBi_0", cbStopBits.SelectedIndex);
 			}
 			if (G2.Tag != null)
 			{
-				uni.SetValue<uint>(ic, "Speed_1", Convert.ToInt32(cbSpeed2.Text));
+				if (int.TryParse(cbSpeed2.Text, out speed))
+					uni.SetValue<uint>(ic, "Speed_1", speed);
 				uni.SetValue<byte>(ic, "Parity_1", cbParity2.SelectedIndex);
 				uni.SetValue<byte>(ic, "DataBi_1", cbDataBits2.SelectedIndex);
 				uni.SetValue<byte>(ic, "StopBi_1", cbStopBits2.SelectedIndex);
 			}
 			if (G3.Tag != null)
 			{
-				uni.SetValue<uint>(ic, "Speed_2", Convert.ToInt32(cbSpeed3.Text));
+				if (int.TryParse(cbSpeed3.Text, out speed))
+					uni.SetValue<uint>(ic, "Speed_2", speed);
 				uni.SetValue<byte>(ic, "Parity_2", cbParity3.SelectedIndex);
 				uni.SetValue<byte>(ic, "DataBi_2", cbDataBits3.SelectedIndex);
 				uni.SetValue<byte>(ic, "StopBi_2", cbStopBits3.SelectedIndex);
