@@ -159,7 +159,11 @@ namespace QUADETOR.GUILib
                 cs.SetToConf();
                 con.ToUni(uni);
             }
-            catch { }
+            catch (Exception e)
+            {
+                log.Error(e);
+                AdvancedMessageBox.Show(e.Message, global::Resources.GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+            }
         }
         private void tsEdit_Click(object sender, EventArgs e)
         {
