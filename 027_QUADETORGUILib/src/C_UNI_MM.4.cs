@@ -86,7 +86,7 @@ namespace QUADETOR.GUILib
                                     // rest of the file is not loaded, and the catch shows the
                                     // exception.
                                     set = cs.list[adrid];
-                                    set.Name = tokens[2];
+                                    set.Name = tokens[2].Replace("#PERCENT#", "%");
                                     set.Id = (int)Zapamatuj.ToFloat(tokens[3]);
                                     set.Adr = DeviceOnly ? 0 : (int)Zapamatuj.ToFloat(tokens[4]);
                                 }
@@ -210,7 +210,7 @@ namespace QUADETOR.GUILib
                     l += "$SET$;";
                     // The slot index is what LoadFromTextM uses to pick the set again.
                     l += setid.ToString() + ";";
-                    l += set.Name + ";";
+                    l += set.Name.Replace("%", "#PERCENT#") + ";";
                     l += set.Id.ToString() + ";";
                     l += set.Adr.ToString() + ";";
 
