@@ -236,6 +236,7 @@ namespace QUADETOR.GUILib
             }
             catch
             {
+                throw;
             }
         }
 
