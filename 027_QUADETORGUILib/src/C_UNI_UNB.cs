@@ -153,7 +153,7 @@ namespace QUADETOR.GUILib
                 u2Uph = uni.GetValue<float[]>(ic, "u2Uph", new float[] { 10, 10 });
                 u2Iph = uni.GetValue<float[]>(ic, "u2Iph", new float[] { 1, 1 });
                 u0Uph = uni.GetValue<float[]>(ic, "u0Uph", new float[] { 10, 10 });
-                modeI = uni.GetValue<byte[]>(ic, "modeI", new int[] { 2, 2 });
+                modeI = uni.GetValue<byte[]>(ic, "modeI", new byte[] { 2, 2 });
                 
                 // The window size is stored at twice the shown value, so the stored 20 is shown as
                 // 10.0 periods.
@@ -1441,7 +1441,8 @@ namespace QUADETOR.GUILib
             this.cbox_Trigger2.Properties.Items.AddRange(new object[] {
             "ΔI2",
             "U0",
-            "ΔI2 & U0"});
+            "ΔI2 & U0",
+            "ΔI2 | U0"});
             this.cbox_Trigger2.Properties.NullValuePrompt = null;
             this.cbox_Trigger2.Size = new System.Drawing.Size(82, 20);
             this.cbox_Trigger2.TabIndex = 115;

@@ -151,6 +151,34 @@ public class GuiLibTests
         }
     }
 
+    /// <summary>
+    /// Unbalance (C_UNI_UNB), MZSP: each set's trigger is shown as its stored modeI code (0 ΔI2, 1 U0, 2 ΔI2 &amp; U0,
+    /// 3 ΔI2 | U0) and written back; a config without modeI shows the default ΔI2 &amp; U0 for both sets.
+    /// </summary>
+    [Fact]
+    public void UnbalanceTriggersShowAndWriteBackEachSetsCode() { ENVIS.Tests.WindowThread.Run(UnbalanceTriggersShowAndWriteBackEachSetsCode_); }
+
+    void UnbalanceTriggersShowAndWriteBackEachSetsCode_()
+    {
+        var uni = new UniversalConfigs();
+        var conf = new UniversalConfigs.InfoConfig(6, 0, "Unbalance");
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("mode", 6, 0, 0, 0) { val = (byte)1 });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("modeI", 6, 10, 2, 0) { val = new int[] { 1, 3 } });
+        uni.lInfoConfig.Add(conf);
+        var page = new C_UNI_UNB(new DeviceManager(), uni, "GUI_0");
+        page.SetToGUI(uni);
+        Assert.Equal(1, page.cbox_Trigger.SelectedIndex);
+        Assert.Equal(3, page.cbox_Trigger2.SelectedIndex);
+        page.SetFromGUI(uni);
+        Assert.Equal(new byte[] { 1, 3 }, uni.GetValue<byte[]>(6, "modeI", null));
+
+        conf.lDataInfo.RemoveAt(1);
+        page = new C_UNI_UNB(new DeviceManager(), uni, "GUI_0");
+        page.SetToGUI(uni);
+        Assert.Equal(2, page.cbox_Trigger.SelectedIndex);
+        Assert.Equal(2, page.cbox_Trigger2.SelectedIndex);
+    }
+
     [Fact]
     public void CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow() { ENVIS.Tests.WindowThread.Run(CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow_); }
 
