@@ -63,6 +63,7 @@ namespace QUADETOR.GUILib
 
             if (width != lWidth)
             {
+                lWidth = width;
                 int remainder = width % 5;
                 width /= 5;
 
