@@ -148,6 +148,10 @@ public partial class Calibration_EN_61557_12 : XtraForm
 			}
 			else
 			{
+				if (lp.f != p.f)
+				{
+					MeatestNewKalibrator.Comunicate("PACE:FREQ " + p.f.ToString(NumberFormatInfo.InvariantInfo));
+				}
 				// An enable command is sent only when a channel crosses between zero and non-zero,
 				// not for each new amplitude.
 				if ((lp.u1 == 0f && p.u1 != 0f) || (lp.u1 != 0f && p.u1 == 0f))
@@ -305,7 +309,7 @@ public partial class Calibration_EN_61557_12 : XtraForm
 				Thread.Sleep(5000);
 				return;
 			}
-			if (!init)
+			if (!init || p.H_Unom != lp.H_Unom || p.H_Inom != lp.H_Inom)
 			{
 				init = true;
 				MeatestNewKalibrator.Comunicate("SYST:REM");
