@@ -370,7 +370,10 @@ namespace QUADETOR.GUILib
 				{
 					text = text.Remove(text.Length - 2);
 				}
-				Clipboard.SetText(text);
+				if (text.Length > 0)
+				{
+					Clipboard.SetText(text);
+				}
 			}
 		}
 
