@@ -363,7 +363,10 @@ namespace QUADETOR.GUILib
 							{
 								SetPoz(poz, "", "", "0,4", "1", "1.5");
 							}
-							SetPoz(poz, "", "", "0,4", "1", "nedef.");
+							else
+							{
+								SetPoz(poz, "", "", "0,4", "1", "nedef.");
+							}
 						}
 						
 						// Column 19 holds cos φ for this point. It is written before AddOdch,
