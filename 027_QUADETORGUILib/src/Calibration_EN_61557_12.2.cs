@@ -442,6 +442,7 @@ namespace QUADETOR.GUILib
 
 		private void bStart2_Click(object sender, EventArgs e)
 		{
+			if (TClist != null && TClist.IsAlive) return;
 			// Order matters here. The input must be parsed and the grid cleared by Start_Init2
 			// before the labels below are written, or they would be erased.
 			SaveToRegister();
@@ -558,6 +559,7 @@ namespace QUADETOR.GUILib
 
 		private void bStart2H_Click(object sender, EventArgs e)
 		{
+			if (TClist != null && TClist.IsAlive) return;
 			SaveToRegister();
 			input.SetH(((Control)m2).Text);
 			Start_Init2();

@@ -380,6 +380,7 @@ public partial class Calibration_EN_61557_12 : XtraForm
 
 	private void bBrnoF_Click(object sender, EventArgs e)
 	{
+		if (TClist != null && TClist.IsAlive) return;
 		ReadInputBrno();
 		ClearTableBrno();
 		ThreadStart start = delegate
@@ -388,8 +389,8 @@ public partial class Calibration_EN_61557_12 : XtraForm
 			// Output is switched off when the sweep ends, whether it finished or was stopped.
 			FlukeKalibrator.SendCmd("OUTPut OFF");
 		};
-		// Only one calibration thread runs at a time. A click while TClist is alive still re-reads
-		// the inputs and clears the table, but starts nothing.
+		// Only one calibration thread runs at a time. A click while TClist is alive returns before
+		// the inputs are re-read and the table cleared, and starts nothing.
 		if (TClist == null || !TClist.IsAlive)
 		{
 			TClist = new Thread(start);
@@ -476,6 +477,7 @@ public partial class Calibration_EN_61557_12 : XtraForm
 
 	private void bBrnoU_Click(object sender, EventArgs e)
 	{
+		if (TClist != null && TClist.IsAlive) return;
 		ReadInputBrno();
 		ClearTableBrno();
 		ThreadStart start = delegate

@@ -96,6 +96,7 @@ namespace QUADETOR.GUILib {
             FlukeKalibrator.SendCmd("OUTPut OFF");
         }
         private void bBrnoUnb_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -105,8 +106,8 @@ namespace QUADETOR.GUILib {
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
             // Only one sequence runs at a time, and a click while TClist is alive returns without
-            // starting another. ReadInputBrno and ClearTableBrno run before this check, so they
-            // still happen on an ignored click.
+            // starting another. The same check also runs before ReadInputBrno and ClearTableBrno,
+            // so an ignored click leaves the inputs and table untouched.
             if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
@@ -162,6 +163,7 @@ namespace QUADETOR.GUILib {
         }
 
         private void bBrnoPodpeti_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -208,6 +210,7 @@ namespace QUADETOR.GUILib {
 		}
 
         private void bBrnoHarmU_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -258,6 +261,7 @@ namespace QUADETOR.GUILib {
 
 
         private void bBrnoIharmU_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -310,6 +314,7 @@ namespace QUADETOR.GUILib {
 
 
         private void bBrnoHDO_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -322,6 +327,7 @@ namespace QUADETOR.GUILib {
         }
 
         private void bBrnoHDO1060_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -415,6 +421,7 @@ namespace QUADETOR.GUILib {
 
 
         private void bBrnoI_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -488,6 +495,7 @@ namespace QUADETOR.GUILib {
 		}
 
         private void bBrnoHI_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -526,6 +534,7 @@ namespace QUADETOR.GUILib {
 			FlukeKalibrator.SendCmd("OUTPut ON");
 			// Points at 5 % and 20 % of Inom.
 			BrnoHarmI(5 * q, 9);
+            if (bk.stop) return;
 			BrnoHarmI(20 * q, 10);
 
 
@@ -541,6 +550,7 @@ namespace QUADETOR.GUILib {
 		}
 
         private void bBrnoI5_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -603,6 +613,7 @@ namespace QUADETOR.GUILib {
 		}
 
         private void bBrnoHI5A_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
@@ -632,6 +643,7 @@ namespace QUADETOR.GUILib {
 			Thread.Sleep(500);
 			FlukeKalibrator.SendCmd("OUTPut ON");
 			BrnoHarmI(0.25f, 9);
+            if (bk.stop) return;
 			BrnoHarmI(1, 10);
 
 
@@ -645,6 +657,7 @@ namespace QUADETOR.GUILib {
 		}
 
         private void bBrnoP_Click(object sender, EventArgs e) {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart s1 = () => {
