@@ -167,6 +167,7 @@ namespace QUADETOR.GUILib
         // Brno test 5A
         private void bBrnoP5A_Click(object sender, EventArgs e)
         {
+            if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
             ThreadStart ts = delegate ()
@@ -365,14 +366,16 @@ namespace QUADETOR.GUILib
 
                 if (t == null)
                 {
-                    // The timer is built only once. Its interval and Tick handler stay those of
-                    // whichever flicker method ran first, because both methods reuse t.
+                    // The timer is built only once and shared by both flicker methods, so its
+                    // interval and Tick handler are set on each start.
                     t = new System.Windows.Forms.Timer();
-                    // 1000 × 10 × 2 × 60 = 1,200,000 ms, so each of the 49 points is held for 20
-                    // minutes.
-                    t.Interval = 1000 * fl_sm * 2 * 60;
-                    t.Tick += new EventHandler(t_Tick);
                 }
+                // 1000 × 10 × 2 × 60 = 1,200,000 ms, so each of the 49 points is held for 20
+                // minutes.
+                t.Interval = 1000 * fl_sm * 2 * 60;
+                t.Tick -= new EventHandler(t_Tick);
+                t.Tick -= new EventHandler(t_TickPinst);
+                t.Tick += new EventHandler(t_Tick);
                 t.Enabled = true;
                 return;
             }
@@ -496,9 +499,11 @@ namespace QUADETOR.GUILib
                 if (t == null)
                 {
                     t = new System.Windows.Forms.Timer();
-                    t.Interval = 30000;
-                    t.Tick += new EventHandler(t_TickPinst);
                 }
+                t.Interval = 30000;
+                t.Tick -= new EventHandler(t_Tick);
+                t.Tick -= new EventHandler(t_TickPinst);
+                t.Tick += new EventHandler(t_TickPinst);
                 t.Enabled = true;
                 return;
             }
