@@ -76,7 +76,7 @@ namespace QUADETOR.GUILib
 			}/// PhaseHarmonic
 			else if (MeasStep < (iLenFlRfr + iLenFlSfr + iLenPHsfr))
 			{
-				bBrnoFlicker.Text = string.Format("Flicker {0}Hz & {1}Hz", FlickPHsfr[MeasStep - iLenFlRfr - iLenFlSfr] - 10.0, FlickPHsfr[MeasStep - iLenFlRfr - iLenFlSfr]);
+				bBrnoFlicker.Text = string.Format("Flicker {0}Hz & {1}Hz", FlickPHsfr[MeasStep - iLenFlRfr - iLenFlSfr], FlickPHsfr[MeasStep - iLenFlRfr - iLenFlSfr] + 10.0);
 				// Flicker modulation is switched off only once, on the first interharmonic step.
 				if (MeasStep == iLenFlRfr + iLenFlSfr)
 				{
