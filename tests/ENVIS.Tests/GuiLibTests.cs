@@ -261,4 +261,24 @@ public class GuiLibTests
         }
         finally { timer.Stop(); timer.Dispose(); }
     }
+
+    /// <summary>
+    /// A calibration measurement (Calibration_EN_61557_12.MeasureD) over readings whose actual data carry no harmonics
+    /// for L2: each phase's voltage still counts every reading (230, 231 and 232 V on L1..L3).
+    /// </summary>
+    [Fact]
+    public void CalibrationReadingWithoutL2HarmonicsCountsForEveryPhase()
+    {
+        var r = new Calibration_EN_61557_12.ResultData();
+        var d = new SmpActDataC { uLN = new[] { 230f, 231f, 232f }, Uf = new float[3], uTHD = new float[3], If = new float[3], iTHD = new float[3],
+            S = new float[3], PF = new float[3], HDO = new float[3, 4], HsgU = new[] { new float[64], null, new float[64] },
+            HsgI = new[] { new float[64], null, new float[64] }, IHsgU = new float[3][] };
+        r.Add(d);
+        r.Add(d);
+        r.Compute();
+
+        Assert.Equal(231.0, r.U[1].avg, 3);
+        Assert.Equal(232.0, r.U[2].avg, 3);
+        Assert.Equal(231.0, r.U[4].avg, 3);
+    }
 }
