@@ -433,7 +433,7 @@ namespace QUADETOR.GUILib
                 M.Measure();
             }
             if (cS.Checked)
-                ReportLN("S", ((float)(U * I * Math.Cos(Fi * rad))).ToString(), "", M.r.S[4].avg.ToString(), M.r.S[4].max.ToString(), M.r.S[4].min.ToString(), M.r.S[4].std.ToString(), "", U.ToString(),
+                ReportLN("S", ((float)(U * I)).ToString(), "", M.r.S[4].avg.ToString(), M.r.S[4].max.ToString(), M.r.S[4].min.ToString(), M.r.S[4].std.ToString(), "", U.ToString(),
                     I.ToString(), Math.Cos(Fi * rad).ToString("F2"), "", "", "", "", "", "", "", "", GetL(M.r.S), "", M.r.T.avg.ToString());
             else
                 ReportLN("S - no");
