@@ -60,10 +60,10 @@ namespace QUADETOR.GUILib
 			/// </summary>
 			string Calc(ulong cur, ulong LM, float k)
 			{
-				// Both operands are cast to float before subtracting, so cur < LM gives a negative
-				// number instead of a ulong wraparound. Float holds integers exactly only up to
-				// 16,777,216, so larger counters are rounded.
-				float r = ((float)cur - (float)LM) * k;
+				// The difference is taken in ulong in the direction that cannot wrap and negated
+				// when cur < LM, so cur < LM gives a negative number instead of a ulong wraparound.
+				// Only the difference is converted to float, so large counters are not rounded first.
+				float r = (cur >= LM ? (float)(cur - LM) : -(float)(LM - cur)) * k;
 				if (r < 0) return "---";
 				return FloatFormat(r, 3).ToString();
 			}
@@ -160,7 +160,7 @@ namespace QUADETOR.GUILib
 
 			string Calc(ulong cur, ulong LM, float k)
 			{
-				float r = ((float)cur - (float)LM) * k;
+				float r = (cur >= LM ? (float)(cur - LM) : -(float)(LM - cur)) * k;
 				if (r < 0) return "---";
 				return  FloatFormat(r, 3).ToString();
 			}
