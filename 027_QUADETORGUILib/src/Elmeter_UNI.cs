@@ -32,9 +32,10 @@ namespace QUADETOR.GUILib
 			// set by InitializeComponent. Example: 1920 wide, form 640, gives 640.
 			int num = RegENVIS.Read("Configs\\EL", "Left", Screen.PrimaryScreen.WorkingArea.Width / 2 - base.Width / 2);
 			int num2 = RegENVIS.Read("Configs\\EL", "Top", Screen.PrimaryScreen.WorkingArea.Height / 2 - base.Height / 2);
-			// A saved position is kept only when it is less than the working-area size plus the
-			// form size minus 50. There is no lower bound.
-			if (num - (base.Width - 50) < Screen.PrimaryScreen.WorkingArea.Width && num2 - (base.Height - 50) < Screen.PrimaryScreen.WorkingArea.Height)
+			// A saved position is kept only when at least 50 pixels of the form remain inside the
+			// area of all screens on each axis, so a position on another monitor stays valid.
+			Rectangle screens = SystemInformation.VirtualScreen;
+			if (num + (base.Width - 50) > screens.Left && num + 50 < screens.Right && num2 + (base.Height - 50) > screens.Top && num2 + 50 < screens.Bottom)
 			{
 				base.Location = new Point(num, num2);
 			}

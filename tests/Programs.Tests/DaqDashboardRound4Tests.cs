@@ -64,6 +64,21 @@ namespace ENVIS.Tests.Dashboards
             });
         }
 
+        /// <summary>Actual data ▸ Electricity meter after its window was last closed minimized (its place stored as -32000, -32000): it opens on the screen.</summary>
+        [Fact]
+        public void Daq_ElectricityMeter_OpensOnScreenAfterClosedMinimized()
+        {
+            RegENVIS.writeInt("Configs\\EL", "Left", -32000);
+            RegENVIS.writeInt("Configs\\EL", "Top", -32000);
+            ENVIS.Tests.Daq.DaqTests.DaqWithDevice(5, (device, form) =>
+            {
+                using (var w = new Elmeter_UNI(form.deviceManager))
+                {
+                    Assert.True(SystemInformation.VirtualScreen.IntersectsWith(w.Bounds), "window at " + w.Location);
+                }
+            });
+        }
+
         /// <summary>
         /// Actual data ▸ Electricity meter ▸ Consumptions, a period of one's own: each chooser, opened on Time, shows whole
         /// in its tab strip and takes the date and the time entered in its time field; OK reads the meter archive there
