@@ -93,7 +93,16 @@ namespace QUADETOR.GUILib
             // Base-64 characters. Changing the iteration count, the text encoding or the salt
             // changes every key derived from the same password. A salt shorter than 8 UTF-8 bytes
             // makes the constructor throw.
-            var PSK = new Rfc2898DeriveBytes(Encoding.UTF8.GetBytes(tPassword.Text), Encoding.UTF8.GetBytes(tSalt.Text), 100000).GetBytes(32);
+            byte[] PSK;
+            try
+            {
+                PSK = new Rfc2898DeriveBytes(Encoding.UTF8.GetBytes(tPassword.Text), Encoding.UTF8.GetBytes(tSalt.Text), 100000).GetBytes(32);
+            }
+            catch (Exception ex)
+            {
+                UserMessage("Key derivation problem", ex.Message.ToString());
+                return;
+            }
 
             tKey.Text = Convert.ToBase64String(PSK);
         }

@@ -281,4 +281,43 @@ public class GuiLibTests
         Assert.Equal(232.0, r.U[2].avg, 3);
         Assert.Equal(231.0, r.U[4].avg, 3);
     }
+
+    /// <summary>
+    /// The encryption dialog of the communication settings (C_UNI_Comm ▸ key) for a device whose UID is short ("1234",
+    /// the default salt): Generate says the key cannot be derived from that salt and leaves the key empty.
+    /// </summary>
+    [Fact]
+    public void EncryptionGenerateWithShortSaltSaysSoAndMakesNoKey() { ENVIS.Tests.WindowThread.Run(EncryptionGenerateWithShortSaltSaysSoAndMakesNoKey_); }
+
+    void EncryptionGenerateWithShortSaltSaysSoAndMakesNoKey_()
+    {
+        using (var form = new EncryptionForm())
+        {
+            form.Setuid("1234", true);
+            form.Show();
+            Field<TextEdit>(form, "tPassword").Text = "secret";
+            string shown = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                {
+                    if (!(f is AdvancedMessageBox) || !f.Visible) continue;
+                    timer.Stop();
+                    shown = f.Text;
+                    f.Close();
+                    return;
+                }
+            };
+            timer.Start();
+            try
+            {
+                Field<SimpleButton>(form, "bGenerate").PerformClick();
+            }
+            finally { timer.Stop(); timer.Dispose(); }
+
+            Assert.Equal("Key derivation problem", shown);
+            Assert.Equal("", Field<TextEdit>(form, "tKey").Text);
+        }
+    }
 }
