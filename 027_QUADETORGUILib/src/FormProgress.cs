@@ -160,6 +160,10 @@ namespace QUADETOR.GUILib
 				{
 					DoClosing(true);
 				}
+				else
+				{
+					DoClosing(false);
+				}
 			}
 		}
 
