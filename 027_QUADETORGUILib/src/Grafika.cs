@@ -395,6 +395,7 @@ namespace QUADETOR.GUILib {
                                 m = t[loc[i]] as ToolStripMenuItem;
                                 if (m == null) {
                                     m = new ToolStripMenuItem(loc[i]);
+                                    m.Name = loc[i];
                                     t.Add(m);
                                 }
                                 t = m.DropDownItems;
