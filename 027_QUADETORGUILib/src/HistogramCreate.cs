@@ -237,6 +237,7 @@ namespace QUADETOR.GUILib
         }
         public void AddFrom(UniArchiveBase from)
         {
+            if (ToData == null) return;
             var ia = new ByteArray(fget(from)).read_u32Array_BE(cnt);
             for (int i = 0; i < cnt; i++)
             {
