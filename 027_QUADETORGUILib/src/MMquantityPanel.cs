@@ -357,7 +357,7 @@ namespace QUADETOR.GUILib
 					else nv+=cValue.Text+(rgPhase.SelectedIndex==0 ? "" : rgPhase.SelectedIndex.ToString());
 
 				}
-				if(cValue.Text=="ULL") nv=nv.Replace("ULL","U")+((rgPhase.SelectedIndex-1)%3+1);
+				if(cValue.Text=="ULL") nv=nv.Replace("ULL","U")+(rgPhase.SelectedIndex%3+1);
 
 				Result=Velicina=nv;
 			}

@@ -320,4 +320,29 @@ public class GuiLibTests
             Assert.Equal("", Field<TextEdit>(form, "tKey").Text);
         }
     }
+
+    /// <summary>
+    /// The Modbus master's quantity name editor (C_UNI_MM's MMquantityPanel) on a line-to-line voltage: "U_U12" reads back
+    /// as value ULL, phase 1; choosing phase 2 and then 3 names U23 and U31.
+    /// </summary>
+    [Fact]
+    public void ModbusQuantityEditorNamesLineToLineVoltagesByTheirPhasePair() { ENVIS.Tests.WindowThread.Run(ModbusQuantityEditorNamesLineToLineVoltagesByTheirPhasePair_); }
+
+    void ModbusQuantityEditorNamesLineToLineVoltagesByTheirPhasePair_()
+    {
+        using (var editor = new MMquantityPanel())
+        {
+            editor.Set("U_U12", "V");
+            var phase = Field<RadioGroup>(editor, "rgPhase");
+            Assert.Equal("ULL", Field<ComboBoxEdit>(editor, "cValue").Text);
+            Assert.Equal(1, phase.SelectedIndex);
+
+            phase.SelectedIndex = 2;
+            Assert.Equal("U_U23", editor.Result);
+            phase.SelectedIndex = 3;
+            Assert.Equal("U_U31", editor.Result);
+            phase.SelectedIndex = 1;
+            Assert.Equal("U_U12", editor.Result);
+        }
+    }
 }
