@@ -32,7 +32,7 @@ namespace QUADETOR.GUILib
 			}
 
 			float a = (float)Math.Abs(Val - From);
-			if (Nesim) cnt = 1;
+			if (Nesim) cnt = start + 1;
 			// Here cnt is an end index into L, not a count: start 1 and cnt 3 check L[1] and L[2]
 			// and keep 2 cells.
 			this.cnt = cnt - start;
