@@ -433,12 +433,12 @@ namespace QUADETOR.GUILib
                     {
                         phasorDiag.Series[i].Visible = true;
 
-                        // In delta mode each voltage series is drawn as the triangle side from
-                        // vertex i+1 (Points[0]) to vertex i (Points[1]), not as a ray from the
-                        // origin. Series 0 is the side paired with U[0].Y, series 1 the side
-                        // paired with U[1].Y, and so on. The label and the table row still show
-                        // the measured U[i].Y and the shifted U[i].X.
-                        if (UDelta && i <= 3)
+                        // In delta mode each of the first three voltage series is drawn as the
+                        // triangle side from vertex i+1 (Points[0]) to vertex i (Points[1]), not
+                        // as a ray from the origin. Series 0 is the side paired with U[0].Y,
+                        // series 1 the side paired with U[1].Y, and so on. The label and the
+                        // table row still show the measured U[i].Y and the shifted U[i].X.
+                        if (UDelta && i < 3)
                         {
                             // Us is null when the reconstruction failed. The series is then
                             // hidden, but the code below still writes its label and adds a table

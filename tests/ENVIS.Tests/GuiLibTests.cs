@@ -345,4 +345,22 @@ public class GuiLibTests
             Assert.Equal("U_U12", editor.Result);
         }
     }
+
+    /// <summary>
+    /// The phasor diagram of a delta connection (PanelCursorGraph shows it only when setPhasorDiagram returns true): three
+    /// line voltages of 400 V and a fourth voltage, with the currents; the diagram is drawn.
+    /// </summary>
+    [Fact]
+    public void PhasorDiagramOfADeltaConnectionWithAFourthVoltageIsDrawn() { ENVIS.Tests.WindowThread.Run(PhasorDiagramOfADeltaConnectionWithAFourthVoltageIsDrawn_); }
+
+    void PhasorDiagramOfADeltaConnectionWithAFourthVoltageIsDrawn_()
+    {
+        using (var diagram = new PhasorDiagram())
+        {
+            var u = new[] { new System.Drawing.PointF(30, 400), new System.Drawing.PointF(150, 400), new System.Drawing.PointF(270, 400), new System.Drawing.PointF(0, 2) };
+            var i = new[] { new System.Drawing.PointF(-10, 5), new System.Drawing.PointF(110, 5), new System.Drawing.PointF(230, 5), new System.Drawing.PointF(0, 0.1f) };
+            var all = new[] { true, true, true, true };
+            Assert.True(diagram.setPhasorDiagram(u, i, all, new[] { true, true, true, true }, null, null, null, false, true));
+        }
+    }
 }
