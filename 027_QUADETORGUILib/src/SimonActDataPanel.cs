@@ -248,7 +248,10 @@ namespace QUADETOR.GUILib
             }
 
             actDataPanel.Dock = DockStyle.Fill;
-            CopyFromTo(ActDataC[i], ActData);
+            if (i >= 0)
+            {
+                CopyFromTo(ActDataC[i], ActData);
+            }
             actDataPanel.UpdateValues(false);
             actDataPanel.ResumeLayout();
         }
