@@ -35,6 +35,11 @@ namespace QUADETOR.GUILib {
         /// thread.
         /// </summary>
         void bw_Test1_Complete(object sender, RunWorkerCompletedEventArgs e) {
+            if (e.Error != null || string.IsNullOrEmpty(Zaloha)) {
+                if (e.Error != null) { log.Error(e.Error); }
+                lFLuke.Text = global::Resources.GlobalTR.Error;
+                return;
+            }
             Clipboard.SetText(Zaloha);
             lFLuke.Text = "Hotovo";
         }
@@ -47,8 +52,8 @@ namespace QUADETOR.GUILib {
             float[] Uh1 = { 0, 3, 6, 1.5f, 8, 1, 7, 1, 2.5f, 1, 5, 1, 4.5f, 1, 2, 1, 4, 1, 3.526f, 1, 1.75f, 1, 2.826f, 1, 2.56f, 1, 1.0f, 1, 2.138f, 1, 1.968f, 1, 1.0f, 1, 1.686f, 1, 1.568f, 1, 1.0f, 1, 1.366f, 1, 1.279f, 1, 1.0f, 1, 1.128f, 1, 1.061f};
             float[] Ih1 = { 0, 3, 6, 1.5f, 8, 1, 7, 1, 2.5f, 1, 5, 1, 4.5f, 1, 2, 1, 4, 1, 3.526f, 1, 1.75f, 1, 2.826f, 1, 2.56f, 1, 1.0f, 1, 2.138f, 1, 1.968f, 1, 1.0f, 1, 1.686f, 1, 1.568f, 1, 1.0f, 1, 1.366f, 1, 1.279f, 1, 1.0f, 1, 1.128f, 1, 1.061f};
             string pom = "";
-            // Any exception inside a step is swallowed, so a failed step adds no value and no tab,
-            // and the columns after it shift left.
+            // Any exception inside a step is logged and the step adds an empty column, so the
+            // columns after it keep their place.
             for(int k = 0; k < 25; k++) {
                 int k1 = k * 2;
 
@@ -78,7 +83,9 @@ namespace QUADETOR.GUILib {
                     (sender as BackgroundWorker).ReportProgress(k1 + 1);
                     System.Threading.Thread.Sleep(500);
                 }
-                catch(Exception) {
+                catch(Exception ex) {
+                    log.Error(ex);
+                    pom += "\t";
                 }
             }
             // Written only once the whole sweep ends, so a partial run never leaves half a table
