@@ -129,11 +129,17 @@ namespace QUADETOR.GUILib
                 for (int x = 0; x < Alis.list.Count; x++)
                 {
                     // GetAdvancedArchiveInformation must be assigned before UpdateValues runs.
-                    // Otherwise the first Invoke throws, the empty catch ends the loop, progress
-                    // 90 is never sent, and the "Updating" caption stays.
-                    aai = GetAdvancedArchiveInformation.Invoke(deviceUrl, (int)Alis.list[x].ArchiveType, this.devM.encryptM);
-                    aai.Archive = Alis.list[x].ArchiveType;
-                    worker.ReportProgress(0, aai);
+                    // Otherwise every Invoke throws, and each archive is reported as unreadable.
+                    try
+                    {
+                        aai = GetAdvancedArchiveInformation.Invoke(deviceUrl, (int)Alis.list[x].ArchiveType, this.devM.encryptM);
+                        aai.Archive = Alis.list[x].ArchiveType;
+                        worker.ReportProgress(0, aai);
+                    }
+                    catch (Exception)
+                    {
+                        worker.ReportProgress(0, null);
+                    }
                     // Cancellation is checked only after the current archive has been read and
                     // reported, so a read already in progress always completes.
                     if (worker.CancellationPending)
@@ -153,7 +159,7 @@ namespace QUADETOR.GUILib
             try
             {
             // The progress value works as a message code. 0 carries one
-            // CAdvancedArchiveInformation, 90 means the loop has ended, and 100 carries an
+            // CAdvancedArchiveInformation (null when its read failed), 90 means the loop has ended, and 100 carries an
             // SmpStatus. Code 0 updates the error caption and then falls through to the switch
             // below.
             if (e.ProgressPercentage == 0)
