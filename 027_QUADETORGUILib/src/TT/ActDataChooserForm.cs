@@ -72,6 +72,8 @@ namespace QUADETOR.GUILib.TT
                 clb.Items.Add(tmp.list[i]);
         }
         private void bTest_Click(object sender, EventArgs e) {
+            if (dowMan == null)
+                return;
             // Both dictionaries are cleared first, so if the Tag holds no ActDictList they stay
             // null for the download.
             dowMan.ActDictList = null;
