@@ -199,6 +199,36 @@ namespace ENVIS.Tests.Daq
         }
 
         /// <summary>
+        /// Actual Data ▸ Main with voltage harmonics in four channels (L1, L2, L3, N, as a classic reading gives them): the
+        /// harmonics chart draws them and the reading goes on to the pages after it, the electricity meter's last.
+        /// </summary>
+        [Fact]
+        public void Daq_ActData_FourChannelHarmonicsAreDrawnAndTheReadingGoesOn()
+        {
+            DaqWithDevice(5, (device, form) =>
+            {
+                using (var act = new QUADETOR.GUILib.TT.ActDataFormManaged(form.deviceManager))
+                {
+                    var managed = Field<QUADETOR.GUILib.TT.Act_Data.ActDataPanelManaged>(act, "actDataPanelManaged1");
+                    float[] h = { 230f, 1.2f, 4.6f, 0.5f, 6.9f };
+                    managed.ActDataC.HsgU = new[] { h, h, h, h };
+                    act.Show();
+                    var panel = Assert.IsType<QUADETOR.GUILib.TT.ActDataPanel_KLASA>(managed.panel);
+                    var meter = Field<QUADETOR.GUILib.ElmeterTabUNI>(panel, "elmeterTabUNI1");
+                    DateTime end = DateTime.Now.AddSeconds(20);
+                    while (meter.ELA == null && DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+
+                    Assert.NotNull(meter.ELA);
+                    Assert.NotEmpty(Field<QUADETOR.GUILib.HarmonicGraf>(panel, "harmonicGraf_U").GraphPane.CurveList);
+                }
+            });
+        }
+
+        /// <summary>
         /// The left bar's Calibration button (bLeftCalibr_Click, the same opening as Ctrl+D-E-B-U-G): the factory calibration form opens over the connected device with all
         /// its designer parts and resources, and its Disconnect/Connect button (bConnect_Click) drops and restores the link.
         /// </summary>

@@ -603,7 +603,7 @@ namespace QUADETOR.GUILib.TT
                 {
                     if (i == half && ActDataC.PomocnaDataGraphs == 2)
                         o = 1;
-                    this.PridejPomocnaData(ActDataC.pomocnaDataN[i], ActDataC.pomocnaData2[i], o, colGraphs[i % half]);
+                    this.PridejPomocnaData(ActDataC.pomocnaDataN[i], ActDataC.pomocnaData2[i], o, colGraphs[i % Math.Max(half, 1)]);
                 }
                 // If nothing was placed in pane 1, only the first pane is shown.
                 if (this.grafWave1.MasterPane.PaneList[1].CurveList.Count == 0)
@@ -709,12 +709,12 @@ namespace QUADETOR.GUILib.TT
                 float[] fI = new float[] { float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN };
                 if (u != null) for (int i2 = 0; i2 < 8; ++i2)
                     {
-                        if (u.Length <= i2) return;
+                        if (u.Length <= i2) break;
                         if (u[i2] != null && u[i2].Length > 0) fU[i2] = u[i2][0];
                     }
                 if (i != null) for (int i2 = 0; i2 < 8; ++i2)
                     {
-                        if (i.Length <= i2) return;
+                        if (i.Length <= i2) break;
                         if (i[i2] != null && i[i2].Length > 0) fI[i2] = i[i2][0];
                     }
                 this.harmonicGraf_U.SetData("", u, "Uh", fU);
