@@ -73,7 +73,7 @@ namespace QUADETOR.GUILib.TT
 			// spacer. With 7 properties there are 4 rows, and property 5 lands in row 1, columns 4
 			// to 6.
 			var rCOunt = (count + 1) / 2;
-			gridControlTT1.Create(rCOunt, new string[] { "Unit", "Value", "Name", "", "Unit", "Value", "Name" });
+			gridControlTT1.Create(rCOunt, new string[] { "Name", "Value", "Unit", "", "Name", "Value", "Unit" });
 			for (int i = 0; i < count; i++)
 			{
 				gridControlTT1.TT_Rows[i % rCOunt][(i / rCOunt) * 4].Set(devM.MUDS.Props[i].PropName);
