@@ -330,7 +330,7 @@ namespace QUADETOR.GUILib.TT.Debug
     {
       // Cleared first, so any early return leaves no sample to record.
       debugA=null;
-      if(state==null)
+      if((state==null)||(stype==null)||(eestype==null)||(ctype==null))
         UpdateData();
       if((state==null)||(stype==null)||(eestype==null)||(ctype==null))
       {
@@ -509,6 +509,7 @@ namespace QUADETOR.GUILib.TT.Debug
       // This includes the last, still-open event.
       for (int i = 0; i < listN.Count; i++)
       {
+        if (listN[i].First == null) continue;
         sw.WriteLine(listN[i].ToString());
       }
       
