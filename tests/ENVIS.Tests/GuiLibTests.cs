@@ -363,4 +363,40 @@ public class GuiLibTests
             Assert.True(diagram.setPhasorDiagram(u, i, all, new[] { true, true, true, true }, null, null, null, false, true));
         }
     }
+
+    /// <summary>
+    /// The factory calibration's report panel (TesterCalibrationForm's KRP.StartBW): a step whose work fails, e.g. the
+    /// device stops answering, ends with the error marked FALSE and no "Completed" OK.
+    /// </summary>
+    [Fact]
+    public void CalibrationReportMarksAFailedStepAsFailed() { ENVIS.Tests.WindowThread.Run(CalibrationReportMarksAFailedStepAsFailed_); }
+
+    void CalibrationReportMarksAFailedStepAsFailed_()
+    {
+        using (var form = new System.Windows.Forms.Form())
+        {
+            var krp = new KalibrationReportPanel();
+            form.Controls.Add(krp);
+            form.Show();
+            bool stopped = false;
+            krp.Stoped += delegate { stopped = true; };
+            krp.StartBW("KLASA", delegate
+            {
+                krp.Report.AddAction("U 230 V");
+                throw new System.IO.IOException("The device does not answer");
+            });
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!stopped && DateTime.Now < end)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(stopped);
+            var rows = Field<System.Collections.IList>(krp, "aDgridDataPole");
+            var last = rows[rows.Count - 1];
+            Assert.Equal("FALSE", last.GetType().GetProperty("Result").GetValue(last));
+            foreach (var r in rows)
+                Assert.NotEqual("Completed", r.GetType().GetProperty("Action").GetValue(r));
+        }
+    }
 }

@@ -411,8 +411,18 @@ namespace QUADETOR.GUILib.TT
         {
             if (Report != null)
             {
-                // "Completed" is added only when neither StopBW nor Stop marked the run as failed.
-                if (!Report.Fail)
+                // "Completed" is added only when DoWork threw nothing and neither StopBW nor Stop
+                // marked the run as failed.
+                if (e.Error != null)
+                {
+                    if (!string.IsNullOrEmpty(tbActualAction.Text))
+                    {
+                        ActionResult(false);
+                    }
+                    AddAction("ERROR: " + e.Error.Message);
+                    ActionResult(false);
+                }
+                else if (!Report.Fail)
                 {
                     AddAction("Completed");
                     ActionResult(true);
