@@ -627,6 +627,7 @@ namespace QUADETOR.GUILib.TT.Reports
                 {
                     if (this.StreamPreview == null)
                     {
+                        this.Stream.Position = 0;
                         using (System.Drawing.Image i = System.Drawing.Image.FromStream(this.Stream))
                         {
                             int width = (int)e.Bounds.Width;
@@ -683,6 +684,7 @@ namespace QUADETOR.GUILib.TT.Reports
                         }
                     }
                     
+                    this.StreamPreview.Position = 0;
                     using (System.Drawing.Image i = System.Drawing.Image.FromStream(this.StreamPreview))
                     {
                         e.UniGraphics.DrawImage(i, e.Bounds);
@@ -692,6 +694,7 @@ namespace QUADETOR.GUILib.TT.Reports
                 }
             }
 
+            this.Stream.Position = 0;
             using (System.Drawing.Image i = System.Drawing.Image.FromStream(this.Stream))
             {
                 e.UniGraphics.DrawImage(i, e.Bounds);
