@@ -366,6 +366,7 @@ namespace QUADETOR.GUILib
 			{
 				SaveFileDialog saveFileDialog = new SaveFileDialog();
 				var obj = data;
+				if (obj == null) return;
 				var name = obj.GetType().Name;
 				saveFileDialog.AddExtension = true;
 				saveFileDialog.DefaultExt = name;
