@@ -358,7 +358,7 @@ namespace HeatMap3D.eplug
                         // sub is the time of day within the interval, centred on the bar by
                         // subtracting half the aggregation.
                         TimeSpan sub = (time - timeStart - span);
-                        foreach (Series p in item.Value)
+                        foreach (Series p in props)
                         {
                             p.Add(timeStart, sub, use);
                         }
@@ -395,6 +395,7 @@ namespace HeatMap3D.eplug
                 {
                     foreach (Series p in item.Value)
                     {
+                        if (p.prop == null) { continue; }
                         ser[cnt++] = p;
                         if (cnt == maxCoUpload)
                         {
@@ -417,6 +418,7 @@ namespace HeatMap3D.eplug
                     {
                         foreach (Series p in item.Value)
                         {
+                            if (p.prop == null) { continue; }
                             System.Windows.Forms.Integration.ElementHost host = new System.Windows.Forms.Integration.ElementHost();
                             host.Child = new HeatMapWPF(p, 1.45, 170);
                             host.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -581,7 +583,7 @@ namespace HeatMap3D.eplug
                             bool grow = true;
                             // The division is widened until it holds at least 7 aggregation
                             // periods; Day and Year stop the widening.
-                            while (grow && (intsec * 1000 / (long)aggregation) < 7)
+                            while (grow && (intsec * 1000L / (long)aggregation) < 7)
                             {
                                 switch (division.Value)
                                 {
@@ -590,6 +592,7 @@ namespace HeatMap3D.eplug
                                     case ReportIntervalEnum.Quarter: division = ReportInterval.Year; break;
                                     default: grow = false; break;
                                 }
+                                intsec = division.getSeconds();
                             }
                         }
                         break;
