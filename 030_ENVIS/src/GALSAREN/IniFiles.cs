@@ -73,9 +73,9 @@ namespace GALSAREN
                 {
                     while (!reader.EndOfStream)
                     {
-                        // Splitting on every '=' means text after a second '=' in a value is
-                        // dropped; only s[0] and s[1] are kept.
-                        string[] s = reader.ReadLine().Split(new char[] { '=' });
+                        // Splitting only at the first '=' keeps any further '=' inside the value
+                        // in s[1].
+                        string[] s = reader.ReadLine().Split(new char[] { '=' }, 2);
                         if (s.Length == 1)
                         {
                             s[0] = s[0].Trim();
@@ -161,6 +161,7 @@ namespace GALSAREN
             // The whole file is re-read and rewritten on every write, so changes made by others
             // since the last call are kept.
             ReadList();
+            if (!fileOpen) return;
 
             DataSeznamu SeznamItem = new DataSeznamu();
 
@@ -248,6 +249,7 @@ namespace GALSAREN
             if (!fileOpen) return defaultValue;
             if (!File.Exists(file)) return defaultValue;
             ReadList();
+            if (!fileOpen) return defaultValue;
             foreach (DataSeznamu i in seznam)
             {
                 if (i.section == section.ToUpper() && i.name.ToLower() == name.ToLower())
