@@ -20,9 +20,11 @@ namespace QUADETOR.Communication {
         ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         CommunicationChannelFactory() {
-            // This replaces the comparer-based dictionary with a default one, so once the instance
-            // property has been used, lookups compare by reference.
-            _ChannelList = new Dictionary<DeviceUrl, AbstractChannel>(10);
+            // The existing comparer-based dictionary is kept, so open channels and address
+            // comparison survive use of the instance property.
+            if (_ChannelList == null) {
+                _ChannelList = new Dictionary<DeviceUrl, AbstractChannel>(10, new DeviceUrlComparer());
+            }
            
         }
 
