@@ -308,18 +308,20 @@ namespace QUADETOR.Communication
                         scom = _communicationChannel.Replace("http://", "$$http$$").Replace("https://", "$$https$$").Split(':');
                         //policko "tcpPort"
                         _Tcp_Port = Convert.ToUInt16((scom[1]));
-                    }
+                    } else {
                     // The channel must contain ":port"; without it scom[1] throws
                     // IndexOutOfRangeException rather than InvalidStructureException.
                     scom = communicationChannel.Split(':');
                     //policko "tcpPort"
                     _Tcp_Port = Convert.ToUInt16((scom[1]));
+                    }
                 } else {
                     if (isREST) {
                         //do nothing                       
                     } else {
                         //communication channel is serial port
                         string[] sser = communicationChannel.Split(':');
+                        if (sser.Length < 2) throw new InvalidStructureException(value);
                         //policko "boundRate"
                         _BoundRate = Convert.ToInt32((sser[1]));
                     }
@@ -417,7 +419,7 @@ namespace QUADETOR.Communication
         public bool isSameDevice(DeviceUrl u) {
             if(u.isREST != isREST) return false;
             if (u.isREST && isREST) {
-                if (u.IP == IP && u.Tcp_Port == Tcp_Port)  return true;
+                if (u.communicationChannel == communicationChannel)  return true;
             }else if(u.isTCP && isTCP) {
                 if (u.IP == IP && u.Tcp_Port == Tcp_Port) {
                     if(String.IsNullOrEmpty(u.AltDevAddr) && String.IsNullOrEmpty(AltDevAddr)) { 
