@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using DevExpress.Xpo;
 using DeviceStandIn;
 using ENVIS.DAL;
@@ -250,6 +252,24 @@ namespace ENVIS.Tests
                 devM.Disconnect(false);
                 device.Stop();
             }
+        }
+
+        /// <summary>
+        /// A device address whose loopback port refuses the connection (nothing listens there): connecting fails,
+        /// and the manager stays disconnected.
+        /// </summary>
+        [Fact]
+        public void Connect_RefusedPort_Fails()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var devM = new DeviceManager(new QuadetorDeviceOperations(), null, null, null, null, "ENVIS.Tests", "1");
+            devM.AssignDevice(new DeviceUrl("tcp://127.0.0.1:" + port + "/1/2000/1000"));
+
+            Assert.False(devM.Connect(false, false));
+            Assert.Equal(DeviceManager.EConnectionState.Disconect, devM.ConnectedState);
         }
     }
 }

@@ -133,7 +133,12 @@ namespace QUADETOR.Communication
                     }
                     else
                     {
-                     b = socket.BeginConnect(ipEndPoint, null, null).AsyncWaitHandle.WaitOne(Timeout_Connection, true);
+                     IAsyncResult ar = socket.BeginConnect(ipEndPoint, null, null);
+                     b = ar.AsyncWaitHandle.WaitOne(Timeout_Connection, true);
+                     if (b)
+                     {
+                         try { socket.EndConnect(ar); } catch (SocketException) { b = false; }
+                     }
                     }
                     if (!b)
                     {
@@ -1063,6 +1068,12 @@ OnData_Sended(request.bytes);
         {
             if (!ns.DataAvailable)
                 return 0;
+            if (TLSreadStreamCachePos > 0)
+            {
+                Array.Copy(TLSreadStreamCache, TLSreadStreamCachePos, TLSreadStreamCache, 0, TLSreadStreamCacheCount - TLSreadStreamCachePos);
+                TLSreadStreamCacheCount -= TLSreadStreamCachePos;
+                TLSreadStreamCachePos = 0;
+            }
             var read = 0;
             var readTotal = 0;
             while (ns.DataAvailable)
@@ -1310,14 +1321,16 @@ OnData_Sended(request.bytes);
 
                         while (ns.DataAvailable)
                         {
-                            var buffer = new byte[2048];
+                            // A whole TLS record (at most 16 KB) fits, so no decrypted rest stays inside ssl
+                            // once ns has nothing more.
+                            var buffer = new byte[16384];
                             int bytes;
                             do
                             {
                                 bytes = ssl.Read(buffer, 0, buffer.Length);
                                 lbuffer.AddRange(buffer.Take(bytes));
                             }
-                            while (bytes > 0);
+                            while (bytes > 0 && ns.DataAvailable);
                             System.Threading.Thread.Sleep(200);
                         }
                         return new ByteArray(lbuffer.ToArray());
