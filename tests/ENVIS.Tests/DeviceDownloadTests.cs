@@ -271,5 +271,46 @@ namespace ENVIS.Tests
             Assert.False(devM.Connect(false, false));
             Assert.Equal(DeviceManager.EConnectionState.Disconect, devM.ConnectedState);
         }
+
+        /// <summary>
+        /// A UDP device (udp://host:port/1): the asynchronous connect ends connected, and an archive read asking for two
+        /// answers (type 0x16, byte 11 = 1), which the device sends as one datagram and then as two, comes back as the
+        /// two answers byte for byte.
+        /// </summary>
+        [Fact]
+        public void Udp_ConnectAsyncThenArchiveReadOfTwoAnswers()
+        {
+            using (var device = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                byte[][] answers = new[] { 1, 3 }.Select(n => QUADETOR.Structures.MessageQuadetorLong.createQuadetorLongMessage(1, 0x16,
+                    new QUADETOR.Structures.ByteArray(Enumerable.Range(0, 40).Select(i => (byte)(i * n)).ToArray())).bytes).ToArray();
+                var reply = new System.Threading.Thread(() =>
+                {
+                    IPEndPoint from = null;
+                    device.Receive(ref from);
+                    device.Send(answers[0], answers[0].Length, from);
+                    device.Send(answers[1].Take(10).ToArray(), 10, from);
+                    device.Send(answers[1].Skip(10).ToArray(), answers[1].Length - 10, from);
+                });
+                reply.Start();
+                var devM = new DeviceManager(new QuadetorDeviceOperations(), null, null, null, null, "ENVIS.Tests", "1");
+                devM.AssignDevice(new DeviceUrl("udp://127.0.0.1:" + ((IPEndPoint)device.Client.LocalEndPoint).Port + "/1/2000/1000"));
+                try
+                {
+                    devM.Connect(true, false);
+                    Assert.Equal(DeviceManager.EConnectionState.Connect, ConnectEnd(devM));
+
+                    var got = devM.cm.communicate(devM.deviceUrl, QUADETOR.Structures.MessageQuadetorLong.getArchive(1, 0x40, 0, 1, 2), null);
+
+                    Assert.True(reply.Join(5000));
+                    Assert.NotNull(got);
+                    Assert.Equal(answers, got.Select(m => m.bytes));
+                }
+                finally
+                {
+                    devM.Disconnect(false);
+                }
+            }
+        }
     }
 }

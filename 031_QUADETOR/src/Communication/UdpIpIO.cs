@@ -241,6 +241,7 @@ namespace QUADETOR.Communication
                     {
                         UpdateHostIpByDNS();
                         u.Connect(ipEndPoint);
+                        _open = true;
                     }
                 }
                 catch
@@ -270,6 +271,7 @@ namespace QUADETOR.Communication
                     // Receive returns its own array, so the buffer sized from Available is
                     // replaced.
                     byte[] b = new byte[u.Available];
+                    u.Client.ReceiveTimeout = (int)Timeout_Byte;
                     b=u.Receive(ref ipEndPoint);
                     OnData_Received(b);
                     ret.Add(new MessageRaw(b));
@@ -502,7 +504,7 @@ namespace QUADETOR.Communication
                 #endregion
 
                 #region READ MESSAGE
-                    int currentIndex = numberOfRecievedBytesPerAnswer;//Текущая длинна
+                    int currentIndex = headerDatagram.Length;//Текущая длинна
                     // Bytes still needed for this answer: ansLength plus two, less what the first
                     // datagram carried beyond the 4-byte start. Example: ansLength 100 and a
                     // 30-byte first datagram give 100 + 2 - 26 = 76.
@@ -555,7 +557,7 @@ namespace QUADETOR.Communication
                         if (Sleep)
                             System.Threading.Thread.Sleep(10);
                     }
-                    if (u.Available > 0)
+                    if (lastIndex > 0 && u.Available > 0)
                     {
                         byte[] tempLastBytes = u.Receive(ref ipEndPoint);
                         CopyInto(recvBytes, currentIndex, tempLastBytes, tempLastBytes.Length);
