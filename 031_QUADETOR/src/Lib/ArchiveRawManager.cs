@@ -92,6 +92,7 @@ namespace QUADETOR.Lib {
             // split the file below.
             am.ba = new ByteArray(System.IO.File.ReadAllBytes(fn));
             am.lastFi = this;
+            am.lastRi = null;
             len = uniA.ProcesDataArchive2(ArchiveType, am.ba);
             ac = uniA.GetACByArchiveName(uniA.lInfoArchiveC, ArchiveType);
             // Trailing bytes that do not make up a full record are ignored. A zero length here
