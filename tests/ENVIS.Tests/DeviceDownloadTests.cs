@@ -312,5 +312,26 @@ namespace ENVIS.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// An asynchronous connect asked for before any device is assigned ends disconnected (the process goes on).
+        /// </summary>
+        [Fact]
+        public void ConnectAsync_WithoutDevice_EndsDisconnected()
+        {
+            var devM = new DeviceManager(new QuadetorDeviceOperations(), null, null, null, null, "ENVIS.Tests", "1");
+
+            devM.Connect(true, false);
+
+            Assert.Equal(DeviceManager.EConnectionState.Disconect, ConnectEnd(devM));
+        }
+
+        /// <summary>The state an asynchronous connect ends in (waits up to 10 s while it is Connecting).</summary>
+        static DeviceManager.EConnectionState ConnectEnd(DeviceManager devM)
+        {
+            for (int i = 0; i < 200 && devM.ConnectedState == DeviceManager.EConnectionState.Connecting; i++)
+                System.Threading.Thread.Sleep(50);
+            return devM.ConnectedState;
+        }
     }
 }

@@ -1624,6 +1624,22 @@ namespace QUADETOR.Lib
             // closed channel.
             this.Error = Resources.GlobalTR.ConnectionProblemChannelIsClosed;
             this.LastCertificate = null;
+            if (cm == null)
+            {
+                ConnectedState = EConnectionState.Disconect;
+                try
+                {
+                    if (CreateEvent)
+                    {
+                        control.Invoke(new ReportCallback(OnConnectionFail));
+                    }
+                }
+                catch (Exception ex)
+                {
+                    log.Error(ex);
+                }
+                return;
+            }
             lock (cm)
             {
                 this.cm.Timeout_Connection = deviceUrl.TimeOut_Connection;
