@@ -21,9 +21,8 @@ namespace QUADETOR.Lib
             if (MUDS.t == null)
                 MUDS.t = MUDS.Get(false);
             MUDS.obj = Activator.CreateInstance(MUDS.t, new object[] { ses });
-            // Fields are looked up on the device manager's type, not on MUDS.t, so the two must
-            // share field names.
-            Type objType = devM.MUDS.t;
+            // Fields are looked up on MUDS.t, the type of the instance created above.
+            Type objType = MUDS.t;
             Object obj = MUDS.obj;
             FieldInfo fieldInfo;
 
@@ -52,7 +51,7 @@ namespace QUADETOR.Lib
             }
             Int32 RegAdress = 0;
             Int32 RegFnk = 0;
-            float val = 0;
+            double val = 0;
             Int32 val16 = 0;
             Int32 propRrgCnt = 0;
             Int32 propCnt = 0;
@@ -134,15 +133,15 @@ namespace QUADETOR.Lib
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u32_be)
                         {
-                            // 32 and 64-bit integers and doubles all pass through a float, so
-                            // large values lose precision before conversion to the field type.
-                            val = (Single)mfr.read_u32_BE();
+                            // 32 and 64-bit integers and doubles all pass through a double
+                            // before conversion to the field type.
+                            val = (Double)mfr.read_u32_BE();
                             fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u32_nbe)
                         {
-                            val = (Single)mfr.read_u32();
+                            val = (Double)mfr.read_u32();
                             fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
@@ -160,25 +159,25 @@ namespace QUADETOR.Lib
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.double_be)
                         {
-                            val = (Single)mfr.read_double_BE();
+                            val = (Double)mfr.read_double_BE();
                             fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.double_nbe)
                         {
-                            val = (Single)mfr.read_double();
+                            val = (Double)mfr.read_double();
                             fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_be)
                         {
-                            val = (Single)mfr.read_u64_BE();
+                            val = (Double)mfr.read_u64_BE();
                             fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_nbe)
                         {
-                            val = (Single)mfr.read_u64();
+                            val = (Double)mfr.read_u64();
                             fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
