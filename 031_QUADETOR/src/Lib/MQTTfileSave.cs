@@ -138,7 +138,11 @@ namespace QUADETOR.Lib
                     // hour uses the 24-hour clock.
                     string FileName = string.Format("{0}_{1:d.MM.yyyy_H.mm.ss}.cea", p.FileDestination + device.GUIDs, sdd.time);
 
-                    p.SaveConfigs(p, device.cl, FileName);
+                    try
+                    {
+                        p.SaveConfigs(p, device.cl, FileName);
+                    }
+                    catch (Exception) { }
                 }
 
             }
