@@ -1006,6 +1006,7 @@ namespace QUADETOR.Lib
             catch(Exception exc)
             {
                 Log.Error("Error in RegENVIS", exc);
+                return false;
             }
             finally
             {
@@ -1170,6 +1171,7 @@ namespace QUADETOR.Lib
                 catch(Exception)
                 {
                 }
+                return false;
             }
             return true;
         }
