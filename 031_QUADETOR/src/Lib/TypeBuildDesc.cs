@@ -486,7 +486,7 @@ namespace QUADETOR.Lib {
          return ret;
       }
       /// <summary>
-      /// Mul, the current retType and the read state are not part of the comparison.
+      /// The current retType and the read state are not part of the comparison.
       /// </summary>
       public bool Equals(PropBuildDesc obj) {
          if (obj == null)
@@ -494,7 +494,8 @@ namespace QUADETOR.Lib {
          return PropName == obj.PropName && Type == obj.Type &&
             UserName == obj.UserName && Unit == obj.Unit && BigEndian == obj.BigEndian &&
             Group == obj.Group && SubGroup == obj.SubGroup &&
-            DataType == obj.DataType && Adress == obj.Adress && Fnc == obj.Fnc && convert == obj.convert;
+            DataType == obj.DataType && Adress == obj.Adress && Fnc == obj.Fnc && convert == obj.convert &&
+            mul == obj.mul;
       }
    }
 }
