@@ -16,7 +16,9 @@ namespace QUADETOR.Lib
 
         public void UpdateDevice(Device d)
         {
-            UpdateDeviceEvent.BeginInvoke(d, null, null);
+            DeviceEventHandler h = UpdateDeviceEvent;
+            if (h == null) return;
+            foreach (DeviceEventHandler x in h.GetInvocationList()) x.BeginInvoke(d, null, null);
         }
 
         public UniversalPacketManager.Device GetDevice(ulong ID)
