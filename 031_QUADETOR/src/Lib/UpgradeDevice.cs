@@ -119,7 +119,9 @@ namespace QUADETOR.Lib
                     // 3000 spare zero bytes let PripravBootData copy a full 1024-byte block at the
                     // tail without going out of range; FileDelka keeps the real length.
                     FileData = new byte[f.Length + 3000];
-                    f.Read(FileData, 0, (int)f.Length);
+                    int rd = 0, n;
+                    while (rd < FileDelka && (n = f.Read(FileData, rd, FileDelka - rd)) > 0)
+                        rd += n;
                     f.Close();
                     f.Dispose();
                 }
