@@ -80,7 +80,7 @@ namespace QUADETOR.Remoting.Structures
                         case "var": result = postfixSpecial + "Q" + postfixNumber; value2 = "var"; break;
                         case "varfh": result = postfixSpecial + "Qfh" + postfixNumber; value2 = "var"; break;
                         case "iL": result = "I" + postfixNumber; value2 = "A"; break;
-                        case "PF": result = postfixSpecial + "cos φ" + postfixNumber; break;
+                        case "PF": result = postfixSpecial + "PF" + postfixNumber; break;
                         case "S": result = postfixSpecial + "S" + postfixNumber; value2 = "VA"; break;
                         case "D": result = postfixSpecial + "D" + postfixNumber; value2 = "VA"; break;
                         // Frequency never carries a phase number or prefix, so every suffix of
@@ -88,7 +88,7 @@ namespace QUADETOR.Remoting.Structures
                         case "frekvence": result = "f"; value2 = "Hz"; break;
                         case "uTHD": result = "THDU" + postfixNumber; break;
                         case "iTHD": result = "THDI" + postfixNumber; break;
-                        case "CosFi": result = postfixSpecial + "PF" + postfixNumber; break;
+                        case "CosFi": result = postfixSpecial + "cos φ" + postfixNumber; break;
                         // For this architecture the analog value is always shown as a temperature
                         // in °C.
                         case "Analog": result = "Ti"; value2 = "°C"; break;
