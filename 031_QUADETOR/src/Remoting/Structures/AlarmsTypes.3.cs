@@ -147,7 +147,7 @@ namespace QUADETOR.Remoting.Structures
                 // nothing.
                 ret.Remove(AlarmTypes.Analog);
             }
-            else if (devtyp == EDeviceType.BlokSIMZK_MONOBLOCK)
+            else if (devtyp == EDeviceType.BlokSIMZK_MONOBLOCK || devtyp == EDeviceType.BlokSIM_ZK)
             {
                 //Аварии
                 //b0-b3,b15,b14 (6)
@@ -239,7 +239,7 @@ namespace QUADETOR.Remoting.Structures
                 ret.Add(AlarmTypes.AnalogO_0);
                 ret.Add(AlarmTypes.AnalogI_0);
             }
-            else if (devtyp == (EDeviceType.BTR_SMLMN_BdN | EDeviceType.BTR_SMLMN | EDeviceType.BL_V_Ex_MONOBLOCK))
+            else if (devtyp == EDeviceType.BTR_SMLMN_BdN || devtyp == EDeviceType.BTR_SMLMN || devtyp == EDeviceType.BL_V_Ex_MONOBLOCK)
             {
                 // Start_SMLMN..End_SMLMN is an inclusive range. Every value in it is added
                 // whatever onlyanalog is.
@@ -256,7 +256,7 @@ namespace QUADETOR.Remoting.Structures
                     ret.Add((AlarmTypes)i);
                 }
             }
-            else if (devtyp == EDeviceType.BL_NOVAR)
+            else if (devtyp == EDeviceType.BL_NOVAR || devtyp == EDeviceType.NOVAR_320)
             {
                 if (!onlyanalog)
                 {
