@@ -757,7 +757,7 @@ namespace QUADETOR.Remoting.Structures
             }
 
 
-            return null;
+            return z;
         }
 
         #endregion
