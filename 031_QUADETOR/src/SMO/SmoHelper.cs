@@ -561,8 +561,9 @@ namespace QUADETOR.SMO
                     return;
                 }
 
-                // Always builds a named-instance service name, e.g. "HOST\SQL1" gives MSSQL$SQL1.
-                SQLService = "MSSQL$" + parts[parts.Length - 1];
+                // Builds a named-instance service name, e.g. "HOST\SQL1" gives MSSQL$SQL1. The bare
+                // machine name means the default instance, whose service is MSSQLSERVER.
+                SQLService = (parts.Length == 1 && string.Equals(parts[0], machineName, StringComparison.OrdinalIgnoreCase)) ? "MSSQLSERVER" : "MSSQL$" + parts[parts.Length - 1];
 
                 ServiceController service = new ServiceController(SQLService, machineName);
                 ServiceControllerStatus currentServiceStatus = service.Status;
