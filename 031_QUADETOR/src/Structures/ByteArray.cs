@@ -204,9 +204,9 @@ namespace QUADETOR.Structures
         }
 
         /// <summary>
-        /// Byte sum modulo 256 of `stop - start` bytes. The loop always indexes from 0, not from
-        /// start, so a nonzero start shortens the count but does not shift the window. Example:
-        /// start 2, stop 5 sums _bytes[0..2].
+        /// Byte sum modulo 256 of `stop - start` bytes. The loop indexes from start, so the window
+        /// is the half-open range [start, stop). Example:
+        /// start 2, stop 5 sums _bytes[2..4].
         /// </summary>
         public byte calcSum(int start, int stop)
         {
@@ -214,7 +214,7 @@ namespace QUADETOR.Structures
             byte sum = 0;
             for (var i = 0; i < length; i++)
             {
-                sum += _bytes[i];
+                sum += _bytes[start + i];
             }
             return sum;
         }
