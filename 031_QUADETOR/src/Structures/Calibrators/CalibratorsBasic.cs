@@ -175,12 +175,12 @@ namespace QUADETOR.Structures.Calibrators
                     return ETyp_Kalibratoru.Fluke;
                 }
             }
-            // FindFluke 2 uses the network address, and Meatest_New2 is returned whatever OpenPort
-            // reports.
+            // FindFluke 2 uses the network address, and Meatest_New2 is returned only when the
+            // driver's OpenPort reports a connection.
             if (Globls.FindFluke == 2)
             {
-                MeatestNewKalibrator2.OpenPort(0, ip);
-                return ETyp_Kalibratoru.Meatest_New2;
+                if (MeatestNewKalibrator2.OpenPort(0, ip)) return ETyp_Kalibratoru.Meatest_New2;
+                return ETyp_Kalibratoru.Undefined;
             }
             // Here the Meatest driver's own OpenPort result becomes the identified type, so it may
             // come back as Undefined.
