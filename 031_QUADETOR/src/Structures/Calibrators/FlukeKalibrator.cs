@@ -804,8 +804,8 @@ namespace QUADETOR.Structures.Calibrators
                     // every '.' becomes ',', so the comparison strings below match whichever
                     // decimal separator the current culture uses. For example, a reply of "23,336"
                     // becomes "23,0,336,0".
-                    string[] rr = SendMessage("PHAS1:VOLT:RANG?").Split(new[] { ',', '\n' });
-                    string s = Zapamatuj.ToFloat(rr[0]).ToString("0.0") + "," + Zapamatuj.ToFloat(rr[1]).ToString("0.0");
+                    string[] rr = (SendMessage("PHAS1:VOLT:RANG?") ?? "").Split(new[] { ',', '\n' });
+                    string s = rr.Length < 2 ? "" : Zapamatuj.ToFloat(rr[0]).ToString("0.0") + "," + Zapamatuj.ToFloat(rr[1]).ToString("0.0");
                     s = s.Replace('.', ',');
                     // Only runs while Urozsah is still -1, meaning unknown. The instrument is then
                     // asked which range it is in, so that a range it already has is not switched
@@ -887,9 +887,9 @@ namespace QUADETOR.Structures.Calibrators
                     // but with two decimals. For example, "0.5,5" becomes "0,50,5,00". A reply
                     // that matches none of the strings leaves Irozsah at -1, and the threshold
                     // block below then forces a range switch.
-                    string[] rr = SendMessage("PHAS1:CURR:RANG?").Split(new[] { ',', '\n' });
-                    float fl1 = Zapamatuj.ToFloat(rr[0]);
-                    float fl2 = Zapamatuj.ToFloat(rr[1]);
+                    string[] rr = (SendMessage("PHAS1:CURR:RANG?") ?? "").Split(new[] { ',', '\n' });
+                    float fl1 = rr.Length < 2 ? 0f : Zapamatuj.ToFloat(rr[0]);
+                    float fl2 = rr.Length < 2 ? 0f : Zapamatuj.ToFloat(rr[1]);
 
                     string s = fl1.ToString("0.00") + "," + fl2.ToString("0.00");
                     s = s.Replace('.', ',');
@@ -966,7 +966,7 @@ namespace QUADETOR.Structures.Calibrators
             }
 
             // The current is always sent as the fundamental "I,Fi", even when Fi is 0.
-            SendCmd("PHAS1:CURR:MHARmonics OFF");
+            SendCmd("PHAS1:CURR:MHARmonics ON");
             SendCmd("PHAS1:CURR:MHAR:HARM1 " + Gvalues.I.ToString(NumberFormatInfo.InvariantInfo) + "," +
                     Gvalues.Fi.ToString(NumberFormatInfo.InvariantInfo));
             if (Gvalues.Ienable || Gvalues.Uenable)
