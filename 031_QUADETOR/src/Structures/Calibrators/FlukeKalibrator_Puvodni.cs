@@ -167,7 +167,7 @@ namespace QUADETOR.Structures.Calibrators
                 SendCmd("PHASe1:CURRent ON");
             else
                 SendCmd("PHASe1:CURRent OFF");
-            SendCmd("FREQ " + Gvalues.F);
+            SendCmd("FREQ " + Gvalues.F.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
 
             // Voltage ranges: above 336 gives range 3, above 23 up to 336 gives range 2, and 23 or
             // less gives range 1; e.g. 230 V selects range 2. A range is sent only when it differs
