@@ -91,6 +91,7 @@ namespace QUADETOR.Structures.Calibrators {
                     Globls.Kalibrator = new DeviceKalibrator();
                 }
 
+                Close();
                 Globls.Kalibrator.serialPort = new SerialPort(portName, portSpeed, parity, dataBits, stopBits);
                 // A 2000 ms read timeout means a query the calibrator ignores ends in "Zadna
                 // Odpoved" after about two seconds.
