@@ -122,16 +122,18 @@ namespace QUADETOR.Structures.Calibrators
         {
             try
             {
-                // Null or empty commands are dropped. Write errors are swallowed silently, so
-                // callers get no failure signal.
+                // Null or empty commands are dropped. Write errors are passed on to the caller;
+                // the channel reports a failed write by returning false.
                 if (string.IsNullOrEmpty(Cmd))
                     return;
                 Cmd += '\n';
 
-                Globls.cm.write(null, QUADETOR.Lib.Zapamatuj.StringToQuadetorLong(Cmd));
+                if (!Globls.cm.write(null, QUADETOR.Lib.Zapamatuj.StringToQuadetorLong(Cmd)))
+                    throw new System.IO.IOException("Calibrator write failed: " + Cmd.Trim());
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
