@@ -1,8 +1,10 @@
+using System;
 using System.Linq;
 using System.Text;
 using QUADETOR.Communication;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
+using QUADETOR.Structures.MBUS;
 using QUADETOR.Structures.SMP;
 using Xunit;
 
@@ -81,5 +83,39 @@ namespace ENVIS.Tests
             body[4] = 0x77; body[5] = 0x77;
             Assert.Throws<InvalidStructureException>(() => new SmpIdentify().fromByteArray(new ByteArray(body)));
         }
+
+        /// <summary>
+        /// An M-Bus meter's long frame (all values lowest byte first) with a date (type G), a date and
+        /// time whose hour carries the summer-time flag (type F), an energy total and a real power:
+        /// every block is decoded and the energy reaches the meter's reading.
+        /// </summary>
+        [Fact]
+        public void MbusFrame_DatesAndRealValuesAreDecoded()
+        {
+            var body = new System.Collections.Generic.List<byte>
+            {
+                0x08, 0x05, 0x72, 0x78, 0x56, 0x34, 0x12, 0x2C, 0x2D, 0x01, 0x02, 0x00, 0x00, 0x00, 0x00,
+                0x02, 0x6C, 0x0F, 0x33,                   // 15.3.2024
+                0x04, 0x6D, 0x2D, 0x8D, 0x0F, 0x33,       // 15.3.2024 13:45, summer time
+                0x04, 0x03, 0x40, 0xE2, 0x01, 0x00,       // 123456 Wh
+                0x05, 0x2B,                               // power, 4-byte real
+            };
+            body.AddRange(BitConverter.GetBytes(1234.5f));
+            byte sum = 0;
+            foreach (byte b in body) sum += b;
+            var frame = new System.Collections.Generic.List<byte> { 0x68, (byte)body.Count, (byte)body.Count, 0x68 };
+            frame.AddRange(body);
+            frame.Add(sum);
+            frame.Add(0x16);
+
+            var meter = new MBUSmeters(new ByteArray(frame.ToArray()));
+
+            var times = meter.decodedData.Contain(MBUSdecoder.VDB.EContainedData.SystemTime);
+            Assert.Equal(new DateTime(2024, 3, 15), times[0].containedDataValueDT);
+            Assert.Equal(new DateTime(2024, 3, 15, 13, 45, 0), times[1].containedDataValueDT);
+            Assert.Equal(1234.5f, meter.decodedData.Contain(MBUSdecoder.VDB.EContainedData.Power)[0].containedDataValueF);
+            Assert.Equal(123456u, meter.JaltaroData.I[0]);
+        }
+
     }
 }

@@ -229,7 +229,7 @@ namespace QUADETOR.Structures.MBUS
                             containedDataStorage = EContainedDataStorage.inInt;
                             break;
                         case EdataCoding.real4:
-                            floatValue = (float)ba.read_float_BE();
+                            floatValue = BitConverter.ToSingle(BitConverter.GetBytes(ba.read_u32()), 0);
                             containedDataStorage = EContainedDataStorage.inFloat;
                             break;
                         case EdataCoding.byte6:
@@ -301,10 +301,8 @@ namespace QUADETOR.Structures.MBUS
                     if (dataType == 0)
                     {
                         int data = (int)intValue;
-                        int data2 = (data >> 24) +
-                            ((data & 0x00ff0000) >> 8) +
-                            ((data & 0x0000ff00) << 8) +
-                            ((data & 0x000000ff) << 24);
+                        int data2 = ((data & 0x0000ff00) >> 8) +
+                            ((data & 0x000000ff) << 8);
                         int day = (data2 >> 8) & 0x1f;
                         int month = (data2 >> 0) & 0xf;
                         int year = ((data2 >> 13) & 0x7) + ((data2 >> 4) & 0xf) * 8;
@@ -319,8 +317,8 @@ namespace QUADETOR.Structures.MBUS
                             ((data & 0x00ff0000) >> 8) +
                             ((data & 0x0000ff00) << 8) +
                             ((data & 0x000000ff) << 24);
-                        int minutes = data2 >> 24;
-                        int hours = (data2 >> 16) & 0xff;
+                        int minutes = (data2 >> 24) & 0x3f;
+                        int hours = (data2 >> 16) & 0x1f;
                         int day = (data2 >> 8) & 0x1f;
                         int month = (data2 >> 0) & 0xf;
                         int year = ((data2 >> 13) & 0x7) + ((data2 >> 4) & 0xf) * 8;
