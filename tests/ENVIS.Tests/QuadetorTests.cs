@@ -5,6 +5,7 @@ using QUADETOR.Communication;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
 using QUADETOR.Structures.MBUS;
+using QUADETOR.Structures.Novar;
 using QUADETOR.Structures.SMP;
 using Xunit;
 
@@ -117,5 +118,29 @@ namespace ENVIS.Tests
             Assert.Equal(123456u, meter.JaltaroData.I[0]);
         }
 
+        /// <summary>
+        /// A Novar state with only its first phase set is written in the 135-byte layout (the other
+        /// phases as "no value") and reads back with the first phase's values in place.
+        /// </summary>
+        [Fact]
+        public void NovState_WithOnePhaseRoundTrips()
+        {
+            var state = new NovState(new ByteArray(new byte[60]));
+            state.Phase1 = new NovState.NovarPhase(null, 0, 0)
+            {
+                I = 1000, I50 = 990, Ir = 5, Ii = 6, Fi = 7, Kos = 8, THDI = 9,
+                HarI = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, U = 2300, U50 = 2290,
+            };
+
+            var bytes = state.toByteArray();
+            Assert.Equal(135, bytes.bytes.Length);
+            var back = new NovState(bytes);
+
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, back.Phase1.HarI);
+            Assert.Equal(2300, back.Phase1.U);
+            Assert.Equal(2290, back.Phase1.U50);
+            Assert.Equal(0xFFFF, back.Phase2.U);
+            Assert.Equal(0xFFFF, back.Phase3.U50);
+        }
     }
 }

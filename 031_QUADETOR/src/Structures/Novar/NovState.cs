@@ -686,7 +686,7 @@ namespace QUADETOR.Structures.Novar
                     Ii = 0x7FFF;
                     Fi = 0x7FFF;
                     Kos = 0x7F;
-                    HarI = null;
+                    HarI = new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
                     THDI = 0xFF;
                     U = 0xFFFF;
                     U50 = 0xFFFF;
