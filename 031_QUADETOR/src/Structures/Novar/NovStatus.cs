@@ -55,9 +55,9 @@ namespace QUADETOR.Structures.Novar
 
         public override void fromByteArray(ByteArray structure)
         {
-            // Only total lengths of 38 or 144 are accepted. The fixed fields read below use 34
-            // bytes: 1+14+2+2+2+1+2+2+2+2+2+2.
-            ByteArray.checkNullAndLength(structure, "NovStatus", new int[] { 38, 144 });
+            // Only total lengths of 34, 38 or 144 are accepted. The fixed fields read below use
+            // 34 bytes: 1+14+2+2+2+1+2+2+2+2+2+2.
+            ByteArray.checkNullAndLength(structure, "NovStatus", new int[] { 34, 38, 144 });
             // The read position is reset, so a ByteArray that was already read from still decodes
             // from its start.
             structure.counter = 0;
@@ -75,8 +75,8 @@ namespace QUADETOR.Structures.Novar
             // declared the other way round. toByteArray writes them in this same order.
             DeviceNo = structure.read_u16_BE();
             DeviceType = structure.read_u16_BE();
-            // Only the 144-byte form carries the block: 34 + 110 = 144. With 38 bytes, EEStatus
-            // keeps whatever value it had before.
+            // Only the 144-byte form carries the block: 34 + 110 = 144. With 34 or 38 bytes,
+            // EEStatus keeps whatever value it had before.
             if (structure.bytes.Length == 144)
             {
                 EEStatus = new NovESSType(structure.read_ByteArray(110));
