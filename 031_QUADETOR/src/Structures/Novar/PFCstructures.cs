@@ -422,6 +422,13 @@ namespace QUADETOR.Structures.Novar
                 uni.SetValue<Byte>(ic, "PFC_C_RemoteControl", RemoteControl);
                 uni.SetValue<Byte[]>(ic, "PFC_C_ExtCosValue", new Byte[] { ExtCosValue1, ExtCosValue2, ExtCosValue3, ExtCosValue4, ExtCosValue5 });
                 uni.SetValue<Byte[]>(ic, "PFC_C_ExtCosValueRes", new Byte[] { ExtCosValueRes1, ExtCosValueRes2 });
+                uni.SetValue<Byte>(ic, "PFC_C_OTC", OutputTypeClassification);
+                uni.SetValue<UInt16>(ic, "PFC_C_OTCT", OutputTypeClassificationTolerance);
+                uni.SetValue<UInt16>(ic, "PFC_C_OTCTA", OutputTypeClassificationToleranceAbs);
+                uni.SetValue<float>(ic, "PFC_C_OTCTAF", OutputTypeClassificationToleranceAbsF);
+                uni.SetValue<Byte>(ic, "PFC_C_OMMR", OutputMaxMinRatio);
+                uni.SetValue<Byte>(ic, "PFC_C_OTCTR", OutputTypeCheckTolerance);
+                uni.SetValue<Byte>(ic, "PFC_C_OTCA", OutputTypeCheckAttempts);
                 uni.SetValue<Byte>(ic, "PFC_C_GSC_GridSupport", GSC_GridSupport);
                 // The GSC arrays may have been replaced by shorter arrays from the store in
                 // UniToCon. An array shorter than the indices used here throws, and the catch then
@@ -493,12 +500,15 @@ namespace QUADETOR.Structures.Novar
                 // may get more points than existing
                 cl = uni.GetValue<float[]>(ic, "PFC_C_CLVal", new float[6 * 18]);
                 #region 18 or 24 check
-                // 144 values means 6 bands of 24 steps, so the band stride becomes 24. Cmax is
-                // never set back to 18 here, so a later 108-value load on the same object would
-                // still use stride 24 and read past the array, throwing.
+                // 144 values means 6 bands of 24 steps, so the band stride becomes 24. Any other
+                // count sets the stride back to 18.
                 if (cl.Length == 144)
                 {
                     Cmax = 24;
+                }
+                else
+                {
+                    Cmax = 18;
                 }
 
                 #endregion
