@@ -428,8 +428,8 @@ namespace QUADETOR.Structures {
 			if (e < end) AddInterval(e, ref e);
 
 			// The span is taken in UTC so local daylight-saving changes do not add or remove an
-			// hour. A Day span across such a change can be 23 or 25 hours, and the int cast
-			// truncates 0.96 days to 0, so day-based counts are not guaranteed across it.
+			// hour. A Day span across such a change can be 23 or 25 hours, so day-based counts
+			// are rounded to the nearest whole day.
 			TimeSpan t = e.ToUniversalTime() - s.ToUniversalTime();
 
 			switch (Value) {
@@ -439,8 +439,8 @@ namespace QUADETOR.Structures {
 				case ReportIntervalEnum.Second: return (int)t.TotalSeconds;
 				case ReportIntervalEnum.Minute: return (int)(t.TotalMinutes);
 				case ReportIntervalEnum.Hour: return (int)(t.TotalHours);
-				case ReportIntervalEnum.Day: return (int)(t.TotalDays);
-				case ReportIntervalEnum.Week: return ((int)t.TotalDays) / 7;
+				case ReportIntervalEnum.Day: return (int)Math.Round(t.TotalDays);
+				case ReportIntervalEnum.Week: return ((int)Math.Round(t.TotalDays)) / 7;
 				// Month-based periods are counted from calendar fields rather than the span, since
 				// month lengths vary.
 				case ReportIntervalEnum.Month: return (e.Year - s.Year) * 12 + (e.Month - s.Month);
