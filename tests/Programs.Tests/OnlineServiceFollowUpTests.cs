@@ -38,6 +38,25 @@ namespace ENVIS.Tests.OnlineService
             Assert.IsType<SmpModemInitString>(Assert.Single(r.bd.ListQuadetorStructure));
         }
 
+        /// <summary>
+        /// The modem init string the device keeps reaches the client as the device holds it.
+        /// </summary>
+        [Fact]
+        public void OnlineService_GetSmpConfig_AnswersTheDevicesModemString()
+        {
+            StandIn d = f.StartDevice();
+            byte[] kept = new byte[32];
+            System.Text.Encoding.ASCII.GetBytes("AT&F0").CopyTo(kept, 0);
+            lock (d.Written)
+                d.Written[0x28] = kept;
+            int id = f.AddDevice(d);
+
+            f.Send("GETSMPCONFIG", id);
+            Msg r = f.Receive("GETSMPCONFIG");
+
+            Assert.Equal("AT&F0", ((SmpModemInitString)Assert.Single(r.bd.ListQuadetorStructure)).quadetorString);
+        }
+
         [Fact]
         public void OnlineService_SetSmpConfig_IsWrittenAndReadBack()
         {

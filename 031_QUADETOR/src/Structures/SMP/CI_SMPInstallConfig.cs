@@ -244,7 +244,7 @@ namespace QUADETOR.Structures.SMP
         {
             if (((CIdentificationI)identifycation).isDeviceType(EDeviceType.DT_SMP3, EDeviceType.DT_SMP3N))
             {
-                if (MTN > 1)
+                if (MTNc > 1)
                     return _NomU * 2.0f;
                 else
                     return _NomU;
@@ -494,6 +494,7 @@ namespace QUADETOR.Structures.SMP
         {
             _quadetorString = new QuadetorString(SmpModemInitStringSize);
             byte[] InitString = structure.read_ByteArray(0, SmpModemInitStringSize).bytes;
+            _quadetorString = new QuadetorString(InitString);
         }
 
         public override ByteArray toByteArray()
