@@ -289,6 +289,35 @@ namespace ENVIS.Tests.DeviceEGet
         }
 
         /// <summary>
+        /// The ES locator's request kept for the next reply (as C_UNI_Comm keeps it from the scan's
+        /// start to its result): a reply listing more lines than the one before fills every line.
+        /// </summary>
+        [Fact]
+        public void DeviceEGet_LocatorEs_KeptRequestTakesALongerReply()
+        {
+            var device = new StandIn(0, DateTime.UtcNow);
+            device.EsSlaves = new[] { new[] { 2 } };
+            device.Start();
+            try
+            {
+                DeviceManager devM = Connect(device);
+                var data = new QUADETOR.Structures.SMP.ESLocatorGet { Cmd = 1, Start = 1, Stop = 247 };
+                Assert.NotNull(devM.GetData<QUADETOR.Structures.SMP.ESLocatorGet>(data));
+                device.EsSlaves = new[] { new[] { 2, 5 }, new[] { 7 }, new int[0] };
+                data.Cmd = 0;
+                var found = devM.GetData<QUADETOR.Structures.SMP.ESLocatorGet>(data);
+                devM.Disconnect(false);
+
+                Assert.Equal(new[] { 2, 1, 0 }, found.TableI);
+                Assert.Equal(7, found.Table[1, 0]);
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
+        /// <summary>
         /// u=/p=: with the device's login set, the right PIN downloads, a wrong one ends with
         /// "no permission" (-10).
         /// </summary>

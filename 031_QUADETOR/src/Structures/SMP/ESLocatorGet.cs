@@ -23,13 +23,13 @@ namespace QUADETOR.Structures.SMP
                 cntU = ba.read_u8();
                 State = ba.read_u8();
                 Step = ba.read_u8();
-                // The arrays are created only while null, so their size comes from the first
-                // reply's cntU. Later replies reuse them.
-                if(TableI == null)
+                // The arrays are created while null; TableI and Table are created again whenever
+                // cntU differs from their row count. Otherwise later replies reuse them.
+                if(TableI == null || TableI.Length != cntU)
                 {
                     TableI = new int[cntU];
                 }
-                if (Table == null)
+                if (Table == null || Table.GetLength(0) != cntU)
                 {
                     Table = new int[cntU, 32];
                 }
