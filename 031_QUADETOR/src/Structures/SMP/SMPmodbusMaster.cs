@@ -392,9 +392,8 @@ namespace QUADETOR.Structures.SMP
     }
 
         /// <summary>
-        /// This overload assumes 256 samples per channel, e.g. 256 × 10 + 20 = 2580. getRangeBase
-        /// uses it as the step size for splitting messages, so it only matches records whose
-        /// RawWaveSamples is 8.
+        /// This overload assumes 256 samples per channel, e.g. 256 × 10 + 20 = 2580. It does not
+        /// follow the RawWaveSamples setting, so it may differ from the real record length.
         /// </summary>
         public override ushort getArcLen() { return (ushort)(256 * vln + 20); }
 
@@ -485,7 +484,7 @@ namespace QUADETOR.Structures.SMP
     public static List<SmpArchiveBase> getRangeBase(List<MessageQuadetorLong> answers, DownloadRequest DR)
     {
       List<SmpArchiveBase> ret = new List<SmpArchiveBase>();
-      ushort len = new SmpArchiveVLNY().getArcLen();
+      ushort len = new SmpArchiveVLNY().getArcLen(DR.pqs, DR.devM.ident.Identifycation);
       foreach (MessageQuadetorLong msg in answers)
       {
         try
