@@ -1129,14 +1129,13 @@ namespace QUADETOR.Structures.SMP
             ByteArray ba = new ByteArray((int)SmpDevice.CommBufLength);
             ba.counter = 0;
 
-            ba.append_u32(msgCfgInt.Value);
+            ba.append_u32_BE(msgCfgInt.Value);
             ba.append_u8(configChange);
             ba.append_u16_BE(errCode);
+            ba.append_u16_BE(flags);
             ba.append_u8(overfl);
             ba.append_u8(underfl);
             ba.append_u16_BE(inputOutput);
-
-            ba.append_u16_BE(flags);
 
             ba.append_u16_BE(freq);
             ba.append_float_BE(analogValue);
@@ -1207,14 +1206,14 @@ namespace QUADETOR.Structures.SMP
                 {
                     if (msgCfgInt.isPhase(i) == true)
                     {
-                        ba.append_u16_BE((ushort)(pst[i] * 100));
+                        ba.append_u16_BE(pst[i] == 10000.0f ? (ushort)65535 : (ushort)(pst[i] * 100));
                     }
                 }
                 for (byte i = 0; i < 3; i++)
                 {
                     if (msgCfgInt.isPhase(i) == true)
                     {
-                        ba.append_u16_BE((ushort)(plt[i] * 100));
+                        ba.append_u16_BE(plt[i] == 10000.0f ? (ushort)65535 : (ushort)(plt[i] * 100));
                     }
                 }
                 // Placeholder words matching the pairs the reader skips.
@@ -1259,7 +1258,7 @@ namespace QUADETOR.Structures.SMP
                     }
                 }
             }
-            if (msgCfgInt.isInterharmonicCurrent == true)
+            if (msgCfgInt.isHarmonicCurrent == true)
             {
                 for (byte i = 0; i < 4; i++)
                 {
