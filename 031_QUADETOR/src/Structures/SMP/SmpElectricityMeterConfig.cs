@@ -271,7 +271,7 @@ namespace QUADETOR.Structures.SMP
                     structure.append_float_BE(ConversionRate[i][j]);
                 }
             }
-            structure.append_ByteArray(_CurrencyCode);
+            structure.append_ByteArray(_CurrencyCode ?? new byte[3]);
             for (int i = 0; i < 92; i++)
             {
                 structure.append_u8(TarifCalendar[i]);
