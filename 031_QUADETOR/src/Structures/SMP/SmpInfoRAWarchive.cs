@@ -143,7 +143,7 @@ namespace QUADETOR.Structures.SMP
                                 adr.Add(i);
                                 // After a match the search skips past the record, so found records
                                 // never overlap.
-                                i = i + len;
+                                i = i + len - 1;
                             }
 
                     }
