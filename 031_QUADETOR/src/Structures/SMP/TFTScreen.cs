@@ -161,7 +161,7 @@ namespace QUADETOR.Structures.SMP
         /// </summary>
         public override void fromByteArray(ByteArray ba)
         {
-            byte[] buf = ba.read_Bytes(4800);
+            byte[] buf = ba.read_Bytes(6400);
             for (int i = 0; i < 6400; i++ )
             {
                 d[i * 8 + 7] = (byte)(((buf[i] & 1) != 0) ? 1 : 0);
