@@ -50,9 +50,9 @@ namespace QUADETOR.Structures.SMU
             Protocol = structure.read_u8();
 		    // The address is kept as one big-endian 32-bit number, not as separate octets.
 		    IPAddress = structure.read_u32_BE();
-            // The port is read with read_u16, not read_u16_BE as the neighbouring fields are,
-            // while toByteArray writes it with append_u16_BE.
-            Port = structure.read_u16();
+            // The port is read with read_u16_BE as the neighbouring fields are,
+            // and toByteArray writes it with append_u16_BE.
+            Port = structure.read_u16_BE();
             // Both nominal values are four-byte big-endian floats.
             NomU = structure.read_float_BE();
             NomPwr = structure.read_float_BE();
