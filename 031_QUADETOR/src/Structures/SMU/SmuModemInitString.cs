@@ -35,10 +35,11 @@ namespace QUADETOR.Structures.SMU
             get { return _modemInitString; }
             set 
             { 
-                // Longer text is cut to 64 characters before it is stored.
-                if (value.Length > 64)
+                // Longer text is cut to 31 characters before it is stored, leaving room in the
+                // 32-byte record for the terminating zero that toByteArray appends.
+                if (value.Length > 31)
                 {
-                    value = value.Substring(0, 64);
+                    value = value.Substring(0, 31);
                 }
                 SetPropertyValue<string>("Value", ref _modemInitString, value);
             }
