@@ -32,7 +32,7 @@ namespace QUADETOR.Structures.SMU
         #region metody implementace rozhrani ByteStructure
         public override void fromByteArray(ByteArray structure)
         {
-            // Requires 23 bytes on reading, while toByteArray allocates 22.
+            // Requires 23 bytes on reading, the same size toByteArray allocates.
             ByteArray.checkNullAndLength(structure, "SmuOutputDeviceConfig", 23);
 
             structure.counter = 0;
@@ -94,7 +94,7 @@ namespace QUADETOR.Structures.SMU
         #region implementace abstraktnich metod
         public override ByteArray toByteArray()
         {
-            ByteArray structure = new ByteArray(22);
+            ByteArray structure = new ByteArray(23);
 
             structure.counter = 0;
             structure.append_u8(PulseOut);
