@@ -99,13 +99,13 @@ namespace QUADETOR.Structures.SMU
 			ByteArray structure = new ByteArray(88);
 			
 			structure.counter = 0;
-			// These loops write three entries of each list while fromByteArray reads four, and the
-			// entries are joined with the + operator on ByteArray.
-			for (int i = 0; i < 3; i++) {
-				structure = structure + SmaxI[i].toByteArray();
+			// These loops write four entries of each list, as fromByteArray reads, each at the
+			// cursor, which append_ByteArray moves on.
+			for (int i = 0; i < 4; i++) {
+				structure.append_ByteArray(SmaxI[i].toByteArray());
 			}
-			for (int i = 0; i < 3; i++) {
-				structure = structure + MmaxI[i].toByteArray();
+			for (int i = 0; i < 4; i++) {
+				structure.append_ByteArray(MmaxI[i].toByteArray());
 			}
 			
 			// The remaining fields follow in the same order as in fromByteArray.
