@@ -163,10 +163,10 @@ namespace QUADETOR.Structures.SMY_Z
         {
             get
             {
-                // The three raw counters are added as uint before conversion to float. The sum is
+                // The three raw counters are added as ulong before conversion to float. The sum is
                 // then multiplied by both ratios, so raw 1000 with MTN 60 and MTP 20 gives
                 // 1,200,000.
-                return (float)(AI1 + AI2 + AI3) * MTN * MTP;
+                return (float)((ulong)AI1 + AI2 + AI3) * MTN * MTP;
             }
         }
         [NonPersistent]
@@ -175,7 +175,7 @@ namespace QUADETOR.Structures.SMY_Z
         {
             get
             {
-                return (float)(AE1 + AE2 + AE3) * MTN * MTP;
+                return (float)((ulong)AE1 + AE2 + AE3) * MTN * MTP;
             }
         }
         [NonPersistent]
@@ -184,7 +184,7 @@ namespace QUADETOR.Structures.SMY_Z
         {
             get
             {
-                return (float)(RL1 + RL2 + RL3) * MTN * MTP;
+                return (float)((ulong)RL1 + RL2 + RL3) * MTN * MTP;
             }
         }
         [NonPersistent]
@@ -193,7 +193,7 @@ namespace QUADETOR.Structures.SMY_Z
         {
             get
             {
-                return (float)(RC1 + RC2 + RC3) * MTN * MTP;
+                return (float)((ulong)RC1 + RC2 + RC3) * MTN * MTP;
             }
         }
 
