@@ -148,10 +148,18 @@ namespace QUADETOR.Structures.SMY_Z
         {
             ByteArray ba = new ByteArray(96);
             // Only the two-digit year is stored, matching the +2000 on read. A DateTime.MinValue
-            // start date is written as year 1, month 1, day 1, not as zeros.
-            ba.append_u8(ByteArray.decToBCD(this.SProfilTime.Year % 100));
-            ba.append_u8(ByteArray.decToBCD(this.SProfilTime.Month));
-            ba.append_u8(ByteArray.decToBCD(this.SProfilTime.Day));
+            // start date is written as zeros.
+            if (this.SProfilTime == DateTime.MinValue)
+            {
+                ba.append_u16((UInt16)0);
+                ba.append_u8((byte)0);
+            }
+            else
+            {
+                ba.append_u8(ByteArray.decToBCD(this.SProfilTime.Year % 100));
+                ba.append_u8(ByteArray.decToBCD(this.SProfilTime.Month));
+                ba.append_u8(ByteArray.decToBCD(this.SProfilTime.Day));
+            }
             // Three zero bytes fill the gap skipped when reading.
             ba.append_u16((UInt16)0);
             ba.append_u8((byte)0);
