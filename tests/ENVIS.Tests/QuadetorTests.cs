@@ -142,5 +142,42 @@ namespace ENVIS.Tests
             Assert.Equal(0xFFFF, back.Phase2.U);
             Assert.Equal(0xFFFF, back.Phase3.U50);
         }
+
+        /// <summary>
+        /// A configuration item the device sends as a double (ET_double) is read as its value.
+        /// </summary>
+        [Fact]
+        public void UniversalConfigs_DoubleItem_IsReadAsStored()
+        {
+            var uni = new UniversalConfigs();
+            var conf = new UniversalConfigs.InfoConfig(3, 0, "Install");
+            conf.lDataInfo.Add(new UniversalConfigs.InfoData("Ratio", 3, 5, 0, 0) { val = 1234.5 });
+            uni.lInfoConfig.Add(conf);
+
+            Assert.Equal(1234.5, uni.GetValue<double>(3, "Ratio", 0.0));
+        }
+
+        /// <summary>
+        /// The PQ settings of a configuration whose harmonic and interharmonic limit tables hold 64
+        /// values: entry 0 stays zero and entries 1..63 take the first 63 values, in hundredths.
+        /// </summary>
+        [Fact]
+        public void UniversalConfigs_PqSettingOf64Limits_IsBuilt()
+        {
+            float[] limits = Enumerable.Range(0, 64).Select(i => 0.5f + i % 4).ToArray();
+            var uni = new UniversalConfigs();
+            var conf = new UniversalConfigs.InfoConfig(4, 0, "PowerQuality");
+            conf.lDataInfo.Add(new UniversalConfigs.InfoData("HARM", 4, 13, 64, 0) { val = limits });
+            conf.lDataInfo.Add(new UniversalConfigs.InfoData("iHARM", 4, 13, 64, 0) { val = limits.Clone() });
+            uni.lInfoConfig.Add(conf);
+
+            bool flicker = false;
+            SmpPqSettings pq = uni.GetSMPPQSetting(ref flicker);
+
+            Assert.Equal(0, pq.harm_Limit[0]);
+            Assert.Equal(50, pq.harm_Limit[1]);
+            Assert.Equal(250, pq.harm_Limit[63]);
+            Assert.Equal(250, pq.interharm_Limit[63]);
+        }
     }
 }

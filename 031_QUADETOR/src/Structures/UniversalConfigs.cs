@@ -2934,7 +2934,7 @@ namespace QUADETOR.Structures
 						List<int> ics = new List<int>();
 						for (int i = 0; i < lInfoConfig.Count; i++)
 						{
-							if (lInfoData[i].ic == ic && lInfoConfig[i].Changed)
+							if (lInfoConfig[i].idx == ic && lInfoConfig[i].Changed)
 							{
 								ics.Add(lInfoConfig[i].idx);
 							}
@@ -3582,9 +3582,8 @@ namespace QUADETOR.Structures
 						}
 						if (oo is double)
 						{
-							// This branch unboxes a double as float, which throws and falls
-							// through to DefValue.
-							QUADETORConvert.IsNaNorInfinity((double)(float)oo);
+							// This branch checks the double value before converting it.
+							QUADETORConvert.IsNaNorInfinity((double)oo);
 							return (T)Convert.ChangeType(oo, typeof(T));
 						}
                         if(LanvolinVariatna)
@@ -3865,7 +3864,7 @@ namespace QUADETOR.Structures
 									}
 									if (oo is double)
 									{
-										QUADETORConvert.IsNaNorInfinity((double)(float)oo);
+										QUADETORConvert.IsNaNorInfinity((double)oo);
 										return (T)Convert.ChangeType(oo, typeof(T));
 									}
                                     if (LanvolinVariatna)
@@ -4167,11 +4166,11 @@ namespace QUADETOR.Structures
 			if (fss != null)
 			{
 				int len = fss.Length;
-				if (len > 64) len = 64;
+				if (len > 63) len = 63;
 				for (int i = 0; i < len; i ++)
 				{
 					// Entry 0 of the harmonic table is left at zero, and entries are written from
-					// 1. With 64 or more input values, i + 1 reaches 64 and throws.
+					// 1. At most 63 input values are used.
 					pq.harm_Limit[i + 1] = (ushort)(fss[i] * 100);
 				}
 			}
@@ -4182,7 +4181,7 @@ namespace QUADETOR.Structures
 			if (fss != null)
 			{
 				int len = fss.Length;
-				if (len > 64) len = 64;
+				if (len > 63) len = 63;
 				for (int i = 0; i < len; i ++)
 				{
 					pq.interharm_Limit[i + 1] = (ushort)(fss[i] * 100);
