@@ -3146,7 +3146,7 @@ namespace QUADETOR.Structures
                 stream.CopyTo(mem, 10000);
                 try
                 {
-                    UniversalConstants ret = Deserialize(System.Text.Encoding.UTF8.GetString(mem.GetBuffer()));
+                    UniversalConstants ret = Deserialize(System.Text.Encoding.UTF8.GetString(mem.GetBuffer(), 0, (int)mem.Length));
                     if (ret != null) return ret;
                 }
                 catch (Exception ex)
