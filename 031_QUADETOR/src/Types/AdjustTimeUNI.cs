@@ -10,7 +10,7 @@ namespace QUADETOR.Types
     public class AdjustTimeUNI : CMstructure
     {
         public ushort code;
-        public System.DateTime timeUTC=System.DateTime.Now;
+        public System.DateTime timeUTC=System.DateTime.UtcNow;
 
         public AdjustTimeUNI()
         {
