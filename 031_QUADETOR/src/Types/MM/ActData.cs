@@ -264,8 +264,7 @@ namespace QUADETOR.Types.MM
                             // phase set is never added.
                             if (cxc.list[n].install.CT[n2] == 1)
                             {
-                                if (x == 0)
-                                { f.bP[0] = f.bP[1] = f.bP[2] = false; }
+                                f.bP[0] = f.bP[1] = f.bP[2] = false;
                                 pPhs[0] = pPhs[1] = pPhs[2] = false;
                                 f.b3 = false;
                                 // Polarity holds three bytes per input, so input n2 = 1 with x = 2
