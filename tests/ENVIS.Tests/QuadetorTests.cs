@@ -179,5 +179,35 @@ namespace ENVIS.Tests
             Assert.Equal(250, pq.harm_Limit[63]);
             Assert.Equal(250, pq.interharm_Limit[63]);
         }
+
+        /// <summary>
+        /// The Modbus master's sets as its settings page (027 C_UNI_MM) stores and reads them back: two sets of
+        /// one slave whose registers follow each other (set 1: registers 0 and 2, set 2: register 4, floats)
+        /// come back as they were.
+        /// </summary>
+        [Fact]
+        public void ModbusMasterSets_StoredAndReadBack_KeepTheirValues()
+        {
+            var uni = new DeviceStandIn.StandIn(0, System.DateTime.UtcNow).UniConfig;
+            int ic = uni.GetConfIC("ModbusMaster");
+            var con = new QUADETOR.Types.MM.Conf(uni, ic);
+            con.FromUni(uni);
+            var cs = new QUADETOR.Types.MM.ContoSet(con);
+            for (int i = 0; i < con.MTVT_CNT; i++)
+                cs.list.Add(new QUADETOR.Types.MM.Set { Adr = 1 });
+            foreach (int reg in new[] { 0, 2, 4 })
+                cs.list[reg / 4].list.Add(new QUADETOR.Types.MM.Item { Adr = 1, Reg = reg, Name = "R" + reg, Convert = 4, Fnc = 3, Mul = 1 });
+            cs.SetToConf();
+            con.ToUni(uni);
+
+            con = new QUADETOR.Types.MM.Conf(uni, ic);
+            con.FromUni(uni);
+            cs = new QUADETOR.Types.MM.ContoSet(con);
+            for (int i = 0; i < con.MTVT_CNT; i++)
+                cs.list.Add(new QUADETOR.Types.MM.Set());
+            cs.ConfToSet();
+            Assert.Equal(new[] { "R0", "R2" }, cs.list[0].list.Select(x => x.Name));
+            Assert.Equal(new[] { "R4" }, cs.list[1].list.Select(x => x.Name));
+        }
     }
 }

@@ -459,7 +459,8 @@ namespace QUADETOR.Types.MM
                         {
                             Item item = set.list[j];
                             //testuj zda navazuje na predchozi zpravu, jinak zaloz novou
-                            if (item.Reg != (m.Radr + m.Cnt) ||
+                            if (j == 0 ||
+                                item.Reg != (m.Radr + m.Cnt) ||
                                 item.Reg == 0 ||
                                 m.Dadr != set.Adr ||
                                 m.Typ != Get_cfg(item, ref val_cfg_cnt))
