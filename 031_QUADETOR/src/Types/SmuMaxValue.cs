@@ -32,10 +32,10 @@ namespace QUADETOR.Types
         {
             structure.counter = 0;
             this.value = structure.read_float_BE();
-            // The seconds byte is read after the packed time, so the time is built with 0 seconds
-            // and the trailing byte is skipped.
-            this.Time = QUADETORTime.packedTimeToDateTime(structure.read_ByteArray(4).bytes, 0);
-            structure.read_u8();
+            // The seconds byte follows the packed time and is applied when the time is built.
+            var packedTime = structure.read_ByteArray(4).bytes;
+            var seconds = structure.read_u8();
+            this.Time = QUADETORTime.packedTimeToDateTime(packedTime, seconds);
         }
 
         public ByteArray toByteArray()
@@ -43,7 +43,7 @@ namespace QUADETOR.Types
             ByteArray ba = new ByteArray((int) Length) {counter = 0};
             ba.append_float_BE(this.value);
             ba.append_ByteArray(QUADETORTime.dateTimeToPackedTime(this.Time, false));
-            // The seconds byte is written here but not applied when the record is read back.
+            // The seconds byte is written after the packed time.
             ba.append_u8((byte) this.Time.Second);
             return ba;
         }
