@@ -86,6 +86,35 @@ namespace ENVIS.Tests
             }
         }
 
+        /// <summary>
+        /// The export's ratio correction (Export.FixRatio) scales each stored field in V by the
+        /// new/old ratio through the multiplier it builds for the field: 230.5 V × 2 = 461 V.
+        /// </summary>
+        [Fact]
+        public void Export_RatioMultiplier_ScalesAStoredVoltage() { WindowThread.Run(Export_RatioMultiplier_ScalesAStoredVoltage_); }
+
+        void Export_RatioMultiplier_ScalesAStoredVoltage_()
+        {
+            string cea = MakeCea();
+            try
+            {
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
+                using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
+                {
+                    var row = rows.Cast<UniArchiveBase>().First();
+                    foreach (var f in PropertyDescEx.GetFields(row.GetType(), false).Where(f => f.atribProp.unit == "V"))
+                        FieldAcces.GetFieldMulDelegate(f, 2)(row);
+                    Assert.Equal(461f, (float)row.GetType().GetProperty("U_avg_U1_C").GetValue(row));
+                }
+            }
+            finally
+            {
+                File.Delete(cea);
+            }
+        }
+
         [Fact]
         public void Export_ToCsv_WritesStoredValues() { WindowThread.Run(Export_ToCsv_WritesStoredValues_); }
 

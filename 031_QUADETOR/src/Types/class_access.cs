@@ -253,6 +253,8 @@ namespace QUADETOR.Types
             il.Emit(OpCodes.Ldloc, i);
             MethodInfo method = typeof(ByteArray).GetMethod("read_" + conv, new Type[] { typeof(int) });
             il.Emit(OpCodes.Callvirt, method);
+            if (retType == typeof(uint))
+                il.Emit(OpCodes.Conv_R_Un);
             il.Emit(OpCodes.Ldc_R8, mul);
             il.Emit(OpCodes.Mul);
             // Float and u32 products are converted back before being written. A double product is
@@ -318,9 +320,9 @@ namespace QUADETOR.Types
                 il2.Emit(OpCodes.Ldelema, elType);
                 il2.Emit(OpCodes.Dup);
                 il2.Emit(OpCodes.Ldobj, elType);
+                il2.Emit(elType == typeof(uint) || elType == typeof(ulong) ? OpCodes.Conv_R_Un : OpCodes.Conv_R8);
 
                 il2.Emit(OpCodes.Ldc_R8, mul);
-                il2.Emit(OpCodes.Conv_R8);
                 il2.Emit(OpCodes.Mul);
                 if (elType != typeof(double))
                     il2.Emit(convop);
@@ -347,6 +349,7 @@ namespace QUADETOR.Types
                 il.Emit(OpCodes.Ldarg_0);
                 il.Emit(OpCodes.Dup);
                 il.Emit(OpCodes.Ldfld, fi);
+                il.Emit(ft == typeof(uint) || ft == typeof(ulong) ? OpCodes.Conv_R_Un : OpCodes.Conv_R8);
 
                 il.Emit(OpCodes.Ldc_R8, mul);
                 il.Emit(OpCodes.Mul);
@@ -425,7 +428,7 @@ namespace QUADETOR.Types
             // bytes and one value is read from it.
             if (fieldId >= 0)
             {
-                il.Emit(OpCodes.Ldc_I4, fieldId);
+                il.Emit(OpCodes.Ldc_I4, fieldId*4);
                 MethodInfo method = typeof(ByteArray).GetMethod("read_float_BE", new Type[]{typeof(byte[]), typeof(int)});
                 il.Emit(OpCodes.Callvirt, method);
             }
