@@ -198,7 +198,7 @@ namespace QUADETOR.Lib
                         if (g2.FiCount < 2 && step3.FiCnt > 0)
                         {
                             step.MeasuredValues.Fi = CMeasuredValues.Init(step3.FiCnt, 0f);
-                            if (step3.FiCnt < step3.cnt)
+                            if (step3.FiCnt < step3.cnt2)
                             {
                                 CopyFi4 = true;
                             }
@@ -225,7 +225,7 @@ namespace QUADETOR.Lib
                             {
                                 step.MeasuredValues.Fi = CMeasuredValues.Init(step3.FiCnt, 0f);
 
-                                if (step3.FiCnt < step3.cnt)
+                                if (step3.FiCnt < step3.cnt2)
                                 {
                                     CopyFi4 = true;
                                 }
