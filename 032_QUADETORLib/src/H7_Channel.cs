@@ -195,8 +195,8 @@ namespace QUADETOR.Lib
         }
 
         /// <summary>
-        /// Both 333 and 0.333 map to 333mV, and both 225 and 0.225 to 225mV; any other value
-        /// throws.
+        /// Both 333 and 0.333 map to 333mV, and both 225 and 0.225 to 225mV; any value without
+        /// a nominal throws.
         /// </summary>
         public uint GetChannelNominalFromString(float v)
         {
@@ -236,6 +236,14 @@ namespace QUADETOR.Lib
             else if (v == 0.225f)
             {
                 s = H7_Channel.I225mV;
+            }
+            else if (v == 0.1f)
+            {
+                s = H7_Channel.I100mA;
+            }
+            else if (v == 4f)
+            {
+                s = H7_Channel.I4V;
             }
             else
             {
