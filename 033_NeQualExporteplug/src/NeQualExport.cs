@@ -590,21 +590,21 @@ log4net.LogManager.GetLogger(typeof(IdentifyNeQual));
             }
 
             /// <summary>
-            /// Values are concatenated without XML escaping, so text fields must not contain
-            /// characters such as &amp; or &lt;.
+            /// Manually entered text fields are XML-escaped, so characters such as &amp; or &lt;
+            /// are written as entities.
             /// </summary>
             public override string ToString()
             {
                 StringBuilder a = new StringBuilder();
                 a.AppendLine("<identifikationsdaten>");
-                a.AppendLine("<werksidentifikator>" + PlantIdentifier + "</werksidentifikator>");
-                a.AppendLine("<werksbezeichnung>" + PlantName + "</werksbezeichnung>");
-                a.AppendLine("<messort>" + MeasurementLocation + "</messort>");
-                a.AppendLine("<bemerkung>" + CommentOnLocation + "</bemerkung>");
-                a.AppendLine("<strasse>" + Street + "</strasse>");
-                a.AppendLine("<nr>" + No + "</nr>");
+                a.AppendLine("<werksidentifikator>" + System.Security.SecurityElement.Escape(PlantIdentifier) + "</werksidentifikator>");
+                a.AppendLine("<werksbezeichnung>" + System.Security.SecurityElement.Escape(PlantName) + "</werksbezeichnung>");
+                a.AppendLine("<messort>" + System.Security.SecurityElement.Escape(MeasurementLocation) + "</messort>");
+                a.AppendLine("<bemerkung>" + System.Security.SecurityElement.Escape(CommentOnLocation) + "</bemerkung>");
+                a.AppendLine("<strasse>" + System.Security.SecurityElement.Escape(Street) + "</strasse>");
+                a.AppendLine("<nr>" + System.Security.SecurityElement.Escape(No) + "</nr>");
                 a.AppendLine("<postleitzahl>" + PostalCode.ToString("00000") + "</postleitzahl>");
-                a.AppendLine("<ort>" + CityTown + "</ort>");
+                a.AppendLine("<ort>" + System.Security.SecurityElement.Escape(CityTown) + "</ort>");
                 a.AppendLine("<koordinaten>" + Coordinates + "</koordinaten>");
                 a.AppendLine("<messgebiet>" + (MeasurementRegion + 1) + "</messgebiet>");
                 a.AppendLine("<kundenstruktur>" + (CustomerStructure + 1) + "</kundenstruktur>");
