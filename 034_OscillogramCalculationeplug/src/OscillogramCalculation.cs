@@ -190,8 +190,9 @@ namespace OscillogramCalculation.eplug
                                 // periods stored per archive row, and 200 / that value gives the
                                 // ms per period used to convert Interval (ms) into periods. lenroz
                                 // must be at least spp, and 200 must be divisible without a zero
-                                // quotient, or this divides by zero.
-                                tAddInt = Interval / (200 / (lenroz / spp));
+                                // quotient, or this divides by zero. With no active channel lenroz
+                                // is 0 and no samples are processed, so one block is used.
+                                tAddInt = lenroz == 0 ? 1 : Interval / (200 / (lenroz / spp));
                             }
 
                             ospp = spp;
@@ -633,10 +634,9 @@ namespace OscillogramCalculation.eplug
 
                                 // Linear interpolation between the last sample below limL and the
                                 // current sample above limH. lastLVal is negative and the
-                                // denominator is positive, so the added offset is negative, which
-                                // places the estimate before the low sample rather than between
-                                // the two points. The formula is left as it stands.
-                                DateTime tZero = new DateTime(ltick + (long)((ctick - ltick) / (ut - lastLVal) * lastLVal));
+                                // denominator is positive, so subtracting the scaled value places
+                                // the estimate between the two points.
+                                DateTime tZero = new DateTime(ltick - (long)((ctick - ltick) / (ut - lastLVal) * lastLVal));
                                 zeros.Add(tZero);
                             }
                         }
@@ -952,6 +952,7 @@ namespace OscillogramCalculation.eplug
 
             public void Clear()
             {
+                rmsSum = 0;
                 rmsSumHW = 0;
                 rmsMin = float.MaxValue;
                 rmsMax = float.MinValue;
@@ -991,6 +992,7 @@ namespace OscillogramCalculation.eplug
 
             public void Set(int spp)
             {
+                rmsSum = 0;
                 rmsSumHW = 0;
                 rmsMin = float.MaxValue;
                 rmsMax = float.MinValue;

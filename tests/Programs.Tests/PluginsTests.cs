@@ -596,6 +596,45 @@ namespace ENVIS.Tests.Plugins
         }
 
         /// <summary>
+        /// The same after a gap: a row whose samples after its Skip (half a period) leave half a
+        /// block open, then a row 400 ms later; the gap starts the intervals afresh, so the next
+        /// interval's RMS holds nothing of that half block.
+        /// </summary>
+        [Fact]
+        public void OscillogramCalculation_AfterAGap_RmsStartsAfresh() { WindowThread.Run(OscCalcGap_); }
+
+        void OscCalcGap_()
+        {
+            const int spp = 64, n = 10 * spp;
+            var props = new[] { new UniPropDesc(typeof(DateTime), "Time of event", "", "Time"), new UniPropDesc(typeof(float), "Sample Rate", "Hz", null),
+                new UniPropDesc(typeof(ushort), "Skip", "", null), new UniPropDesc(typeof(ushort), "Samples per Period", "", null),
+                new UniPropDesc(typeof(float[]), "U1", "V", "Wave", null, 1f, DataTypeEnum.Custom, 0, 0, n) };
+            string cea = MakeCea((byte)SmpArchiveTypes.RAW_UD, props, 2, 400, (ba, i) =>
+            {
+                ba.append_DateTime(T0);
+                ba.append_float(3200f);
+                ba.append_u16((ushort)(i == 0 ? spp / 2 : 0));
+                ba.append_u16(spp);
+                for (int k = 0; k < n; k++) ba.append_float((float)(325.27 * Math.Sin(2 * Math.PI * k / spp)));
+            });
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                PluginsHost.Load();
+                var plug = (IDataProcessing)PluginCollection.GetPlugins<IDataProcessing>().Single(p => p.Name == "Oscillogram Calculations").Create();
+                using (var form = plug.CreateSetting(new List<SmpMeasNameDB> { rec }, new DateRange(T0.AddHours(-1), T0.AddHours(1)), new List<ArchDescriptionDB> { new ArchDescriptionDB((byte)SmpArchiveTypes.RAW_UD, rec.identifyDB) }, ds))
+                {
+                    form.Show();
+                    form.Controls.OfType<System.Windows.Forms.Button>().First(b => b.DialogResult != System.Windows.Forms.DialogResult.Cancel).PerformClick();
+                    plug.Do(form, PluginsHost.Op());
+                }
+                var calc = ds.GetRecords((SmpObjectDB)null).Single(r => r.measName == rec.measName + " calc");
+                Assert.Equal(230.0, Assert.Single(PluginsHost.Values(ds, calc, 0, "U_avg_U1_C")).Value, 1);
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
         /// COMTRADE export of a waveform archive (float[] channels with event time, sample rate and
         /// skip): one .cfg/.dat pair per event, named after its trigger time, the ASCII .dat holding
         /// one numbered, time-stamped record per sample after the skipped ones.
