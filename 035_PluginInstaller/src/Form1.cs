@@ -159,6 +159,7 @@ namespace PluginInstaller
             }
             #endregion
 
+            IntPtr handle = this.Handle;
             bw.RunWorkerAsync(parameters);
         }
         public static Translation RT = null;
@@ -269,6 +270,11 @@ namespace PluginInstaller
             {
                 foreach (string s in uninstall)
                 {
+                    if (bw.CancellationPending)
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
                     if (!Uninstal(s))
                     {
                         e.Cancel = true;
@@ -292,6 +298,11 @@ namespace PluginInstaller
             // Uninstall runs before install, so reinstalling a plugin removes its old files first.
             foreach (string s in install)
             {
+                if (bw.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
                 try
                 {
                     if (!Instal(s))
@@ -316,6 +327,11 @@ namespace PluginInstaller
             #region UninstallLang
             foreach (string s in uninstallLang)
             {
+                if (bw.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
                 if (!UninstalLang(s))
                 {
                     e.Cancel = true;
@@ -329,6 +345,11 @@ namespace PluginInstaller
             #region InstallLang
             foreach (string s in installLang)
             {
+                if (bw.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
                 try
                 {
                     if (!InstalLang(s))
@@ -742,7 +763,9 @@ namespace PluginInstaller
             {
                 if (bwThread != null && bwThread.IsAlive)
                     bwThread.Suspend();
-                e.Cancel = MessageBox.Show(this, PluginInstaller.Resources.Translation.AreYouSureYouWantToCancelInstallationUninstallation, PluginInstaller.Resources.Translation.Cancel, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
+                e.Cancel = true;
+                if (MessageBox.Show(this, PluginInstaller.Resources.Translation.AreYouSureYouWantToCancelInstallationUninstallation, PluginInstaller.Resources.Translation.Cancel, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                    bw.CancelAsync();
                 if (bwThread != null && bwThread.IsAlive)
                     bwThread.Resume();
             }

@@ -300,9 +300,6 @@ namespace ENVIS.Plugin.Installer
 
     private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-      if (isClosed)
-        return;
-
       if (DirToRemove != null)
         RemoveDir(DirToRemove);
 
@@ -314,7 +311,7 @@ namespace ENVIS.Plugin.Installer
         MessageBox.Show(this, msg, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
         this.Close();
       }
-      else if (e.Cancelled)
+      else if (e.Cancelled || isClosed)
       {
         progressBarControl1.Properties.DisplayFormat.FormatString = RT.InstallingPluginsCanceled;
         this.Close();
@@ -639,14 +636,10 @@ namespace ENVIS.Plugin.Installer
       if (bw.IsBusy)
       {
         wait = true;
-        e.Cancel = MessageBox.Show(this, RT.AreYouSureYouWantToCancelInstallationUninstallation, RT.Cancel, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
+        e.Cancel = true;
+        if (MessageBox.Show(this, RT.AreYouSureYouWantToCancelInstallationUninstallation, RT.Cancel, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+          isClosed = true;
         wait = false;
-
-        if (!e.Cancel)
-        {
-          if (bw.IsBusy)
-            isClosed = true;
-        }
       }
     }
 
