@@ -57,6 +57,7 @@ namespace PQEventsReport.eplug
                 this.Phases3 = true;
                 this.Phases1 = true;
                 this.Interval = 180000;
+                this.MaxInterval = 86401000;
             }
             else
             {
