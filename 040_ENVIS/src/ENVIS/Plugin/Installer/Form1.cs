@@ -570,7 +570,7 @@ namespace ENVIS.Plugin.Installer
         RestartAsAdmin();
 
         if (MessageBoxShow(this, string.Format(RT.CanNotAddFile0ContinueAnyway + "\r\n\r\n" + ex.Message, GetRelativePath(To)),
-            RT.Warning, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning) != DialogResult.OK)
+            RT.Warning, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning) != DialogResult.Yes)
           return false;
       }
 
