@@ -97,8 +97,8 @@ namespace GALSAREN
 
             while (!plik.EndOfStream)
                {
-               // Splitting on every '=' keeps only the text before a second '=' as the value.
-               podatki = plik.ReadLine().Split(new char[] { '=' });
+               // Splitting on the first '=' only keeps any later '=' as part of the value.
+               podatki = plik.ReadLine().Split(new char[] { '=' }, 2);
                if (podatki.Length == 1)
                   {
                   // Lines without '=' are either section headers or ignored; keys before any
@@ -171,6 +171,8 @@ namespace GALSAREN
             File.Create(file).Close();
 
          ReadList();
+         if (fileOpen == false)
+            return;
 
          DataSeznamu zapis;
          zapis = new DataSeznamu();
@@ -254,6 +256,8 @@ namespace GALSAREN
             return defaultValue;
 
          ReadList();
+         if (fileOpen == false)
+            return defaultValue;
 
          // Reading rereads the whole file on every call.
          foreach (DataSeznamu i in seznam)
