@@ -177,7 +177,7 @@ namespace QCompensation
         {
           MinValue = num1;
           // The tie-break minimum restarts for the new overcompensation level.
-          MaxValue = float.MaxValue;
+          MaxValue = Phase1_2 + Phase2_2 + Phase3_2;
           bestInd = index;
         }
         ++index;

@@ -704,6 +704,21 @@ namespace ENVIS.Tests.Plugins
         }
 
         /// <summary>
+        /// Reactive-power compensation with a reactor step (positive: it adds inductive reactive
+        /// power): on an inductive load no combination overcompensates, so the one leaving the
+        /// least reactive power is kept and the reactor stays off.
+        /// </summary>
+        [Fact]
+        public void QCompensation_LeavesReactorOffOnInductiveLoad()
+        {
+            var reactor = new QCompensation.Compensator(0) { Phase1 = 10000f, Phase2 = 10000f, Phase3 = 10000f };
+            var comb = new QCompensation.Combinator(new[] { reactor });
+
+            comb.SetCompensators(5000, 5000, 5000, 0, 0, 0);
+            Assert.False(reactor.used);
+        }
+
+        /// <summary>
         /// Histogram categories: Count equal bars between the limits plus an underflow (below the low
         /// limit) and an overflow bar (at or above the high limit); a value on a bar's lower edge
         /// belongs to that bar; the percentages of type 0 leave under- and overflow out of the total.
