@@ -36,7 +36,7 @@ namespace QCompensation
 			}
 			set
 			{
-				if (Phase1 >= 0)
+				if (!Phase1CL)
 				{
 					Phase1 = value * 1000;
 				}
@@ -61,7 +61,7 @@ namespace QCompensation
 			}
 			set
 			{
-				if (Phase2 >= 0)
+				if (!Phase2CL)
 				{
 					Phase2 = value * 1000;
 				}
@@ -86,7 +86,7 @@ namespace QCompensation
 			}
 			set
 			{
-				if (Phase3 >= 0)
+				if (!Phase3CL)
 				{
 					Phase3 = value * 1000;
 				}
