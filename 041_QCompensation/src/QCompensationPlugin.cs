@@ -388,6 +388,8 @@ namespace QCompensation
             if (csf != null)
             {
                 csf.Wait(false);
+                if (e.Error != null)
+                    MessageBox.Show(csf, e.Error.Message);
                 csf.refreshDS();
             }
         }
@@ -504,9 +506,9 @@ namespace QCompensation
             int[] stupne2 = new int[100];
             int[] stupne3 = new int[100];
 
-            float step1 = (max1 - min1) / 99.999f;
-            float step2 = (max2 - min2) / 99.999f;
-            float step3 = (max3 - min3) / 99.999f;
+            float step1 = max1 > min1 ? (max1 - min1) / 99.999f : 1;
+            float step2 = max2 > min2 ? (max2 - min2) / 99.999f : 1;
+            float step3 = max3 > min3 ? (max3 - min3) / 99.999f : 1;
 
             for (i = 0; i < cnt; i++)
             {
@@ -517,7 +519,7 @@ namespace QCompensation
 
             // The share of the load that is common to all phases sets the symmetric step count:
             // ratio*6 rounded up from 0.1. Example: a ratio of 0.5 gives (int)3.9 = 3 steps.
-            cnt = (int)(minSum / maxSum * 6 + 0.9f);
+            cnt = maxSum > 0 ? (int)(minSum / maxSum * 6 + 0.9f) : 0;
             int no = 0;
             float[] vals = GetConds(minAll, maxAll, cnt);
             for(i = 0; i < cnt; i++)
@@ -605,7 +607,7 @@ namespace QCompensation
         private float[] GetConds(float minC, float maxC, int cnt)
         {
             if (cnt == 1)
-                return new float[1] { GetNearestC((maxC + minC) / 2) };
+                return new float[1] { -GetNearestC((maxC + minC) / 2) };
 
             float[] vals = new float[cnt];
             float step;
