@@ -1106,7 +1106,7 @@ namespace RCMReport.eplug
                     {
                         if(QUADETORConvert.IsNaNorInfinity(critical))
                         {
-                            if (warning > this.critical)
+                            if (warning < this.critical)
                                 this.warning = warning;
                             else
                                 this.critical = warning;
