@@ -182,6 +182,7 @@ namespace StationExport.eplug
           int count = 0;
           RecStats tmpRec = new RecStats(item);
           recs.Add(tmpRec);
+          lastSMPType = null;
           if (isMain)
           {
             using (var rows = ds.GetRows(item, new ArchDescriptionDB((byte)SmpArchiveTypes.ARCH_MAIN, item.identifyDB), dr, Session, limitSmall, false, true, true))
@@ -210,8 +211,8 @@ namespace StationExport.eplug
                   tmpRec.AddMain(row);
                   if (OM != null)
                   {
-                    // Progress is reported at most every 200 ms. A cancel request is checked only
-                    // at these moments, and it stops only the current archive loop.
+                    // Progress is reported at most every 200 ms. Within the loop a cancel request is
+                    // checked only at these moments, and it stops only the current archive loop.
                     TimeSpan timeSpan = DateTime.Now - nextProgressReport;
                     if (timeSpan.TotalMilliseconds > 200)
                     {
@@ -335,6 +336,8 @@ namespace StationExport.eplug
           // so all four totals become NegativeInfinity and print as "- -".
           tmpRec.FinishJaltaro();
         }
+        if (OM != null && OM.isCanceling)
+          return null;
         if (OM != null)
         {
           downloadProg.OperationsCompleted = progressPos;
@@ -407,12 +410,15 @@ namespace StationExport.eplug
           // The rows are title 0, interval 1, report caption 2, blank 3 and headers 4. Each merge
           // joins two header cells of row 4 over a value/time pair in columns 3 to 14, matching
           // the six captions each followed by "".
-          XLsheet.MergedCells.Add(XlCellRange.FromLTRB(3, 4, 4, 4));
-          XLsheet.MergedCells.Add(XlCellRange.FromLTRB(5, 4, 6, 4));
-          XLsheet.MergedCells.Add(XlCellRange.FromLTRB(7, 4, 8, 4));
-          XLsheet.MergedCells.Add(XlCellRange.FromLTRB(9, 4, 10, 4));
-          XLsheet.MergedCells.Add(XlCellRange.FromLTRB(11, 4, 12, 4));
-          XLsheet.MergedCells.Add(XlCellRange.FromLTRB(13, 4, 14, 4));
+          if (isMain)
+          {
+            XLsheet.MergedCells.Add(XlCellRange.FromLTRB(3, 4, 4, 4));
+            XLsheet.MergedCells.Add(XlCellRange.FromLTRB(5, 4, 6, 4));
+            XLsheet.MergedCells.Add(XlCellRange.FromLTRB(7, 4, 8, 4));
+            XLsheet.MergedCells.Add(XlCellRange.FromLTRB(9, 4, 10, 4));
+            XLsheet.MergedCells.Add(XlCellRange.FromLTRB(11, 4, 12, 4));
+            XLsheet.MergedCells.Add(XlCellRange.FromLTRB(13, 4, 14, 4));
+          }
 
           using (IXlRow row = XLsheet.CreateRow())
           {

@@ -310,27 +310,35 @@ namespace ENVIS.Tests.Plugins
             return MakeCea(arch, props, values.Length, stepSec * 1000, (ba, i) => { foreach (float v in values[i]) ba.append_float(v); });
         }
 
-        /// <summary>The same with rows stepMs apart, each row's values (after its time) written by fill(row, index).</summary>
-        static string MakeCea(byte arch, UniPropDesc[] props, int count, int stepMs, Action<ByteArray, int> fill)
+        /// <summary>The same with rows stepMs apart, each row's values (after its time) written by fill(row, index);
+        /// records: that many records of one device model ("Plant/Feeder 1", "Plant/Feeder 2"...), each with these rows.</summary>
+        static string MakeCea(byte arch, UniPropDesc[] props, int count, int stepMs, Action<ByteArray, int> fill, int records = 1)
         {
             string cea = Path.Combine(Path.GetTempPath(), "envis_plugins_" + Guid.NewGuid().ToString("N") + ".cea");
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
-            var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ, SoftwareModules = 1 << 7 }, s);
             var store = new UniDataStoreFile(cea);
-            rec = store.SaveRecord(rec);
-            var utd = new UniTypeDescription();
-            foreach (var p in props) utd.Props.Add(p);
-            var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
-            var ua = new UniAppender(rec, uad, arch, (uint)stepMs, store, s);
-            for (int i = 0; i < count; i++)
+            UniArchiveDefinition uad = null;
+            for (int r = 1; r <= records; r++)
             {
-                var ba = new ByteArray(8 + props.Sum(p => p.GetLenFromType().DBused));
-                ba.append_DateTime_BE(T0.AddMilliseconds((double)i * stepMs));
-                fill(ba, i);
-                Assert.True(ua.AddRow(ba, out _));
+                var rec = new SmpMeasNameDB("Plant/Feeder " + r, new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ, SoftwareModules = 1 << 7 }, s);
+                rec = store.SaveRecord(rec);
+                if (uad == null)
+                {
+                    var utd = new UniTypeDescription();
+                    foreach (var p in props) utd.Props.Add(p);
+                    uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
+                }
+                var ua = new UniAppender(rec, uad, arch, (uint)stepMs, store, s);
+                for (int i = 0; i < count; i++)
+                {
+                    var ba = new ByteArray(8 + props.Sum(p => p.GetLenFromType().DBused));
+                    ba.append_DateTime_BE(T0.AddMilliseconds((double)i * stepMs));
+                    fill(ba, i);
+                    Assert.True(ua.AddRow(ba, out _));
+                }
+                Assert.True(ua.Finish(true));
             }
-            Assert.True(ua.Finish(true));
             store.Finish();
             return cea;
         }
@@ -716,6 +724,38 @@ namespace ENVIS.Tests.Plugins
 
             comb.SetCompensators(5000, 5000, 5000, 0, 0, 0);
             Assert.False(reactor.used);
+        }
+
+        /// <summary>
+        /// Station export of the main archive alone over two records of one device model: each
+        /// record's line holds its own highest current.
+        /// </summary>
+        [Fact]
+        public void StationExport_GivesEachRecordItsMaxCurrent() { WindowThread.Run(StationExport_); }
+
+        void StationExport_()
+        {
+            // Two rows a record: 10 A, then 20 A.
+            string cea = MakeCea(0, new[] { new UniPropDesc(typeof(float), "I1", "A", "I") }, 2, 60000, (ba, i) => ba.append_float(10 + 10 * i), 2);
+            try
+            {
+                var ds = new FileDataSource(cea);
+                Assert.True(ds.Init((BackgroundWorker)null));
+                var recs = ds.GetRecords((SmpObjectDB)null).ToArray();
+                Assert.Equal(2, recs.Length);
+                var plug = PluginsHost.Create<IExportPlugin>("Station Export");
+                string csv = Path.ChangeExtension(cea, ".csv");
+                bool tr = false;
+                var auto = EFileOperation.Overwrite;
+                Assert.NotNull(plug.Export(csv, new ExportConfig { PluginConfig = plug.CreatePanel()?.GetSetting() }, new[] { SmpArchiveTypes.Main }, null, new DateRange(T0, T0.AddHours(1)), null,
+                    recs, ds, PluginsHost.Op(), ds.DefaultSession, ref tr, null, ref auto, true));
+                string[] lines = File.ReadAllLines(csv);
+                File.Delete(csv);
+                int col = Array.FindIndex(lines.First(l => l.StartsWith("Object;")).Split(';'), h => h.StartsWith("Max current"));
+                foreach (var rec in recs)
+                    Assert.Equal(20f, float.Parse(lines.First(l => l.Contains(";" + rec.measName + ";")).Split(';')[col], new CultureInfo("cs-CZ")));
+            }
+            finally { File.Delete(cea); }
         }
 
         /// <summary>
