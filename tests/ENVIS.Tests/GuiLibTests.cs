@@ -151,6 +151,34 @@ public class GuiLibTests
         }
     }
 
+    /// <summary>
+    /// Unbalance (C_UNI_UNB), MZSP: each set's trigger is shown as its stored modeI code (0 ΔI2, 1 U0, 2 ΔI2 &amp; U0,
+    /// 3 ΔI2 | U0) and written back; a config without modeI shows the default ΔI2 &amp; U0 for both sets.
+    /// </summary>
+    [Fact]
+    public void UnbalanceTriggersShowAndWriteBackEachSetsCode() { ENVIS.Tests.WindowThread.Run(UnbalanceTriggersShowAndWriteBackEachSetsCode_); }
+
+    void UnbalanceTriggersShowAndWriteBackEachSetsCode_()
+    {
+        var uni = new UniversalConfigs();
+        var conf = new UniversalConfigs.InfoConfig(6, 0, "Unbalance");
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("mode", 6, 0, 0, 0) { val = (byte)1 });
+        conf.lDataInfo.Add(new UniversalConfigs.InfoData("modeI", 6, 10, 2, 0) { val = new int[] { 1, 3 } });
+        uni.lInfoConfig.Add(conf);
+        var page = new C_UNI_UNB(new DeviceManager(), uni, "GUI_0");
+        page.SetToGUI(uni);
+        Assert.Equal(1, page.cbox_Trigger.SelectedIndex);
+        Assert.Equal(3, page.cbox_Trigger2.SelectedIndex);
+        page.SetFromGUI(uni);
+        Assert.Equal(new byte[] { 1, 3 }, uni.GetValue<byte[]>(6, "modeI", null));
+
+        conf.lDataInfo.RemoveAt(1);
+        page = new C_UNI_UNB(new DeviceManager(), uni, "GUI_0");
+        page.SetToGUI(uni);
+        Assert.Equal(2, page.cbox_Trigger.SelectedIndex);
+        Assert.Equal(2, page.cbox_Trigger2.SelectedIndex);
+    }
+
     [Fact]
     public void CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow() { ENVIS.Tests.WindowThread.Run(CalibrationHarmonicRowsHoldReadingsAndDeviationOfTheirOwnRow_); }
 
@@ -232,5 +260,143 @@ public class GuiLibTests
                 System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2));
         }
         finally { timer.Stop(); timer.Dispose(); }
+    }
+
+    /// <summary>
+    /// A calibration measurement (Calibration_EN_61557_12.MeasureD) over readings whose actual data carry no harmonics
+    /// for L2: each phase's voltage still counts every reading (230, 231 and 232 V on L1..L3).
+    /// </summary>
+    [Fact]
+    public void CalibrationReadingWithoutL2HarmonicsCountsForEveryPhase()
+    {
+        var r = new Calibration_EN_61557_12.ResultData();
+        var d = new SmpActDataC { uLN = new[] { 230f, 231f, 232f }, Uf = new float[3], uTHD = new float[3], If = new float[3], iTHD = new float[3],
+            S = new float[3], PF = new float[3], HDO = new float[3, 4], HsgU = new[] { new float[64], null, new float[64] },
+            HsgI = new[] { new float[64], null, new float[64] }, IHsgU = new float[3][] };
+        r.Add(d);
+        r.Add(d);
+        r.Compute();
+
+        Assert.Equal(231.0, r.U[1].avg, 3);
+        Assert.Equal(232.0, r.U[2].avg, 3);
+        Assert.Equal(231.0, r.U[4].avg, 3);
+    }
+
+    /// <summary>
+    /// The encryption dialog of the communication settings (C_UNI_Comm ▸ key) for a device whose UID is short ("1234",
+    /// the default salt): Generate says the key cannot be derived from that salt and leaves the key empty.
+    /// </summary>
+    [Fact]
+    public void EncryptionGenerateWithShortSaltSaysSoAndMakesNoKey() { ENVIS.Tests.WindowThread.Run(EncryptionGenerateWithShortSaltSaysSoAndMakesNoKey_); }
+
+    void EncryptionGenerateWithShortSaltSaysSoAndMakesNoKey_()
+    {
+        using (var form = new EncryptionForm())
+        {
+            form.Setuid("1234", true);
+            form.Show();
+            Field<TextEdit>(form, "tPassword").Text = "secret";
+            string shown = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                {
+                    if (!(f is AdvancedMessageBox) || !f.Visible) continue;
+                    timer.Stop();
+                    shown = f.Text;
+                    f.Close();
+                    return;
+                }
+            };
+            timer.Start();
+            try
+            {
+                Field<SimpleButton>(form, "bGenerate").PerformClick();
+            }
+            finally { timer.Stop(); timer.Dispose(); }
+
+            Assert.Equal("Key derivation problem", shown);
+            Assert.Equal("", Field<TextEdit>(form, "tKey").Text);
+        }
+    }
+
+    /// <summary>
+    /// The Modbus master's quantity name editor (C_UNI_MM's MMquantityPanel) on a line-to-line voltage: "U_U12" reads back
+    /// as value ULL, phase 1; choosing phase 2 and then 3 names U23 and U31.
+    /// </summary>
+    [Fact]
+    public void ModbusQuantityEditorNamesLineToLineVoltagesByTheirPhasePair() { ENVIS.Tests.WindowThread.Run(ModbusQuantityEditorNamesLineToLineVoltagesByTheirPhasePair_); }
+
+    void ModbusQuantityEditorNamesLineToLineVoltagesByTheirPhasePair_()
+    {
+        using (var editor = new MMquantityPanel())
+        {
+            editor.Set("U_U12", "V");
+            var phase = Field<RadioGroup>(editor, "rgPhase");
+            Assert.Equal("ULL", Field<ComboBoxEdit>(editor, "cValue").Text);
+            Assert.Equal(1, phase.SelectedIndex);
+
+            phase.SelectedIndex = 2;
+            Assert.Equal("U_U23", editor.Result);
+            phase.SelectedIndex = 3;
+            Assert.Equal("U_U31", editor.Result);
+            phase.SelectedIndex = 1;
+            Assert.Equal("U_U12", editor.Result);
+        }
+    }
+
+    /// <summary>
+    /// The phasor diagram of a delta connection (PanelCursorGraph shows it only when setPhasorDiagram returns true): three
+    /// line voltages of 400 V and a fourth voltage, with the currents; the diagram is drawn.
+    /// </summary>
+    [Fact]
+    public void PhasorDiagramOfADeltaConnectionWithAFourthVoltageIsDrawn() { ENVIS.Tests.WindowThread.Run(PhasorDiagramOfADeltaConnectionWithAFourthVoltageIsDrawn_); }
+
+    void PhasorDiagramOfADeltaConnectionWithAFourthVoltageIsDrawn_()
+    {
+        using (var diagram = new PhasorDiagram())
+        {
+            var u = new[] { new System.Drawing.PointF(30, 400), new System.Drawing.PointF(150, 400), new System.Drawing.PointF(270, 400), new System.Drawing.PointF(0, 2) };
+            var i = new[] { new System.Drawing.PointF(-10, 5), new System.Drawing.PointF(110, 5), new System.Drawing.PointF(230, 5), new System.Drawing.PointF(0, 0.1f) };
+            var all = new[] { true, true, true, true };
+            Assert.True(diagram.setPhasorDiagram(u, i, all, new[] { true, true, true, true }, null, null, null, false, true));
+        }
+    }
+
+    /// <summary>
+    /// The factory calibration's report panel (TesterCalibrationForm's KRP.StartBW): a step whose work fails, e.g. the
+    /// device stops answering, ends with the error marked FALSE and no "Completed" OK.
+    /// </summary>
+    [Fact]
+    public void CalibrationReportMarksAFailedStepAsFailed() { ENVIS.Tests.WindowThread.Run(CalibrationReportMarksAFailedStepAsFailed_); }
+
+    void CalibrationReportMarksAFailedStepAsFailed_()
+    {
+        using (var form = new System.Windows.Forms.Form())
+        {
+            var krp = new KalibrationReportPanel();
+            form.Controls.Add(krp);
+            form.Show();
+            bool stopped = false;
+            krp.Stoped += delegate { stopped = true; };
+            krp.StartBW("KLASA", delegate
+            {
+                krp.Report.AddAction("U 230 V");
+                throw new System.IO.IOException("The device does not answer");
+            });
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!stopped && DateTime.Now < end)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(stopped);
+            var rows = Field<System.Collections.IList>(krp, "aDgridDataPole");
+            var last = rows[rows.Count - 1];
+            Assert.Equal("FALSE", last.GetType().GetProperty("Result").GetValue(last));
+            foreach (var r in rows)
+                Assert.NotEqual("Completed", r.GetType().GetProperty("Action").GetValue(r));
+        }
     }
 }

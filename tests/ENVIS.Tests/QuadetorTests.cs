@@ -1,8 +1,11 @@
+using System;
 using System.Linq;
 using System.Text;
 using QUADETOR.Communication;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
+using QUADETOR.Structures.MBUS;
+using QUADETOR.Structures.Novar;
 using QUADETOR.Structures.SMP;
 using Xunit;
 
@@ -80,6 +83,131 @@ namespace ENVIS.Tests
             // A props/device type pair no family decodes is refused.
             body[4] = 0x77; body[5] = 0x77;
             Assert.Throws<InvalidStructureException>(() => new SmpIdentify().fromByteArray(new ByteArray(body)));
+        }
+
+        /// <summary>
+        /// An M-Bus meter's long frame (all values lowest byte first) with a date (type G), a date and
+        /// time whose hour carries the summer-time flag (type F), an energy total and a real power:
+        /// every block is decoded and the energy reaches the meter's reading.
+        /// </summary>
+        [Fact]
+        public void MbusFrame_DatesAndRealValuesAreDecoded()
+        {
+            var body = new System.Collections.Generic.List<byte>
+            {
+                0x08, 0x05, 0x72, 0x78, 0x56, 0x34, 0x12, 0x2C, 0x2D, 0x01, 0x02, 0x00, 0x00, 0x00, 0x00,
+                0x02, 0x6C, 0x0F, 0x33,                   // 15.3.2024
+                0x04, 0x6D, 0x2D, 0x8D, 0x0F, 0x33,       // 15.3.2024 13:45, summer time
+                0x04, 0x03, 0x40, 0xE2, 0x01, 0x00,       // 123456 Wh
+                0x05, 0x2B,                               // power, 4-byte real
+            };
+            body.AddRange(BitConverter.GetBytes(1234.5f));
+            byte sum = 0;
+            foreach (byte b in body) sum += b;
+            var frame = new System.Collections.Generic.List<byte> { 0x68, (byte)body.Count, (byte)body.Count, 0x68 };
+            frame.AddRange(body);
+            frame.Add(sum);
+            frame.Add(0x16);
+
+            var meter = new MBUSmeters(new ByteArray(frame.ToArray()));
+
+            var times = meter.decodedData.Contain(MBUSdecoder.VDB.EContainedData.SystemTime);
+            Assert.Equal(new DateTime(2024, 3, 15), times[0].containedDataValueDT);
+            Assert.Equal(new DateTime(2024, 3, 15, 13, 45, 0), times[1].containedDataValueDT);
+            Assert.Equal(1234.5f, meter.decodedData.Contain(MBUSdecoder.VDB.EContainedData.Power)[0].containedDataValueF);
+            Assert.Equal(123456u, meter.JaltaroData.I[0]);
+        }
+
+        /// <summary>
+        /// A Novar state with only its first phase set is written in the 135-byte layout (the other
+        /// phases as "no value") and reads back with the first phase's values in place.
+        /// </summary>
+        [Fact]
+        public void NovState_WithOnePhaseRoundTrips()
+        {
+            var state = new NovState(new ByteArray(new byte[60]));
+            state.Phase1 = new NovState.NovarPhase(null, 0, 0)
+            {
+                I = 1000, I50 = 990, Ir = 5, Ii = 6, Fi = 7, Kos = 8, THDI = 9,
+                HarI = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, U = 2300, U50 = 2290,
+            };
+
+            var bytes = state.toByteArray();
+            Assert.Equal(135, bytes.bytes.Length);
+            var back = new NovState(bytes);
+
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, back.Phase1.HarI);
+            Assert.Equal(2300, back.Phase1.U);
+            Assert.Equal(2290, back.Phase1.U50);
+            Assert.Equal(0xFFFF, back.Phase2.U);
+            Assert.Equal(0xFFFF, back.Phase3.U50);
+        }
+
+        /// <summary>
+        /// A configuration item the device sends as a double (ET_double) is read as its value.
+        /// </summary>
+        [Fact]
+        public void UniversalConfigs_DoubleItem_IsReadAsStored()
+        {
+            var uni = new UniversalConfigs();
+            var conf = new UniversalConfigs.InfoConfig(3, 0, "Install");
+            conf.lDataInfo.Add(new UniversalConfigs.InfoData("Ratio", 3, 5, 0, 0) { val = 1234.5 });
+            uni.lInfoConfig.Add(conf);
+
+            Assert.Equal(1234.5, uni.GetValue<double>(3, "Ratio", 0.0));
+        }
+
+        /// <summary>
+        /// The PQ settings of a configuration whose harmonic and interharmonic limit tables hold 64
+        /// values: entry 0 stays zero and entries 1..63 take the first 63 values, in hundredths.
+        /// </summary>
+        [Fact]
+        public void UniversalConfigs_PqSettingOf64Limits_IsBuilt()
+        {
+            float[] limits = Enumerable.Range(0, 64).Select(i => 0.5f + i % 4).ToArray();
+            var uni = new UniversalConfigs();
+            var conf = new UniversalConfigs.InfoConfig(4, 0, "PowerQuality");
+            conf.lDataInfo.Add(new UniversalConfigs.InfoData("HARM", 4, 13, 64, 0) { val = limits });
+            conf.lDataInfo.Add(new UniversalConfigs.InfoData("iHARM", 4, 13, 64, 0) { val = limits.Clone() });
+            uni.lInfoConfig.Add(conf);
+
+            bool flicker = false;
+            SmpPqSettings pq = uni.GetSMPPQSetting(ref flicker);
+
+            Assert.Equal(0, pq.harm_Limit[0]);
+            Assert.Equal(50, pq.harm_Limit[1]);
+            Assert.Equal(250, pq.harm_Limit[63]);
+            Assert.Equal(250, pq.interharm_Limit[63]);
+        }
+
+        /// <summary>
+        /// The Modbus master's sets as its settings page (027 C_UNI_MM) stores and reads them back: two sets of
+        /// one slave whose registers follow each other (set 1: registers 0 and 2, set 2: register 4, floats)
+        /// come back as they were.
+        /// </summary>
+        [Fact]
+        public void ModbusMasterSets_StoredAndReadBack_KeepTheirValues()
+        {
+            var uni = new DeviceStandIn.StandIn(0, System.DateTime.UtcNow).UniConfig;
+            int ic = uni.GetConfIC("ModbusMaster");
+            var con = new QUADETOR.Types.MM.Conf(uni, ic);
+            con.FromUni(uni);
+            var cs = new QUADETOR.Types.MM.ContoSet(con);
+            for (int i = 0; i < con.MTVT_CNT; i++)
+                cs.list.Add(new QUADETOR.Types.MM.Set { Adr = 1 });
+            foreach (int reg in new[] { 0, 2, 4 })
+                cs.list[reg / 4].list.Add(new QUADETOR.Types.MM.Item { Adr = 1, Reg = reg, Name = "R" + reg, Convert = 4, Fnc = 3, Mul = 1 });
+            cs.SetToConf();
+            con.ToUni(uni);
+
+            con = new QUADETOR.Types.MM.Conf(uni, ic);
+            con.FromUni(uni);
+            cs = new QUADETOR.Types.MM.ContoSet(con);
+            for (int i = 0; i < con.MTVT_CNT; i++)
+                cs.list.Add(new QUADETOR.Types.MM.Set());
+            cs.ConfToSet();
+            Assert.Equal(new[] { "R0", "R2" }, cs.list[0].list.Select(x => x.Name));
+            Assert.Equal(new[] { "R4" }, cs.list[1].list.Select(x => x.Name));
         }
     }
 }
