@@ -228,9 +228,8 @@ namespace ENVIS.Model
         /// </summary>
         public static SmpArchiveJaltaroDB FromActData(SmpJaltaroActData aData, Session session, SmpConfigsDB cfg, SmpMeasNameDB rec, DateTime time)
         {
-            // mtnMtp is set in the initializer; setMTN below also sets isDelta once conf and the
-            // key are set.
-            SmpArchiveJaltaroDB res = new SmpArchiveJaltaroDB(session) { mtnMtp = new MTNMTP(cfg, rec) };
+            // setMTN below sets mtnMtp and isDelta once conf and the key are set.
+            SmpArchiveJaltaroDB res = new SmpArchiveJaltaroDB(session);
             res.key = new SmpArchiveDBKey {
                 measName = rec,
                 Time = time
