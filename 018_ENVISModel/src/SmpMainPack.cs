@@ -880,6 +880,8 @@ namespace ENVIS.Model
             createAvgLists(ref avgMain, ref i, ref p, ref t, ref fi);
             SmpArchiveMainFlickerDB flikr = avgMain.flikr;
             SmpArchiveMainfDB fdb = avgMain.fdb;
+            SmpArchiveMainDCDB dcudcdb = avgMain.Udc;
+            SmpArchiveMainDCDB dcidcdb = avgMain.Idc;
 
             int len = 0;
             for (int x = 0; x < array.Length; x++)
@@ -904,6 +906,8 @@ namespace ENVIS.Model
             }
             if (flikr != null) len += 3 * 2;
             if (fdb != null) len += 2;
+            if (dcudcdb != null) len += 2 * 2;
+            if (dcidcdb != null) len += 2 * 2;
             if (sumData.Length < len) return;
 
             // Reset before the walk; the CalcXxxAVG helpers advance it one slot per call.
@@ -975,16 +979,14 @@ namespace ENVIS.Model
                 cntr++;
                 fdb.avg_temp = CalcUshortAVG();
             }
-            SmpArchiveMainDCDB dcudcdb = avgMain.Udc;
-            SmpArchiveMainDCDB dcidcdb = avgMain.Idc;
-            if (dcudcdb != null && cntr + 4 <= sumData.Length)
+            if (dcudcdb != null)
             {
                 dcudcdb.dc1 = CalcFloatAVG();
                 dcudcdb.dc2 = CalcFloatAVG();
                 dcudcdb.dc3 = CalcFloatAVG();
                 dcudcdb.dc4 = CalcFloatAVG();
             }
-            if (dcidcdb != null && cntr + 4 <= sumData.Length)
+            if (dcidcdb != null)
             {
                 dcidcdb.dc1 = CalcFloatAVG();
                 dcidcdb.dc2 = CalcFloatAVG();
