@@ -467,9 +467,7 @@ namespace ENVIS.Model {
 
             b.append_u32(Period);
 
-            if (TimeIndexes != null) {
-                b.append_Bytes(TimeIndexes);
-            }
+            b.append_Bytes(TimeIndexes);
 
             return b;
         }
