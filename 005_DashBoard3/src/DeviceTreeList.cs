@@ -802,7 +802,7 @@ namespace DashBoard3
             // A node whose device is no longer in ListD is removed together with its children.
             if (!ListD.Contains(d))
             {
-                (n.ParentNode == null ? tlDevices.Nodes : n.ParentNode.Nodes).Remove(n);//видаляємо
+                tlDevices.DeleteNode(n);//видаляємо
                 return true;
             }
             if (n.Nodes != null)
