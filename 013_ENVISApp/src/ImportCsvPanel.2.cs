@@ -852,11 +852,11 @@ namespace ENVIS.App
         private bool SetHarmCol(string str, string unit, Editor edit)
         {
             Group g = null;
-            int n0, n1 = 0;
+            int n0, n1;
             string n;
             string Typ, hc, rd;
             hc = QUADETORConvert.FindFirstNum(str, out n0);
-            rd = string.IsNullOrEmpty(hc) ? null : QUADETORConvert.FindFirstNum(str, n0 + hc.Length, out n1);
+            rd = QUADETORConvert.FindFirstNum(str, n0 + hc.Length, out n1);
 
             if (!string.IsNullOrEmpty(rd))
             {
