@@ -92,13 +92,9 @@ namespace ENVIS.Online
                     {
                         // With no settings loaded yet, a non-null value is stored, then saved and
                         // the client restarted to match it.
-                        if (_MQTTSetting == null)
-                        {
-                            _MQTTSetting = value;
-                        }
                         // Skips saving and restarting when the new settings equal the current
                         // ones, so re-sending unchanged settings leaves the running client alone.
-                        else if (_MQTTSetting.Equals(value))
+                        if (_MQTTSetting != null && _MQTTSetting.Equals(value))
                         {
                             return;
                         }
