@@ -194,19 +194,20 @@ namespace ENVIS.Online
                 {
                     return;
                 }
-                if (MessageQueue.Exists(string.Format(@".\private$\{0}", Ms.hd.Qname)))
+                string path = string.Format(@".\private$\{0}", Ms.hd.Qname);
+                if (MessageQueue.Exists(path))
                 {
                     x.Serialize(msg.BodyStream, Ms);
                     msg.Label = "Reply";
 
                     lock (Zamek_SendQ)
                     {
-                        if (send_Q == null || !string.Equals(send_Q.Path, string.Format(@".\private$\{0}", Ms.hd.Qname), StringComparison.OrdinalIgnoreCase))
+                        if (send_Q == null || !string.Equals(send_Q.Path, path, StringComparison.OrdinalIgnoreCase))
                         {
                             // Only the first queue opened is purged; a switch to another client's
                             // queue must not drop replies it has not read yet.
                             bool first = send_Q == null;
-                            send_Q = new MessageQueue(string.Format(@".\private$\{0}", Ms.hd.Qname));
+                            send_Q = new MessageQueue(path);
                             send_Q.Formatter = new XmlMessageFormatter(new Type[] { typeof(string) });
                             if (first)
                                 send_Q.Purge();
