@@ -487,10 +487,6 @@ namespace ENVIS.Daq
                 public bool Stoped;
                 public int Step;
                 /// <summary>
-                /// Bod pro synchronizaci
-                /// </summary>
-                public int SINC_POINT;
-                /// <summary>
                 /// Počet průchodů synchronizací
                 /// </summary>
                 public int SINC_COUNT;
@@ -803,10 +799,9 @@ namespace ENVIS.Daq
             public void Wait(int num, CDevices.DeviceItem it, string s)
             {
                 pt.ReportLB(it.id, s + " Wait: " + num.ToString());
-                // Barrier: records this device's sync point and waits until every device that is
+                // Barrier: counts this device's sync call and waits until every device that is
                 // not Stoped has made at least as many sync calls, or Stop is set. A device that
                 // drops out must set Stoped, or the others wait forever.
-                it.SINC_POINT = num;
                 it.SINC_COUNT++;
                 int count = it.SINC_COUNT;
                 // kontrola na přeskočení osazení destiček
