@@ -88,6 +88,7 @@ namespace ENVIS.Facade
                 SmpSimonMainDBBase data = (SmpSimonMainDBBase)row;
                 // Without a saved record, the row keeps the measurement name from its own key.
                 SmpMeasNameDB rec = record == null ? data.key.measName : record;
+                bool saved = true;
                 // Consecutive rows with the same config and record fill one pack; a change saves
                 // the current pack and starts a new one.
                 if (pack == null)
@@ -97,16 +98,12 @@ namespace ENVIS.Facade
                 else if (pack.configs != data.conf ||
                     pack.measName != rec)
                 {
-                    bool saved = pack.Save();
+                    saved = pack.Save();
                     pack = new SmpMainPack(data.conf, sess, rec, data is SIMONArchiveMainDB);
-                    if (!saved)
-                    {
-                        pack.addData(data.toByteArray());
-                        return false;
-                    }
                 }
-                // Packed rows are returned here and never reach AddXPliteObject.
-                return pack.addData(data.toByteArray());
+                // Packed rows are returned here and never reach AddXPliteObject. The row goes into
+                // the new pack even when saving the previous one failed; that failure returns false.
+                return pack.addData(data.toByteArray()) && saved;
             }
             else if (row is SmpArchivePqOscilogramDB)
             {
