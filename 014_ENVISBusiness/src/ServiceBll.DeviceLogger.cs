@@ -141,6 +141,17 @@ namespace ENVIS.Business
             }
 
             /// <summary>
+            /// Waits up to nextRange times 15 ms for the background connection and returns whether
+            /// it is online; returns at once when it already is.
+            /// </summary>
+            bool WaitOnline()
+            {
+                for (int i = 0; i < nextRange && !lastOnline; i++)
+                    Thread.Sleep(15);
+                return lastOnline;
+            }
+
+            /// <summary>
             /// Hands out the next MAC. The current and next range live in the registry so that MACs
             /// can still be issued offline from the local range. With no local range, it waits
             /// about 750 ms for a connection and throws if none comes.
@@ -169,17 +180,8 @@ namespace ENVIS.Business
                     }
                     if (cur == -1)
                     {
-                        if (!lastOnline)
-                        {
-                            for (int i = 0; i < nextRange; i++)
-                            {
-                                if (lastOnline) break;
-                                Thread.Sleep(15);
-                            }
-
-                            if (!lastOnline)
-                                throw new Exception("Nepodarilo se pripojit a nemam rozsah adres");
-                        }
+                        if (!WaitOnline())
+                            throw new Exception("Nepodarilo se pripojit a nemam rozsah adres");
 
                         try
                         {
@@ -343,8 +345,7 @@ namespace ENVIS.Business
                     devGUID = GetGUID(propsType, devType, devNo);
 
                 Init();
-                for (int w = 0; w < nextRange && !lastOnline; w++)
-                    Thread.Sleep(15);
+                WaitOnline();
                 if (dataStore == null)
                     throw new Exception("Nepodarilo se pripojit k DB");
 
