@@ -380,6 +380,8 @@ public partial class Calibration_EN_61557_12 : XtraForm
 
 	private void bBrnoF_Click(object sender, EventArgs e)
 	{
+		// Only one calibration thread runs at a time. A click while TClist is alive returns before
+		// the inputs are re-read and the table cleared, and starts nothing.
 		if (TClist != null && TClist.IsAlive) return;
 		ReadInputBrno();
 		ClearTableBrno();
@@ -389,13 +391,8 @@ public partial class Calibration_EN_61557_12 : XtraForm
 			// Output is switched off when the sweep ends, whether it finished or was stopped.
 			FlukeKalibrator.SendCmd("OUTPut OFF");
 		};
-		// Only one calibration thread runs at a time. A click while TClist is alive returns before
-		// the inputs are re-read and the table cleared, and starts nothing.
-		if (TClist == null || !TClist.IsAlive)
-		{
-			TClist = new Thread(start);
-			TClist.Start();
-		}
+		TClist = new Thread(start);
+		TClist.Start();
 	}
 
 	/// <summary>
@@ -485,10 +482,7 @@ public partial class Calibration_EN_61557_12 : XtraForm
 			WBrnoU();
 			FlukeKalibrator.SendCmd("OUTPut OFF");
 		};
-		if (TClist == null || !TClist.IsAlive)
-		{
-			TClist = new Thread(start);
-			TClist.Start();
-		}
+		TClist = new Thread(start);
+		TClist.Start();
 	}
 }

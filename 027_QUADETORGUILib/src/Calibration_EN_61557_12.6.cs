@@ -96,6 +96,9 @@ namespace QUADETOR.GUILib {
             FlukeKalibrator.SendCmd("OUTPut OFF");
         }
         private void bBrnoUnb_Click(object sender, EventArgs e) {
+            // Only one sequence runs at a time. A click while TClist is alive returns before
+            // ReadInputBrno and ClearTableBrno, so it starts nothing and leaves the inputs and
+            // table untouched.
             if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
@@ -105,10 +108,6 @@ namespace QUADETOR.GUILib {
                 // the sequence's own OUTPut OFF.
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            // Only one sequence runs at a time, and a click while TClist is alive returns without
-            // starting another. The same check also runs before ReadInputBrno and ClearTableBrno,
-            // so an ignored click leaves the inputs and table untouched.
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -170,7 +169,6 @@ namespace QUADETOR.GUILib {
                 WBrnoPodpeti();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -217,7 +215,6 @@ namespace QUADETOR.GUILib {
                 WBrnoHarmU();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -268,7 +265,6 @@ namespace QUADETOR.GUILib {
                 WBrnoIHarmU();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -321,7 +317,6 @@ namespace QUADETOR.GUILib {
                 WBrnoHDO();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -334,7 +329,6 @@ namespace QUADETOR.GUILib {
                 WBrnoHDO1060();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -428,7 +422,6 @@ namespace QUADETOR.GUILib {
                 WBrnoI();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -502,7 +495,6 @@ namespace QUADETOR.GUILib {
                 WBrnoHarmI();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -557,7 +549,6 @@ namespace QUADETOR.GUILib {
                 WBrnoI5A();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -620,7 +611,6 @@ namespace QUADETOR.GUILib {
                 WBrnoHarmI5A();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }
@@ -664,7 +654,6 @@ namespace QUADETOR.GUILib {
                 WBrnoP();
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(s1);
             TClist.Start();
         }

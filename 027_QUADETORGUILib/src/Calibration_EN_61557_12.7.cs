@@ -167,6 +167,7 @@ namespace QUADETOR.GUILib
         // Brno test 5A
         private void bBrnoP5A_Click(object sender, EventArgs e)
         {
+            // Only one test thread runs at a time. A click while it is alive starts nothing.
             if (TClist != null && TClist.IsAlive) return;
             ReadInputBrno();
             ClearTableBrno();
@@ -177,8 +178,6 @@ namespace QUADETOR.GUILib
                 // return on bk.stop.
                 FlukeKalibrator.SendCmd("OUTPut OFF");
             };
-            // Only one test thread runs at a time. A click while it is alive starts nothing.
-            if (TClist != null && TClist.IsAlive) return;
             TClist = new Thread(ts);
             TClist.Start();
         }
