@@ -363,25 +363,31 @@ namespace QUADETOR.GUILib
                     default: MeasStep = 2; break;
                 }
 
-                if (t == null)
-                {
-                    // The timer is built only once and shared by both flicker methods, so its
-                    // interval and Tick handler are set on each start.
-                    t = new System.Windows.Forms.Timer();
-                }
                 // 1000 × 10 × 2 × 60 = 1,200,000 ms, so each of the 49 points is held for 20
                 // minutes.
-                t.Interval = 1000 * fl_sm * 2 * 60;
-                t.Tick -= new EventHandler(t_Tick);
-                t.Tick -= new EventHandler(t_TickPinst);
-                t.Tick += new EventHandler(t_Tick);
-                t.Enabled = true;
+                StartFlickerTimer(1000 * fl_sm * 2 * 60, new EventHandler(t_Tick));
                 return;
             }
             FlickerState = 1;
             m1.Text += "Flikr TEST aborted at " + DateTime.Now.ToString("F") + "\r\n";
             t.Enabled = false;
             bBrnoFlicker.Text = "Flicker";
+        }
+        /// <summary>
+        /// The timer is built only once and shared by both flicker methods, so its interval and
+        /// Tick handler are set on each start.
+        /// </summary>
+        private void StartFlickerTimer(int interval, EventHandler tick)
+        {
+            if (t == null)
+            {
+                t = new System.Windows.Forms.Timer();
+            }
+            t.Interval = interval;
+            t.Tick -= new EventHandler(t_Tick);
+            t.Tick -= new EventHandler(t_TickPinst);
+            t.Tick += tick;
+            t.Enabled = true;
         }
         void t_Tick(object sender, EventArgs e)
         {
@@ -495,15 +501,7 @@ namespace QUADETOR.GUILib
 
 
                 MeasStep = 0;
-                if (t == null)
-                {
-                    t = new System.Windows.Forms.Timer();
-                }
-                t.Interval = 30000;
-                t.Tick -= new EventHandler(t_Tick);
-                t.Tick -= new EventHandler(t_TickPinst);
-                t.Tick += new EventHandler(t_TickPinst);
-                t.Enabled = true;
+                StartFlickerTimer(30000, new EventHandler(t_TickPinst));
                 return;
             }
             // Aborting stops the timer but leaves MeasStep and FlickerState unchanged.
