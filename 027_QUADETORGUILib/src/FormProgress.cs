@@ -156,13 +156,9 @@ namespace QUADETOR.GUILib
 					CLoseOnClose = true;
 					Close();
 				}
-				else if (AutoClose)
-				{
-					DoClosing(true);
-				}
 				else
 				{
-					DoClosing(false);
+					DoClosing(AutoClose);
 				}
 			}
 		}
