@@ -129,7 +129,8 @@ namespace QUADETOR.GUILib
                 for (int x = 0; x < Alis.list.Count; x++)
                 {
                     // GetAdvancedArchiveInformation must be assigned before UpdateValues runs.
-                    // Otherwise every Invoke throws, and each archive is reported as unreadable.
+                    // Otherwise every Invoke throws; a failed read reports null, which refreshes
+                    // only the error caption, and the loop goes on to the next archive.
                     try
                     {
                         aai = GetAdvancedArchiveInformation.Invoke(deviceUrl, (int)Alis.list[x].ArchiveType, this.devM.encryptM);
