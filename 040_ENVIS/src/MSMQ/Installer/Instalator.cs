@@ -111,7 +111,7 @@ namespace MSMQ.Installer
                 // Probes for the MSMQ runtime by loading its DLL; a zero handle means it cannot be
                 // found, so installation proceeds.
                 IntPtr hModule = LoadLibrary("Mqrt.dll");
-                if (hModule == IntPtr.Zero || hModule.ToInt64() == 0)
+                if (hModule == IntPtr.Zero)
                 {
                     installed = false;
                 }
