@@ -152,7 +152,7 @@ namespace ENVIS.Tests
             WithEGetFile(new StandIn(0, startUtc), args, job);
         }
 
-        static void WithEGetFile(StandIn device, string[] args, Action<StandIn, FileDataSource, SmpMeasNameDB> job)
+        internal static void WithEGetFile(StandIn device, string[] args, Action<StandIn, FileDataSource, SmpMeasNameDB> job)
         {
             string dir = Path.Combine(Path.GetTempPath(), "envis_eget_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);

@@ -264,29 +264,15 @@ namespace ENVIS.Tests
         [Fact]
         public void FileDataSource_RemoveByDate_OverAllRecords_RemovesArchiveFiles()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "envis_facade_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var device = new DeviceStandIn.StandIn(0, DateTime.UtcNow.AddMinutes(-10), false);
-            device.Start();
-            try
+            DeviceDownloadTests.WithEGetFile(new DeviceStandIn.StandIn(0, DateTime.UtcNow.AddMinutes(-10), false), new string[0], (device, ds, rec) =>
             {
-                string cea = Path.Combine(dir, "data.cea");
-                Assert.Equal(0, new ENVIS.Get.Manager(new[] { "url=tcp://127.0.0.1:" + device.Port + "/1", "dest=" + cea }).Result);
-                var ds = new FileDataSource(cea);
-                Assert.True(ds.Init((BackgroundWorker)null));
-                SmpMeasNameDB rec = ds.GetRecords((SmpObjectDB)null).Single();
                 var done = new RemoveDone();
                 ds.RemoveObjectByDate(rec, new DateRange(device.StartUtc.AddDays(-400), DateTime.UtcNow.AddDays(1)), done);
                 Assert.True(done.Done.Wait(60000));
                 Assert.StartsWith("Execution Remove - Success", (string)done.Result[0]);
                 using (var rows = ds.GetRows(rec, new ArchDescriptionDB(0, rec.identifyDB), null, ds.DefaultSession, 0, false))
                     Assert.Empty(rows.Cast<object>());
-            }
-            finally
-            {
-                device.Stop();
-                Directory.Delete(dir, true);
-            }
+            });
         }
     }
 }
