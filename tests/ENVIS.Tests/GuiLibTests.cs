@@ -240,26 +240,17 @@ public class GuiLibTests
 
     void MessageBoxDefaultSecondButtonAnswersEnterWithNo_()
     {
-        var timer = new System.Windows.Forms.Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
+        var answer = System.Windows.Forms.DialogResult.None;
+        ENVIS.Tests.MainJobs.MainJobsTests.WithDialogs(f =>
         {
-            foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
-            {
-                if (!(f is AdvancedMessageBox) || !f.Visible) continue;
-                timer.Stop();
-                var active = f.ActiveControl as System.Windows.Forms.IButtonControl;
-                if (active != null) active.PerformClick(); // Enter presses the active button
-                else f.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-                return;
-            }
-        };
-        timer.Start();
-        try
-        {
-            Assert.Equal(System.Windows.Forms.DialogResult.No, AdvancedMessageBox.Show("Delete?", "Question", System.Windows.Forms.MessageBoxButtons.YesNo,
-                System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2));
-        }
-        finally { timer.Stop(); timer.Dispose(); }
+            if (!(f is AdvancedMessageBox)) return null;
+            var active = f.ActiveControl as System.Windows.Forms.IButtonControl;
+            if (active == null) return System.Windows.Forms.DialogResult.Cancel;
+            active.PerformClick(); // Enter presses the active button, which closes the box
+            return null;
+        }, () => answer = AdvancedMessageBox.Show("Delete?", "Question", System.Windows.Forms.MessageBoxButtons.YesNo,
+            System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2));
+        Assert.Equal(System.Windows.Forms.DialogResult.No, answer);
     }
 
     /// <summary>
@@ -297,24 +288,12 @@ public class GuiLibTests
             form.Show();
             Field<TextEdit>(form, "tPassword").Text = "secret";
             string shown = null;
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
+            ENVIS.Tests.MainJobs.MainJobsTests.WithDialogs(f =>
             {
-                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
-                {
-                    if (!(f is AdvancedMessageBox) || !f.Visible) continue;
-                    timer.Stop();
-                    shown = f.Text;
-                    f.Close();
-                    return;
-                }
-            };
-            timer.Start();
-            try
-            {
-                Field<SimpleButton>(form, "bGenerate").PerformClick();
-            }
-            finally { timer.Stop(); timer.Dispose(); }
+                if (!(f is AdvancedMessageBox)) return null;
+                shown = f.Text;
+                return System.Windows.Forms.DialogResult.Cancel;
+            }, () => Field<SimpleButton>(form, "bGenerate").PerformClick());
 
             Assert.Equal("Key derivation problem", shown);
             Assert.Equal("", Field<TextEdit>(form, "tKey").Text);
