@@ -170,7 +170,6 @@ namespace StationExport.eplug
           }
         }
         List<RecStats> recs = new List<RecStats>();
-        Type lastSMPType = null;
         int progressPos = 0;
         DateTime from = DateTime.MaxValue, to = DateTime.MinValue;
         DateTime nextProgressReport = DateTime.Now;
@@ -182,7 +181,7 @@ namespace StationExport.eplug
           int count = 0;
           RecStats tmpRec = new RecStats(item);
           recs.Add(tmpRec);
-          lastSMPType = null;
+          Type lastSMPType = null;
           if (isMain)
           {
             using (var rows = ds.GetRows(item, new ArchDescriptionDB((byte)SmpArchiveTypes.ARCH_MAIN, item.identifyDB), dr, Session, limitSmall, false, true, true))
