@@ -579,11 +579,10 @@ namespace HeatMap3D.eplug
                     case ReportIntervalEnum.Longest:
                         {
                             division = GetDivision(days);
-                            int intsec = division.getSeconds();
                             bool grow = true;
                             // The division is widened until it holds at least 7 aggregation
                             // periods; Day and Year stop the widening.
-                            while (grow && (intsec * 1000L / (long)aggregation) < 7)
+                            while (grow && (division.getSeconds() * 1000L / (long)aggregation) < 7)
                             {
                                 switch (division.Value)
                                 {
@@ -592,7 +591,6 @@ namespace HeatMap3D.eplug
                                     case ReportIntervalEnum.Quarter: division = ReportInterval.Year; break;
                                     default: grow = false; break;
                                 }
-                                intsec = division.getSeconds();
                             }
                         }
                         break;
