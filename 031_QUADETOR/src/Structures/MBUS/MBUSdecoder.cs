@@ -229,7 +229,7 @@ namespace QUADETOR.Structures.MBUS
                             containedDataStorage = EContainedDataStorage.inInt;
                             break;
                         case EdataCoding.real4:
-                            floatValue = BitConverter.ToSingle(BitConverter.GetBytes(ba.read_u32()), 0);
+                            floatValue = ba.read_float();
                             containedDataStorage = EContainedDataStorage.inFloat;
                             break;
                         case EdataCoding.byte6:
