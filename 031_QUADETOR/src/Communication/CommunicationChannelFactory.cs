@@ -22,9 +22,6 @@ namespace QUADETOR.Communication {
         CommunicationChannelFactory() {
             // The existing comparer-based dictionary is kept, so open channels and address
             // comparison survive use of the instance property.
-            if (_ChannelList == null) {
-                _ChannelList = new Dictionary<DeviceUrl, AbstractChannel>(10, new DeviceUrlComparer());
-            }
            
         }
 
