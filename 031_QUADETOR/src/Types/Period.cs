@@ -22,7 +22,7 @@ namespace QUADETOR.Types
             // Intervals of ten hardware periods or more show only the time text, with no period
             // count added.
             if (Value >= 10 * HW_Per) return str;
-            int v = (int)((hz60?60/HW_Per:50/HW_Per) * Value);
+            int v = (int)((hz60?60:50)/HW_Per * Value);
             return str + " (" + ReportInterval.GetPadString("Period", v)+")";
         }
 
