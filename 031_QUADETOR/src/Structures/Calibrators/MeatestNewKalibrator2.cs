@@ -120,21 +120,14 @@ namespace QUADETOR.Structures.Calibrators
 
         public static void SendCmd(string Cmd)
         {
-            try
-            {
-                // Null or empty commands are dropped. Write errors are passed on to the caller;
-                // the channel reports a failed write by returning false.
-                if (string.IsNullOrEmpty(Cmd))
-                    return;
-                Cmd += '\n';
+            // Null or empty commands are dropped. Write errors are passed on to the caller;
+            // the channel reports a failed write by returning false.
+            if (string.IsNullOrEmpty(Cmd))
+                return;
+            Cmd += '\n';
 
-                if (!Globls.cm.write(null, QUADETOR.Lib.Zapamatuj.StringToQuadetorLong(Cmd)))
-                    throw new System.IO.IOException("Calibrator write failed: " + Cmd.Trim());
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            if (!Globls.cm.write(null, QUADETOR.Lib.Zapamatuj.StringToQuadetorLong(Cmd)))
+                throw new System.IO.IOException("Calibrator write failed: " + Cmd.Trim());
         }
 
         public static string  GetData()
