@@ -40,6 +40,7 @@ namespace PowerReport.eplug
 			RegENVIS.writeInt(key, "Maximum", Maximum ? 1 : 0);
 			RegENVIS.writeInt(key, "Phases", Phases ? 1 : 0);
 			RegENVIS.writeInt(key, "Phase3", Phase3 ? 1 : 0);
+			base.Save(key);
 		}
 
 		public override void Load(string key)

@@ -62,6 +62,7 @@ namespace RCMReport.eplug
 				RegENVIS.writeInt(key, "Details", Details ? 1 : 0);
 				RegENVIS.writeInt(key, "CalcFromMax", CalcFromMax ? 1 : 0);
 				RegENVIS.writeInt(key, "IPEc", IPEc ? 1 : 0);
+				base.Save(key);
 			}
 		}
 

@@ -91,6 +91,7 @@ namespace RVCReport.eplug
 				foreach (RVCLimit r in Limits)
 				{ r.Save(key); }
 			}
+			base.Save(key);
 		}
 		public override void Load(string key)
 		{

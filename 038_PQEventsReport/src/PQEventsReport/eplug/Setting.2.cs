@@ -45,6 +45,7 @@ namespace PQEventsReport.eplug
             RegENVIS.writeInt(key, "Phase1", this.Phases1 ? 1 : 0);
             RegENVIS.writeInt(key, "Interval", this.Interval);
             RegENVIS.writeInt(key, "MaxInterval", this.MaxInterval);
+            base.Save(key);
         }
 
         public override void Load(string key)
