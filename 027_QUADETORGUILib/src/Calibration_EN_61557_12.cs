@@ -190,42 +190,42 @@ namespace QUADETOR.GUILib
 
         public void Start()
         {
-            Stop = false;
             ThreadStart ts = delegate { Work(); };
             // TClist is shared by all four Start methods, so only one test thread runs at a time.
             // A click while it is alive does nothing.
             if (TClist != null)
                 if (TClist.IsAlive) return;
+            Stop = false;
             TClist = new Thread(ts);
             TClist.Start();
         }
 
         public void Start2()
         {
-            Stop = false;
             ThreadStart ts = delegate { Work2(); };
             if (TClist != null)
                 if (TClist.IsAlive) return;
+            Stop = false;
             TClist = new Thread(ts);
             TClist.Start();
         }
 
         public void Start2H()
         {
-            Stop = false;
             ThreadStart ts = delegate { Work2H(); };
             if (TClist != null)
                 if (TClist.IsAlive) return;
+            Stop = false;
             TClist = new Thread(ts);
             TClist.Start();
         }
 
         public void Start3()
         {
-            Stop = false;
             ThreadStart ts = delegate { Work3(); };
             if (TClist != null)
                 if (TClist.IsAlive) return;
+            Stop = false;
             TClist = new Thread(ts);
             TClist.Start();
         }
