@@ -376,7 +376,8 @@ namespace QUADETOR.Structures.SMP
         public float[] Uf, If, FiU, FiI;
         public float[] uRMS, Uavg, Ustd, Umin, Umax, iRMS, Iavg, Istd, Imin, Imax;
         public float[] dQ, rlQ, rcQ;
-        public float[,] HDO;
+        // HDO (ripple control) [phase L1..L3][four slots], as the calibration form's ResultData averages them
+        public float[,] HDO = Hdo(null);
         public float[] S_TI;
 
         // harmonics [phase][order]
@@ -592,6 +593,7 @@ namespace QUADETOR.Structures.SMP
             IHsgU = Harm(a.IHsgU);
             IHsgI = Harm(a.IHsgI);
             FiHsgUI = Harm(a.FiHsgUI);
+            HDO = Hdo(a.HDO);
             if (a.Phasors != null)
             {
                 Uf = Scale(a.Phasors.Uf, 40f);
@@ -791,6 +793,19 @@ namespace QUADETOR.Structures.SMP
         }
 
         /// <summary>Harmonic words as read (SmpActData gives no scaling for them).</summary>
+        /// <summary>
+        /// Three phases of four HDO slots; a slot the device does not give (an SMP device gives two a phase,
+        /// the other devices none) is NegativeInfinity.
+        /// </summary>
+        static float[,] Hdo(float[,] v)
+        {
+            float[,] r = new float[3, 4];
+            for (int i = 0; i < 3; i++)
+                for (int j = 0; j < 4; j++)
+                    r[i, j] = v != null && i < v.GetLength(0) && j < v.GetLength(1) ? v[i, j] : float.NegativeInfinity;
+            return r;
+        }
+
         static float[][] Harm(ushort[][] v)
         {
             if (v == null)
