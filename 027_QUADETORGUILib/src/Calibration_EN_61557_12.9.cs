@@ -556,7 +556,7 @@ namespace QUADETOR.GUILib {
 					P[i].Add(d.pwr[i]); Q[i].Add(d.var[i]); S[i].Add(d.S[i]);
 					// HDO for a phase is the average of its four entries.
 					PF[i].Add(d.PF[i]); HDO[i].Add((d.HDO[i, 0] + d.HDO[i, 1] + d.HDO[i, 2] + d.HDO[i, 3]) / 4);
-					if(d.HsgU[i] == null) continue;
+					if(d.HsgU == null || d.HsgU[i] == null) continue;
 					for(int j = 0; j < d.HsgU[0].Length; j++) {
 						Hu[i, j].Add(d.HsgU[i][j]);
 						Hi[i, j].Add(d.HsgI[i][j]);

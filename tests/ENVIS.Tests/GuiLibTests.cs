@@ -255,7 +255,7 @@ public class GuiLibTests
 
     /// <summary>
     /// A calibration measurement (Calibration_EN_61557_12.MeasureD) over readings whose actual data carry no harmonics
-    /// for L2: each phase's voltage still counts every reading (230, 231 and 232 V on L1..L3).
+    /// for L2, then none at all: each phase's voltage still counts every reading (230, 231 and 232 V on L1..L3).
     /// </summary>
     [Fact]
     public void CalibrationReadingWithoutL2HarmonicsCountsForEveryPhase()
@@ -265,6 +265,7 @@ public class GuiLibTests
             S = new float[3], PF = new float[3], HDO = new float[3, 4], HsgU = new[] { new float[64], null, new float[64] },
             HsgI = new[] { new float[64], null, new float[64] }, IHsgU = new float[3][] };
         r.Add(d);
+        d.HsgU = null; // a reading with no harmonics at all
         r.Add(d);
         r.Compute();
 
