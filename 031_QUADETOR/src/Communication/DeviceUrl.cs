@@ -309,9 +309,10 @@ namespace QUADETOR.Communication
                         //policko "tcpPort"
                         _Tcp_Port = Convert.ToUInt16((scom[1]));
                     } else {
-                    // The channel must contain ":port"; without it scom[1] throws
-                    // IndexOutOfRangeException rather than InvalidStructureException.
+                    // The channel must contain ":port"; without it the address is refused as
+                    // InvalidStructureException, as a serial channel without its baud rate is.
                     scom = communicationChannel.Split(':');
+                    if (scom.Length < 2) throw new InvalidStructureException(value);
                     //policko "tcpPort"
                     _Tcp_Port = Convert.ToUInt16((scom[1]));
                     }
