@@ -132,7 +132,7 @@ namespace QUADETOR.Structures.SMP
                 if (Data == null) return adr;
                 ByteArray Ba = new ByteArray(Data);
                 ushort Ycrc = 0;
-                for (int i = 0; i < Data.Length - len; i++)
+                for (int i = 0; i <= Data.Length - len; i++)
                 {
                     if (Data[i] == 0)
                     {
