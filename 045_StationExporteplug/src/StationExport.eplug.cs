@@ -175,6 +175,9 @@ namespace StationExport.eplug
         DateTime nextProgressReport = DateTime.Now;
         foreach (SmpMeasNameDB item in record)
         {
+          // A cancel stops the export at the next record too; the check below the loop then returns null.
+          if (OM != null && OM.isCanceling)
+            break;
           // Records that are not Uni archives get no RecStats and therefore no report line.
           if (item.identifyDB.IsUniArch == false)
             continue;
