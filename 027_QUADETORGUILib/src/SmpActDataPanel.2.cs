@@ -35,7 +35,7 @@ namespace QUADETOR.GUILib {
         /// thread.
         /// </summary>
         void bw_Test1_Complete(object sender, RunWorkerCompletedEventArgs e) {
-            if (e.Error != null || string.IsNullOrEmpty(Zaloha)) {
+            if (e.Error != null || string.IsNullOrEmpty(Zaloha) || Zaloha.Trim('\t').Length == 0) {
                 if (e.Error != null) { log.Error(e.Error); }
                 lFLuke.Text = global::Resources.GlobalTR.Error;
                 return;
