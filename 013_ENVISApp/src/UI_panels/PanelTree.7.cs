@@ -742,6 +742,7 @@ namespace ENVIS.App.UI_panels
                             if (x == null)
                             {
                                 x = new ToolStripMenuItem(tex[i]);
+                                x.Name = tex[i];
                                 // The Tag marks the submenu as plug-in owned, so it is removed
                                 // again the next time the menu opens.
                                 x.Tag = item;
