@@ -132,7 +132,9 @@ namespace DashBoard3 {
                                     if (files[i].Name.EndsWith(".frm")) {
                                         System.IO.Stream s = files[i].OpenRead();
                                         if (s.Length > 1024L) {
-                                            s.Read(firstlineDecoded, 0, 100);
+                                            int rd = 0, n;
+                                            while (rd < 100 && (n = s.Read(firstlineDecoded, rd, 100 - rd)) > 0)
+                                                rd += n;
                                         }
                                         s.Close();
                                         s.Dispose();

@@ -328,7 +328,9 @@ namespace QUADETOR.Lib
                     Stream f = fileInfo![i].OpenRead();
                     if (f.Length > 1024)
                     {
-                        f.Read(hx, 0, 100);
+                        int rd = 0, n;
+                        while (rd < 100 && (n = f.Read(hx, rd, 100 - rd)) > 0)
+                            rd += n;
                     }
                     f.Close();
                     f.Dispose();
