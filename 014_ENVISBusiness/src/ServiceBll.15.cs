@@ -415,16 +415,14 @@ namespace ENVIS.Business
 
                             case QUADETOR.Lib.PropBuildDesc.EConversionType.u32_be:
                                 {
-                                    // 32-bit integers are routed through float before conversion,
-                                    // so values above 2^24 lose precision.
-                                    f = (float)ba.read_u32_BE();
-                                    field.SetValue(obj, Convert.ChangeType(f, MUDS.Props[n].Type));
+                                    // 32-bit integers are routed through double before conversion,
+                                    // so values above 2^24 keep their precision.
+                                    field.SetValue(obj, Convert.ChangeType((double)ba.read_u32_BE(), MUDS.Props[n].Type));
                                     break;
                                 }
                             case QUADETOR.Lib.PropBuildDesc.EConversionType.u32_nbe:
                                 {
-                                    f = (float)ba.read_u32();
-                                    field.SetValue(obj, Convert.ChangeType(f, MUDS.Props[n].Type));
+                                    field.SetValue(obj, Convert.ChangeType((double)ba.read_u32(), MUDS.Props[n].Type));
                                     break;
                                 }
                             case QUADETOR.Lib.PropBuildDesc.EConversionType.float_be:
