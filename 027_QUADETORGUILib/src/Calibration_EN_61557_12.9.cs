@@ -557,7 +557,7 @@ namespace QUADETOR.GUILib {
 					// HDO for a phase is the average of its four entries.
 					PF[i].Add(d.PF[i]); HDO[i].Add((d.HDO[i, 0] + d.HDO[i, 1] + d.HDO[i, 2] + d.HDO[i, 3]) / 4);
 					if(d.HsgU == null || d.HsgU[i] == null) continue;
-					for(int j = 0; j < d.HsgU[0].Length; j++) {
+					for(int j = 0; j < d.HsgU[i].Length; j++) {
 						Hu[i, j].Add(d.HsgU[i][j]);
 						Hi[i, j].Add(d.HsgI[i][j]);
 						// Interharmonics are added only for phases that supply them.
