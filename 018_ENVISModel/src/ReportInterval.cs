@@ -609,8 +609,8 @@ namespace ENVIS.Model
 			if (etime < end)
 				this.AddInterval(etime, ref etime);
 			// The difference is taken in UTC, so a Local time across a daylight-saving change can
-			// yield one hour more or less than the wall-clock span, and the truncating casts below
-			// drop a partial unit.
+			// yield one hour more or less than the wall-clock span; day-based counts are therefore
+			// rounded to the nearest whole day, and the other casts below drop a partial unit.
 			TimeSpan ts = etime.ToUniversalTime() - stime.ToUniversalTime();
 
 			switch (this.Value)
@@ -620,8 +620,8 @@ namespace ENVIS.Model
 				case ReportIntervalEnum.Second: return (int)ts.TotalSeconds;
 				case ReportIntervalEnum.Minute: return (int)ts.TotalMinutes;
 				case ReportIntervalEnum.Hour: return (int)ts.TotalHours;
-				case ReportIntervalEnum.Day: return (int)ts.TotalDays;
-				case ReportIntervalEnum.Week: return (int)ts.TotalDays / 7;
+				case ReportIntervalEnum.Day: return (int)Math.Round(ts.TotalDays);
+				case ReportIntervalEnum.Week: return (int)Math.Round(ts.TotalDays) / 7;
 				// Month, Quarter and Year use calendar fields rather than the span, because months
 				// and years vary in length. Jan 2023 to Apr 2024 gives 12 + 3 = 15 months, which
 				// is 5 quarters.
