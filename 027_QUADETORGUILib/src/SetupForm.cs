@@ -86,9 +86,10 @@ namespace QUADETOR.GUILib
             try
             {
                 var res = session.ExecuteQuery("SELECT SERVERPROPERTY('InstanceName')");
-                string instName = ((object[])res.ResultSet[0].Rows[0].Values)[0].ToString();
-                // The service name is built as "MSSQL$" followed by the instance name.
-                return SMO.SmoHelper.RestartService("MSSQL$" + instName, MachineName, 10);
+                string instName = Convert.ToString(((object[])res.ResultSet[0].Rows[0].Values)[0]);
+                // The service name is "MSSQL$" followed by the instance name; the default instance
+                // (no instance name) runs as MSSQLSERVER.
+                return SMO.SmoHelper.RestartService(string.IsNullOrEmpty(instName) ? "MSSQLSERVER" : "MSSQL$" + instName, MachineName, 10);
             }
             catch (Exception ex)
             {
