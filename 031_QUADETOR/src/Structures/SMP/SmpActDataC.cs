@@ -792,7 +792,6 @@ namespace QUADETOR.Structures.SMP
             return v == null ? null : Array.ConvertAll(v, x => (float)(x / 4096.0));
         }
 
-        /// <summary>Harmonic words as read (SmpActData gives no scaling for them).</summary>
         /// <summary>
         /// Three phases of four HDO slots; a slot the device does not give (an SMP device gives two a phase,
         /// the other devices none) is NegativeInfinity.
@@ -806,6 +805,7 @@ namespace QUADETOR.Structures.SMP
             return r;
         }
 
+        /// <summary>Harmonic words as read (SmpActData gives no scaling for them).</summary>
         static float[][] Harm(ushort[][] v)
         {
             if (v == null)
