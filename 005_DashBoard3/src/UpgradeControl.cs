@@ -132,9 +132,7 @@ namespace DashBoard3 {
                                     if (files[i].Name.EndsWith(".frm")) {
                                         System.IO.Stream s = files[i].OpenRead();
                                         if (s.Length > 1024L) {
-                                            int rd = 0, n;
-                                            while (rd < 100 && (n = s.Read(firstlineDecoded, rd, 100 - rd)) > 0)
-                                                rd += n;
+                                            QUADETOR.Lib.UpgradeDevice.ReadFull(s, firstlineDecoded, 100);
                                         }
                                         s.Close();
                                         s.Dispose();

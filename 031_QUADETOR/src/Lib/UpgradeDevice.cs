@@ -77,6 +77,18 @@ namespace QUADETOR.Lib
         {
         }
 
+        /// <summary>
+        /// Reads count bytes into buffer from its start with as many Read calls as the stream needs (a
+        /// cab entry's decompressing stream may return fewer bytes a call than asked); only the stream's
+        /// end stops it early.
+        /// </summary>
+        public static void ReadFull(Stream s, byte[] buffer, int count)
+        {
+            int rd = 0, n;
+            while (rd < count && (n = s.Read(buffer, rd, count - rd)) > 0)
+                rd += n;
+        }
+
         private void pr()
         {
             _UpgradeState(new EventClass(dp));
@@ -119,9 +131,7 @@ namespace QUADETOR.Lib
                     // 3000 spare zero bytes let PripravBootData copy a full 1024-byte block at the
                     // tail without going out of range; FileDelka keeps the real length.
                     FileData = new byte[f.Length + 3000];
-                    int rd = 0, n;
-                    while (rd < FileDelka && (n = f.Read(FileData, rd, FileDelka - rd)) > 0)
-                        rd += n;
+                    ReadFull(f, FileData, FileDelka);
                     f.Close();
                     f.Dispose();
                 }
@@ -328,9 +338,7 @@ namespace QUADETOR.Lib
                     Stream f = fileInfo![i].OpenRead();
                     if (f.Length > 1024)
                     {
-                        int rd = 0, n;
-                        while (rd < 100 && (n = f.Read(hx, rd, 100 - rd)) > 0)
-                            rd += n;
+                        ReadFull(f, hx, 100);
                     }
                     f.Close();
                     f.Dispose();
