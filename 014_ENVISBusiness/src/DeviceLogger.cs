@@ -107,9 +107,7 @@ namespace ENVIS.Business
                         // The whole entry is buffered in memory, so an entry larger than
                         // int.MaxValue bytes cannot be read this way.
                         byte[] dta = new byte[e.Length];
-                        int off = 0, n;
-                        while (off < dta.Length && (n = stream.Read(dta, off, dta.Length - off)) > 0)
-                            off += n;
+                        UpgradeDevice.ReadFull(stream, dta, dta.Length);
 
                         trans = true;
                         dataStore.BeginTransaction(session);
