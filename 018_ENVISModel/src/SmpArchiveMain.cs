@@ -255,7 +255,7 @@ namespace ENVIS.Model
                 else
                     return float.NaN;
             }
-            set { avg_temp = QUADETORConvert.ToUInt16((value - main.conf.outputConfig.Input.q - ((main.key.measName.identifyDB.DeviceTypeDB & 0x0c) == 0x0c ? -55.5279F : 0)) / main.conf.outputConfig.Input.k * 40); }
+            set { avg_temp = TempToRaw(value); }
         }
 
         [ArcConfigAtr("FreqAnal", 0x0c)]
@@ -279,7 +279,7 @@ namespace ENVIS.Model
                 else
                     return float.NaN;
             }
-            set { min_temp = QUADETORConvert.ToUInt16((value - main.conf.outputConfig.Input.q - ((main.key.measName.identifyDB.DeviceTypeDB & 0x0c) == 0x0c ? -55.5279F : 0)) / main.conf.outputConfig.Input.k * 40); }
+            set { min_temp = TempToRaw(value); }
         }
 
         [ArcConfigAtr("FreqAnal", 0x0c)]
@@ -303,7 +303,13 @@ namespace ENVIS.Model
                 else
                     return float.NaN;
             }
-            set { max_temp = QUADETORConvert.ToUInt16((value - main.conf.outputConfig.Input.q - ((main.key.measName.identifyDB.DeviceTypeDB & 0x0c) == 0x0c ? -55.5279F : 0)) / main.conf.outputConfig.Input.k * 40); }
+            set { max_temp = TempToRaw(value); }
+        }
+
+        /// <summary>The raw temperature word of a value in °C, the getters' scaling turned round.</summary>
+        ushort TempToRaw(float value)
+        {
+            return QUADETORConvert.ToUInt16((value - main.conf.outputConfig.Input.q - ((main.key.measName.identifyDB.DeviceTypeDB & 0x0c) == 0x0c ? -55.5279F : 0)) / main.conf.outputConfig.Input.k * 40);
         }
 
         [ArcConfigAtr("FreqAnal", 0x04)]
