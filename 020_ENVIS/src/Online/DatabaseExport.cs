@@ -1352,8 +1352,7 @@ namespace ENVIS.Online
                             setting.Range = new DateRange(DateTime.MinValue, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1, 0, 0, 0).AddMonths(-1)).ToUniversal();
                             break;
                         case -4:
-                            int qm = ((DateTime.Now.Month - 1) / 3) * 3 + 1;
-                            setting.Range = new DateRange(DateTime.MinValue, new DateTime(DateTime.Now.Year, qm, 1, 0, 0, 0).AddMonths(-3)).ToUniversal();
+                            setting.Range = new DateRange(DateTime.MinValue, ENVIS.Model.ReportInterval.Quarter.GetStartOfInterval(DateTime.Now).AddMonths(-3)).ToUniversal();
                             break;
                         case -5:
                             setting.Range = new DateRange(DateTime.MinValue, new DateTime(DateTime.Now.Year, 1, 1, 0, 0, 0).AddYears(-1)).ToUniversal();
