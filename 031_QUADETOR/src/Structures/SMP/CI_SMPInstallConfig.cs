@@ -492,7 +492,6 @@ namespace QUADETOR.Structures.SMP
 
         public override void fromByteArray(ByteArray structure)
         {
-            _quadetorString = new QuadetorString(SmpModemInitStringSize);
             byte[] InitString = structure.read_ByteArray(0, SmpModemInitStringSize).bytes;
             _quadetorString = new QuadetorString(InitString);
         }
