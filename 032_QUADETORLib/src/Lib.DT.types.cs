@@ -274,7 +274,7 @@ namespace QUADETOR.Lib
                 // below would not match. They are cut out here and appended again after the
                 // mapping. For example "EMI12.F2SX/333mV" becomes "EMI12SX/333mV", then "MMI 12
                 // 333mV", then "MMI 12 333mV.F2".
-                if (isDeviceType(EDeviceType.DT2_EMI12) && isDeviceType(EDeviceType.DT2_F1, EDeviceType.DT2_F2, EDeviceType.DT2_F3, EDeviceType.DT2_F4, EDeviceType.DT2_CH1, EDeviceType.DT2_CH2, EDeviceType.DT2_CH3))
+                if (isDeviceType(EDeviceType.DT2_EMI12))
                 {
                     if (isDeviceType(EDeviceType.DT2_F1))
                     {
@@ -319,7 +319,7 @@ namespace QUADETOR.Lib
                 // This uses the same condition as the strip above, so a suffix is only re-added
                 // when it was removed. It is appended to the end of the mapped name, not put back
                 // at its old position.
-                if (isDeviceType(EDeviceType.DT2_EMI12) && isDeviceType(EDeviceType.DT2_F1, EDeviceType.DT2_F2, EDeviceType.DT2_F3, EDeviceType.DT2_F4, EDeviceType.DT2_CH1, EDeviceType.DT2_CH2, EDeviceType.DT2_CH3))
+                if (isDeviceType(EDeviceType.DT2_EMI12))
                 {
                     if (isDeviceType(EDeviceType.DT2_F1))
                     {
