@@ -83,29 +83,16 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
-        /// Calendar weeks of universal-archive rows, evaluated with the PQ week panel's own user
-        /// setting (a new, all-zero SmpPqSettings, so the EN 50160 defaults: 85..110 % of 230 V):
-        /// 240 V is inside the band, 300 V outside.
+        /// Calendar weeks (true) and rolling weeks (false) of universal-archive rows, evaluated with the PQ
+        /// week panel's own user setting (a new, all-zero SmpPqSettings, so the EN 50160 defaults: 85..110 %
+        /// of 230 V): both give the same two periods; 240 V is inside the band, 300 V outside.
         /// </summary>
-        [Fact]
-        public void PqWeek_UniRowsWithUserSetting_EvaluatesVoltageBands()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void PqWeek_UniRowsWithUserSetting_EvaluatesVoltageBands(bool calendarWeeks)
         {
-            PqStatistics stats = PqWeek.PqWeekCalculateStatistics(PqWeekUniRows(), true, new SmpPqSettings(), null);
-
-            var weeks = stats.WeekStatus.Where(w => w.PlatnaData).ToList();
-            Assert.Equal(2, weeks.Count);
-            Assert.Equal(new float[] { 100, 100, 100 }, weeks[0].U_vzdy);
-            Assert.Equal(new float[] { 93.75f, 93.75f, 93.75f }, weeks[1].U_vzdy);
-        }
-
-        /// <summary>
-        /// Rolling (not calendar) weeks of the same universal-archive rows give the same two
-        /// periods.
-        /// </summary>
-        [Fact]
-        public void PqWeek_UniRowsRollingWeeks_GivesEachPeriod()
-        {
-            PqStatistics stats = PqWeek.PqWeekCalculateStatistics(PqWeekUniRows(), false, new SmpPqSettings(), null);
+            PqStatistics stats = PqWeek.PqWeekCalculateStatistics(PqWeekUniRows(), calendarWeeks, new SmpPqSettings(), null);
 
             var weeks = stats.WeekStatus.Where(w => w.PlatnaData).ToList();
             Assert.Equal(2, weeks.Count);
