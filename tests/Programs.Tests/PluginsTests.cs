@@ -318,17 +318,13 @@ namespace ENVIS.Tests.Plugins
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
             var store = new UniDataStoreFile(cea);
-            UniArchiveDefinition uad = null;
+            var utd = new UniTypeDescription();
+            foreach (var p in props) utd.Props.Add(p);
+            var uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
             for (int r = 1; r <= records; r++)
             {
                 var rec = new SmpMeasNameDB("Plant/Feeder " + r, new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ, SoftwareModules = 1 << 7 }, s);
                 rec = store.SaveRecord(rec);
-                if (uad == null)
-                {
-                    var utd = new UniTypeDescription();
-                    foreach (var p in props) utd.Props.Add(p);
-                    uad = store.SaveArchiveDef(new UniArchiveDefinition(utd, s));
-                }
                 var ua = new UniAppender(rec, uad, arch, (uint)stepMs, store, s);
                 for (int i = 0; i < count; i++)
                 {
@@ -628,8 +624,7 @@ namespace ENVIS.Tests.Plugins
             try
             {
                 var ds = Open(cea, out SmpMeasNameDB rec);
-                PluginsHost.Load();
-                var plug = (IDataProcessing)PluginCollection.GetPlugins<IDataProcessing>().Single(p => p.Name == "Oscillogram Calculations").Create();
+                var plug = PluginsHost.Create<IDataProcessing>("Oscillogram Calculations");
                 using (var form = plug.CreateSetting(new List<SmpMeasNameDB> { rec }, new DateRange(T0.AddHours(-1), T0.AddHours(1)), new List<ArchDescriptionDB> { new ArchDescriptionDB((byte)SmpArchiveTypes.RAW_UD, rec.identifyDB) }, ds))
                 {
                     form.Show();
