@@ -591,42 +591,42 @@ namespace QUADETOR.Communication
                     }
                     else
                     {
-                        var size2 = 1460;
+                        var chunkSize = 1460;
 
                         if (isTLS)
                         {
-                            size2 =1300  ;
+                            chunkSize =1300  ;
                         }
 
-var num = request.bytes.Length / size2;
-      var num2 = request.bytes.Length- num*size2;
-      var buffer2 = new byte[size2];
-        for (var j = 0; j < num; j++)
+var fullChunks = request.bytes.Length / chunkSize;
+      var remainder = request.bytes.Length- fullChunks*chunkSize;
+      var chunk = new byte[chunkSize];
+        for (var j = 0; j < fullChunks; j++)
         {
-            for (var k = 0; k < size2; k++) buffer2[k] = request.bytes[k + j * size2];
+            for (var k = 0; k < chunkSize; k++) chunk[k] = request.bytes[k + j * chunkSize];
                         if (isTLS)
                         {
-                            ssl.Write(buffer2);
+                            ssl.Write(chunk);
                             ssl.Flush();
                         }
                         else
                         {
-                            socket.Send(buffer2);
+                            socket.Send(chunk);
                         }
                         Thread.Sleep(10);
                     }
-        if (num2 > 0)
+        if (remainder > 0)
         {
-            buffer2 = new byte[num2];
-            for (var k = 0; k < num2; k++) buffer2[k] = request.bytes[k + num * size2];
+            chunk = new byte[remainder];
+            for (var k = 0; k < remainder; k++) chunk[k] = request.bytes[k + fullChunks * chunkSize];
                         if (isTLS)
                         {
-                            ssl.Write(buffer2);
+                            ssl.Write(chunk);
                             ssl.Flush();
                         }
                         else
                         {
-                            socket.Send(buffer2);
+                            socket.Send(chunk);
                         }
                     }
 }

@@ -92,9 +92,9 @@ namespace QUADETOR.Structures
                 if (TranslateStr_arr == null) return dict;
                 foreach(string s in TranslateStr_arr)
                 {
-                    string[] str1 = s.Split(';');
-                    if (str1.Length > 1 && str1[0].Length > 0 && !dict.ContainsKey(str1[0]))
-                        dict.Add(str1[0], str1[1]);
+                    string[] keyAndValue = s.Split(';');
+                    if (keyAndValue.Length > 1 && keyAndValue[0].Length > 0 && !dict.ContainsKey(keyAndValue[0]))
+                        dict.Add(keyAndValue[0], keyAndValue[1]);
                 }
             }
             catch (Exception exc)

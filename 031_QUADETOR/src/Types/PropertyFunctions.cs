@@ -16,7 +16,7 @@ namespace QUADETOR.Types
             // Indices are read only when both following parts are plain integers; otherwise the
             // member itself is returned.
             string[] propnames = str.Split('[');
-            object obj1 = GetMemberValue(obj, propnames[0]);
+            object member = GetMemberValue(obj, propnames[0]);
             int c1, c2;
             if (propnames.Length >= 3
                 &&
@@ -29,15 +29,15 @@ namespace QUADETOR.Types
                 if (c2 > 0) { c2--; }
                 // The IHarmA indexer is tried before the array case, so a type that is both uses
                 // its own indexer.
-                if (obj1 is IHarmA)
+                if (member is IHarmA)
                 {
-                    return (obj1 as IHarmA)[c1, c2];
+                    return (member as IHarmA)[c1, c2];
                 }
                 // Only a jagged array is supported: the outer element must itself be an Array. A
                 // rectangular array fails the cast and yields null.
-                if (obj1 is Array)
+                if (member is Array)
                 {
-                    Array ar1 = obj1 as Array;
+                    Array ar1 = member as Array;
                     // An out-of-range or missing index yields null instead of throwing. Negative
                     // indices are not caught here.
                     if (ar1 == null || c1 >= ar1.GetLength(0))
@@ -52,7 +52,7 @@ namespace QUADETOR.Types
                     return ar1.GetValue(c2);
                 }
             }
-            return obj1;
+            return member;
         }
 
         /// <summary>
@@ -61,34 +61,34 @@ namespace QUADETOR.Types
         /// </summary>
         public static object GetMemberValue(XPLiteObject obj, string str)
         {
-            object obj1 = obj;
-            string[] strArrays = str.Split('.');
-            for (int i = 0; i < strArrays.Length - 1; i++)
+            object current = obj;
+            string[] segments = str.Split('.');
+            for (int i = 0; i < segments.Length - 1; i++)
             {
-                if (!(obj1 is XPLiteObject))
+                if (!(current is XPLiteObject))
                 {
-                    obj1 = obj1.GetType().GetProperty(strArrays[i]).GetValue(obj1, null);
+                    current = current.GetType().GetProperty(segments[i]).GetValue(current, null);
                 }
                 else
                 {
-                    obj1 = ((XPLiteObject)obj1).GetMemberValue(strArrays[i]);
+                    current = ((XPLiteObject)current).GetMemberValue(segments[i]);
                 }
                 // A null link in the middle of the path ends the walk with null. A missing
                 // property name still throws.
-                if (obj1 == null)
+                if (current == null)
                 {
                     return null;
                 }
             }
-            if (!(obj1 is XPLiteObject))
+            if (!(current is XPLiteObject))
             {
-                obj1 = obj1.GetType().GetProperty(strArrays[strArrays.Length - 1]).GetValue(obj1, null);
+                current = current.GetType().GetProperty(segments[segments.Length - 1]).GetValue(current, null);
             }
             else
             {
-                obj1 = ((XPLiteObject)obj1).GetMemberValue(strArrays[strArrays.Length - 1]);
+                current = ((XPLiteObject)current).GetMemberValue(segments[segments.Length - 1]);
             }
-            return obj1;
+            return current;
         }
 
         /// <summary>
@@ -96,31 +96,31 @@ namespace QUADETOR.Types
         /// </summary>
         public static object GetMemberValue(XPLiteObject obj, string[] strs)
         {
-            object obj1 = obj;
+            object current = obj;
             for (int i = 0; i < strs.Length - 1; i++)
             {
-                if (!(obj1 is XPLiteObject))
+                if (!(current is XPLiteObject))
                 {
-                    obj1 = obj1.GetType().GetProperty(strs[i]).GetValue(obj1, null);
+                    current = current.GetType().GetProperty(strs[i]).GetValue(current, null);
                 }
                 else
                 {
-                    obj1 = ((XPLiteObject)obj1).GetMemberValue(strs[i]);
+                    current = ((XPLiteObject)current).GetMemberValue(strs[i]);
                 }
-                if (obj1 == null)
+                if (current == null)
                 {
                     return null;
                 }
             }
-            if (!(obj1 is XPLiteObject))
+            if (!(current is XPLiteObject))
             {
-                obj1 = obj1.GetType().GetProperty(strs[strs.Length - 1]).GetValue(obj1, null);
+                current = current.GetType().GetProperty(strs[strs.Length - 1]).GetValue(current, null);
             }
             else
             {
-                obj1 = ((XPLiteObject)obj1).GetMemberValue(strs[strs.Length - 1]);
+                current = ((XPLiteObject)current).GetMemberValue(strs[strs.Length - 1]);
             }
-            return obj1;
+            return current;
         }
 
         /// <summary>
@@ -136,27 +136,27 @@ namespace QUADETOR.Types
         {
             try
             {
-                object obj1 = obj;
+                object current = obj;
                 for (int i = 0; i < strs.Length - 1; i++)
                 {
-                    if (!(obj1 is XPLiteObject))
+                    if (!(current is XPLiteObject))
                     {
-                        obj1 = obj1.GetType().GetProperty(strs[i]).GetValue(obj1, null);
+                        current = current.GetType().GetProperty(strs[i]).GetValue(current, null);
                     }
                     else
                     {
-                        obj1 = ((XPLiteObject)obj1).GetMemberValue(strs[i]);
+                        current = ((XPLiteObject)current).GetMemberValue(strs[i]);
                     }
                     // A null intermediate object means there is nothing to set.
-                    if (obj1 == null)
+                    if (current == null)
                     {
                         return false;
                     }
                 }
                 string item = strs[strs.Length - 1];
-                if (obj1 is XPLiteObject)
+                if (current is XPLiteObject)
                 {
-                    XPLiteObject xPLiteObject = obj1 as XPLiteObject;
+                    XPLiteObject xPLiteObject = current as XPLiteObject;
                     // The target type comes from the XPO class info, so members that XPO maps but
                     // that are not plain properties are handled too.
                     Type memberType = xPLiteObject.ClassInfo.GetMember(item).MemberType;
@@ -174,7 +174,7 @@ namespace QUADETOR.Types
                 }
                 else
                 {
-                    Type type = obj1.GetType();
+                    Type type = current.GetType();
                     if (type.GetProperty(strs[strs.Length - 1])?.PropertyType == typeof(DateTime) && Value is double)
                     {
                         double valueX = (double)Value;
@@ -187,7 +187,7 @@ namespace QUADETOR.Types
                         return false;
                     }
                     type = property.PropertyType;
-                    property.SetValue(obj1, Convert.ChangeType(Value, type), null);
+                    property.SetValue(current, Convert.ChangeType(Value, type), null);
                 }
                 return true;
             }
@@ -221,10 +221,10 @@ namespace QUADETOR.Types
                 // slot.
                 if (c1 > 0) { c1--; }
                 if (c2 > 0) { c2--; }
-                object obj1 = GetMemberValue(obj, propnames[0]);
-                if (obj1 is Array)
+                object member = GetMemberValue(obj, propnames[0]);
+                if (member is Array)
                 {
-                    Array ar1 = obj1 as Array;
+                    Array ar1 = member as Array;
                     if(ar1 == null || c1 >= ar1.GetLength(0))
                     {
                         return false;
@@ -251,18 +251,17 @@ namespace QUADETOR.Types
         /// </summary>
         public static PropertyInfo GetProperty(Type typ, string str)
         {
-            Type obj1 = typ;
-            string[] strArrays = str.Split('.');
-            for (int i = 0; i < strArrays.Length - 1; i++)
+            Type currentType = typ;
+            string[] segments = str.Split('.');
+            for (int i = 0; i < segments.Length - 1; i++)
             {
-                obj1 = obj1.GetProperty(strArrays[i]).PropertyType;
-                if (obj1 == null)
+                currentType = currentType.GetProperty(segments[i]).PropertyType;
+                if (currentType == null)
                 {
                     return null;
                 }
             }
-            PropertyInfo pro1 = obj1.GetProperty(strArrays[strArrays.Length - 1]);
-            return pro1;
+            return currentType.GetProperty(segments[segments.Length - 1]);
         }
 
         /// <summary>
@@ -272,16 +271,16 @@ namespace QUADETOR.Types
         public static object GetValue(object obj, List<PropertyInfo> propsPath)
         {
             int count = propsPath.Count;
-            object obj1 = obj;
+            object current = obj;
             for (int i = 0; i < count; i++)
             {
-                obj1 = propsPath[i].GetValue(obj1, null);
-                if (obj1 == null)
+                current = propsPath[i].GetValue(current, null);
+                if (current == null)
                 {
                     return null;
                 }
             }
-            return obj1;
+            return current;
         }
 
         /// <summary>
@@ -291,23 +290,23 @@ namespace QUADETOR.Types
         public static List<PropertyInfo> GetPropertyPath(Type typ, string str)
         {
             List<PropertyInfo> propertyInfos = new List<PropertyInfo>();
-            Type obj1 = typ;
-            PropertyInfo object1;
+            Type currentType = typ;
+            PropertyInfo property;
             string[] propStrs = str.Split('.');
             for (int i = 0; i < propStrs.Length - 1; i++)
             {
-                object1 = obj1.GetProperty(propStrs[i]);
-                obj1 = object1.PropertyType;
-                if (obj1 == null)
+                property = currentType.GetProperty(propStrs[i]);
+                currentType = property.PropertyType;
+                if (currentType == null)
                 {
                     return propertyInfos;
                 }
-                propertyInfos.Add(object1);
+                propertyInfos.Add(property);
             }
-            object1 = obj1.GetProperty(propStrs[propStrs.Length - 1]);
-            if (object1  != null)
+            property = currentType.GetProperty(propStrs[propStrs.Length - 1]);
+            if (property  != null)
             {
-                propertyInfos.Add(object1);
+                propertyInfos.Add(property);
             }
             return propertyInfos;
         }
@@ -570,8 +569,8 @@ namespace QUADETOR.Types
                 }
                 for (int j = 0; j < count; j++)
                 {
-                    string str1 = props[j][0].Name;
-                    if (str1.StartsWith("Phase"))
+                    string firstName = props[j][0].Name;
+                    if (firstName.StartsWith("Phase"))
                     {
                         props.RemoveAt(j);
                         j--;
