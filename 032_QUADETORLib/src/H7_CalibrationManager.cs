@@ -72,20 +72,20 @@ namespace QUADETOR.Lib
             for (int i = 0; i < info.plan.steps.Count; i++)
             {
 
-                H7_CPlan.Step step3 = info.plan.steps[i];
-                var g = GetGroup(step3.gain);
-                if (step3.type == H7_CPlan.Step.Type.U)
+                H7_CPlan.Step planStep = info.plan.steps[i];
+                var g = GetGroup(planStep.gain);
+                if (planStep.type == H7_CPlan.Step.Type.U)
                 {
-                    for (int j2 = 0; j2 < step3.vals.Length; j2++)
+                    for (int j2 = 0; j2 < planStep.vals.Length; j2++)
                     {
                         step = new Cstep
                         {
-                            Control = { SetKalibrator = true, Measure = true, Ugain = (byte)step3.gain },
-                            KalibratorValues = { U = step3.vals[j2] }
+                            Control = { SetKalibrator = true, Measure = true, Ugain = (byte)planStep.gain },
+                            KalibratorValues = { U = planStep.vals[j2] }
                         };
                         if (UG == 0f)
                         {
-                            UG = step3.vals[j2];
+                            UG = planStep.vals[j2];
                         }
                         // Only the first U step of each gain group also measures the offset, using
                         // channel slot 0. Un steps use slot 3.
@@ -95,15 +95,15 @@ namespace QUADETOR.Lib
                             g.FoundUss[0] = true;
                         }
 
-                        step.MeasuredValues.U = CMeasuredValues.Init(step3.cnt, step3.vals[j2]);
+                        step.MeasuredValues.U = CMeasuredValues.Init(planStep.cnt, planStep.vals[j2]);
                         step.InitPhases();
                         list.Add(step);
                         g.USteps.Add(step);
                     }
                 }
-                if (step3.type == H7_CPlan.Step.Type.Un)
+                if (planStep.type == H7_CPlan.Step.Type.Un)
                 {
-                    for (int j2 = 0; j2 < step3.vals.Length; j2++)
+                    for (int j2 = 0; j2 < planStep.vals.Length; j2++)
                     {
                         step = new Cstep();
                         if (j2 == 0)
@@ -112,8 +112,8 @@ namespace QUADETOR.Lib
                         }
                         step.Control.SetKalibrator = true;
                         step.Control.Measure = true;
-                        step.Control.Ugain = (byte)step3.gain;
-                        step.KalibratorValues.U = step3.vals[j2];
+                        step.Control.Ugain = (byte)planStep.gain;
+                        step.KalibratorValues.U = planStep.vals[j2];
 
 
                         if (!g.FoundUss[3])
@@ -126,7 +126,7 @@ namespace QUADETOR.Lib
                         // For Un steps only the fourth voltage channel is measured. The NaN
                         // entries keep channels 0–2 out of the phase mask and out of the tolerance
                         // checks.
-                        step.MeasuredValues.U = CMeasuredValues.Init(new float[] {float.NaN, float.NaN, float.NaN, step3.vals[j2] });
+                        step.MeasuredValues.U = CMeasuredValues.Init(new float[] {float.NaN, float.NaN, float.NaN, planStep.vals[j2] });
                         step.InitPhases();
                         list.Add(step);
                         g.UnSteps.Add(step);
@@ -137,26 +137,26 @@ namespace QUADETOR.Lib
                     step.Control.SetUserDialog("U1", 0);
                     list.Add(step);
                 }
-                if (step3.type == H7_CPlan.Step.Type.I)
+                if (planStep.type == H7_CPlan.Step.Type.I)
                 {
-                    for (int j2 = 0; j2 < step3.vals.Length; j2++)
+                    for (int j2 = 0; j2 < planStep.vals.Length; j2++)
                     {
                         step = new Cstep
                         {
-                            Control = { SetKalibrator = true, Measure = true, Igain = (byte)step3.gain },
-                            KalibratorValues = { I = step3.vals[j2], U = UG },
-                            MeasuredValues = { I = CMeasuredValues.Init(step3.cnt, step3.vals[j2]) }
+                            Control = { SetKalibrator = true, Measure = true, Igain = (byte)planStep.gain },
+                            KalibratorValues = { I = planStep.vals[j2], U = UG },
+                            MeasuredValues = { I = CMeasuredValues.Init(planStep.cnt, planStep.vals[j2]) }
                         };
                         // Phase is measured on at most two current steps per gain group. Two steps
                         // are what the two-point phase computation needs.
-                        if (g.FiCount < 2 && step3.FiCnt > 0)
+                        if (g.FiCount < 2 && planStep.FiCnt > 0)
                         {
-                            step.MeasuredValues.Fi = CMeasuredValues.Init(step3.FiCnt, 0f);
+                            step.MeasuredValues.Fi = CMeasuredValues.Init(planStep.FiCnt, 0f);
 
                             // Fewer phase channels than current channels switches on copying
                             // channel 1's phase correction to channel 4. The flag stays on for
                             // every compute step built after this one.
-                            if (step3.FiCnt < step3.cnt)
+                            if (planStep.FiCnt < planStep.cnt)
                             {
                                 CopyFi4 = true;
                             }
@@ -168,16 +168,16 @@ namespace QUADETOR.Lib
                         g.ISteps.Add(step);
                     }
                 }
-                if (step3.type == H7_CPlan.Step.Type.UI)
+                if (planStep.type == H7_CPlan.Step.Type.UI)
                 {
-                    var g2 = GetGroup(step3.gain2);
+                    var g2 = GetGroup(planStep.gain2);
                     int n = 1;
                     for (int j2 = 0; j2 < n; j2++)
                     {
                         step = new Cstep
                         {
-                            Control = { SetKalibrator = true, Measure = true, Ugain = (byte)step3.gain, Igain = (byte)step3.gain2 },
-                            KalibratorValues = { U = step3.vals[j2], I = step3.vals2[j2] }
+                            Control = { SetKalibrator = true, Measure = true, Ugain = (byte)planStep.gain, Igain = (byte)planStep.gain2 },
+                            KalibratorValues = { U = planStep.vals[j2], I = planStep.vals2[j2] }
                         };
 
 
@@ -189,16 +189,16 @@ namespace QUADETOR.Lib
 
                         if (UG == 0f)
                         {
-                            UG = step3.vals[j2];
+                            UG = planStep.vals[j2];
                         }
-                        step.MeasuredValues.U = CMeasuredValues.Init(step3.cnt, step3.vals[j2]);
-                        step.MeasuredValues.I = CMeasuredValues.Init(step3.cnt2, step3.vals2[j2]);
+                        step.MeasuredValues.U = CMeasuredValues.Init(planStep.cnt, planStep.vals[j2]);
+                        step.MeasuredValues.I = CMeasuredValues.Init(planStep.cnt2, planStep.vals2[j2]);
                         // The phase count belongs to the current gain group g2, because phase
                         // corrections are stored on current channels.
-                        if (g2.FiCount < 2 && step3.FiCnt > 0)
+                        if (g2.FiCount < 2 && planStep.FiCnt > 0)
                         {
-                            step.MeasuredValues.Fi = CMeasuredValues.Init(step3.FiCnt, 0f);
-                            if (step3.FiCnt < step3.cnt2)
+                            step.MeasuredValues.Fi = CMeasuredValues.Init(planStep.FiCnt, 0f);
+                            if (planStep.FiCnt < planStep.cnt2)
                             {
                                 CopyFi4 = true;
                             }
@@ -211,21 +211,21 @@ namespace QUADETOR.Lib
                         g.USteps.Add(step);
                         g2.ISteps.Add(step);
                     }
-                    if (step3.vals2.Length > n)
+                    if (planStep.vals2.Length > n)
                     {
-                        for (int j2 = n; j2 < step3.vals2.Length; j2++)
+                        for (int j2 = n; j2 < planStep.vals2.Length; j2++)
                         {
                             step = new Cstep
                             {
-                                Control = { SetKalibrator = true, Measure = true, Igain = (byte)step3.gain2 },
-                                KalibratorValues = { I = step3.vals2[j2], U = UG },
-                                MeasuredValues = { I = CMeasuredValues.Init(step3.cnt2, step3.vals2[j2]) }
+                                Control = { SetKalibrator = true, Measure = true, Igain = (byte)planStep.gain2 },
+                                KalibratorValues = { I = planStep.vals2[j2], U = UG },
+                                MeasuredValues = { I = CMeasuredValues.Init(planStep.cnt2, planStep.vals2[j2]) }
                             };
-                            if (g2.FiCount < 2 && step3.FiCnt > 0)
+                            if (g2.FiCount < 2 && planStep.FiCnt > 0)
                             {
-                                step.MeasuredValues.Fi = CMeasuredValues.Init(step3.FiCnt, 0f);
+                                step.MeasuredValues.Fi = CMeasuredValues.Init(planStep.FiCnt, 0f);
 
-                                if (step3.FiCnt < step3.cnt2)
+                                if (planStep.FiCnt < planStep.cnt2)
                                 {
                                     CopyFi4 = true;
                                 }
@@ -237,15 +237,15 @@ namespace QUADETOR.Lib
                             g2.ISteps.Add(step);
                         }
                     }
-                    if (step3.vals.Length > n)
+                    if (planStep.vals.Length > n)
                     {
-                        for (int j2 = n; j2 < step3.vals.Length; j2++)
+                        for (int j2 = n; j2 < planStep.vals.Length; j2++)
                         {
                             step = new Cstep
                             {
-                                Control = { SetKalibrator = true, Measure = true, Ugain = (byte)step3.gain },
-                                KalibratorValues = { U = step3.vals[j2] },
-                                MeasuredValues = { U = CMeasuredValues.Init(step3.cnt, step3.vals[j2]) }
+                                Control = { SetKalibrator = true, Measure = true, Ugain = (byte)planStep.gain },
+                                KalibratorValues = { U = planStep.vals[j2] },
+                                MeasuredValues = { U = CMeasuredValues.Init(planStep.cnt, planStep.vals[j2]) }
                             };
                             step.InitPhases();
                             list.Add(step);

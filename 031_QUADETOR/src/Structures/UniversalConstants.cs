@@ -3233,9 +3233,9 @@ namespace QUADETOR.Structures
                     ConvertToOld("kIe", "kIe$");
                 }
             }
-            using (MemoryStream str2 = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(str)))
+            using (MemoryStream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(str)))
             {
-                return serializer.Deserialize(str2) as UniversalConstants;
+                return serializer.Deserialize(stream) as UniversalConstants;
             }
         }
         #endregion

@@ -943,13 +943,13 @@ namespace QUADETOR.Structures.SMP
 				// The zero byte is the flag that fromByteArray tests before reading names, so
 				// writing it makes the reply readable as a full block.
 				ba.append_u8(0);
-				byte[] temp1 = new byte[30];
+				byte[] nameBuffer = new byte[30];
 				for (int i = 0; i < 10; i++)
 				{
-					// temp1 is reused for every name; each name is written into the same 30-byte
+					// nameBuffer is reused for every name; each name is written into the same 30-byte
 					// buffer before being appended.
-					QUADETOR.Lib.Zapamatuj.StringToBytes(ref temp1, Names[i]);
-					ba.append_ByteArray(temp1);
+					QUADETOR.Lib.Zapamatuj.StringToBytes(ref nameBuffer, Names[i]);
+					ba.append_ByteArray(nameBuffer);
 				}
 				for (int k = 0; k < 10; k++)
 				{
@@ -1026,16 +1026,16 @@ namespace QUADETOR.Structures.SMP
 			}
 			public void ToBA(ByteArray ba)
 			{
-				// temp1 is reused for PropName and then Group, both 10 bytes; Unit uses a 5-byte
+				// textBuffer is reused for PropName and then Group, both 10 bytes; Unit uses a 5-byte
 				// buffer.
-				byte[] temp1 = new byte[10];
-				byte[] temp2 = new byte[5];
-				QUADETOR.Lib.Zapamatuj.StringToBytes(ref temp1, PropName);
-				ba.append_ByteArray(temp1);
-				QUADETOR.Lib.Zapamatuj.StringToBytes(ref temp2, Unit);
-				ba.append_ByteArray(temp2);
-				QUADETOR.Lib.Zapamatuj.StringToBytes(ref temp1, Group);
-				ba.append_ByteArray(temp1);
+				byte[] textBuffer = new byte[10];
+				byte[] unitBuffer = new byte[5];
+				QUADETOR.Lib.Zapamatuj.StringToBytes(ref textBuffer, PropName);
+				ba.append_ByteArray(textBuffer);
+				QUADETOR.Lib.Zapamatuj.StringToBytes(ref unitBuffer, Unit);
+				ba.append_ByteArray(unitBuffer);
+				QUADETOR.Lib.Zapamatuj.StringToBytes(ref textBuffer, Group);
+				ba.append_ByteArray(textBuffer);
 				ba.append_u8(Convert);
 				ba.append_float_BE(Mul);
 				ba.append_u8(Type);
