@@ -45,9 +45,9 @@ namespace QUADETOR.Lib
             ms.Seek(0, SeekOrigin.Begin);
             // Deserializes from the XML text written out to the stream. The stored Name is then
             // applied, so the name column overrides any name inside the XML.
-            Object obj = TypeBuildDesc.formatter.Deserialize(ms);
+            Object deserialized = TypeBuildDesc.formatter.Deserialize(ms);
             ms.Close();
-            TypeBuildDesc TBD = obj as TypeBuildDesc;
+            TypeBuildDesc TBD = deserialized as TypeBuildDesc;
             if (TBD != null)
                 TBD.Name = Name;
             return TBD;

@@ -23,7 +23,7 @@ namespace QUADETOR.Lib
             MUDS.obj = Activator.CreateInstance(MUDS.t, new object[] { ses });
             // Fields are looked up on MUDS.t, the type of the instance created above.
             Type objType = MUDS.t;
-            Object obj = MUDS.obj;
+            Object record = MUDS.obj;
             FieldInfo fieldInfo;
 
             Int32 L = 0;
@@ -79,7 +79,7 @@ namespace QUADETOR.Lib
                             if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u16_be
                                 || MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u16_nbe)
                             {
-                                fieldInfo.SetValue(obj, Convert.ChangeType(Int32.MaxValue, MUDS.Props[i + k].Type));
+                                fieldInfo.SetValue(record, Convert.ChangeType(Int32.MaxValue, MUDS.Props[i + k].Type));
                                 length++;
                                 continue;
                             }
@@ -88,7 +88,7 @@ namespace QUADETOR.Lib
                                 || MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u32_nbe
                                 || MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.float_nbe)
                             {
-                                fieldInfo.SetValue(obj, Convert.ChangeType(Single.NaN, MUDS.Props[i + k].Type));
+                                fieldInfo.SetValue(record, Convert.ChangeType(Single.NaN, MUDS.Props[i + k].Type));
                                 length += 2;
                                 continue;
                             }
@@ -97,14 +97,14 @@ namespace QUADETOR.Lib
                                 || MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_be
                                 || MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_nbe)
                             {
-                                fieldInfo.SetValue(obj, Convert.ChangeType(Single.NaN, MUDS.Props[i + k].Type));
+                                fieldInfo.SetValue(record, Convert.ChangeType(Single.NaN, MUDS.Props[i + k].Type));
                                 length += 4;
                                 continue;
                             }
                             if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u32_ts
                                 || MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_tms)
                             {
-                                fieldInfo.SetValue(obj, DateTime.MinValue);
+                                fieldInfo.SetValue(record, DateTime.MinValue);
                                 length += 4;
                                 continue;
                             }
@@ -122,13 +122,13 @@ namespace QUADETOR.Lib
                         if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u16_be)
                         {
                             val16 = mfr.read_u16_BE();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val16, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val16, MUDS.Props[i + k].Type));
                             length++;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u16_nbe)
                         {
                             val16 = mfr.read_u16();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val16, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val16, MUDS.Props[i + k].Type));
                             length++;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u32_be)
@@ -136,49 +136,49 @@ namespace QUADETOR.Lib
                             // 32 and 64-bit integers and doubles all pass through a double
                             // before conversion to the field type.
                             val = (Double)mfr.read_u32_BE();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u32_nbe)
                         {
                             val = (Double)mfr.read_u32();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.float_be)
                         {
                             val = (Single)mfr.read_float_BE();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.float_nbe)
                         {
                             val = (Single)mfr.read_float();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.double_be)
                         {
                             val = (Double)mfr.read_double_BE();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.double_nbe)
                         {
                             val = (Double)mfr.read_double();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_be)
                         {
                             val = (Double)mfr.read_u64_BE();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_nbe)
                         {
                             val = (Double)mfr.read_u64();
-                            fieldInfo.SetValue(obj, Convert.ChangeType(val, MUDS.Props[i + k].Type));
+                            fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u32_ts)
@@ -187,40 +187,40 @@ namespace QUADETOR.Lib
                             // 14:05:09 gives 140509. All ones bits give NaN and 0 gives 0.
                             if (fieldInfo.FieldType.FullName == "System.Single")
                             {
-                                UInt32 v1 = mfr.read_u32_BE();
-                                Single v2 = 0;
-                                if (v1 == UInt32.MaxValue) { v2 = Single.NaN; }
-                                else if (v1 == 0) { v2 = 0; }
+                                UInt32 rawMs = mfr.read_u32_BE();
+                                Single hhmmss = 0;
+                                if (rawMs == UInt32.MaxValue) { hhmmss = Single.NaN; }
+                                else if (rawMs == 0) { hhmmss = 0; }
                                 else
                                 {
                                     // u32_ts counts seconds, changed to milliseconds here; u64_tms
                                     // below is already in milliseconds.
-                                    DateTime v3 = QUADETOR.Types.QUADETORTime.milisecondsToTime((UInt64)v1 * 1000);
-                                    v2 = (v3.Hour * 10000 + v3.Minute * 100 + v3.Second);
+                                    DateTime dateTime = QUADETOR.Types.QUADETORTime.milisecondsToTime((UInt64)rawMs * 1000);
+                                    hhmmss = (dateTime.Hour * 10000 + dateTime.Minute * 100 + dateTime.Second);
                                 }
-                                fieldInfo.SetValue(obj, v2);
+                                fieldInfo.SetValue(record, hhmmss);
                             }
                             else
-                                fieldInfo.SetValue(obj, QUADETOR.Types.QUADETORTime.milisecondsToTime((UInt64)mfr.read_u32_BE() * 1000));
+                                fieldInfo.SetValue(record, QUADETOR.Types.QUADETORTime.milisecondsToTime((UInt64)mfr.read_u32_BE() * 1000));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_tms)
                         {
                             if (fieldInfo.FieldType.FullName == "System.Single")
                             {
-                                UInt64 v1 = mfr.read_u64_BE();
-                                Single v2 = 0;
-                                if (v1 == UInt64.MaxValue) { v2 = Single.NaN; }
-                                else if (v1 == 0) { v2 = 0; }
+                                UInt64 rawMs = mfr.read_u64_BE();
+                                Single hhmmss = 0;
+                                if (rawMs == UInt64.MaxValue) { hhmmss = Single.NaN; }
+                                else if (rawMs == 0) { hhmmss = 0; }
                                 else
                                 {
-                                    DateTime v3 = QUADETOR.Types.QUADETORTime.milisecondsToTime(v1);
-                                    v2 = (v3.Hour * 10000 + v3.Minute * 100 + v3.Second);
+                                    DateTime dateTime = QUADETOR.Types.QUADETORTime.milisecondsToTime(rawMs);
+                                    hhmmss = (dateTime.Hour * 10000 + dateTime.Minute * 100 + dateTime.Second);
                                 }
-                                fieldInfo.SetValue(obj, v2);
+                                fieldInfo.SetValue(record, hhmmss);
                             }
                             else
-                                fieldInfo.SetValue(obj, QUADETOR.Types.QUADETORTime.milisecondsToTime(mfr.read_u64_BE()));
+                                fieldInfo.SetValue(record, QUADETOR.Types.QUADETORTime.milisecondsToTime(mfr.read_u64_BE()));
                             length += 4;
                         }
                         MUDS.Props[i + k].Readed = true;
@@ -236,7 +236,7 @@ namespace QUADETOR.Lib
                     e.ToString();
                 }
             }
-            return obj;
+            return record;
         }
 
         /// <summary>

@@ -299,11 +299,11 @@ namespace QUADETOR.Lib
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(EnvisRegKey + key);
                 if (rk != null)
                 {
-                    Object obj = rk.GetValue(name);
+                    Object stored = rk.GetValue(name);
                     // Returns defVal when the value is missing or was stored with another kind.
-                    if (obj is string[])
+                    if (stored is string[])
                     {
-                        return obj as string[];
+                        return stored as string[];
                     }
                 }
             }
@@ -341,10 +341,10 @@ namespace QUADETOR.Lib
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(EnvisRegKey);
                 if (rk != null)
                 {
-                    Object obj = rk.GetValue(name);
-                    if (obj is string)
+                    Object stored = rk.GetValue(name);
+                    if (stored is string)
                     {
-                        return obj as string;
+                        return stored as string;
                     }
                 }
             }
@@ -362,11 +362,11 @@ namespace QUADETOR.Lib
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(EnvisRegKey);
                 if (rk != null)
                 {
-                    Object obj = rk.GetValue(name);
+                    Object stored = rk.GetValue(name);
                     // Only DWord values come back as int; any other kind yields defVal.
-                    if (obj is int)
+                    if (stored is int)
                     {
-                        return (int)obj;
+                        return (int)stored;
                     }
                 }
             }
@@ -388,10 +388,10 @@ namespace QUADETOR.Lib
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(EnvisRegKey + key);
                 if (rk != null)
                 {
-                    Object obj = rk.GetValue(name);
-                    if (obj is int)
+                    Object stored = rk.GetValue(name);
+                    if (stored is int)
                     {
-                        return (int)obj;
+                        return (int)stored;
                     }
                 }
             }
@@ -416,10 +416,10 @@ namespace QUADETOR.Lib
                 RegistryKey rk = Registry.Users.OpenSubKey(@".DEFAULT\" + EnvisRegKey + key);
                 if (rk != null)
                 {
-                    Object obj = rk.GetValue(name);
-                    if (obj is int)
+                    Object stored = rk.GetValue(name);
+                    if (stored is int)
                     {
-                        return (int)obj;
+                        return (int)stored;
                     }
                 }
             }
@@ -441,10 +441,10 @@ namespace QUADETOR.Lib
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(EnvisRegKey + key);
                 if (rk != null)
                 {
-                    Object obj = rk.GetValue(name);
-                    if (obj is string)
+                    Object stored = rk.GetValue(name);
+                    if (stored is string)
                     {
-                        return (string)obj;
+                        return (string)stored;
                     }
                 }
             }
@@ -468,10 +468,10 @@ namespace QUADETOR.Lib
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\ENVIS" + key);
                 if (rk != null)
                 {
-                    Object obj = rk.GetValue(name);
-                    if (obj is string)
+                    Object stored = rk.GetValue(name);
+                    if (stored is string)
                     {
-                        return (string)obj;
+                        return (string)stored;
                     }
                 }
             }
@@ -493,9 +493,9 @@ namespace QUADETOR.Lib
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\ENVIS" + key);
                 if (rk != null)
                 {
-                    Object obj = rk.GetValue(name);
+                    Object stored = rk.GetValue(name);
                     // Only QWord values come back as long; a DWord stored here yields defVal.
-                    return (obj is long) ? (long)obj : defVal;
+                    return (stored is long) ? (long)stored : defVal;
                 }
             }
             catch (Exception exc)
@@ -610,10 +610,10 @@ namespace QUADETOR.Lib
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(EnvisRegKey + key);
                 if(rk != null)
                 {
-                    Object obj = rk.GetValue(name);
-                    if (obj is Byte[])
+                    Object stored = rk.GetValue(name);
+                    if (stored is Byte[])
                     {
-                        return (Byte[])obj;
+                        return (Byte[])stored;
                     }
                 }
             }
@@ -772,13 +772,13 @@ namespace QUADETOR.Lib
                 {
                     if(rk != null)
                     {
-                        Object obj = rk.GetValue(name);
+                        Object stored = rk.GetValue(name);
                         // Floats are stored as strings; both writing and parsing use the current
                         // culture, so a value written with a comma separator reads back as defVal
                         // under a culture using a dot.
-                        if (obj is string)
+                        if (stored is string)
                         {
-                            return (float.TryParse((string)obj, out float res) ? res : defVal);
+                            return (float.TryParse((string)stored, out float res) ? res : defVal);
                         }
                     }
                 }
@@ -1208,44 +1208,44 @@ namespace QUADETOR.Lib
             writer.Write(name);
             // A value that reads as null is stored as Unknown with no payload so the value count
             // written by the caller still matches.
-            object obj = parentKey.GetValue(name, null);
-            if(obj == null)
+            object stored = parentKey.GetValue(name, null);
+            if(stored == null)
             {
                 writer.Write((byte)RegistryValueKind.Unknown);
             }
-            else if(obj is string)
+            else if(stored is string)
             {
                 writer.Write((byte)RegistryValueKind.String);
-                writer.Write((string)obj);
+                writer.Write((string)stored);
             }
-            else if(obj is string[])
+            else if(stored is string[])
             {
                 writer.Write((byte)RegistryValueKind.MultiString);
-                string[] ss = (string[])obj;
+                string[] ss = (string[])stored;
                 writer.Write(ss.Length);
                 foreach(string s in ss)
                 {
                     writer.Write(s);
                 }
             }
-            else if(obj is byte[])
+            else if(stored is byte[])
             {
                 writer.Write((byte)RegistryValueKind.Binary);
-                byte[] byts = (byte[])obj;
+                byte[] byts = (byte[])stored;
                 // The byte count precedes the bytes so import can check and read exactly that
                 // many.
                 writer.Write(byts.Length);
                 writer.Write(byts);
             }
-            else if(obj is int)
+            else if(stored is int)
             {
                 writer.Write((byte)RegistryValueKind.DWord);
-                writer.Write((int)obj);
+                writer.Write((int)stored);
             }
-            else if(obj is long)
+            else if(stored is long)
             {
                 writer.Write((byte)RegistryValueKind.QWord);
-                writer.Write((long)obj);
+                writer.Write((long)stored);
             }
         }
     }
