@@ -171,7 +171,7 @@ namespace QUADETOR.Lib
                     state = EServerState.Connected;
                     _ServerState(new EventClass(state));
 
-                    string text = "";
+                    string topics = "";
                     // All topics go in one request, at QoS 0, with retained messages sent at
                     // subscribe time.
                     if (ListSubscribe.Count > 0)
@@ -184,13 +184,13 @@ namespace QUADETOR.Lib
                         }
                         MqttClientSubscribeOptions mqttSubscribeOptions = subscribeOptionsBuilder.Build();
 
-                        text = string.Join(",", ListSubscribe);
+                        topics = string.Join(",", ListSubscribe);
 
                         // The subscribe call is not awaited, so the Subscribe event is raised
                         // before the broker acknowledges it.
                         mqttClient.SubscribeAsync(mqttSubscribeOptions);
 
-                        _ServerState(new EventClass(Eevent.Subscribe, text));
+                        _ServerState(new EventClass(Eevent.Subscribe, topics));
                     }
 
                     return Task.CompletedTask;

@@ -483,10 +483,10 @@ namespace QUADETOR.Types
         private static void GetPropertiesSavedToDB(Type typ, List<List<PropertyInfo>> propertyLists, List<PropertyInfo> propertyList)
         {
             object[] cAtrs;
-            bool flag = false;
+            bool isContainer = false;
             foreach (PropertyInfo propertyInfo in typ.GetProperties())
             {
-                flag = false;
+                isContainer = false;
                 if (propertyInfo.CanWrite && propertyInfo.Name.ToLower() != "id" && propertyInfo.GetCustomAttributes(typeof(NonPersistentAttribute), false).Length == 0)
                 {
                     cAtrs = propertyInfo.GetCustomAttributes(typeof(QuantityDescriptAttribute), false);
@@ -495,16 +495,16 @@ namespace QUADETOR.Types
                         QuantityDescriptAttribute cAtr = cAtrs[0] as QuantityDescriptAttribute;
                         if (cAtr.userName == null || cAtr.c)
                         {
-                            flag = true;
+                            isContainer = true;
                         }
                     }
-                    if (flag || !propertyInfo.PropertyType.IsSubclassOf(typeof(XPLiteObject)))
+                    if (isContainer || !propertyInfo.PropertyType.IsSubclassOf(typeof(XPLiteObject)))
                     {
                         List<PropertyInfo> propertyInfos = new List<PropertyInfo>(propertyList);
                         propertyInfos.Add(propertyInfo);
                         // A container whose type is itself NonPersistent is stored as one field
                         // instead of being expanded.
-                        if (flag && propertyInfo.PropertyType.GetCustomAttributes(typeof(NonPersistentAttribute), false).Length == 0)
+                        if (isContainer && propertyInfo.PropertyType.GetCustomAttributes(typeof(NonPersistentAttribute), false).Length == 0)
                         {
                             PropertyFunctions.GetPropertiesSavedToDB(propertyInfo.PropertyType, propertyLists, propertyInfos);
                         }
