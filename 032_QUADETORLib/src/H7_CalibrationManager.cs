@@ -63,8 +63,8 @@ namespace QUADETOR.Lib
                 Cstep e = new Cstep();
                 e.Control.Compute = true;
                 e.Control.CopyFi4 = CopyFi4;
-                e.Control.Ugain = (uint)(doU ? gain : 0);
-                e.Control.Igain = (uint)(doI ? gain : 0);
+                e.Control.Ugain = (doU ? gain : 0);
+                e.Control.Igain = (doI ? gain : 0);
                 e.Control.Steps.AddRange(src);
                 e.InitPhasesCompute(doU, doI, doFi);
                 list.Add(e);

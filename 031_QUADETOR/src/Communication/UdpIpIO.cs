@@ -271,7 +271,7 @@ namespace QUADETOR.Communication
                     // Receive returns its own array, so the buffer sized from Available is
                     // replaced.
                     byte[] b = new byte[u.Available];
-                    u.Client.ReceiveTimeout = (int)Timeout_Byte;
+                    u.Client.ReceiveTimeout = Timeout_Byte;
                     b=u.Receive(ref ipEndPoint);
                     OnData_Received(b);
                     ret.Add(new MessageRaw(b));
@@ -550,7 +550,7 @@ namespace QUADETOR.Communication
                                 byte[] b = u.Receive(ref ipEndPoint);
                                 CopyInto(recvBytes, currentIndex, b, b.Length);
                                 responces.Add(new MessageQuadetorLong(recvBytes, 0, (ushort)remander));
-                                OnData_Received(recvBytes, (Int32)remander);
+                                OnData_Received(recvBytes, remander);
                             }
                             throw new TimeoutException("Timed out while reading message body.");
                         }
@@ -566,7 +566,7 @@ namespace QUADETOR.Communication
                     numberOfRecievedBytesPerAnswer += lastIndex;
                     // A stored answer is always 6 + ansLength bytes taken from recvBytes, whatever
                     // the datagrams actually filled; unfilled tail bytes stay zero.
-                    responces.Add(new MessageQuadetorLong(recvBytes, 0, (ushort)(6 +(ushort)ansLength)));                  
+                    responces.Add(new MessageQuadetorLong(recvBytes, 0, (ushort)(6 +ansLength)));                  
                     OnData_Received(recvBytes, 6+ansLength);
                 #endregion
                 }

@@ -93,7 +93,7 @@ namespace QUADETOR.Lib
             {
                 // Clear branch stores field & ~(1 << pos). Example: pos 3 ANDs with 0xFFFFFFF7,
                 // leaving the other 31 bits as they were.
-                il.Emit(OpCodes.Ldc_I4, (int)~(1 << pos));
+                il.Emit(OpCodes.Ldc_I4, ~(1 << pos));
                 il.Emit(OpCodes.Ldarg_0);
                 il.Emit(OpCodes.Ldfld, field);
                 il.Emit(OpCodes.And);

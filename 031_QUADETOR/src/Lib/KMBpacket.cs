@@ -51,7 +51,7 @@ namespace QUADETOR.Lib
                 UInt32 id32 = 0;
                 for (int i = 0; i < 16; i++)
                 {
-                    id32 = (UInt32)id32 + ((UInt32)p.GUID[i]);
+                    id32 = id32 + ((UInt32)p.GUID[i]);
                 }
                 id32 = id32 & 0xffff;
                 p.ID = p.ID + (UInt64)id32;

@@ -512,14 +512,14 @@ namespace QUADETOR.Structures
             // Each half is assembled from four bytes shifted as long, so bit 31 of a half cannot
             // sign-extend into the upper word. The & 0xFFFFFFFF on the low half keeps it within 32
             // bits.
-            return (ulong)(((ulong)((long)_bytes[where] << 24 | (long)_bytes[(where) + 1] << 16 | (long)_bytes[(where) + 2] << 8 | _bytes[(where) + 3]) << 32) |
+            return (((ulong)((long)_bytes[where] << 24 | (long)_bytes[(where) + 1] << 16 | (long)_bytes[(where) + 2] << 8 | _bytes[(where) + 3]) << 32) |
                ((uint)((long)_bytes[(where) + 4] << 24 | (long)_bytes[(where) + 5] << 16 | (long)_bytes[(where) + 6] << 8 | _bytes[(where) + 7]) & 0xFFFFFFFF));
         }
 
 
         public ulong read_u64_BE()
         {
-            ulong ret = (ulong)((ulong)((long)_bytes[counter] << 24 | (long)_bytes[counter + 1] << 16 | (long)_bytes[counter + 2] << 8 | _bytes[counter + 3]) << 32) |
+            ulong ret = ((ulong)((long)_bytes[counter] << 24 | (long)_bytes[counter + 1] << 16 | (long)_bytes[counter + 2] << 8 | _bytes[counter + 3]) << 32) |
                (uint)((long)_bytes[(counter) + 4] << 24 | (long)_bytes[(counter) + 5] << 16 | (long)_bytes[(counter) + 6] << 8 | _bytes[(counter) + 7]);
             counter += 8;
             return ret;
@@ -589,7 +589,7 @@ namespace QUADETOR.Structures
         {
             // The shift result is already an int, so a top byte of 0x80 or more yields a negative
             // number. Example: FF FF FF FE gives -2.
-            int ret = (int)(_bytes[counter + 0] << 24 | _bytes[counter + 1] << 16 | _bytes[counter + 2] << 8 | _bytes[counter + 3]);
+            int ret = (_bytes[counter + 0] << 24 | _bytes[counter + 1] << 16 | _bytes[counter + 2] << 8 | _bytes[counter + 3]);
             counter += 4;
             return ret;
         }
@@ -608,7 +608,7 @@ namespace QUADETOR.Structures
 
         public int read_s32()
         {
-            int ret = (int)(_bytes[counter + 3] << 24 | _bytes[counter + 2] << 16 | _bytes[counter + 1] << 8 | _bytes[counter]);
+            int ret = (_bytes[counter + 3] << 24 | _bytes[counter + 2] << 16 | _bytes[counter + 1] << 8 | _bytes[counter]);
             counter += 4;
             return ret;
         }

@@ -444,7 +444,7 @@ namespace QUADETOR.Structures
 				bool EthSer1 = (Gc & 32) != 0; //ETH na seriovou linku 1
 				bool EthSer2 = (Gc & 64) != 0; //ETH na seriovou linku 2
 
-				Add<byte>(uni, ic, "Locked", 0, list, Resources.GlobalTR.Locked, convert: x => (x == 1 ? (object)true : (object)false));
+				Add<byte>(uni, ic, "Locked", 0, list, Resources.GlobalTR.Locked, convert: x => (x == 1 ? true : false));
 				Add<byte>(uni, ic, "DeviceAddr", 1, list, Resources.GlobalTR.DeviceAddress);
 				List<string> mmStr = new List<string>();
 				// Builds the four port items for serial port i, stored with a 0-based suffix. The
@@ -503,7 +503,7 @@ namespace QUADETOR.Structures
 					byte e = uni.GetValue<byte>(ic, "EMAIL", 255);
 					bool hasEmail = e != 255;
 					string gp = "ETH";
-					Add<byte>(uni, ic, "DHCP", 0, list, group: gp, convert: a => (object)(a == 1));
+					Add<byte>(uni, ic, "DHCP", 0, list, group: gp, convert: a => (a == 1));
 					Add<uint>(uni, ic, "IPAddress", 0, list, Resources.GlobalTR.IPAddress, gp, convert: QUADETORConvert.IPAdressToString);
 					Add<uint>(uni, ic, "Netmask", 0, list, Resources.GlobalTR.NetMask, gp, convert: QUADETORConvert.IPAdressToString);
 					Add<uint>(uni, ic, "Gateway", 0, list, Resources.GlobalTR.DefaultGateway, gp, convert: QUADETORConvert.IPAdressToString);
@@ -527,7 +527,7 @@ namespace QUADETOR.Structures
 					if (uni.GetValue<int>(ic, "MQTT_ver", 0) == 1)
 					{
 						string m = "MQTT";
-						Add<byte>(uni, ic, "MQTT_cfg", 0, list, Resources.GlobalTR.Enabled, group: m, convert: a => (object)((a & 1) != 0));
+						Add<byte>(uni, ic, "MQTT_cfg", 0, list, Resources.GlobalTR.Enabled, group: m, convert: a => ((a & 1) != 0));
 						// The GUID is read from configuration index 1, not from the communication
 						// configuration. An encoding failure shows an empty value rather than
 						// breaking the row.
@@ -793,7 +793,7 @@ namespace QUADETOR.Structures
 					Add<uint>(uni, ic, "MT5s_N", 1, list, Resources.GlobalTR.SecondaryRCT);
 					Add<float>(uni, ic, "Mult5_N", 1, list, Resources.GlobalTR.MultiplierRCT);
 				}
-				Add<byte>(uni, ic, "CrossM", 1, list, Resources.GlobalTR.Advanced, convert: a => (object)(a == 1));
+				Add<byte>(uni, ic, "CrossM", 1, list, Resources.GlobalTR.Advanced, convert: a => (a == 1));
 
 				return new SummaryRow(GlobalTR.DeviceInstallation, list, ic);
 			}
@@ -986,7 +986,7 @@ namespace QUADETOR.Structures
 					if (a < 12) return "GMT" + (a & 0x33);
 					return "GMT+" + (a & 0x33);
 				});
-				Add<byte>(uni, ic, "SummerTime", 0, list, Resources.GlobalTR.DaylightSaving, convert: a => (object)(a != 0));
+				Add<byte>(uni, ic, "SummerTime", 0, list, Resources.GlobalTR.DaylightSaving, convert: a => (a != 0));
 				Add<byte>(uni, ic, "TimeSync", 0, list, Resources.GlobalTR.Synchronization, convert: a =>
 				{
 					switch (a)
@@ -1017,10 +1017,10 @@ namespace QUADETOR.Structures
 				int ic = uni.GetConfIC("Display");
 				// Brightness and contrast are stored as fractions from 0 to 1 and shown as rounded
 				// percentages. Example: 0.456 shows 46.
-				Add<float>(uni, ic, "Brightness", 0.5f, list, Resources.GlobalTR.Brightness, unit: "%", convert: a => (object)(float)(int)(a * 100 + 0.5f));
-				Add<float>(uni, ic, "Contrast", 0.5f, list, Resources.GlobalTR.Contrast, unit: "%", convert: a => (object)(float)(int)(a * 100 + 0.5f));
+				Add<float>(uni, ic, "Brightness", 0.5f, list, Resources.GlobalTR.Brightness, unit: "%", convert: a => (float)(int)(a * 100 + 0.5f));
+				Add<float>(uni, ic, "Contrast", 0.5f, list, Resources.GlobalTR.Contrast, unit: "%", convert: a => (float)(int)(a * 100 + 0.5f));
 				// The refresh value is stored in units of 0.2 s. Example: 5 shows 1 s.
-				Add<uint>(uni, ic, "Refresh", 1, list, Resources.GlobalTR.Refresh, unit: "s", convert: a => (object)(a * 0.2f));
+				Add<uint>(uni, ic, "Refresh", 1, list, Resources.GlobalTR.Refresh, unit: "s", convert: a => (a * 0.2f));
 				Add<uint>(uni, ic, "Language", 1, list, Resources.GlobalTR.Language, convert: a => {
 					var ss = new string[] {"EN", "CZ", "HR", "RU", "DE", "PL" };
 					// An index past the language table shows an empty value.

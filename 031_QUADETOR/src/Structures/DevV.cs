@@ -350,8 +350,8 @@ namespace QUADETOR.Structures
                 MIN_U = uni.GetValue<float>(MyIc, "MIN_U", float.NaN);
                 MIN_I = uni.GetValue<float>(MyIc, "MIN_I", float.NaN);
 
-                CON_CHG = (byte)uni.GetValue<byte>(MyIc, "CON_CHG",0);
-                CON_CRC = (ushort)uni.GetValue<ushort>(MyIc, "CON_CRC",0);
+                CON_CHG = uni.GetValue<byte>(MyIc, "CON_CHG",0);
+                CON_CRC = uni.GetValue<ushort>(MyIc, "CON_CRC",0);
                 CON_CRC2 = uni.GetValue<ushort[]>(MyIc, "CON_CRC2",null);
                 
 

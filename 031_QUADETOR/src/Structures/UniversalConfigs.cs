@@ -780,15 +780,15 @@ namespace QUADETOR.Structures
                                     case UniversalConfigs.Etyp.ET_float: tlen = 4; tt = typeof(float); break;
                                     case UniversalConfigs.Etyp.ET_double: tlen = 8; tt = typeof(double); break;
                                     case UniversalConfigs.Etyp.ET_datetime: tlen = 8; tt = typeof(DateTime); break;
-                                    case UniversalConfigs.Etyp.ET_u8Array: tlen = (int)dd.pb; tt = typeof(byte[]); break;
-                                    case UniversalConfigs.Etyp.ET_s8Array: tlen = (int)dd.pb; tt = typeof(sbyte[]); break;
-                                    case UniversalConfigs.Etyp.ET_string: tlen = (int)dd.pb; tt = typeof(string); break;
-                                    case UniversalConfigs.Etyp.ET_u16Array: tlen = (int)dd.pb * 2; tt = typeof(ushort[]); break;
-                                    case UniversalConfigs.Etyp.ET_s16Array: tlen = (int)dd.pb * 2; tt = typeof(short[]); break;
-                                    case UniversalConfigs.Etyp.ET_u32Array: tlen = (int)dd.pb * 4; tt = typeof(uint[]); break;
-                                    case UniversalConfigs.Etyp.ET_s32Array: tlen = (int)dd.pb * 4; tt = typeof(int[]); break;
-                                    case UniversalConfigs.Etyp.ET_floatArray: tlen = (int)dd.pb * 4; tt = typeof(float[]); break;
-                                    case UniversalConfigs.Etyp.ET_doubleArray: tlen = (int)dd.pb * 8; tt = typeof(double[]); break;
+                                    case UniversalConfigs.Etyp.ET_u8Array: tlen = dd.pb; tt = typeof(byte[]); break;
+                                    case UniversalConfigs.Etyp.ET_s8Array: tlen = dd.pb; tt = typeof(sbyte[]); break;
+                                    case UniversalConfigs.Etyp.ET_string: tlen = dd.pb; tt = typeof(string); break;
+                                    case UniversalConfigs.Etyp.ET_u16Array: tlen = dd.pb * 2; tt = typeof(ushort[]); break;
+                                    case UniversalConfigs.Etyp.ET_s16Array: tlen = dd.pb * 2; tt = typeof(short[]); break;
+                                    case UniversalConfigs.Etyp.ET_u32Array: tlen = dd.pb * 4; tt = typeof(uint[]); break;
+                                    case UniversalConfigs.Etyp.ET_s32Array: tlen = dd.pb * 4; tt = typeof(int[]); break;
+                                    case UniversalConfigs.Etyp.ET_floatArray: tlen = dd.pb * 4; tt = typeof(float[]); break;
+                                    case UniversalConfigs.Etyp.ET_doubleArray: tlen = dd.pb * 8; tt = typeof(double[]); break;
                                 }
                                 if (tlen != 0)
                                 {
@@ -1352,21 +1352,21 @@ namespace QUADETOR.Structures
 		{
 			for (int i = 0; i < pb; i++)
 			{
-				ba.append_s32_BE((int)data[i]);
+				ba.append_s32_BE(data[i]);
 			}
 		}
 		public void write_floatArray(ByteArray ba, float[] data, int pb)
 		{
 			for (int i = 0; i < pb; i++)
 			{
-				ba.append_float_BE((float)data[i]);
+				ba.append_float_BE(data[i]);
 			}
 		}
 		public void write_doubleArray(ByteArray ba, double[] data, int pb)
 		{
 			for (int i = 0; i < pb; i++)
 			{
-				ba.append_double_BE((double)data[i]);
+				ba.append_double_BE(data[i]);
 			}
 		}
 		/// <summary>
@@ -4113,7 +4113,7 @@ namespace QUADETOR.Structures
                 }
                 Array.Copy((val as Array), count, (x as Array), 0, (x as Array).Length);
                 count += (x as Array).Length;
-                SetValue<T>(ic, PropName + string.Format("_{0}", i + 1), (object)x);
+                SetValue<T>(ic, PropName + string.Format("_{0}", i + 1), x);
             }
         }
         /// <summary>
@@ -4125,7 +4125,7 @@ namespace QUADETOR.Structures
             {
                 uint oldVal = GetValue<uint>(ic, PropName, 0);
                 oldVal = oldVal & ~mask;
-                oldVal = oldVal | ((uint)val & mask);
+                oldVal = oldVal | (val & mask);
                 SetValue<T>(ic, PropName, oldVal);
             }
             catch (Exception)

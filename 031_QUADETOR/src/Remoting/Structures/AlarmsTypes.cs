@@ -65,7 +65,7 @@ namespace QUADETOR.Remoting.Structures
 
 
 
-					for (int q = (int)AlarmsTypes.Start_F4; q <= (int)AlarmsTypes.End_F4; q++)
+					for (int q = AlarmsTypes.Start_F4; q <= AlarmsTypes.End_F4; q++)
 					{
 						AlarmsTypes.AlarmTypes alarm = (AlarmsTypes.AlarmTypes)q;
 						string str = alarm.ToString();

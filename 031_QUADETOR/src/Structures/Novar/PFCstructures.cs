@@ -112,23 +112,23 @@ namespace QUADETOR.Structures.Novar
             /// <summary>
             /// NaN marks a missing value for this field.
             /// </summary>
-            [NullValue((float)float.NaN)]
+            [NullValue(float.NaN)]
             public float ReqPF;
             public UInt16 SwitchDelay1;
             public UInt16 SwitchDelay2;
-            [NullValue((float)float.NaN)]
+            [NullValue(float.NaN)]
             public float ReqCosBandWidth;
-            [NullValue((float)float.NaN)]
+            [NullValue(float.NaN)]
             public float OffsetCLVal1;
-            [NullValue((float)float.NaN)]
+            [NullValue(float.NaN)]
             public float OffsetCLVal2;
-            [NullValue((float)float.NaN)]
+            [NullValue(float.NaN)]
             public float OffsetCLVal3;
-            [NullValue((float)float.NaN)]
+            [NullValue(float.NaN)]
             public float OffsetCLVal4;
-            [NullValue((float)float.NaN)]
+            [NullValue(float.NaN)]
             public float OffsetCLVal5;
-            [NullValue((float)float.NaN)]
+            [NullValue(float.NaN)]
             public float OffsetCLVal6;
             public Byte res0;
 
@@ -249,8 +249,8 @@ namespace QUADETOR.Structures.Novar
             THEATLimit2 = (SByte)ba.read_u8();
             ULimit1 = (SByte)ba.read_u8();
             ULimit2 = (SByte)ba.read_u8();
-            THDLimit1 = (Byte)ba.read_u8();
-            THDLimit2 = (Byte)ba.read_u8();
+            THDLimit1 = ba.read_u8();
+            THDLimit2 = ba.read_u8();
             CHLLimit = ba.read_u8();
             TLimit = ba.read_u8();
             SwitchNoLimit = ba.read_u8();
@@ -332,8 +332,8 @@ namespace QUADETOR.Structures.Novar
             ba.append_u8((byte)THEATLimit2);
             ba.append_u8((byte)ULimit1);
             ba.append_u8((byte)ULimit2);
-            ba.append_u8((byte)THDLimit1);
-            ba.append_u8((byte)THDLimit2);
+            ba.append_u8(THDLimit1);
+            ba.append_u8(THDLimit2);
             ba.append_u8(CHLLimit);
             ba.append_u8(TLimit);
             ba.append_u8(SwitchNoLimit);
@@ -378,8 +378,8 @@ namespace QUADETOR.Structures.Novar
                 uni.SetValue<Byte>(ic, "PFC_C_R2_Mode", RP2.Mode);
                 uni.SetValue<float>(ic, "PFC_C_R1_ReqPF", RP1.ReqPF);
                 uni.SetValue<float>(ic, "PFC_C_R2_ReqPF", RP2.ReqPF);
-                uni.SetValue<UInt16[]>(ic, "PFC_C_R1_SwitchDelay", (UInt16[])(new UInt16[] { RP1.SwitchDelay1, RP1.SwitchDelay2 }));
-                uni.SetValue<UInt16[]>(ic, "PFC_C_R2_SwitchDelay", (UInt16[])(new UInt16[] { RP2.SwitchDelay1, RP2.SwitchDelay2 }));
+                uni.SetValue<UInt16[]>(ic, "PFC_C_R1_SwitchDelay", (new UInt16[] { RP1.SwitchDelay1, RP1.SwitchDelay2 }));
+                uni.SetValue<UInt16[]>(ic, "PFC_C_R2_SwitchDelay", (new UInt16[] { RP2.SwitchDelay1, RP2.SwitchDelay2 }));
                 uni.SetValue<float>(ic, "PFC_C_R1_ReqCosBandWidthF", RP1.ReqCosBandWidth);
                 uni.SetValue<float>(ic, "PFC_C_R2_ReqCosBandWidthF", RP2.ReqCosBandWidth);
                 uni.SetValue<float[]>(ic, "PFC_C_R1_OffsetCLVal", new float[] { RP1.OffsetCLVal1, RP1.OffsetCLVal2, RP1.OffsetCLVal3, RP1.OffsetCLVal4, RP1.OffsetCLVal5, RP1.OffsetCLVal6 });

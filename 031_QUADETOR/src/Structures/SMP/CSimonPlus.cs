@@ -801,7 +801,7 @@ namespace QUADETOR.Structures.SMP
 			retVal.counter = CAL_DATETIME_ADR;
 			retVal.append_DateTime_BE(TimeOfCalibration);
 			retVal.counter = CAL_MAC_ADR;
-			retVal.append_u64_BE((ulong)MAC);
+			retVal.append_u64_BE(MAC);
 			retVal.counter = CAL_HARM_ADR;
 			for (int i = 0; i < 64; i++)
 			{

@@ -484,7 +484,7 @@ namespace QUADETOR.Structures.SMP
                         length += 2;
                 }
             }
-            length *= (ushort)NumberOfActiveFeeders;//pro kazdou cast
+            length *= NumberOfActiveFeeders;//pro kazdou cast
 
             for (i = 0; i < 4; i++)
             {
@@ -1124,7 +1124,7 @@ namespace QUADETOR.Structures.SMP
             // Any time at or before QuadetorInvalidTime is written as the all-ones marker that
             // fromByteArray turns back into QuadetorInvalidTime.
             if (MainStartRecTime <= QUADETORTime.QuadetorInvalidTime)
-                structure.append_u64((ulong)0xffffffffffffffff);
+                structure.append_u64(0xffffffffffffffff);
             else
                 structure.append_u64_BE(QUADETORTime.timeToMiliseconds(MainStartRecTime));
             if (_MessageVerzion >= 1)

@@ -353,7 +353,7 @@ namespace QUADETOR.Structures.SMP
         /// </summary>
         public override ByteArray toByteArray()
         {
-            ByteArray data = new ByteArray((int)107);
+            ByteArray data = new ByteArray(107);
             data.counter = 0;
 
             data.append_u8((byte)0);

@@ -46,48 +46,48 @@ namespace QUADETOR.Structures.SMY_Z
         {
             // 0x7FFF marks an empty slot and yields negative infinity. Otherwise the raw value is
             // scaled by MTPc/3200; e.g. 1600 with MTPc 200 gives 100.
-            get { if (IMaxS1 != 0x7FFF) return (IMaxS1 * (float)MTPc / 3200); else return Single.NegativeInfinity; }
+            get { if (IMaxS1 != 0x7FFF) return (IMaxS1 * MTPc / 3200); else return Single.NegativeInfinity; }
         }
 
         public float IMaxS2C
         {
-            get { if (IMaxS2 != 0x7FFF) return (IMaxS2 * (float)MTPc / 3200); else return Single.NegativeInfinity; }
+            get { if (IMaxS2 != 0x7FFF) return (IMaxS2 * MTPc / 3200); else return Single.NegativeInfinity; }
         }
 
         public float IMaxS3C
         {
-            get { if (IMaxS3 != 0x7FFF) return (IMaxS3 * (float)MTPc / 3200); else return Single.NegativeInfinity; }
+            get { if (IMaxS3 != 0x7FFF) return (IMaxS3 * MTPc / 3200); else return Single.NegativeInfinity; }
         }
 
         public float IMaxS3PC
         {
             // The three-phase values are unsigned, so their empty marker is 0xFFFF instead of
             // 0x7FFF.
-            get { if (IMaxS3P != 0xFFFF) return (IMaxS3P * (float)MTPc / 3200); else return Single.NegativeInfinity; }
+            get { if (IMaxS3P != 0xFFFF) return (IMaxS3P * MTPc / 3200); else return Single.NegativeInfinity; }
 
         }
 
         public float IMaxM1C
         {
-            get { if (IMaxM1 != 0x7FFF) return (IMaxM1 * (float)MTPc / 3200); else return Single.NegativeInfinity; }
+            get { if (IMaxM1 != 0x7FFF) return (IMaxM1 * MTPc / 3200); else return Single.NegativeInfinity; }
 
         }
 
         public float IMaxM2C
         {
-            get { if (IMaxM2 != 0x7FFF) return (IMaxM2 * (float)MTPc / 3200); else return Single.NegativeInfinity; }
+            get { if (IMaxM2 != 0x7FFF) return (IMaxM2 * MTPc / 3200); else return Single.NegativeInfinity; }
 
         }
 
         public float IMaxM3C
         {
-            get { if (IMaxM3 != 0x7FFF) return (IMaxM3 * (float)MTPc / 3200); else return Single.NegativeInfinity; }
+            get { if (IMaxM3 != 0x7FFF) return (IMaxM3 * MTPc / 3200); else return Single.NegativeInfinity; }
 
         }
 
         public float IMaxM3PC
         {
-            get { if (IMaxM3P != 0xFFFF) return (IMaxM3P * (float)MTPc / 3200); else return Single.NegativeInfinity; }
+            get { if (IMaxM3P != 0xFFFF) return (IMaxM3P * MTPc / 3200); else return Single.NegativeInfinity; }
 
         }
         

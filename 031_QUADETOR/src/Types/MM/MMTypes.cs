@@ -314,7 +314,7 @@ namespace QUADETOR.Types.MM
                     cfg_c[qu] = (byte)val_cfg[qu].c;
                     cfg_typ[qu] = (byte)val_cfg[qu].typ;
                     cfg_fnc[qu] = (byte)val_cfg[qu].fnc;
-                    cfg_k[qu] = (float)val_cfg[qu].k;
+                    cfg_k[qu] = val_cfg[qu].k;
                 }
                 uni.SetValue<byte[]>(ic, "cfg_c", cfg_c);
                 uni.SetValue<byte[]>(ic, "cfg_typ", cfg_typ);
