@@ -25,9 +25,7 @@ namespace QUADETOR.Remoting.Structures
       value2 = "";
 
       // Device families are matched exactly. A device type with no case here takes no branch and
-      // keeps the defaults above. Two families are matched by a raw number cast to EDeviceType
-      // instead of a named member, so those cases work only while the device codes keep these
-      // values.
+      // keeps the defaults above.
       switch (devtyp)
       {
         case EDeviceType.DEV_REG3_PACK: //= 0x16_11_00_00
@@ -67,7 +65,7 @@ namespace QUADETOR.Remoting.Structures
             // empty unit.
             break;
           }
-        case (EDeviceType)0x11000000:
+        case EDeviceType.DT1_SMP:
           {
             // && binds tighter than ||, so this reads as "b0 to b3, or b15". The range part relies
             // on b0 to b3 having consecutive ascending values in AlarmTypes. b4 to b14 are not
@@ -568,9 +566,9 @@ namespace QUADETOR.Remoting.Structures
             break;
           }
         // This family has no branch for the b codes, so b0 to b15 keep their member names here.
-        // The measurement labels are a separate copy of the 0x11000000 table, and changing a label
+        // The measurement labels are a separate copy of the DT1_SMP table, and changing a label
         // in one copy leaves the others as they were.
-        case (EDeviceType)0x19000000:
+        case EDeviceType.DT1_PA33:
           {
             if (etype >= AlarmTypes.uLL_0 && etype <= AlarmTypes.frekvence)
             {
@@ -1010,7 +1008,7 @@ namespace QUADETOR.Remoting.Structures
           }
         case EDeviceType.DEV_M4M4_PACK: //= 0x1A_00_00_00
           {
-            // Unlike the 0x11000000 case, b14 is labelled as well. The parentheses give the same
+            // Unlike the DT1_SMP case, b14 is labelled as well. The parentheses give the same
             // grouping that operator precedence would.
             if ((etype >= AlarmTypes.b0 && etype <= AlarmTypes.b3) || (etype == AlarmTypes.b15 || etype == AlarmTypes.b14))
             {
@@ -1028,8 +1026,8 @@ namespace QUADETOR.Remoting.Structures
             }
             else if (etype >= AlarmTypes.uLL_0 && etype <= AlarmTypes.frekvence)
             {
-              // The measurement labels here are a separate copy. Edits to the 0x11000000 or
-              // 0x19000000 tables do not reach this one.
+              // The measurement labels here are a separate copy. Edits to the DT1_SMP or
+              // DT1_PA33 tables do not reach this one.
               switch (etype)
               {
                 case AlarmTypes.uLL_0:
