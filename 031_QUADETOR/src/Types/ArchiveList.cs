@@ -23,95 +23,95 @@ namespace QUADETOR.Types
             list.Clear();
             CIdentificationI id = (CIdentificationI)Id;
 
-            if (Is(id, (EDeviceType)0x1E000000u))
+            if (Is(id, EDeviceType.DT1_UNIVERSAL))
             {
                 Add(EArchiveType.MainArchive);
             }
-            else if (Is(id, (EDeviceType)0x15000001u) || Is(id, (EDeviceType)0x16000002u))
+            else if (Is(id, EDeviceType.DT1_KM_GPRS) || Is(id, EDeviceType.DT1_ES_MODULE))
             {
             }
-            else if (Is(id, (EDeviceType)0x18000000u) || Is(id, (EDeviceType)0x17000000u))
+            else if (Is(id, EDeviceType.DT1_ZPA) || Is(id, EDeviceType.DT1_KWZ))
             {
                 Add(EArchiveType.JaltaroArchive);
             }
-            else if (Is(id, (EDeviceType)0x1A000000u))
+            else if (Is(id, EDeviceType.DT1_SMC))
             {
                 Add(EArchiveType.MainArchive);
                 // Checks inside a branch refine the archive set for subtypes of the branch's
                 // family.
-                if (!Is(id, (EDeviceType)0x2A001118u))
+                if (!Is(id, EDeviceType.DT2_SMC_11_C))
                     Add(EArchiveType.JaltaroArchive);
                 Add(EArchiveType.LOG);
             }
-            else if (Is(id, (EDeviceType)0x2A004000u))
+            else if (Is(id, EDeviceType.DT2_PA_144))
             {
             }
-            else if (Is(id, (EDeviceType)0x1A300000u) || Is(id, (EDeviceType)0x11808300u))
+            else if (Is(id, EDeviceType.DT1_SMC144) || Is(id, EDeviceType.DT1_SMZ133))
             {
                 Add(EArchiveType.MainArchive, EArchiveType.JaltaroArchive);
                 // Optional archives are appended after the fixed ones, and LOG is always added
                 // last in this branch.
-                if (Is(id, (EDeviceType)0x21150000u))
+                if (Is(id, EDeviceType.DT2_SMP_SMP_PLUS))
                     Add(EArchiveType.PQEvents);
-                if (Is(id, (EDeviceType)0x52000000u))
+                if (Is(id, EDeviceType.DT5_VLNY))
                     Add(EArchiveType.VLNYArchive);
-                if (Is(id, (EDeviceType)0x51000000u))
+                if (Is(id, EDeviceType.DT5_HDO))
                     Add(EArchiveType.HDOArchive);
-                if (Is(id, (EDeviceType)0x53000000u))
+                if (Is(id, EDeviceType.DT5_MM))
                     Add(EArchiveType.HistArchive);
                 Add(EArchiveType.LOG);
             }
-            else if (Is(id, (EDeviceType)0x11700000u) || Is(id, (EDeviceType)0x13000000u) || Is(id, (EDeviceType)0x14001000u))
+            else if (Is(id, EDeviceType.DT1_KLASA) || Is(id, EDeviceType.DT1_NOVAR) || Is(id, EDeviceType.DT1_SMM_SML_SMN))
             {
             }
-            else if (Is(id, (EDeviceType)0x12000000u))
+            else if (Is(id, EDeviceType.DT1_SMY_SMZ))
             {
                 Add(EArchiveType.MainArchive, EArchiveType.SProfile, EArchiveType.MProfile, EArchiveType.JaltaroArchive);
             }
-            else if (Is(id, (EDeviceType)0x11208000u, (EDeviceType)0x11301000u))
+            else if (Is(id, EDeviceType.DT1_SMP_SIMON_PQ, EDeviceType.DT1_SMP_BRAVO))
             {
                 Add(EArchiveType.MainArchive, EArchiveType.JaltaroArchive, EArchiveType.PmaxArchive,
                     EArchiveType.PQMainArchive, EArchiveType.PQEvents);
                 AddWaveforms(id);
                 Add(EArchiveType.LOG);
             }
-            else if (Is(id, (EDeviceType)0x11606000u))
+            else if (Is(id, EDeviceType.DT1_SMP_SMPQ))
             {
                 Add(EArchiveType.MainArchive, EArchiveType.JaltaroArchive, EArchiveType.PmaxArchive,
                     EArchiveType.SProfile, EArchiveType.MProfile, EArchiveType.PQMainArchive, EArchiveType.PQEvents);
                 AddWaveforms(id);
                 Add(EArchiveType.LOG);
             }
-            else if (Is(id, (EDeviceType)0x11100128u))
+            else if (Is(id, EDeviceType.DT1_SMP_SIMON_PLUS))
             {
                 Add(EArchiveType.MainArchive, EArchiveType.JaltaroArchive, EArchiveType.PQEvents);
-                if (Is(id, (EDeviceType)0x52000000u))
+                if (Is(id, EDeviceType.DT5_VLNY))
                     Add(EArchiveType.VLNYArchive);
                 Add(EArchiveType.LOG);
             }
-            else if (Is(id, (EDeviceType)0x21150000u))
+            else if (Is(id, EDeviceType.DT2_SMP_SMP_PLUS))
             {
                 Add(EArchiveType.MainArchive, EArchiveType.JaltaroArchive, EArchiveType.PmaxArchive,
                     EArchiveType.SProfile, EArchiveType.MProfile, EArchiveType.PQEvents);
                 AddWaveforms(id);
                 Add(EArchiveType.LOG);
             }
-            else if (Is(id, (EDeviceType)0x11504000u, (EDeviceType)0x11403000u))
+            else if (Is(id, EDeviceType.DT1_SMP_SMP, EDeviceType.DT1_SMP_SMV))
             {
                 Add(EArchiveType.MainArchive, EArchiveType.JaltaroArchive, EArchiveType.PmaxArchive);
-                if (!Is(id, (EDeviceType)0xF0008000u))
+                if (!Is(id, EDeviceType.DT5_SMP_MINUS))
                     Add(EArchiveType.SProfile, EArchiveType.MProfile);
-                if (Is(id, (EDeviceType)0x52000000u))
+                if (Is(id, EDeviceType.DT5_VLNY))
                     Add(EArchiveType.VLNYArchive);
-                if (Is(id, (EDeviceType)0x51000000u))
+                if (Is(id, EDeviceType.DT5_HDO))
                     Add(EArchiveType.HDOArchive);
                 Add(EArchiveType.LOG);
             }
-            else if (Is(id, (EDeviceType)0x13001000u))
+            else if (Is(id, EDeviceType.DT1_M_NOVAR))
             {
                 // Only these two subtypes get archives. Any other id matching this branch gets an
                 // empty list.
-                if (Is(id, (EDeviceType)0xF3124000u, (EDeviceType)0xF3126000u))
+                if (Is(id, EDeviceType.DT2_M_TL_L, EDeviceType.DT2_M_TL_TL))
                     Add(EArchiveType.MainArchive, EArchiveType.JaltaroArchive, EArchiveType.LOG);
             }
         }
@@ -144,7 +144,7 @@ namespace QUADETOR.Types
         {
             // When this type matches, VLNYArchive replaces the oscillogram and event-trend pair
             // instead of being added alongside it.
-            if (Is(id, (EDeviceType)0x52000000u))
+            if (Is(id, EDeviceType.DT5_VLNY))
             {
                 Add(EArchiveType.VLNYArchive);
             }
@@ -152,7 +152,7 @@ namespace QUADETOR.Types
             {
                 Add(EArchiveType.PQOscilogram, EArchiveType.PQEventTrendArchive);
             }
-            if (Is(id, (EDeviceType)0x51000000u))
+            if (Is(id, EDeviceType.DT5_HDO))
                 Add(EArchiveType.HDOArchive);
         }
 
