@@ -788,9 +788,9 @@ OnData_Sended(request.bytes);
                                     open(encryptM);
                                 }
                             }
-                            catch (Exception xxx)
+                            catch (Exception dnsEx)
                             {
-                                Log.Debug(xxx.Message);
+                                Log.Debug(dnsEx.Message);
                             }
                         }
                     }
@@ -1260,9 +1260,9 @@ OnData_Sended(request.bytes);
                                             open(encryptM);
                                         }
                                     }
-                                    catch (Exception xxx)
+                                    catch (Exception dnsEx)
                                     {
-                                        Log.Debug(xxx.Message);
+                                        Log.Debug(dnsEx.Message);
                                     }
                                 }
 

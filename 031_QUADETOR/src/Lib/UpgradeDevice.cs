@@ -403,16 +403,16 @@ namespace QUADETOR.Lib
             // Payload is the 1024 file bytes starting at cur; FileData is padded by 3000 bytes on
             // load so the last, partial block reads zeros instead of running past the end.
             Array.Copy(FileData, cur, BootData, 2, 1024);
-            UInt16 xxx = 0;
+            UInt16 word = 0;
             UInt16 CRC = 0;
             // Checksum is the 16-bit wrap-around sum of the 512 little-endian words of the
             // payload, stored low byte first in the last two bytes of the 1028-byte frame.
             for (int i = 0; i < 512; i++)
             {
-                xxx = BootData[2 + (2 * i) + 1];
-                xxx <<= 8;
-                xxx += BootData[2 + (2 * i)];
-                CRC += xxx;
+                word = BootData[2 + (2 * i) + 1];
+                word <<= 8;
+                word += BootData[2 + (2 * i)];
+                CRC += word;
             }
             BootData[1026] = (byte)(CRC % 256);
             BootData[1027] = (byte)(CRC / 256);
