@@ -126,8 +126,7 @@ namespace QUADETOR.Communication
 
                     // Removes the tag through its closing '$' so it is not later split as part of
                     // the path.
-                    string newUrl = url.Remove(start, end - start + 1);
-                    return newUrl;
+                    return url.Remove(start, end - start + 1);
                 }
             }
             return url;

@@ -1604,8 +1604,7 @@ RorkDim+/VuEVuACIGjX+hf/dsMV3/T5KncqYcFNvn9t6ztEHYJlXDDJ79N/
                         .Replace("\n", "")
                         .Replace("\r", ""));
 
-                var cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(certificateBytes);
-                return cert;
+                return new System.Security.Cryptography.X509Certificates.X509Certificate2(certificateBytes);
             }
 
             // Metoda pro validaci podpisu podřízeného certifikátu pomocí veřejného klíče nadřazeného certifikátu
@@ -1624,8 +1623,7 @@ RorkDim+/VuEVuACIGjX+hf/dsMV3/T5KncqYcFNvn9t6ztEHYJlXDDJ79N/
                     var ver = ReadDerLength(rawData, offset, out outerLen);
                     offset += outerLen;
                     int tbsElementLength;
-                    var tlb = ReadDerElement(rawData, offset, out tbsElementLength);
-                    return tlb;
+                    return ReadDerElement(rawData, offset, out tbsElementLength);
                 }
 
                 byte[] GetDerSignature(byte[] rawData)

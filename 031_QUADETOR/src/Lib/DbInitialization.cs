@@ -18,8 +18,7 @@ namespace QUADETOR.Lib {
             }
             public ModificationResult ModifyData(params ModificationStatement[] dmlStatements) {
                 ParameterValue ss = new ParameterValue(0);
-                ModificationResult r = new ModificationResult(new ParameterValue[] { ss });
-                return r;
+                return new ModificationResult(new ParameterValue[] { ss });
             }
             
 

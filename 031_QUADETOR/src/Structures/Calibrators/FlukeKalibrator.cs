@@ -1150,8 +1150,7 @@ namespace QUADETOR.Structures.Calibrators
             SendCmd(msg);
             if (msg.IndexOf('?') > 0)
             {
-                string ss = GetData();
-                return ss;
+                return GetData();
             }
 
             return "";
