@@ -240,7 +240,7 @@ namespace QUADETOR.Lib
             public List<string> GetAllNames()
             {
                 // Сначала мы составим все вариации индексов в массивах AllDeviceTypes
-                var totalCombinations = AllDeviceTypes.Count;
+                var layerCount = AllDeviceTypes.Count;
                 // Product of all layer sizes; an empty layer makes it 0 and no names are produced.
                 // Large families can overflow int.
                 int numCombinations = 1;
@@ -250,20 +250,20 @@ namespace QUADETOR.Lib
                 // На основе рассчитанных индексов составим все возможные device types, получая из них уникальные строки
                 CIdentificationI result = new();
                 var final = new List<string>(numCombinations);
-                var dt2 = new EDeviceType[totalCombinations];
+                var combination = new EDeviceType[layerCount];
                 for (int i = 0; i < numCombinations; i++)
                 {
                     // Treats i as a mixed-radix number, layer 0 being the fastest digit: with
                     // sizes 2 and 3, i = 5 gives indexes 1 and 2.
                     int rest = i;
-                    for (int j = 0; j < totalCombinations; j++)
+                    for (int j = 0; j < layerCount; j++)
                     {
-                        dt2[j] = AllDeviceTypes[j][rest % AllDeviceTypes[j].Count];
+                        combination[j] = AllDeviceTypes[j][rest % AllDeviceTypes[j].Count];
                         rest /= AllDeviceTypes[j].Count;
                     }
                     // Names are added in index order and duplicates are kept when different
                     // combinations render the same string.
-                    result = GetCIdentificationI(result, PropsType, DeviceType, dt2);
+                    result = GetCIdentificationI(result, PropsType, DeviceType, combination);
                     final.Add(result.GetDeviceTypeString(false));
                 }
                 return final;
