@@ -13,16 +13,16 @@ namespace QUADETOR.Remoting.Structures
     /// </summary>
     /// <param name="devtyp">Device Type</param>
     /// <param name="etype">AlarmType</param>
-    /// <param name="value2">AlarmUnit</param>
+    /// <param name="unit">AlarmUnit</param>
     /// <returns>Output string</returns>
-    public static string AlarmTypeToStringTest(EDeviceType devtyp, AlarmsTypes.AlarmTypes etype, ref string value2)
+    public static string AlarmTypeToStringTest(EDeviceType devtyp, AlarmsTypes.AlarmTypes etype, ref string unit)
     {
       // The label defaults to the enum member name before any device test. A code or device family
       // with no matching entry therefore returns that name as its label.
       string value = etype.ToString();
-      // The unit is cleared up front, so nothing the caller put into value2 survives the call.
-      // value2 is the only way the unit comes back; the return value holds just the label.
-      value2 = "";
+      // The unit is cleared up front, so nothing the caller put into unit survives the call.
+      // The unit comes back only through this parameter; the return value holds just the label.
+      unit = "";
 
       // Device families are matched exactly. A device type with no case here takes no branch and
       // keeps the defaults above.
@@ -117,25 +117,25 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.uLL_0:
                   {
                     value = "U12";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLL_1:
                   {
                     value = "U23";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLL_2:
                   {
                     value = "U31";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLL_3:
                   {
                     value = "U23";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 // From here on the suffixes follow one pattern. _0, _1 and _2 give phases 1 to 3,
@@ -144,73 +144,73 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.uLN_0:
                   {
                     value = "U1";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_1:
                   {
                     value = "U2";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_2:
                   {
                     value = "U3";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_3:
                   {
                     value = "UN";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uTHD_0:
                   {
                     value = "THDU1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.uTHD_1:
                   {
                     value = "THDU2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.uTHD_2:
                   {
                     value = "THDU3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.uTHD_3:
                   {
                     value = "THDUN";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_0:
                   {
                     value = "THDI1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_1:
                   {
                     value = "THDI2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_2:
                   {
                     value = "THDI3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_3:
                   {
                     value = "THDIN";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 // Pst, Plt, PF and cos φ codes are dimensionless, so their unit is written as an
@@ -218,79 +218,79 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.pst_0:
                   {
                     value = "Pst1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pst_1:
                   {
                     value = "Pst2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pst_2:
                   {
                     value = "Pst3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pst_3:
                   {
                     value = "PstN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_0:
                   {
                     value = "Plt1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_1:
                   {
                     value = "Plt2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_2:
                   {
                     value = "Plt3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_3:
                   {
                     value = "PltN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pwr_0:
                   {
                     value = "P1";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_1:
                   {
                     value = "P2";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_2:
                   {
                     value = "P3";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_3:
                   {
                     value = "PN";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_4:
                   {
                     value = "3P";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 // The pwrfh and varfh codes keep the phase numbering and unit of the plain power
@@ -298,242 +298,242 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.pwrfh_0:
                   {
                     value = "P1 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_1:
                   {
                     value = "P2 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_2:
                   {
                     value = "P3 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_3:
                   {
                     value = "PN 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_4:
                   {
                     value = "3P 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 // Reactive power is reported in "VAr", while D and S below use "VA".
                 case AlarmTypes.var_0:
                   {
                     value = "Q1";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_1:
                   {
                     value = "Q2";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_2:
                   {
                     value = "Q3";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_3:
                   {
                     value = "QN";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_4:
                   {
                     value = "3Q";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_0:
                   {
                     value = "Q1 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_1:
                   {
                     value = "Q2 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_2:
                   {
                     value = "Q3 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_3:
                   {
                     value = "QN 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_4:
                   {
                     value = "3Q 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.iL_0:
                   {
                     value = "I1";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_1:
                   {
                     value = "I2";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_2:
                   {
                     value = "I3";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_3:
                   {
                     value = "IN";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_4:
                   {
                     value = "3IL";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.D_0:
                   {
                     value = "D1";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_1:
                   {
                     value = "D2";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_2:
                   {
                     value = "D3";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_3:
                   {
                     value = "DN";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_4:
                   {
                     value = "3D";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_0:
                   {
                     value = "S1";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_1:
                   {
                     value = "S2";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_2:
                   {
                     value = "S3";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_3:
                   {
                     value = "SN";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_4:
                   {
                     value = "3S";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.PF_0:
                   {
                     value = "PF1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_1:
                   {
                     value = "PF2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_2:
                   {
                     value = "PF3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_3:
                   {
                     value = "PFN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_4:
                   {
                     value = "3PF";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_0:
                   {
                     value = "cos φ1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_1:
                   {
                     value = "cos φ2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_2:
                   {
                     value = "cos φ3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_3:
                   {
                     value = "cos φN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_4:
                   {
                     value = "3cos φ";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 // Analog is the only code in this table whose label depends on the device type as
@@ -543,12 +543,12 @@ namespace QUADETOR.Remoting.Structures
                     if (devtyp == EDeviceType.DEV_TEMPERATURE_SENSOR_RTU)
                     {
                       value = "Temp";
-                      value2 = "°C";
+                      unit = "°C";
                     }
                     else
                     {
                       value = "Analog";
-                      value2 = "";
+                      unit = "";
                     }
                   }
                   break;
@@ -558,7 +558,7 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.frekvence:
                   {
                     value = "f";
-                    value2 = "Hz";
+                    unit = "Hz";
                     break;
                   }
               }
@@ -577,415 +577,415 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.uLL_0:
                   {
                     value = "U12";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLL_1:
                   {
                     value = "U23";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLL_2:
                   {
                     value = "U31";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLL_3:
                   {
                     value = "U23";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_0:
                   {
                     value = "U1";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_1:
                   {
                     value = "U2";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_2:
                   {
                     value = "U3";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_3:
                   {
                     value = "UN";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uTHD_0:
                   {
                     value = "THDU1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.uTHD_1:
                   {
                     value = "THDU2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.uTHD_2:
                   {
                     value = "THDU3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.uTHD_3:
                   {
                     value = "THDUN";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_0:
                   {
                     value = "THDI1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_1:
                   {
                     value = "THDI2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_2:
                   {
                     value = "THDI3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_3:
                   {
                     value = "THDIN";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.pst_0:
                   {
                     value = "Pst1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pst_1:
                   {
                     value = "Pst2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pst_2:
                   {
                     value = "Pst3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pst_3:
                   {
                     value = "PstN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_0:
                   {
                     value = "Plt1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_1:
                   {
                     value = "Plt2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_2:
                   {
                     value = "Plt3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_3:
                   {
                     value = "PltN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pwr_0:
                   {
                     value = "P1";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_1:
                   {
                     value = "P2";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_2:
                   {
                     value = "P3";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_3:
                   {
                     value = "PN";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_4:
                   {
                     value = "3P";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_0:
                   {
                     value = "P1 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_1:
                   {
                     value = "P2 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_2:
                   {
                     value = "P3 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_3:
                   {
                     value = "PN 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_4:
                   {
                     value = "3P 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.var_0:
                   {
                     value = "Q1";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_1:
                   {
                     value = "Q2";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_2:
                   {
                     value = "Q3";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_3:
                   {
                     value = "QN";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_4:
                   {
                     value = "3Q";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_0:
                   {
                     value = "Q1 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_1:
                   {
                     value = "Q2 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_2:
                   {
                     value = "Q3 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_3:
                   {
                     value = "QN 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_4:
                   {
                     value = "3Q 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.iL_0:
                   {
                     value = "I1";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_1:
                   {
                     value = "I2";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_2:
                   {
                     value = "I3";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_3:
                   {
                     value = "IN";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_4:
                   {
                     value = "3IL";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.D_0:
                   {
                     value = "D1";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_1:
                   {
                     value = "D2";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_2:
                   {
                     value = "D3";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_3:
                   {
                     value = "DN";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_4:
                   {
                     value = "3D";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_0:
                   {
                     value = "S1";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_1:
                   {
                     value = "S2";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_2:
                   {
                     value = "S3";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_3:
                   {
                     value = "SN";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_4:
                   {
                     value = "3S";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.PF_0:
                   {
                     value = "PF1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_1:
                   {
                     value = "PF2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_2:
                   {
                     value = "PF3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_3:
                   {
                     value = "PFN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_4:
                   {
                     value = "3PF";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_0:
                   {
                     value = "cos φ1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_1:
                   {
                     value = "cos φ2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_2:
                   {
                     value = "cos φ3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_3:
                   {
                     value = "cos φN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_4:
                   {
                     value = "3cos φ";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 // Here Analog is always the plain label with no unit. The M4M4 table below labels
@@ -993,13 +993,13 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.Analog:
                   {
                     value = "Analog";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.frekvence:
                   {
                     value = "f";
-                    value2 = "Hz";
+                    unit = "Hz";
                     break;
                   }
               }
@@ -1033,415 +1033,415 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.uLL_0:
                   {
                     value = "U12";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLL_1:
                   {
                     value = "U23";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLL_2:
                   {
                     value = "U31";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLL_3:
                   {
                     value = "U23";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_0:
                   {
                     value = "U1";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_1:
                   {
                     value = "U2";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_2:
                   {
                     value = "U3";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uLN_3:
                   {
                     value = "UN";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.uTHD_0:
                   {
                     value = "THDU1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.uTHD_1:
                   {
                     value = "THDU2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.uTHD_2:
                   {
                     value = "THDU3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.uTHD_3:
                   {
                     value = "THDUN";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_0:
                   {
                     value = "THDI1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_1:
                   {
                     value = "THDI2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_2:
                   {
                     value = "THDI3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.iTHD_3:
                   {
                     value = "THDIN";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.pst_0:
                   {
                     value = "Pst1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pst_1:
                   {
                     value = "Pst2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pst_2:
                   {
                     value = "Pst3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pst_3:
                   {
                     value = "PstN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_0:
                   {
                     value = "Plt1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_1:
                   {
                     value = "Plt2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_2:
                   {
                     value = "Plt3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.plt_3:
                   {
                     value = "PltN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.pwr_0:
                   {
                     value = "P1";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_1:
                   {
                     value = "P2";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_2:
                   {
                     value = "P3";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_3:
                   {
                     value = "PN";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwr_4:
                   {
                     value = "3P";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_0:
                   {
                     value = "P1 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_1:
                   {
                     value = "P2 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_2:
                   {
                     value = "P3 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_3:
                   {
                     value = "PN 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.pwrfh_4:
                   {
                     value = "3P 1.h";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.var_0:
                   {
                     value = "Q1";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_1:
                   {
                     value = "Q2";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_2:
                   {
                     value = "Q3";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_3:
                   {
                     value = "QN";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.var_4:
                   {
                     value = "3Q";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_0:
                   {
                     value = "Q1 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_1:
                   {
                     value = "Q2 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_2:
                   {
                     value = "Q3 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_3:
                   {
                     value = "QN 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.varfh_4:
                   {
                     value = "3Q 1.h";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.iL_0:
                   {
                     value = "I1";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_1:
                   {
                     value = "I2";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_2:
                   {
                     value = "I3";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_3:
                   {
                     value = "IN";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.iL_4:
                   {
                     value = "3IL";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.D_0:
                   {
                     value = "D1";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_1:
                   {
                     value = "D2";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_2:
                   {
                     value = "D3";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_3:
                   {
                     value = "DN";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.D_4:
                   {
                     value = "3D";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_0:
                   {
                     value = "S1";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_1:
                   {
                     value = "S2";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_2:
                   {
                     value = "S3";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_3:
                   {
                     value = "SN";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.S_4:
                   {
                     value = "3S";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.PF_0:
                   {
                     value = "PF1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_1:
                   {
                     value = "PF2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_2:
                   {
                     value = "PF3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_3:
                   {
                     value = "PFN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.PF_4:
                   {
                     value = "3PF";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_0:
                   {
                     value = "cos φ1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_1:
                   {
                     value = "cos φ2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_2:
                   {
                     value = "cos φ3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_3:
                   {
                     value = "cos φN";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.CosFi_4:
                   {
                     value = "3cos ";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 // On this family Analog always reads as a temperature in °C, with no check of the
@@ -1449,13 +1449,13 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.Analog:
                   {
                     value = "Temp";
-                    value2 = "°C";
+                    unit = "°C";
                     break;
                   }
                 case AlarmTypes.frekvence:
                   {
                     value = "f";
-                    value2 = "Hz";
+                    unit = "Hz";
                     break;
                   }
               }
@@ -1470,13 +1470,13 @@ namespace QUADETOR.Remoting.Structures
               case AlarmTypes.AnalogI_0:
                 {
                   value = "A I1";
-                  value2 = "mA";
+                  unit = "mA";
                   break;
                 }
               case AlarmTypes.AnalogO_0:
                 {
                   value = "A O1";
-                  value2 = "mA";
+                  unit = "mA";
                   break;
                 }
             }
@@ -1496,73 +1496,73 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.SMLMN_uLN1C:
                   {
                     value = "U1";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMLMN_uLN2C:
                   {
                     value = "U2";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMLMN_uLN3C:
                   {
                     value = "U3";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMLMN_uLL1C:
                   {
                     value = "U12";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMLMN_uLL2C:
                   {
                     value = "U13";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMLMN_uLL3C:
                   {
                     value = "U23";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMLMN_uTHD1C:
                   {
                     value = "THDU1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMLMN_uTHD2C:
                   {
                     value = "THDU2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMLMN_uTHD3C:
                   {
                     value = "THDU3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMLMN_iTHD1C:
                   {
                     value = "THDI1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMLMN_iTHD2C:
                   {
                     value = "THDI2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMLMN_iTHD3C:
                   {
                     value = "THDI3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 // The THDA codes are labelled by phase pair (THDU12, THDU23, THDU31), unlike the
@@ -1570,171 +1570,171 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.SMLMN_uTHDA1C:
                   {
                     value = "THDU12";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMLMN_uTHDA2C:
                   {
                     value = "THDU23";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMLMN_uTHDA3C:
                   {
                     value = "THDU31";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMLMN_i1C:
                   {
                     value = "I1";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.SMLMN_i2C:
                   {
                     value = "I2";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.SMLMN_i3C:
                   {
                     value = "I3";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 // I4 has no counterpart in the generic iL table, which ends with IN and 3IL.
                 case AlarmTypes.SMLMN_i4C:
                   {
                     value = "I4";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.SMLMN_p1C:
                   {
                     value = "P1";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.SMLMN_p2C:
                   {
                     value = "P2";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.SMLMN_p3C:
                   {
                     value = "P3";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.SMLMN_p3PC:
                   {
                     value = "3P";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.SMLMN_PF1C:
                   {
                     value = "PF1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMLMN_PF2C:
                   {
                     value = "PF2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMLMN_PF3C:
                   {
                     value = "PF3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMLMN_PF3PC:
                   {
                     value = "3PF";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMLMN_S1C:
                   {
                     value = "S1";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.SMLMN_S2C:
                   {
                     value = "S2";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.SMLMN_S3C:
                   {
                     value = "S3";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.SMLMN_S3PC:
                   {
                     value = "3S";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.SMLMN_var1C:
                   {
                     value = "Q1";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.SMLMN_var2C:
                   {
                     value = "Q2";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.SMLMN_var3C:
                   {
                     value = "Q3";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.SMLMN_var3PC:
                   {
                     value = "3Q";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 // Phase angles are given in degrees, with the degree sign as the unit.
                 case AlarmTypes.SMLMN_fi1C:
                   {
                     value = "φ1";
-                    value2 = "°";
+                    unit = "°";
                     break;
                   }
                 case AlarmTypes.SMLMN_fi2C:
                   {
                     value = "φ2";
-                    value2 = "°";
+                    unit = "°";
                     break;
                   }
                 case AlarmTypes.SMLMN_fi3C:
                   {
                     value = "φ3";
-                    value2 = "°";
+                    unit = "°";
                     break;
                   }
                 case AlarmTypes.SMLMN_frequencyc:
                   {
                     value = "f";
-                    value2 = "Hz";
+                    unit = "Hz";
                     break;
                   }
                 case AlarmTypes.SMLMN_temperaturec:
                   {
                     value = "T";
-                    value2 = "°C";
+                    unit = "°C";
                     break;
                   }
               }
@@ -1753,134 +1753,134 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.NOVAR_Input:
                   {
                     value = "Input";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_Phase1:
                   {
                     value = "Phase 1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_Phase2:
                   {
                     value = "Phase 2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_Phase3:
                   {
                     value = "Phase 3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 // The codes from here to NOVAR_Unom carry no phase digit in their labels.
                 case AlarmTypes.NOVAR_uC:
                   {
                     value = "U";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_u50C:
                   {
                     value = "Ufh";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_iC:
                   {
                     value = "I";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_i50C:
                   {
                     value = "Ifh";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_iRC:
                   {
                     value = "Ir";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_iIC:
                   {
                     value = "Ii";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_fiC:
                   {
                     value = "φI";
-                    value2 = "°";
+                    unit = "°";
                     break;
                   }
                 case AlarmTypes.NOVAR_ThdIC:
                   {
                     value = "ThdI";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_ThdUC:
                   {
                     value = "ThdU";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_frC:
                   {
                     value = "f";
-                    value2 = "Hz";
+                    unit = "Hz";
                     break;
                   }
                 case AlarmTypes.NOVAR_chlC:
                   {
                     value = "CHL";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_deltaIC:
                   {
                     value = "deltaI";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_TC:
                   {
                     value = "T";
-                    value2 = "°C";
+                    unit = "°C";
                     break;
                   }
                 case AlarmTypes.NOVAR_Pfh3PC:
                   {
                     value = "3Pfh";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.NOVAR_Qfh3PC:
                   {
                     value = "3Qfh";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.NOVAR_Sfh3PC:
                   {
                     value = "3Sfh";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.NOVAR_S3PC:
                   {
                     value = "3S";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.NOVAR_CosFi:
                   {
                     value = "3Cos φ";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 // Relay codes are states and carry no unit. The number in the label matches the
@@ -1888,85 +1888,85 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.NOVAR_relayState1:
                   {
                     value = "Relay 1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState2:
                   {
                     value = "Relay 2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState3:
                   {
                     value = "Relay 3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState4:
                   {
                     value = "Relay 4";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState5:
                   {
                     value = "Relay 5";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState6:
                   {
                     value = "Relay 6";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState7:
                   {
                     value = "Relay 7";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState8:
                   {
                     value = "Relay 8";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState9:
                   {
                     value = "Relay 9";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState10:
                   {
                     value = "Relay 10";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState11:
                   {
                     value = "Relay 11";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState12:
                   {
                     value = "Relay 12";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState13:
                   {
                     value = "Relay 13";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_relayState14:
                   {
                     value = "Relay 14";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 // Harmonic levels are in percent for the odd orders 3 to 19. The order follows the
@@ -1974,109 +1974,109 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.NOVAR_HarmI3:
                   {
                     value = "Ih, 3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmI5:
                   {
                     value = "Ih, 5";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmI7:
                   {
                     value = "Ih, 7";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmI9:
                   {
                     value = "Ih, 9";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmI11:
                   {
                     value = "Ih, 11";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmI13:
                   {
                     value = "Ih, 13";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmI15:
                   {
                     value = "Ih, 15";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmI17:
                   {
                     value = "Ih, 17";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmI19:
                   {
                     value = "Ih, 19";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmU3:
                   {
                     value = "Uh, 3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmU5:
                   {
                     value = "Uh, 5";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmU7:
                   {
                     value = "Uh, 7";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmU9:
                   {
                     value = "Uh, 9";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmU11:
                   {
                     value = "Uh, 11";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmU13:
                   {
                     value = "Uh, 13";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmU15:
                   {
                     value = "Uh, 15";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmU17:
                   {
                     value = "Uh, 17";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_HarmU19:
                   {
                     value = "Uh, 19";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 // NovarPhase is labelled "A" and Unom "Unom" in the aggregate group and in each of
@@ -2085,13 +2085,13 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.NOVAR_NovarPhase:
                   {
                     value = "A";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_Unom:
                   {
                     value = "Unom";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 // The _1, _2 and _3 groups repeat the aggregate codes above for single phases,
@@ -2100,361 +2100,361 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.NOVAR_1_uC:
                   {
                     value = "U1";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_u50C:
                   {
                     value = "U1fh";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_iC:
                   {
                     value = "I1";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_i50C:
                   {
                     value = "I1fh";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_iRC:
                   {
                     value = "I1r";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_iIC:
                   {
                     value = "I1i";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_fiC:
                   {
                     value = "φI1";
-                    value2 = "°";
+                    unit = "°";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_ThdIC:
                   {
                     value = "ThdI1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_CosFi:
                   {
                     value = "Cos φ1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_HarmI3:
                   {
                     value = "I1h, 3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_HarmI5:
                   {
                     value = "I1h, 5";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_HarmI7:
                   {
                     value = "I1h, 7";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_HarmI9:
                   {
                     value = "I1h, 9";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_HarmI11:
                   {
                     value = "I1h, 11";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_HarmI13:
                   {
                     value = "I1h, 13";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_HarmI15:
                   {
                     value = "I1h, 15";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_HarmI17:
                   {
                     value = "I1h, 17";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_HarmI19:
                   {
                     value = "I1h, 19";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_NovarPhase:
                   {
                     value = "A";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_1_Unom:
                   {
                     value = "Unom";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_uC:
                   {
                     value = "U2";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_u50C:
                   {
                     value = "U2fh";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_iC:
                   {
                     value = "I2";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_i50C:
                   {
                     value = "I2fh";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_iRC:
                   {
                     value = "I2r";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_iIC:
                   {
                     value = "I2i";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_fiC:
                   {
                     value = "φI2";
-                    value2 = "°";
+                    unit = "°";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_ThdIC:
                   {
                     value = "ThdI2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_CosFi:
                   {
                     value = "Cos φ2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_HarmI3:
                   {
                     value = "I2h, 3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_HarmI5:
                   {
                     value = "I2h, 5";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_HarmI7:
                   {
                     value = "I2h, 7";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_HarmI9:
                   {
                     value = "I2h, 9";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_HarmI11:
                   {
                     value = "I2h, 11";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_HarmI13:
                   {
                     value = "I2h, 13";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_HarmI15:
                   {
                     value = "I2h, 15";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_HarmI17:
                   {
                     value = "I2h, 17";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_HarmI19:
                   {
                     value = "I2h, 19";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_NovarPhase:
                   {
                     value = "A";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_2_Unom:
                   {
                     value = "Unom";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_uC:
                   {
                     value = "U3";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_u50C:
                   {
                     value = "U3fh";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_iC:
                   {
                     value = "I3";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_i50C:
                   {
                     value = "I3fh";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_iRC:
                   {
                     value = "I3r";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_iIC:
                   {
                     value = "I3i";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_fiC:
                   {
                     value = "φI3";
-                    value2 = "°";
+                    unit = "°";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_ThdIC:
                   {
                     value = "ThdI3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_CosFi:
                   {
                     value = "Cos φ3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_HarmI3:
                   {
                     value = "I3h, 3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_HarmI5:
                   {
                     value = "I3h, 5";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_HarmI7:
                   {
                     value = "I3h, 7";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_HarmI9:
                   {
                     value = "I3h, 9";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_HarmI11:
                   {
                     value = "I3h, 11";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_HarmI13:
                   {
                     value = "I3h, 13";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_HarmI15:
                   {
                     value = "I3h, 15";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_HarmI17:
                   {
                     value = "I3h, 17";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_HarmI19:
                   {
                     value = "I3h, 19";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_NovarPhase:
                   {
                     value = "A";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.NOVAR_3_Unom:
                   {
                     value = "Unom";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 // Only this family has a default. A NOVAR code without a label keeps its member
@@ -2462,7 +2462,7 @@ namespace QUADETOR.Remoting.Structures
                 default:
                   {
                     value = etype.ToString();
-                    value2 = "?";
+                    unit = "?";
                     break;
                   }
               }
@@ -2481,194 +2481,194 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.SMYZ_Cos1c:
                   {
                     value = "cos φ1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMYZ_Cos2c:
                   {
                     value = "cos φ2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMYZ_Cos3c:
                   {
                     value = "cos φ3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMYZ_Frc:
                   {
                     value = "f";
-                    value2 = "[Hz]";
+                    unit = "[Hz]";
                     break;
                   }
                 case AlarmTypes.SMYZ_I1c:
                   {
                     value = "I1";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.SMYZ_I2c:
                   {
                     value = "I2";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.SMYZ_I3c:
                   {
                     value = "I3";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.SMYZ_P1c:
                   {
                     value = "P1";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.SMYZ_P2c:
                   {
                     value = "P2";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.SMYZ_P3c:
                   {
                     value = "P3";
-                    value2 = "W";
+                    unit = "W";
                     break;
                   }
                 case AlarmTypes.SMYZ_PF1c:
                   {
                     value = "PF1";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMYZ_PF2c:
                   {
                     value = "PF2";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMYZ_PF3c:
                   {
                     value = "PF3";
-                    value2 = "";
+                    unit = "";
                     break;
                   }
                 case AlarmTypes.SMYZ_Q1c:
                   {
                     value = "Q1";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.SMYZ_Q2c:
                   {
                     value = "Q2";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.SMYZ_Q3c:
                   {
                     value = "Q3";
-                    value2 = "VAr";
+                    unit = "VAr";
                     break;
                   }
                 case AlarmTypes.SMYZ_S1c:
                   {
                     value = "S1";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.SMYZ_S2c:
                   {
                     value = "S2";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.SMYZ_S3c:
                   {
                     value = "S3";
-                    value2 = "VA";
+                    unit = "VA";
                     break;
                   }
                 case AlarmTypes.SMYZ_Tc:
                   {
                     value = "T";
-                    value2 = "°C";
+                    unit = "°C";
                     break;
                   }
                 case AlarmTypes.SMYZ_ThdI1c:
                   {
                     value = "THDI1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMYZ_ThdI2c:
                   {
                     value = "THDI2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMYZ_ThdI3c:
                   {
                     value = "THDI3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMYZ_ThdU1c:
                   {
                     value = "THDU1";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMYZ_ThdU2c:
                   {
                     value = "THDU2";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMYZ_ThdU3c:
                   {
                     value = "THDU3";
-                    value2 = "%";
+                    unit = "%";
                     break;
                   }
                 case AlarmTypes.SMYZ_U1c:
                   {
                     value = "U1";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMYZ_U2c:
                   {
                     value = "U2";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMYZ_U3c:
                   {
                     value = "U3";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 // The Upp codes are labelled by phase pair rather than by single phase.
                 case AlarmTypes.SMYZ_Upp1c:
                   {
                     value = "U12";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMYZ_Upp2c:
                   {
                     value = "U13";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
                 case AlarmTypes.SMYZ_Upp3c:
                   {
                     value = "U23";
-                    value2 = "V";
+                    unit = "V";
                     break;
                   }
               }
@@ -2686,20 +2686,20 @@ namespace QUADETOR.Remoting.Structures
                 case AlarmTypes.SMD_iL_0:
                   {
                     value = "Iac1";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 case AlarmTypes.SMD_iL_4:
                   {
                     value = "Idc1";
-                    value2 = "A";
+                    unit = "A";
                     break;
                   }
                 // This code is a temperature in °C even though its member name contains iL.
                 case AlarmTypes.SMD_iL_8:
                   {
                     value = "T";
-                    value2 = "°C";
+                    unit = "°C";
                     break;
                   }
               }
@@ -2707,7 +2707,7 @@ namespace QUADETOR.Remoting.Structures
             break;
           }
       }
-      // Only the label is returned; read the unit from value2 after the call.
+      // Only the label is returned; read the unit from the unit parameter after the call.
       return value;
     }
 
