@@ -327,12 +327,12 @@ namespace QUADETOR.Lib
             var value = Prop.GetValue(Data);
             if (value is Single)
             {
-                var value2 = PropPerc.GetValue(Data);
-                if (value2 is Single)
+                var reference = PropPerc.GetValue(Data);
+                if (reference is Single)
                 {
                     // Value as a percentage of the PropPerc value. A zero divisor gives infinity,
                     // which Add drops.
-                    Add((Single)value / (Single)value2 * 100, time, flagOK);
+                    Add((Single)value / (Single)reference * 100, time, flagOK);
                 }
             }
         }
