@@ -676,88 +676,88 @@ namespace QUADETOR.Remoting.Structures
         public List<string> GetListOfData()
         {
             List<AlarmTypes> aList = new List<AlarmTypes>();
-            EDeviceType t;
-            List<string> z = new List<string>();
-            string s = "";
+            EDeviceType deviceType;
+            List<string> labels = new List<string>();
+            string unit = "";
 
-            t = EDeviceType.NOVAR;
-            z.Add("NOVAR");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
+            deviceType = EDeviceType.NOVAR;
+            labels.Add("NOVAR");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
             {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
             }
 
-            t = EDeviceType.SMYZ;
-            z.Add("SMYZ");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
+            deviceType = EDeviceType.SMYZ;
+            labels.Add("SMYZ");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
             {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
             }
 
-            t = EDeviceType.SMLMN;
-            z.Add("SMLMN");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
+            deviceType = EDeviceType.SMLMN;
+            labels.Add("SMLMN");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
             {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
-            }
-
-
-            t = EDeviceType.SMC;
-            z.Add("SMC");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
-            {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
-            }
-
-            t = EDeviceType.PA33;
-            z.Add("PA33");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
-            {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
             }
 
 
-            t = EDeviceType.SMP;
-            z.Add("SMP");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
+            deviceType = EDeviceType.SMC;
+            labels.Add("SMC");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
             {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
+            }
+
+            deviceType = EDeviceType.PA33;
+            labels.Add("PA33");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
+            {
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
             }
 
 
-            t = EDeviceType.SMC144;
-            z.Add("SMC144");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
+            deviceType = EDeviceType.SMP;
+            labels.Add("SMP");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
             {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
+            }
+
+
+            deviceType = EDeviceType.SMC144;
+            labels.Add("SMC144");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
+            {
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
             }
 
 
 
-            t = EDeviceType.NRC;
-            z.Add("NRC");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
+            deviceType = EDeviceType.NRC;
+            labels.Add("NRC");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
             {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
             }
 
-            t = EDeviceType.SMD;
-            z.Add("SMD");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
+            deviceType = EDeviceType.SMD;
+            labels.Add("SMD");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
             {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
-            }
-
-
-            t = EDeviceType.SMCA;
-            z.Add("SMCA");
-            foreach (AlarmTypes tn in GetAvailableTypesTest(t, false))
-            {
-                z.Add(AlarmTypeToStringTest(t, tn, ref s));
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
             }
 
 
-            return z;
+            deviceType = EDeviceType.SMCA;
+            labels.Add("SMCA");
+            foreach (AlarmTypes alarmType in GetAvailableTypesTest(deviceType, false))
+            {
+                labels.Add(AlarmTypeToStringTest(deviceType, alarmType, ref unit));
+            }
+
+
+            return labels;
         }
 
         #endregion
