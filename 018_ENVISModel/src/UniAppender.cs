@@ -675,7 +675,7 @@ namespace ENVIS.Model
                 // The pack is committed under the time of its first index entry, so tiL must not
                 // be empty here.
                 ds.CommitBinPack(ua, tiL[0].Time, s);
-                UniArchiveBinPack.GC5();
+                UniArchiveBinPack.ThrottledGC();
                 return;
             }
             catch (Exception)

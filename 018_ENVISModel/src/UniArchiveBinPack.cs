@@ -168,14 +168,14 @@ namespace ENVIS.Model {
             stream.Close();
             stream.Dispose();
             stream = null;
-            GC5();
+            ThrottledGC();
         }
 
         /// <summary>
         /// Forces a full collection at most once per window. The window is 20 times as long as the
         /// last collection took, so a collection of 50 ms blocks further ones for the next 1000 ms.
         /// </summary>
-        internal static void GC5() {
+        internal static void ThrottledGC() {
             long _CurrentTick = sw.ElapsedMilliseconds;
             if (_CurrentTick > nextTick) {
                 GC.Collect();

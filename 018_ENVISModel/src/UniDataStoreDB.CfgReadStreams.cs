@@ -27,7 +27,7 @@ namespace ENVIS.Model
 		/// </summary>
 		public override DateRange GetDataRange(SmpMeasNameDB record, byte archive, DateRange range, Session s, object transaction, out bool isnull)
 		{
-			CT(s, out var con, out var tr);
+			GetConnectionAndTransaction(s, out var con, out var tr);
 			using (var cmd = new SqlCommand("SELECT MIN(keyTime), MAX(endTime) FROM dbo.[UniArchiveBinPack] WHERE keymeasName=@r AND keyArchID=@a AND endTime>=@f AND keyTime<=@t", con, tr))
 			{
 				cmd.Parameters.Add("@r", SqlDbType.Int).Value = record.Id;
@@ -59,7 +59,7 @@ namespace ENVIS.Model
 			var result = new Dictionary<Guid, CfgData>();
 			if (cID.Count == 0)
 				return result;
-			CT(session, out SqlConnection sc, out SqlTransaction tr);
+			GetConnectionAndTransaction(session, out SqlConnection sc, out SqlTransaction tr);
 			lock (sc)
 			{
 				using (var cmd = new SqlCommand(null, sc, tr))

@@ -14,7 +14,7 @@ namespace ENVIS.Model {
         /// Creates the tables if they do not exist.
         /// </summary>
         public DateTime SaveDeviceLog(Guid device, Guid user, string txt, byte severity, byte priority, Session session) {
-            CT(session, out var cn, out var trn);
+            GetConnectionAndTransaction(session, out var cn, out var trn);
             bool l = true;
             DateTime ret;
             while (true) {
@@ -50,7 +50,7 @@ namespace ENVIS.Model {
         /// <returns>storage time or time of the already stored row. DateTime.MinValue if there is no free time left in the second</returns>
         public DateTime SaveDeviceLog(Guid device, Guid user, DateTime utcTime, string txt, byte severity, byte priority, out Guid alreadyStoredBy, Session session) {
             alreadyStoredBy = Guid.Empty;
-            CT(session, out var cn, out var trn);
+            GetConnectionAndTransaction(session, out var cn, out var trn);
             bool l = true;
             while (true) {
                 try {
@@ -100,7 +100,7 @@ END ELSE SELECT @ux,@nt", cn, trn);
         }
 
         public Guid SaveDeviceLogFile(DateTime rowTime, string name, byte[] data, Session session) {
-            CT(session, out var cn, out var trn);
+            GetConnectionAndTransaction(session, out var cn, out var trn);
             bool l = true;
             Guid ret;
             while (true) {
@@ -127,7 +127,7 @@ END ELSE SELECT @ux,@nt", cn, trn);
         }
 
         public void SaveDeviceLogFileLink(DateTime rowTime, Guid fileID, Session session) {
-            CT(session, out var cn, out var trn);
+            GetConnectionAndTransaction(session, out var cn, out var trn);
             bool l = true;
             while (true) {
                 try {
@@ -152,7 +152,7 @@ END ELSE SELECT @ux,@nt", cn, trn);
 
         public List<DeviceLogRow> GetDeviceLogs(object range, string file, string deviceName, string txt, IEnumerable<(int minSN, int maxSN)> SN, IEnumerable<(int min, int max)> Severity, IEnumerable<(int min, int max)> Priority, Guid user, string zakazkaName, Dictionary<int, Zakazka> zakazky, out bool isNewZakazka, Session session) {
             isNewZakazka = false;
-            CT(session, out var cn, out var trn);
+            GetConnectionAndTransaction(session, out var cn, out var trn);
             try {
                 if (range is ReportIntervalEnum rie && rie == ReportIntervalEnum.Custom) range = null;
                 string where = null;
@@ -169,10 +169,10 @@ END ELSE SELECT @ux,@nt", cn, trn);
                     if (where != null) where += " and ";
                     where += zakazkaName == "[NULL]" ? "z.CisloZakazky is null" : "z.CisloZakazky like @z";
                 }
-                var wb = new bi { where = where };
-                gp(SN, "SN", ref wb);
-                gp(Severity, "Severity", ref wb);
-                gp(Priority, "Priority", ref wb);
+                var wb = new WhereBuilder { where = where };
+                AddIntRangesCondition(SN, "SN", ref wb);
+                AddIntRangesCondition(Severity, "Severity", ref wb);
+                AddIntRangesCondition(Priority, "Priority", ref wb);
                 where = wb.where;
                 string cj = null, bk = null;
                 if (file != null) {
@@ -261,7 +261,7 @@ END ELSE SELECT @ux,@nt", cn, trn);
         }
 
         public List<string> GetDevicesNames(Session session) {
-            CT(session, out var cn, out var trn);
+            GetConnectionAndTransaction(session, out var cn, out var trn);
             try {
                 var rs = new List<string>();
                 using SqlCommand c = new("SELECT DISTINCT Name FROM dbo.ENVDevice order by Name", cn, trn);
@@ -281,7 +281,7 @@ END ELSE SELECT @ux,@nt", cn, trn);
         }
 
         public (int zakazka, int org) GetZakazkyAOrganizace(int lastZakazka, int lastOrg, Dictionary<int, Zakazka> Zakazky, Dictionary<int, Organizace> Organizace, Session session) {
-            CT(session, out var cn, out var trn);
+            GetConnectionAndTransaction(session, out var cn, out var trn);
             using SqlCommand c = new("SELECT Id,Firma FROM dbo.ENVDevOrg WHERE Id>@o order by Id;SELECT Id,CisloZakazky,OrgId FROM dbo.ENVDevZakazky WHERE Id>@z order by Id", cn, trn);
             c.Parameters.Add("@z", SqlDbType.Int).Value = lastZakazka;
             c.Parameters.Add("@o", SqlDbType.Int).Value = lastOrg;

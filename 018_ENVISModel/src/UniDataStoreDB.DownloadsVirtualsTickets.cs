@@ -599,7 +599,7 @@ namespace ENVIS.Model
 
     public override void SaveNewTicket(Ticket ticket, DevExpress.Xpo.Session s)
     {
-      CT(s, out SqlConnection conn, out SqlTransaction trans);
+      GetConnectionAndTransaction(s, out SqlConnection conn, out SqlTransaction trans);
       // Time and EditTime both take one server UTC timestamp. The first result set returns the new
       // Id, and the second returns that timestamp.
       using (SqlCommand cmd = new SqlCommand($"DECLARE @t datetime2=SYSUTCDATETIME(); INSERT INTO dbo.UniTicket(measName,Archive,[Column],[From],[To],Graph,Time,EditTime,[User],Title,Message,Status,CommentsXML) OUTPUT INSERTED.Id VALUES({(ticket.Record == null ? "null" : (object)ticket.Record.Id)},{ticket.Archive},@p0,'{ticket.From:yyyy-MM-dd HH':'mm':'ss.fff}','{ticket.To:yyyy-MM-dd HH':'mm':'ss.fff}',@g,@t,@t,@p1,@p2,@p3,{(byte)ticket.Status},@p4);SELECT @t", conn, trans))

@@ -20,7 +20,7 @@ namespace ENVIS.Model
         {
             // Import opens, commits and rolls back its own transaction, so it refuses to run
             // inside a caller's transaction.
-            CT(s, out SqlConnection cn, out SqlTransaction? tr);
+            GetConnectionAndTransaction(s, out SqlConnection cn, out SqlTransaction? tr);
             if (tr != null)
                 throw new Exception("Import function cannot be run in transaction. It control transactions itself!");
 

@@ -26,7 +26,7 @@ public partial class UniDataStoreDB : UniDataStore
 	}
 	public override bool HasPermission(Guid[] groupPath, Guid user, Guid permission, Session session)
 	{
-		CT(s, out SqlConnection c, out SqlTransaction t);
+		GetConnectionAndTransaction(s, out SqlConnection c, out SqlTransaction t);
 
 		if (groupPath == null)
 			return false;
@@ -134,7 +134,7 @@ public partial class UniDataStoreDB : UniDataStore
 	}
 	public override Role[] GetRoles(ICollection<Guid> roleIDs, Session session)
 	{
-		CT(s, out SqlConnection c, out SqlTransaction t);
+		GetConnectionAndTransaction(s, out SqlConnection c, out SqlTransaction t);
 		var rs = roleIDs == null ? 0 : roleIDs.Count;
 		string query;
 		if (rs == 0)
@@ -174,7 +174,7 @@ public partial class UniDataStoreDB : UniDataStore
 	}
 	public override Guid GetRoot(Guid user, Session session)
 	{
-		CT(s, out SqlConnection c, out SqlTransaction t);
+		GetConnectionAndTransaction(s, out SqlConnection c, out SqlTransaction t);
 		using var command = new SqlCommand("SELECT Root FROM dbo.ENVUser WHERE Id=@g", c, t);
 		command.Parameters.Add("@g", SqlDbType.UniqueIdentifier).Value = user;
 		// An unknown user, or a NULL Root, gives Guid.Empty.
@@ -182,11 +182,11 @@ public partial class UniDataStoreDB : UniDataStore
 	}
 	public override void ChangeUserRoleForGroup(Guid gGroup, IEnumerable<(Guid gUser, Guid gRole)> remove, IEnumerable<(Guid gUser, Guid gRole)> add, Session session)
 	{
-		CT(session, out SqlConnection c, out SqlTransaction t);
-		// Both lists use the same row shape (group, user, role); gm renders the role ID, and the
+		GetConnectionAndTransaction(session, out SqlConnection c, out SqlTransaction t);
+		// Both lists use the same row shape (group, user, role); SqlGuidOrNull renders the role ID, and the
 		// MERGE matches a NULL role against a NULL role so plain memberships also match.
-		var removeText = remove != null ? string.Join(",", remove.Select(a => $"(@g,'{a.gUser}',{gm(a.gRole)})")) : null;
-		var addText = add != null ? string.Join(",", add.Select(a => $"(@g,'{a.gUser}',{gm(a.gRole)})")) : null;
+		var removeText = remove != null ? string.Join(",", remove.Select(a => $"(@g,'{a.gUser}',{SqlGuidOrNull(a.gRole)})")) : null;
+		var addText = add != null ? string.Join(",", add.Select(a => $"(@g,'{a.gUser}',{SqlGuidOrNull(a.gRole)})")) : null;
 		string query;
 		// Nothing to add or remove means no round trip at all.
 		if (string.IsNullOrEmpty(removeText))
@@ -228,7 +228,7 @@ public partial class UniDataStoreDB : UniDataStore
 	}
 	public override void ChangeRoles(IEnumerable<Role> roles, Session session)
 	{
-		CT(session, out SqlConnection c, out SqlTransaction t);
+		GetConnectionAndTransaction(session, out SqlConnection c, out SqlTransaction t);
 		// No roles means nothing is deleted or written.
 		var f = string.Join("','", roles.Select(a => a.Id));
 		if (string.IsNullOrEmpty(f))
@@ -244,7 +244,7 @@ public partial class UniDataStoreDB : UniDataStore
 			// Permission texts are taken under the invariant UI culture and the caller's culture
 			// is restored even when GetText throws.
 			CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
-			rp = string.Join(",", pm.Select(p => { var text = p.GetText(true); return $"('{p.Id}',{go(text.Item1)},{go(text.Item2)})"; }));
+			rp = string.Join(",", pm.Select(p => { var text = p.GetText(true); return $"('{p.Id}',{SqlStringOrNull(text.Item1)},{SqlStringOrNull(text.Item2)})"; }));
 		}
 		finally
 		{
@@ -252,7 +252,7 @@ public partial class UniDataStoreDB : UniDataStore
 		}
 		if (!string.IsNullOrEmpty(rp))
 			query += "MERGE INTO dbo.ENVPermission AS t USING (VALUES " + rp + ") AS s(i, n, d) ON t.Id = s.i WHEN MATCHED AND t.Note is null THEN UPDATE SET t.Note=s.n WHEN NOT MATCHED THEN INSERT(Id, Name, Note) VALUES (s.i, s.n, s.d);\r\n";
-		var rr = string.Join(",", roles.Select(r => $"('{r.Id}',{go(r.Name)},{go(r.Description)})"));
+		var rr = string.Join(",", roles.Select(r => $"('{r.Id}',{SqlStringOrNull(r.Name)},{SqlStringOrNull(r.Description)})"));
 		if (!string.IsNullOrEmpty(rr))
 			query += "MERGE INTO dbo.ENVRole AS t USING (VALUES " + rr + ") AS s(i, n, d) ON t.Id = s.i WHEN MATCHED THEN UPDATE SET t.Name=s.n, t.Note=s.d WHEN NOT MATCHED THEN INSERT(Id, Name, Note) VALUES (s.i, s.n, s.d);\r\n";
 		var rl = string.Join(",", roles
@@ -287,7 +287,7 @@ public partial class UniDataStoreDB : UniDataStore
 	/// </summary>
 	public long GetMAC(Guid device, long from, long to, out MacState state, Session session)
 	{
-		CT(session, out SqlConnection c, out SqlTransaction t);
+		GetConnectionAndTransaction(session, out SqlConnection c, out SqlTransaction t);
 		using var command = new SqlCommand(@"DECLARE @idCPU uniqueidentifier
 DECLARE @b int=0;
 DECLARE @m bigint
@@ -333,7 +333,7 @@ END", c, t);
 	{
 		if (Count < 1)
 			throw new ArgumentOutOfRangeException(nameof(Count), "Count<1!");
-		CT(session, out SqlConnection c, out SqlTransaction t);
+		GetConnectionAndTransaction(session, out SqlConnection c, out SqlTransaction t);
 		using (var command = new SqlCommand(FormattableString.Invariant($@"DECLARE @f bigint;
 SELECT @f=MAX([To]) FROM dbo.ENVDevMACRange with(TABLOCKX);
 if (@f is NULL) SET @f={quadetorF - 1};
@@ -364,7 +364,7 @@ SELECT @f+1,@f+@c;END"), c, t))
 	{
 		if (MAC < quadetorF || MAC > quadetorT)
 			throw new ArgumentOutOfRangeException(nameof(MAC), MAC, $"MAC must be between quadetorF={quadetorF} and quadetorT={quadetorT}");
-		CT(session, out SqlConnection c, out SqlTransaction t);
+		GetConnectionAndTransaction(session, out SqlConnection c, out SqlTransaction t);
 		using var command = new SqlCommand(@"DECLARE @us uniqueidentifier;DECLARE @t bigint;
 SELECT @us=UserId FROM dbo.ENVDevMACRange with(TABLOCKX) WHERE [From]<=@m and [To]>=@m
 IF(@us is NULL) BEGIN
@@ -390,7 +390,7 @@ END", c, t);
 	}
 	public bool SaveDevice(Guid device, Guid cpu, int propsType, int deviceType, int sn, byte[] data, string sname, string name, DateTime time, ulong archives, Session session, long MAC = long.MaxValue)
 	{
-		CT(session, out SqlConnection c, out SqlTransaction t);
+		GetConnectionAndTransaction(session, out SqlConnection c, out SqlTransaction t);
 		bool f = true, e;
 		while (true)
 			try

@@ -30,21 +30,21 @@ namespace ENVIS.Model
         {
             return g == Guid.Empty ? "null" : "'" + g + "'";
         }
-        internal static string gm(Guid g)
+        internal static string SqlGuidOrNull(Guid g)
         {
             return g == Guid.Empty ? "null" : "'" + g + "'";
         }
         /// <summary>
         /// Doubling single quotes keeps the value inside one SQL string literal.
         /// </summary>
-        internal static string go(string n)
+        internal static string SqlStringOrNull(string n)
         {
             return n == null ? "NULL" : "'" + n.Replace("'", "''") + "'";
         }
 
         public List<DateRange> GetDeviceLogsIntervals(int minSpaceInHours,DevExpress.Xpo.Session session)
         {
-            CT(session, out var con, out var tr);
+            GetConnectionAndTransaction(session, out var con, out var tr);
             try
             {
                 var lst = new List<DateRange>();
@@ -101,7 +101,7 @@ namespace ENVIS.Model
         }
         public byte[] GetDeviceLogFileData(Guid id, DevExpress.Xpo.Session session)
         {
-            CT(session, out var con, out var tr);
+            GetConnectionAndTransaction(session, out var con, out var tr);
             try
             {
                 using (var cmd = new SqlCommand("SELECT Data FROM dbo.ENVDevLogFile WHERE Id=@id", con, tr))
@@ -192,7 +192,7 @@ END";
         /// A group linked under several parents is counted once per link, so CurrentClones grows by
         /// the number of links.
         /// </summary>
-        static internal void fu(Dictionary<Guid, GroupInfo> dir, List<GroupLink> linksI)
+        static internal void CountGroupClones(Dictionary<Guid, GroupInfo> dir, List<GroupLink> linksI)
         {
             foreach (var gl in linksI)
             {
@@ -207,7 +207,7 @@ END";
         /// A row with a NULL parent marks the root. If several such rows appear, the last one is
         /// returned.
         /// </summary>
-        static internal GroupInfo fv(SqlDataReader r, Dictionary<Guid, GroupInfo> dir, out List<Group> groupsI, out List<GroupLink> linksI)
+        static internal GroupInfo ReadGroupTree(SqlDataReader r, Dictionary<Guid, GroupInfo> dir, out List<Group> groupsI, out List<GroupLink> linksI)
         {
             object o;
             Guid groupId, pi;
@@ -257,7 +257,7 @@ END";
                 // groupsI gets every entry in dir, including ones from earlier calls.
                 groupsI.Add(new Group(c.ID, c.Name));
             }
-            fu(dir, linksI);
+            CountGroupClones(dir, linksI);
             return rg;
         }
 
@@ -321,7 +321,7 @@ END";
         }
 
         [StructLayout(LayoutKind.Auto)]
-        private struct bi
+        private struct WhereBuilder
         {
             public string where;
         }
@@ -330,7 +330,7 @@ END";
         /// This builds one SQL condition from integer ranges and ANDs it onto a.where. name is
         /// inserted as it stands.
         /// </summary>
-        static void gp(IEnumerable<(int, int)> intervals, string name, ref UniDataStoreDB.bi a)
+        static void AddIntRangesCondition(IEnumerable<(int, int)> intervals, string name, ref UniDataStoreDB.WhereBuilder a)
         {
             if (intervals != null)
             {

@@ -76,7 +76,7 @@ namespace ENVIS.Model
 
 		public override bool ImportTicket(Ticket ticket, Session s, bool Check)
 		{
-			CT(s, out SqlConnection sc, out SqlTransaction tr);
+			GetConnectionAndTransaction(s, out SqlConnection sc, out SqlTransaction tr);
 			string sql;
 			// With Check, a ticket whose Time already exists is not inserted. Then OUTPUT returns
 			// nothing, result is not an int, and false is returned.
@@ -131,7 +131,7 @@ namespace ENVIS.Model
 			return (Int32)s.ExecuteScalar(sqlCmd);
 		}
 
-        void CT(Session session, out SqlConnection sc, out SqlTransaction tr)
+        void GetConnectionAndTransaction(Session session, out SqlConnection sc, out SqlTransaction tr)
         {
 			// Requires a SqlConnection; any other connection type gives null, and the State access
 			// then throws.
@@ -143,7 +143,7 @@ namespace ENVIS.Model
 
 		public override Guid Login(string ENVISUser, byte[] ENVISPasswordHash, Session session)
 		{
-			CT(session, out SqlConnection sc, out SqlTransaction tr);
+			GetConnectionAndTransaction(session, out SqlConnection sc, out SqlTransaction tr);
 			try
 			{
 				// The same statement checks the credentials and stamps LastLogin. A missing login
@@ -193,7 +193,7 @@ namespace ENVIS.Model
 			users = null;
 			SqlConnection sc;
 			SqlTransaction tr;
-			CT(session, out sc, out tr);
+			GetConnectionAndTransaction(session, out sc, out tr);
 			const string cmdText =
 				"SELECT Id,Login,Root FROM dbo.ENVUser\r\n" +
 				"SELECT Id,Name FROM dbo.ENVGroup\r\n" +

@@ -20,7 +20,7 @@ namespace ENVIS.Model
 	{
 		public bool ChangePassword(Guid userID, string userName, string newPassword, bool changeSysPassword, DevExpress.Xpo.Session session)
 		{
-			CT(session, out var sc, out var tr);
+			GetConnectionAndTransaction(session, out var sc, out var tr);
 			string s;
 			// When the login is changed, the batch can return two result sets (SELECT 1, then
 			// SELECT @r); ExecuteScalar reads only the first, which is 1 on success and 0 when no
@@ -118,7 +118,7 @@ namespace ENVIS.Model
 		{
 			try
 			{
-				CT(session, out var sc, out var tr);
+				GetConnectionAndTransaction(session, out var sc, out var tr);
 				using (var cmd = new SqlCommand("SELECT HAS_PERMS_BY_NAME(null, null, 'ALTER ANY LOGIN') & IS_MEMBER('db_owner')", sc, tr))
 				{
 					int num;
@@ -150,7 +150,7 @@ namespace ENVIS.Model
 
 		public override UserK[] GetUserK(IEnumerable<Guid> users, DevExpress.Xpo.Session session)
 		{
-			CT(session, out var sc, out var tr);
+			GetConnectionAndTransaction(session, out var sc, out var tr);
 			string t = "SELECT Id,Login,Password FROM dbo.[ENVUser] where Id in ('" + string.Join("','", users) + "')";
 			List<UserK> res = new List<UserK>();
 			Guid id;
@@ -171,7 +171,7 @@ namespace ENVIS.Model
 
 		public override UserK[] GetUserK(IEnumerable<string> users, DevExpress.Xpo.Session session)
 		{
-			CT(session, out var sc, out var tr);
+			GetConnectionAndTransaction(session, out var sc, out var tr);
 			List<UserK> res = new List<UserK>();
 			Guid id;
 			using (var cmd = new SqlCommand(null, sc, tr))
@@ -204,7 +204,7 @@ namespace ENVIS.Model
 		private Dictionary<Guid, GroupRow> GetGroups(IEnumerable<Guid> ids, DevExpress.Xpo.Session session)
 		{
 			string name = "DECLARE @i table (Id uniqueidentifier)\r\nINSERT INTO @i VALUES ('" + string.Join("'),('", ids) + "')\r\nSELECT Id,Name FROM dbo.ENVGroup WHERE Id IN (SELECT Id FROM @i)\r\nSELECT ParentId,ChildId FROM dbo.ENVGroupTree WHERE ParentId IN (SELECT Id FROM @i)\r\nSELECT GroupId,CfgId FROM dbo.ENVCfgGroup WHERE GroupId IN (SELECT Id FROM @i)\r\nSELECT GroupId,RoleId,UserId FROM dbo.ENVUserRelation WHERE GroupId IN (SELECT Id FROM @i)\r\nSELECT GroupId,RecordId,Archive,Data FROM dbo.ENVFilter WHERE GroupId IN (SELECT Id FROM @i)";
-			CT(session, out var sc, out var tr);
+			GetConnectionAndTransaction(session, out var sc, out var tr);
 			Dictionary<Guid, GroupRow> r = new Dictionary<Guid, GroupRow>();
 			using (var cmd = new SqlCommand(name, sc, tr))
 			{

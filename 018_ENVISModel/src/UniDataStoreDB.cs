@@ -40,7 +40,7 @@ namespace ENVIS.Model {
 		/// </summary>
 		public override UniArchiveDefinition SaveArchiveDef(UniArchiveDefinition nua) {
 			Session s = nua.Session;
-			CT(s, out var con, out var sqlTransaction);
+			GetConnectionAndTransaction(s, out var con, out var sqlTransaction);
 			// The XML is compared as nvarchar because the xml type cannot be compared for equality
 			// directly. The CRC narrows the scan first.
 			using var cmd = new SqlCommand(@"DECLARE @XmlS nvarchar(max) = cast(@Xml as nvarchar(max));SELECT TOP 1 Id FROM dbo.UniArchiveDefinition WHERE CRC=@crc and cast(TypeXML as nvarchar(max))=@XmlS;", con, sqlTransaction);

@@ -395,7 +395,7 @@ namespace ENVIS.Model
                                 }
                             }
                         }
-                        ArchiveInfo zcfil(ArchiveFilter ft)
+                        ArchiveInfo ToArchiveInfo(ArchiveFilter ft)
                         {
                             var found = recs.TryGetValue(ft.recID, out var rec);
                             // When not every info is requested, filters without a known record
@@ -415,7 +415,7 @@ namespace ENVIS.Model
                             return ai;
                         };
 
-                        void zcf(ArchiveInfo a)
+                        void AddArchiveInfo(ArchiveInfo a)
                         {
                             if (a != null)
                             {
@@ -423,7 +423,7 @@ namespace ENVIS.Model
                             }
                         }
 
-                        var ftss = fts.Select(zcfil).Where(a => a != null).ToList();
+                        var ftss = fts.Select(ToArchiveInfo).Where(a => a != null).ToList();
                         // When all info is requested but no filter gave an archive, every known
                         // record is listed under the requested ID, with no filter.
                         if (ftss.Count == 0 && read_all_inf)
@@ -436,12 +436,12 @@ namespace ENVIS.Model
                                     ID = new ArchiveID(ID, rec.Id),
                                     RecObject = rec,
                                 };
-                                zcf(ai);
+                                AddArchiveInfo(ai);
                             }
                         }
                         else
                         {
-                            ftss.ForEach(zcf);
+                            ftss.ForEach(AddArchiveInfo);
                         }
                     }
                     if (filter.RecurseSubgroups && group.Subgroups != null)
