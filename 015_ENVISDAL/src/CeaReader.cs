@@ -332,8 +332,7 @@ public class FileIndex {
                 configInd = CurFileIndex.Cfg;
                 int length = CurFileIndex.Length;
                 byte[] bytes = ReadBlock(length);
-                ByteArray ba = new ByteArray(bytes);
-                return ba;
+                return new ByteArray(bytes);
             } catch {
                 return null;
             }

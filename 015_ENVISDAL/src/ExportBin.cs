@@ -49,7 +49,7 @@ namespace ENVIS.DAL {
 
         public void WriteConfig(params QuadetorStructure[] configs) {
             this.configs = new Hashtable();
-            bw.Write((Int32)configs.Length);
+            bw.Write(configs.Length);
             for (int i = 0; i < configs.Length; i++) {
                 // Config objects are keyed by reference, and their array index is the config index
                 // stored in the blocks.

@@ -1573,7 +1573,7 @@ namespace ENVIS.Model
                 for (int i = 0; i < inputs.Length; i++)
                 {
                     content = null;
-                    content = (object)PropertyFunctions.GetMemberValue((XPLiteObject)input, inputs[i]);
+                    content = PropertyFunctions.GetMemberValue((XPLiteObject)input, inputs[i]);
                     if (content != null)  // a nem létező típusok (pl z1C) miatt
                         PropertyFunctions.SetMemberValue(output, outputs[i], content);
                 }

@@ -132,7 +132,7 @@ namespace ENVIS.Model
         /// </summary>
         public void setMTNMTP()
         {
-            if ((object)config == null)
+            if (config == null)
             {
                 MTN = float.NaN;
                 MTP = float.NaN;

@@ -196,7 +196,7 @@ namespace ENVIS.Model
             string record = null;
             if (Graph != null)
                 record = global::Resources.GlobalTR.Graph + ", ";
-            if ((object)Record != null)
+            if (Record != null)
                 record = record + Record.ToString() + ", " + ArchDescriptionDB.GetName(Archive) + ", ";
             return record + time + C + Status.GetString();
         }

@@ -241,8 +241,7 @@ namespace ENVIS.Model
 
 			private SqlCommand Cmd(string sql)
 			{
-				var cmd = new SqlCommand(sql, s.Connection as SqlConnection, GetTransaction(s));
-				return cmd;
+				return new SqlCommand(sql, s.Connection as SqlConnection, GetTransaction(s));
 			}
 
 			public override bool CanRead => true;

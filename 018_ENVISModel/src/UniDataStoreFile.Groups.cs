@@ -404,15 +404,13 @@ namespace ENVIS.Model
                             if (!read_all_inf && !found)
                                 return null;
 
-                            var ai = new ArchiveInfo()
+                            return new ArchiveInfo()
                             {
                                 Name = rec?.measName,
                                 ID = new ArchiveID(ft.groupId, ft.recID),
                                 Filter = ft.Clone(),
                                 RecObject = rec,
                             };
-
-                            return ai;
                         };
 
                         void AddArchiveInfo(ArchiveInfo a)
