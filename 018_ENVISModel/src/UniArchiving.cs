@@ -198,8 +198,8 @@ namespace ENVIS.Model
                 // Each test object, identify record and measurement name is looked up first and
                 // reused if present, so repeated runs do not create duplicates.
                 SmpObjectDB obj = new SmpObjectDB("☠Test☠", s);
-                SmpObjectDB obj2 = s.FindObject<SmpObjectDB>(new BinaryOperator("objekt", obj.objekt) & new NullOperator("Parent"));
-                if (obj2 == null) obj.Save(); else obj = obj2;
+                SmpObjectDB existing = s.FindObject<SmpObjectDB>(new BinaryOperator("objekt", obj.objekt) & new NullOperator("Parent"));
+                if (existing == null) obj.Save(); else obj = existing;
 
                 SmpIdentifyDB d = new SmpIdentifyDB(s);
                 d.PropsTypeDB = EPropsType.NA3500_Dsp;

@@ -57,23 +57,23 @@ namespace ENVIS.Model
         /// </summary>
         public void AddDataList(string[][] Data)
         {
-            string[][] list0 = GetDataList();
+            string[][] existingRows = GetDataList();
 
-            List<string[]> list1 = new List<string[]>();
+            List<string[]> mergedRows = new List<string[]>();
             // Incoming rows need at least two cells; a null row in Data throws here on Length.
             foreach (string[] item in Data)
                 if (item.Length > 1)
-                    list1.Add(item);
+                    mergedRows.Add(item);
 
             bool addHist;
-            foreach (var item in list0)
+            foreach (var item in existingRows)
             {
                 addHist = false;
                 if (item != null && item.Length >= 2)
                 {
-                    foreach (var item2 in list1)
+                    foreach (var incomingRow in mergedRows)
                     {
-                        if (item2.Length > 1 && item2[0] == item[0])
+                        if (incomingRow.Length > 1 && incomingRow[0] == item[0])
                         {
                             addHist = true;
                             break;
@@ -82,11 +82,11 @@ namespace ENVIS.Model
                     // Kept existing rows go after all incoming ones, so row order changes on every
                     // merge.
                     if (!addHist)
-                        list1.Add(item);
+                        mergedRows.Add(item);
                 }
             }
 
-            SetDataList(list1.ToArray());
+            SetDataList(mergedRows.ToArray());
         }
 
 
@@ -98,20 +98,20 @@ namespace ENVIS.Model
             if (List == null)
                 return;
 
-            string data0 = "";
+            string text = "";
             foreach (string[] item in List)
             {
                 // Rows with fewer than two cells are not written.
                 if (item != null && item.Length >= 2)
                 {
-                    data0 += "$";
+                    text += "$";
                     // Cells holding "$" or ";" would split differently when read back.
-                    foreach (string item2 in item)
-                        data0 += item2 + ";";
+                    foreach (string cell in item)
+                        text += cell + ";";
                 }
             }
 
-            Data = data0;
+            Data = text;
         }
     }
 }
