@@ -388,17 +388,17 @@ namespace ENVIS.DAL
             var dB = SmoHelper.getDatabase(server,DB, userId, password);
 
             // A null database, or a missing table or column, is skipped silently through the
-            // checks in ChageType.
+            // checks in ChangeColumnType.
             if (dB == null) return;
             // Each call alters the column right away on the server. Nothing here groups the calls
             // into one transaction, so a failure partway leaves the earlier columns already
             // changed.
-            ChageType(dB.Tables["SmpArchivePqOscilogramDB"], "Data", DataType.VarBinaryMax);
+            ChangeColumnType(dB.Tables["SmpArchivePqOscilogramDB"], "Data", DataType.VarBinaryMax);
             var tab = dB.Tables["SmpArchivePqEventTrendArchiveDB"];
-            ChageType(tab, "Data", DataType.VarBinaryMax);
-            ChageType(tab, "DataI", DataType.VarBinaryMax);
+            ChangeColumnType(tab, "Data", DataType.VarBinaryMax);
+            ChangeColumnType(tab, "DataI", DataType.VarBinaryMax);
 
-            ChageType(dB.Tables["SmpIdentifyDB"], "DeviceNo", DataType.Int);
+            ChangeColumnType(dB.Tables["SmpIdentifyDB"], "DeviceNo", DataType.Int);
        }
 
         /// <summary>
@@ -430,7 +430,7 @@ namespace ENVIS.DAL
         /// <param name="table"></param>
         /// <param name="column"></param>
         /// <param name="type"></param>
-        public static void ChageType(Table table, string column, DataType type)
+        public static void ChangeColumnType(Table table, string column, DataType type)
         {
             // A missing table or column is treated as nothing to do instead of as an error.
             if (table == null || column == null) return;

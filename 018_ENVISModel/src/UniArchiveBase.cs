@@ -134,47 +134,47 @@ namespace ENVIS.Model
       value = 0U;
       if (ip == null)
         return false;
-      string[] strArray = ip.Split('.');
-      if (strArray.Length != 4)
+      string[] octets = ip.Split('.');
+      if (octets.Length != 4)
         return false;
-      byte result;
-      if (!byte.TryParse(strArray[0], out result))
+      byte octet;
+      if (!byte.TryParse(octets[0], out octet))
         return false;
-      value |= (uint) result << 24;
-      if (!byte.TryParse(strArray[1], out result))
+      value |= (uint) octet << 24;
+      if (!byte.TryParse(octets[1], out octet))
         return false;
-      value |= (uint) result << 16;
-      if (!byte.TryParse(strArray[2], out result))
+      value |= (uint) octet << 16;
+      if (!byte.TryParse(octets[2], out octet))
         return false;
-      value |= (uint) result << 8;
-      if (!byte.TryParse(strArray[3], out result))
+      value |= (uint) octet << 8;
+      if (!byte.TryParse(octets[3], out octet))
         return false;
-      value |= result;
+      value |= octet;
       return true;
     }
 
     public static uint SetIP(string ip)
     {
-      uint num = 0;
+      uint address = 0;
       if (ip == null)
         return 0;
-      string[] strArray = ip.Split('.');
-      if (strArray.Length != 4)
+      string[] octets = ip.Split('.');
+      if (octets.Length != 4)
         return 0;
-      byte result;
-      if (!byte.TryParse(strArray[0], out result))
+      byte octet;
+      if (!byte.TryParse(octets[0], out octet))
         return 0;
-      num |= (uint) result << 24;
-      if (!byte.TryParse(strArray[1], out result))
+      address |= (uint) octet << 24;
+      if (!byte.TryParse(octets[1], out octet))
         return 0;
-      num |= (uint) result << 16;
-      if (!byte.TryParse(strArray[2], out result))
+      address |= (uint) octet << 16;
+      if (!byte.TryParse(octets[2], out octet))
         return 0;
-      num |= (uint) result << 8;
-      if (!byte.TryParse(strArray[3], out result))
+      address |= (uint) octet << 8;
+      if (!byte.TryParse(octets[3], out octet))
         return 0;
-      num |= result;
-      return num;
+      address |= octet;
+      return address;
     }
 
     /// <summary>
@@ -257,7 +257,7 @@ namespace ENVIS.Model
     {
       if (flag == null || flag == "OK")
         return 0;
-      uint num = 0;
+      uint bits = 0;
       int length = flag.Length;
       int pos = flag.IndexOf("UIP:");
       if (pos >= 0)
@@ -268,24 +268,24 @@ namespace ENVIS.Model
           bool end = false;
           if (flag[pos] == '1')
           {
-            num |= 1U;
+            bits |= 1U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '2')
           {
-            num |= 2U;
+            bits |= 2U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '3')
           {
-            num |= 4U;
+            bits |= 4U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '4')
-            num |= 8U;
+            bits |= 8U;
         }
       }
       pos = flag.IndexOf("Pst:");
@@ -297,24 +297,24 @@ namespace ENVIS.Model
           bool end = false;
           if (flag[pos] == '1')
           {
-            num |= 16U;
+            bits |= 16U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '2')
           {
-            num |= 32U;
+            bits |= 32U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '3')
           {
-            num |= 64U;
+            bits |= 64U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '4')
-            num |= 128U;
+            bits |= 128U;
         }
       }
       pos = flag.IndexOf("Plt:");
@@ -326,24 +326,24 @@ namespace ENVIS.Model
           bool end = false;
           if (flag[pos] == '1')
           {
-            num |= 256U;
+            bits |= 256U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '2')
           {
-            num |= 512U;
+            bits |= 512U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '3')
           {
-            num |= 1024U;
+            bits |= 1024U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '4')
-            num |= 2048U;
+            bits |= 2048U;
         }
       }
       pos = flag.IndexOf("LW:");
@@ -355,48 +355,48 @@ namespace ENVIS.Model
           bool end = false;
           if (flag[pos] == '1')
           {
-            num |= 65536U;
+            bits |= 65536U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '2')
           {
-            num |= 131072U;
+            bits |= 131072U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '3')
           {
-            num |= 262144U;
+            bits |= 262144U;
             pos += 2;
             end = pos >= length;
           }
           if (!end && flag[pos] == '4')
-            num |= 524288U;
+            bits |= 524288U;
         }
       }
       pos = flag.IndexOf("Freq");
       if (pos >= 0)
-        num |= 4096U;
+        bits |= 4096U;
       pos = flag.IndexOf("FLEX");
       if (pos >= 0)
-        num |= 8192U;
+        bits |= 8192U;
       pos = Array.IndexOf(flag.Split(' '), "Time");
       if (pos >= 0)
-        num |= 16384U;
+        bits |= 16384U;
       pos = flag.IndexOf("10mTick");
       if (pos >= 0)
-        num |= 32768U;
+        bits |= 32768U;
       pos = flag.IndexOf("SyncError");
       if (pos >= 0)
-        num |= 1048576U;
+        bits |= 1048576U;
       pos = flag.IndexOf("SlaveTimeout");
       if (pos >= 0)
-        num |= 2097152U;
+        bits |= 2097152U;
       pos = flag.IndexOf("ADCdesync");
       if (pos >= 0)
-        num |= 4194304U;
-      return num;
+        bits |= 4194304U;
+      return bits;
     }
 
     /// <summary>
@@ -945,7 +945,7 @@ namespace ENVIS.Model
       string sPrefix = "P4Q_avg_";
       string pAvgPrefix = sPrefix;
       int index = props.FindIndex(a => a.PropName == sPrefix + "3Pⅰ");
-      bool flag;
+      bool addTotals;
       if (index != -1)
       {
         List<PropDesc> propDescList = new List<PropDesc>();
@@ -1000,22 +1000,22 @@ namespace ENVIS.Model
         });
         props.InsertRange(index, propDescList);
       }
-      // After the avg insert, the flag is true when no averaged 3P+ exists. The max and min blocks
+      // After the avg insert, addTotals is true when no averaged 3P+ exists. The max and min blocks
       // add their own 3P+/3P- and 3Q totals only when it is true. Their |3P| formulas always refer
       // to max/min 3P+ and 3P- names.
-      flag = props.FindIndex(a => a.PropName == sPrefix + "3P+") == -1;
+      addTotals = props.FindIndex(a => a.PropName == sPrefix + "3P+") == -1;
       sPrefix = "P4Q_max_";
       index = props.FindIndex(a => a.PropName == sPrefix + "3Pⅰ");
       if (index != -1)
       {
         List<PropDesc> propDescList = new List<PropDesc>();
         PropDesc prop = props[index];
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3P+", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Max('" + sPrefix + "3Pⅰ';'" + sPrefix + "3Pⅳ')"
           });
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3P-", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Max('" + sPrefix + "3Pⅱ';'" + sPrefix + "3Pⅲ')"
@@ -1068,12 +1068,12 @@ namespace ENVIS.Model
       {
         List<PropDesc> propDescList = new List<PropDesc>();
         PropDesc prop = props[index];
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3P+", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Min4Q('" + sPrefix + "3Pⅰ';'" + sPrefix + "3Pⅳ')"
           });
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3P-", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Min4Q('" + sPrefix + "3Pⅱ';'" + sPrefix + "3Pⅲ')"
@@ -1198,22 +1198,22 @@ namespace ENVIS.Model
       {
         List<PropDesc> propDescList = new List<PropDesc>();
         PropDesc prop = props[index];
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3QL", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Max('" + sPrefix + "3Qⅰ';'" + sPrefix + "3Qⅲ')"
           });
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3QC", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Max('" + sPrefix + "3Qⅱ';'" + sPrefix + "3Qⅳ')"
           });
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3Q+", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Max('" + sPrefix + "3Qⅰ';'" + sPrefix + "3Qⅱ')"
           });
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3Q-", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Max('" + sPrefix + "3Qⅲ';'" + sPrefix + "3Qⅳ')"
@@ -1274,22 +1274,22 @@ namespace ENVIS.Model
       {
         List<PropDesc> propDescList = new List<PropDesc>();
         PropDesc prop = props[index];
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3QL", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Min4Q('" + sPrefix + "3Qⅰ';'" + sPrefix + "3Qⅲ')"
           });
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3QC", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Min4Q('" + sPrefix + "3Qⅱ';'" + sPrefix + "3Qⅳ')"
           });
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3Q+", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Min4Q('" + sPrefix + "3Qⅰ';'" + sPrefix + "3Qⅱ')"
           });
-        if (flag)
+        if (addTotals)
           propDescList.Add(new VirtualPropDesc("3Q-", prop.Unit, prop.Group, prop.SubGroup, prop.DataType)
           {
             Vzorec = "Min4Q('" + sPrefix + "3Qⅲ';'" + sPrefix + "3Qⅳ')"

@@ -47,17 +47,17 @@ namespace ENVIS.Model
 				// the ALTER LOGIN step.
 				cmd.Parameters.Add("@p", SqlDbType.Binary, 32).Value = HashPsw(userName, newPassword);
 				cmd.Parameters.Add("@psw", SqlDbType.NVarChar, 128).Value = newPassword;
-				int num;
-				object obj = cmd.ExecuteScalar();
+				int count;
+				object scalar = cmd.ExecuteScalar();
 				// COUNT returns int, so any other result type (null or DBNull) counts as failure;
 				// only a count of exactly 1 reports success.
-				bool flag = obj is int;
-				if (flag)
+				bool success = scalar is int;
+				if (success)
 				{
-					num = (int)obj;
-					flag = num == 1;
+					count = (int)scalar;
+					success = count == 1;
 				}
-				return flag;
+				return success;
 			}
 		}
 
@@ -73,8 +73,8 @@ namespace ENVIS.Model
 			// With isFS the two Data columns of ENVFile and ENVDevLogFile become FILESTREAM; both
 			// tables carry a ROWGUIDCOL Id, which FILESTREAM columns require.
 			string newTable = isFS ? " FILESTREAM" : "";
-			string s2 = "\r\nIF OBJECT_ID('dbo.ENVGroup', 'U') IS NULL CREATE TABLE dbo.[ENVGroup](Id uniqueidentifier NOT NULL PRIMARY KEY, Name nvarchar(128) NULL)\r\nIF OBJECT_ID('dbo.ENVGroupTree', 'U') IS NULL CREATE TABLE dbo.[ENVGroupTree](\r\n\tParentId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id) ON DELETE CASCADE,\r\n\tChildId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id),\r\n\tINDEX IX_ENVGroupTree_ParentId CLUSTERED (ParentId),\r\n\tINDEX IX_ENVGroupTree_ChildId NONCLUSTERED (ChildId))\r\n\r\nIF OBJECT_ID('dbo.ENVUser', 'U') IS NULL CREATE TABLE dbo.[ENVUser](\r\n\tId uniqueidentifier NOT NULL PRIMARY KEY,\r\n\tLogin nvarchar(128) NOT NULL UNIQUE,\r\n\tPassword binary(32) NOT NULL,\r\n\tEmail nvarchar(320) NULL,\r\n\tEmailVerified datetime2 NULL,\r\n\tPhone nvarchar(20) NULL,\r\n\tPhoneVerified datetime2 NULL,\r\n\tName nvarchar(256) NULL,\r\n\tWeb nvarchar(256) NULL,\r\n\tAddress nvarchar(512) NULL,\r\n\tRegistered datetime2 NULL,\r\n\tUpdateCredentials datetime2 NULL,\r\n\tLastLogin datetime2 NULL,\r\n\tStatus tinyint NULL,\r\n\tRoot uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVGroup(Id))\r\n\r\nIF OBJECT_ID('dbo.ENVRole', 'U') IS NULL CREATE TABLE dbo.[ENVRole](Id uniqueidentifier NOT NULL PRIMARY KEY, Name nvarchar(128) NOT NULL, Note nvarchar(256) NULL)\r\nIF OBJECT_ID('dbo.ENVPermission', 'U') IS NULL CREATE TABLE dbo.[ENVPermission](Id uniqueidentifier NOT NULL PRIMARY KEY, Name nvarchar(128) NOT NULL UNIQUE, Note nvarchar(256) NULL)\r\nIF OBJECT_ID('dbo.ENVPermissionRelation', 'U') IS NULL CREATE TABLE dbo.[ENVPermissionRelation](\r\n\tPermissionId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVPermission(Id) ON DELETE CASCADE,\r\n\tRoleId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVRole(Id) ON DELETE CASCADE,\r\n\t[Deny] bit NOT NULL DEFAULT 0)\r\n\r\nIF OBJECT_ID('dbo.ENVUserRelation', 'U') IS NULL CREATE TABLE dbo.[ENVUserRelation](\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id) ON DELETE CASCADE,\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE,\r\n\tRoleId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.[ENVRole](Id) ON DELETE CASCADE)\r\n--PRIMARY KEY CLUSTERED (GroupId ASC, UserId ASC, RoleId ASC))\r\n\r\nIF OBJECT_ID('dbo.ENVFilter', 'U') IS NULL CREATE TABLE dbo.[ENVFilter](\r\n\tId uniqueidentifier NOT NULL PRIMARY KEY,\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.ENVGroup(Id) ON DELETE CASCADE,\r\n\tRecordId int NOT NULL FOREIGN KEY REFERENCES dbo.SmpMeasNameDB(Id) ON DELETE CASCADE,\r\n\tArchive tinyInt,\r\n\tData varbinary(max))\r\n\r\nIF OBJECT_ID('dbo.ENVFile', 'U') IS NULL CREATE TABLE dbo.[ENVFile](\r\n\tId uniqueidentifier ROWGUIDCOL NOT NULL PRIMARY KEY,\r\n\tData varbinary(max)" + newTable + " NULL,\r\n\tName nvarchar(256) NOT NULL,\r\n\tDescription nvarchar(256) NOT NULL,\r\n\tCreated datetime2,\r\n\tModified datetime2)\r\n\r\nIF OBJECT_ID('dbo.ENVFileRelation', 'U') IS NULL CREATE TABLE dbo.[ENVFileRelation](\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id) ON DELETE CASCADE,\r\n\tFileId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVFile](Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVCfg', 'U') IS NULL CREATE TABLE dbo.[ENVCfg](\r\n\tId uniqueidentifier ROWGUIDCOL NOT NULL PRIMARY KEY,\r\n\tType int NOT NULL,\r\n\tName nvarchar(128) NOT NULL,\r\n\tData varbinary(max) NULL,\r\n\tState varbinary(max) NULL,\r\n\tResult int NOT NULL,\r\n\tCreated datetime2 NOT NULL,\r\n\tCreatedBy uniqueidentifier FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE SET NULL,\r\n\tModified datetime2 NOT NULL,\r\n\tModifiedBy uniqueidentifier FOREIGN KEY REFERENCES dbo.[ENVUser](Id),\r\n\tModifiedS datetime2 NOT NULL,\r\n\tModifiedSBy uniqueidentifier FOREIGN KEY REFERENCES dbo.[ENVUser](Id),\r\n)\r\n\r\nIF OBJECT_ID('dbo.ENVCfgGroup', 'U') IS NULL CREATE TABLE dbo.[ENVCfgGroup](\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id) ON DELETE CASCADE,\r\n\tCfgId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVCfg](Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVCfgCfg', 'U') IS NULL CREATE TABLE dbo.[ENVCfgCfg](\r\n\tParentId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVCfg](Id) ON DELETE CASCADE,\r\n\tChildId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVCfg](Id))\r\n\r\nIF OBJECT_ID('dbo.ENVCfgUser', 'U') IS NULL CREATE TABLE dbo.[ENVCfgUser](\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE,\r\n\tCfgId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVCfg](Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVDevice', 'U') IS NULL CREATE TABLE dbo.[ENVDevice](\r\n\tId uniqueidentifier NOT NULL PRIMARY KEY,\r\n\tIdCPU uniqueidentifier NULL,\r\n\tPropsType int NULL,\r\n\tDeviceType int NULL,\r\n\tSN int NOT NULL,\r\n\tData varbinary(200) NULL,\r\n\tSName nvarchar(50) NOT NULL,\r\n\tName nvarchar(200) NULL,\r\n\tTime datetime2 NULL,\r\n\tArchives bigint NULL,\r\n\tMAC bigint NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevOrg', 'U') IS NULL CREATE TABLE dbo.[ENVDevOrg](\r\n\tId int NOT NULL PRIMARY KEY,\r\n\tFirma nvarchar(255) NOT NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevZakazky', 'U') IS NULL CREATE TABLE dbo.[ENVDevZakazky](\r\n\tId int IDENTITY(1,1) NOT NULL PRIMARY KEY,\r\n\tCisloZakazky nvarchar(15) NOT NULL,\r\n\tOrgId int NOT NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevLog', 'U') IS NULL CREATE TABLE dbo.[ENVDevLog](\r\n\tTime datetime2 NOT NULL PRIMARY KEY,\r\n\tDeviceId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVDevice](Id) ON DELETE CASCADE,\r\n\tText nvarchar(1000) NOT NULL,\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE,\r\n\tOnline bit NULL,\r\n\tSeverity tinyint NULL,\r\n\tPriority tinyint NULL,\r\n\tZakazkyId int NULL FOREIGN KEY REFERENCES dbo.[ENVDevZakazky](Id),\r\n\tSessionId uniqueidentifier NULL,\r\n\tSubId uniqueidentifier NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevLogFile', 'U') IS NULL CREATE TABLE dbo.[ENVDevLogFile](\r\n\tId uniqueidentifier ROWGUIDCOL NOT NULL PRIMARY KEY,\r\n\tRowTime datetime2 NOT NULL FOREIGN KEY REFERENCES dbo.[ENVDevLog](Time) ON DELETE CASCADE,\r\n\tData varbinary(max)" + newTable + " NULL,\r\n\tName nvarchar(256) NOT NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevLogFLink', 'U') IS NULL CREATE TABLE dbo.[ENVDevLogFLink](\r\n\tFileId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVDevLogFile](Id),\r\n\tRowTime datetime2 NOT NULL FOREIGN KEY REFERENCES dbo.[ENVDevLog](Time) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVDevMACRange', 'U') IS NULL CREATE TABLE dbo.[ENVDevMACRange](\r\n\t[From] bigint NOT NULL,\r\n\t[To] bigint NOT NULL PRIMARY KEY,\r\n\tTime datetime2 NOT NULL,\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVDBUpdates', 'U') IS NULL CREATE TABLE dbo.[ENVDBUpdates](\r\n\t[Time] datetime2 NOT NULL PRIMARY KEY,\r\n\t[Major] int NOT NULL,\r\n\t[Minor] int NOT NULL,\r\n\t[Build] int NOT NULL,\r\n\t[Revision] int NOT NULL,\r\n\t[UserId] uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE,\r\n\t[Software] int NOT NULL FOREIGN KEY REFERENCES dbo.[DatabaseUpdates]([key]) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVUserGroup', 'U') IS NULL CREATE TABLE dbo.[ENVUserGroup](\r\n\tId uniqueidentifier NOT NULL PRIMARY KEY,\r\n\tName nvarchar(128) NOT NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVUserGroupRealation', 'U') IS NULL CREATE TABLE dbo.[ENVUserGroupRealation](\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.ENVUser(Id) ON DELETE CASCADE,\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.ENVUserGroup(Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVUserGroupRole', 'U') IS NULL CREATE TABLE dbo.[ENVUserGroupRole](\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.ENVGroup(Id) ON DELETE CASCADE,\r\n\tUserGroupId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVUserGroup(Id) ON DELETE CASCADE,\r\n\tRoleId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVRole(Id) ON DELETE CASCADE)\r\n";
-			s.ExecuteNonQuery(s2);
+			string sql = "\r\nIF OBJECT_ID('dbo.ENVGroup', 'U') IS NULL CREATE TABLE dbo.[ENVGroup](Id uniqueidentifier NOT NULL PRIMARY KEY, Name nvarchar(128) NULL)\r\nIF OBJECT_ID('dbo.ENVGroupTree', 'U') IS NULL CREATE TABLE dbo.[ENVGroupTree](\r\n\tParentId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id) ON DELETE CASCADE,\r\n\tChildId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id),\r\n\tINDEX IX_ENVGroupTree_ParentId CLUSTERED (ParentId),\r\n\tINDEX IX_ENVGroupTree_ChildId NONCLUSTERED (ChildId))\r\n\r\nIF OBJECT_ID('dbo.ENVUser', 'U') IS NULL CREATE TABLE dbo.[ENVUser](\r\n\tId uniqueidentifier NOT NULL PRIMARY KEY,\r\n\tLogin nvarchar(128) NOT NULL UNIQUE,\r\n\tPassword binary(32) NOT NULL,\r\n\tEmail nvarchar(320) NULL,\r\n\tEmailVerified datetime2 NULL,\r\n\tPhone nvarchar(20) NULL,\r\n\tPhoneVerified datetime2 NULL,\r\n\tName nvarchar(256) NULL,\r\n\tWeb nvarchar(256) NULL,\r\n\tAddress nvarchar(512) NULL,\r\n\tRegistered datetime2 NULL,\r\n\tUpdateCredentials datetime2 NULL,\r\n\tLastLogin datetime2 NULL,\r\n\tStatus tinyint NULL,\r\n\tRoot uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVGroup(Id))\r\n\r\nIF OBJECT_ID('dbo.ENVRole', 'U') IS NULL CREATE TABLE dbo.[ENVRole](Id uniqueidentifier NOT NULL PRIMARY KEY, Name nvarchar(128) NOT NULL, Note nvarchar(256) NULL)\r\nIF OBJECT_ID('dbo.ENVPermission', 'U') IS NULL CREATE TABLE dbo.[ENVPermission](Id uniqueidentifier NOT NULL PRIMARY KEY, Name nvarchar(128) NOT NULL UNIQUE, Note nvarchar(256) NULL)\r\nIF OBJECT_ID('dbo.ENVPermissionRelation', 'U') IS NULL CREATE TABLE dbo.[ENVPermissionRelation](\r\n\tPermissionId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVPermission(Id) ON DELETE CASCADE,\r\n\tRoleId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVRole(Id) ON DELETE CASCADE,\r\n\t[Deny] bit NOT NULL DEFAULT 0)\r\n\r\nIF OBJECT_ID('dbo.ENVUserRelation', 'U') IS NULL CREATE TABLE dbo.[ENVUserRelation](\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id) ON DELETE CASCADE,\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE,\r\n\tRoleId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.[ENVRole](Id) ON DELETE CASCADE)\r\n--PRIMARY KEY CLUSTERED (GroupId ASC, UserId ASC, RoleId ASC))\r\n\r\nIF OBJECT_ID('dbo.ENVFilter', 'U') IS NULL CREATE TABLE dbo.[ENVFilter](\r\n\tId uniqueidentifier NOT NULL PRIMARY KEY,\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.ENVGroup(Id) ON DELETE CASCADE,\r\n\tRecordId int NOT NULL FOREIGN KEY REFERENCES dbo.SmpMeasNameDB(Id) ON DELETE CASCADE,\r\n\tArchive tinyInt,\r\n\tData varbinary(max))\r\n\r\nIF OBJECT_ID('dbo.ENVFile', 'U') IS NULL CREATE TABLE dbo.[ENVFile](\r\n\tId uniqueidentifier ROWGUIDCOL NOT NULL PRIMARY KEY,\r\n\tData varbinary(max)" + newTable + " NULL,\r\n\tName nvarchar(256) NOT NULL,\r\n\tDescription nvarchar(256) NOT NULL,\r\n\tCreated datetime2,\r\n\tModified datetime2)\r\n\r\nIF OBJECT_ID('dbo.ENVFileRelation', 'U') IS NULL CREATE TABLE dbo.[ENVFileRelation](\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id) ON DELETE CASCADE,\r\n\tFileId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVFile](Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVCfg', 'U') IS NULL CREATE TABLE dbo.[ENVCfg](\r\n\tId uniqueidentifier ROWGUIDCOL NOT NULL PRIMARY KEY,\r\n\tType int NOT NULL,\r\n\tName nvarchar(128) NOT NULL,\r\n\tData varbinary(max) NULL,\r\n\tState varbinary(max) NULL,\r\n\tResult int NOT NULL,\r\n\tCreated datetime2 NOT NULL,\r\n\tCreatedBy uniqueidentifier FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE SET NULL,\r\n\tModified datetime2 NOT NULL,\r\n\tModifiedBy uniqueidentifier FOREIGN KEY REFERENCES dbo.[ENVUser](Id),\r\n\tModifiedS datetime2 NOT NULL,\r\n\tModifiedSBy uniqueidentifier FOREIGN KEY REFERENCES dbo.[ENVUser](Id),\r\n)\r\n\r\nIF OBJECT_ID('dbo.ENVCfgGroup', 'U') IS NULL CREATE TABLE dbo.[ENVCfgGroup](\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVGroup](Id) ON DELETE CASCADE,\r\n\tCfgId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVCfg](Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVCfgCfg', 'U') IS NULL CREATE TABLE dbo.[ENVCfgCfg](\r\n\tParentId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVCfg](Id) ON DELETE CASCADE,\r\n\tChildId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVCfg](Id))\r\n\r\nIF OBJECT_ID('dbo.ENVCfgUser', 'U') IS NULL CREATE TABLE dbo.[ENVCfgUser](\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE,\r\n\tCfgId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVCfg](Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVDevice', 'U') IS NULL CREATE TABLE dbo.[ENVDevice](\r\n\tId uniqueidentifier NOT NULL PRIMARY KEY,\r\n\tIdCPU uniqueidentifier NULL,\r\n\tPropsType int NULL,\r\n\tDeviceType int NULL,\r\n\tSN int NOT NULL,\r\n\tData varbinary(200) NULL,\r\n\tSName nvarchar(50) NOT NULL,\r\n\tName nvarchar(200) NULL,\r\n\tTime datetime2 NULL,\r\n\tArchives bigint NULL,\r\n\tMAC bigint NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevOrg', 'U') IS NULL CREATE TABLE dbo.[ENVDevOrg](\r\n\tId int NOT NULL PRIMARY KEY,\r\n\tFirma nvarchar(255) NOT NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevZakazky', 'U') IS NULL CREATE TABLE dbo.[ENVDevZakazky](\r\n\tId int IDENTITY(1,1) NOT NULL PRIMARY KEY,\r\n\tCisloZakazky nvarchar(15) NOT NULL,\r\n\tOrgId int NOT NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevLog', 'U') IS NULL CREATE TABLE dbo.[ENVDevLog](\r\n\tTime datetime2 NOT NULL PRIMARY KEY,\r\n\tDeviceId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVDevice](Id) ON DELETE CASCADE,\r\n\tText nvarchar(1000) NOT NULL,\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE,\r\n\tOnline bit NULL,\r\n\tSeverity tinyint NULL,\r\n\tPriority tinyint NULL,\r\n\tZakazkyId int NULL FOREIGN KEY REFERENCES dbo.[ENVDevZakazky](Id),\r\n\tSessionId uniqueidentifier NULL,\r\n\tSubId uniqueidentifier NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevLogFile', 'U') IS NULL CREATE TABLE dbo.[ENVDevLogFile](\r\n\tId uniqueidentifier ROWGUIDCOL NOT NULL PRIMARY KEY,\r\n\tRowTime datetime2 NOT NULL FOREIGN KEY REFERENCES dbo.[ENVDevLog](Time) ON DELETE CASCADE,\r\n\tData varbinary(max)" + newTable + " NULL,\r\n\tName nvarchar(256) NOT NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVDevLogFLink', 'U') IS NULL CREATE TABLE dbo.[ENVDevLogFLink](\r\n\tFileId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVDevLogFile](Id),\r\n\tRowTime datetime2 NOT NULL FOREIGN KEY REFERENCES dbo.[ENVDevLog](Time) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVDevMACRange', 'U') IS NULL CREATE TABLE dbo.[ENVDevMACRange](\r\n\t[From] bigint NOT NULL,\r\n\t[To] bigint NOT NULL PRIMARY KEY,\r\n\tTime datetime2 NOT NULL,\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVDBUpdates', 'U') IS NULL CREATE TABLE dbo.[ENVDBUpdates](\r\n\t[Time] datetime2 NOT NULL PRIMARY KEY,\r\n\t[Major] int NOT NULL,\r\n\t[Minor] int NOT NULL,\r\n\t[Build] int NOT NULL,\r\n\t[Revision] int NOT NULL,\r\n\t[UserId] uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.[ENVUser](Id) ON DELETE CASCADE,\r\n\t[Software] int NOT NULL FOREIGN KEY REFERENCES dbo.[DatabaseUpdates]([key]) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVUserGroup', 'U') IS NULL CREATE TABLE dbo.[ENVUserGroup](\r\n\tId uniqueidentifier NOT NULL PRIMARY KEY,\r\n\tName nvarchar(128) NOT NULL)\r\n\r\nIF OBJECT_ID('dbo.ENVUserGroupRealation', 'U') IS NULL CREATE TABLE dbo.[ENVUserGroupRealation](\r\n\tUserId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.ENVUser(Id) ON DELETE CASCADE,\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.ENVUserGroup(Id) ON DELETE CASCADE)\r\n\r\nIF OBJECT_ID('dbo.ENVUserGroupRole', 'U') IS NULL CREATE TABLE dbo.[ENVUserGroupRole](\r\n\tGroupId uniqueidentifier NOT NULL FOREIGN KEY REFERENCES dbo.ENVGroup(Id) ON DELETE CASCADE,\r\n\tUserGroupId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVUserGroup(Id) ON DELETE CASCADE,\r\n\tRoleId uniqueidentifier NULL FOREIGN KEY REFERENCES dbo.ENVRole(Id) ON DELETE CASCADE)\r\n";
+			s.ExecuteNonQuery(sql);
 		}
 
 		/// <summary>
@@ -87,23 +87,20 @@ namespace ENVIS.Model
 			while (r.Read())
 			{
 				Guid key = r.GetGuid(0);
-				Dictionary<Guid, User> dictionary = users;
-				Guid key2 = key;
-				User value = new User(key, r.GetString(1));
+				User user = new User(key, r.GetString(1));
 				Guid root;
-				object obj = r[2];
-				bool flag = obj is Guid;
-				if (flag)
+				object rootValue = r[2];
+				bool hasRoot = rootValue is Guid;
+				if (hasRoot)
 				{
-					root = (Guid)obj;
+					root = (Guid)rootValue;
 				}
 				else
 				{
 					root = Guid.Empty;
 				}
-				User user = value;
 				user.root = root;
-				dictionary.Add(key2, value);
+				users.Add(key, user);
 			}
 			return users;
 		}
@@ -121,20 +118,20 @@ namespace ENVIS.Model
 				GetConnectionAndTransaction(session, out var sc, out var tr);
 				using (var cmd = new SqlCommand("SELECT HAS_PERMS_BY_NAME(null, null, 'ALTER ANY LOGIN') & IS_MEMBER('db_owner')", sc, tr))
 				{
-					int num;
-					object obj = cmd.ExecuteScalar();
-					bool flag = obj is int;
-					if (flag)
+					int value;
+					object scalar = cmd.ExecuteScalar();
+					bool granted = scalar is int;
+					if (granted)
 					{
-						num = (int)obj;
-						flag = num == 1;
+						value = (int)scalar;
+						granted = value == 1;
 					}
 					else
 					{
-						flag = false;
+						granted = false;
 					}
 
-					return flag;
+					return granted;
 				}
 			}
 			catch(Exception ex)
