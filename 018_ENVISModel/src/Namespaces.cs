@@ -11,7 +11,7 @@ namespace Crypt703 { }
 namespace ALBEVO.Extensions { }
 namespace ENVIS.Model.Properties { }
 namespace ENVIS.Model.Interfaces { }
-namespace ENVIS.Model.TreeListArgs { }  // 004 DashboardForm.2.cs imports it; its event-args types are DevExpress.XtraTreeList's
+namespace ENVIS.Model.TreeListArgs { }  // DashboardForm (004_DashBoard) imports it; its event-args types are DevExpress.XtraTreeList's
 namespace QUADETOR.Xml { }
 namespace QUADETOR.Securety { }
 namespace QUADETOR.GraphExp { }

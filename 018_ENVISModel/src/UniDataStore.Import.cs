@@ -20,8 +20,7 @@ namespace ENVIS.Model
 		/// DefaultGroupReportTemlateId, linked under groupId (DefaultGroupId when empty).
 		/// When the folder already exists, message(folderName, groupName) decides: mrOk updates it
 		/// (templates of the same name get the new data, others are added), mrNew makes a new folder,
-		/// mrCancel stops. Written from the caller (013 PanelGroupTree.5.cs); the original body is
-		/// not in the sources. Returns true when the group tree changed.
+		/// mrCancel stops. Returns true when the group tree changed.
 		/// </summary>
 		public virtual bool ImportReportTemplate(string dir, Guid user, Guid groupId, string groupName, Session s,
 			Func<string, string, MSGResult> message, out bool configChange)
