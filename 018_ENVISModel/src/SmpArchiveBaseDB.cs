@@ -10,7 +10,7 @@ namespace ENVIS.Model
     [NonPersistent]
     public class SmpArchiveBaseDB : SmpArchiveBase
     {
-        public static Exception exx;
+        public static Exception LastLoadException;
 
         public SmpArchiveBaseDB()
         {
@@ -29,7 +29,7 @@ namespace ENVIS.Model
         /// <summary>
         /// Returns the default value instead of throwing, both while the session is still loading
         /// objects and when the base lookup fails. The last failure is kept in the shared static
-        /// exx, so concurrent callers overwrite each other's value.
+        /// LastLoadException, so concurrent callers overwrite each other's value.
         /// </summary>
         public T GetDelayedPropertyValue<T>(string propertyName)
         {
@@ -44,7 +44,7 @@ namespace ENVIS.Model
             }
             catch (Exception e)
             {
-                exx = e;
+                LastLoadException = e;
                 retVal = default(T);
             }
             return retVal;

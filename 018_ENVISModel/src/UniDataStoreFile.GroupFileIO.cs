@@ -50,7 +50,7 @@ namespace ENVIS.Model
                         WriteList(U.userGroupsGUID, BW, a => BW.Write(a.ToByteArray()));
                     }
                     MS.Position = 0;
-                    zFile.Add(new zDS(MS), FN);
+                    zFile.Add(new StreamDS(MS), FN);
                 }
                 // Cleared only after every pending user has been added to the store.
                 UsersNew.Clear();
@@ -69,11 +69,11 @@ namespace ENVIS.Model
                     BinaryWriter BW = new BinaryWriter(MS);
                     WriteList(Groups, BW, a => WriteGroup(BW, a.Value));
                     MS.Position = 0;
-                    zFile.Add(new zDS(MS), "UNI/Groups/Groups");
+                    zFile.Add(new StreamDS(MS), "UNI/Groups/Groups");
                     // WriteGroup writes the layout of version 1 (each role with its user groups), which
                     // ReadGroup takes from the version in UNI/Groups/Info.
                     if (zFile.GetEntry("UNI/Groups/Info") == null)
-                        zFile.Add(new zDS(new MemoryStream(new byte[] { 1 })), "UNI/Groups/Info");
+                        zFile.Add(new StreamDS(new MemoryStream(new byte[] { 1 })), "UNI/Groups/Info");
                     savedVersion = 1;
                 }
             }
@@ -89,7 +89,7 @@ namespace ENVIS.Model
                 BinaryWriter BW = new BinaryWriter(MS);
                 WriteList(Roles, BW, a => WriteRole(BW, a.Value));
                 MS.Position = 0;
-                zFile.Add(new zDS(MS), "UNI/Groups/Roles");
+                zFile.Add(new StreamDS(MS), "UNI/Groups/Roles");
             }
             if (PermsChanged)
             {
@@ -100,7 +100,7 @@ namespace ENVIS.Model
                 BinaryWriter BW = new BinaryWriter(MS);
                 WriteList(Perms, BW, a => WritePerm(BW, a.Value));
                 MS.Position = 0;
-                zFile.Add(new zDS(MS), "UNI/Groups/Permissions");
+                zFile.Add(new StreamDS(MS), "UNI/Groups/Permissions");
             }
 
             if (UGChanged)
@@ -112,7 +112,7 @@ namespace ENVIS.Model
                 BinaryWriter BW = new BinaryWriter(MS);
                 WriteList(UserGroups, BW, a => WriteUG(BW, a.Key, a.Value));
                 MS.Position = 0;
-                zFile.Add(new zDS(MS), "UNI/Groups/UserGroups");
+                zFile.Add(new StreamDS(MS), "UNI/Groups/UserGroups");
             }
 
             // Skipped while UserDefaultsCfgs is null, even when flagged as changed. The flag is
@@ -126,7 +126,7 @@ namespace ENVIS.Model
                 BinaryWriter BW = new BinaryWriter(MS);
                 WriteList(UserDefaultsCfgs, BW, a => WriteUserDefaultCfg(BW, a.Key, a.Value));
                 MS.Position = 0;
-                zFile.Add(new zDS(MS), "UNI/Groups/UserDefaultCfgs");
+                zFile.Add(new StreamDS(MS), "UNI/Groups/UserDefaultCfgs");
             }
             // Deletions run before the changed configurations are written.
             if (CfgsToDel != null)

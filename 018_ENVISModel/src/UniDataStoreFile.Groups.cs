@@ -74,7 +74,7 @@ namespace ENVIS.Model
             // from the end.
             ms.Position = 0;
 
-            zFile.Add(new zDS(ms), "UNI/Groups/Configs/" + cfg.Id.ToString("N"));
+            zFile.Add(new StreamDS(ms), "UNI/Groups/Configs/" + cfg.Id.ToString("N"));
         }
 
         /// <summary>

@@ -127,23 +127,23 @@ namespace ENVIS.Model
 		#endregion
 
 		// Upadate ZipFile
-		#region class zDS : IStaticDataSource
-		private class zDS : IStaticDataSource
+		#region class StreamDS : IStaticDataSource
+		private class StreamDS : IStaticDataSource
 		{
 			private Stream stream;
-			public zDS(Stream stream) => this.stream = stream;
+			public StreamDS(Stream stream) => this.stream = stream;
 			public Stream GetSource() => stream;
 		}
 		#endregion
-		#region class ZDSErr : IStaticDataSource
-		private abstract class ZDSErr : IStaticDataSource
+		#region class ErrorFlagDS : IStaticDataSource
+		private abstract class ErrorFlagDS : IStaticDataSource
 		{
 			public bool error = false;
 			public abstract Stream GetSource();
 		}
 		#endregion
-		#region class XmlSerializerDS : ZDSErr
-		private class XmlSerializerDS : ZDSErr
+		#region class XmlSerializerDS : ErrorFlagDS
+		private class XmlSerializerDS : ErrorFlagDS
 		{
 			object obj; XmlSerializer serializer;
 			public XmlSerializerDS(object obj, XmlSerializer serializer) { this.obj = obj; this.serializer = serializer; }
@@ -167,11 +167,11 @@ namespace ENVIS.Model
 		}
 		#endregion
 		private static XmlSerializer TicketSerializer = new(typeof(List<Ticket>));
-		#region class archDefDS : ZDSErr
-		private class archDefDS : ZDSErr
+		#region class ArchDefDS : ErrorFlagDS
+		private class ArchDefDS : ErrorFlagDS
 		{
 			UniArchiveDefinition uad;
-			public archDefDS(UniArchiveDefinition uad) => this.uad = uad;
+			public ArchDefDS(UniArchiveDefinition uad) => this.uad = uad;
 			public override Stream GetSource()
 			{
 				var stream = new MemoryStream();
@@ -194,8 +194,8 @@ namespace ENVIS.Model
 			}
 		}
 		#endregion
-		#region class UniArchiveBinPackDS : ZDSErr
-		private class UniArchiveBinPackDS : ZDSErr
+		#region class UniArchiveBinPackDS : ErrorFlagDS
+		private class UniArchiveBinPackDS : ErrorFlagDS
 		{
 			List<UniArchiveBinPack> bp;
 			public UniArchiveBinPackDS(List<UniArchiveBinPack> bp) => this.bp = bp;

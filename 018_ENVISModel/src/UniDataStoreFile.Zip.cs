@@ -224,7 +224,7 @@ namespace ENVIS.Model
 				{
 					string name = ArchDefDir + uad.Id.ToString() + "_" + uad.CRC.ToString() + ".xml";
 					if (this.zFile.GetEntry(name) == null)
-						this.zFile.Add(new archDefDS(uad), name);
+						this.zFile.Add(new ArchDefDS(uad), name);
 				}
 				this.rewriteArchDefs = false;
 			}
@@ -247,7 +247,7 @@ namespace ENVIS.Model
 				this.OList.WriteToStream(tl);
 				tl.Position = 0;
 				streams.Add(tl);
-				this.zFile.Add(new zDS(tl), TreeListName);
+				this.zFile.Add(new StreamDS(tl), TreeListName);
 			}
 		}
 
@@ -813,7 +813,7 @@ namespace ENVIS.Model
 				this.zFile.Delete(e);
 			ms.Position = 0;
 			streams.Add(ms);
-			this.zFile.Add(new zDS(ms), name);
+			this.zFile.Add(new StreamDS(ms), name);
 		}
 
 		protected override UniConfig FindConf(SmpMeasNameDB rec, DateTime time, Session s)

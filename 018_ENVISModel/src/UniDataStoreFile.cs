@@ -693,7 +693,7 @@ namespace ENVIS.Model
                     bw.Write(data);
                 }
                 ms.Position = 0;
-                zFile.Add(new zDS(ms), "UNI/virtuals.bin");
+                zFile.Add(new StreamDS(ms), "UNI/virtuals.bin");
                 this.rewriteVirtual = false;
                 return ms;
             }
