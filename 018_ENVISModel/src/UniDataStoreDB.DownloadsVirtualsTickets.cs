@@ -200,8 +200,8 @@ namespace ENVIS.Model
 
       int currentRecordId;
       int lastRecordId = -1;
-      int testInt;
-      int lastTestInt = -1;
+      int archDefId;
+      int lastArchDefId = -1;
       ByteArray ba;
 
       List<DateTime> TimesList = null;
@@ -210,7 +210,7 @@ namespace ENVIS.Model
       uint cnt = 0;
       int count;
 
-      int testint2 = -1;
+      int lastPeriod = -1;
 
       ArchInfo ai = null;
       // The ORDER BY is required. Rows are grouped by consecutive (keymeasName, keyArchID), and
@@ -251,7 +251,7 @@ namespace ENVIS.Model
 
               // Resetting the remembered period forces the first pack of a new group to start a
               // fresh time entry instead of merging.
-              testint2 = -1;
+              lastPeriod = -1;
             }
 
             // Count and Period arrive boxed as decimal. Unboxing straight to uint or int would
@@ -260,7 +260,7 @@ namespace ENVIS.Model
             var tidx = (byte[])row[2];
             count = tidx.Length;
             ba = new ByteArray(tidx);
-            testInt = (int)row[4];
+            archDefId = (int)row[4];
             int period = (int)(decimal)row[5];
 
             // TimeIndexes is a sequence of 12-byte entries with a big-endian time at offset 4 in
@@ -271,7 +271,7 @@ namespace ENVIS.Model
             // ms, last time 10:00:00 and next pack at 10:00:01 give a gap of 1000 ≤ 1500, so they
             // merge. The last list entry is replaced by this pack's second time, and the rest from
             // offset 28 are appended.
-            if (period == testint2 && testInt == lastTestInt)
+            if (period == lastPeriod && archDefId == lastArchDefId)
             {
               int tlp = TimesList.Count;
               if (tlp > 0 && (dt - TimesList[tlp - 1]).TotalMilliseconds <= 1.5 * period)
@@ -284,8 +284,8 @@ namespace ENVIS.Model
             }
             else
             {
-              testint2 = period;
-              lastTestInt = testInt;
+              lastPeriod = period;
+              lastArchDefId = archDefId;
             }
 
             TimesList.Add(dt);

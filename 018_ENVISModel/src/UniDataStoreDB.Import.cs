@@ -150,7 +150,7 @@ namespace ENVIS.Model
             Dictionary<Guid, CfgData> newGUIDCfgs = new();
             List<CfgData> cfgs2NameCng = new();
             List<CfgData> cfgs2DataCng = new();
-            List<CfgData> cfgs2DataCng2 = new();
+            List<CfgData> cfgs2SubCfgsCng = new();
             foreach (var a in cfgsImp)
             {
                 CfgData ci = a.Value, cc;
@@ -200,7 +200,7 @@ namespace ENVIS.Model
                                     cfgs2DataCng.Add(ci);
                                 }
                                 if (cfgsD)
-                                    cfgs2DataCng2.Add(ci);
+                                    cfgs2SubCfgsCng.Add(ci);
                                 break;
                             case MsgTypeE.CreateNew:
                                 Guid oldID = ci.Id;
@@ -440,7 +440,7 @@ namespace ENVIS.Model
                     ModCfgName(a, cn, tr);
                 foreach (var a in cfgs2DataCng)
                     ModCfgData(a, cn, tr);
-                foreach (var a in cfgs2DataCng2)
+                foreach (var a in cfgs2SubCfgsCng)
                     SaveCfgCfg(a, true, cn, tr);
                 foreach (var a in users2pswCng)
                     ChangePSW(a, cn, tr);
