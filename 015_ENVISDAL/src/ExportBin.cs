@@ -205,7 +205,7 @@ namespace ENVIS.DAL {
         /// file, if it has one, is deleted.
         /// </summary>
         public bool AddToZipFile(bool append, string fileName) {
-            ICSharpCode.SharpZipLib.Zip.ZipFile jf = null;
+            ICSharpCode.SharpZipLib.Zip.ZipFile zipFile = null;
             Stream os = null;
             string tempfileName = null;
             string oldFilename = null;
@@ -215,10 +215,10 @@ namespace ENVIS.DAL {
                 string FilePath = Path.GetDirectoryName(fileName);
                 if (!Directory.Exists(FilePath))
                     Directory.CreateDirectory(FilePath);
-                jf = File.Exists(fileName) && append ? new ICSharpCode.SharpZipLib.Zip.ZipFile(fileName) : ICSharpCode.SharpZipLib.Zip.ZipFile.Create(fileName);
-                jf.Password = null;
-                jf.IsStreamOwner = true;
-                jf.BeginUpdate();
+                zipFile = File.Exists(fileName) && append ? new ICSharpCode.SharpZipLib.Zip.ZipFile(fileName) : ICSharpCode.SharpZipLib.Zip.ZipFile.Create(fileName);
+                zipFile.Password = null;
+                zipFile.IsStreamOwner = true;
+                zipFile.BeginUpdate();
                 if (ReverseOrder) {
                     tempfileName = QUADETOR.Lib.SystemInfo.GetTempPath() + Path.GetRandomFileName();
                     os = File.Open(tempfileName, FileMode.Create);
@@ -232,8 +232,8 @@ namespace ENVIS.DAL {
                 string name = QUADETORConvert.CorrectFileName((measName.identifyDB).ToString() + "_" + archive.Name + "_" + DateTime.Now.ToString("dd_MM_yyyy-HH_mm_ss") + ".arch", '_');
                 // SharpZipLib reads the entry from os during CommitUpdate, so os must stay open
                 // until then.
-                jf.Add(new MyDataSource(os), name);
-                jf.CommitUpdate();
+                zipFile.Add(new MyDataSource(os), name);
+                zipFile.CommitUpdate();
                 if (tempfileName != null) {
                     os.Close();
                     os = null;
@@ -246,8 +246,8 @@ namespace ENVIS.DAL {
                 return false;
             }
             finally {
-                if (jf != null)
-                    jf.Close();
+                if (zipFile != null)
+                    zipFile.Close();
                 if (os != stream) {
                     if (stream != null && stream.CanRead) {
                         stream.Close();

@@ -87,8 +87,8 @@ namespace ENVIS.DAL {
                 // Mixed event archives stay unsorted and keep the requested direction.
                 return new ExportBin(stream, record, arch, reverseOrder);
             }
-            ArchDescriptionDB who = ArchDescriptionDB.CreateArchiveDescription(arch, record.identifyDB);
-            if (who != null) {
+            ArchDescriptionDB archDesc = ArchDescriptionDB.CreateArchiveDescription(arch, record.identifyDB);
+            if (archDesc != null) {
                 Stream buffer;
                 // This is the expected buffer size in bytes, for example 1,000,000 records of 120
                 // bytes give 120,000,000 bytes.
@@ -113,11 +113,11 @@ namespace ENVIS.DAL {
                     buffer = new MemoryStream((int)bufferSize);
                 }
                 // For these archive types the supplied arcLen is trusted as the record length.
-                if (who.archType.IsSubclassOf(typeof(SmpSimonMainDBBase))) {
+                if (archDesc.archType.IsSubclassOf(typeof(SmpSimonMainDBBase))) {
                     return new ExportBinSort(stream, buffer, record, arch, arcCount, arcLen);
                 }
                 else {
-                    Object archiv = Activator.CreateInstance(who.archType, new Object[] { record.Session });
+                    Object archiv = Activator.CreateInstance(archDesc.archType, new Object[] { record.Session });
                     if (archiv is QUADETOR.Structures.SMP.SmpArchiveBase) {
                         // For other types the record length comes from an instance of the archive
                         // class. The buffer size above was still computed from the passed arcLen.
