@@ -18,18 +18,18 @@ namespace ENVIS.Model {
             using( SqlCommand comm = new SqlCommand( "UPDATE dbo.ENVCfg SET Type=@y" + ( rename ? null : ",Name = @n" )
                                                      + ",Data=@d,State=@s,Result=@r,Created=@t,CreatedBy=@u,Modified=@tm,ModifiedBy=@um,ModifiedS=@ts,ModifiedSBy=@us "
                                                      + " WHERE Id=@c", sc, tr ) ) {
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@c", SqlDbType.UniqueIdentifier )).Value = cfg.Id;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@y", SqlDbType.Int )).Value = (int)cfg.Type;
-                if( !rename ) ((System.Data.Common.DbParameter)comm.Parameters.Add( "@n", SqlDbType.NVarChar, 128 )).Value = cfg.Name;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@d", SqlDbType.VarBinary )).Value = GetSQL( ZIP( cfg.Data ) );
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@s", SqlDbType.VarBinary )).Value = GetSQL( ZIP( cfg.State ) );
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@r", SqlDbType.Int )).Value = (int)cfg.Result;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@t", SqlDbType.DateTime2 )).Value = cfg.Created;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@u", SqlDbType.UniqueIdentifier )).Value = GetSQLID( cfg.CreatedBy );
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@tm", SqlDbType.DateTime2 )).Value = cfg.Modified;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@um", SqlDbType.UniqueIdentifier )).Value = GetSQLID( cfg.ModifiedBy );
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@ts", SqlDbType.DateTime2 )).Value = cfg.ModifiedS;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@us", SqlDbType.UniqueIdentifier )).Value = GetSQLID( cfg.ModifiedSBy );
+                comm.Parameters.Add( "@c", SqlDbType.UniqueIdentifier ).Value = cfg.Id;
+                comm.Parameters.Add( "@y", SqlDbType.Int ).Value = (int)cfg.Type;
+                if( !rename ) comm.Parameters.Add( "@n", SqlDbType.NVarChar, 128 ).Value = cfg.Name;
+                comm.Parameters.Add( "@d", SqlDbType.VarBinary ).Value = GetSQL( ZIP( cfg.Data ) );
+                comm.Parameters.Add( "@s", SqlDbType.VarBinary ).Value = GetSQL( ZIP( cfg.State ) );
+                comm.Parameters.Add( "@r", SqlDbType.Int ).Value = (int)cfg.Result;
+                comm.Parameters.Add( "@t", SqlDbType.DateTime2 ).Value = cfg.Created;
+                comm.Parameters.Add( "@u", SqlDbType.UniqueIdentifier ).Value = GetSQLID( cfg.CreatedBy );
+                comm.Parameters.Add( "@tm", SqlDbType.DateTime2 ).Value = cfg.Modified;
+                comm.Parameters.Add( "@um", SqlDbType.UniqueIdentifier ).Value = GetSQLID( cfg.ModifiedBy );
+                comm.Parameters.Add( "@ts", SqlDbType.DateTime2 ).Value = cfg.ModifiedS;
+                comm.Parameters.Add( "@us", SqlDbType.UniqueIdentifier ).Value = GetSQLID( cfg.ModifiedSBy );
                 comm.ExecuteNonQuery();
             }
         }
@@ -48,7 +48,7 @@ namespace ENVIS.Model {
             // sub-configurations. In that case no command is run.
             if( sql != null ) {
                 using( SqlCommand comm = new SqlCommand( sql, sc, tr ) ) {
-                    ((System.Data.Common.DbParameter)comm.Parameters.Add( "@p", SqlDbType.UniqueIdentifier )).Value = cfg.Id;
+                    comm.Parameters.Add( "@p", SqlDbType.UniqueIdentifier ).Value = cfg.Id;
                     comm.ExecuteNonQuery();
                 }
             }
@@ -60,17 +60,17 @@ namespace ENVIS.Model {
 
         private void NewUser( UserK u, SqlConnection sc, SqlTransaction tr ) {
             using( SqlCommand comm = new SqlCommand( "INSERT INTO dbo.ENVUser(Id,Login,Password) VALUES(@i,@l,@p)", sc, tr ) ) {
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@i", SqlDbType.UniqueIdentifier )).Value = u.ID;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@l", SqlDbType.NVarChar, 128 )).Value = u.Login;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@p", SqlDbType.Binary, 32 )).Value = u.HK;
+                comm.Parameters.Add( "@i", SqlDbType.UniqueIdentifier ).Value = u.ID;
+                comm.Parameters.Add( "@l", SqlDbType.NVarChar, 128 ).Value = u.Login;
+                comm.Parameters.Add( "@p", SqlDbType.Binary, 32 ).Value = u.HK;
                 comm.ExecuteNonQuery();
             }
         }
 
         private void ChangePSW( UserK u, SqlConnection sc, SqlTransaction tr ) {
             using( SqlCommand comm = new SqlCommand( "UPDATE dbo.ENVUser SET Password=@p WHERE Id=@i", sc, tr ) ) {
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@i", SqlDbType.UniqueIdentifier )).Value = u.ID;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@p", SqlDbType.Binary, 32 )).Value = u.HK;
+                comm.Parameters.Add( "@i", SqlDbType.UniqueIdentifier ).Value = u.ID;
+                comm.Parameters.Add( "@p", SqlDbType.Binary, 32 ).Value = u.HK;
                 comm.ExecuteNonQuery();
             }
         }
@@ -93,7 +93,7 @@ namespace ENVIS.Model {
             }
             if( !string.IsNullOrEmpty( sql ) ) {
                 using( SqlCommand comm = new SqlCommand( sql, sc, tr ) ) {
-                    ((System.Data.Common.DbParameter)comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier )).Value = g;
+                    comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier ).Value = g;
                     comm.ExecuteNonQuery();
                 }
             }
@@ -110,7 +110,7 @@ namespace ENVIS.Model {
             }
             if( !string.IsNullOrEmpty( sql ) ) {
                 using( SqlCommand comm = new SqlCommand( sql, sc, tr ) ) {
-                    ((System.Data.Common.DbParameter)comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier )).Value = g;
+                    comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier ).Value = g;
                     comm.ExecuteNonQuery();
                 }
             }
@@ -125,7 +125,7 @@ namespace ENVIS.Model {
             }
             if( !string.IsNullOrEmpty( sql ) ) {
                 using( SqlCommand comm = new SqlCommand( sql, sc, tr ) ) {
-                    ((System.Data.Common.DbParameter)comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier )).Value = g;
+                    comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier ).Value = g;
                     comm.ExecuteNonQuery();
                 }
             }
@@ -136,7 +136,7 @@ namespace ENVIS.Model {
             // row carries its own binary data parameter.
             if( removeOld ) {
                 using( SqlCommand comm = new SqlCommand( "DELETE FROM dbo.ENVFilter WHERE GroupId=@g;", sc, tr ) ) {
-                    ((System.Data.Common.DbParameter)comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier )).Value = g;
+                    comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier ).Value = g;
                     comm.ExecuteNonQuery();
                 }
             }
@@ -145,10 +145,10 @@ namespace ENVIS.Model {
                     // Each filter row gets a new id from the server, so saving the same filter
                     // twice stores two rows.
                     using( SqlCommand comm = new SqlCommand( "INSERT INTO dbo.ENVFilter(Id,GroupId,RecordId,Archive,Data) VALUES (NEWID(),@g,@r,@a,@d)", sc, tr ) ) {
-                        ((System.Data.Common.DbParameter)comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier )).Value = g;
-                        ((System.Data.Common.DbParameter)comm.Parameters.Add( "@r", SqlDbType.Int )).Value = a.recID;
-                        ((System.Data.Common.DbParameter)comm.Parameters.Add( "@a", SqlDbType.TinyInt )).Value = a.arch == 255 ? DBNull.Value : (object)a.arch;
-                        ((System.Data.Common.DbParameter)comm.Parameters.Add( "@d", SqlDbType.VarBinary )).Value = GetSQL( a.data );
+                        comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier ).Value = g;
+                        comm.Parameters.Add( "@r", SqlDbType.Int ).Value = a.recID;
+                        comm.Parameters.Add( "@a", SqlDbType.TinyInt ).Value = a.arch == 255 ? DBNull.Value : (object)a.arch;
+                        comm.Parameters.Add( "@d", SqlDbType.VarBinary ).Value = GetSQL( a.data );
                         comm.ExecuteNonQuery();
                     }
                 }
@@ -162,8 +162,8 @@ namespace ENVIS.Model {
         /// </summary>
         private void AddGroup( Guid g, string name, IEnumerable<(Guid Role, Guid User)> roles, IEnumerable<Guid> cfgs, IEnumerable<ArchiveFilter> filters, SqlConnection sc, SqlTransaction tr ) {
             using( SqlCommand comm = new SqlCommand( "INSERT INTO dbo.ENVGroup(Id,Name) VALUES (@g,@n)", sc, tr ) ) {
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier )).Value = g;
-                ((System.Data.Common.DbParameter)comm.Parameters.Add( "@n", SqlDbType.NVarChar, 128 )).Value = GetSQL( name );
+                comm.Parameters.Add( "@g", SqlDbType.UniqueIdentifier ).Value = g;
+                comm.Parameters.Add( "@n", SqlDbType.NVarChar, 128 ).Value = GetSQL( name );
                 comm.ExecuteNonQuery();
             }
             AddRoles( g, roles, false, sc, tr );
