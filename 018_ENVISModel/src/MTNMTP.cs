@@ -125,13 +125,13 @@ public class MTNMTP
                 QUADETOR.Structures.SMP.Multiplier multiplier = installConfig.Multiplier[0];
                 // Only the low 4 bits of ProbeType choose the probe row. A row index at or past
                 // ProbesCnt throws instead of reading out of range.
-                int num = multiplier.ProbeType & 0xF;
-                if (num >= QUADETOR.Structures.SMP.Probe.ProbesCnt)
+                int probeIndex = multiplier.ProbeType & 0xF;
+                if (probeIndex >= QUADETOR.Structures.SMP.Probe.ProbesCnt)
                 {
-                    throw new UnknownProbeException(num);
+                    throw new UnknownProbeException(probeIndex);
                 }
-                float MTP = QUADETOR.Structures.SMP.Probe.Probes[num].mtps[installConfig.MTP & 3];
-                float MTPN = QUADETOR.Structures.SMP.Probe.Probes[num].mtps[installConfig.MTPN & 3];
+                float MTP = QUADETOR.Structures.SMP.Probe.Probes[probeIndex].mtps[installConfig.MTP & 3];
+                float MTPN = QUADETOR.Structures.SMP.Probe.Probes[probeIndex].mtps[installConfig.MTPN & 3];
                 setMTP(MTP * multiplier.Mul, MTPN * multiplier.MulN);
             }
             else
@@ -190,15 +190,15 @@ public class MTNMTP
         if (installConfig.Multiplier != null && installConfig.Multiplier.Length > set && installConfig.Multiplier[set] != null)
         {
             QUADETOR.Structures.SMP.Multiplier multiplier = installConfig.Multiplier[set];
-            int num = multiplier.ProbeType & 0xF;
-            if (num >= QUADETOR.Structures.SMP.Probe.ProbesCnt)
+            int probeIndex = multiplier.ProbeType & 0xF;
+            if (probeIndex >= QUADETOR.Structures.SMP.Probe.ProbesCnt)
             {
-                throw new UnknownProbeException(num);
+                throw new UnknownProbeException(probeIndex);
             }
             // Unlike the device-family constructor, the neutral index here is shifted by set as
             // well.
-            float MTP = QUADETOR.Structures.SMP.Probe.Probes[num].mtps[(installConfig.MTP >> set * 2) & 3];
-            float MTPN = QUADETOR.Structures.SMP.Probe.Probes[num].mtps[(installConfig.MTPN >> set * 2) & 3];
+            float MTP = QUADETOR.Structures.SMP.Probe.Probes[probeIndex].mtps[(installConfig.MTP >> set * 2) & 3];
+            float MTPN = QUADETOR.Structures.SMP.Probe.Probes[probeIndex].mtps[(installConfig.MTPN >> set * 2) & 3];
             setMTP(MTP * multiplier.Mul, MTPN * multiplier.MulN);
         }
         else

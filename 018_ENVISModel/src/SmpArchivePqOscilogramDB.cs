@@ -83,7 +83,7 @@ namespace ENVIS.Model
             int index;
             short val;
             int blocks = (count + 31) / 32;
-            int num = 32;
+            int blockLen = 32;
             byte cSet = 255;
             bool setRange = false;
             int start = 0;
@@ -93,11 +93,11 @@ namespace ENVIS.Model
             {
                 if (i + 1 == blocks)
                 {
-                    // The last block may be short; num is count mod 32, with 32 when the remainder
+                    // The last block may be short; blockLen is count mod 32, with 32 when the remainder
                     // is zero.
-                    num = count % 32;
-                    if (num == 0)
-                        num = 32;
+                    blockLen = count % 32;
+                    if (blockLen == 0)
+                        blockLen = 32;
                 }
                 if (is60hz)
                 {
@@ -109,7 +109,7 @@ namespace ENVIS.Model
                 }
                 else
                     outind = i;
-                if (!U && num >= 2)
+                if (!U && blockLen >= 2)
                 {
                     index = i * 512;
                     val = (short)((Data[index] << 8) + Data[index + 1]);
@@ -126,7 +126,7 @@ namespace ENVIS.Model
                                 sets.Add(new SetRange(cSet, start, outind * 32));
                                 setRange = false;
                             }
-                            for (int j = 0; j < num; j++)
+                            for (int j = 0; j < blockLen; j++)
                                 res[outind * 32 + j] = float.NaN;
                             continue;
                         }
@@ -137,7 +137,7 @@ namespace ENVIS.Model
                     start = outind * 32;
                     setRange = true;
                 }
-                for (int j = 0; j < num; j++)
+                for (int j = 0; j < blockLen; j++)
                 {
                     index = offset + j * 16 + i * 512;
                     val = (short)((Data[index] << 8) + Data[index + 1]);
@@ -151,7 +151,7 @@ namespace ENVIS.Model
             // Trim the output to the slots actually written by the compacted 60 Hz layout.
             if (is60hz && outind > 0)
             {
-                count = outind * 32 + ((blocks - 1) % 10 == 9 ? 0 : num);
+                count = outind * 32 + ((blocks - 1) % 10 == 9 ? 0 : blockLen);
                 Array.Resize(ref res, count);
             }
             if (setRange && sets.Count > 0)

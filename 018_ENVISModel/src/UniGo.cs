@@ -88,9 +88,9 @@ namespace ENVIS.Model
                 { 
                     this.len = 0; 
                     NumCnt = 0;
-                    int num = 1000000;
-                    d = new byte[4 * num];
-                    for (int i=0; i < num; i++)
+                    int sampleCount = 1000000;
+                    d = new byte[4 * sampleCount];
+                    for (int i=0; i < sampleCount; i++)
                     {
                         d[i * 4] = 127;
                         d[i * 4 + 1] = 255;
@@ -192,13 +192,13 @@ namespace ENVIS.Model
                     {
                         len = (len + ugo.lenData) - (len % ugo.lenData);
                     }
-                    int num = len / ugo.lenData;
+                    int rowCount = len / ugo.lenData;
 
                     int Err = 0;
 
                     DateTime otu = st;
 
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < rowCount; i++)
                     {
 
                         // Each row's time is offset by its first sample index (i * lenData / 4
