@@ -74,7 +74,7 @@ namespace ENVIS.Model
             // from the end.
             ms.Position = 0;
 
-            zFile.Add(new zDS(ms), "UNI/Groups/Configs/" + cfg.Id.ToString("N"));
+            zFile.Add(new StreamDS(ms), "UNI/Groups/Configs/" + cfg.Id.ToString("N"));
         }
 
         /// <summary>
@@ -395,7 +395,7 @@ namespace ENVIS.Model
                                 }
                             }
                         }
-                        ArchiveInfo zcfil(ArchiveFilter ft)
+                        ArchiveInfo ToArchiveInfo(ArchiveFilter ft)
                         {
                             var found = recs.TryGetValue(ft.recID, out var rec);
                             // When not every info is requested, filters without a known record
@@ -404,18 +404,16 @@ namespace ENVIS.Model
                             if (!read_all_inf && !found)
                                 return null;
 
-                            var ai = new ArchiveInfo()
+                            return new ArchiveInfo()
                             {
                                 Name = rec?.measName,
                                 ID = new ArchiveID(ft.groupId, ft.recID),
                                 Filter = ft.Clone(),
                                 RecObject = rec,
                             };
-
-                            return ai;
                         };
 
-                        void zcf(ArchiveInfo a)
+                        void AddArchiveInfo(ArchiveInfo a)
                         {
                             if (a != null)
                             {
@@ -423,7 +421,7 @@ namespace ENVIS.Model
                             }
                         }
 
-                        var ftss = fts.Select(zcfil).Where(a => a != null).ToList();
+                        var ftss = fts.Select(ToArchiveInfo).Where(a => a != null).ToList();
                         // When all info is requested but no filter gave an archive, every known
                         // record is listed under the requested ID, with no filter.
                         if (ftss.Count == 0 && read_all_inf)
@@ -436,12 +434,12 @@ namespace ENVIS.Model
                                     ID = new ArchiveID(ID, rec.Id),
                                     RecObject = rec,
                                 };
-                                zcf(ai);
+                                AddArchiveInfo(ai);
                             }
                         }
                         else
                         {
-                            ftss.ForEach(zcf);
+                            ftss.ForEach(AddArchiveInfo);
                         }
                     }
                     if (filter.RecurseSubgroups && group.Subgroups != null)
