@@ -233,14 +233,14 @@ namespace ENVIS.App.UI_panels
       SetColumnsVisibility(gridView);
       int count = gridView.Bands.Count;
       {
-        for (int index1 = 0; index1 < 4; ++index1)
+        for (int phase = 0; phase < 4; ++phase)
         {
-          for (int index2 = 1; index2 < count; ++index2)
+          for (int band = 1; band < count; ++band)
           {
             // Phase filtering only hides columns. Columns already hidden for having no data stay
             // hidden, so SetColumnsVisibility must run first.
-            BandedGridColumn column = gridView.Bands[index2].Columns[index1.ToString()];
-            if (column != null && column.Visible && !visPhase[index1])
+            BandedGridColumn column = gridView.Bands[band].Columns[phase.ToString()];
+            if (column != null && column.Visible && !visPhase[phase])
               column.Visible = false;
           }
         }
@@ -584,39 +584,39 @@ namespace ENVIS.App.UI_panels
           mainView.Bands[1].Caption = sets ? Resources.GlobalTR.Feeder + "1" : Resources.GlobalTR.Phase + ":";
         // Each set occupies 5 columns after the label column. Column (i*5)+5 is the fifth column
         // of set i, which is the conductor column, and its caption is reset per archive.
-        int num = (mainView.Columns.Count - 1) / columnSetOffset;
-        for (int index = 0; index < num; ++index)
+        int columnSets = (mainView.Columns.Count - 1) / columnSetOffset;
+        for (int index = 0; index < columnSets; ++index)
           mainView.Columns[(index * columnSetOffset) + columnSetOffset].Caption = "N";
       }
-      List<object[]> objectArrayList = new List<object[]>();
-      string[] strArray = {
+      List<object[]> rows = new List<object[]>();
+      string[] aggregates = {
         "min",
         "avg",
         "max"
       };
       int setCount = sets ? 16 : 1;
-      bool flag = false;
-      for (int index1 = 0; index1 < p.Length; ++index1)
+      bool rowHasData = false;
+      for (int propIndex = 0; propIndex < p.Length; ++propIndex)
       {
-        for (int index2 = 0; index2 < 3; ++index2)
+        for (int aggIndex = 0; aggIndex < 3; ++aggIndex)
         {
-          if ((visible[index2] || !p[index1].minMax))
+          if ((visible[aggIndex] || !p[propIndex].minMax))
           {
             // Row layout: index 0 is the label, followed by 5 cells per set. This gives 6 cells
             // for a single set and 81 cells for 16 feeders.
-            object[] objArray = new object[1 + (setCount * columnSetOffset)];
-            string name = p[index1].name + (p[index1].minMax ? "." + strArray[index2] : "");
-            flag = false;
-            for (int index3 = 0; index3 < setCount; ++index3)
+            object[] row = new object[1 + (setCount * columnSetOffset)];
+            string name = p[propIndex].name + (p[propIndex].minMax ? "." + aggregates[aggIndex] : "");
+            rowHasData = false;
+            for (int setIndex = 0; setIndex < setCount; ++setIndex)
             {
-              for (int index4 = 0; index4 < columnSetOffset; ++index4)
+              for (int cellIndex = 0; cellIndex < columnSetOffset; ++cellIndex)
               {
                 // The grid's fifth and fourth cells are swapped against the phase index. Cell
                 // position 3 holds the three-phase total (phaseOrder 4, read as "3P"), and
                 // position 4 holds the fourth conductor (phaseOrder 3, read as "4"). This matches
                 // the column order built in addColumns.
-                int phaseOrder = index4;
-                switch (index4)
+                int phaseOrder = cellIndex;
+                switch (cellIndex)
                 {
                   case 3:
                     phaseOrder = 4;
@@ -628,27 +628,27 @@ namespace ENVIS.App.UI_panels
 
                 // When Phase3 is false the three-phase total cell is always left empty, so
                 // quantities without a total never show one.
-                object o = !(phaseOrder == 4 && !Phase3) ? getValue(index3, phaseOrder, data, p[index1], sets, strArray[index2]) : null;
+                object o = !(phaseOrder == 4 && !Phase3) ? getValue(setIndex, phaseOrder, data, p[propIndex], sets, aggregates[aggIndex]) : null;
                 // A row counts as having data only when some cell is non-null and not NaN. Rows
                 // that are completely empty are not added, so the grid and its height shrink.
                 if (o != null && (!(o is float) || !float.IsNaN((float) o)) && o.ToString() != null)
-                  flag = true;
-                objArray[(index3 * columnSetOffset) + index4 + 1] = o;
+                  rowHasData = true;
+                row[(setIndex * columnSetOffset) + cellIndex + 1] = o;
               }
             }
             // The label is set after setRange because setRange rescales the float cells of this
             // row in place and derives the unit prefix from the largest absolute value.
-            objArray[0] = name + "[" + setRange(objArray, p[index1].unit) + "]";
-            if (flag)
-              objectArrayList.Add(objArray);
+            row[0] = name + "[" + setRange(row, p[propIndex].unit) + "]";
+            if (rowHasData)
+              rows.Add(row);
             // A quantity without min/avg/max gives exactly one row with no suffix, so the loop
             // stops after the first pass.
-            if (!p[index1].minMax)
+            if (!p[propIndex].minMax)
               break;
           }
         }
       }
-      grid.DataSource = objectArrayList;
+      grid.DataSource = rows;
       grid.MainView.RefreshData();
     }
 
@@ -656,7 +656,7 @@ namespace ENVIS.App.UI_panels
     {
       if (main == null)
         return;
-      bool flag = main is SIMONArchiveMainDB;
+      bool isSimon = main is SIMONArchiveMainDB;
       bool[] minMax = {
         checkMin.Checked,
         checkAvg.Checked,
@@ -673,7 +673,7 @@ namespace ENVIS.App.UI_panels
         new Prop("S.p", "S", "VA"),
         new Prop("PF.PF", "PF", " ", false)
       };
-      setTableData(ref gridCPower, minMax, p, ref main, flag, true);
+      setTableData(ref gridCPower, minMax, p, ref main, isSimon, true);
       p = new Prop[] {
         new Prop("Pfhc.p", "Pfh", "W"),
         new Prop("Pfh.p", "Pfh+", "W"),
@@ -684,14 +684,14 @@ namespace ENVIS.App.UI_panels
         new Prop("D.p", "D", "VA"),
         new Prop("cos", "Cos φ", "", false)
       };
-      setTableData(ref gridCPowerfh, minMax, p, ref main, flag, true);
+      setTableData(ref gridCPowerfh, minMax, p, ref main, isSimon, true);
       p = new Prop[] {
         new Prop("iL.i", "I", "A"),
         new Prop("iTHD.t", "THDI", "%"),
         new Prop("Ifh.i", "Ifh", "A", false),
         new Prop("fiIfh.fi", "φIfh", "°", false)
       };
-      setTableData(ref gridCCurrent, minMax, p, ref main, flag, false);
+      setTableData(ref gridCCurrent, minMax, p, ref main, isSimon, false);
       p = new Prop[] {
         new Prop("uLN.u", "ULN", "V"),
         new Prop("uLL.u", "ULL", "V"),
@@ -837,34 +837,34 @@ namespace ENVIS.App.UI_panels
         BandedGridView mainView = grid.MainView as BandedGridView;
         if (mainView.Bands.Count > 1)
           mainView.Bands[1].Caption = sets ? Resources.GlobalTR.Feeder + "1" : Resources.GlobalTR.Phase + ":";
-        bool flag = data is SIMONArchiveMainDB;
-        int num = (mainView.Columns.Count - 1) / columnSetOffset;
-        for (int index = 0; index < num; ++index)
-          mainView.Columns[(index * columnSetOffset) + columnSetOffset].Caption = flag ? "L4" : "N";
+        bool isSimon = data is SIMONArchiveMainDB;
+        int columnSets = (mainView.Columns.Count - 1) / columnSetOffset;
+        for (int index = 0; index < columnSets; ++index)
+          mainView.Columns[(index * columnSetOffset) + columnSetOffset].Caption = isSimon ? "L4" : "N";
       }
-      List<object[]> objectArrayList = new List<object[]>();
-      string[] strArray = {
+      List<object[]> rows = new List<object[]>();
+      string[] aggregates = {
         "min",
         "avg",
         "max"
       };
       int setCount = sets ? 16 : 1;
-      bool flag1 = false;
-      for (int index1 = 0; index1 < p.Length; ++index1)
+      bool rowHasData = false;
+      for (int propIndex = 0; propIndex < p.Length; ++propIndex)
       {
-        for (int index2 = 0; index2 < 3; ++index2)
+        for (int aggIndex = 0; aggIndex < 3; ++aggIndex)
         {
-          if ((visible[index2] || !p[index1].minMax))
+          if ((visible[aggIndex] || !p[propIndex].minMax))
           {
-            object[] objArray = new object[1 + (setCount * columnSetOffset)];
-            string name = p[index1].name + (p[index1].minMax ? "." + strArray[index2] : "");
-            flag1 = false;
-            for (int index3 = 0; index3 < setCount; ++index3)
+            object[] row = new object[1 + (setCount * columnSetOffset)];
+            string name = p[propIndex].name + (p[propIndex].minMax ? "." + aggregates[aggIndex] : "");
+            rowHasData = false;
+            for (int setIndex = 0; setIndex < setCount; ++setIndex)
             {
-              for (int index4 = 0; index4 < columnSetOffset; ++index4)
+              for (int cellIndex = 0; cellIndex < columnSetOffset; ++cellIndex)
               {
-                int phaseOrder = index4;
-                switch (index4)
+                int phaseOrder = cellIndex;
+                switch (cellIndex)
                 {
                   case 3:
                     phaseOrder = 4;
@@ -874,21 +874,21 @@ namespace ENVIS.App.UI_panels
                     break;
                 }
 
-                object o = !(phaseOrder == 4 && !Phase3) ? getValue(index3, phaseOrder, data, p[index1], sets, strArray[index2]) : null;
+                object o = !(phaseOrder == 4 && !Phase3) ? getValue(setIndex, phaseOrder, data, p[propIndex], sets, aggregates[aggIndex]) : null;
                 if (o != null && (!(o is float) || !float.IsNaN((float) o)) && o.ToString() != null)
-                  flag1 = true;
-                objArray[(index3 * columnSetOffset) + index4 + 1] = o;
+                  rowHasData = true;
+                row[(setIndex * columnSetOffset) + cellIndex + 1] = o;
               }
             }
-            objArray[0] = name + "[" + setRange(objArray, p[index1].unit) + "]";
-            if (flag1)
-              objectArrayList.Add(objArray);
-            if (!p[index1].minMax)
+            row[0] = name + "[" + setRange(row, p[propIndex].unit) + "]";
+            if (rowHasData)
+              rows.Add(row);
+            if (!p[propIndex].minMax)
               break;
           }
         }
       }
-      grid.DataSource = objectArrayList;
+      grid.DataSource = rows;
       grid.MainView.RefreshData();
     }
 
@@ -921,11 +921,11 @@ namespace ENVIS.App.UI_panels
     {
       // Each row is 21 px, plus 48 px for banded headers or 4 px otherwise. For example, 5 banded
       // rows give 105+48 = 153 px, and 171 px when the horizontal scrollbar is visible.
-      int num = grid.MainView.RowCount * 21;
+      int height = grid.MainView.RowCount * 21;
       if (grid.MainView is BandedGridView)
-        num += 48;
+        height += 48;
       else
-        num += 4;
+        height += 4;
       NavBarGroupControlContainer ofParent = FindGroupControlContainerParent(grid);
       if (ofParent == null)
         return;
@@ -946,8 +946,8 @@ namespace ENVIS.App.UI_panels
         // ScrollInfo is a non-public BandedGridView property read through reflection. A change to
         // the grid library's internals would break this line at runtime.
         if (grid.MainView is BandedGridView && (pScrollInfo.GetValue(grid.MainView, null) as ScrollInfo).HScrollVisible)
-          num += 18;
-        ofParent.Height = num;
+          height += 18;
+        ofParent.Height = height;
       }
     }
 
@@ -970,19 +970,19 @@ namespace ENVIS.App.UI_panels
       // The unit prefix is chosen from the largest finite absolute float in the row. For example,
       // for -1500 and 200 the chosen magnitude is 1500. Every float in the row is then multiplied
       // by the returned scale.
-      float num1 = 0.0f;
+      float largest = 0.0f;
       foreach (object x in objects)
       {
-        if (x is float num2)
+        if (x is float magnitude)
         {
-          if (num2 < 0.0f)
-            num2 = -num2;
-          if (num1 < num2 && !QUADETORConvert.IsNaNorInfinity(num2))
-            num1 = num2;
+          if (magnitude < 0.0f)
+            magnitude = -magnitude;
+          if (largest < magnitude && !QUADETORConvert.IsNaNorInfinity(magnitude))
+            largest = magnitude;
         }
       }
       float scale = 1f;
-      string prefixUnit = QUADETORConvert.GetPrefixUnit(val, num1, ref scale);
+      string prefixUnit = QUADETORConvert.GetPrefixUnit(val, largest, ref scale);
       for (int index = 0; index < objects.Length; ++index)
       {
         if (objects[index] is float x)
@@ -1022,7 +1022,7 @@ namespace ENVIS.App.UI_panels
 
     private void addColumns(BandedGridView gridView, bool sets)
     {
-      string[] strArray = {
+      string[] captions = {
         "L1",
         "L2",
         "L3",
@@ -1036,32 +1036,32 @@ namespace ENVIS.App.UI_panels
       // The fixed left band holds the label column, so it stays visible while 16 feeder bands
       // scroll horizontally.
       GridFunctions.addColumn(gridBand1.Columns, Resources.GlobalTR.Quantity, Color.WhiteSmoke).Width = 78;
-      int num = sets ? 16 : 1;
-      int index1;
-      for (int index2 = 1; index2 <= num; ++index2)
+      int bandCount = sets ? 16 : 1;
+      int phaseIndex;
+      for (int setNumber = 1; setNumber <= bandCount; ++setNumber)
       {
         GridBand gridBand2 = gridView.Bands.Add();
         // One band per set, 5 columns each. With sets there are 16 bands captioned
         // Feeder1..Feeder16, otherwise there is one band.
-        gridBand2.Caption = sets ? Resources.GlobalTR.Feeder + index2.ToString() : "";
-        for (int index3 = 0; index3 < strArray.Length; ++index3)
+        gridBand2.Caption = sets ? Resources.GlobalTR.Feeder + setNumber.ToString() : "";
+        for (int captionIndex = 0; captionIndex < captions.Length; ++captionIndex)
         {
           // Column Name is the phase index used by CheckSetOrPhase and visPhase. The "3p" column
           // is named "4", and visPhase has no index 4, so the phase toggles never hide it. The "N"
           // column is named "3" and follows check4.
-          index1 = index3;
-          switch (index3)
+          phaseIndex = captionIndex;
+          switch (captionIndex)
           {
             case 3:
-              index1 = 4;
+              phaseIndex = 4;
               break;
             case 4:
-              index1 = 3;
+              phaseIndex = 3;
               break;
           }
 
-          GridColumn gridColumn = GridFunctions.addColumn(gridBand2.Columns, strArray[index3], colors[index1]);
-          gridColumn.Name = index1.ToString();
+          GridColumn gridColumn = GridFunctions.addColumn(gridBand2.Columns, captions[captionIndex], colors[phaseIndex]);
+          gridColumn.Name = phaseIndex.ToString();
           gridColumn.Width = 43;
         }
       }
@@ -1220,16 +1220,16 @@ namespace ENVIS.App.UI_panels
       int rowCount = view.RowCount;
       foreach (GridColumn column in view.Columns)
       {
-        bool flag = false;
+        bool hasText = false;
         for (int rowHandle = 0; rowHandle < rowCount; ++rowHandle)
         {
           if (!string.IsNullOrEmpty(view.GetRowCellDisplayText(rowHandle, column)))
           {
-            flag = true;
+            hasText = true;
             break;
           }
         }
-        column.Visible = flag;
+        column.Visible = hasText;
       }
     }
 
@@ -1240,18 +1240,18 @@ namespace ENVIS.App.UI_panels
       params object[] columns)
     {
       int length = columns.Length;
-      object[] objArray = new object[length + 1];
+      object[] row = new object[length + 1];
       float scale1 = 0.0f;
-      bool flag = true;
+      bool allEmpty = true;
       for (int index = 0; index < length; ++index)
       {
         object obj = columns[index];
-        objArray[index + 1] = obj;
+        row[index + 1] = obj;
         if (obj is float val)
         {
           if (!QUADETORConvert.IsNaN(val))
           {
-            flag = false;
+            allEmpty = false;
             if (!QUADETORConvert.IsNaNorInfinity(val))
             {
               if (val < 0.0f)
@@ -1262,10 +1262,10 @@ namespace ENVIS.App.UI_panels
           }
         }
         else if (obj != null && obj.ToString() != null)
-          flag = false;
+          allEmpty = false;
       }
       // A row whose values are all null or NaN is dropped. An infinite value still keeps the row.
-      if (flag)
+      if (allEmpty)
         return;
       float scale2 = 1f;
       string prefixUnit = QUADETORConvert.GetPrefixUnit(unit, scale1, ref scale2);
@@ -1279,12 +1279,12 @@ namespace ENVIS.App.UI_panels
           if (obj is float num)
           {
             if (!QUADETORConvert.IsNaNorInfinity(num))
-              objArray[index + 1] = (object) (num * scale2);
+              row[index + 1] = (object) (num * scale2);
           }
         }
       }
-      objArray[0] = string.IsNullOrEmpty(prefixUnit) ? name : name + "[" + prefixUnit + "]";
-      data.Add(objArray);
+      row[0] = string.IsNullOrEmpty(prefixUnit) ? name : name + "[" + prefixUnit + "]";
+      data.Add(row);
     }
 
     private void AddIO(
