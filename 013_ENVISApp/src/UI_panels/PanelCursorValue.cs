@@ -174,8 +174,8 @@ namespace ENVIS.App.UI_panels
       bandedGridColumn1.Caption = Resources.GlobalTR.Quantity;
       bandedGridColumn2.Caption = Resources.GlobalTR.Value;
       bar2.Text = Resources.GlobalTR.MainMenu;
-      barCheckCursor1.Caption = string.Format(Resources.GlobalTR.Cur0, (object) 1);
-      barCheckCursor2.Caption = string.Format(Resources.GlobalTR.Cur0, (object) 2);
+      barCheckCursor1.Caption = string.Format(Resources.GlobalTR.Cur0, 1);
+      barCheckCursor2.Caption = string.Format(Resources.GlobalTR.Cur0, 2);
       barCheckTable.Caption = Resources.GlobalTR.Chart;
       barStaticItem1.Caption = Resources.GlobalTR.Phase + ":";
       bestFitToolStripMenuItem.Text = Resources.GlobalTR.BestFit;
@@ -781,7 +781,7 @@ namespace ENVIS.App.UI_panels
         new StateRow(Resources.GlobalTR.Overflow, main.OverflowStatusc),
         new StateRow(Resources.GlobalTR.Underflow, main.UnderflowStatusc)
       };
-      gridCState.DataSource = (object) stateRowArray;
+      gridCState.DataSource = stateRowArray;
       // The relay row is shown only when bit value 4 of Function1 is set and the additional record
       // exists. When the flag is set but the record is missing, the previous IO data source is
       // left as it is.
@@ -815,7 +815,7 @@ namespace ENVIS.App.UI_panels
             additional.rs18
           };
           rows.Add(new ObjectRow(data));
-          gridCIO.DataSource = (object) rows;
+          gridCIO.DataSource = rows;
           return;
         }
       }
@@ -986,7 +986,7 @@ namespace ENVIS.App.UI_panels
       for (int index = 0; index < objects.Length; ++index)
       {
         if (objects[index] is float x)
-          objects[index] = (object) (x * scale);
+          objects[index] = x * scale;
       }
       return prefixUnit;
     }
@@ -1002,12 +1002,12 @@ namespace ENVIS.App.UI_panels
         // The property path is built from these parts: an optional "setN." prefix, then the type,
         // then "_", then the property, then the phase, then "C". For example, set 0, "avg", "P.p",
         // phase 0 gives "set1.avg_P.p1C". The fourth conductor uses "4" and the total uses "3P".
-        string objectName = sets ? string.Format("set{0}.", (object) (set + 1)) : "";
+        string objectName = sets ? string.Format("set{0}.", set + 1) : "";
         string phaseName = phase <= 3 ? (phase + 1).ToString() : "3P";
         if (p.minMax)
-          objectName += string.Format("{0}_{1}{2}C", (object) typ, (object) p.prop, (object) phaseName);
+          objectName += string.Format("{0}_{1}{2}C", typ, p.prop, phaseName);
         else
-          objectName += string.Format("{0}{1}C", (object) p.prop, (object) phaseName);
+          objectName += string.Format("{0}{1}C", p.prop, phaseName);
         // An unknown property name yields null instead of an exception, so archive types without a
         // quantity simply drop that cell.
         PropertyDescEx byName = PropertyDescEx.GetByName(objectName, data.GetType());
@@ -1279,7 +1279,7 @@ namespace ENVIS.App.UI_panels
           if (obj is float num)
           {
             if (!QUADETORConvert.IsNaNorInfinity(num))
-              row[index + 1] = (object) (num * scale2);
+              row[index + 1] = num * scale2;
           }
         }
       }
@@ -1309,7 +1309,7 @@ namespace ENVIS.App.UI_panels
           objectList = new List<object>();
           objectList.Add(name + (length > div ? (index + 1).ToString() + "-" + (index + (int) div > length ? length.ToString() : (index + (int) div).ToString()) : ""));
         }
-        objectList.Add((object) io[index]);
+        objectList.Add(io[index]);
       }
       if (objectList == null)
         return;
@@ -1427,41 +1427,41 @@ namespace ENVIS.App.UI_panels
     private void SetMainTables(SmyzArchiveDataDB d)
     {
       List<object[]> data = new List<object[]>();
-      AddData(ref data, "ULN", "V", (object) d.U1c, (object) d.U2c, (object) d.U3c);
-      AddData(ref data, "I", "A", (object) d.I1c, (object) d.I2c, (object) d.I3c);
-      AddData(ref data, "P", "W", (object) d.P1c, (object) d.P2c, (object) d.P3c, (object) d.P3Fc);
-      AddData(ref data, "P+", "W", (object) d.Pp1c, (object) d.Pp2c, (object) d.Pp3c, (object) d.Pp3Fc);
-      AddData(ref data, "P-", "W", (object) d.Pm1c, (object) d.Pm2c, (object) d.Pm3c, (object) d.Pm3Fc);
-      AddData(ref data, "Q", "var", (object) d.Q1c, (object) d.Q2c, (object) d.Q3c, (object) d.Q3Fc);
-      AddData(ref data, "Q+", "var", (object) d.Qp1c, (object) d.Qp2c, (object) d.Qp3c, (object) d.Qp3Fc);
-      AddData(ref data, "Q-", "var", (object) d.Qm1c, (object) d.Qm2c, (object) d.Qm3c, (object) d.Qm3Fc);
-      AddData(ref data, "S", "VA", (object) d.S1c, (object) d.S2c, (object) d.S3c, (object) d.S3Fc);
-      AddData(ref data, "PF", "", (object) d.PF1c, (object) d.PF2c, (object) d.PF3c);
-      AddData(ref data, "Cos φ", "", (object) d.Cos1c, (object) d.Cos2c, (object) d.Cos3c);
-      AddData(ref data, "THDU", "%", (object) d.ThdU1c, (object) d.ThdU2c, (object) d.ThdU3c);
-      AddData(ref data, "THDI", "%", (object) d.ThdI1c, (object) d.ThdI2c, (object) d.ThdI3c);
-      AddData(ref data, "f", "Hz", (object) d.Frc, (object) d.Frc, (object) d.Frc, (object) d.Frc);
-      AddData(ref data, "Temp", "°C", (object) d.Tc, (object) d.Tc, (object) d.Tc, (object) d.Tc);
-      gridCVoltage.DataSource = (object) data;
+      AddData(ref data, "ULN", "V", d.U1c, d.U2c, d.U3c);
+      AddData(ref data, "I", "A", d.I1c, d.I2c, d.I3c);
+      AddData(ref data, "P", "W", d.P1c, d.P2c, d.P3c, d.P3Fc);
+      AddData(ref data, "P+", "W", d.Pp1c, d.Pp2c, d.Pp3c, d.Pp3Fc);
+      AddData(ref data, "P-", "W", d.Pm1c, d.Pm2c, d.Pm3c, d.Pm3Fc);
+      AddData(ref data, "Q", "var", d.Q1c, d.Q2c, d.Q3c, d.Q3Fc);
+      AddData(ref data, "Q+", "var", d.Qp1c, d.Qp2c, d.Qp3c, d.Qp3Fc);
+      AddData(ref data, "Q-", "var", d.Qm1c, d.Qm2c, d.Qm3c, d.Qm3Fc);
+      AddData(ref data, "S", "VA", d.S1c, d.S2c, d.S3c, d.S3Fc);
+      AddData(ref data, "PF", "", d.PF1c, d.PF2c, d.PF3c);
+      AddData(ref data, "Cos φ", "", d.Cos1c, d.Cos2c, d.Cos3c);
+      AddData(ref data, "THDU", "%", d.ThdU1c, d.ThdU2c, d.ThdU3c);
+      AddData(ref data, "THDI", "%", d.ThdI1c, d.ThdI2c, d.ThdI3c);
+      AddData(ref data, "f", "Hz", d.Frc, d.Frc, d.Frc, d.Frc);
+      AddData(ref data, "Temp", "°C", d.Tc, d.Tc, d.Tc, d.Tc);
+      gridCVoltage.DataSource = data;
     }
 
     private void SetMainTables(SmlmnAllActDataDB d)
     {
       List<object[]> data = new List<object[]>();
-      AddData(ref data, "ULN", "V", (object) d.uLN1C, (object) d.uLN2C, (object) d.uLN3C);
-      AddData(ref data, "ULL", "V", (object) d.uLL1C, (object) d.uLL2C, (object) d.uLL3C);
-      AddData(ref data, "I", "A", (object) d.i1C, (object) d.i2C, (object) d.i3C, (object) null, (object) d.i4C);
-      AddData(ref data, "P", "W", (object) d.p1C, (object) d.p2C, (object) d.p3C, (object) d.p3PC);
-      AddData(ref data, "Q", "var", (object) d.var1C, (object) d.var2C, (object) d.var3C, (object) d.var3PC);
-      AddData(ref data, "S", "VA", (object) d.S1C, (object) d.S2C, (object) d.S3C, (object) d.S3PC);
-      AddData(ref data, "PF", "", (object) d.PF1C, (object) d.PF2C, (object) d.PF3C);
-      AddData(ref data, "φ", "°", (object) d.fi1C, (object) d.fi2C, (object) d.fi3C);
-      AddData(ref data, "THDULN", "%", (object) d.uTHD1C, (object) d.uTHD2C, (object) d.uTHD3C);
-      AddData(ref data, "THDULL", "%", (object) d.uTHDA1C, (object) d.uTHDA2C, (object) d.uTHDA3C);
-      AddData(ref data, "THDI", "%", (object) d.iTHD1C, (object) d.iTHD2C, (object) d.iTHD3C);
-      AddData(ref data, "f", "Hz", (object) d.frequencyc, (object) d.frequencyc, (object) d.frequencyc, (object) d.frequencyc, (object) d.frequencyc);
-      AddData(ref data, "Temp", "°C", (object) d.temperatutec, (object) d.temperatutec, (object) d.temperatutec, (object) d.temperatutec, (object) d.temperatutec);
-      gridCVoltage.DataSource = (object) data;
+      AddData(ref data, "ULN", "V", d.uLN1C, d.uLN2C, d.uLN3C);
+      AddData(ref data, "ULL", "V", d.uLL1C, d.uLL2C, d.uLL3C);
+      AddData(ref data, "I", "A", d.i1C, d.i2C, d.i3C, null, d.i4C);
+      AddData(ref data, "P", "W", d.p1C, d.p2C, d.p3C, d.p3PC);
+      AddData(ref data, "Q", "var", d.var1C, d.var2C, d.var3C, d.var3PC);
+      AddData(ref data, "S", "VA", d.S1C, d.S2C, d.S3C, d.S3PC);
+      AddData(ref data, "PF", "", d.PF1C, d.PF2C, d.PF3C);
+      AddData(ref data, "φ", "°", d.fi1C, d.fi2C, d.fi3C);
+      AddData(ref data, "THDULN", "%", d.uTHD1C, d.uTHD2C, d.uTHD3C);
+      AddData(ref data, "THDULL", "%", d.uTHDA1C, d.uTHDA2C, d.uTHDA3C);
+      AddData(ref data, "THDI", "%", d.iTHD1C, d.iTHD2C, d.iTHD3C);
+      AddData(ref data, "f", "Hz", d.frequencyc, d.frequencyc, d.frequencyc, d.frequencyc, d.frequencyc);
+      AddData(ref data, "Temp", "°C", d.temperatutec, d.temperatutec, d.temperatutec, d.temperatutec, d.temperatutec);
+      gridCVoltage.DataSource = data;
     }
 
     private void SetMainTables(NovStateDB d)
@@ -1469,21 +1469,21 @@ namespace ENVIS.App.UI_panels
       List<object[]> data = new List<object[]>();
       if (d.Phase1 == null && d.Phase2 == null && d.Phase3 == null)
       {
-        AddData(ref data, "ULN", "V", (object) d.uC, (object) null, (object) null);
-        AddData(ref data, "Ufh", "V", (object) d.u50C, (object) null, (object) null);
-        AddData(ref data, "THDU", "%", (object) d.ThdUC, (object) null, (object) null);
-        AddData(ref data, "I", "A", (object) d.iC, (object) null, (object) null);
-        AddData(ref data, "Ifh", "A", (object) d.i50C, (object) null, (object) null);
-        AddData(ref data, "φIfh", "°", (object) d.fiC, (object) null, (object) null);
-        AddData(ref data, "Pfh", "W", (object) null, (object) null, (object) null, (object) d.Pfh3PC);
-        AddData(ref data, "Qfh", "var", (object) null, (object) null, (object) null, (object) d.Qfh3PC);
-        AddData(ref data, "Sfh", "VA", (object) null, (object) null, (object) null, (object) d.Sfh3PC);
-        AddData(ref data, "S", "VA", (object) null, (object) null, (object) null, (object) d.S3PC);
-        AddData(ref data, "Cos φ", "", (object) null, (object) null, (object) null, (object) d.CosFi);
-        AddData(ref data, "THDI", "%", (object) d.ThdIC, (object) null, (object) null);
-        AddData(ref data, "CHL", "%", (object) d.chlC);
-        AddData(ref data, "f", "Hz", (object) d.frC);
-        AddData(ref data, "Temp", "°C", (object) d.TC);
+        AddData(ref data, "ULN", "V", d.uC, null, null);
+        AddData(ref data, "Ufh", "V", d.u50C, null, null);
+        AddData(ref data, "THDU", "%", d.ThdUC, null, null);
+        AddData(ref data, "I", "A", d.iC, null, null);
+        AddData(ref data, "Ifh", "A", d.i50C, null, null);
+        AddData(ref data, "φIfh", "°", d.fiC, null, null);
+        AddData(ref data, "Pfh", "W", null, null, null, d.Pfh3PC);
+        AddData(ref data, "Qfh", "var", null, null, null, d.Qfh3PC);
+        AddData(ref data, "Sfh", "VA", null, null, null, d.Sfh3PC);
+        AddData(ref data, "S", "VA", null, null, null, d.S3PC);
+        AddData(ref data, "Cos φ", "", null, null, null, d.CosFi);
+        AddData(ref data, "THDI", "%", d.ThdIC, null, null);
+        AddData(ref data, "CHL", "%", d.chlC);
+        AddData(ref data, "f", "Hz", d.frC);
+        AddData(ref data, "Temp", "°C", d.TC);
       }
       else
       {
@@ -1500,23 +1500,23 @@ namespace ENVIS.App.UI_panels
           if (novarPhaseArray[index] == null)
             novarPhaseArray[index] = new NovStateDB.NovarPhase(d.Session, 0f, 0f, true);
         }
-        AddData(ref data, "ULN", "V", (object) d.uC, (object) null, (object) null);
-        AddData(ref data, "Ufh", "V", (object) d.u50C, (object) null, (object) null);
-        AddData(ref data, "THDU", "%", (object) d.ThdUC, (object) null, (object) null);
-        AddData(ref data, "I", "A", (object) novarPhaseArray[0].iC, (object) novarPhaseArray[1].iC, (object) novarPhaseArray[2].iC);
-        AddData(ref data, "Ifh", "A", (object) novarPhaseArray[0].i50C, (object) novarPhaseArray[1].i50C, (object) novarPhaseArray[2].i50C);
-        AddData(ref data, "ΔφIfh", "°", (object) novarPhaseArray[0].fiC, (object) novarPhaseArray[1].fiC, (object) novarPhaseArray[2].fiC);
-        AddData(ref data, "Pfh", "W", (object) novarPhaseArray[0].PfhC, (object) novarPhaseArray[1].PfhC, (object) novarPhaseArray[2].PfhC, (object) d.Pfh3PC);
-        AddData(ref data, "Qfh", "var", (object) novarPhaseArray[0].QfhC, (object) novarPhaseArray[1].QfhC, (object) novarPhaseArray[2].QfhC, (object) d.Qfh3PC);
-        AddData(ref data, "Sfh", "VA", (object) novarPhaseArray[0].SfhC, (object) novarPhaseArray[1].SfhC, (object) novarPhaseArray[2].SfhC, (object) d.Sfh3PC);
-        AddData(ref data, "S", "VA", (object) novarPhaseArray[0].SC, (object) novarPhaseArray[1].SC, (object) novarPhaseArray[2].SC, (object) d.S3PC);
-        AddData(ref data, "Cos φ", "", (object) novarPhaseArray[0].CosFi, (object) novarPhaseArray[1].CosFi, (object) novarPhaseArray[2].CosFi, (object) d.CosFi);
-        AddData(ref data, "THDI", "%", (object) novarPhaseArray[0].ThdIC, (object) novarPhaseArray[1].ThdIC, (object) novarPhaseArray[2].ThdIC);
-        AddData(ref data, "CHL", "%", (object) d.chlC);
-        AddData(ref data, "f", "Hz", (object) d.frC);
-        AddData(ref data, "Temp", "°C", (object) d.TC);
+        AddData(ref data, "ULN", "V", d.uC, null, null);
+        AddData(ref data, "Ufh", "V", d.u50C, null, null);
+        AddData(ref data, "THDU", "%", d.ThdUC, null, null);
+        AddData(ref data, "I", "A", novarPhaseArray[0].iC, novarPhaseArray[1].iC, novarPhaseArray[2].iC);
+        AddData(ref data, "Ifh", "A", novarPhaseArray[0].i50C, novarPhaseArray[1].i50C, novarPhaseArray[2].i50C);
+        AddData(ref data, "ΔφIfh", "°", novarPhaseArray[0].fiC, novarPhaseArray[1].fiC, novarPhaseArray[2].fiC);
+        AddData(ref data, "Pfh", "W", novarPhaseArray[0].PfhC, novarPhaseArray[1].PfhC, novarPhaseArray[2].PfhC, d.Pfh3PC);
+        AddData(ref data, "Qfh", "var", novarPhaseArray[0].QfhC, novarPhaseArray[1].QfhC, novarPhaseArray[2].QfhC, d.Qfh3PC);
+        AddData(ref data, "Sfh", "VA", novarPhaseArray[0].SfhC, novarPhaseArray[1].SfhC, novarPhaseArray[2].SfhC, d.Sfh3PC);
+        AddData(ref data, "S", "VA", novarPhaseArray[0].SC, novarPhaseArray[1].SC, novarPhaseArray[2].SC, d.S3PC);
+        AddData(ref data, "Cos φ", "", novarPhaseArray[0].CosFi, novarPhaseArray[1].CosFi, novarPhaseArray[2].CosFi, d.CosFi);
+        AddData(ref data, "THDI", "%", novarPhaseArray[0].ThdIC, novarPhaseArray[1].ThdIC, novarPhaseArray[2].ThdIC);
+        AddData(ref data, "CHL", "%", d.chlC);
+        AddData(ref data, "f", "Hz", d.frC);
+        AddData(ref data, "Temp", "°C", d.TC);
       }
-      gridCVoltage.DataSource = (object) data;
+      gridCVoltage.DataSource = data;
       List<ObjectRow> rows = new List<ObjectRow>();
       object[] data1 = {
         Resources.GlobalTR.Relay,
@@ -1541,32 +1541,32 @@ namespace ENVIS.App.UI_panels
       if (novarRelayCount < 14)
         Array.Resize(ref data1, novarRelayCount + 1);
       rows.Add(new ObjectRow(data1));
-      gridCIO.DataSource = (object) rows;
+      gridCIO.DataSource = rows;
     }
 
     private void SetMainTables(PA33ArchivedActDataDB d)
     {
       List<object[]> data = new List<object[]>();
-      AddData(ref data, "ULN", "V", (object) d.ULN1C, (object) d.ULN2C, (object) d.ULN3C);
-      AddData(ref data, "ULL", "V", (object) d.ULL1C, (object) d.ULL2C, (object) d.ULL3C);
-      AddData(ref data, "I", "A", (object) d.I1C, (object) d.I2C, (object) d.I3C);
-      AddData(ref data, "P", "W", (object) d.P1C, (object) d.P2C, (object) d.P3C, (object) d.P3PC);
-      AddData(ref data, "Q", "var", (object) d.Q1C, (object) d.Q2C, (object) d.Q3C, (object) d.Q3PC);
-      AddData(ref data, "S", "VA", (object) d.S1C, (object) d.S2C, (object) d.S3C, (object) d.S3PC);
-      AddData(ref data, "THDULN", "%", (object) d.THDU1C, (object) d.THDU2C, (object) d.THDU3C);
-      AddData(ref data, "THDI", "%", (object) d.THDI1C, (object) d.THDI2C, (object) d.THDI3C);
-      AddData(ref data, "f", "Hz", (object) d.FreqC, (object) d.FreqC, (object) d.FreqC, (object) d.FreqC);
-      gridCVoltage.DataSource = (object) data;
+      AddData(ref data, "ULN", "V", d.ULN1C, d.ULN2C, d.ULN3C);
+      AddData(ref data, "ULL", "V", d.ULL1C, d.ULL2C, d.ULL3C);
+      AddData(ref data, "I", "A", d.I1C, d.I2C, d.I3C);
+      AddData(ref data, "P", "W", d.P1C, d.P2C, d.P3C, d.P3PC);
+      AddData(ref data, "Q", "var", d.Q1C, d.Q2C, d.Q3C, d.Q3PC);
+      AddData(ref data, "S", "VA", d.S1C, d.S2C, d.S3C, d.S3PC);
+      AddData(ref data, "THDULN", "%", d.THDU1C, d.THDU2C, d.THDU3C);
+      AddData(ref data, "THDI", "%", d.THDI1C, d.THDI2C, d.THDI3C);
+      AddData(ref data, "f", "Hz", d.FreqC, d.FreqC, d.FreqC, d.FreqC);
+      gridCVoltage.DataSource = data;
     }
 
     private void SetMainTables(NRCstatusDB d)
     {
       List<ObjectRow> rows = new List<ObjectRow>();
       AddIO(ref rows, d.GetInputs(), "I", 8);
-      bool added = ObjectRow.Add(ref rows, (object) Resources.GlobalTR.Counters, (object) d.ICounter1, (object) d.ICounter2, (object) d.ICounter3, (object) d.ICounter4);
+      bool added = ObjectRow.Add(ref rows, Resources.GlobalTR.Counters, d.ICounter1, d.ICounter2, d.ICounter3, d.ICounter4);
       AddIO(ref rows, d.GetOutputs(), "O", 8);
-      added |= ObjectRow.Add(ref rows, (object) Resources.GlobalTR.Analog, (object) d.Analog1, (object) d.Analog2);
-      gridCIO.DataSource = (object) rows;
+      added |= ObjectRow.Add(ref rows, Resources.GlobalTR.Analog, d.Analog1, d.Analog2);
+      gridCIO.DataSource = rows;
       // Counter or analog rows hold wide numbers, so every IO column is widened to 40 px. setData
       // resets the band width before each load.
       if (added)
@@ -1580,7 +1580,7 @@ namespace ENVIS.App.UI_panels
         new StateRow(Resources.GlobalTR.Flags, d.StateC),
         new StateRow(Resources.GlobalTR.HWError, d.HWErrorC)
       };
-      gridCState.DataSource = (object) stateRowArray;
+      gridCState.DataSource = stateRowArray;
     }
 
     /// <summary>
