@@ -1136,15 +1136,15 @@ namespace ENVIS.App.UI_panels
         }
         if (val is float)
         {
-          float num = (float) val;
+          float floatValue = (float) val;
           // NaN is shown as empty text, which also lets SetColumnsVisibility treat the column as
           // having no data. Infinity is shown as "- -".
-          if (float.IsNaN(num))
+          if (float.IsNaN(floatValue))
             e.DisplayText = null;
-          else if (float.IsInfinity(num))
+          else if (float.IsInfinity(floatValue))
             e.DisplayText = "- -";
           else
-            e.DisplayText = QUADETORConvert.DoubleToString(num, digits);
+            e.DisplayText = QUADETORConvert.DoubleToString(floatValue, digits);
         }
         else
         {
@@ -1241,13 +1241,13 @@ namespace ENVIS.App.UI_panels
     {
       int length = columns.Length;
       object[] row = new object[length + 1];
-      float scale1 = 0.0f;
+      float largest = 0.0f;
       bool allEmpty = true;
       for (int index = 0; index < length; ++index)
       {
-        object obj = columns[index];
-        row[index + 1] = obj;
-        if (obj is float val)
+        object value = columns[index];
+        row[index + 1] = value;
+        if (value is float val)
         {
           if (!QUADETORConvert.IsNaN(val))
           {
@@ -1256,30 +1256,30 @@ namespace ENVIS.App.UI_panels
             {
               if (val < 0.0f)
                 val = -val;
-              if (val > scale1)
-                scale1 = val;
+              if (val > largest)
+                largest = val;
             }
           }
         }
-        else if (obj != null && obj.ToString() != null)
+        else if (value != null && value.ToString() != null)
           allEmpty = false;
       }
       // A row whose values are all null or NaN is dropped. An infinite value still keeps the row.
       if (allEmpty)
         return;
-      float scale2 = 1f;
-      string prefixUnit = QUADETORConvert.GetPrefixUnit(unit, scale1, ref scale2);
+      float scale = 1f;
+      string prefixUnit = QUADETORConvert.GetPrefixUnit(unit, largest, ref scale);
       // Infinite values are left unscaled. When no prefix is used the label has no brackets, so a
       // unitless "PF" stays "PF".
-      if (scale2 != 1f)
+      if (scale != 1f)
       {
         for (int index = 0; index < length; ++index)
         {
-          object obj = columns[index];
-          if (obj is float num)
+          object value = columns[index];
+          if (value is float number)
           {
-            if (!QUADETORConvert.IsNaNorInfinity(num))
-              row[index + 1] = num * scale2;
+            if (!QUADETORConvert.IsNaNorInfinity(number))
+              row[index + 1] = number * scale;
           }
         }
       }
@@ -1307,7 +1307,7 @@ namespace ENVIS.App.UI_panels
           if (objectList != null)
             rows.Add(new ObjectRow(objectList.ToArray()));
           objectList = new List<object>();
-          objectList.Add(name + (length > div ? (index + 1).ToString() + "-" + (index + (int) div > length ? length.ToString() : (index + (int) div).ToString()) : ""));
+          objectList.Add(name + (length > div ? (index + 1).ToString() + "-" + (index + div > length ? length.ToString() : (index + div).ToString()) : ""));
         }
         objectList.Add(io[index]);
       }
@@ -1341,24 +1341,24 @@ namespace ENVIS.App.UI_panels
     {
       try
       {
-        object obj = e.Value;
-        switch (obj)
+        object value = e.Value;
+        switch (value)
         {
-          case float num:
-            if (float.IsNaN(num))
+          case float number:
+            if (float.IsNaN(number))
             {
               e.DisplayText = null;
               break;
             }
-            if (float.IsInfinity(num))
+            if (float.IsInfinity(number))
             {
               e.DisplayText = "- -";
               break;
             }
-            e.DisplayText = QUADETORConvert.DoubleToString(num, GridFunctions.Digits);
+            e.DisplayText = QUADETORConvert.DoubleToString(number, GridFunctions.Digits);
             break;
           // uint.MaxValue marks a missing counter and is shown as "- -".
-          case uint num1 when num1 == uint.MaxValue:
+          case uint counter when counter == uint.MaxValue:
             e.DisplayText = "- -";
             break;
         }
@@ -1645,21 +1645,21 @@ namespace ENVIS.App.UI_panels
         if (data == null || data.Length < 2)
           return false;
         int length = data.Length;
-        bool flag = false;
+        bool hasValue = false;
         for (int index = 1; index < length; ++index)
         {
           object value = data[index];
-          if (value is float num && QUADETORConvert.IsNaN(num))
+          if (value is float number && QUADETORConvert.IsNaN(number))
             continue;
-          if (value is uint num1 && num1 == uint.MaxValue)
+          if (value is uint counter && counter == uint.MaxValue)
             continue;
           if (value != null)
           {
-            flag = true;
+            hasValue = true;
             break;
           }
         }
-        if (!flag)
+        if (!hasValue)
           return false;
         rows.Add(new ObjectRow(data));
         return true;
