@@ -70,22 +70,22 @@ namespace ENVIS.App
 				{
 					return;
 				}
-				bool flag = false;
+				bool anyChildShown = false;
 				PanelAssociation[] panels = Panels;
 				foreach (PanelAssociation panelAssociation in panels)
 				{
 					if (panelAssociation.parentPanel == parentPanel)
 					{
-						flag = (flag || panelAssociation.panel.Visibility != DockVisibility.Hidden);
+						anyChildShown = (anyChildShown || panelAssociation.panel.Visibility != DockVisibility.Hidden);
 					}
 				}
 				// Visibility is assigned only when it would change, so an already matching parent
 				// is left untouched.
-				if (!flag && parentPanel.Visibility != DockVisibility.Hidden)
+				if (!anyChildShown && parentPanel.Visibility != DockVisibility.Hidden)
 				{
 					parentPanel.Visibility = DockVisibility.Hidden;
 				}
-				else if (flag && parentPanel.Visibility == DockVisibility.Hidden)
+				else if (anyChildShown && parentPanel.Visibility == DockVisibility.Hidden)
 				{
 					parentPanel.Visibility = DockVisibility.Visible;
 				}
@@ -249,11 +249,11 @@ namespace ENVIS.App
 			// archive type. The cast assumes identifyDB is an SmpIdentify.
 			if (curData != null && curData.measName != null)
 			{
-				bool flag = ((SmpIdentify)curData.measName.identifyDB).IsUniArch;
-				mainform.panelCursorValueUni.Visible = flag;
-				mainform.panelCursorGraphUni.Visible = flag;
-				mainform.panelCursorValue.Visible = !flag;
-				mainform.panelCursorGraph.Visible = !flag;
+				bool isUni = ((SmpIdentify)curData.measName.identifyDB).IsUniArch;
+				mainform.panelCursorValueUni.Visible = isUni;
+				mainform.panelCursorGraphUni.Visible = isUni;
+				mainform.panelCursorValue.Visible = !isUni;
+				mainform.panelCursorGraph.Visible = !isUni;
 			}
 			if (curData != null)
 			{
