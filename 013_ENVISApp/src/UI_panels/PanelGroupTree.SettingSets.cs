@@ -501,13 +501,13 @@ namespace ENVIS.App.UI_panels
 						// Each name is stripped of its bracketed number, and a name whose base
 						// differs from the new name counts as -1. For example "Report", "Report
 						// (2)" and "Report (3)" give 3, so the new name is "Report (4)".
-						int num = names.Select(a => { var b = a; int n = QUADETOR.Types.QUADETORConvert.GetNumberFromBracketAtEnd(ref b, true); return b == name ? n : -1; }).Max();
+						int copyNumber = names.Select(a => { var b = a; int n = QUADETOR.Types.QUADETORConvert.GetNumberFromBracketAtEnd(ref b, true); return b == name ? n : -1; }).Max();
 
 						// A maximum below 1 is raised to 1, so the first copy of "Report" becomes
 						// "Report (2)".
-						if (num < 1)
-							num = 1;
-						name = string.Format("{0} ({1})", name, ++num);
+						if (copyNumber < 1)
+							copyNumber = 1;
+						name = string.Format("{0} ({1})", name, ++copyNumber);
 
 						}
 					// The node is passed as null, so Set builds SChanges with Guid.Empty and

@@ -473,10 +473,10 @@ namespace ENVIS.App.UI_panels
             if (ID != "QUANTDS" && ID != "QUANTUSER")
                 return false;
             object obj = node.GetValue("ID");
-            int num = -1;
+            int insertIndex = -1;
             if (obj is string[])
             {
-                num = ValuesList.GetNodeIndex(node);
+                insertIndex = ValuesList.GetNodeIndex(node);
                 // A leaf's parent must itself be a folder at level 2 or deeper, or the drop is
                 // refused.
                 node = node.ParentNode;
@@ -485,7 +485,7 @@ namespace ENVIS.App.UI_panels
             }
             object[] nd;
             bool modified = false;
-            if (num >= 0)
+            if (insertIndex >= 0)
             {
                 if (cd != null)
                     foreach (CurveData cdValues in cd)
@@ -493,8 +493,8 @@ namespace ENVIS.App.UI_panels
                         nd = CurveDataToQuantsData(cdValues);
                         if (nd != null)
                         {
-                            // num++ keeps the dropped entries in drop order, one after another.
-                            ValuesList.SetNodeIndex(ValuesList.AppendNode(nd, node), num++);
+                            // insertIndex++ keeps the dropped entries in drop order, one after another.
+                            ValuesList.SetNodeIndex(ValuesList.AppendNode(nd, node), insertIndex++);
                             modified = true;
                         }
                     }
@@ -502,7 +502,7 @@ namespace ENVIS.App.UI_panels
                     foreach (object[] nds in data)
                         if (nds != null)
                         {
-                            ValuesList.SetNodeIndex(ValuesList.AppendNode(nds, node), num++);
+                            ValuesList.SetNodeIndex(ValuesList.AppendNode(nds, node), insertIndex++);
                             modified = true;
                         }
             }

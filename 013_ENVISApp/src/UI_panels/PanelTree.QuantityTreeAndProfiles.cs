@@ -101,16 +101,16 @@ namespace ENVIS.App.UI_panels
 					fieldcaption = fieldcaption.Substring( 0, fieldcaption.Length - 1 ) + "4";
 				if( !string.IsNullOrEmpty( fieldcaption ) && unitStr == "IO" )
 				{
-					int num;
-					if( int.TryParse( fieldcaption.Substring( 1 ), out num ) )
+					int ioNumber;
+					if( int.TryParse( fieldcaption.Substring( 1 ), out ioNumber ) )
 					{
 						chLastIO = fieldcaption[0];
 						// For I/O items the caption is a letter followed by a number. Items
 						// numbered above the device's relay, input or output count are skipped. A
 						// count of 255 or more disables the check.
-						if( ( ( relaysCnt < 255 ) && ( chLastIO == 'r' ) && ( num > relaysCnt ) ) ||
-							( ( inputsCnt < 255 ) && ( chLastIO == 'I' ) && ( num > inputsCnt ) ) ||
-							( ( outputsCnt < 255 ) && ( chLastIO == 'O' ) && ( num > outputsCnt ) ) )// itemy co se nechazi v simonovi, jsou tu kvuli ostatnim zarizenim
+						if( ( ( relaysCnt < 255 ) && ( chLastIO == 'r' ) && ( ioNumber > relaysCnt ) ) ||
+							( ( inputsCnt < 255 ) && ( chLastIO == 'I' ) && ( ioNumber > inputsCnt ) ) ||
+							( ( outputsCnt < 255 ) && ( chLastIO == 'O' ) && ( ioNumber > outputsCnt ) ) )// itemy co se nechazi v simonovi, jsou tu kvuli ostatnim zarizenim
 							continue;
 					}
 				}
