@@ -697,20 +697,20 @@ namespace ENVIS.App
             uint val = L[L.Count / 2];
             // L[Count/100] is the gap near the 1st percentile of the sorted list, used as the
             // shortest typical gap. With fewer than 100 gaps it is simply the smallest gap.
-            uint val98 = L[L.Count / 100];
+            uint shortGap = L[L.Count / 100];
             // Below 150 ms the median is not rounded and the low-percentile gap is returned as it
             // stands.
             if (val < 150)
             {
-                return val98;
+                return shortGap;
             }
             else if (val < 950)
             {
                 // Rounds to the nearest 100 ms. Example: 730 becomes 700. If the rounded median is
-                // more than 1.5 times the short gap, one step is subtracted, so 700 with val98 =
+                // more than 1.5 times the short gap, one step is subtracted, so 700 with shortGap =
                 // 400 gives 600.
                 val = (val + 50) / 100 * 100;
-                if (val * 2 > val98 * 3 && val > 100)
+                if (val * 2 > shortGap * 3 && val > 100)
                 {
                     return val - 100;
                 }
@@ -721,7 +721,7 @@ namespace ENVIS.App
                 // Rounds to the nearest second. Example: 4600 becomes 5000. It drops to 4000 when
                 // the short gap is below about 3333 ms.
                 val = (val + 500) / 1000 * 1000;
-                if (val * 2 > val98 * 3 && val > 1000)
+                if (val * 2 > shortGap * 3 && val > 1000)
                 {
                     return val - 1000;
                 }
@@ -732,7 +732,7 @@ namespace ENVIS.App
                 // Rounds to the nearest 10 s. Example: 14000 becomes 10000. The 1.5 factor and the
                 // val > 10000 guard keep the result from reaching zero.
                 val = (val + 5000) / 10000 * 10000;
-                if (val * 2 > val98 * 3 && val > 10000)
+                if (val * 2 > shortGap * 3 && val > 10000)
                 {
                     return val - 10000;
                 }
@@ -742,7 +742,7 @@ namespace ENVIS.App
             {
                 // Rounds to the nearest minute. Example: 890000 becomes 900000, which is 15 min.
                 val = (val + 30000) / 60000 * 60000;
-                if (val * 2 > val98 * 3 && val > 60000)
+                if (val * 2 > shortGap * 3 && val > 60000)
                 {
                     return val - 60000;
                 }
@@ -753,7 +753,7 @@ namespace ENVIS.App
                 // Rounds to the nearest hour. The arithmetic is uint, so a median near
                 // uint.MaxValue would overflow when 1800000 is added.
                 val = (val + 1800000) / 3600000 * 3600000;
-                if (val * 2 > val98 * 3 && val > 3600000)
+                if (val * 2 > shortGap * 3 && val > 3600000)
                 {
                     return val - 3600000;
                 }
