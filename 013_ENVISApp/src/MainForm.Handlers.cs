@@ -26,7 +26,7 @@ namespace ENVIS.App
 	}
 
 	/// <summary>
-	/// Handlers the main window's designer wires, and helpers its panels call, that were missing.
+	/// Handlers the main window's designer wires, and helpers its panels call.
 	/// </summary>
 	public partial class MainForm
 	{
