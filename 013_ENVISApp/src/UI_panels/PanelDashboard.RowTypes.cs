@@ -1054,16 +1054,13 @@ namespace ENVIS.App.UI_panels
                     object val = p.GetValue(row);
                     if (val is byte)
                     {
-                        byte val2 = (byte)val;
-                        return val2;
+                        return (byte)val;
                     }
                     if (val is uint)
                     {
-                        uint val2 = (uint)val;
-                        return val2;
+                        return (uint)val;
                     }
-                    ushort val2b = (ushort)val;
-                    return val2b;
+                    return (ushort)val;
                 }
             }
 
