@@ -337,8 +337,7 @@ namespace ENVIS.App
             /// </summary>
             public override TestUniBaseBin Clone(Session s)
             {
-                TestUniStatusBin B = new TestUniStatusBin(s) { Data = Data, CRC = CRC };
-                return B;
+                return new TestUniStatusBin(s) { Data = Data, CRC = CRC };
             }
         }
 
@@ -351,8 +350,7 @@ namespace ENVIS.App
 
             public override TestUniBaseBin Clone(Session s)
             {
-                TestUniConfigBin B = new TestUniConfigBin(s) { Data = Data, CRC = CRC };
-                return B;
+                return new TestUniConfigBin(s) { Data = Data, CRC = CRC };
             }
         }
 
@@ -397,8 +395,7 @@ namespace ENVIS.App
             {
                 // The key is shared, not copied. Description and Data are cloned into the new
                 // session, and a null part stays null.
-                TestUniBase<T> I = new TestUniBase<T>(s) { key = key, Description = (T)Description?.Clone(s), Data = (T)Data?.Clone(s) };
-                return I;
+                return new TestUniBase<T>(s) { key = key, Description = (T)Description?.Clone(s), Data = (T)Data?.Clone(s) };
             }
         }
 
