@@ -237,7 +237,7 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
             catch (Exception ex)
             {
                 errCnt++;
-                bw.Write((Char)'E');
+                bw.Write('E');
                 bw.Write(QUADETORConvert.GetExceptionMsg(ex));
                 log.Error(ex);
             }
@@ -256,7 +256,7 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
             // last starts at MinValue, so the first row always triggers a progress report. After
             // that, reports come at most every 100 ms.
             DateTime last = DateTime.MinValue;
-            bw.Write((Char)'T');
+            bw.Write('T');
             bw.Write(Name);
             DateTime now;
             using (SqlCommand c = new SqlCommand(cmd, con, tr))
@@ -267,13 +267,13 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                     int i = 0;
                     for (; i < cnt; i++)
                     {
-                        bw.Write((Char)'C');
+                        bw.Write('C');
                         bw.Write(r.GetName(i));
                     }
 
                     for (i = 0; i < cnt; i++)
                     {
-                        bw.Write((Char)'F');
+                        bw.Write('F');
                         bw.Write(r.GetFieldType(i).Name);
                     }
 
@@ -295,7 +295,7 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                                 w.ReportProgress(0, GlobalTR.Rows + ": " + rows.ToString());
                             }
                         }
-                        bw.Write((Char)'R');
+                        bw.Write('R');
                         for (i = 0; i < cnt; i++)
                         {
                             // Each branch's binary layout must match ReadValue for the field type
@@ -303,29 +303,29 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                             var o = r.GetValue(i);
                             if (o == null || o is DBNull)
                             {
-                                bw.Write((Char)'N');
+                                bw.Write('N');
                             }
-                            else if (o is bool) { bw.Write((Char)'V'); bw.Write((bool)o); }
-                            else if (o is int) { bw.Write((Char)'V'); bw.Write((int)o); }
-                            else if (o is uint) { bw.Write((Char)'V'); bw.Write((uint)o); }
-                            else if (o is sbyte) { bw.Write((Char)'V'); bw.Write((sbyte)o); }
-                            else if (o is byte) { bw.Write((Char)'V'); bw.Write((byte)o); }
-                            else if (o is short) { bw.Write((Char)'V'); bw.Write((short)o); }
-                            else if (o is ushort) { bw.Write((Char)'V'); bw.Write((ushort)o); }
-                            else if (o is long) { bw.Write((Char)'V'); bw.Write((long)o); }
-                            else if (o is ulong) { bw.Write((Char)'V'); bw.Write((ulong)o); }
-                            else if (o is float) { bw.Write((Char)'V'); bw.Write((float)o); }
-                            else if (o is double) { bw.Write((Char)'V'); bw.Write((double)o); }
-                            else if (o is DateTime) { bw.Write((Char)'V'); bw.Write(((DateTime)o).Ticks); }
-                            else if (o is string) { bw.Write((Char)'V'); bw.Write((string)o); }
-                            else if (o is decimal) { bw.Write((Char)'V'); bw.Write((decimal)o); }
-                            else if (o is Guid) { bw.Write((Char)'V'); bw.Write(((Guid)o).ToByteArray()); }
+                            else if (o is bool) { bw.Write('V'); bw.Write((bool)o); }
+                            else if (o is int) { bw.Write('V'); bw.Write((int)o); }
+                            else if (o is uint) { bw.Write('V'); bw.Write((uint)o); }
+                            else if (o is sbyte) { bw.Write('V'); bw.Write((sbyte)o); }
+                            else if (o is byte) { bw.Write('V'); bw.Write((byte)o); }
+                            else if (o is short) { bw.Write('V'); bw.Write((short)o); }
+                            else if (o is ushort) { bw.Write('V'); bw.Write((ushort)o); }
+                            else if (o is long) { bw.Write('V'); bw.Write((long)o); }
+                            else if (o is ulong) { bw.Write('V'); bw.Write((ulong)o); }
+                            else if (o is float) { bw.Write('V'); bw.Write((float)o); }
+                            else if (o is double) { bw.Write('V'); bw.Write((double)o); }
+                            else if (o is DateTime) { bw.Write('V'); bw.Write(((DateTime)o).Ticks); }
+                            else if (o is string) { bw.Write('V'); bw.Write((string)o); }
+                            else if (o is decimal) { bw.Write('V'); bw.Write((decimal)o); }
+                            else if (o is Guid) { bw.Write('V'); bw.Write(((Guid)o).ToByteArray()); }
                             else
                             {
                                 var b = o as byte[];
                                 if (b != null)
                                 {
-                                    bw.Write((Char)'V');
+                                    bw.Write('V');
                                     // byte[] gets an Int32 length prefix, which the "Byte[]" case
                                     // reads back before the bytes.
                                     bw.Write(b.Length);
@@ -333,7 +333,7 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                                 }
                                 else
                                 {
-                                    bw.Write((Char)'V');
+                                    bw.Write('V');
                                     // Any other type is stored as its ToString text. ReadValue's
                                     // default case reads a string for any type name it does not
                                     // list.
@@ -361,7 +361,7 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                 }
                 DateTime last = DateTime.MinValue;
                 cntR++;
-                bw.Write((Char)'T');
+                bw.Write('T');
                 bw.Write("UniConfig");
                 DateTime now;
                 int i, cnt, Id;
@@ -378,13 +378,13 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                             i = 0;
                             for (; i < cnt; i++)
                             {
-                                bw.Write((Char)'C');
+                                bw.Write('C');
                                 bw.Write(r.GetName(i));
                             }
 
                             for (i = 0; i < cnt; i++)
                             {
-                                bw.Write((Char)'F');
+                                bw.Write('F');
                                 bw.Write(r.GetFieldType(i).Name);
                             }
                             while (r.Read())
@@ -410,23 +410,23 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                                 keyTime = r.GetDateTime(1);
                                 oDesc = r[2];
                                 oData = r[3];
-                                bw.Write((Char)'R');
-                                bw.Write((Char)'V');
+                                bw.Write('R');
+                                bw.Write('V');
                                 bw.Write(Id);
-                                bw.Write((Char)'V');
+                                bw.Write('V');
                                 bw.Write(keyTime.Ticks);
                                 int descId;
                                 if (oDesc is int)
                                 {
                                     descId = (int)oDesc;
-                                    bw.Write((Char)'V');
+                                    bw.Write('V');
                                     bw.Write(descId);
                                     // Only rows that have both a description id and a data id are
                                     // queued for the password overwrite below.
                                     if (oData is int)
                                     {
                                         int dataId = (int)oData;
-                                        bw.Write((Char)'V');
+                                        bw.Write('V');
                                         bw.Write(dataId);
                                         UniConfig uc = new UniConfig(s)
                                         {
@@ -437,21 +437,21 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                                     }
                                     else
                                     {
-                                        bw.Write((Char)'N');
+                                        bw.Write('N');
                                     }
                                 }
                                 else
                                 {
-                                    bw.Write((Char)'N');
+                                    bw.Write('N');
                                     if (oData is int)
                                     {
                                         int dataId = (int)oData;
-                                        bw.Write((Char)'V');
+                                        bw.Write('V');
                                         bw.Write(dataId);
                                     }
                                     else
                                     {
-                                        bw.Write((Char)'N');
+                                        bw.Write('N');
                                     }
                                 }
                             }
@@ -459,7 +459,7 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                     }
 
                     cntR++;
-                    bw.Write((Char)'T');
+                    bw.Write('T');
                     bw.Write("UniConfigBin");
                     using (SqlCommand c = new SqlCommand("SELECT [Id],[CRC],[Data] FROM [UniConfigBin]", con, tr))
                     {
@@ -469,13 +469,13 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                             i = 0;
                             for (; i < cnt; i++)
                             {
-                                bw.Write((Char)'C');
+                                bw.Write('C');
                                 bw.Write(r.GetName(i));
                             }
 
                             for (i = 0; i < cnt; i++)
                             {
-                                bw.Write((Char)'F');
+                                bw.Write('F');
                                 bw.Write(r.GetFieldType(i).Name);
                             }
                             // All UniConfigBin rows are loaded first. Dictionary.Add throws on a
@@ -548,7 +548,7 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                                 catch (Exception ex)
                                 {
                                     errCnt++;
-                                    bw.Write((Char)'E');
+                                    bw.Write('E');
                                     bw.Write(QUADETORConvert.GetExceptionMsg(ex));
                                 }
                             }
@@ -558,26 +558,26 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
                             // expects.
                             foreach (var ubb in l2.Values)
                             {
-                                bw.Write((Char)'R');
+                                bw.Write('R');
                                 if (ubb == null)
                                 {
-                                    bw.Write((Char)'N');//Id
-                                    bw.Write((Char)'N');//CRC
-                                    bw.Write((Char)'N');//Data
+                                    bw.Write('N');//Id
+                                    bw.Write('N');//CRC
+                                    bw.Write('N');//Data
                                     continue;
                                 }
-                                bw.Write((Char)'V');
+                                bw.Write('V');
                                 bw.Write(ubb.Id);
-                                bw.Write((Char)'V');
+                                bw.Write('V');
                                 // The CRC is written as decimal to match the Decimal field type
                                 // reported for that column.
                                 bw.Write((decimal)ubb.CRC);
                                 if (ubb.Data == null)
                                 {
-                                    bw.Write((Char)'N');
+                                    bw.Write('N');
                                     continue;
                                 }
-                                bw.Write((Char)'V');
+                                bw.Write('V');
                                 bw.Write(ubb.Data.Length);
                                 bw.Write(ubb.Data);
                             }
@@ -588,7 +588,7 @@ ELSE EXEC (N'SELECT datalength([DataBuf]) as DataBufL,[keymeasName],[keyArchID],
             catch (Exception ex)
             {
                 errCnt++;
-                bw.Write((Char)'E');
+                bw.Write('E');
                 bw.Write(QUADETORConvert.GetExceptionMsg(ex));
                 log.Error(ex);
             }
