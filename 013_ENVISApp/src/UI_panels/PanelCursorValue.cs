@@ -1030,20 +1030,20 @@ namespace ENVIS.App.UI_panels
         "N"
       };
       gridView.BeginUpdate();
-      GridBand gridBand1 = gridView.Bands.Add();
-      gridBand1.Fixed = FixedStyle.Left;
-      gridBand1.Caption = "";
+      GridBand labelBand = gridView.Bands.Add();
+      labelBand.Fixed = FixedStyle.Left;
+      labelBand.Caption = "";
       // The fixed left band holds the label column, so it stays visible while 16 feeder bands
       // scroll horizontally.
-      GridFunctions.addColumn(gridBand1.Columns, Resources.GlobalTR.Quantity, Color.WhiteSmoke).Width = 78;
+      GridFunctions.addColumn(labelBand.Columns, Resources.GlobalTR.Quantity, Color.WhiteSmoke).Width = 78;
       int bandCount = sets ? 16 : 1;
       int phaseIndex;
       for (int setNumber = 1; setNumber <= bandCount; ++setNumber)
       {
-        GridBand gridBand2 = gridView.Bands.Add();
+        GridBand setBand = gridView.Bands.Add();
         // One band per set, 5 columns each. With sets there are 16 bands captioned
         // Feeder1..Feeder16, otherwise there is one band.
-        gridBand2.Caption = sets ? Resources.GlobalTR.Feeder + setNumber.ToString() : "";
+        setBand.Caption = sets ? Resources.GlobalTR.Feeder + setNumber.ToString() : "";
         for (int captionIndex = 0; captionIndex < captions.Length; ++captionIndex)
         {
           // Column Name is the phase index used by CheckSetOrPhase and visPhase. The "3p" column
@@ -1060,7 +1060,7 @@ namespace ENVIS.App.UI_panels
               break;
           }
 
-          GridColumn gridColumn = GridFunctions.addColumn(gridBand2.Columns, captions[captionIndex], colors[phaseIndex]);
+          GridColumn gridColumn = GridFunctions.addColumn(setBand.Columns, captions[captionIndex], colors[phaseIndex]);
           gridColumn.Name = phaseIndex.ToString();
           gridColumn.Width = 43;
         }
