@@ -775,13 +775,13 @@ namespace ENVIS.App.UI_panels
         new Prop("flikr.flikr_Plt", "Plt", " ", false)
       };
       setTableData(ref gridCFlicker, minMax, p, ref main, false, false);
-      StateRow[] stateRowArray = new StateRow[3]
+      StateRow[] stateRows = new StateRow[3]
       {
         new StateRow(Resources.GlobalTR.Flags, main.flagsC),
         new StateRow(Resources.GlobalTR.Overflow, main.OverflowStatusc),
         new StateRow(Resources.GlobalTR.Underflow, main.UnderflowStatusc)
       };
-      gridCState.DataSource = stateRowArray;
+      gridCState.DataSource = stateRows;
       // The relay row is shown only when bit value 4 of Function1 is set and the additional record
       // exists. When the flag is set but the record is missing, the previous IO data source is
       // left as it is.
@@ -1296,7 +1296,7 @@ namespace ENVIS.App.UI_panels
       if (io == null)
         return;
       int length = io.Length;
-      List<object> objectList = null;
+      List<object> row = null;
       for (int index = 0; index < length; ++index)
       {
         // Values are split into rows of div items, and each row is labeled with its range. For
@@ -1304,16 +1304,16 @@ namespace ENVIS.App.UI_panels
         // than div items the label is just the name.
         if (index % div == 0)
         {
-          if (objectList != null)
-            rows.Add(new ObjectRow(objectList.ToArray()));
-          objectList = new List<object>();
-          objectList.Add(name + (length > div ? (index + 1).ToString() + "-" + (index + div > length ? length.ToString() : (index + div).ToString()) : ""));
+          if (row != null)
+            rows.Add(new ObjectRow(row.ToArray()));
+          row = new List<object>();
+          row.Add(name + (length > div ? (index + 1).ToString() + "-" + (index + div > length ? length.ToString() : (index + div).ToString()) : ""));
         }
-        objectList.Add(io[index]);
+        row.Add(io[index]);
       }
-      if (objectList == null)
+      if (row == null)
         return;
-      rows.Add(new ObjectRow(objectList.ToArray()));
+      rows.Add(new ObjectRow(row.ToArray()));
     }
 
     private void GridVIO_CustomRowCellEdit(object sender, CustomRowCellEditEventArgs e)
@@ -1487,7 +1487,7 @@ namespace ENVIS.App.UI_panels
       }
       else
       {
-        NovStateDB.NovarPhase[] novarPhaseArray = new NovStateDB.NovarPhase[3]
+        NovStateDB.NovarPhase[] phases = new NovStateDB.NovarPhase[3]
         {
           d.Phase1,
           d.Phase2,
@@ -1497,21 +1497,21 @@ namespace ENVIS.App.UI_panels
         {
           // A missing phase is replaced by an empty phase object so that the rows below can read
           // every phase without null checks.
-          if (novarPhaseArray[index] == null)
-            novarPhaseArray[index] = new NovStateDB.NovarPhase(d.Session, 0f, 0f, true);
+          if (phases[index] == null)
+            phases[index] = new NovStateDB.NovarPhase(d.Session, 0f, 0f, true);
         }
         AddData(ref data, "ULN", "V", d.uC, null, null);
         AddData(ref data, "Ufh", "V", d.u50C, null, null);
         AddData(ref data, "THDU", "%", d.ThdUC, null, null);
-        AddData(ref data, "I", "A", novarPhaseArray[0].iC, novarPhaseArray[1].iC, novarPhaseArray[2].iC);
-        AddData(ref data, "Ifh", "A", novarPhaseArray[0].i50C, novarPhaseArray[1].i50C, novarPhaseArray[2].i50C);
-        AddData(ref data, "ΔφIfh", "°", novarPhaseArray[0].fiC, novarPhaseArray[1].fiC, novarPhaseArray[2].fiC);
-        AddData(ref data, "Pfh", "W", novarPhaseArray[0].PfhC, novarPhaseArray[1].PfhC, novarPhaseArray[2].PfhC, d.Pfh3PC);
-        AddData(ref data, "Qfh", "var", novarPhaseArray[0].QfhC, novarPhaseArray[1].QfhC, novarPhaseArray[2].QfhC, d.Qfh3PC);
-        AddData(ref data, "Sfh", "VA", novarPhaseArray[0].SfhC, novarPhaseArray[1].SfhC, novarPhaseArray[2].SfhC, d.Sfh3PC);
-        AddData(ref data, "S", "VA", novarPhaseArray[0].SC, novarPhaseArray[1].SC, novarPhaseArray[2].SC, d.S3PC);
-        AddData(ref data, "Cos φ", "", novarPhaseArray[0].CosFi, novarPhaseArray[1].CosFi, novarPhaseArray[2].CosFi, d.CosFi);
-        AddData(ref data, "THDI", "%", novarPhaseArray[0].ThdIC, novarPhaseArray[1].ThdIC, novarPhaseArray[2].ThdIC);
+        AddData(ref data, "I", "A", phases[0].iC, phases[1].iC, phases[2].iC);
+        AddData(ref data, "Ifh", "A", phases[0].i50C, phases[1].i50C, phases[2].i50C);
+        AddData(ref data, "ΔφIfh", "°", phases[0].fiC, phases[1].fiC, phases[2].fiC);
+        AddData(ref data, "Pfh", "W", phases[0].PfhC, phases[1].PfhC, phases[2].PfhC, d.Pfh3PC);
+        AddData(ref data, "Qfh", "var", phases[0].QfhC, phases[1].QfhC, phases[2].QfhC, d.Qfh3PC);
+        AddData(ref data, "Sfh", "VA", phases[0].SfhC, phases[1].SfhC, phases[2].SfhC, d.Sfh3PC);
+        AddData(ref data, "S", "VA", phases[0].SC, phases[1].SC, phases[2].SC, d.S3PC);
+        AddData(ref data, "Cos φ", "", phases[0].CosFi, phases[1].CosFi, phases[2].CosFi, d.CosFi);
+        AddData(ref data, "THDI", "%", phases[0].ThdIC, phases[1].ThdIC, phases[2].ThdIC);
         AddData(ref data, "CHL", "%", d.chlC);
         AddData(ref data, "f", "Hz", d.frC);
         AddData(ref data, "Temp", "°C", d.TC);
@@ -1575,12 +1575,12 @@ namespace ENVIS.App.UI_panels
         foreach (BandedGridColumn column in bandIO.Columns)
           column.Width = 40;
       }
-      StateRow[] stateRowArray = new StateRow[2]
+      StateRow[] stateRows = new StateRow[2]
       {
         new StateRow(Resources.GlobalTR.Flags, d.StateC),
         new StateRow(Resources.GlobalTR.HWError, d.HWErrorC)
       };
-      gridCState.DataSource = stateRowArray;
+      gridCState.DataSource = stateRows;
     }
 
     /// <summary>
