@@ -492,9 +492,9 @@ namespace ENVIS.App.UI_panels
 						log.Info(string.Format("Objekt was selected:{0}", (rec as ENVIS.Model.SmpObjectDB).ToString(true)));
 					if (rec is ENVIS.Model.SmpIdentifyDB)
 					{
-						var obj = rec as ENVIS.Model.SmpIdentifyDB;
-						if (obj.objekt != null)
-							log.Info(string.Format("Identify was selected:{0}/ {1}", obj.objekt.ToString(true), obj));
+						var ident = rec as ENVIS.Model.SmpIdentifyDB;
+						if (ident.objekt != null)
+							log.Info(string.Format("Identify was selected:{0}/ {1}", ident.objekt.ToString(true), ident));
 					}
 					if (rec is ENVIS.Model.SmpMeasNameDB)
 						log.Info(string.Format("Record was selected:{0}", (rec as ENVIS.Model.SmpMeasNameDB).MeasurementPathFull));
