@@ -513,22 +513,21 @@ namespace ENVIS.App{
 			// manager update wraps the panel creation so they appear together.
 			panelGroupTree.DeleteMeasures += (s, a) => 
 			{ 
-				var a_ = a;
 				bool hadSelected = false;
 
-				var selectedDateRange = a_.Range;
+				var selectedDateRange = a.Range;
 
 				dockManager1.BeginUpdate();
 				var selectedMeasure = panelDataNavig.MeasureSelected;
 
 				string name;
-				string addStr = a_.AddStr;
+				string addStr = a.AddStr;
 				// A space is prefixed only when a suffix exists, so names carry no trailing space.
 				if (!string.IsNullOrEmpty(addStr))
 					addStr = " " + addStr;
 
 				
-				foreach (var record in a_.RecordsToDelete)
+				foreach (var record in a.RecordsToDelete)
 				{
 					if (record == selectedMeasure)
 						hadSelected = true;
