@@ -174,8 +174,8 @@ namespace ENVIS.App.UI_panels
       bandedGridColumn1.Caption = Resources.GlobalTR.Quantity;
       bandedGridColumn2.Caption = Resources.GlobalTR.Value;
       bar2.Text = Resources.GlobalTR.MainMenu;
-      barCheckCursor1.Caption = string.Format(Resources.GlobalTR.Cur0, (object) 1);
-      barCheckCursor2.Caption = string.Format(Resources.GlobalTR.Cur0, (object) 2);
+      barCheckCursor1.Caption = string.Format(Resources.GlobalTR.Cur0, 1);
+      barCheckCursor2.Caption = string.Format(Resources.GlobalTR.Cur0, 2);
       barCheckTable.Caption = Resources.GlobalTR.Chart;
       barStaticItem1.Caption = Resources.GlobalTR.Phase + ":";
       bestFitToolStripMenuItem.Text = Resources.GlobalTR.BestFit;
@@ -233,14 +233,14 @@ namespace ENVIS.App.UI_panels
       SetColumnsVisibility(gridView);
       int count = gridView.Bands.Count;
       {
-        for (int index1 = 0; index1 < 4; ++index1)
+        for (int phase = 0; phase < 4; ++phase)
         {
-          for (int index2 = 1; index2 < count; ++index2)
+          for (int band = 1; band < count; ++band)
           {
             // Phase filtering only hides columns. Columns already hidden for having no data stay
             // hidden, so SetColumnsVisibility must run first.
-            BandedGridColumn column = gridView.Bands[index2].Columns[index1.ToString()];
-            if (column != null && column.Visible && !visPhase[index1])
+            BandedGridColumn column = gridView.Bands[band].Columns[phase.ToString()];
+            if (column != null && column.Visible && !visPhase[phase])
               column.Visible = false;
           }
         }
@@ -584,39 +584,39 @@ namespace ENVIS.App.UI_panels
           mainView.Bands[1].Caption = sets ? Resources.GlobalTR.Feeder + "1" : Resources.GlobalTR.Phase + ":";
         // Each set occupies 5 columns after the label column. Column (i*5)+5 is the fifth column
         // of set i, which is the conductor column, and its caption is reset per archive.
-        int num = (mainView.Columns.Count - 1) / columnSetOffset;
-        for (int index = 0; index < num; ++index)
+        int columnSets = (mainView.Columns.Count - 1) / columnSetOffset;
+        for (int index = 0; index < columnSets; ++index)
           mainView.Columns[(index * columnSetOffset) + columnSetOffset].Caption = "N";
       }
-      List<object[]> objectArrayList = new List<object[]>();
-      string[] strArray = {
+      List<object[]> rows = new List<object[]>();
+      string[] aggregates = {
         "min",
         "avg",
         "max"
       };
       int setCount = sets ? 16 : 1;
-      bool flag = false;
-      for (int index1 = 0; index1 < p.Length; ++index1)
+      bool rowHasData = false;
+      for (int propIndex = 0; propIndex < p.Length; ++propIndex)
       {
-        for (int index2 = 0; index2 < 3; ++index2)
+        for (int aggIndex = 0; aggIndex < 3; ++aggIndex)
         {
-          if ((visible[index2] || !p[index1].minMax))
+          if ((visible[aggIndex] || !p[propIndex].minMax))
           {
             // Row layout: index 0 is the label, followed by 5 cells per set. This gives 6 cells
             // for a single set and 81 cells for 16 feeders.
-            object[] objArray = new object[1 + (setCount * columnSetOffset)];
-            string name = p[index1].name + (p[index1].minMax ? "." + strArray[index2] : "");
-            flag = false;
-            for (int index3 = 0; index3 < setCount; ++index3)
+            object[] row = new object[1 + (setCount * columnSetOffset)];
+            string name = p[propIndex].name + (p[propIndex].minMax ? "." + aggregates[aggIndex] : "");
+            rowHasData = false;
+            for (int setIndex = 0; setIndex < setCount; ++setIndex)
             {
-              for (int index4 = 0; index4 < columnSetOffset; ++index4)
+              for (int cellIndex = 0; cellIndex < columnSetOffset; ++cellIndex)
               {
                 // The grid's fifth and fourth cells are swapped against the phase index. Cell
                 // position 3 holds the three-phase total (phaseOrder 4, read as "3P"), and
                 // position 4 holds the fourth conductor (phaseOrder 3, read as "4"). This matches
                 // the column order built in addColumns.
-                int phaseOrder = index4;
-                switch (index4)
+                int phaseOrder = cellIndex;
+                switch (cellIndex)
                 {
                   case 3:
                     phaseOrder = 4;
@@ -628,27 +628,27 @@ namespace ENVIS.App.UI_panels
 
                 // When Phase3 is false the three-phase total cell is always left empty, so
                 // quantities without a total never show one.
-                object o = !(phaseOrder == 4 && !Phase3) ? getValue(index3, phaseOrder, data, p[index1], sets, strArray[index2]) : null;
+                object o = !(phaseOrder == 4 && !Phase3) ? getValue(setIndex, phaseOrder, data, p[propIndex], sets, aggregates[aggIndex]) : null;
                 // A row counts as having data only when some cell is non-null and not NaN. Rows
                 // that are completely empty are not added, so the grid and its height shrink.
                 if (o != null && (!(o is float) || !float.IsNaN((float) o)) && o.ToString() != null)
-                  flag = true;
-                objArray[(index3 * columnSetOffset) + index4 + 1] = o;
+                  rowHasData = true;
+                row[(setIndex * columnSetOffset) + cellIndex + 1] = o;
               }
             }
             // The label is set after setRange because setRange rescales the float cells of this
             // row in place and derives the unit prefix from the largest absolute value.
-            objArray[0] = name + "[" + setRange(objArray, p[index1].unit) + "]";
-            if (flag)
-              objectArrayList.Add(objArray);
+            row[0] = name + "[" + setRange(row, p[propIndex].unit) + "]";
+            if (rowHasData)
+              rows.Add(row);
             // A quantity without min/avg/max gives exactly one row with no suffix, so the loop
             // stops after the first pass.
-            if (!p[index1].minMax)
+            if (!p[propIndex].minMax)
               break;
           }
         }
       }
-      grid.DataSource = objectArrayList;
+      grid.DataSource = rows;
       grid.MainView.RefreshData();
     }
 
@@ -656,7 +656,7 @@ namespace ENVIS.App.UI_panels
     {
       if (main == null)
         return;
-      bool flag = main is SIMONArchiveMainDB;
+      bool isSimon = main is SIMONArchiveMainDB;
       bool[] minMax = {
         checkMin.Checked,
         checkAvg.Checked,
@@ -673,7 +673,7 @@ namespace ENVIS.App.UI_panels
         new Prop("S.p", "S", "VA"),
         new Prop("PF.PF", "PF", " ", false)
       };
-      setTableData(ref gridCPower, minMax, p, ref main, flag, true);
+      setTableData(ref gridCPower, minMax, p, ref main, isSimon, true);
       p = new Prop[] {
         new Prop("Pfhc.p", "Pfh", "W"),
         new Prop("Pfh.p", "Pfh+", "W"),
@@ -684,14 +684,14 @@ namespace ENVIS.App.UI_panels
         new Prop("D.p", "D", "VA"),
         new Prop("cos", "Cos φ", "", false)
       };
-      setTableData(ref gridCPowerfh, minMax, p, ref main, flag, true);
+      setTableData(ref gridCPowerfh, minMax, p, ref main, isSimon, true);
       p = new Prop[] {
         new Prop("iL.i", "I", "A"),
         new Prop("iTHD.t", "THDI", "%"),
         new Prop("Ifh.i", "Ifh", "A", false),
         new Prop("fiIfh.fi", "φIfh", "°", false)
       };
-      setTableData(ref gridCCurrent, minMax, p, ref main, flag, false);
+      setTableData(ref gridCCurrent, minMax, p, ref main, isSimon, false);
       p = new Prop[] {
         new Prop("uLN.u", "ULN", "V"),
         new Prop("uLL.u", "ULL", "V"),
@@ -775,13 +775,13 @@ namespace ENVIS.App.UI_panels
         new Prop("flikr.flikr_Plt", "Plt", " ", false)
       };
       setTableData(ref gridCFlicker, minMax, p, ref main, false, false);
-      StateRow[] stateRowArray = new StateRow[3]
+      StateRow[] stateRows = new StateRow[3]
       {
         new StateRow(Resources.GlobalTR.Flags, main.flagsC),
         new StateRow(Resources.GlobalTR.Overflow, main.OverflowStatusc),
         new StateRow(Resources.GlobalTR.Underflow, main.UnderflowStatusc)
       };
-      gridCState.DataSource = (object) stateRowArray;
+      gridCState.DataSource = stateRows;
       // The relay row is shown only when bit value 4 of Function1 is set and the additional record
       // exists. When the flag is set but the record is missing, the previous IO data source is
       // left as it is.
@@ -815,7 +815,7 @@ namespace ENVIS.App.UI_panels
             additional.rs18
           };
           rows.Add(new ObjectRow(data));
-          gridCIO.DataSource = (object) rows;
+          gridCIO.DataSource = rows;
           return;
         }
       }
@@ -837,34 +837,34 @@ namespace ENVIS.App.UI_panels
         BandedGridView mainView = grid.MainView as BandedGridView;
         if (mainView.Bands.Count > 1)
           mainView.Bands[1].Caption = sets ? Resources.GlobalTR.Feeder + "1" : Resources.GlobalTR.Phase + ":";
-        bool flag = data is SIMONArchiveMainDB;
-        int num = (mainView.Columns.Count - 1) / columnSetOffset;
-        for (int index = 0; index < num; ++index)
-          mainView.Columns[(index * columnSetOffset) + columnSetOffset].Caption = flag ? "L4" : "N";
+        bool isSimon = data is SIMONArchiveMainDB;
+        int columnSets = (mainView.Columns.Count - 1) / columnSetOffset;
+        for (int index = 0; index < columnSets; ++index)
+          mainView.Columns[(index * columnSetOffset) + columnSetOffset].Caption = isSimon ? "L4" : "N";
       }
-      List<object[]> objectArrayList = new List<object[]>();
-      string[] strArray = {
+      List<object[]> rows = new List<object[]>();
+      string[] aggregates = {
         "min",
         "avg",
         "max"
       };
       int setCount = sets ? 16 : 1;
-      bool flag1 = false;
-      for (int index1 = 0; index1 < p.Length; ++index1)
+      bool rowHasData = false;
+      for (int propIndex = 0; propIndex < p.Length; ++propIndex)
       {
-        for (int index2 = 0; index2 < 3; ++index2)
+        for (int aggIndex = 0; aggIndex < 3; ++aggIndex)
         {
-          if ((visible[index2] || !p[index1].minMax))
+          if ((visible[aggIndex] || !p[propIndex].minMax))
           {
-            object[] objArray = new object[1 + (setCount * columnSetOffset)];
-            string name = p[index1].name + (p[index1].minMax ? "." + strArray[index2] : "");
-            flag1 = false;
-            for (int index3 = 0; index3 < setCount; ++index3)
+            object[] row = new object[1 + (setCount * columnSetOffset)];
+            string name = p[propIndex].name + (p[propIndex].minMax ? "." + aggregates[aggIndex] : "");
+            rowHasData = false;
+            for (int setIndex = 0; setIndex < setCount; ++setIndex)
             {
-              for (int index4 = 0; index4 < columnSetOffset; ++index4)
+              for (int cellIndex = 0; cellIndex < columnSetOffset; ++cellIndex)
               {
-                int phaseOrder = index4;
-                switch (index4)
+                int phaseOrder = cellIndex;
+                switch (cellIndex)
                 {
                   case 3:
                     phaseOrder = 4;
@@ -874,21 +874,21 @@ namespace ENVIS.App.UI_panels
                     break;
                 }
 
-                object o = !(phaseOrder == 4 && !Phase3) ? getValue(index3, phaseOrder, data, p[index1], sets, strArray[index2]) : null;
+                object o = !(phaseOrder == 4 && !Phase3) ? getValue(setIndex, phaseOrder, data, p[propIndex], sets, aggregates[aggIndex]) : null;
                 if (o != null && (!(o is float) || !float.IsNaN((float) o)) && o.ToString() != null)
-                  flag1 = true;
-                objArray[(index3 * columnSetOffset) + index4 + 1] = o;
+                  rowHasData = true;
+                row[(setIndex * columnSetOffset) + cellIndex + 1] = o;
               }
             }
-            objArray[0] = name + "[" + setRange(objArray, p[index1].unit) + "]";
-            if (flag1)
-              objectArrayList.Add(objArray);
-            if (!p[index1].minMax)
+            row[0] = name + "[" + setRange(row, p[propIndex].unit) + "]";
+            if (rowHasData)
+              rows.Add(row);
+            if (!p[propIndex].minMax)
               break;
           }
         }
       }
-      grid.DataSource = objectArrayList;
+      grid.DataSource = rows;
       grid.MainView.RefreshData();
     }
 
@@ -921,11 +921,11 @@ namespace ENVIS.App.UI_panels
     {
       // Each row is 21 px, plus 48 px for banded headers or 4 px otherwise. For example, 5 banded
       // rows give 105+48 = 153 px, and 171 px when the horizontal scrollbar is visible.
-      int num = grid.MainView.RowCount * 21;
+      int height = grid.MainView.RowCount * 21;
       if (grid.MainView is BandedGridView)
-        num += 48;
+        height += 48;
       else
-        num += 4;
+        height += 4;
       NavBarGroupControlContainer ofParent = FindGroupControlContainerParent(grid);
       if (ofParent == null)
         return;
@@ -946,8 +946,8 @@ namespace ENVIS.App.UI_panels
         // ScrollInfo is a non-public BandedGridView property read through reflection. A change to
         // the grid library's internals would break this line at runtime.
         if (grid.MainView is BandedGridView && (pScrollInfo.GetValue(grid.MainView, null) as ScrollInfo).HScrollVisible)
-          num += 18;
-        ofParent.Height = num;
+          height += 18;
+        ofParent.Height = height;
       }
     }
 
@@ -970,23 +970,23 @@ namespace ENVIS.App.UI_panels
       // The unit prefix is chosen from the largest finite absolute float in the row. For example,
       // for -1500 and 200 the chosen magnitude is 1500. Every float in the row is then multiplied
       // by the returned scale.
-      float num1 = 0.0f;
+      float largest = 0.0f;
       foreach (object x in objects)
       {
-        if (x is float num2)
+        if (x is float magnitude)
         {
-          if (num2 < 0.0f)
-            num2 = -num2;
-          if (num1 < num2 && !QUADETORConvert.IsNaNorInfinity(num2))
-            num1 = num2;
+          if (magnitude < 0.0f)
+            magnitude = -magnitude;
+          if (largest < magnitude && !QUADETORConvert.IsNaNorInfinity(magnitude))
+            largest = magnitude;
         }
       }
       float scale = 1f;
-      string prefixUnit = QUADETORConvert.GetPrefixUnit(val, num1, ref scale);
+      string prefixUnit = QUADETORConvert.GetPrefixUnit(val, largest, ref scale);
       for (int index = 0; index < objects.Length; ++index)
       {
         if (objects[index] is float x)
-          objects[index] = (object) (x * scale);
+          objects[index] = x * scale;
       }
       return prefixUnit;
     }
@@ -1002,12 +1002,12 @@ namespace ENVIS.App.UI_panels
         // The property path is built from these parts: an optional "setN." prefix, then the type,
         // then "_", then the property, then the phase, then "C". For example, set 0, "avg", "P.p",
         // phase 0 gives "set1.avg_P.p1C". The fourth conductor uses "4" and the total uses "3P".
-        string objectName = sets ? string.Format("set{0}.", (object) (set + 1)) : "";
+        string objectName = sets ? string.Format("set{0}.", set + 1) : "";
         string phaseName = phase <= 3 ? (phase + 1).ToString() : "3P";
         if (p.minMax)
-          objectName += string.Format("{0}_{1}{2}C", (object) typ, (object) p.prop, (object) phaseName);
+          objectName += string.Format("{0}_{1}{2}C", typ, p.prop, phaseName);
         else
-          objectName += string.Format("{0}{1}C", (object) p.prop, (object) phaseName);
+          objectName += string.Format("{0}{1}C", p.prop, phaseName);
         // An unknown property name yields null instead of an exception, so archive types without a
         // quantity simply drop that cell.
         PropertyDescEx byName = PropertyDescEx.GetByName(objectName, data.GetType());
@@ -1022,7 +1022,7 @@ namespace ENVIS.App.UI_panels
 
     private void addColumns(BandedGridView gridView, bool sets)
     {
-      string[] strArray = {
+      string[] captions = {
         "L1",
         "L2",
         "L3",
@@ -1030,38 +1030,38 @@ namespace ENVIS.App.UI_panels
         "N"
       };
       gridView.BeginUpdate();
-      GridBand gridBand1 = gridView.Bands.Add();
-      gridBand1.Fixed = FixedStyle.Left;
-      gridBand1.Caption = "";
+      GridBand labelBand = gridView.Bands.Add();
+      labelBand.Fixed = FixedStyle.Left;
+      labelBand.Caption = "";
       // The fixed left band holds the label column, so it stays visible while 16 feeder bands
       // scroll horizontally.
-      GridFunctions.addColumn(gridBand1.Columns, Resources.GlobalTR.Quantity, Color.WhiteSmoke).Width = 78;
-      int num = sets ? 16 : 1;
-      int index1;
-      for (int index2 = 1; index2 <= num; ++index2)
+      GridFunctions.addColumn(labelBand.Columns, Resources.GlobalTR.Quantity, Color.WhiteSmoke).Width = 78;
+      int bandCount = sets ? 16 : 1;
+      int phaseIndex;
+      for (int setNumber = 1; setNumber <= bandCount; ++setNumber)
       {
-        GridBand gridBand2 = gridView.Bands.Add();
+        GridBand setBand = gridView.Bands.Add();
         // One band per set, 5 columns each. With sets there are 16 bands captioned
         // Feeder1..Feeder16, otherwise there is one band.
-        gridBand2.Caption = sets ? Resources.GlobalTR.Feeder + index2.ToString() : "";
-        for (int index3 = 0; index3 < strArray.Length; ++index3)
+        setBand.Caption = sets ? Resources.GlobalTR.Feeder + setNumber.ToString() : "";
+        for (int captionIndex = 0; captionIndex < captions.Length; ++captionIndex)
         {
           // Column Name is the phase index used by CheckSetOrPhase and visPhase. The "3p" column
           // is named "4", and visPhase has no index 4, so the phase toggles never hide it. The "N"
           // column is named "3" and follows check4.
-          index1 = index3;
-          switch (index3)
+          phaseIndex = captionIndex;
+          switch (captionIndex)
           {
             case 3:
-              index1 = 4;
+              phaseIndex = 4;
               break;
             case 4:
-              index1 = 3;
+              phaseIndex = 3;
               break;
           }
 
-          GridColumn gridColumn = GridFunctions.addColumn(gridBand2.Columns, strArray[index3], colors[index1]);
-          gridColumn.Name = index1.ToString();
+          GridColumn gridColumn = GridFunctions.addColumn(setBand.Columns, captions[captionIndex], colors[phaseIndex]);
+          gridColumn.Name = phaseIndex.ToString();
           gridColumn.Width = 43;
         }
       }
@@ -1136,15 +1136,15 @@ namespace ENVIS.App.UI_panels
         }
         if (val is float)
         {
-          float num = (float) val;
+          float floatValue = (float) val;
           // NaN is shown as empty text, which also lets SetColumnsVisibility treat the column as
           // having no data. Infinity is shown as "- -".
-          if (float.IsNaN(num))
+          if (float.IsNaN(floatValue))
             e.DisplayText = null;
-          else if (float.IsInfinity(num))
+          else if (float.IsInfinity(floatValue))
             e.DisplayText = "- -";
           else
-            e.DisplayText = QUADETORConvert.DoubleToString(num, digits);
+            e.DisplayText = QUADETORConvert.DoubleToString(floatValue, digits);
         }
         else
         {
@@ -1220,16 +1220,16 @@ namespace ENVIS.App.UI_panels
       int rowCount = view.RowCount;
       foreach (GridColumn column in view.Columns)
       {
-        bool flag = false;
+        bool hasText = false;
         for (int rowHandle = 0; rowHandle < rowCount; ++rowHandle)
         {
           if (!string.IsNullOrEmpty(view.GetRowCellDisplayText(rowHandle, column)))
           {
-            flag = true;
+            hasText = true;
             break;
           }
         }
-        column.Visible = flag;
+        column.Visible = hasText;
       }
     }
 
@@ -1240,51 +1240,51 @@ namespace ENVIS.App.UI_panels
       params object[] columns)
     {
       int length = columns.Length;
-      object[] objArray = new object[length + 1];
-      float scale1 = 0.0f;
-      bool flag = true;
+      object[] row = new object[length + 1];
+      float largest = 0.0f;
+      bool allEmpty = true;
       for (int index = 0; index < length; ++index)
       {
-        object obj = columns[index];
-        objArray[index + 1] = obj;
-        if (obj is float val)
+        object value = columns[index];
+        row[index + 1] = value;
+        if (value is float val)
         {
           if (!QUADETORConvert.IsNaN(val))
           {
-            flag = false;
+            allEmpty = false;
             if (!QUADETORConvert.IsNaNorInfinity(val))
             {
               if (val < 0.0f)
                 val = -val;
-              if (val > scale1)
-                scale1 = val;
+              if (val > largest)
+                largest = val;
             }
           }
         }
-        else if (obj != null && obj.ToString() != null)
-          flag = false;
+        else if (value != null && value.ToString() != null)
+          allEmpty = false;
       }
       // A row whose values are all null or NaN is dropped. An infinite value still keeps the row.
-      if (flag)
+      if (allEmpty)
         return;
-      float scale2 = 1f;
-      string prefixUnit = QUADETORConvert.GetPrefixUnit(unit, scale1, ref scale2);
+      float scale = 1f;
+      string prefixUnit = QUADETORConvert.GetPrefixUnit(unit, largest, ref scale);
       // Infinite values are left unscaled. When no prefix is used the label has no brackets, so a
       // unitless "PF" stays "PF".
-      if (scale2 != 1f)
+      if (scale != 1f)
       {
         for (int index = 0; index < length; ++index)
         {
-          object obj = columns[index];
-          if (obj is float num)
+          object value = columns[index];
+          if (value is float number)
           {
-            if (!QUADETORConvert.IsNaNorInfinity(num))
-              objArray[index + 1] = (object) (num * scale2);
+            if (!QUADETORConvert.IsNaNorInfinity(number))
+              row[index + 1] = number * scale;
           }
         }
       }
-      objArray[0] = string.IsNullOrEmpty(prefixUnit) ? name : name + "[" + prefixUnit + "]";
-      data.Add(objArray);
+      row[0] = string.IsNullOrEmpty(prefixUnit) ? name : name + "[" + prefixUnit + "]";
+      data.Add(row);
     }
 
     private void AddIO(
@@ -1296,7 +1296,7 @@ namespace ENVIS.App.UI_panels
       if (io == null)
         return;
       int length = io.Length;
-      List<object> objectList = null;
+      List<object> row = null;
       for (int index = 0; index < length; ++index)
       {
         // Values are split into rows of div items, and each row is labeled with its range. For
@@ -1304,16 +1304,16 @@ namespace ENVIS.App.UI_panels
         // than div items the label is just the name.
         if (index % div == 0)
         {
-          if (objectList != null)
-            rows.Add(new ObjectRow(objectList.ToArray()));
-          objectList = new List<object>();
-          objectList.Add(name + (length > div ? (index + 1).ToString() + "-" + (index + (int) div > length ? length.ToString() : (index + (int) div).ToString()) : ""));
+          if (row != null)
+            rows.Add(new ObjectRow(row.ToArray()));
+          row = new List<object>();
+          row.Add(name + (length > div ? (index + 1).ToString() + "-" + (index + div > length ? length.ToString() : (index + div).ToString()) : ""));
         }
-        objectList.Add((object) io[index]);
+        row.Add(io[index]);
       }
-      if (objectList == null)
+      if (row == null)
         return;
-      rows.Add(new ObjectRow(objectList.ToArray()));
+      rows.Add(new ObjectRow(row.ToArray()));
     }
 
     private void GridVIO_CustomRowCellEdit(object sender, CustomRowCellEditEventArgs e)
@@ -1341,24 +1341,24 @@ namespace ENVIS.App.UI_panels
     {
       try
       {
-        object obj = e.Value;
-        switch (obj)
+        object value = e.Value;
+        switch (value)
         {
-          case float num:
-            if (float.IsNaN(num))
+          case float number:
+            if (float.IsNaN(number))
             {
               e.DisplayText = null;
               break;
             }
-            if (float.IsInfinity(num))
+            if (float.IsInfinity(number))
             {
               e.DisplayText = "- -";
               break;
             }
-            e.DisplayText = QUADETORConvert.DoubleToString(num, GridFunctions.Digits);
+            e.DisplayText = QUADETORConvert.DoubleToString(number, GridFunctions.Digits);
             break;
           // uint.MaxValue marks a missing counter and is shown as "- -".
-          case uint num1 when num1 == uint.MaxValue:
+          case uint counter when counter == uint.MaxValue:
             e.DisplayText = "- -";
             break;
         }
@@ -1427,41 +1427,41 @@ namespace ENVIS.App.UI_panels
     private void SetMainTables(SmyzArchiveDataDB d)
     {
       List<object[]> data = new List<object[]>();
-      AddData(ref data, "ULN", "V", (object) d.U1c, (object) d.U2c, (object) d.U3c);
-      AddData(ref data, "I", "A", (object) d.I1c, (object) d.I2c, (object) d.I3c);
-      AddData(ref data, "P", "W", (object) d.P1c, (object) d.P2c, (object) d.P3c, (object) d.P3Fc);
-      AddData(ref data, "P+", "W", (object) d.Pp1c, (object) d.Pp2c, (object) d.Pp3c, (object) d.Pp3Fc);
-      AddData(ref data, "P-", "W", (object) d.Pm1c, (object) d.Pm2c, (object) d.Pm3c, (object) d.Pm3Fc);
-      AddData(ref data, "Q", "var", (object) d.Q1c, (object) d.Q2c, (object) d.Q3c, (object) d.Q3Fc);
-      AddData(ref data, "Q+", "var", (object) d.Qp1c, (object) d.Qp2c, (object) d.Qp3c, (object) d.Qp3Fc);
-      AddData(ref data, "Q-", "var", (object) d.Qm1c, (object) d.Qm2c, (object) d.Qm3c, (object) d.Qm3Fc);
-      AddData(ref data, "S", "VA", (object) d.S1c, (object) d.S2c, (object) d.S3c, (object) d.S3Fc);
-      AddData(ref data, "PF", "", (object) d.PF1c, (object) d.PF2c, (object) d.PF3c);
-      AddData(ref data, "Cos φ", "", (object) d.Cos1c, (object) d.Cos2c, (object) d.Cos3c);
-      AddData(ref data, "THDU", "%", (object) d.ThdU1c, (object) d.ThdU2c, (object) d.ThdU3c);
-      AddData(ref data, "THDI", "%", (object) d.ThdI1c, (object) d.ThdI2c, (object) d.ThdI3c);
-      AddData(ref data, "f", "Hz", (object) d.Frc, (object) d.Frc, (object) d.Frc, (object) d.Frc);
-      AddData(ref data, "Temp", "°C", (object) d.Tc, (object) d.Tc, (object) d.Tc, (object) d.Tc);
-      gridCVoltage.DataSource = (object) data;
+      AddData(ref data, "ULN", "V", d.U1c, d.U2c, d.U3c);
+      AddData(ref data, "I", "A", d.I1c, d.I2c, d.I3c);
+      AddData(ref data, "P", "W", d.P1c, d.P2c, d.P3c, d.P3Fc);
+      AddData(ref data, "P+", "W", d.Pp1c, d.Pp2c, d.Pp3c, d.Pp3Fc);
+      AddData(ref data, "P-", "W", d.Pm1c, d.Pm2c, d.Pm3c, d.Pm3Fc);
+      AddData(ref data, "Q", "var", d.Q1c, d.Q2c, d.Q3c, d.Q3Fc);
+      AddData(ref data, "Q+", "var", d.Qp1c, d.Qp2c, d.Qp3c, d.Qp3Fc);
+      AddData(ref data, "Q-", "var", d.Qm1c, d.Qm2c, d.Qm3c, d.Qm3Fc);
+      AddData(ref data, "S", "VA", d.S1c, d.S2c, d.S3c, d.S3Fc);
+      AddData(ref data, "PF", "", d.PF1c, d.PF2c, d.PF3c);
+      AddData(ref data, "Cos φ", "", d.Cos1c, d.Cos2c, d.Cos3c);
+      AddData(ref data, "THDU", "%", d.ThdU1c, d.ThdU2c, d.ThdU3c);
+      AddData(ref data, "THDI", "%", d.ThdI1c, d.ThdI2c, d.ThdI3c);
+      AddData(ref data, "f", "Hz", d.Frc, d.Frc, d.Frc, d.Frc);
+      AddData(ref data, "Temp", "°C", d.Tc, d.Tc, d.Tc, d.Tc);
+      gridCVoltage.DataSource = data;
     }
 
     private void SetMainTables(SmlmnAllActDataDB d)
     {
       List<object[]> data = new List<object[]>();
-      AddData(ref data, "ULN", "V", (object) d.uLN1C, (object) d.uLN2C, (object) d.uLN3C);
-      AddData(ref data, "ULL", "V", (object) d.uLL1C, (object) d.uLL2C, (object) d.uLL3C);
-      AddData(ref data, "I", "A", (object) d.i1C, (object) d.i2C, (object) d.i3C, (object) null, (object) d.i4C);
-      AddData(ref data, "P", "W", (object) d.p1C, (object) d.p2C, (object) d.p3C, (object) d.p3PC);
-      AddData(ref data, "Q", "var", (object) d.var1C, (object) d.var2C, (object) d.var3C, (object) d.var3PC);
-      AddData(ref data, "S", "VA", (object) d.S1C, (object) d.S2C, (object) d.S3C, (object) d.S3PC);
-      AddData(ref data, "PF", "", (object) d.PF1C, (object) d.PF2C, (object) d.PF3C);
-      AddData(ref data, "φ", "°", (object) d.fi1C, (object) d.fi2C, (object) d.fi3C);
-      AddData(ref data, "THDULN", "%", (object) d.uTHD1C, (object) d.uTHD2C, (object) d.uTHD3C);
-      AddData(ref data, "THDULL", "%", (object) d.uTHDA1C, (object) d.uTHDA2C, (object) d.uTHDA3C);
-      AddData(ref data, "THDI", "%", (object) d.iTHD1C, (object) d.iTHD2C, (object) d.iTHD3C);
-      AddData(ref data, "f", "Hz", (object) d.frequencyc, (object) d.frequencyc, (object) d.frequencyc, (object) d.frequencyc, (object) d.frequencyc);
-      AddData(ref data, "Temp", "°C", (object) d.temperatutec, (object) d.temperatutec, (object) d.temperatutec, (object) d.temperatutec, (object) d.temperatutec);
-      gridCVoltage.DataSource = (object) data;
+      AddData(ref data, "ULN", "V", d.uLN1C, d.uLN2C, d.uLN3C);
+      AddData(ref data, "ULL", "V", d.uLL1C, d.uLL2C, d.uLL3C);
+      AddData(ref data, "I", "A", d.i1C, d.i2C, d.i3C, null, d.i4C);
+      AddData(ref data, "P", "W", d.p1C, d.p2C, d.p3C, d.p3PC);
+      AddData(ref data, "Q", "var", d.var1C, d.var2C, d.var3C, d.var3PC);
+      AddData(ref data, "S", "VA", d.S1C, d.S2C, d.S3C, d.S3PC);
+      AddData(ref data, "PF", "", d.PF1C, d.PF2C, d.PF3C);
+      AddData(ref data, "φ", "°", d.fi1C, d.fi2C, d.fi3C);
+      AddData(ref data, "THDULN", "%", d.uTHD1C, d.uTHD2C, d.uTHD3C);
+      AddData(ref data, "THDULL", "%", d.uTHDA1C, d.uTHDA2C, d.uTHDA3C);
+      AddData(ref data, "THDI", "%", d.iTHD1C, d.iTHD2C, d.iTHD3C);
+      AddData(ref data, "f", "Hz", d.frequencyc, d.frequencyc, d.frequencyc, d.frequencyc, d.frequencyc);
+      AddData(ref data, "Temp", "°C", d.temperatutec, d.temperatutec, d.temperatutec, d.temperatutec, d.temperatutec);
+      gridCVoltage.DataSource = data;
     }
 
     private void SetMainTables(NovStateDB d)
@@ -1469,25 +1469,25 @@ namespace ENVIS.App.UI_panels
       List<object[]> data = new List<object[]>();
       if (d.Phase1 == null && d.Phase2 == null && d.Phase3 == null)
       {
-        AddData(ref data, "ULN", "V", (object) d.uC, (object) null, (object) null);
-        AddData(ref data, "Ufh", "V", (object) d.u50C, (object) null, (object) null);
-        AddData(ref data, "THDU", "%", (object) d.ThdUC, (object) null, (object) null);
-        AddData(ref data, "I", "A", (object) d.iC, (object) null, (object) null);
-        AddData(ref data, "Ifh", "A", (object) d.i50C, (object) null, (object) null);
-        AddData(ref data, "φIfh", "°", (object) d.fiC, (object) null, (object) null);
-        AddData(ref data, "Pfh", "W", (object) null, (object) null, (object) null, (object) d.Pfh3PC);
-        AddData(ref data, "Qfh", "var", (object) null, (object) null, (object) null, (object) d.Qfh3PC);
-        AddData(ref data, "Sfh", "VA", (object) null, (object) null, (object) null, (object) d.Sfh3PC);
-        AddData(ref data, "S", "VA", (object) null, (object) null, (object) null, (object) d.S3PC);
-        AddData(ref data, "Cos φ", "", (object) null, (object) null, (object) null, (object) d.CosFi);
-        AddData(ref data, "THDI", "%", (object) d.ThdIC, (object) null, (object) null);
-        AddData(ref data, "CHL", "%", (object) d.chlC);
-        AddData(ref data, "f", "Hz", (object) d.frC);
-        AddData(ref data, "Temp", "°C", (object) d.TC);
+        AddData(ref data, "ULN", "V", d.uC, null, null);
+        AddData(ref data, "Ufh", "V", d.u50C, null, null);
+        AddData(ref data, "THDU", "%", d.ThdUC, null, null);
+        AddData(ref data, "I", "A", d.iC, null, null);
+        AddData(ref data, "Ifh", "A", d.i50C, null, null);
+        AddData(ref data, "φIfh", "°", d.fiC, null, null);
+        AddData(ref data, "Pfh", "W", null, null, null, d.Pfh3PC);
+        AddData(ref data, "Qfh", "var", null, null, null, d.Qfh3PC);
+        AddData(ref data, "Sfh", "VA", null, null, null, d.Sfh3PC);
+        AddData(ref data, "S", "VA", null, null, null, d.S3PC);
+        AddData(ref data, "Cos φ", "", null, null, null, d.CosFi);
+        AddData(ref data, "THDI", "%", d.ThdIC, null, null);
+        AddData(ref data, "CHL", "%", d.chlC);
+        AddData(ref data, "f", "Hz", d.frC);
+        AddData(ref data, "Temp", "°C", d.TC);
       }
       else
       {
-        NovStateDB.NovarPhase[] novarPhaseArray = new NovStateDB.NovarPhase[3]
+        NovStateDB.NovarPhase[] phases = new NovStateDB.NovarPhase[3]
         {
           d.Phase1,
           d.Phase2,
@@ -1497,26 +1497,26 @@ namespace ENVIS.App.UI_panels
         {
           // A missing phase is replaced by an empty phase object so that the rows below can read
           // every phase without null checks.
-          if (novarPhaseArray[index] == null)
-            novarPhaseArray[index] = new NovStateDB.NovarPhase(d.Session, 0f, 0f, true);
+          if (phases[index] == null)
+            phases[index] = new NovStateDB.NovarPhase(d.Session, 0f, 0f, true);
         }
-        AddData(ref data, "ULN", "V", (object) d.uC, (object) null, (object) null);
-        AddData(ref data, "Ufh", "V", (object) d.u50C, (object) null, (object) null);
-        AddData(ref data, "THDU", "%", (object) d.ThdUC, (object) null, (object) null);
-        AddData(ref data, "I", "A", (object) novarPhaseArray[0].iC, (object) novarPhaseArray[1].iC, (object) novarPhaseArray[2].iC);
-        AddData(ref data, "Ifh", "A", (object) novarPhaseArray[0].i50C, (object) novarPhaseArray[1].i50C, (object) novarPhaseArray[2].i50C);
-        AddData(ref data, "ΔφIfh", "°", (object) novarPhaseArray[0].fiC, (object) novarPhaseArray[1].fiC, (object) novarPhaseArray[2].fiC);
-        AddData(ref data, "Pfh", "W", (object) novarPhaseArray[0].PfhC, (object) novarPhaseArray[1].PfhC, (object) novarPhaseArray[2].PfhC, (object) d.Pfh3PC);
-        AddData(ref data, "Qfh", "var", (object) novarPhaseArray[0].QfhC, (object) novarPhaseArray[1].QfhC, (object) novarPhaseArray[2].QfhC, (object) d.Qfh3PC);
-        AddData(ref data, "Sfh", "VA", (object) novarPhaseArray[0].SfhC, (object) novarPhaseArray[1].SfhC, (object) novarPhaseArray[2].SfhC, (object) d.Sfh3PC);
-        AddData(ref data, "S", "VA", (object) novarPhaseArray[0].SC, (object) novarPhaseArray[1].SC, (object) novarPhaseArray[2].SC, (object) d.S3PC);
-        AddData(ref data, "Cos φ", "", (object) novarPhaseArray[0].CosFi, (object) novarPhaseArray[1].CosFi, (object) novarPhaseArray[2].CosFi, (object) d.CosFi);
-        AddData(ref data, "THDI", "%", (object) novarPhaseArray[0].ThdIC, (object) novarPhaseArray[1].ThdIC, (object) novarPhaseArray[2].ThdIC);
-        AddData(ref data, "CHL", "%", (object) d.chlC);
-        AddData(ref data, "f", "Hz", (object) d.frC);
-        AddData(ref data, "Temp", "°C", (object) d.TC);
+        AddData(ref data, "ULN", "V", d.uC, null, null);
+        AddData(ref data, "Ufh", "V", d.u50C, null, null);
+        AddData(ref data, "THDU", "%", d.ThdUC, null, null);
+        AddData(ref data, "I", "A", phases[0].iC, phases[1].iC, phases[2].iC);
+        AddData(ref data, "Ifh", "A", phases[0].i50C, phases[1].i50C, phases[2].i50C);
+        AddData(ref data, "ΔφIfh", "°", phases[0].fiC, phases[1].fiC, phases[2].fiC);
+        AddData(ref data, "Pfh", "W", phases[0].PfhC, phases[1].PfhC, phases[2].PfhC, d.Pfh3PC);
+        AddData(ref data, "Qfh", "var", phases[0].QfhC, phases[1].QfhC, phases[2].QfhC, d.Qfh3PC);
+        AddData(ref data, "Sfh", "VA", phases[0].SfhC, phases[1].SfhC, phases[2].SfhC, d.Sfh3PC);
+        AddData(ref data, "S", "VA", phases[0].SC, phases[1].SC, phases[2].SC, d.S3PC);
+        AddData(ref data, "Cos φ", "", phases[0].CosFi, phases[1].CosFi, phases[2].CosFi, d.CosFi);
+        AddData(ref data, "THDI", "%", phases[0].ThdIC, phases[1].ThdIC, phases[2].ThdIC);
+        AddData(ref data, "CHL", "%", d.chlC);
+        AddData(ref data, "f", "Hz", d.frC);
+        AddData(ref data, "Temp", "°C", d.TC);
       }
-      gridCVoltage.DataSource = (object) data;
+      gridCVoltage.DataSource = data;
       List<ObjectRow> rows = new List<ObjectRow>();
       object[] data1 = {
         Resources.GlobalTR.Relay,
@@ -1541,32 +1541,32 @@ namespace ENVIS.App.UI_panels
       if (novarRelayCount < 14)
         Array.Resize(ref data1, novarRelayCount + 1);
       rows.Add(new ObjectRow(data1));
-      gridCIO.DataSource = (object) rows;
+      gridCIO.DataSource = rows;
     }
 
     private void SetMainTables(PA33ArchivedActDataDB d)
     {
       List<object[]> data = new List<object[]>();
-      AddData(ref data, "ULN", "V", (object) d.ULN1C, (object) d.ULN2C, (object) d.ULN3C);
-      AddData(ref data, "ULL", "V", (object) d.ULL1C, (object) d.ULL2C, (object) d.ULL3C);
-      AddData(ref data, "I", "A", (object) d.I1C, (object) d.I2C, (object) d.I3C);
-      AddData(ref data, "P", "W", (object) d.P1C, (object) d.P2C, (object) d.P3C, (object) d.P3PC);
-      AddData(ref data, "Q", "var", (object) d.Q1C, (object) d.Q2C, (object) d.Q3C, (object) d.Q3PC);
-      AddData(ref data, "S", "VA", (object) d.S1C, (object) d.S2C, (object) d.S3C, (object) d.S3PC);
-      AddData(ref data, "THDULN", "%", (object) d.THDU1C, (object) d.THDU2C, (object) d.THDU3C);
-      AddData(ref data, "THDI", "%", (object) d.THDI1C, (object) d.THDI2C, (object) d.THDI3C);
-      AddData(ref data, "f", "Hz", (object) d.FreqC, (object) d.FreqC, (object) d.FreqC, (object) d.FreqC);
-      gridCVoltage.DataSource = (object) data;
+      AddData(ref data, "ULN", "V", d.ULN1C, d.ULN2C, d.ULN3C);
+      AddData(ref data, "ULL", "V", d.ULL1C, d.ULL2C, d.ULL3C);
+      AddData(ref data, "I", "A", d.I1C, d.I2C, d.I3C);
+      AddData(ref data, "P", "W", d.P1C, d.P2C, d.P3C, d.P3PC);
+      AddData(ref data, "Q", "var", d.Q1C, d.Q2C, d.Q3C, d.Q3PC);
+      AddData(ref data, "S", "VA", d.S1C, d.S2C, d.S3C, d.S3PC);
+      AddData(ref data, "THDULN", "%", d.THDU1C, d.THDU2C, d.THDU3C);
+      AddData(ref data, "THDI", "%", d.THDI1C, d.THDI2C, d.THDI3C);
+      AddData(ref data, "f", "Hz", d.FreqC, d.FreqC, d.FreqC, d.FreqC);
+      gridCVoltage.DataSource = data;
     }
 
     private void SetMainTables(NRCstatusDB d)
     {
       List<ObjectRow> rows = new List<ObjectRow>();
       AddIO(ref rows, d.GetInputs(), "I", 8);
-      bool added = ObjectRow.Add(ref rows, (object) Resources.GlobalTR.Counters, (object) d.ICounter1, (object) d.ICounter2, (object) d.ICounter3, (object) d.ICounter4);
+      bool added = ObjectRow.Add(ref rows, Resources.GlobalTR.Counters, d.ICounter1, d.ICounter2, d.ICounter3, d.ICounter4);
       AddIO(ref rows, d.GetOutputs(), "O", 8);
-      added |= ObjectRow.Add(ref rows, (object) Resources.GlobalTR.Analog, (object) d.Analog1, (object) d.Analog2);
-      gridCIO.DataSource = (object) rows;
+      added |= ObjectRow.Add(ref rows, Resources.GlobalTR.Analog, d.Analog1, d.Analog2);
+      gridCIO.DataSource = rows;
       // Counter or analog rows hold wide numbers, so every IO column is widened to 40 px. setData
       // resets the band width before each load.
       if (added)
@@ -1575,12 +1575,12 @@ namespace ENVIS.App.UI_panels
         foreach (BandedGridColumn column in bandIO.Columns)
           column.Width = 40;
       }
-      StateRow[] stateRowArray = new StateRow[2]
+      StateRow[] stateRows = new StateRow[2]
       {
         new StateRow(Resources.GlobalTR.Flags, d.StateC),
         new StateRow(Resources.GlobalTR.HWError, d.HWErrorC)
       };
-      gridCState.DataSource = (object) stateRowArray;
+      gridCState.DataSource = stateRows;
     }
 
     /// <summary>
@@ -1645,21 +1645,21 @@ namespace ENVIS.App.UI_panels
         if (data == null || data.Length < 2)
           return false;
         int length = data.Length;
-        bool flag = false;
+        bool hasValue = false;
         for (int index = 1; index < length; ++index)
         {
           object value = data[index];
-          if (value is float num && QUADETORConvert.IsNaN(num))
+          if (value is float number && QUADETORConvert.IsNaN(number))
             continue;
-          if (value is uint num1 && num1 == uint.MaxValue)
+          if (value is uint counter && counter == uint.MaxValue)
             continue;
           if (value != null)
           {
-            flag = true;
+            hasValue = true;
             break;
           }
         }
-        if (!flag)
+        if (!hasValue)
           return false;
         rows.Add(new ObjectRow(data));
         return true;
