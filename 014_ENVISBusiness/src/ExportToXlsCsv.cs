@@ -162,7 +162,7 @@ namespace ENVIS.Business
 
         /// <summary>
         /// Writes the column names; an array's elements are named by the array's name and the element's
-        /// number from 1, as the first commit names an array quantity's elements (U1_h,1, U1_h,2...).
+        /// number from 1 (U1_h,1, U1_h,2...).
         /// </summary>
         private void AddColumnNames(object record)
         {
