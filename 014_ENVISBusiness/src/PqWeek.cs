@@ -589,8 +589,7 @@ namespace ENVIS.Business
         // UInt16 unbox, which throws and aborts the whole run through the catch in CreateWSlist.
         if (b is byte)
         {
-          byte b1 = (byte)b;
-          return b1;
+          return (byte)b;
         }
         else
           if (b is uint)

@@ -333,9 +333,9 @@ namespace ENVIS.Business
 				if (ic1.name == "Device") nGroup = InfoDataDownload.EActType.Device;
                 if (ic1.name == "El")
                 {
-                    foreach (var item1 in ic1.lDataInfo)
+                    foreach (var dataInfo in ic1.lDataInfo)
                     {
-                        if (item1.name == "EFF")
+                        if (dataInfo.name == "EFF")
                         {
                             haveEMIE = true;
                             break;

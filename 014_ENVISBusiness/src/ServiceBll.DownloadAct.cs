@@ -396,15 +396,15 @@ namespace ENVIS.Business
                         });
                         ActData uniActEMI2 = ActData.GetListEMI(devM.uni, dict);
 
-                        List<TupleC<UniTypeDescription, string, int, string, EArchiveType>> list2 = ConvertActData(devM.uniAct, dict, null, uniActEMI2, ref devM.convertActTable);
-                        for (int i = 0; i < list2.Count; i++)
+                        List<TupleC<UniTypeDescription, string, int, string, EArchiveType>> effDescriptions = ConvertActData(devM.uniAct, dict, null, uniActEMI2, ref devM.convertActTable);
+                        for (int i = 0; i < effDescriptions.Count; i++)
                         {
                             ident = null;
                             // Conversion entries without a measurement name are not stored here.
-                            if (!string.IsNullOrEmpty(list2[i].Item2))
+                            if (!string.IsNullOrEmpty(effDescriptions[i].Item2))
                             {
-                                _r = CreateRowEMI(list2[i].Item1.Get(), devM.uniAct, null, null, dict, dowMan.session, devM.convertActTable as Dictionary<string, UniPropDesc>, uniActEMI2, list2[i].Item3, list2[i].Item5, true, false, false, ref ident);
-                                if (!DownloadActStore(dowMan, list2[i].Item1, _r, period, list2[i].Item5, list2[i].Item2, "", false, true, ident))
+                                _r = CreateRowEMI(effDescriptions[i].Item1.Get(), devM.uniAct, null, null, dict, dowMan.session, devM.convertActTable as Dictionary<string, UniPropDesc>, uniActEMI2, effDescriptions[i].Item3, effDescriptions[i].Item5, true, false, false, ref ident);
+                                if (!DownloadActStore(dowMan, effDescriptions[i].Item1, _r, period, effDescriptions[i].Item5, effDescriptions[i].Item2, "", false, true, ident))
                                     return;
                             }
                         }

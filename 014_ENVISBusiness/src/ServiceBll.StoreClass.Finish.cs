@@ -88,9 +88,9 @@ namespace ENVIS.Business
         public static bool CompByteArray(byte[] A, byte[] B, int start) {
           if (A == null) return B == null;
           if (B == null) return false;
-          int i1 = A.Length;
-          if (i1 != B.Length) return false;
-          for (int i = start; i < i1; ++i) if (A[i] != B[i]) return false;
+          int length = A.Length;
+          if (length != B.Length) return false;
+          for (int i = start; i < length; ++i) if (A[i] != B[i]) return false;
           return true;
         }
         /// <summary>
@@ -118,9 +118,9 @@ namespace ENVIS.Business
             ArchDescriptionDB adb = new ArchDescriptionDB(AT, mName.identifyDB);
             UniArchiveBase aux = ds.FindRow(mName, adb, true,devM.CfgReadDeviceTime, session) as UniArchiveBase;
             if (aux != null) {
-              Type type1 = aux.GetType();
-              PropertyDescEx pdR = PropertyDescEx.GetByName2("Reset Times_Reset U_C", type1);
-              PropertyDescEx pdPR = PropertyDescEx.GetByName2("Reset Times_Reset P_C", type1);
+              Type auxType = aux.GetType();
+              PropertyDescEx pdR = PropertyDescEx.GetByName2("Reset Times_Reset U_C", auxType);
+              PropertyDescEx pdPR = PropertyDescEx.GetByName2("Reset Times_Reset P_C", auxType);
               // The stored reset times are converted to UTC before comparison with the values
               // freshly computed from the configuration.
               DateTime Rset = ((DateTime)pdR.GetValue(aux)).ToUniversalTime();
