@@ -73,7 +73,7 @@ namespace ENVIS.Business
 
             var bw = sender as BackgroundWorker;
             if (bw != null)  
-                bw.ReportProgress(0, (object)smallSummary);
+                bw.ReportProgress(0, smallSummary);
 
             Cbw_download_Archive.EtypUkladani typUlozeni;
             if (wi.toFile)
@@ -85,7 +85,7 @@ namespace ENVIS.Business
 
             SmpArcConfigDB archiveConfigDB = null;
 
-            wi.ArchiveLengthSaved = ((SmpArcConfig)di.arcConfigDeviceDB).getArchiveLength();
+            wi.ArchiveLengthSaved = di.arcConfigDeviceDB.getArchiveLength();
             // Archive type 12 needs the device's MM configuration loaded before storage is
             // prepared.
             if (wi.archiveType == 12)
@@ -146,7 +146,7 @@ namespace ENVIS.Business
                 bytesDownloaded = 0;
 
                 if (bw != null)  
-                    bw.ReportProgress(0, (object)smallSummary);
+                    bw.ReportProgress(0, smallSummary);
 
                 wi = mainTaskList.CurentTask;
 
@@ -190,7 +190,7 @@ namespace ENVIS.Business
                                 (ushort)arCount,
                                 (byte)replycount,
                                 innerSummary,
-                                (SmpArcConfig)archiveConfigDB, 
+                                archiveConfigDB, 
                                 di.smpPQSetting, di.MeterConfig);
                             do
                             {
@@ -362,12 +362,12 @@ namespace ENVIS.Business
                                         {
                                             wi.MainSummary.OperationsCompleted += (int)wi.StepSize;
                                             if (bw != null)
-                                                bw.ReportProgress(0, (object)wi.MainSummary);
+                                                bw.ReportProgress(0, wi.MainSummary);
                                         }
 
                                         smallSummary.AddBadReply(new ArchiveInterval(curAdr, curAdr + wi.StepSize - 1));
                                         if (bw != null)  
-                                            bw.ReportProgress(0, (object)smallSummary);
+                                            bw.ReportProgress(0, smallSummary);
                                         // prerušení, pokud jsme ani jednou nedostali žádná data, ani hlášení centrály
                                         continue;
                                     }
@@ -387,7 +387,7 @@ namespace ENVIS.Business
                                 if (bw != null)
                                     if ((DateTime.Now - t3).TotalMilliseconds > 200)
                                     {
-                                        bw.ReportProgress(0, (object)wi.MainSummary);
+                                        bw.ReportProgress(0, wi.MainSummary);
                                         t3 = DateTime.Now;
                                     }
                             }
@@ -423,7 +423,7 @@ namespace ENVIS.Business
                             if (bw != null)
                                 if ((DateTime.Now - t2).TotalMilliseconds > 200)
                                 {
-                                    bw.ReportProgress(0, (object)smallSummary);
+                                    bw.ReportProgress(0, smallSummary);
                                     t2 = DateTime.Now;
                                 }
 
@@ -446,7 +446,7 @@ namespace ENVIS.Business
                             e.Result = smallSummary;
                             log.Fatal("Unhandled exception",ex);
                             if (bw != null)  
-                                bw.ReportProgress(0, (object)smallSummary);
+                                bw.ReportProgress(0, smallSummary);
                             // stop storing thread - end UkladaciThread
                             bw2.UkonciSoubor();
                             di.dowMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.BadRecordsAreInFile;
@@ -467,7 +467,7 @@ namespace ENVIS.Business
                     {
                         EndStoreAndContinue = true;
                     }
-                    bw.ReportProgress(0, (object)smallSummary);
+                    bw.ReportProgress(0, smallSummary);
                 }
 
                 // goto next task
@@ -481,7 +481,7 @@ namespace ENVIS.Business
             if (typUlozeni == Cbw_download_Archive.EtypUkladani.Soubor)
             {
                 if (bw != null) 
-                    bw.ReportProgress(0, (object)savingSummary);
+                    bw.ReportProgress(0, savingSummary);
              
                 if (!bw2.UkonciSoubor())
                 {
@@ -491,7 +491,7 @@ namespace ENVIS.Business
                 savingSummary.OperationCount = 1;
                 savingSummary.OperationsCompleted = 1;
                 if (bw != null)  
-                    bw.ReportProgress(0, (object)savingSummary);
+                    bw.ReportProgress(0, savingSummary);
             }
             else
             {
@@ -499,7 +499,7 @@ namespace ENVIS.Business
             }
             
             e.Result = smallSummary;
-            if (bw != null) bw.ReportProgress(0, (object)smallSummary);
+            if (bw != null) bw.ReportProgress(0, smallSummary);
             // SkipArchive is cleared after reporting, so the next archive in a batch starts with
             // skipping turned off.
             smallSummary.SkipArchive = false;
@@ -546,11 +546,11 @@ namespace ENVIS.Business
             {
                 summary = new DownloadProgressSummary(1, di.dowMan);
                 summary.ErrorMessage = GlobalTR.ErrorWithCommunication;
-                wia.Worker.ReportProgress(0, (object)summary);
+                wia.Worker.ReportProgress(0, summary);
                 return;
             }
 
-            string s1 = ((CIdentificationI)di.ident.Identifycation).GetDeviceTypeString(false) + ",   " +
+            string s1 = di.ident.Identifycation.GetDeviceTypeString(false) + ",   " +
                           Resources.Translation.DevNumber + ": " +
                           di.ident.DeviceNo.ToString();
 
@@ -586,7 +586,7 @@ namespace ENVIS.Business
 
             MainSummary.Caption = s1 + "\n" +
                                   Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations;
-            wia.Worker.ReportProgress(0, (object)MainSummary);
+            wia.Worker.ReportProgress(0, MainSummary);
 
             // Create temp folder
             string dir = SystemInfo.GetTempPath() + "Temp Archive download nr(" + di.ident.DeviceNo.ToString() + ")";
@@ -654,7 +654,7 @@ namespace ENVIS.Business
 
                 MainSummary.Caption = s1 + "\n" +
                                       Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
-                wia.Worker.ReportProgress(0, (object)MainSummary);
+                wia.Worker.ReportProgress(0, MainSummary);
 
                 DownloadAndSaveSmpArchive(
                     wia.deviceUrl,
@@ -702,7 +702,7 @@ namespace ENVIS.Business
                 }
                 MainSummary.Caption = s1 + "\n" +
                                       Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
-                wia.Worker.ReportProgress(0, (object)MainSummary);
+                wia.Worker.ReportProgress(0, MainSummary);
 
                 if (wia.Worker.CancellationPending)
                     break;
@@ -713,12 +713,12 @@ namespace ENVIS.Business
 
             #region Compress files
             MainSummary.Caption = s1 + "\n" + Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + Resources.Translation.Compresing + ": " + System.IO.Path.GetFileName(wia.FolderPath);
-            wia.Worker.ReportProgress(0, (object)MainSummary);
+            wia.Worker.ReportProgress(0, MainSummary);
 
             summary = new DownloadProgressSummary(1, di.dowMan);
             summary.TT_Enabled = true;
             summary.Caption = Resources.Translation.Compresing + ":" + System.IO.Path.GetFileName(wia.FolderPath);
-            wia.Worker.ReportProgress(0, (object)summary);
+            wia.Worker.ReportProgress(0, summary);
 
             #region Compress files
             if (wia.FileType != EFileType.BIN)
@@ -779,7 +779,7 @@ namespace ENVIS.Business
             #endregion
 
             summary.OperationsCompleted++;
-            wia.Worker.ReportProgress(0, (object)summary);
+            wia.Worker.ReportProgress(0, summary);
 
             #endregion
             MainSummary.OperationsCompleted++;
@@ -787,7 +787,7 @@ namespace ENVIS.Business
 
             MainSummary.Caption = s1 + "\n" +
                                   Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + GlobalTR.Finished;
-            wia.Worker.ReportProgress(0, (object)MainSummary);
+            wia.Worker.ReportProgress(0, MainSummary);
         }
 
         /// <summary>
@@ -817,11 +817,11 @@ namespace ENVIS.Business
             {
                 summary = new DownloadProgressSummary(1, di.dowMan);
                 summary.ErrorMessage = GlobalTR.ErrorWithCommunication;
-                wia.Worker.ReportProgress(0, (object)summary);
+                wia.Worker.ReportProgress(0, summary);
                 return;
             }
 
-            string s1 = ((CIdentificationI)di.ident.Identifycation).GetDeviceTypeString(false) + ",   "
+            string s1 = di.ident.Identifycation.GetDeviceTypeString(false) + ",   "
                 + Resources.Translation.DevNumber + ": " + di.ident.DeviceNo.ToString();
 
             #endregion
@@ -856,7 +856,7 @@ namespace ENVIS.Business
 
             MainSummary.Caption = s1 + "\n" +
                                   Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations;
-            wia.Worker.ReportProgress(0, (object)MainSummary);
+            wia.Worker.ReportProgress(0, MainSummary);
 
 
             int cAr = 0;
@@ -869,7 +869,7 @@ namespace ENVIS.Business
                 {
                     MainSummary.Caption = s1 + "\n" +
                                           Resources.Translation.Operation + " " + (curoperation + 1) + "/" + maxoperations + " - " + almanac.list[curArchive].ArchiveName;
-                    wia.Worker.ReportProgress(0, (object)MainSummary);
+                    wia.Worker.ReportProgress(0, MainSummary);
 
                     DownloadAndSaveSmpArchive(
                         wia.deviceUrl,
@@ -913,7 +913,7 @@ namespace ENVIS.Business
                     {
                         MainSummary.OperationsCompleted++;
                     }
-                    wia.Worker.ReportProgress(0, (object)MainSummary);
+                    wia.Worker.ReportProgress(0, MainSummary);
                 }
                 if (wia.Worker.CancellationPending)
                     break;

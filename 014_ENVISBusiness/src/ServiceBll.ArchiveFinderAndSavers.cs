@@ -42,11 +42,11 @@ namespace ENVIS.Business
           // offset 21.
           switch (ArchiveType)
           {
-            case 3: return ((ByteArray)reply[0]).read_DateTime_BE(22);
-            case 5: return ((ByteArray)reply[0]).read_DateTime_BE(21);
-            case 9: return ((ByteArray)reply[0]).read_DateTime_BE(28);
-            case 8: return ((ByteArray)reply[0]).read_DateTime_BE(28);
-            default: return ((ByteArray)reply[0]).read_DateTime_BE(20);
+            case 3: return reply[0].read_DateTime_BE(22);
+            case 5: return reply[0].read_DateTime_BE(21);
+            case 9: return reply[0].read_DateTime_BE(28);
+            case 8: return reply[0].read_DateTime_BE(28);
+            default: return reply[0].read_DateTime_BE(20);
           }
         }
         catch
@@ -433,7 +433,7 @@ namespace ENVIS.Business
       {
         // The total record count for this archive number is rebuilt from zero on every call;
         // without a stored item a fresh CDownloadItem takes the count.
-        CDownloadItem item = DownloadManager.downloadItem.GetItemByArchNumber((int)DownloadManager.Archive);
+        CDownloadItem item = DownloadManager.downloadItem.GetItemByArchNumber(DownloadManager.Archive);
         if (item == null)
           item = new CDownloadItem();
       
@@ -443,7 +443,7 @@ namespace ENVIS.Business
         for (int i = 0; i < wi_List.Count; i++)
         {
           item.ArchiveCnt += (int)wi_List[i].interval.archiveCount;
-          if (((long)wi_List[i].interval.archiveCount * ArchiveLength) > 12 * 1024 * 1024)
+          if ((wi_List[i].interval.archiveCount * ArchiveLength) > 12 * 1024 * 1024)
           {
             // Each chunk holds about 10 MiB of records; 10485760 is 10 * 1024 * 1024. With
             // ArchiveLength 256, delka is 40960 records per chunk, and only intervals over 12 MiB
@@ -619,7 +619,7 @@ namespace ENVIS.Business
           if (rec.Id != 0)
             mn.Id = id + rec.Id + 1;
           Stream st = new FileStream(SystemInfo.GetTempPath() + Path.GetRandomFileName(), FileMode.Create);
-          ArchDescriptionDB archDes = new ArchDescriptionDB((byte)0, identify);
+          ArchDescriptionDB archDes = new ArchDescriptionDB(0, identify);
           ByteArray archiveTmpl = ((UniversalArchiveBase)Activator.CreateInstance(archDes.archType, session)).toByteArray(true);
           ExportBin export = null;
           ExportToXlsCsv exportXLS = null;

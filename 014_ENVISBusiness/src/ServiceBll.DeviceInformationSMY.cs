@@ -674,7 +674,7 @@ public partial class ServiceBll
 				}
 				// The separator runs only after enough bytes have buffered for one message plus
 				// twice the separator length.
-				if (ASCdata.separrer.NumberOfDataToExecute >= ASCdata.PozadovanaDelkaSpravy + ((ByteArray)ASCdata.separrer.SepareMsg).bytes.Length * 2)
+				if (ASCdata.separrer.NumberOfDataToExecute >= ASCdata.PozadovanaDelkaSpravy + ASCdata.separrer.SepareMsg.bytes.Length * 2)
 				{
 					while ((message = ASCdata.separrer.Execute()) != null)
 					{
@@ -734,7 +734,7 @@ public partial class ServiceBll
 						// The checksum is the byte-wrapped sum of the payload, command, length and
 						// address bytes; length counts the three header bytes, which is why the
 						// payload is length - 3.
-						checksum = (byte)(payload.calcSum(0, (ushort)((QUADETOR.Structures.ByteArray)payload).bytes.Length) + command + length + remoteAddr);
+						checksum = (byte)(payload.calcSum(0, (ushort)payload.bytes.Length) + command + length + remoteAddr);
 						if (receivedChecksum != checksum)
 						{
 							NepovedenaStazeni++;
@@ -748,11 +748,11 @@ public partial class ServiceBll
 							// configuration, and requests a reload.
 							if (cfgChng[i] == 0)
 							{
-								cfgChng[i] = (int)((SmlmnAllActData)smlmnAllActDataDB).CFGChng;
+								cfgChng[i] = smlmnAllActDataDB.CFGChng;
 							}
-							else if (cfgChng[i] != ((SmlmnAllActData)smlmnAllActDataDB).CFGChng)
+							else if (cfgChng[i] != smlmnAllActDataDB.CFGChng)
 							{
-								cfgChng[i] = (int)((SmlmnAllActData)smlmnAllActDataDB).CFGChng;
+								cfgChng[i] = smlmnAllActDataDB.CFGChng;
 								CReoladed = true;
 								continue;
 							}
@@ -810,9 +810,9 @@ public partial class ServiceBll
 				SmpObjectDB smpObjectDB = new SmpObjectDB(sobj, session);
 				smpObjectDB = bllToStoreData.AddObject(smpObjectDB);
 				SmpIdentifyDB smpIdentifyDB = new SmpIdentifyDB(session);
-				((SmpIdentify)smpIdentifyDB).DeviceNo = 1u;
+				smpIdentifyDB.DeviceNo = 1u;
 				smpIdentifyDB.objekt = smpObjectDB;
-				((SmpIdentify)smpIdentifyDB).Identifycation = CIdentification.SIMONPQ;
+				smpIdentifyDB.Identifycation = CIdentification.SIMONPQ;
 				smpIdentifyDB = bllToStoreData.AddIdentify(smpIdentifyDB);
 				SmpMeasNameDB smpMeasNameDB = new SmpMeasNameDB(smname, session, smpIdentifyDB);
 				smpMeasNameDB = bllToStoreData.AddMeasName(smpMeasNameDB);
@@ -834,7 +834,7 @@ public partial class ServiceBll
 				SmpElectricityMeterConfigDB smpElectricityMeterConfigDB = null;
 				SmpConfigsDB smpConfigsDB = new SmpConfigsDB(smpArcConfigDB, smpConfigDB, smpInstallConfigDB, smpOutputConfigDB, smpPQSettingsDB, smpElectricityMeterConfigDB, null, session);
 				smpConfigsDB = (bllToStoreData.AddConfigs(smpConfigsDB) as SmpConfigsDB);
-				SmpMainPack smpMainPack = new SmpMainPack(smpConfigsDB, session, smpMeasNameDB, ((CIdentificationI)((SmpIdentify)smpIdentifyDB).Identifycation).isDeviceType(EDeviceType.SMP_6U));
+				SmpMainPack smpMainPack = new SmpMainPack(smpConfigsDB, session, smpMeasNameDB, smpIdentifyDB.Identifycation.isDeviceType(EDeviceType.SMP_6U));
 				for (int i = 0; i < list.Count; i++)
 				{
 					smpMainPack.addData(list[i].toByteArray());
@@ -919,7 +919,7 @@ public partial class ServiceBll
 				// Wrapped archive with the older layout: the first time is estimated from the last
 				// record time minus (MaxRecs - 1) periods, less 2 s. Example: period 60, MaxRecs
 				// 100 gives LastRecTime - 5942 s.
-				First = new RecT(CurRec, status.LastRecTime.AddSeconds((double)(-RecorPeriod * (long)(status.MaxRecs - 1) - 2)));
+				First = new RecT(CurRec, status.LastRecTime.AddSeconds((double)(-RecorPeriod * (status.MaxRecs - 1) - 2)));
 			}
 			else
 			{

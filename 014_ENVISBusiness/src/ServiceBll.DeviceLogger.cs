@@ -359,7 +359,7 @@ namespace ENVIS.Business
                         dataStore.AddMacToRange(user, mac, session);
 
                     dataStore.SaveDevice(devGUID, Guid.Empty, propsType, devType, devNo,
-                        ((QuadetorStructure)i).toByteArray().bytes, i.IdentifyString, i.IdentifyStringL, DateTime.MinValue, 0, session, mac);
+                        i.toByteArray().bytes, i.IdentifyString, i.IdentifyStringL, DateTime.MinValue, 0, session, mac);
                     dataStore.CommitTransaction(session);
                 }
                 catch

@@ -658,7 +658,7 @@ namespace ENVIS.Business
                                             {
                                                 ba.counter = start;
                                                 uint val = ba.read_u32_BE();
-                                                if (!VOK) val |= (uint)(0x00000020 << 0x10);
+                                                if (!VOK) val |= (0x00000020 << 0x10);
                                                 baw.append_u32_BE(val);
                                             }
                                             else if (len == 4)

@@ -82,7 +82,7 @@ namespace ENVIS.Business
 
                 // A failed store sets IOException and returns before the timers stop, so the
                 // timing lines are not logged for that run.
-                if (!di.bllToStoreData.AddXPliteObject((XPLiteObject)archive_db))
+                if (!di.bllToStoreData.AddXPliteObject(archive_db))
                 {
                     dow.Result = DownloadManager.EDownloadResul.IOException;
                     return;
@@ -483,7 +483,7 @@ namespace ENVIS.Business
                 object_db_i = ((EnvisBusiness)devM.envisBusiness).AddObject(object_db_i);
                 ENVIS.Model.SmpIdentifyDB ident_db_i = new ENVIS.Model.SmpIdentifyDB(devM.ident.toByteArray(), dow.session, object_db_i);
                 ident_db_i.DeviceNo = devM.ident.DeviceNo;
-                ((SmpIdentify)ident_db_i).AdeviceAddress = devM.ident.AdeviceAddress;
+                ident_db_i.AdeviceAddress = devM.ident.AdeviceAddress;
                 ident_db_i = ((EnvisBusiness)devM.envisBusiness).AddIdentify(ident_db_i);
                 ((EnvisBusiness)devM.envisBusiness).addDeviceUrl(devM.deviceUrl.UrlString, ident_db_i);
                 ENVIS.Model.SmpMeasNameDB mName = new ENVIS.Model.SmpMeasNameDB(devM.notebookSMP.measName, dow.session, ident_db_i);
@@ -586,10 +586,10 @@ namespace ENVIS.Business
                 ENVIS.Model.SmpInstallConfigDB miNTP = new ENVIS.Model.SmpInstallConfigDB(dow.session);
                 // This protocol gets fixed values of 1 for all four settings instead of values
                 // read from the device.
-                miNTP.MTN = (ushort)1;
-                miNTP.MTP = (ushort)1;
-                miNTP.MTNN = (ushort)1;
-                miNTP.MTPN = (ushort)1;
+                miNTP.MTN = 1;
+                miNTP.MTP = 1;
+                miNTP.MTNN = 1;
+                miNTP.MTPN = 1;
                 miNTP.defFreq = 50;
 
                 ENVIS.Model.SmpConfigsDB configS_db_i = new ENVIS.Model.SmpConfigsDB(null, null, miNTP, null, null, null, null, dow.session);

@@ -724,7 +724,7 @@ namespace ENVIS.Business
     private static int getRecordPeriod(Type archType, XPLiteObject obj)
     {
       if (archType == typeof(SmyzArchiveDataDB))
-        return (int)((obj as SmyzArchiveDataDB).status as SmyzStatus).RecorPeriod;
+        return ((obj as SmyzArchiveDataDB).status as SmyzStatus).RecorPeriod;
       else
         return (obj as SmpSimonMainDBBase).conf.arcConfig.RecInterval;
     }

@@ -73,7 +73,7 @@ namespace ENVIS.Business
                 return;
             }
 
-            string strExtraInfo = ((CIdentificationI)devInfoSMY.identDB.Identifycation).GetDeviceTypeString(true) + ",   "
+            string strExtraInfo = devInfoSMY.identDB.Identifycation.GetDeviceTypeString(true) + ",   "
                 + Resources.Translation.DevNumber + ": " + devInfoSMY.identY.DeviceNo.ToString();
             int Index = 0, IndexMax;
 
@@ -246,7 +246,7 @@ namespace ENVIS.Business
                 }
                 else
                 {
-                    DownLoadInfoSummary.OperationsCompleted += (int)(1);
+                    DownLoadInfoSummary.OperationsCompleted += 1;
                 }
 
                 DownLoadInfoSummary.Caption = strExtraInfo + "\n" + Resources.Translation.Operation + " " + (Index + 1).ToString() + "/" + IndexMax.ToString() + " - " + listAr_old.list[i].ArchiveName;
@@ -813,7 +813,7 @@ namespace ENVIS.Business
             switch (taskList.CurentTask.archiveType)
             {
                 case 0:
-                    recordLength = ((SmyzStatus)store.statusDB).GetArchiveLength(0);
+                    recordLength = store.statusDB.GetArchiveLength(0);
                     recordsPerRequest = 240 / recordLength;
                     break;
                 case 1:
@@ -861,7 +861,7 @@ namespace ENVIS.Business
                         // Worked example: start 0, stop 100, 20 records per request gives batches
                         // at 0, 20, 40, 60 and 80; at 80 the sum equals the stop, so the count
                         // becomes 100 - 80 = 20. With stop 90 the batch at 80 shrinks to 10.
-                        if ((long)address + recordsPerRequest >= wIn.interval.stopAddress)
+                        if (address + recordsPerRequest >= wIn.interval.stopAddress)
                         {
                             recordsPerRequest = (int)(wIn.interval.stopAddress - address);
                         }
@@ -1045,12 +1045,12 @@ namespace ENVIS.Business
             DeviceInformationSMY Device = deviceInformationSMY as DeviceInformationSMY;
             if (Device == null)
             {
-                Device = new DeviceInformationSMY(this, cm, (int)DeviceAddress, session, bllToStoreData, DeviceUrlString, actual);
+                Device = new DeviceInformationSMY(this, cm, DeviceAddress, session, bllToStoreData, DeviceUrlString, actual);
                 deviceInformationSMY = Device;
             }
             else
             {
-                Device.Reinit(this, cm, (int)DeviceAddress, session, bllToStoreData, DeviceUrlString, actual);
+                Device.Reinit(this, cm, DeviceAddress, session, bllToStoreData, DeviceUrlString, actual);
             }
             if (Device.identY == null)
             {

@@ -289,7 +289,7 @@ namespace ENVIS.Business
                 }
                 else
                 {
-                    return bllToStoreData.AddXPliteObject((DevExpress.Xpo.XPLiteObject)archive);
+                    return bllToStoreData.AddXPliteObject(archive);
                 }
             }
 

@@ -766,7 +766,7 @@ namespace ENVIS.Business
                                     ach = DataStore.SaveArchiveDef(new UniArchiveDefinition(it.utd, Downloader.session));
                                     ach.tbd.CheckProps();
 
-                                    appender = new UniAppender(it.mName, ach, (byte)0, ArchiveProcessor.period, DataStore, Downloader.session, 0, (it.utd.Len * RecCnt > 9900000));
+                                    appender = new UniAppender(it.mName, ach, 0, ArchiveProcessor.period, DataStore, Downloader.session, 0, (it.utd.Len * RecCnt > 9900000));
 
                                     foreach (SortedRec r in storeList.Records)
                                     {

@@ -263,9 +263,9 @@ namespace ENVIS.Business
                             {
                                 item.mName = item.mName.Clone(dowM.session, true);
 
-                                if (((QUADETOR.Structures.SMP.SmpIdentify)item.mName.identifyDB).ArchiveDef != null)
+                                if (item.mName.identifyDB.ArchiveDef != null)
                                 {
-                                    ((QUADETOR.Structures.SMP.SmpIdentify)item.mName.identifyDB).ArchiveDef = QUADETOR.Lib.ArchiveDefinition.SaveToDBandCreate(dowM.session, ((QUADETOR.Structures.SMP.SmpIdentify)item.mName.identifyDB).ArchiveDef.GetTypeBuilder(), false);
+                                    item.mName.identifyDB.ArchiveDef = QUADETOR.Lib.ArchiveDefinition.SaveToDBandCreate(dowM.session, item.mName.identifyDB.ArchiveDef.GetTypeBuilder(), false);
                                 }
 
                                 item.mName = (
@@ -1243,7 +1243,7 @@ namespace ENVIS.Business
                         // SmpArcConfig. If status is missing, arcConfigDB returns null and this
                         // getter returns whatever the operator yields for null, or null through
                         // the catch.
-                        _arcConfigDeviceDB = arcConfigDB & (QUADETOR.Structures.SMP.SmpArcConfig)SmpArcConfigDB.CreateFullConfigByDevice(BwSession, ident.Identifycation);
+                        _arcConfigDeviceDB = arcConfigDB & SmpArcConfigDB.CreateFullConfigByDevice(BwSession, ident.Identifycation);
                         return _arcConfigDeviceDB;
 
 

@@ -726,7 +726,7 @@ namespace ENVIS.Business {
 							// the archive is marked as finished at 0 / 0.
 							if (ai.StartRec == 0 && ai.StopRec == 0) {
 								var itm = man.downloadItem;
-								var itm_Arh = itm.GetItemByArchNumber((int)man.Archive);
+								var itm_Arh = itm.GetItemByArchNumber(man.Archive);
 								if (itm_Arh != null) {
 									itm_Arh.sProgress = "0 / 0";
 									itm_Arh.vProgress = 100;

@@ -37,7 +37,7 @@ namespace ENVIS.Business
                 DeviceManager devM = dowMan.devM;
 
                 ArchiveProcessor AP = new ArchiveProcessor();
-                EArchiveType AT = devM.aList.GetByNumber((int)dowMan.Archive).ArchiveType;
+                EArchiveType AT = devM.aList.GetByNumber(dowMan.Archive).ArchiveType;
                 if (!AP.Initialize2(devM.uniA.lInfoArchiveC, devM.uniA.lInfoArchiveD, AT, devM.uni))
                     return;
                 // Without a real-time clock the configured time is cleared to DateTime.MinValue.
@@ -67,7 +67,7 @@ namespace ENVIS.Business
                     AP.Len = ud.Len + 8 + AP.EccPB;
 
                 CDownloadItem d = dowMan.downloadItem;
-                CDownloadItem d2 = d.GetItemByArchNumber((int)dowMan.Archive);
+                CDownloadItem d2 = d.GetItemByArchNumber(dowMan.Archive);
                 if (d2 == null)
                     d2 = new CDownloadItem();
 
@@ -132,7 +132,7 @@ namespace ENVIS.Business
                     }
                     if (archCnt == 0)
                         break;
-                    DownloadRequest rq = new DownloadRequest(devM, dowMan.Archive, start_pos, (ushort)archCnt, (byte)replyCnt, AP.Len, AP.ArchiveVersion, AP.EccPB);
+                    DownloadRequest rq = new DownloadRequest(devM, dowMan.Archive, start_pos, archCnt, replyCnt, AP.Len, AP.ArchiveVersion, AP.EccPB);
 
                     List<ByteArray> ba = TryGetArchive(rq,cs);
 
@@ -164,8 +164,8 @@ namespace ENVIS.Business
 
                     d2.ReportDownload(rq, ba);
 
-                    d2.ArchiveDownloaded += (int)replyCnt * (int)archCnt;
-                    d2.BadDownload += (int)replyCnt * (int)archCnt - ba_cnt;
+                    d2.ArchiveDownloaded += replyCnt * archCnt;
+                    d2.BadDownload += replyCnt * archCnt - ba_cnt;
                     d2.sProgress = d2.ArchiveDownloaded.ToString() + " / " + d2.ArchiveCnt.ToString();
                     if (d2.BadDownload != 0)
                         d2.sProgress += " Bad: " + d2.BadDownload.ToString();
@@ -449,7 +449,7 @@ namespace ENVIS.Business
                     l = l4 >> 16 ^ (l4); l = (l << 8) ^ (l); l = (l >> 4) ^ (l); l = (l >> 2) ^ (l); i16 = (l << 1) ^ (l); i16 &= 0x200; lp |= i16;
                     l = l2 >> 16 ^ (l2); l = (l >> 8) ^ (l); l = (l << 4) ^ (l); l = (l << 2) ^ (l); i16 = (l << 1) ^ (l); i16 &= 0x80; lp |= i16;
                     l = lo >> 16 ^ (lo); l = (l >> 8) ^ (l); l = (l << 4) ^ (l); l = (l >> 2) ^ (l); i16 = (l << 1) ^ (l); i16 &= 0x20; lp |= i16;
-                    l = (uint)(l16 & 0xFFFF0000) >> 16; l = (l >> 8) ^ (l); l = (l >> 4) ^ (l); l = (l << 2) ^ (l); i16 = (l << 1) ^ (l); i16 &= 0x08; lp |= i16;
+                    l = (l16 & 0xFFFF0000) >> 16; l = (l >> 8) ^ (l); l = (l >> 4) ^ (l); l = (l << 2) ^ (l); i16 = (l << 1) ^ (l); i16 &= 0x08; lp |= i16;
                     l = l16 & 0xFF00FF00; l = ((l >> 16) ^ (l)) >> 8; l = (l >> 4) ^ (l); l = (l >> 2) ^ (l); i16 = (l << 1) ^ (l); i16 &= 0x02; lp |= i16;
                     l = l16 & 0xF0F0F0F0; l = (l << 16) ^ (l); l = (l >> 8) ^ (l); l = (l << 2) ^ (l); i16 = (l << 1) ^ (l); i16 &= 0x800000; lp |= i16;
                     l = l16 & 0xCCCCCCCC; l = (l << 16) ^ (l); l = (l >> 8) ^ (l); l = (l << 4) ^ (l); l >>= 2; i16 = (l << 1) ^ (l); i16 &= 0x200000; lp |= i16;
@@ -494,7 +494,7 @@ namespace ENVIS.Business
                     // ECC generation is skipped and the caller's check fails.
                     if (data.Length < 0x200 * ecnt)
                         return;
-                    for (int i = 0; i < (int)(ecnt); i++)
+                    for (int i = 0; i < ecnt; i++)
                     {
                         // The ECC of block i is written at offset 8 + 3*i, which is the same place
                         // it is read from in the record.
@@ -566,7 +566,7 @@ namespace ENVIS.Business
                         check += ba.read_u8();
                     UInt16 check2 = (UInt16)((UInt16)check + (UInt16)(check >> 16));
                     ba.counter = 0;
-                    UInt16 ret = (UInt16)((UInt16)(check2 + ba.read_u8() + ba.read_u8()));
+                    UInt16 ret = (UInt16)(check2 + ba.read_u8() + ba.read_u8());
                     ba.counter = 0;
                     return ret;
                 }

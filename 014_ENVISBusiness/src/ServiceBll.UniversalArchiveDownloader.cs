@@ -444,7 +444,7 @@ namespace ENVIS.Business
 
                         // Initialize archive definition
                         EArchiveType at;
-                        at = devM.aList.GetByNumber((int)m.Archive).ArchiveType;
+                        at = devM.aList.GetByNumber(m.Archive).ArchiveType;
                         if (at != EArchiveType.NotUsed)
                         {
                             if (!ap.Initialize2(devM.uniA.lInfoArchiveC, devM.uniA.lInfoArchiveD, at, devM.uni))

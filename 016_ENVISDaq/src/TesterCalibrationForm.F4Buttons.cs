@@ -54,7 +54,7 @@ namespace ENVIS.Daq
 				devM.ident = smpIdTimp;
 			}
 			//kontrola konstant
-			SMYconst = (SmyzConstants)devM.GetData<SmyzConstants>();
+			SMYconst = devM.GetData<SmyzConstants>();
 			if (SMYconst == null)
 			{
 				this.lK1Y.Text = "---";
@@ -80,23 +80,23 @@ namespace ENVIS.Daq
 			}
 			// Each constant is shown as a decimal value, with hex in parentheses padded to 4
 			// digits.
-			this.lK1Y.Text = SMYconst.k1.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k1, 4) + ")";
-			this.lK2Y.Text = SMYconst.k2.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k2, 4) + ")";
-			this.lK3Y.Text = SMYconst.k3.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k3, 4) + ")";
-			this.lK4Y.Text = SMYconst.k4.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k4, 4) + ")";
-			this.lK5Y.Text = SMYconst.k5.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k5, 4) + ")";
-			this.lK6Y.Text = SMYconst.k6.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k6, 4) + ")";
-			this.lK7Y.Text = SMYconst.k7.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k7, 4) + ")";
-			this.lK8Y.Text = SMYconst.k8.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k8, 4) + ")";
-			this.lK9Y.Text = SMYconst.k9.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k9, 4) + ")";
-			this.lK10Y.Text = SMYconst.k10.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k10, 4) + ")";
-			this.lK11Y.Text = SMYconst.k11.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k11, 4) + ")";
-			this.lK12Y.Text = SMYconst.k12.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.k12, 4) + ")";
-			this.lKA1.Text = SMYconst.A1.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.A1, 4) + ")";
-			this.lKA2.Text = SMYconst.A2.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.A2, 4) + ")";
-			this.lKE1.Text = SMYconst.E1.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.E1, 4) + ")";
-			this.lKE2.Text = SMYconst.E2.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.E2, 4) + ")";
-			this.lKE3.Text = SMYconst.E3.ToString() + " (" + Zapamatuj.DecToHex((long)SMYconst.E3, 4) + ")";
+			this.lK1Y.Text = SMYconst.k1.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k1, 4) + ")";
+			this.lK2Y.Text = SMYconst.k2.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k2, 4) + ")";
+			this.lK3Y.Text = SMYconst.k3.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k3, 4) + ")";
+			this.lK4Y.Text = SMYconst.k4.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k4, 4) + ")";
+			this.lK5Y.Text = SMYconst.k5.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k5, 4) + ")";
+			this.lK6Y.Text = SMYconst.k6.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k6, 4) + ")";
+			this.lK7Y.Text = SMYconst.k7.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k7, 4) + ")";
+			this.lK8Y.Text = SMYconst.k8.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k8, 4) + ")";
+			this.lK9Y.Text = SMYconst.k9.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k9, 4) + ")";
+			this.lK10Y.Text = SMYconst.k10.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k10, 4) + ")";
+			this.lK11Y.Text = SMYconst.k11.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k11, 4) + ")";
+			this.lK12Y.Text = SMYconst.k12.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.k12, 4) + ")";
+			this.lKA1.Text = SMYconst.A1.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.A1, 4) + ")";
+			this.lKA2.Text = SMYconst.A2.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.A2, 4) + ")";
+			this.lKE1.Text = SMYconst.E1.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.E1, 4) + ")";
+			this.lKE2.Text = SMYconst.E2.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.E2, 4) + ")";
+			this.lKE3.Text = SMYconst.E3.ToString() + " (" + Zapamatuj.DecToHex(SMYconst.E3, 4) + ")";
 			LabelsMezeY();
 
 			// A failure to open the calibrator port only produces a warning. SetValues is still
@@ -117,7 +117,7 @@ namespace ENVIS.Daq
 			// Arguments are 50 Hz, 230 V and 5 A, matching the manual-setting message above.
 			CalibratorsBasic.SetValues(50f, 230f, 5f);
 				
-			SmyzOutputConfig outputConfig = (SmyzOutputConfig)devM.GetData<SmyzOutputConfig>();
+			SmyzOutputConfig outputConfig = devM.GetData<SmyzOutputConfig>();
 			if(outputConfig == null)
 			{
 				AdvancedMessageBox.Show("Nepodarilo se nacist config", null, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
@@ -422,7 +422,7 @@ namespace ENVIS.Daq
 		{
 			// The constants are shown in the grid even when the read fails, in which case the grid
 			// is set to null. The run below still goes on after the error message.
-			ConstFlex = (FlexConstants)devM.GetData<FlexConstants>();
+			ConstFlex = devM.GetData<FlexConstants>();
 			propertyGridControl1.SelectedObject = ConstFlex;
 			if (ConstFlex != null)
 				MessageOK("Konstanty nacteny uspesne");

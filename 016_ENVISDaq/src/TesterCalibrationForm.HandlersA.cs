@@ -727,7 +727,7 @@ namespace ENVIS.Daq
 				if (NOVconst == null)
 					continue;
 				ushort v = (ushort)typeof(NovarKonstants).GetField("k" + (i + 1).ToString()).GetValue(NOVconst);
-				l[i].Text = v.ToString() + " (" + Zapamatuj.DecToHex((long)v, 4) + ")";
+				l[i].Text = v.ToString() + " (" + Zapamatuj.DecToHex(v, 4) + ")";
 				float[] m;
 				if (Meze.TryGetValue("K" + (i + 1).ToString(), out m))
 					l[i].ForeColor = (v < m[0] || v > m[1]) ? System.Drawing.Color.Red : System.Drawing.Color.Green;

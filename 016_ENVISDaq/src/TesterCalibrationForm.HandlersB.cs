@@ -492,7 +492,7 @@ namespace ENVIS.Daq
 			{
 				ushort[] v = { SMYconst.k1, SMYconst.k2, SMYconst.k3, SMYconst.k4, SMYconst.k5, SMYconst.k6, SMYconst.k7, SMYconst.k8, SMYconst.k9, SMYconst.k10, SMYconst.k11, SMYconst.k12, SMYconst.A1, SMYconst.A2, SMYconst.E1, SMYconst.E2, SMYconst.E3 };
 				for (int i = 0; i < l.Length; i++)
-					l[i].Text = v[i].ToString() + " (" + Zapamatuj.DecToHex((long)v[i], 4) + ")";
+					l[i].Text = v[i].ToString() + " (" + Zapamatuj.DecToHex(v[i], 4) + ")";
 			}
 			LabelsMezeY();
 		}
