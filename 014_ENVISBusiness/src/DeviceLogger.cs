@@ -61,9 +61,9 @@ namespace ENVIS.Business
                         string fn = txt.Remove(0, addFil.Length);
                         // GetEntry returns null when the zip holds no such entry; the Open call in
                         // AddFileLine then throws, and that line is only counted as an error.
-                        ZipArchiveEntry ze2 = za.GetEntry(fn);
+                        ZipArchiveEntry zipEntry = za.GetEntry(fn);
 
-                        AddFileLine(ze2, d, time, fn, txt, ref cntAdd, ref cntErr, ref cntExist, ref cntFilesAdd);
+                        AddFileLine(zipEntry, d, time, fn, txt, ref cntAdd, ref cntErr, ref cntExist, ref cntFilesAdd);
                     }
                     else
                     {

@@ -499,8 +499,8 @@ namespace ENVIS.Business
 			// profile gives null.
 			var _reader = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(profile.Data));
 			_reader.Position = 0;
-			System.Xml.Serialization.XmlSerializer s2 = new System.Xml.Serialization.XmlSerializer(typeof(QUADETOR.Structures.KWZ.UniversalElmeterData.DataSource));
-			return s2.Deserialize(_reader) as QUADETOR.Structures.KWZ.UniversalElmeterData.DataSource;
+			System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(QUADETOR.Structures.KWZ.UniversalElmeterData.DataSource));
+			return serializer.Deserialize(_reader) as QUADETOR.Structures.KWZ.UniversalElmeterData.DataSource;
 		}
 
 		public IList GetArchive(SmpMeasNameDB recordName, DateRange dateRange, byte archNum, int TopReturnedObject, Session session)

@@ -1054,9 +1054,9 @@ namespace ENVIS.Business
           if ((CurWeek > PrevWeek + 1) && (CurWeek != 0))
           {
             PQSlist.Add(info);
-            TPQStatus info2 = info;
+            TPQStatus previousInfo = info;
             info = new TPQStatus();
-            info.StartTime = info2.EndTime;
+            info.StartTime = previousInfo.EndTime;
             info.EndTime = WSlist[i].CasZacatkuTydne;
             info.Status = EPQStatusTydne.charcteristic_Missing;
             Posledni = EPQStatusTydne.charcteristic_Missing;
@@ -1093,9 +1093,9 @@ namespace ENVIS.Business
           if (cas.Days >= 7)
           {
             PQSlist.Add(info);
-            TPQStatus info2 = info;
+            TPQStatus previousInfo = info;
             info = new TPQStatus();
-            info.StartTime = info2.EndTime;
+            info.StartTime = previousInfo.EndTime;
             info.EndTime = WSlist[i].CasZacatkuTydne;
             info.Status = EPQStatusTydne.charcteristic_Missing;
             Posledni = EPQStatusTydne.charcteristic_Missing;
@@ -1451,8 +1451,7 @@ namespace ENVIS.Business
         pq.SetLimits(UserSetting);
       }
       pq.CreateWSlist(data, KalendarniTyden);
-      PqStatistics ps = new PqStatistics(pq.PQSlist, pq.WSlist);
-      return ps;
+      return new PqStatistics(pq.PQSlist, pq.WSlist);
     }
     /// <summary>
     /// Spustí rutinu pro vyhodnocení dat. Kterýkoliv typ dat mu lze předat. 
@@ -1481,8 +1480,7 @@ namespace ENVIS.Business
       }
 
       pq.CreateWSlist(data, interval);
-      PqStatistics ps = new PqStatistics(pq.PQSlist, pq.WSlist);
-      return ps;
+      return new PqStatistics(pq.PQSlist, pq.WSlist);
     }
   }
   #endregion

@@ -182,8 +182,7 @@ namespace ENVIS.Business
 		}
 		private UniTypeDescription CreateModbusrUTD(object data)
 		{
-			var utd = new UniTypeDescription();
-			return utd;
+			return new UniTypeDescription();
 		}
 		private UniArchiveBase CreateRowModbus(Type t, object data, Session s)
 		{

@@ -48,7 +48,7 @@ namespace ENVIS.Business
             /// </summary>
             public static Guid GetGUID(int propsType, int deviceType, int SN)
             {
-                Guid g = new Guid(
+                return new Guid(
                     SN,
                     (short)(propsType >> 16),
                     (short)(propsType & 0xffff),
@@ -57,7 +57,6 @@ namespace ENVIS.Business
                     (byte)((deviceType >> 8) & 0xff),
                     (byte)(deviceType & 0xff),
                     0, 0, 0, 0);
-                return g;
             }
             public DeviceLogger(string server, string dB, string sqlUser, string sqlPsw, string envUser, string envPsw)
             {

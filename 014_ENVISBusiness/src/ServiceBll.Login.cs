@@ -27,9 +27,9 @@ namespace ENVIS.Business
         public bool TestAndConnect(Session s, string server, string database, string user, string password, ShowError showWarning, bool testNTSPerms, bool ENVISUsers, bool selectENVISUser, out Guid userID, ref string eUser, ref string ePsw)
         {
             var stopWatch = new Stopwatch();
-            var stopWatch2 = new Stopwatch();
+            var stepWatch = new Stopwatch();
             stopWatch.Start();
-            stopWatch2.Start();
+            stepWatch.Start();
             var sw = new StringBuilder();
 
             userID = Guid.Empty;
@@ -47,12 +47,12 @@ namespace ENVIS.Business
 
                 LogDBInfo(database, user, s);
 
-                // Each step follows the same pattern: stop stopWatch2, log that step's time, then
+                // Each step follows the same pattern: stop stepWatch, log that step's time, then
                 // restart it. The log therefore shows every step on its own.
-                stopWatch2.Stop();
-                sw.AppendLine("DatabaseAllPermission in " + stopWatch2.Elapsed);
-                stopWatch2.Reset();
-                stopWatch2.Start();
+                stepWatch.Stop();
+                sw.AppendLine("DatabaseAllPermission in " + stepWatch.Elapsed);
+                stepWatch.Reset();
+                stepWatch.Start();
 
 
                 // Only SQL logins have credentials to save. Windows authentication passes a null
@@ -71,37 +71,37 @@ namespace ENVIS.Business
                 if (!CheckENVISTables(tables, connType, s, showWarning))
                     return false;
 
-                stopWatch2.Stop();
-                sw.AppendLine("CheckENVISTables in " + stopWatch2.Elapsed);
-                stopWatch2.Reset();
-                stopWatch2.Start();
+                stepWatch.Stop();
+                sw.AppendLine("CheckENVISTables in " + stepWatch.Elapsed);
+                stepWatch.Reset();
+                stepWatch.Start();
 
                 //checking version N
                 Version dbVersionN;
                 if (!CheckVersionN(s, showWarning, newDb, out dbVersionN, connType))
                     return false;
 
-                stopWatch2.Stop();
-                sw.AppendLine("CheckVersionN in " + stopWatch2.Elapsed);
-                stopWatch2.Reset();
-                stopWatch2.Start();
+                stepWatch.Stop();
+                sw.AppendLine("CheckVersionN in " + stepWatch.Elapsed);
+                stepWatch.Reset();
+                stepWatch.Start();
 
 
                 //checking version
                 Version dbVersion; int lastChanged;
                 if (!CheckVersion(s, showWarning, server, database, user, password, out dbVersion, out lastChanged, sw))
                     return false;
-                stopWatch2.Stop();
-                sw.AppendLine("CheckVersion in " + stopWatch2.Elapsed);
-                stopWatch2.Reset();
-                stopWatch2.Start();
+                stepWatch.Stop();
+                sw.AppendLine("CheckVersion in " + stepWatch.Elapsed);
+                stepWatch.Reset();
+                stepWatch.Start();
 
                 SetDBParams(s, database);
 
-                stopWatch2.Stop();
-                sw.AppendLine("Set database setting in " + stopWatch2.Elapsed);
-                stopWatch2.Reset();
-                stopWatch2.Start();
+                stepWatch.Stop();
+                sw.AppendLine("Set database setting in " + stepWatch.Elapsed);
+                stepWatch.Reset();
+                stepWatch.Start();
 
                 //setting service account permissions
                 if (testNTSPerms && String.IsNullOrEmpty(user))
@@ -109,10 +109,10 @@ namespace ENVIS.Business
                     var dbO = SmoHelper.getDatabaseO(server, database, user, password);
                     CheckAndSetServicePerms(dbO, showWarning);
 
-                    stopWatch2.Stop();
-                    sw.AppendLine("CheckAndSetServicePerms in" + stopWatch2.Elapsed);
-                    stopWatch2.Reset();
-                    stopWatch2.Start();
+                    stepWatch.Stop();
+                    sw.AppendLine("CheckAndSetServicePerms in" + stepWatch.Elapsed);
+                    stepWatch.Reset();
+                    stepWatch.Start();
                 }
 
                 //set and check Filestream
@@ -120,19 +120,19 @@ namespace ENVIS.Business
                 if (!CheckFileStreamSupport(s, showWarning, server, database, user, password, sw, out isDataCol))
                     return false;
 
-                stopWatch2.Stop();
-                sw.AppendLine("CheckFileStreamSupport in " + stopWatch2.Elapsed);
-                stopWatch2.Reset();
-                stopWatch2.Start();
+                stepWatch.Stop();
+                sw.AppendLine("CheckFileStreamSupport in " + stepWatch.Elapsed);
+                stepWatch.Reset();
+                stepWatch.Start();
                 if (dbVersion != null)
                 {
                     if (!DBAdjustmentPreChk(s, showWarning, server, database, user, password, dbVersion))
                         return false;
 
-                    stopWatch2.Stop();
-                    sw.AppendLine("DBAdjustmentPreChk in " + stopWatch2.Elapsed);
-                    stopWatch2.Reset();
-                    stopWatch2.Start();
+                    stepWatch.Stop();
+                    sw.AppendLine("DBAdjustmentPreChk in " + stepWatch.Elapsed);
+                    stepWatch.Reset();
+                    stepWatch.Start();
                 }
 
                 var ct = CheckTables();
@@ -145,10 +145,10 @@ namespace ENVIS.Business
                         return false;
                 }
 
-                stopWatch2.Stop();
-                sw.AppendLine("CheckTables && testSqlDatabase in " + stopWatch2.Elapsed);
-                stopWatch2.Reset();
-                stopWatch2.Start();
+                stepWatch.Stop();
+                sw.AppendLine("CheckTables && testSqlDatabase in " + stepWatch.Elapsed);
+                stepWatch.Reset();
+                stepWatch.Start();
 
                 // Even when user login is not requested, existing rows in dbo.ENVUser force it,
                 // provided the NoBeta prompt is accepted. A missing table is swallowed here and
@@ -182,7 +182,7 @@ namespace ENVIS.Business
                             else
                                 ePsw = cred.Password ?? "";
                         }
-                        if (!ADLogin(server, database, ref eUser, ref ePsw, selectENVISUser, showWarning, s, isDataCol, out userID, sw, stopWatch2))
+                        if (!ADLogin(server, database, ref eUser, ref ePsw, selectENVISUser, showWarning, s, isDataCol, out userID, sw, stepWatch))
                             return false;
                     }
                     else { 
@@ -200,7 +200,7 @@ namespace ENVIS.Business
                             else
                                 ePsw = cred.Password ?? "";
                         }
-                        if (!DBLogin(server, database, ref eUser, ref ePsw, selectENVISUser, showWarning, s, isDataCol, out userID, sw, stopWatch2))
+                        if (!DBLogin(server, database, ref eUser, ref ePsw, selectENVISUser, showWarning, s, isDataCol, out userID, sw, stepWatch))
                             return false;
                     }
                 }
@@ -211,10 +211,10 @@ namespace ENVIS.Business
                 {
                     if (!DBAdjustmentChk(s, showWarning, server, database, user, password, isDataCol, dbVersion, sw, ref lastChanged))
                         return false;
-                    stopWatch2.Stop();
-                    sw.AppendLine("DBAdjustmentChk in " + stopWatch2.Elapsed);
-                    stopWatch2.Reset();
-                    stopWatch2.Start();
+                    stepWatch.Stop();
+                    sw.AppendLine("DBAdjustmentChk in " + stepWatch.Elapsed);
+                    stepWatch.Reset();
+                    stepWatch.Start();
                 }
 
                 if (dbVersionN != null)
@@ -223,17 +223,17 @@ namespace ENVIS.Business
                     // is adjusted without asking.
                     if (!newDb && !showWarning(DBError.CheckDB, null))
                         return false;
-                    stopWatch2.Stop();
-                    sw.AppendLine("CheckDB in " + stopWatch2.Elapsed);
-                    stopWatch2.Reset();
-                    stopWatch2.Start();
+                    stepWatch.Stop();
+                    sw.AppendLine("CheckDB in " + stepWatch.Elapsed);
+                    stepWatch.Reset();
+                    stepWatch.Start();
 
                     if (!DBAdjustmentN(dbVersionN, lastChanged, newDb, isDataCol, userID, s, sw))
                         return false;
-                    stopWatch2.Stop();
-                    sw.AppendLine("DBAdjustmentChkN in " + stopWatch2.Elapsed);
-                    stopWatch2.Reset();
-                    stopWatch2.Start();
+                    stepWatch.Stop();
+                    sw.AppendLine("DBAdjustmentChkN in " + stepWatch.Elapsed);
+                    stepWatch.Reset();
+                    stepWatch.Start();
                 }
 
                 return true;
@@ -246,7 +246,7 @@ namespace ENVIS.Business
             }
             finally {
                 stopWatch.Stop();
-                stopWatch2.Stop();
+                stepWatch.Stop();
                 // Puts the total elapsed time at the front of the log, ahead of the per-step
                 // timings. This runs on every exit path, including early returns and exceptions.
                 sw.Insert(0, " in " + stopWatch.Elapsed + "\r\n");
@@ -265,14 +265,14 @@ namespace ENVIS.Business
                     + string.Join("\r\n", q.ResultSet[3].Rows.Select(r => string.Join(", ", r.Values)));
                 log.Fatal(msg);
 
-                var user2 = WindowsIdentity.GetCurrent();
+                var windowsUser = WindowsIdentity.GetCurrent();
 
-                var currentWindowsPrincipal = new WindowsPrincipal(user2);
+                var currentWindowsPrincipal = new WindowsPrincipal(windowsUser);
                 // Records whether the process runs elevated, which helps explain permission
                 // failures.
                 bool isAdminProcess = currentWindowsPrincipal.IsInRole(WindowsBuiltInRole.Administrator);
 
-                log.Fatal($"Windows User: {user2.Name} ({(isAdminProcess ? "Admin" : "")}{(user2.IsAnonymous ? "Anonym " : "")}{(user2.IsAuthenticated ? "Auth " : "")}{(user2.IsGuest ? "Guest " : "")}{(user2.IsSystem ? "Sys" : "")})");
+                log.Fatal($"Windows User: {windowsUser.Name} ({(isAdminProcess ? "Admin" : "")}{(windowsUser.IsAnonymous ? "Anonym " : "")}{(windowsUser.IsAuthenticated ? "Auth " : "")}{(windowsUser.IsGuest ? "Guest " : "")}{(windowsUser.IsSystem ? "Sys" : "")})");
             }
             catch (Exception ex)
             {
