@@ -5,12 +5,12 @@ namespace ENVIS.Daq
 {
 	static class Program
     {
-        public static DateTime st;
+        public static DateTime StartTime;
 		[STAThread]
         private static void Main(String[] parameters)
         {
             // Recorded first, before assembly resolution or logging are set up.
-            st = DateTime.Now;
+            StartTime = DateTime.Now;
             try
             {
                 // Assembly resolution and logging are set up before Run, so failures during

@@ -1,5 +1,4 @@
-// The part of the calibration form's designer that no file held: its controls' fields and their creation (InitializeComponentPart1).
-// Each control's type is the one its properties and events in the other designer parts call for.
+// The calibration form's controls: their fields and their creation (InitializeComponentPart1).
 // Also InitializeComponent, InitializeComponentPart9 (the controls no other part places, and the form) and Dispose.
 namespace ENVIS.Daq
 {
