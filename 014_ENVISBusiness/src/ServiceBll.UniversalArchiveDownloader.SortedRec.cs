@@ -252,7 +252,7 @@ namespace ENVIS.Business
                 {
                     context.m = new SmpMeasNameDB(devices.ld[index.i].SetName, devices.ld[index.i].ident, context.dowMan.session);
                     context.m = context.ds.SaveRecord(context.m);
-                    context.utc = new UniTypeConstructor(context.m, context.ds, context.dowMan.session, context.t, context.period, (EArchiveType)6);
+                    context.utc = new UniTypeConstructor(context.m, context.ds, context.dowMan.session, context.t, context.period, EArchiveType.ELMETER);
                     AddChannelValues(plusAi, "+Ai", "Wh", ref context, ref devices, ref index);
                     AddChannelValues(minusAc, "-Ac", "Wh", ref context, ref devices, ref index);
                     AddChannelValues(minusAi, "-Ai", "Wh", ref context, ref devices, ref index);
