@@ -182,8 +182,7 @@ namespace ENVIS.Business
 		}
 		private UniTypeDescription CreateModbusrUTD(object data)
 		{
-			var utd = new UniTypeDescription();
-			return utd;
+			return new UniTypeDescription();
 		}
 		private UniArchiveBase CreateRowModbus(Type t, object data, Session s)
 		{
@@ -333,9 +332,9 @@ namespace ENVIS.Business
 				if (ic1.name == "Device") nGroup = InfoDataDownload.EActType.Device;
                 if (ic1.name == "El")
                 {
-                    foreach (var item1 in ic1.lDataInfo)
+                    foreach (var dataInfo in ic1.lDataInfo)
                     {
-                        if (item1.name == "EFF")
+                        if (dataInfo.name == "EFF")
                         {
                             haveEMIE = true;
                             break;
