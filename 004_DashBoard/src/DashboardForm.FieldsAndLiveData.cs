@@ -27,7 +27,7 @@ namespace DashBoard
     /// </summary>
     public partial class DashboardForm : Form, IOperationResultProvider, IInvocable
     {
-        // Designer fields (InitializeComponent in DashboardForm.3.cs).
+        // Designer fields (InitializeComponent in DashboardForm.Designer.cs).
         private DevExpress.XtraEditors.SplitContainerControl splitContainerControl1;
         private DevExpress.XtraEditors.SplitContainerControl splitContainerControl3;
         private DevExpress.XtraTreeList.TreeList tConfig;
