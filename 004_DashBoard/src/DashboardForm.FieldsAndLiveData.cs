@@ -548,19 +548,19 @@ namespace DashBoard
                 if (dataE != null)
                     foreach (UniArchiveBase re in dataE)
                         energy[re.Time] = re;
-                CExport ex2 = new CExport();
+                CExport csvExport = new CExport();
                 using (StreamWriter w = new StreamWriter(csv))
                 {
                     if (data.Count > 0)
                     {
-                        w.WriteLine(ex2.GetHeader(data, dataE));
-                        w.WriteLine(ex2.GetHeaderJ(data, dataE));
+                        w.WriteLine(csvExport.GetHeader(data, dataE));
+                        w.WriteLine(csvExport.GetHeaderJ(data, dataE));
                     }
                     foreach (UniArchiveBase r in data)
                     {
                         UniArchiveBase re;
                         energy.TryGetValue(r.Time, out re);
-                        w.WriteLine(ex2.GetDataS(r, re));
+                        w.WriteLine(csvExport.GetDataS(r, re));
                     }
                 }
                 if (dataE != null)

@@ -611,28 +611,28 @@ namespace DashBoard
 
 
 
-                UInt32 ssssa = Convert.ToUInt32(tConfigSet.FindNodeByFieldValue("CName", "Slave_Start_Address").GetValue("CValue"));
+                UInt32 slaveStartAddress = Convert.ToUInt32(tConfigSet.FindNodeByFieldValue("CName", "Slave_Start_Address").GetValue("CValue"));
 
                 IC = UNIout.GetConfIC("Slaves");
                 // Devices without a "Slaves" group report -1, and the start address then goes into
                 // "SlavesExt".
                 if (IC == -1)
                     IC = UNIout.GetConfIC("SlavesExt");
-                UNIout.SetValue<Int32>(IC, "E_M_SA", (Int32)ssssa);
+                UNIout.SetValue<Int32>(IC, "E_M_SA", (Int32)slaveStartAddress);
 
 
-                int eeeem1 = Convert.ToInt32(tConfigSet.FindNodeByFieldValue("CName", "Slave_EMI_1").GetValue("CValue"));
+                int slaveEmi1Serial = Convert.ToInt32(tConfigSet.FindNodeByFieldValue("CName", "Slave_EMI_1").GetValue("CValue"));
                 // A slave serial of 0 is stored as 0xffff in identS_SN.
-                eeeem1 = eeeem1 == 0 ? 0xffff : eeeem1;
-                decoder.list[0].identS_SN = eeeem1;
+                slaveEmi1Serial = slaveEmi1Serial == 0 ? 0xffff : slaveEmi1Serial;
+                decoder.list[0].identS_SN = slaveEmi1Serial;
 
-                int eeeem2 = Convert.ToInt32(tConfigSet.FindNodeByFieldValue("CName", "Slave_EMI_2").GetValue("CValue"));
-                eeeem2 = eeeem2 == 0 ? 0xffff : eeeem2;
-                decoder.list[1].identS_SN = eeeem2;
+                int slaveEmi2Serial = Convert.ToInt32(tConfigSet.FindNodeByFieldValue("CName", "Slave_EMI_2").GetValue("CValue"));
+                slaveEmi2Serial = slaveEmi2Serial == 0 ? 0xffff : slaveEmi2Serial;
+                decoder.list[1].identS_SN = slaveEmi2Serial;
 
-                int eeeem3 = Convert.ToInt32(tConfigSet.FindNodeByFieldValue("CName", "Slave_EMI_3").GetValue("CValue"));
-                eeeem3 = eeeem3 == 0 ? 0xffff : eeeem3;
-                decoder.list[2].identS_SN = eeeem3;
+                int slaveEmi3Serial = Convert.ToInt32(tConfigSet.FindNodeByFieldValue("CName", "Slave_EMI_3").GetValue("CValue"));
+                slaveEmi3Serial = slaveEmi3Serial == 0 ? 0xffff : slaveEmi3Serial;
+                decoder.list[2].identS_SN = slaveEmi3Serial;
 
                 SetSlaveEMI(0, 0);
                 SetSlaveEMI(0, 1);

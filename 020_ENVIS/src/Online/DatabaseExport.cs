@@ -183,18 +183,18 @@ namespace ENVIS.Online
                     List<DBExport> listExp = new List<DBExport>();
                     foreach (var val in Dict)
                     {
-                        var val1 = val.Value;
-                        if(val1.DBSetting == null)
+                        var export = val.Value;
+                        if(export.DBSetting == null)
                         {   //old volume
-                            listExp.Add(val1);
+                            listExp.Add(export);
                         }
                         else { // save status to server
                             var sts = new ENVIS.Model.ExportOnlineStatus();
-                            sts.Time = val1.LastTime;
-                            sts.Result = val1.LastResult?.ToString();
-                            sts.Files = val1.LastFiles;
-                            sts.range = val1.Range;
-                            main.dBSettings.SaveStatus(val1.DBSetting, sts.ToBytes(), 0);
+                            sts.Time = export.LastTime;
+                            sts.Result = export.LastResult?.ToString();
+                            sts.Files = export.LastFiles;
+                            sts.range = export.Range;
+                            main.dBSettings.SaveStatus(export.DBSetting, sts.ToBytes(), 0);
                         }
                     }
                     XmlSerializer deserializer = new XmlSerializer(typeof(MsgBody));
