@@ -113,7 +113,7 @@ namespace Client.Panels
             {
                 AlarmC_NEW alarmC = pnL_AlarmConfig1.AlarmConfig;
                 // The object cast compares references and skips any overloaded == on AlarmC_NEW.
-                if ((object)alarmC == null || pnL_AlarmConfig1.isERR)
+                if (alarmC == null || pnL_AlarmConfig1.isERR)
                     return;
                 QUADETOR.Remoting.Message.MsgBody MB = new QUADETOR.Remoting.Message.MsgBody();
                 MB.AlarmC = alarmC;

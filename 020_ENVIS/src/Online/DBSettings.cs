@@ -188,7 +188,7 @@ namespace ENVIS.Online
                             // otherwise the device is not contacted.
                             if (Rows.Where(a => (a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.Repeatedly && a.statusRow.Time == DateTime.MinValue) ||
                                 a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.Once).ToArray().Length == 0) return;
-                            DeviceManager devM = new DeviceManager(ServiceFacade.serviceBll.deviceOperation, (object)EnvisFacade.GetMRetisBll, (object)ServiceFacade.serviceBll, (object)EnvisFacade.Instance, null, "ENVIS", "2.5.24.17692");
+                            DeviceManager devM = new DeviceManager(ServiceFacade.serviceBll.deviceOperation, EnvisFacade.GetMRetisBll, ServiceFacade.serviceBll, EnvisFacade.Instance, null, "ENVIS", "2.5.24.17692");
 
                             devM.AssignDevice(deviceUrl);
                             // Access to a device's communication channel is serialized with the

@@ -64,7 +64,7 @@ namespace ENVIS.Online {
             {
                 foreach (var item in AvDevD)
                 {
-                    if ((object)item.Value.cm == (object)devM.cm)
+                    if (item.Value.cm == devM.cm)
                     {
                         ret.Add(item.Key);
                     }
