@@ -27,7 +27,7 @@ namespace Client
 
         public Message_Pairing Pairing = new Message_Pairing();
 
-        private static XmlSerializer x = new XmlSerializer(typeof(Msg));
+        private static XmlSerializer msgSerializer = new XmlSerializer(typeof(Msg));
         private static int LastID = 0;
         private MessageQueue rec_Q;
         private Action<Msg> received;
@@ -123,7 +123,7 @@ namespace Client
             try
             {
                 Message msg = new Message();
-                x.Serialize(msg.BodyStream, Ms);
+                msgSerializer.Serialize(msg.BodyStream, Ms);
                 msg.Label = Req;
                 using (MessageQueue send_Q = new MessageQueue(ServiceQueueName))
                 {
@@ -145,7 +145,7 @@ namespace Client
             {
                 Message msg = rec_Q.EndReceive(e.AsyncResult);
                 msg.BodyStream.Position = 0;
-                Msg Mes = (Msg)x.Deserialize(msg.BodyStream);
+                Msg Mes = (Msg)msgSerializer.Deserialize(msg.BodyStream);
                 Received(Mes);
             }
             catch (Exception ex)

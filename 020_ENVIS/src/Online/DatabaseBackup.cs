@@ -47,16 +47,16 @@ namespace ENVIS.Online
             {
                 if (File.Exists(String.Format("{0}{1}", this.main.ConfigsFolderName, FileName)))
                 {
-                    XmlSerializer x = new XmlSerializer(typeof(QUADETOR.Remoting.Message.MsgBody));
+                    XmlSerializer serializer = new XmlSerializer(typeof(QUADETOR.Remoting.Message.MsgBody));
                     TextReader rdr;
-                    QUADETOR.Remoting.Message.MsgBody myBook = null;
+                    QUADETOR.Remoting.Message.MsgBody msgBody = null;
 
                     // The file is read as UTF-16 to match the encoding Save writes with.
                     using (rdr = new StreamReader(String.Format("{0}{1}", this.main.ConfigsFolderName, FileName), System.Text.Encoding.Unicode))
                     {
-                        myBook = (QUADETOR.Remoting.Message.MsgBody)x.Deserialize(rdr);
+                        msgBody = (QUADETOR.Remoting.Message.MsgBody)serializer.Deserialize(rdr);
                     }
-                    LoadFromStructure(myBook);
+                    LoadFromStructure(msgBody);
                 }
             }
             catch (System.InvalidOperationException e) { ServiceLog.Error("Wrong format of file", e); }

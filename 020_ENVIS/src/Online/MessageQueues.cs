@@ -197,7 +197,7 @@ namespace ENVIS.Online
                 string path = string.Format(@".\private$\{0}", Ms.hd.Qname);
                 if (MessageQueue.Exists(path))
                 {
-                    x.Serialize(msg.BodyStream, Ms);
+                    msgSerializer.Serialize(msg.BodyStream, Ms);
                     msg.Label = "Reply";
 
                     lock (Zamek_SendQ)
@@ -266,7 +266,7 @@ namespace ENVIS.Online
             }
         }
 
-        public static XmlSerializer x = new XmlSerializer(typeof(QUADETOR.Remoting.Message.Msg));
+        public static XmlSerializer msgSerializer = new XmlSerializer(typeof(QUADETOR.Remoting.Message.Msg));
         public static Object Zamek_SendQ = new Object();
 
         public void Save(QUADETOR.Remoting.Message.Msg Mes)
@@ -277,13 +277,13 @@ namespace ENVIS.Online
                 {
                     return;
                 }
-                XmlSerializer x = new XmlSerializer(typeof(QUADETOR.Remoting.Message.Msg));
+                XmlSerializer serializer = new XmlSerializer(typeof(QUADETOR.Remoting.Message.Msg));
 
                 main.CheckAndCreateFolder(main.ConfigsFolderName);
 
                 using (StreamWriter wl = new StreamWriter(string.Format(@"{0}Msg.xml", main.ConfigsFolderName), false, Encoding.Unicode))
                 {
-                    x.Serialize(wl, Mes);
+                    serializer.Serialize(wl, Mes);
                     wl.Flush();
                 }
 

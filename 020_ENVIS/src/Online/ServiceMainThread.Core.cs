@@ -174,9 +174,9 @@ namespace ENVIS.Online
             Msg Mes;
             try
             {
-                lock (x)
+                lock (msgSerializer)
                 {
-                    Mes = (Msg)x.Deserialize(m.BodyStream);
+                    Mes = (Msg)msgSerializer.Deserialize(m.BodyStream);
                 }
             }
             catch (Exception ex)

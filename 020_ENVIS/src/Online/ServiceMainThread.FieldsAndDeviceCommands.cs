@@ -24,7 +24,7 @@ namespace ENVIS.Online
 {
     public partial class ServiceMainThread
     {
-        private XmlSerializer x = new XmlSerializer(typeof(QUADETOR.Remoting.Message.Msg));
+        private XmlSerializer msgSerializer = new XmlSerializer(typeof(QUADETOR.Remoting.Message.Msg));
         public QUADETOR.Remoting.Structures.Statistics Stat = new QUADETOR.Remoting.Structures.Statistics();
         public object StatLock = new object();
         private object SendingLock = new object();
