@@ -107,15 +107,15 @@ namespace DashBoard
 
                 fileC = p + f + fI;
                 string workFile = fileC;
-                int num = 1;
+                int suffix = 1;
                 string fileI = p + f + ".CSV";
                 // A numeric suffix is added until neither the .cea file nor the .CSV file exists.
                 // For example, if "x.cea" exists, the names become "x(1).cea" and "x(1).CSV".
                 while (File.Exists(workFile) || File.Exists(fileI))
                 {
-                    workFile = p + f + "(" + num.ToString() + ")" + fI;
-                    fileI = p + f + "(" + num.ToString() + ").CSV";
-                    num++;
+                    workFile = p + f + "(" + suffix.ToString() + ")" + fI;
+                    fileI = p + f + "(" + suffix.ToString() + ").CSV";
+                    suffix++;
                 }
                 fileC = workFile;
                 file = fileI;

@@ -366,13 +366,13 @@ namespace ENVIS.Online
                     // LastIndexOf return -1 and Insert throws, which the outer catch reports by
                     // mail.
                     backupingFile = fileName.Insert(fileName.LastIndexOf('.'), "-" + DateTime.Now.ToString("dd_MM_yy_HH_mm_ss"));
-                    int num = 0;
+                    int suffix = 0;
                     while (File.Exists(backupingFile))
                     {
                         // The suffix counter is appended only while a file with that name exists,
                         // giving "db-05_03_24_14_30_00_0.bak", then "_1" and so on; the clock is
                         // read again each pass, so the stamp can change between tries.
-                        backupingFile = fileName.Insert(fileName.LastIndexOf('.'), "-" + DateTime.Now.ToString("dd_MM_yy_HH_mm_ss") + "_" + (num++).ToString());
+                        backupingFile = fileName.Insert(fileName.LastIndexOf('.'), "-" + DateTime.Now.ToString("dd_MM_yy_HH_mm_ss") + "_" + (suffix++).ToString());
                     }
                 }
                 object message = null;

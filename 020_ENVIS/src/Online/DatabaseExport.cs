@@ -1645,12 +1645,12 @@ namespace ENVIS.Online
             if (setting.KeepBackups > 0 && setting.LastFiles != null && setting.LastFiles.Count > setting.KeepBackups)
             {
                 List<string[]> nametodel = new List<string[]>();
-                int num = setting.LastFiles.Count - setting.KeepBackups;
-                for (int i = 0; i < num; i++)
+                int excess = setting.LastFiles.Count - setting.KeepBackups;
+                for (int i = 0; i < excess; i++)
                 {
                     nametodel.Add(setting.LastFiles[i]);
                 }
-                setting.LastFiles.RemoveRange(0, num);
+                setting.LastFiles.RemoveRange(0, excess);
                 foreach (string[] name in nametodel)
                     foreach (string n in name)
                         if (File.Exists(n))
@@ -1699,12 +1699,12 @@ namespace ENVIS.Online
             if (setting.KeepBackups > 0 && setting.LastFiles != null && setting.LastFiles.Count > setting.KeepBackups)
             {
                 List<string[]> nametodel = new List<string[]>();
-                int num = setting.LastFiles.Count - setting.KeepBackups;
-                for (int i = 0; i < num; i++)
+                int excess = setting.LastFiles.Count - setting.KeepBackups;
+                for (int i = 0; i < excess; i++)
                 {
                     nametodel.Add(setting.LastFiles[i]);
                 }
-                setting.LastFiles.RemoveRange(0, num);
+                setting.LastFiles.RemoveRange(0, excess);
                 foreach (string[] name in nametodel)
                     foreach (string n in name)
                         if (File.Exists(n))
