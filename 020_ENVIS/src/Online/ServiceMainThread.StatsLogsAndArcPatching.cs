@@ -634,7 +634,7 @@ namespace ENVIS.Online
                         if (ap.isPaused)
                         {
                             ArcPatching.SetProgress(DeviceID, Progress.Paused);
-                            Thread.Sleep(1000 * 2);
+                            Thread.Sleep(seconds * 2);
                         }
                     } while (ap.isPaused);
                     
