@@ -94,12 +94,12 @@ namespace ENVIS.Online
                 try
                 {
                     using (SW.Start())
-                        Loop2();
+                        RefreshDevices();
                 }
                 catch (Exception ex) { log.Error(ex); }
                 // Twelve rounds of a 5 second sleep make about one full refresh per minute, while
                 // download status is saved every 5 seconds and Stop is checked at the same rate.
-                for (int i2 = 0; i2 < 12; i2++)
+                for (int i = 0; i < 12; i++)
                 {
                     // Runs exactly once; it only wraps the sleep and stop check.
                     for (int j = 0; j < 1; j++)
@@ -119,7 +119,7 @@ namespace ENVIS.Online
             }
         }
 
-        private void Loop2()
+        private void RefreshDevices()
         {
             // Mark and sweep: every known URL is marked for deletion, Refresh clears the mark on
             // URLs still in use, and the ones still marked are removed below.
@@ -682,12 +682,12 @@ namespace ENVIS.Online
                                         // configuration.
                                         foreach (var item2 in baseGroup.GetRecordsByCfgID(g))
                                         {
-                                            SmpDeviceUrl url2;
+                                            SmpDeviceUrl urlRecord;
                                             using (SW.Start($"DBSet.Refresh.SmpDeviceUrl.Reload()"))
                                                 lock (this)
                                                 {
                                                     var t = item2.identifyDB.deviceUrl;
-                                                    if (t == null) url2 = null;
+                                                    if (t == null) urlRecord = null;
                                                     else
                                                     {
                                                         // The URL records are reloaded from the database so
@@ -695,12 +695,12 @@ namespace ENVIS.Online
                                                         foreach (var item3 in t.ToArray())
                                                             item3.Reload();
                                                         t.Reload();
-                                                        url2 = t.Count == 0 ? null : t[0];
+                                                        urlRecord = t.Count == 0 ? null : t[0];
                                                     }
                                                 }
-                                            if (url2 != null)
+                                            if (urlRecord != null)
                                             {
-                                                url = url2.key.deviceUrl;
+                                                url = urlRecord.key.deviceUrl;
                                                 int devId;
                                                 if (urlDevD.TryGetValue(url, out IntDel ide))
                                                 {
@@ -718,15 +718,15 @@ namespace ENVIS.Online
                                                         var msg = new Msg()
                                                         {
                                                             hd = new MsgHead(),
-                                                            bd = new MsgBody() { UrlTime = url2.Time, AvailableDevice = new AvailableDevice(new DeviceUrl(url)) }
+                                                            bd = new MsgBody() { UrlTime = urlRecord.Time, AvailableDevice = new AvailableDevice(new DeviceUrl(url)) }
                                                         };
                                                         main.DevList.AddDev(msg);
                                                         main.DevList.Identify(msg);
                                                         devId = msg.hd.Device;
                                                     }
-                                                    else if (url2.Time > modified)
+                                                    else if (urlRecord.Time > modified)
                                                     {
-                                                        var msg = new Msg() { hd = new MsgHead() { Device = devId }, bd = new MsgBody() { UrlTime = url2.Time, AvailableDevice = new AvailableDevice(new DeviceUrl(url)) } };
+                                                        var msg = new Msg() { hd = new MsgHead() { Device = devId }, bd = new MsgBody() { UrlTime = urlRecord.Time, AvailableDevice = new AvailableDevice(new DeviceUrl(url)) } };
                                                         main.DevList.SetDevice(msg);
                                                     }
                                                     ide = new IntDel(devId, false);
@@ -1314,11 +1314,11 @@ namespace ENVIS.Online
                             smpNull || archs.Contains(item.arch))
                                 try
                                 {
-                                    int type1;
+                                    int opType;
                                     switch (item.arch)
                                     {
                                         case 254:
-                                            type1 = 1;
+                                            opType = 1;
                                             at = EArchiveType.eMainDenni;
                                             adf = new ActDataFilter()
                                             {
@@ -1330,13 +1330,13 @@ namespace ENVIS.Online
                                             adff = null;
                                             break;
                                         case 253:
-                                            type1 = 1;
+                                            opType = 1;
                                             at = EArchiveType.eAllSwitchLog;
                                             adf = null;
                                             adff = null;
                                             break;
                                         case 252:
-                                            type1 = 1;
+                                            opType = 1;
                                             at = EArchiveType.eAvgGreaterHour;
                                             adf = null;
                                             adff = new AvgDataFilter()
@@ -1348,7 +1348,7 @@ namespace ENVIS.Online
                                             };
                                             break;
                                         default:
-                                            type1 = 0;
+                                            opType = 0;
                                             at = (EArchiveType)item.arch;
                                             adf = null;
                                             adff = null;
@@ -1377,7 +1377,7 @@ namespace ENVIS.Online
                                                 ArcConfig = new SmpArcConfig() { MainStartRecTime = new DateTime(1800, 1, 1) },
                                                 ToFile = new ToFile(),
                                                 ResArchiveList = new List<ResArchive>(),
-                                                OpType = type1,
+                                                OpType = opType,
                                                 isDB = true
                                             }
                                         },
