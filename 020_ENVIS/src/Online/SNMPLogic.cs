@@ -453,7 +453,7 @@ namespace ENVIS.Online
         /// <summary>
         /// Same as SetType with the Sequence tag; nested sequences are built inner-first.
         /// </summary>
-        public void CreateSequence2(List<byte> data)
+        public void CreateSequence(List<byte> data)
         {
             try
             {
