@@ -193,7 +193,7 @@ namespace DashBoard3
             tmppath = tmppath + "\\";
             // The merge writes to 0.cea inside the temp folder, and the user-facing path is passed
             // separately as UserFileName.
-            string tmppath2 = tmppath + "0.cea";
+            string tempCeaFile = tmppath + "0.cea";
 
             var FileName = cFileName.Text;
             // A trailing .cea in any letter case is stripped and then appended in lower case, so
@@ -231,7 +231,7 @@ namespace DashBoard3
                 mng.aggAverage = i.AggAverage;
             }
             mng.UserFileName = userp;
-            mng.FileName = tmppath2;
+            mng.FileName = tempCeaFile;
             mng.flist = list;
             mng.ri = ri;
 
