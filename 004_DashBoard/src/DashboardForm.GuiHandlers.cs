@@ -206,7 +206,7 @@ namespace DashBoard
 				// Scale factor relative to the 8.25 pt base font. With c = 1, r = 9.25 / 8.25 ≈
 				// 1.12, so the 610 px archive group becomes 683 px wide. Every width below is a
 				// base pixel size times r.
-				float r = (float)(c + 8.25f) / 8.25f;
+				float r = (c + 8.25f) / 8.25f;
 				int dw = (int)(610f * r);
 				this.gArchive.Width = dw;
 				this.gArchive.Left = (this.pArchiveDownload.Width - dw) / 2;

@@ -532,7 +532,7 @@ namespace ENVIS.Online
             List<ActualDataStructure> output = new List<ActualDataStructure>();
 			if (this != null && this.Count > 0)
 			{
-				DateTime DtMin = DateTime.Now.AddMinutes((double)(-(double)minutes));
+				DateTime DtMin = DateTime.Now.AddMinutes(-(double)minutes);
 				int i = Count - 1;
 				// Collects entries newer than the cutoff, newest first.
 				while (this[i].LastUpdateTime > DtMin)
@@ -670,7 +670,7 @@ namespace ENVIS.Online
                                         // Actual values are not taken from the input; NaN and 255
                                         // mark them as not yet measured.
                                         alarm.ActualValue = Single.NaN;
-                                        alarm.ActualValueDigital = (byte)(255);
+                                        alarm.ActualValueDigital = 255;
                                     }
                                 }
                                 if (main.DevList.GetDevID(alarmsStruct.DevUrl.UrlString) != 0)
@@ -901,7 +901,7 @@ namespace ENVIS.Online
                         foreach (Alarms alarm in Mes.bd.AlarmsStruct.Alarms)
                         {
                             alarm.ActualValue = Single.NaN;
-                            alarm.ActualValueDigital = (byte)(255);
+                            alarm.ActualValueDigital = 255;
                         }
                     }
                     AlarmDict[dev.DeviceUrl.UrlString] = Mes.bd.AlarmsStruct;

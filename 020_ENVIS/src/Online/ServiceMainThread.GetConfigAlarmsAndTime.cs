@@ -780,7 +780,7 @@ namespace ENVIS.Online
                 smpConfig = new SmpConfig();
                 int iC = dev.uni.GetConfIC("General");
                 smpConfig.TimeZone = (byte)(12 + dev.uni.GetValue<byte>(iC, "SummerTime", 0));
-                smpConfig.SummerTime = (byte)(dev.uni.GetValue<byte>(iC, "SummerTime", 0));
+                smpConfig.SummerTime = dev.uni.GetValue<byte>(iC, "SummerTime", 0);
             }
 
             Mes.bd = new MsgBody() { SmpConfig = smpConfig, SmpRTCTime = smpRTCTime,  CIdentification = cIdentification };

@@ -628,7 +628,7 @@ namespace ENVIS.Online
 		{
 			DateTime now = DateTime.Now;
 			now = now.ToUniversalTime();
-			DateTime since = now.AddHours((double)(-(double)hours));
+			DateTime since = now.AddHours(-(double)hours);
 			now = DateTime.Now;
 			DateTime until = now.ToUniversalTime();
 			List<DateRange> intervals = null;
