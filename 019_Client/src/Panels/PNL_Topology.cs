@@ -85,20 +85,20 @@ namespace Client.Panels
 
         private void timer1_Tick(object sender, EventArgs e)
         {
-            List<AlarmC_NEW> aa = new List<AlarmC_NEW>();
+            List<AlarmC_NEW> labelAlarms = new List<AlarmC_NEW>();
             // Labels without Data are skipped. An empty canvas sends nothing.
             foreach (Control ctrl in panelControl2.Controls)
             {
                 if (ctrl is Label_ActData)
                 {
                     if((ctrl as Label_ActData).Data!=null)
-                        aa.Add((ctrl as Label_ActData).Data);
+                        labelAlarms.Add((ctrl as Label_ActData).Data);
                 }
             }
-            if (aa.Count > 0)
+            if (labelAlarms.Count > 0)
             {
                 MsgBody B = new MsgBody();
-                B.ListAlarmC = aa;
+                B.ListAlarmC = labelAlarms;
                 main.queues.Send("DEBUG_GETDATATOPOLOGY", B);
             }
         }
