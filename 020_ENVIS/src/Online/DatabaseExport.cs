@@ -1133,7 +1133,7 @@ namespace ENVIS.Online
 
         private SmpObjectDB[] GetObjekts(List<MnameObject> list, ENVIS.Facade.IDataSource DS)
         {
-            List<SmpObjectDB> resul = new List<SmpObjectDB>();
+            List<SmpObjectDB> result = new List<SmpObjectDB>();
             if (list == null) return null;
             var dd = DS.DefaultSession;
             SmpObjectDB[] AllObjects = main.MyGetObjects((Session)dd);
@@ -1142,10 +1142,10 @@ namespace ENVIS.Online
             {
                 foreach (SmpObjectDB o in AllObjects)
                 {
-                    if (mo.Object == o.objekt && mo.ObjectAlias == o.Alias) resul.Add(o);
+                    if (mo.Object == o.objekt && mo.ObjectAlias == o.Alias) result.Add(o);
                 }
             }
-            return resul.ToArray();
+            return result.ToArray();
         }
 
         private bool SmpIdentifyEquals(SmpIdentify a, SmpIdentify b)
@@ -1172,7 +1172,7 @@ namespace ENVIS.Online
 
         private SmpMeasNameDB[] GetRecords(List<MnameObject> list, ENVIS.Facade.IDataSource DS)
         {
-            List<SmpMeasNameDB> resul = new List<SmpMeasNameDB>();
+            List<SmpMeasNameDB> result = new List<SmpMeasNameDB>();
             if (list == null) return null;
             var dd = DS.DefaultSession;
             SmpObjectDB[] AllObjects = main.MyGetObjects((Session)dd);
@@ -1191,14 +1191,14 @@ namespace ENVIS.Online
                                 if (sm.measName == mo.MName && sm.Alias == mo.MNameAlias && sm.identifyDB.objekt.objekt == mo.Object
                                     && sm.identifyDB.objekt.Alias == mo.ObjectAlias && SmpIdentifyEquals(sm.identifyDB, mo.SmpIdentify))
                                 {
-                                    resul.Add(sm);
+                                    result.Add(sm);
                                 }
                             }
                         }
                     }
                 }
             }
-            return resul.ToArray();
+            return result.ToArray();
         }
 
         public void SetFiles(long ID, string[] filenames)

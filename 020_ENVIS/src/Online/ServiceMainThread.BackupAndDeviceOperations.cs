@@ -100,10 +100,10 @@ namespace ENVIS.Online
 					if (oldConfigDir != null)
 					{
 						//old service instance should be an update, and should be stopped
-						string sCv2 = Directory.GetParent(oldConfigDir).ToString();
-						int ix = sCv2.LastIndexOf('.');
+						string oldConfigParent = Directory.GetParent(oldConfigDir).ToString();
+						int ix = oldConfigParent.LastIndexOf('.');
 						float cv;
-						if (ix > 0 && float.TryParse(sCv2.Substring(ix - 1), System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo, out cv))
+						if (ix > 0 && float.TryParse(oldConfigParent.Substring(ix - 1), System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo, out cv))
 						{
 							StopService("ENVIS.Online.Service-" + cv.ToString("0.0", System.Globalization.NumberFormatInfo.InvariantInfo), manualStop);
 						}
@@ -696,12 +696,12 @@ namespace ENVIS.Online
 		{
 			XPCollection objs = new XPCollection(s, typeof(SmpObjectDB));
 			objs.Sorting.Add(new SortProperty("objekt", DevExpress.Xpo.DB.SortingDirection.Ascending));
-			SmpObjectDB[] objss = new SmpObjectDB[objs.Count];
-			for (int i = 0; i < objss.Length; i++)
+			SmpObjectDB[] objects = new SmpObjectDB[objs.Count];
+			for (int i = 0; i < objects.Length; i++)
 			{
-				objss[i] = (SmpObjectDB)objs[i];
+				objects[i] = (SmpObjectDB)objs[i];
 			}
-			return objss;
+			return objects;
 		}
 
 		public void DisconnectPausedDevices()

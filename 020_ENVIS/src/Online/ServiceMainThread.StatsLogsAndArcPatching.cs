@@ -433,7 +433,7 @@ namespace ENVIS.Online
             EZpusobStahovani down;
             DeviceManager devMan = null;
             EDestinationStahovani dest;
-            DownloadManager down2 = null;
+            DownloadManager archiveDownload = null;
 
             TimeSpan sleeptime = new TimeSpan(0, 1, 0);
             List<DownloadManager> downloadops = new List<DownloadManager>();
@@ -557,9 +557,9 @@ namespace ENVIS.Online
                         string dbt_DBPwd = ArcItem.DB.PasswordD;
                         foreach (EArchiveType ArcType in ArcItem.ArcType)
                         {
-                            down2 = new DownloadManager(devMan, null, down, dest, (int)ArcType);
-                            down2.Dest_Set(dbt_SQLServer, dbt_DBName, dbt_DBUserID, dbt_DBPwd);
-                            downloadops.Add(down2);
+                            archiveDownload = new DownloadManager(devMan, null, down, dest, (int)ArcType);
+                            archiveDownload.Dest_Set(dbt_SQLServer, dbt_DBName, dbt_DBUserID, dbt_DBPwd);
+                            downloadops.Add(archiveDownload);
                         }
                     }
 
