@@ -76,7 +76,7 @@ namespace DashBoard
 		{
 			Brush backgroundBrush = e.Appearance.GetBackBrush(e.Cache);
 			e.Graphics.FillRectangle(backgroundBrush, e.Bounds);
-			int rad = (int)((float)e.Bounds.Height / 3.6f);
+			int rad = (int)(e.Bounds.Height / 3.6f);
 			int cx = e.Bounds.Left + e.Bounds.Width / 2;
 			int cy = e.Bounds.Top + e.Bounds.Height / 2;
 			Rectangle r = new Rectangle(cx - rad, cy - rad, 2 * rad, 2 * rad);

@@ -1083,7 +1083,7 @@ namespace ENVIS.Online
                         {
                             // Device testing is toggled only when DevStatusTesting exists. No
                             // reply is sent.
-                            if(DevStatusTesting != null) DevStatusTesting.EnableDisable((long)Mes.hd.Device);
+                            if(DevStatusTesting != null) DevStatusTesting.EnableDisable(Mes.hd.Device);
                         
                         } else if (Mes.hd.Req == "DEVMAINTENANCE_TIMESYNC_ENBLDSBL")
                         {
