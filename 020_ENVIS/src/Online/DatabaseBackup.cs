@@ -47,16 +47,16 @@ namespace ENVIS.Online
             {
                 if (File.Exists(String.Format("{0}{1}", this.main.ConfigsFolderName, FileName)))
                 {
-                    XmlSerializer x = new XmlSerializer(typeof(QUADETOR.Remoting.Message.MsgBody));
+                    XmlSerializer serializer = new XmlSerializer(typeof(QUADETOR.Remoting.Message.MsgBody));
                     TextReader rdr;
-                    QUADETOR.Remoting.Message.MsgBody myBook = null;
+                    QUADETOR.Remoting.Message.MsgBody msgBody = null;
 
                     // The file is read as UTF-16 to match the encoding Save writes with.
                     using (rdr = new StreamReader(String.Format("{0}{1}", this.main.ConfigsFolderName, FileName), System.Text.Encoding.Unicode))
                     {
-                        myBook = (QUADETOR.Remoting.Message.MsgBody)x.Deserialize(rdr);
+                        msgBody = (QUADETOR.Remoting.Message.MsgBody)serializer.Deserialize(rdr);
                     }
-                    LoadFromStructure(myBook);
+                    LoadFromStructure(msgBody);
                 }
             }
             catch (System.InvalidOperationException e) { ServiceLog.Error("Wrong format of file", e); }
@@ -366,13 +366,13 @@ namespace ENVIS.Online
                     // LastIndexOf return -1 and Insert throws, which the outer catch reports by
                     // mail.
                     backupingFile = fileName.Insert(fileName.LastIndexOf('.'), "-" + DateTime.Now.ToString("dd_MM_yy_HH_mm_ss"));
-                    int num = 0;
+                    int suffix = 0;
                     while (File.Exists(backupingFile))
                     {
                         // The suffix counter is appended only while a file with that name exists,
                         // giving "db-05_03_24_14_30_00_0.bak", then "_1" and so on; the clock is
                         // read again each pass, so the stamp can change between tries.
-                        backupingFile = fileName.Insert(fileName.LastIndexOf('.'), "-" + DateTime.Now.ToString("dd_MM_yy_HH_mm_ss") + "_" + (num++).ToString());
+                        backupingFile = fileName.Insert(fileName.LastIndexOf('.'), "-" + DateTime.Now.ToString("dd_MM_yy_HH_mm_ss") + "_" + (suffix++).ToString());
                     }
                 }
                 object message = null;

@@ -183,18 +183,18 @@ namespace ENVIS.Online
                     List<DBExport> listExp = new List<DBExport>();
                     foreach (var val in Dict)
                     {
-                        var val1 = val.Value;
-                        if(val1.DBSetting == null)
+                        var export = val.Value;
+                        if(export.DBSetting == null)
                         {   //old volume
-                            listExp.Add(val1);
+                            listExp.Add(export);
                         }
                         else { // save status to server
                             var sts = new ENVIS.Model.ExportOnlineStatus();
-                            sts.Time = val1.LastTime;
-                            sts.Result = val1.LastResult?.ToString();
-                            sts.Files = val1.LastFiles;
-                            sts.range = val1.Range;
-                            main.dBSettings.SaveStatus(val1.DBSetting, sts.ToBytes(), 0);
+                            sts.Time = export.LastTime;
+                            sts.Result = export.LastResult?.ToString();
+                            sts.Files = export.LastFiles;
+                            sts.range = export.Range;
+                            main.dBSettings.SaveStatus(export.DBSetting, sts.ToBytes(), 0);
                         }
                     }
                     XmlSerializer deserializer = new XmlSerializer(typeof(MsgBody));
@@ -1133,7 +1133,7 @@ namespace ENVIS.Online
 
         private SmpObjectDB[] GetObjekts(List<MnameObject> list, ENVIS.Facade.IDataSource DS)
         {
-            List<SmpObjectDB> resul = new List<SmpObjectDB>();
+            List<SmpObjectDB> result = new List<SmpObjectDB>();
             if (list == null) return null;
             var dd = DS.DefaultSession;
             SmpObjectDB[] AllObjects = main.MyGetObjects((Session)dd);
@@ -1142,10 +1142,10 @@ namespace ENVIS.Online
             {
                 foreach (SmpObjectDB o in AllObjects)
                 {
-                    if (mo.Object == o.objekt && mo.ObjectAlias == o.Alias) resul.Add(o);
+                    if (mo.Object == o.objekt && mo.ObjectAlias == o.Alias) result.Add(o);
                 }
             }
-            return resul.ToArray();
+            return result.ToArray();
         }
 
         private bool SmpIdentifyEquals(SmpIdentify a, SmpIdentify b)
@@ -1172,7 +1172,7 @@ namespace ENVIS.Online
 
         private SmpMeasNameDB[] GetRecords(List<MnameObject> list, ENVIS.Facade.IDataSource DS)
         {
-            List<SmpMeasNameDB> resul = new List<SmpMeasNameDB>();
+            List<SmpMeasNameDB> result = new List<SmpMeasNameDB>();
             if (list == null) return null;
             var dd = DS.DefaultSession;
             SmpObjectDB[] AllObjects = main.MyGetObjects((Session)dd);
@@ -1191,14 +1191,14 @@ namespace ENVIS.Online
                                 if (sm.measName == mo.MName && sm.Alias == mo.MNameAlias && sm.identifyDB.objekt.objekt == mo.Object
                                     && sm.identifyDB.objekt.Alias == mo.ObjectAlias && SmpIdentifyEquals(sm.identifyDB, mo.SmpIdentify))
                                 {
-                                    resul.Add(sm);
+                                    result.Add(sm);
                                 }
                             }
                         }
                     }
                 }
             }
-            return resul.ToArray();
+            return result.ToArray();
         }
 
         public void SetFiles(long ID, string[] filenames)
@@ -1645,12 +1645,12 @@ namespace ENVIS.Online
             if (setting.KeepBackups > 0 && setting.LastFiles != null && setting.LastFiles.Count > setting.KeepBackups)
             {
                 List<string[]> nametodel = new List<string[]>();
-                int num = setting.LastFiles.Count - setting.KeepBackups;
-                for (int i = 0; i < num; i++)
+                int excess = setting.LastFiles.Count - setting.KeepBackups;
+                for (int i = 0; i < excess; i++)
                 {
                     nametodel.Add(setting.LastFiles[i]);
                 }
-                setting.LastFiles.RemoveRange(0, num);
+                setting.LastFiles.RemoveRange(0, excess);
                 foreach (string[] name in nametodel)
                     foreach (string n in name)
                         if (File.Exists(n))
@@ -1699,12 +1699,12 @@ namespace ENVIS.Online
             if (setting.KeepBackups > 0 && setting.LastFiles != null && setting.LastFiles.Count > setting.KeepBackups)
             {
                 List<string[]> nametodel = new List<string[]>();
-                int num = setting.LastFiles.Count - setting.KeepBackups;
-                for (int i = 0; i < num; i++)
+                int excess = setting.LastFiles.Count - setting.KeepBackups;
+                for (int i = 0; i < excess; i++)
                 {
                     nametodel.Add(setting.LastFiles[i]);
                 }
-                setting.LastFiles.RemoveRange(0, num);
+                setting.LastFiles.RemoveRange(0, excess);
                 foreach (string[] name in nametodel)
                     foreach (string n in name)
                         if (File.Exists(n))

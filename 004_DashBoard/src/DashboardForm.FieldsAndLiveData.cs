@@ -27,7 +27,7 @@ namespace DashBoard
     /// </summary>
     public partial class DashboardForm : Form, IOperationResultProvider, IInvocable
     {
-        // Designer fields (InitializeComponent in DashboardForm.3.cs).
+        // Designer fields (InitializeComponent in DashboardForm.Designer.cs).
         private DevExpress.XtraEditors.SplitContainerControl splitContainerControl1;
         private DevExpress.XtraEditors.SplitContainerControl splitContainerControl3;
         private DevExpress.XtraTreeList.TreeList tConfig;
@@ -548,19 +548,19 @@ namespace DashBoard
                 if (dataE != null)
                     foreach (UniArchiveBase re in dataE)
                         energy[re.Time] = re;
-                CExport ex2 = new CExport();
+                CExport csvExport = new CExport();
                 using (StreamWriter w = new StreamWriter(csv))
                 {
                     if (data.Count > 0)
                     {
-                        w.WriteLine(ex2.GetHeader(data, dataE));
-                        w.WriteLine(ex2.GetHeaderJ(data, dataE));
+                        w.WriteLine(csvExport.GetHeader(data, dataE));
+                        w.WriteLine(csvExport.GetHeaderJ(data, dataE));
                     }
                     foreach (UniArchiveBase r in data)
                     {
                         UniArchiveBase re;
                         energy.TryGetValue(r.Time, out re);
-                        w.WriteLine(ex2.GetDataS(r, re));
+                        w.WriteLine(csvExport.GetDataS(r, re));
                     }
                 }
                 if (dataE != null)

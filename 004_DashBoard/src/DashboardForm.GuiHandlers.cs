@@ -76,7 +76,7 @@ namespace DashBoard
 		{
 			Brush backgroundBrush = e.Appearance.GetBackBrush(e.Cache);
 			e.Graphics.FillRectangle(backgroundBrush, e.Bounds);
-			int rad = (int)((float)e.Bounds.Height / 3.6f);
+			int rad = (int)(e.Bounds.Height / 3.6f);
 			int cx = e.Bounds.Left + e.Bounds.Width / 2;
 			int cy = e.Bounds.Top + e.Bounds.Height / 2;
 			Rectangle r = new Rectangle(cx - rad, cy - rad, 2 * rad, 2 * rad);
@@ -206,7 +206,7 @@ namespace DashBoard
 				// Scale factor relative to the 8.25 pt base font. With c = 1, r = 9.25 / 8.25 ≈
 				// 1.12, so the 610 px archive group becomes 683 px wide. Every width below is a
 				// base pixel size times r.
-				float r = (float)(c + 8.25f) / 8.25f;
+				float r = (c + 8.25f) / 8.25f;
 				int dw = (int)(610f * r);
 				this.gArchive.Width = dw;
 				this.gArchive.Left = (this.pArchiveDownload.Width - dw) / 2;
