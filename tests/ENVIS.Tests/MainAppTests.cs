@@ -15,7 +15,7 @@ using Xunit;
 namespace ENVIS.Tests.MainApp
 {
     /// <summary>
-    /// The main program's faults of issue 21 that its own classes reach: report chapters over a whole
+    /// The main program's jobs that its own classes reach: report chapters over a whole
     /// file (AllData), the View and File menus as the window builds them, the device's type read back
     /// from a .cea, context-menu colours and the message box's wrapped text.
     /// </summary>

@@ -163,7 +163,7 @@ namespace ENVIS.Tests.MainUiJobs
 
         /// <summary>
         /// Edit Virtual Device with a definition missing its closing '&gt;', then with a formula missing
-        /// its ')': OK shows the XML error, then the formula's, and the editor stays open; the mended
+        /// its ')': OK shows the XML error, then the formula's, and the editor stays open; the corrected
         /// definition's OK (no "Duplicate type name" left by the failed formula) stores the device keyed
         /// to its own record, and the saved file opens again with the device's values.
         /// </summary>

@@ -19,7 +19,7 @@ using Xunit;
 namespace ENVIS.Tests.OnlineService
 {
     /// <summary>
-    /// Follow-up jobs of the online service: the device configuration as the client's DevConfigForm asks for it and
+    /// Jobs of the online service: the device configuration as the client's DevConfigForm asks for it and
     /// writes it, and the MQTT store (MQTT.xml enabled) of what a device publishes.
     /// </summary>
     public partial class OnlineServiceTests

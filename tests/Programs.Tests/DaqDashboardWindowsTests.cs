@@ -19,7 +19,7 @@ using static ENVIS.Tests.Dashboards.DashboardsJobTests;
 namespace ENVIS.Tests.Dashboards
 {
     /// <summary>ENVIS.Daq's notes and meter window, DashBoard's connect, config and download, DashBoard3's config and CEA manager.</summary>
-    public class DaqDashboardRound4Tests
+    public class DaqDashboardWindowsTests
     {
         static object Get(object o, string name)
         {
