@@ -10,18 +10,18 @@ using QUADETOR.Structures;
 using QUADETOR.Structures.SMP;
 using Xunit;
 
-namespace ENVIS.Tests.MainLeftovers
+namespace ENVIS.Tests.MainPqWeekGraphPage
 {
     /// <summary>
-    /// Issue 13's leftovers that the project's classes reach: the weekly EN 50160 / EN 61000-2-4
-    /// voltage evaluation (014 PqWeek) that the 012 and 011 reports print.
+    /// The weekly EN 50160 / EN 61000-2-4 voltage evaluation (014 PqWeek) that the 012 and 011
+    /// reports print, the dashboard's oscillogram graph range and the Input/Output setting page.
     /// </summary>
-    public class MainLeftoversTests
+    public class MainPqWeekGraphPageTests
     {
         static readonly DateTime T0 = new DateTime(2024, 1, 2, 0, 0, 0, DateTimeKind.Utc);
 
         /// <summary>A .cea holding one SMQ analyser (universal archive archId) with rows of the given float quantities, stepMs apart from T0, each quantity at value; written through the model's own store.</summary>
-        static string MainLeftoversMakeCea(byte archId, uint stepMs, int rows, float value, params UniPropDesc[] props)
+        static string MainPqWeekGraphPageMakeCea(byte archId, uint stepMs, int rows, float value, params UniPropDesc[] props)
         {
             string cea = Path.Combine(Path.GetTempPath(), "envis_mainleftovers_" + Guid.NewGuid().ToString("N") + ".cea");
             DataLayerHelper.DefaultSessionInit();
@@ -52,9 +52,9 @@ namespace ENVIS.Tests.MainLeftovers
         /// inside both bands in every row (100 %).
         /// </summary>
         [Fact]
-        public void MainLeftovers_PqWeek_VoltagesInsideBands_CountInEveryRow()
+        public void MainPqWeekGraphPage_PqWeek_VoltagesInsideBands_CountInEveryRow()
         {
-            string cea = MainLeftoversMakeCea(0, 600000, 6, 240f, Enumerable.Range(1, 3).Select(p => new UniPropDesc(typeof(float), "U" + p, "V", "U", "avg")).ToArray());
+            string cea = MainPqWeekGraphPageMakeCea(0, 600000, 6, 240f, Enumerable.Range(1, 3).Select(p => new UniPropDesc(typeof(float), "U" + p, "V", "U", "avg")).ToArray());
             try
             {
                 var ds = new FileDataSource(cea);
@@ -85,11 +85,11 @@ namespace ENVIS.Tests.MainLeftovers
         /// is the latest row's time, not 0 (30 December 1899).
         /// </summary>
         [Fact]
-        public void MainLeftovers_OscillogramGraph_ScrollsToLatestRow() { WindowThread.Run(MainLeftovers_OscillogramGraph_ScrollsToLatestRow_); }
+        public void MainPqWeekGraphPage_OscillogramGraph_ScrollsToLatestRow() { WindowThread.Run(MainPqWeekGraphPage_OscillogramGraph_ScrollsToLatestRow_); }
 
-        void MainLeftovers_OscillogramGraph_ScrollsToLatestRow_()
+        void MainPqWeekGraphPage_OscillogramGraph_ScrollsToLatestRow_()
         {
-            string cea = MainLeftoversMakeCea((byte)SmpArchiveTypes.RawData, 60000, 3, 1f, new UniPropDesc(typeof(float), "S1", "V", "Wave"));
+            string cea = MainPqWeekGraphPageMakeCea((byte)SmpArchiveTypes.RawData, 60000, 3, 1f, new UniPropDesc(typeof(float), "S1", "V", "Wave"));
             try
             {
                 var ds = new FileDataSource(cea);
@@ -114,7 +114,7 @@ namespace ENVIS.Tests.MainLeftovers
         /// its item editor (C_IO_Item), whose designer code loads its pictures from the form's resources.
         /// </summary>
         [Fact]
-        public void MainLeftovers_InputOutputSettingPage_LoadsItsResources()
+        public void MainPqWeekGraphPage_InputOutputSettingPage_LoadsItsResources()
         {
             WindowThread.Run(() =>
             {
