@@ -10,126 +10,126 @@ namespace QCompensation
     public Combinator(Compensator[] comp)
     {
       // One entry per on/off combination, so an empty array gives a single all-zero entry.
-      int num1 = (int) Math.Pow(2.0, (double) comp.Length);
+      int combinationCount = (int) Math.Pow(2.0, comp.Length);
       this.comp = comp;
-      this.combi = new Combinator.CompS[num1];
+      this.combi = new Combinator.CompS[combinationCount];
       // Bit k of the index selects comp[k]. For example, index 5 (binary 101) sums comp[0] and
       // comp[2]. Index stays below 2^Length, so no bit points past the array.
-      for (int index = 0; index < num1; ++index)
+      for (int index = 0; index < combinationCount; ++index)
       {
-        float num2 = 0.0f;
-        float num3 = 0.0f;
-        float num4 = 0.0f;
+        float sumPhase1 = 0.0f;
+        float sumPhase2 = 0.0f;
+        float sumPhase3 = 0.0f;
         if ((index & 1) > 0)
         {
-          num2 += comp[0].Phase1;
-          num3 += comp[0].Phase2;
-          num4 += comp[0].Phase3;
+          sumPhase1 += comp[0].Phase1;
+          sumPhase2 += comp[0].Phase2;
+          sumPhase3 += comp[0].Phase3;
         }
         if ((index & 2) > 0)
         {
-          num2 += comp[1].Phase1;
-          num3 += comp[1].Phase2;
-          num4 += comp[1].Phase3;
+          sumPhase1 += comp[1].Phase1;
+          sumPhase2 += comp[1].Phase2;
+          sumPhase3 += comp[1].Phase3;
         }
         if ((index & 4) > 0)
         {
-          num2 += comp[2].Phase1;
-          num3 += comp[2].Phase2;
-          num4 += comp[2].Phase3;
+          sumPhase1 += comp[2].Phase1;
+          sumPhase2 += comp[2].Phase2;
+          sumPhase3 += comp[2].Phase3;
         }
         if ((index & 8) > 0)
         {
-          num2 += comp[3].Phase1;
-          num3 += comp[3].Phase2;
-          num4 += comp[3].Phase3;
+          sumPhase1 += comp[3].Phase1;
+          sumPhase2 += comp[3].Phase2;
+          sumPhase3 += comp[3].Phase3;
         }
         if ((index & 16) > 0)
         {
-          num2 += comp[4].Phase1;
-          num3 += comp[4].Phase2;
-          num4 += comp[4].Phase3;
+          sumPhase1 += comp[4].Phase1;
+          sumPhase2 += comp[4].Phase2;
+          sumPhase3 += comp[4].Phase3;
         }
         if ((index & 32) > 0)
         {
-          num2 += comp[5].Phase1;
-          num3 += comp[5].Phase2;
-          num4 += comp[5].Phase3;
+          sumPhase1 += comp[5].Phase1;
+          sumPhase2 += comp[5].Phase2;
+          sumPhase3 += comp[5].Phase3;
         }
         if ((index & 64) > 0)
         {
-          num2 += comp[6].Phase1;
-          num3 += comp[6].Phase2;
-          num4 += comp[6].Phase3;
+          sumPhase1 += comp[6].Phase1;
+          sumPhase2 += comp[6].Phase2;
+          sumPhase3 += comp[6].Phase3;
         }
         if ((index & 128) > 0)
         {
-          num2 += comp[7].Phase1;
-          num3 += comp[7].Phase2;
-          num4 += comp[7].Phase3;
+          sumPhase1 += comp[7].Phase1;
+          sumPhase2 += comp[7].Phase2;
+          sumPhase3 += comp[7].Phase3;
         }
         if ((index & 256) > 0)
         {
-          num2 += comp[8].Phase1;
-          num3 += comp[8].Phase2;
-          num4 += comp[8].Phase3;
+          sumPhase1 += comp[8].Phase1;
+          sumPhase2 += comp[8].Phase2;
+          sumPhase3 += comp[8].Phase3;
         }
         if ((index & 512) > 0)
         {
-          num2 += comp[9].Phase1;
-          num3 += comp[9].Phase2;
-          num4 += comp[9].Phase3;
+          sumPhase1 += comp[9].Phase1;
+          sumPhase2 += comp[9].Phase2;
+          sumPhase3 += comp[9].Phase3;
         }
         if ((index & 1024) > 0)
         {
-          num2 += comp[10].Phase1;
-          num3 += comp[10].Phase2;
-          num4 += comp[10].Phase3;
+          sumPhase1 += comp[10].Phase1;
+          sumPhase2 += comp[10].Phase2;
+          sumPhase3 += comp[10].Phase3;
         }
         if ((index & 2048) > 0)
         {
-          num2 += comp[11].Phase1;
-          num3 += comp[11].Phase2;
-          num4 += comp[11].Phase3;
+          sumPhase1 += comp[11].Phase1;
+          sumPhase2 += comp[11].Phase2;
+          sumPhase3 += comp[11].Phase3;
         }
         if ((index & 4096) > 0)
         {
-          num2 += comp[12].Phase1;
-          num3 += comp[12].Phase2;
-          num4 += comp[12].Phase3;
+          sumPhase1 += comp[12].Phase1;
+          sumPhase2 += comp[12].Phase2;
+          sumPhase3 += comp[12].Phase3;
         }
         if ((index & 8192) > 0)
         {
-          num2 += comp[13].Phase1;
-          num3 += comp[13].Phase2;
-          num4 += comp[13].Phase3;
+          sumPhase1 += comp[13].Phase1;
+          sumPhase2 += comp[13].Phase2;
+          sumPhase3 += comp[13].Phase3;
         }
         if ((index & 16384) > 0)
         {
-          num2 += comp[14].Phase1;
-          num3 += comp[14].Phase2;
-          num4 += comp[14].Phase3;
+          sumPhase1 += comp[14].Phase1;
+          sumPhase2 += comp[14].Phase2;
+          sumPhase3 += comp[14].Phase3;
         }
         if ((index & 32768) > 0)
         {
-          num2 += comp[15].Phase1;
-          num3 += comp[15].Phase2;
-          num4 += comp[15].Phase3;
+          sumPhase1 += comp[15].Phase1;
+          sumPhase2 += comp[15].Phase2;
+          sumPhase3 += comp[15].Phase3;
         }
         if ((index & 65536) > 0)
         {
-          num2 += comp[16].Phase1;
-          num3 += comp[16].Phase2;
-          num4 += comp[16].Phase3;
+          sumPhase1 += comp[16].Phase1;
+          sumPhase2 += comp[16].Phase2;
+          sumPhase3 += comp[16].Phase3;
         }
         if ((index & 131072) > 0)
         {
-          num2 += comp[17].Phase1;
-          num3 += comp[17].Phase2;
-          num4 += comp[17].Phase3;
+          sumPhase1 += comp[17].Phase1;
+          sumPhase2 += comp[17].Phase2;
+          sumPhase3 += comp[17].Phase3;
         }
         // The totals are fixed here, so later changes to stage values are not seen.
-        this.combi[index] = new Combinator.CompS(num2, num3, num4);
+        this.combi[index] = new Combinator.CompS(sumPhase1, sumPhase2, sumPhase3);
       }
     }
 
@@ -141,9 +141,9 @@ namespace QCompensation
       float pQ2,
       float pQ3)
     {
-      float num1 = 0.0f;
-      float MaxValue = float.MaxValue;
-      float MinValue = float.MinValue;
+      float overcompensation = 0.0f;
+      float bestTotalResidual = float.MaxValue;
+      float bestOvercompensation = float.MinValue;
       int bestInd = 0;
       int index = 0;
       // This is the residual per phase before any stage is added.
@@ -155,29 +155,29 @@ namespace QCompensation
         float Phase1_2 = Phase1_1 + compS.Phase1;
         float Phase2_2 = Phase2_1 + compS.Phase2;
         float Phase3_2 = Phase3_1 + compS.Phase3;
-        // num1 sums only the negative residuals (overcompensation), so it is zero or less. For
+        // overcompensation sums only the negative residuals, so it is zero or less. For
         // example, residuals (2, -1, 3) give -1.
-        num1 = (double) Phase1_2 < 0.0 ? Phase1_2 : 0.0f;
-        if ((double) Phase2_2 < 0.0)
-          num1 += Phase2_2;
-        if ((double) Phase3_2 < 0.0)
-          num1 += Phase3_2;
+        overcompensation = Phase1_2 < 0.0 ? Phase1_2 : 0.0f;
+        if (Phase2_2 < 0.0)
+          overcompensation += Phase2_2;
+        if (Phase3_2 < 0.0)
+          overcompensation += Phase3_2;
         // A tie on overcompensation is broken by the smallest total residual. Among equal totals,
         // the earliest index wins.
-        if ((double) num1 == (double) MinValue)
+        if (overcompensation == bestOvercompensation)
         {
-          float num2 = Phase1_2 + Phase2_2 + Phase3_2;
-          if ((double) num2 < (double) MaxValue)
+          float totalResidual = Phase1_2 + Phase2_2 + Phase3_2;
+          if (totalResidual < bestTotalResidual)
           {
-            MaxValue = num2;
+            bestTotalResidual = totalResidual;
             bestInd = index;
           }
         }
-        else if ((double) num1 > (double) MinValue)
+        else if (overcompensation > bestOvercompensation)
         {
-          MinValue = num1;
+          bestOvercompensation = overcompensation;
           // The tie-break minimum restarts for the new overcompensation level.
-          MaxValue = Phase1_2 + Phase2_2 + Phase3_2;
+          bestTotalResidual = Phase1_2 + Phase2_2 + Phase3_2;
           bestInd = index;
         }
         ++index;
