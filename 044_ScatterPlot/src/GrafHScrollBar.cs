@@ -30,40 +30,40 @@ namespace ScatterPlot
 		private void ShowTriangles()
 		{
 			// Pixels per animation step; integer division, so widths under 100 give 0.
-			float num = (float)(this.Width / 100);
+			float stepWidth = (float)(this.Width / 100);
 			using (Graphics graphics = base.CreateGraphics())
 			{
 				// Three triangles one step apart, lighter ones trailing. As cntr falls from
 				// AnimLength, they move toward higher x.
-				this.ShowTriangle(new SolidBrush(Color.FromArgb(240, 170, 170)), graphics, (float)(this.AnimLength / 2 - 1 - this.cntr) * num + (float)(this.Width / 2));
-				this.ShowTriangle(new SolidBrush(Color.FromArgb(255, 110, 110)), graphics, (float)(this.AnimLength / 2 - this.cntr) * num + (float)(this.Width / 2));
-				this.ShowTriangle(Brushes.Red, graphics, (float)(this.AnimLength / 2 + 1 - this.cntr) * num + (float)(this.Width / 2));
+				this.ShowTriangle(new SolidBrush(Color.FromArgb(240, 170, 170)), graphics, (float)(this.AnimLength / 2 - 1 - this.cntr) * stepWidth + (float)(this.Width / 2));
+				this.ShowTriangle(new SolidBrush(Color.FromArgb(255, 110, 110)), graphics, (float)(this.AnimLength / 2 - this.cntr) * stepWidth + (float)(this.Width / 2));
+				this.ShowTriangle(Brushes.Red, graphics, (float)(this.AnimLength / 2 + 1 - this.cntr) * stepWidth + (float)(this.Width / 2));
 			}
 		}
 
 		private void ShowTriangle(Brush brush, Graphics g, float x)
 		{
-			PointF[] array = new PointF[3];
-			array[0].X = -0.5f;
-			array[0].Y = 0f;
-			array[1].X = -0.5f;
-			array[1].Y = 1f;
-			array[2].X = 0.5f;
-			array[2].Y = 0.5f;
-			float num = (float)this.Height;
-			for (int i = 0; i < array.Length; i++)
+			PointF[] points = new PointF[3];
+			points[0].X = -0.5f;
+			points[0].Y = 0f;
+			points[1].X = -0.5f;
+			points[1].Y = 1f;
+			points[2].X = 0.5f;
+			points[2].Y = 0.5f;
+			float height = (float)this.Height;
+			for (int i = 0; i < points.Length; i++)
 			{
-				array[i].X *= num;
-				array[i].X += x;
-				array[i].Y *= num;
+				points[i].X *= height;
+				points[i].X += x;
+				points[i].Y *= height;
 				// For leftward animation, the points are mirrored across the control, so the arrow
 				// points and moves left.
 				if (!this.right)
 				{
-					array[i].X = (float)this.Width - array[i].X;
+					points[i].X = (float)this.Width - points[i].X;
 				}
 			}
-			g.FillPolygon(brush, array);
+			g.FillPolygon(brush, points);
 		}
 
 		public void ShowAnim(bool right)
@@ -116,18 +116,18 @@ namespace ScatterPlot
 			}
 			this.Minimum = 0;
 			// Both counts round up, so a partial unit at the end is still reachable.
-			int num = (int)(((MaxTime - MinTime).Ticks + (long)((ulong)this.tick) - 1L) / (long)((ulong)this.tick));
-			int num2 = (int)(((selMaxTime - selMinTime).Ticks + (long)((ulong)this.tick) - 1L) / (long)((ulong)this.tick));
-			this.Maximum = num;
+			int rangeUnits = (int)(((MaxTime - MinTime).Ticks + (long)((ulong)this.tick) - 1L) / (long)((ulong)this.tick));
+			int selectionUnits = (int)(((selMaxTime - selMinTime).Ticks + (long)((ulong)this.tick) - 1L) / (long)((ulong)this.tick));
+			this.Maximum = rangeUnits;
 			this.Value = (int)((selMinTime - MinTime).Ticks / (long)((ulong)this.tick));
 			// The thumb width is the selection length, capped at the whole range.
-			if (num2 >= num)
+			if (selectionUnits >= rangeUnits)
 			{
-				base.LargeChange = num;
+				base.LargeChange = rangeUnits;
 			}
 			else
 			{
-				base.LargeChange = num2;
+				base.LargeChange = selectionUnits;
 			}
 			// An arrow click moves the window by one full window width.
 			base.SmallChange = base.LargeChange;
@@ -140,14 +140,14 @@ namespace ScatterPlot
 			if (this.isLargeChangeing & this.Maximum > 0)
 			{
 				// Pixel x where the thumb starts.
-				int num = (int)((ulong)((long)this.Value * (long)this.Width) / (ulong)((long)this.Maximum));
+				int thumbStartX = (int)((ulong)((long)this.Value * (long)this.Width) / (ulong)((long)this.Maximum));
 				if (pos > this.Width)
 				{
 					pos = this.Width;
 				}
 				// Moves the selection end to the pointer, keeping the start. With Width 200,
 				// Maximum 1000, Value 250 and pos 150, LargeChange becomes 500.
-				if (pos > num)
+				if (pos > thumbStartX)
 				{
 					base.LargeChange = (int)((long)((ulong)((long)pos * (long)this.Maximum) / (ulong)((long)this.Width)) - this.Value);
 				}
@@ -202,16 +202,16 @@ namespace ScatterPlot
 				this.scrollLabel.Left = x - 5 - this.scrollLabel.Width;
 			}
 			this.scrollLabel.Invalidate();
-			int num = e.NewValue - e.OldValue;
+			int delta = e.NewValue - e.OldValue;
 			// On large jumps, an increment shorter than the configured step is extended to the
 			// full step.
-			if (num > 10000)
+			if (delta > 10000)
 			{
-				if (e.Type == ScrollEventType.SmallIncrement && base.SmallChange > num)
+				if (e.Type == ScrollEventType.SmallIncrement && base.SmallChange > delta)
 				{
 					e.NewValue = e.OldValue + base.SmallChange;
 				}
-				if (e.Type == ScrollEventType.LargeIncrement && base.LargeChange > num)
+				if (e.Type == ScrollEventType.LargeIncrement && base.LargeChange > delta)
 				{
 					e.NewValue = e.OldValue + base.LargeChange;
 				}

@@ -285,8 +285,8 @@ namespace ScatterPlot
 		private void lbZ_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			// A constant colour uses only the From colour.
-			bool flag = lbZ.SelectedIndex != 0;
-			ceTo.Enabled = flag;
+			bool usesToColour = lbZ.SelectedIndex != 0;
+			ceTo.Enabled = usesToColour;
 		}
 
 		private void lbScatterPlots_DrawItem(object sender, ListBoxDrawItemEventArgs e)
