@@ -555,7 +555,7 @@ namespace PQTrendOscilogramReport
                 XRLabel linelabl;
                 Report_UT table = null;
                 int uniCnt = 0;
-                int flag;
+                int rowInTable;
                 TupleS<DateTime, DateTime, DateTime, int> ev;
                 const int rowLimit = 43;
                 string fff = GridFunctions.fffTimeFormat;
@@ -583,9 +583,9 @@ namespace PQTrendOscilogramReport
                     for (int i = 0; i < uniCnt; i++)
                     {
                         ev = uniEvents[i];
-                        flag = i % rowLimit;
+                        rowInTable = i % rowLimit;
 
-                        if (flag == 0)
+                        if (rowInTable == 0)
                         {
                             rowPnl = new XRPanel
                             {
@@ -615,7 +615,7 @@ namespace PQTrendOscilogramReport
                             table.Table.LocationFloat = new PointFloat(0, x);
                             rowPnl.Controls.Add(table.Table);
                         }
-                        table.SetText(flag + 1, new string[] { ev.Item1.ToString(fff), ev.Item2.ToString(fff), ev.Item3.ToString(fff), (ev.Item4 == 0) ? GlobalTR.Oscillogram : GlobalTR.Trend });
+                        table.SetText(rowInTable + 1, new string[] { ev.Item1.ToString(fff), ev.Item2.ToString(fff), ev.Item3.ToString(fff), (ev.Item4 == 0) ? GlobalTR.Oscillogram : GlobalTR.Trend });
                     }
                 }
 
@@ -1567,20 +1567,20 @@ namespace PQTrendOscilogramReport
             {
                 public int Compare(OscilogramTrendPicture x, OscilogramTrendPicture y)
                 {
-                    int flag = x.EventTime.CompareTo(y.EventTime);
-                    if (flag == 0)
+                    int order = x.EventTime.CompareTo(y.EventTime);
+                    if (order == 0)
                     {
-                        flag = x.RecID.CompareTo(y.RecID);
-                        if (flag == 0)
+                        order = x.RecID.CompareTo(y.RecID);
+                        if (order == 0)
                         {
-                            flag = x.ChartType.CompareTo(y.ChartType);
-                            if (flag == 0)
+                            order = x.ChartType.CompareTo(y.ChartType);
+                            if (order == 0)
                             {
-                                flag = x.FromTime.CompareTo(y.FromTime);
+                                order = x.FromTime.CompareTo(y.FromTime);
                             }
                         }
                     }
-                    return flag;
+                    return order;
                 }
             }
 
