@@ -542,7 +542,7 @@ namespace RVCReport.eplug
 						break;
 					}
 				}
-				string text = null;
+				string periodText = null;
 				foreach (KeyValuePair<DateTime, Dictionary<SmpMeasNameDB, RVCCalculator>> group in SortByKey(byInterval))
 				{
 					if (hasContent)
@@ -551,18 +551,18 @@ namespace RVCReport.eplug
 					}
 					hasContent = true;
 					float top = y;
-					text = null;
+					periodText = null;
 					foreach (KeyValuePair<SmpMeasNameDB, RVCCalculator> pair in group.Value)
 					{
 						XRLabel label;
-						if (text == null)
+						if (periodText == null)
 						{
-							text = mainInterval.TimeToString(group.Key);
-							label = Report_UT.CreateLabels(pair.Key.MeasurementPath, text, ref y, titleLabel, true);
+							periodText = mainInterval.TimeToString(group.Key);
+							label = Report_UT.CreateLabels(pair.Key.MeasurementPath, periodText, ref y, titleLabel, true);
 						}
 						else
 						{
-							label = Report_UT.CreateLabels(pair.Key.MeasurementPath, text, ref y, titleLabel, addBookMark: false);
+							label = Report_UT.CreateLabels(pair.Key.MeasurementPath, periodText, ref y, titleLabel, addBookMark: false);
 						}
 						Report_UT table = pair.Value.CreateTable(report, ref y, intervalLimit, totalLimit);
 						// 876 is the usable height of a page in report units; a section taller
@@ -608,12 +608,12 @@ namespace RVCReport.eplug
 			}
 			// Any fixed reference date gives the length of one interval; for a month it depends on
 			// the month, here January.
-			DateTime dateTime = new DateTime(2000, 1, 1);
-			DateTime toDate = dateTime;
-			calc.interval.AddInterval(dateTime, ref toDate);
+			DateTime referenceDate = new DateTime(2000, 1, 1);
+			DateTime toDate = referenceDate;
+			calc.interval.AddInterval(referenceDate, ref toDate);
 			// A period table is shown only if the report covers more than two such intervals, for
 			// example more than 14 days for weeks.
-			if (ts.Ticks <= (toDate - dateTime).Ticks * 2)
+			if (ts.Ticks <= (toDate - referenceDate).Ticks * 2)
 			{
 				return null;
 			}
