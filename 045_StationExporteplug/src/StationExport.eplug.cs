@@ -172,7 +172,7 @@ namespace StationExport.eplug
         List<RecStats> recs = new List<RecStats>();
         int progressPos = 0;
         DateTime from = DateTime.MaxValue, to = DateTime.MinValue;
-        DateTime nextProgressReport = DateTime.Now;
+        DateTime lastProgressReport = DateTime.Now;
         foreach (SmpMeasNameDB item in record)
         {
           // A cancel stops the export at the next record too; the check below the loop then returns null.
@@ -195,8 +195,8 @@ namespace StationExport.eplug
               var en = rows.GetEnumerator();
               if (en.MoveNext())
               {
-                UniArchiveBase row1 = en.Current as UniArchiveBase;
-                fromRows = row1.Time;
+                UniArchiveBase firstRow = en.Current as UniArchiveBase;
+                fromRows = firstRow.Time;
                 do
                 {
                   pos++;
@@ -215,8 +215,8 @@ namespace StationExport.eplug
                   {
                     // Progress is reported at most every 200 ms. Within the loop a cancel request is
                     // checked only at these moments, and it stops only the current archive loop.
-                    TimeSpan timeSpan = DateTime.Now - nextProgressReport;
-                    if (timeSpan.TotalMilliseconds > 200)
+                    TimeSpan sinceLastReport = DateTime.Now - lastProgressReport;
+                    if (sinceLastReport.TotalMilliseconds > 200)
                     {
                       // The fraction of the current archive is scaled into its 1000-unit slot. The
                       // long multiply keeps pos * 1000 from overflowing int on very large row
@@ -224,7 +224,7 @@ namespace StationExport.eplug
                       // 2250.
                       downloadProg.OperationsCompleted = progressPos + (int)((pos * 1000L) / count);
                       OM.ReportProgress(downloadProg, null);
-                      nextProgressReport = DateTime.Now;
+                      lastProgressReport = DateTime.Now;
                       if (OM.isCanceling)
                         break;
                     }
@@ -250,8 +250,8 @@ namespace StationExport.eplug
               var en = rows.GetEnumerator();
               if (en.MoveNext())
               {
-                UniArchiveBase row1 = en.Current as UniArchiveBase;
-                fromRows = row1.Time;
+                UniArchiveBase firstRow = en.Current as UniArchiveBase;
+                fromRows = firstRow.Time;
                 do
                 {
                   pos++;
@@ -266,12 +266,12 @@ namespace StationExport.eplug
                   tmpRec.AddPQEvent(row);
                   if (OM != null)
                   {
-                    TimeSpan timeSpan = DateTime.Now - nextProgressReport;
-                    if (timeSpan.TotalMilliseconds > 200)
+                    TimeSpan sinceLastReport = DateTime.Now - lastProgressReport;
+                    if (sinceLastReport.TotalMilliseconds > 200)
                     {
                       downloadProg.OperationsCompleted = progressPos + (int)((pos * 1000L) / count);
                       OM.ReportProgress(downloadProg, null);
-                      nextProgressReport = DateTime.Now;
+                      lastProgressReport = DateTime.Now;
                       if (OM.isCanceling)
                         break;
                     }
@@ -295,8 +295,8 @@ namespace StationExport.eplug
               var en = rows.GetEnumerator();
               if (en.MoveNext())
               {
-                UniArchiveBase row1 = en.Current as UniArchiveBase;
-                fromRows = row1.Time;
+                UniArchiveBase firstRow = en.Current as UniArchiveBase;
+                fromRows = firstRow.Time;
                 do
                 {
                   pos++;
@@ -311,12 +311,12 @@ namespace StationExport.eplug
                   tmpRec.AddJaltaro(row);
                   if (OM != null)
                   {
-                    TimeSpan timeSpan = DateTime.Now - nextProgressReport;
-                    if (timeSpan.TotalMilliseconds > 200)
+                    TimeSpan sinceLastReport = DateTime.Now - lastProgressReport;
+                    if (sinceLastReport.TotalMilliseconds > 200)
                     {
                       downloadProg.OperationsCompleted = progressPos + (int)((pos * 1000L) / count);
                       OM.ReportProgress(downloadProg, null);
-                      nextProgressReport = DateTime.Now;
+                      lastProgressReport = DateTime.Now;
                       if (OM.isCanceling)
                         break;
                     }
