@@ -566,7 +566,7 @@ namespace PluginInstaller
                 return MessageBoxShow(this, string.Format(RT.Archive0DoesNotContainAnySupportedPlugin, fileInst), RT.Warning, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == System.Windows.Forms.DialogResult.OK;
             }
             string[] allFiles = Directory.GetFiles(tmpDir, "*.*", SearchOption.AllDirectories);
-            string toDest, item2;
+            string toDest, relativePath;
             List<string> itemsToRollback = new List<string>();
             List<string> okItems = new List<string>();
             bool isNewFile;
@@ -577,14 +577,14 @@ namespace PluginInstaller
                 // "$SUBDIR$" folder (9 characters with its leading backslash) is placed next to
                 // the plugins folder rather than inside it, e.g. "\$SUBDIR$\lib\x.dll" goes to
                 // DirPlugins\..\lib\x.dll.
-                item2 = item.Remove(0, tmpDir.Length);
-                if (item2.StartsWith("\\$SUBDIR$"))
+                relativePath = item.Remove(0, tmpDir.Length);
+                if (relativePath.StartsWith("\\$SUBDIR$"))
                 {
-                    toDest = DirPlugins + "\\..\\" + item2.Remove(0, 9);
+                    toDest = DirPlugins + "\\..\\" + relativePath.Remove(0, 9);
                 }
                 else
                 {
-                    toDest = DirPlugins + item2;
+                    toDest = DirPlugins + relativePath;
                 }
                 if (!MoveFileN(item, toDest, out isNewFile))
                 {

@@ -131,13 +131,13 @@ namespace QCompensation
             var enumerator = rows.GetEnumerator();
             if (enumerator.MoveNext())
             {
-                SmpArchiveMainDB row1 = enumerator.Current as SmpArchiveMainDB;
-                timeLast = row1.key.Time;
+                SmpArchiveMainDB row = enumerator.Current as SmpArchiveMainDB;
+                timeLast = row.key.Time;
                 XtimeLast = ZedGraph.XDate.DateTimeToXLDate(timeLast);
                 do
                 {
-                    row1 = enumerator.Current as SmpArchiveMainDB;
-                    usedVal = compensation.Next(row1);
+                    row = enumerator.Current as SmpArchiveMainDB;
+                    usedVal = compensation.Next(row);
                     Time_1 = compensation.Time;
                     XTime = ZedGraph.XDate.DateTimeToXLDate(Time_1);
                     // Unusable rows are skipped. Only the first unusable row after a valid one
