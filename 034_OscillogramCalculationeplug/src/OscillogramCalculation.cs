@@ -709,13 +709,13 @@ namespace OscillogramCalculation.eplug
 
                             // Min and max are tracked on squared magnitude to avoid a sqrt per
                             // block. Sum takes the root and scales it once when writing.
-                            double mod_2 = c.Im * c.Im + c.Re * c.Re;
+                            double modSquared = c.Im * c.Im + c.Re * c.Re;
 
-                            if (mod_2 > harmMax[i])
-                                harmMax[i] = (float)mod_2;
+                            if (modSquared > harmMax[i])
+                                harmMax[i] = (float)modSquared;
 
-                            if (mod_2 < harmMin[i])
-                                harmMin[i] = (float)mod_2;
+                            if (modSquared < harmMin[i])
+                                harmMin[i] = (float)modSquared;
                         }
                     }
                     else

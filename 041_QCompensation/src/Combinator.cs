@@ -147,26 +147,26 @@ namespace QCompensation
       int bestInd = 0;
       int index = 0;
       // This is the residual per phase before any stage is added.
-      float Phase1_1 = Q1 - pQ1;
-      float Phase2_1 = Q2 - pQ2;
-      float Phase3_1 = Q3 - pQ3;
+      float baseResidual1 = Q1 - pQ1;
+      float baseResidual2 = Q2 - pQ2;
+      float baseResidual3 = Q3 - pQ3;
       foreach (Combinator.CompS compS in this.combi)
       {
-        float Phase1_2 = Phase1_1 + compS.Phase1;
-        float Phase2_2 = Phase2_1 + compS.Phase2;
-        float Phase3_2 = Phase3_1 + compS.Phase3;
+        float residual1 = baseResidual1 + compS.Phase1;
+        float residual2 = baseResidual2 + compS.Phase2;
+        float residual3 = baseResidual3 + compS.Phase3;
         // overcompensation sums only the negative residuals, so it is zero or less. For
         // example, residuals (2, -1, 3) give -1.
-        overcompensation = Phase1_2 < 0.0 ? Phase1_2 : 0.0f;
-        if (Phase2_2 < 0.0)
-          overcompensation += Phase2_2;
-        if (Phase3_2 < 0.0)
-          overcompensation += Phase3_2;
+        overcompensation = residual1 < 0.0 ? residual1 : 0.0f;
+        if (residual2 < 0.0)
+          overcompensation += residual2;
+        if (residual3 < 0.0)
+          overcompensation += residual3;
         // A tie on overcompensation is broken by the smallest total residual. Among equal totals,
         // the earliest index wins.
         if (overcompensation == bestOvercompensation)
         {
-          float totalResidual = Phase1_2 + Phase2_2 + Phase3_2;
+          float totalResidual = residual1 + residual2 + residual3;
           if (totalResidual < bestTotalResidual)
           {
             bestTotalResidual = totalResidual;
@@ -177,7 +177,7 @@ namespace QCompensation
         {
           bestOvercompensation = overcompensation;
           // The tie-break minimum restarts for the new overcompensation level.
-          bestTotalResidual = Phase1_2 + Phase2_2 + Phase3_2;
+          bestTotalResidual = residual1 + residual2 + residual3;
           bestInd = index;
         }
         ++index;

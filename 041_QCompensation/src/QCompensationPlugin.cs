@@ -125,7 +125,7 @@ namespace QCompensation
             OM.ReportProgress(progress, null); //to display max count value on progress panel
 
             DateTime timeLast = DateTime.MinValue;
-            DateTime Time_1;
+            DateTime compTime;
             double XtimeLast;
             double XTime;
             var enumerator = rows.GetEnumerator();
@@ -138,8 +138,8 @@ namespace QCompensation
                 {
                     row = enumerator.Current as SmpArchiveMainDB;
                     usedVal = compensation.Next(row);
-                    Time_1 = compensation.Time;
-                    XTime = ZedGraph.XDate.DateTimeToXLDate(Time_1);
+                    compTime = compensation.Time;
+                    XTime = ZedGraph.XDate.DateTimeToXLDate(compTime);
                     // Unusable rows are skipped. Only the first unusable row after a valid one
                     // writes a NaN point, so the chart breaks the line there instead of joining
                     // across the gap.
@@ -232,7 +232,7 @@ namespace QCompensation
                         progress.OperationsCompleted = i;
                         OM.ReportProgress(progress, null); //to update progress panel
                     }
-                    timeLast = Time_1;
+                    timeLast = compTime;
                     XtimeLast = XTime;
                 } while (enumerator.MoveNext());
             }

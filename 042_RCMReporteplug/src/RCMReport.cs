@@ -1531,12 +1531,12 @@ namespace RCMReport.eplug
         {
             DateRange range = new DateRange(new DateTime(2017, 1, 1), new DateTime(2018, 1, 1));
 
-            SmpIdentifyDB smpIdentifyDB_3 = new SmpIdentifyDB(DevExpress.Xpo.Session.DefaultSession) { DeviceNo = 0x29A, SoftwareModules = 0x80, DeviceTypeDB = 0, PropsTypeDB = EPropsType.RC};
+            SmpIdentifyDB identify = new SmpIdentifyDB(DevExpress.Xpo.Session.DefaultSession) { DeviceNo = 0x29A, SoftwareModules = 0x80, DeviceTypeDB = 0, PropsTypeDB = EPropsType.RC};
 
             SmpMeasNameDB[] sm = new SmpMeasNameDB[]{
-                                            new SmpMeasNameDB ("Object/Record1", smpIdentifyDB_3, DevExpress.Xpo.Session.DefaultSession),
-                                            new SmpMeasNameDB ("Object/Record2", smpIdentifyDB_3, DevExpress.Xpo.Session.DefaultSession),
-                                            new SmpMeasNameDB ("Object/Record3", smpIdentifyDB_3, DevExpress.Xpo.Session.DefaultSession)
+                                            new SmpMeasNameDB ("Object/Record1", identify, DevExpress.Xpo.Session.DefaultSession),
+                                            new SmpMeasNameDB ("Object/Record2", identify, DevExpress.Xpo.Session.DefaultSession),
+                                            new SmpMeasNameDB ("Object/Record3", identify, DevExpress.Xpo.Session.DefaultSession)
                                             };
 
             XtraReport_TT xrt = new XtraReport_TT(false,false);
