@@ -193,16 +193,16 @@ namespace QCompensation
 		{
 			// The unit prefix comes from the largest magnitude, so every phase shares one unit in
 			// the text.
-			float fl = (Phase1 < 0) ? -Phase1 : Phase1;
-			float fl2 = (Phase2 < 0) ? -Phase2 : Phase2;
-			if (fl2 > fl)
-				fl = fl2;
-			fl2 = (Phase3 < 0) ? -Phase3 : Phase3;
-			if (fl2 > fl)
-				fl = fl2;
+			float maxMagnitude = (Phase1 < 0) ? -Phase1 : Phase1;
+			float magnitude = (Phase2 < 0) ? -Phase2 : Phase2;
+			if (magnitude > maxMagnitude)
+				maxMagnitude = magnitude;
+			magnitude = (Phase3 < 0) ? -Phase3 : Phase3;
+			if (magnitude > maxMagnitude)
+				maxMagnitude = magnitude;
 
 			float mul = 1;
-			string unit = QUADETORConvert.GetPrefixUnit("var", fl, ref mul);
+			string unit = QUADETORConvert.GetPrefixUnit("var", maxMagnitude, ref mul);
 			string str = "Step " + (Index + 1).ToString() + ": ";
 			bool oldYazildi = false;
 			if (Phase1 != 0)

@@ -1208,14 +1208,14 @@ namespace RCMReport.eplug
 
             public override string ToString()
             {
-                string helas = Time.ToString("F");
+                string text = Time.ToString("F");
 
                 foreach(T d in Data)
                 {
-                    helas += " | " + d.ToString();
+                    text += " | " + d.ToString();
                 }
 
-                return helas;
+                return text;
 
             }
         }

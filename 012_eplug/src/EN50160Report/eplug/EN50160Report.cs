@@ -1590,16 +1590,16 @@ namespace EN50160Report.eplug
             /// </summary>
             public static SummaryData GetErrData(List<IntervalData> Data, List<SmpMeasNameDB> records, ReportInterval interval, DateTime startTimeL, DateTime endTimeL, out List<SmpMeasNameDB> okRecs, out int okCnt, bool PQ, bool UnderV, bool OverV)
             {
-                var aa = GetAllData(Data, records, interval, startTimeL, endTimeL);
-                var timesAll = aa.times;
+                var allData = GetAllData(Data, records, interval, startTimeL, endTimeL);
+                var timesAll = allData.times;
                 okRecs = new List<SmpMeasNameDB>();
                 List<SummaryRow> rowsList = new List<SummaryRow>();
                 List<SummaryRow> rowsListErr = new List<SummaryRow>();
                 List<DateTime> timesErr = new List<DateTime>();
-                int colCnt = aa.data[0].data.Count;
+                int colCnt = allData.data[0].data.Count;
                 int i, j;
                 TupleS<int, int, int> OK;
-                foreach (var sr in aa.data)
+                foreach (var sr in allData.data)
                     if (sr.IsAllOK())
                         okRecs.Add(sr.record);
                     else
@@ -1678,32 +1678,32 @@ namespace EN50160Report.eplug
                 if (Large)
                     for (i = colStart; i < colEnd; i++)
                     {
-                        var cttt = cells[colIndx++];
-                        cttt.Padding = new PaddingInfo(4, 0, 0, 0);
+                        var headerCell = cells[colIndx++];
+                        headerCell.Padding = new PaddingInfo(4, 0, 0, 0);
                         interval.SubInterval(times[i], ref dt);
-                        cttt.Text = interval.TimeToStringShort(dt);
-                        cttt.TextAlignment = TextAlignment.MiddleCenter;
-                        cttt.BackColor = Color.White;
-                        ((XRLabel)cttt).Angle = 90;
+                        headerCell.Text = interval.TimeToStringShort(dt);
+                        headerCell.TextAlignment = TextAlignment.MiddleCenter;
+                        headerCell.BackColor = Color.White;
+                        ((XRLabel)headerCell).Angle = 90;
                     }
                 // AllData has no step to go back by: its one column is headed by its range, as in the overlays (and the EMC LF report).
                 else if (interval.Value == ReportIntervalEnum.AllOverlay || interval.Value == ReportIntervalEnum.TimeOverlay || interval.Value == ReportIntervalEnum.AllData)
                     for (i = colStart; i < colEnd; i++)
                     {
-                        var cttt = cells[colIndx++];
-                        cttt.Text = new QUADETOR.Types.DateRange(startTimeL, times[i]).InteliString(false);
-                        cttt.TextAlignment = TextAlignment.MiddleCenter;
-                        cttt.BackColor = Report_UT.HeaderColor;
+                        var headerCell = cells[colIndx++];
+                        headerCell.Text = new QUADETOR.Types.DateRange(startTimeL, times[i]).InteliString(false);
+                        headerCell.TextAlignment = TextAlignment.MiddleCenter;
+                        headerCell.BackColor = Report_UT.HeaderColor;
                     }
                 else
                     for (i = colStart; i < colEnd; i++)
                     {
-                        var cttt = cells[colIndx++];
-                        cttt.Padding = new PaddingInfo(0, 0, 0, 0);
+                        var headerCell = cells[colIndx++];
+                        headerCell.Padding = new PaddingInfo(0, 0, 0, 0);
                         interval.SubInterval(times[i], ref dt);
-                        cttt.Text = interval.TimeToStringShort(dt);
-                        cttt.TextAlignment = TextAlignment.MiddleCenter;
-                        cttt.BackColor = Report_UT.HeaderColor;
+                        headerCell.Text = interval.TimeToStringShort(dt);
+                        headerCell.TextAlignment = TextAlignment.MiddleCenter;
+                        headerCell.BackColor = Report_UT.HeaderColor;
                     }
                 float RowH = Report_UT.RowHeight;
                 XRTableRowCollection rts;
@@ -1864,8 +1864,8 @@ namespace EN50160Report.eplug
                         sr.data.Add(new TupleS<int, int, int>(0, 0, 0));
                         lRow.Add(sr);
                     }
-                    var sss = new SummaryData(time, lRow);
-                    sss.AddReportTable(0, lRow.Count, 0, 1, ReportInterval.Custom, startTimeL, report, ref panel, ref y, ref yy, PQ, UnderV, OverV);
+                    var summary = new SummaryData(time, lRow);
+                    summary.AddReportTable(0, lRow.Count, 0, 1, ReportInterval.Custom, startTimeL, report, ref panel, ref y, ref yy, PQ, UnderV, OverV);
                 }
                 var times = dataS.times;
                 int cntTime = times.Count;
