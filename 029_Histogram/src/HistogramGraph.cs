@@ -1046,10 +1046,10 @@ namespace Histogram
                             ls.OperationsCompleted = hop + counter;
                             OM.ReportProgress(ls, null);
                             if (DM != null)
-                                foreach (HistogramGraph item1 in Histograms1)
+                                foreach (HistogramGraph graph in Histograms1)
                                 {
-                                    if (item1.Auto)
-                                        item1.RefreshData(counter);
+                                    if (graph.Auto)
+                                        graph.RefreshData(counter);
                                 }
                         }
                     }
