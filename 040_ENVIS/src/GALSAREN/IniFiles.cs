@@ -138,7 +138,7 @@ namespace GALSAREN
             plik = new StreamWriter(file);
             // An empty list would throw here; WriteString always adds an entry before calling
             // this.
-            string tmp1 = seznam[0].section;
+            string currentSection = seznam[0].section;
 
             if (seznam[0].section != "")
                plik.WriteLine("[" + seznam[0].section + "]");
@@ -147,9 +147,9 @@ namespace GALSAREN
                {
                // Entries are written in list order, so a section appearing non-contiguously gets
                // repeated headers.
-               if (tmp1 != zapis.section)
+               if (currentSection != zapis.section)
                   {
-                  tmp1 = zapis.section;
+                  currentSection = zapis.section;
                   plik.WriteLine("[" + zapis.section + "]");
                   }
                plik.WriteLine(zapis.name + " = " + zapis.value);
