@@ -116,10 +116,10 @@ namespace ScatterPlot
 			}
 			this.Minimum = 0;
 			// Both counts round up, so a partial unit at the end is still reachable.
-			int rangeUnits = (int)(((MaxTime - MinTime).Ticks + (long)((ulong)this.tick) - 1L) / (long)((ulong)this.tick));
-			int selectionUnits = (int)(((selMaxTime - selMinTime).Ticks + (long)((ulong)this.tick) - 1L) / (long)((ulong)this.tick));
+			int rangeUnits = (int)(((MaxTime - MinTime).Ticks + this.tick - 1L) / this.tick);
+			int selectionUnits = (int)(((selMaxTime - selMinTime).Ticks + this.tick - 1L) / this.tick);
 			this.Maximum = rangeUnits;
-			this.Value = (int)((selMinTime - MinTime).Ticks / (long)((ulong)this.tick));
+			this.Value = (int)((selMinTime - MinTime).Ticks / this.tick);
 			// The thumb width is the selection length, capped at the whole range.
 			if (selectionUnits >= rangeUnits)
 			{
@@ -156,13 +156,13 @@ namespace ScatterPlot
 
 		public DateTime getSelMinTime(DateTime MinTime, int newValue)
 		{
-			return MinTime.AddTicks((long)(newValue * this.tick));
+			return MinTime.AddTicks(newValue * this.tick);
 		}
 
 		public DateTime getSelMaxTime(DateTime MinTime, int newValue)
 		{
 			// The end is the start plus one LargeChange of units.
-			return MinTime.AddTicks((long)(newValue * this.tick + base.LargeChange * this.tick));
+			return MinTime.AddTicks(newValue * this.tick + base.LargeChange * this.tick);
 		}
 
 		public DateTime getSelMinTime(DateTime MinTime)
