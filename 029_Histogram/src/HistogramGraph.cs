@@ -953,7 +953,7 @@ namespace Histogram
                 if (setting == null)
                     return null;
 
-                List<HistogramGraph> Histograms1 = new();
+                List<HistogramGraph> HistogramGraphs = new();
                 HistogramGraph Histogram = null;
                 int barscount = setting.BarsCount;
                 byte histType = setting.Type;
@@ -978,7 +978,7 @@ namespace Histogram
                         // because the delegate may run on another thread.
                         Histogram = new HistogramGraph(drawNotLicensed, hp.MinLimit, hp.MaxLimit, hp.UseLimits, setting.ZoomLimits, hp.PropsI[0].Name, setting.barType);
                     }, frm);
-                    Histograms1.Add(Histogram);
+                    HistogramGraphs.Add(Histogram);
                     Histogram.Auto = item.Auto;
                     Histogram.Type = histType;
                     Histogram.InitMinMax();
@@ -1012,7 +1012,7 @@ namespace Histogram
                 }
                 //add panels
                 if (DM != null)
-                    AddPanels(DM, record, Histograms1, frm);
+                    AddPanels(DM, record, HistogramGraphs, frm);
                 //count min, max
                 hop = 0;
                 int C = ArchPropsE.Count;
@@ -1046,7 +1046,7 @@ namespace Histogram
                             ls.OperationsCompleted = hop + counter;
                             OM.ReportProgress(ls, null);
                             if (DM != null)
-                                foreach (HistogramGraph graph in Histograms1)
+                                foreach (HistogramGraph graph in HistogramGraphs)
                                 {
                                     if (graph.Auto)
                                         graph.RefreshData(counter);
@@ -1057,7 +1057,7 @@ namespace Histogram
                 }
                 // Categories for auto charts can be allocated only now, once every archive has
                 // contributed to their extremes.
-                foreach (HistogramGraph item in Histograms1)
+                foreach (HistogramGraph item in HistogramGraphs)
                 {
                     if (item.Auto)
                         item.InitCategories(barscount);
@@ -1095,14 +1095,14 @@ namespace Histogram
                             ls.OperationsCompleted = hop + counter;
                             OM.ReportProgress(ls, null);
                             if (DM != null)
-                                foreach (HistogramGraph hist in Histograms1)
+                                foreach (HistogramGraph hist in HistogramGraphs)
                                 {
                                     hist.RefreshData(counter);
                                 }
                         }
                     }
                     hop += counter;
-                    foreach (HistogramGraph hist in Histograms1)
+                    foreach (HistogramGraph hist in HistogramGraphs)
                     {
                         // After each archive, all charts get a final refresh, which also releases
                         // the progress bar and enables zoom.
