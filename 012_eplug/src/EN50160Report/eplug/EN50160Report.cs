@@ -1913,18 +1913,18 @@ namespace EN50160Report.eplug
                         }
                         int colE = 0;
                         DateTime endTime = DateTime.MinValue;
-                        DateTime endTime2 = DateTime.MinValue;
+                        DateTime lastEndTime = DateTime.MinValue;
                         for (; colB < cntTime; colB++)
                         {
                             interval.SubInterval(times[colB], ref endTime);
                             endTime = divider.GetStartOfInterval(endTime);
                             // The first pass calls with an empty range, which AddReportTable
                             // ignores.
-                            if (endTime != endTime2)
+                            if (endTime != lastEndTime)
                             {
                                 dataS.AddReportTable(0, cntRow, colE, colB, interval, startTimeL, report, ref panel, ref y, ref yy, PQ, UnderV, OverV);
                                 colE = colB;
-                                endTime2 = endTime;
+                                lastEndTime = endTime;
                             }
                         }
                         dataS.AddReportTable(0, cntRow, colE, cntTime, interval, startTimeL, report, ref panel, ref y, ref yy, PQ, UnderV, OverV);
