@@ -125,21 +125,21 @@ namespace QCompensation
             OM.ReportProgress(progress, null); //to display max count value on progress panel
 
             DateTime timeLast = DateTime.MinValue;
-            DateTime Time_1;
+            DateTime compTime;
             double XtimeLast;
             double XTime;
             var enumerator = rows.GetEnumerator();
             if (enumerator.MoveNext())
             {
-                SmpArchiveMainDB row1 = enumerator.Current as SmpArchiveMainDB;
-                timeLast = row1.key.Time;
+                SmpArchiveMainDB row = enumerator.Current as SmpArchiveMainDB;
+                timeLast = row.key.Time;
                 XtimeLast = ZedGraph.XDate.DateTimeToXLDate(timeLast);
                 do
                 {
-                    row1 = enumerator.Current as SmpArchiveMainDB;
-                    usedVal = compensation.Next(row1);
-                    Time_1 = compensation.Time;
-                    XTime = ZedGraph.XDate.DateTimeToXLDate(Time_1);
+                    row = enumerator.Current as SmpArchiveMainDB;
+                    usedVal = compensation.Next(row);
+                    compTime = compensation.Time;
+                    XTime = ZedGraph.XDate.DateTimeToXLDate(compTime);
                     // Unusable rows are skipped. Only the first unusable row after a valid one
                     // writes a NaN point, so the chart breaks the line there instead of joining
                     // across the gap.
@@ -232,7 +232,7 @@ namespace QCompensation
                         progress.OperationsCompleted = i;
                         OM.ReportProgress(progress, null); //to update progress panel
                     }
-                    timeLast = Time_1;
+                    timeLast = compTime;
                     XtimeLast = XTime;
                 } while (enumerator.MoveNext());
             }
