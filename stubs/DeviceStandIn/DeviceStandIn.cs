@@ -252,12 +252,12 @@ namespace DeviceStandIn
             CreateConfigPages();
 
             // The electricity meter's phases and tariffs (the configuration's "Elmeter" group; 031 SmpActDataC and
-            // 014 ServiceBll.7 read Icnt/Tcnt there).
+            // 014 ServiceBll.DownloadAct read Icnt/Tcnt there).
             AddGroup(UniConfig, ElmeterIc, "Elmeter");
             AddItem(UniConfig, "Icnt", ElmeterIc, UniversalConfigs.Etyp.ET_u8, 0, (byte)ElmeterIcnt);
             AddItem(UniConfig, "Tcnt", ElmeterIc, UniversalConfigs.Etyp.ET_u8, 0, (byte)ElmeterTcnt);
 
-            // Actual values by the names the universal readers take them (014 ServiceBll.4, 031 SmpActDataC): group
+            // Actual values by the names the universal readers take them (014 ServiceBll.CreateRow, 031 SmpActDataC): group
             // "Act" with the phase quantities as single values and the currents and powers as arrays (L1, L2, L3,
             // then the three-phase sum), group "El" with the energy counters (tariff by tariff, the phases side by side).
             UniAct = new UniversalConfigs();

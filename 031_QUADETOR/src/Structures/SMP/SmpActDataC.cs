@@ -615,7 +615,7 @@ namespace QUADETOR.Structures.SMP
         /// <summary>
         /// Universal device: reads the actual-data groups that cUpd selects (all selected items when
         /// ActDictList is given) and takes the per-phase values by the item names the archive
-        /// download uses (014 ServiceBll.4/.7), see FillUni.
+        /// download uses (014 ServiceBll.CreateRow/.DownloadAct), see FillUni.
         /// </summary>
         bool UpdateUni()
         {
@@ -674,7 +674,7 @@ namespace QUADETOR.Structures.SMP
             if (ic != -1)
             {
                 // phase quantities: "U1".."U3", "U12"/"U23"/"U31", "THDu1".., "Ufh1".., "Uavg1"..
-                // as single values; currents and powers as arrays (names as 014 ServiceBll.4 reads them)
+                // as single values; currents and powers as arrays (names as 014 ServiceBll.CreateRow reads them)
                 uLN = Phases(ic, "U", "1", "2", "3");
                 uLL = Phases(ic, "U", "12", "23", "31");
                 uTHD = Phases(ic, "THDu", "1", "2", "3");
@@ -697,12 +697,12 @@ namespace QUADETOR.Structures.SMP
                 frekvence = UNI.GetValue<float>(ic, "F", float.NegativeInfinity);
                 F200 = UNI.GetValue<float>(ic, "F200", float.NegativeInfinity);
                 unbU = UNI.GetValue<float>(ic, "UnbU", float.NegativeInfinity);
-                // phase order as 014 ServiceBll.4 stores it ("PHO": 1 = 1:2:3, -1 = 1:3:2, 0 = none)
+                // phase order as 014 ServiceBll.CreateRow stores it ("PHO": 1 = 1:2:3, -1 = 1:3:2, 0 = none)
                 float pho = UNI.GetValue<float>(ic, "PHO", float.NaN);
                 PhaseOrder = float.IsNaN(pho) ? 0 : (int)pho;
             }
             // Electricity meter: counts from the configuration's "Elmeter" group, mode and energies
-            // from the "El" group (names as 014 ServiceBll.4/.7 read them).
+            // from the "El" group (names as 014 ServiceBll.CreateRow/.DownloadAct read them).
             ic = UNI.GetConfIC("El");
             if (ic != -1 && cUpd.El)
             {
@@ -757,7 +757,7 @@ namespace QUADETOR.Structures.SMP
         }
 
         /// <summary>
-        /// A universal power array (L1, L2, L3, three-phase sum, then further feeders, as 014 ServiceBll.4 reads it) in
+        /// A universal power array (L1, L2, L3, three-phase sum, then further feeders, as 014 ServiceBll.CreateRow reads it) in
         /// this class's power layout: L1, L2, L3, N (not given: NegativeInfinity), 3P, then the rest.
         /// </summary>
         static float[] Powers(float[] v)
