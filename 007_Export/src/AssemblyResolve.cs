@@ -412,7 +412,7 @@ internal static class AssemblyResolve {
 
 	private static string GetSystemInfo(string[] info, string what)
 	{
-		var sb1 = new StringBuilder();
+		var sbInfo = new StringBuilder();
 		try
 		{
 			var sbSelect = new StringBuilder();
@@ -431,15 +431,15 @@ internal static class AssemblyResolve {
 			foreach (var n in info)
 			{
 				object Value = getProperty(QueryCollection, n)?.Value;
-				sb1.Append(n); sb1.Append(":  \t");
-				sb1.Append(Value ?? "N/A"); sb1.Append('\t');
+				sbInfo.Append(n); sbInfo.Append(":  \t");
+				sbInfo.Append(Value ?? "N/A"); sbInfo.Append('\t');
 			}
 		}
 		catch (Exception exc)
 		{
-			return sb1.ToString() + ", " + exc.Message;
+			return sbInfo.ToString() + ", " + exc.Message;
 		}
-		return sb1.ToString();
+		return sbInfo.ToString();
 	}
 
 	private static PropertyData getProperty(ManagementObjectCollection col, string property)

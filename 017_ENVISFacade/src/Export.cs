@@ -3249,7 +3249,7 @@ namespace ENVIS.Facade
 					UniArchiveBase obj = iEn.Current as UniArchiveBase;
 					retVal = obj.GetDateRange();
 					int outO = 0;
-					UniArchiveBase obj2 = null;
+					UniArchiveBase selectedObj = null;
 					UniArchiveBase lastO = null;
 					List<UniTypeDescription.CopyPair> copyPairs = null;
 					do
@@ -3284,17 +3284,17 @@ namespace ENVIS.Facade
 								newArcDesc = ds.SaveArchiveDef(newArcDesc);
 								aggr = period != 0 && period < aggregation;
 								ua = new UniAppender(record, newArcDesc, archive.ArchNum, aggr ? aggregation : period, ds, DevExpress.Xpo.Session.DefaultSession, 0, true);
-								obj2 = Activator.CreateInstance(newType, DevExpress.Xpo.Session.DefaultSession) as UniArchiveBase;
-								obj2.Period = period;
+								selectedObj = Activator.CreateInstance(newType, DevExpress.Xpo.Session.DefaultSession) as UniArchiveBase;
+								selectedObj.Period = period;
 								var l1 = PropertyDescEx.GetProperties(type);
 								var l2 = PropertyDescEx.GetProperties(newType);
 								copyPairs = UniTypeDescription.CreateCopyPairs(l1, l2);
 							}
 
-							UniTypeDescription.Copy(obj, obj2, copyPairs);
+							UniTypeDescription.Copy(obj, selectedObj, copyPairs);
 							if (aggr)
 							{
-								lastO = arg.Add(obj2);
+								lastO = arg.Add(selectedObj);
 								if (lastO != null)
 								{
 									if (ratio)
@@ -3311,8 +3311,8 @@ namespace ENVIS.Facade
 							else
 							{
 								if (ratio)
-									Fx.Fix(obj2);
-								if (!ua.AddRow(obj2.toByteArray(), out AllRecordsSaved))
+									Fx.Fix(selectedObj);
+								if (!ua.AddRow(selectedObj.toByteArray(), out AllRecordsSaved))
 								{
 									dps.AddStoreError((uint)dps.OperationsCompleted);
 								}
@@ -3352,8 +3352,8 @@ namespace ENVIS.Facade
 							}
 						}
 					}
-					else if (obj2 != null)
-						retVal += obj2.GetDateRange();
+					else if (selectedObj != null)
+						retVal += selectedObj.GetDateRange();
 				}
 				worker.ReportProgress(0, dps);
 				if (ua != null)

@@ -588,16 +588,16 @@ namespace ENVIS.Facade
             DateTime dBeg = DateTime.MinValue, dBeg2 = DateTime.MinValue, beginTime = DateTime.MinValue;
             DateTime dacT = DateTime.MinValue;
             oldTime = dBeg;
-            object obj2;
+            object rawValue;
             var itemType = Data.prop ?? PropertyDescEx.GetByName(Data.velicina, a1.archType);
             int cnt = xPcol.Count;
             // Finds the first record with a finite value to open the first bucket. The loop always
             // breaks on that record, so i is left pointing at it for the second loop.
             for (i = 0; i < cnt; i++) {
                 obj = xPcol.BaseIndexer(i);
-                obj2 = itemType.GetValue(obj);
-                if(obj2 != null) {
-                    oldY = Convert.ToDouble(obj2);
+                rawValue = itemType.GetValue(obj);
+                if(rawValue != null) {
+                    oldY = Convert.ToDouble(rawValue);
                 }
                 if (QUADETORConvert.IsNaNInfinityOrMaxMin(oldY)) {
                     continue;
@@ -629,9 +629,9 @@ namespace ENVIS.Facade
             for (i++; i < cnt; i++) {
                 obj = xPcol.BaseIndexer(i);
                 dacT = (DateTime)time.GetValue(obj);
-                obj2 = itemType.GetValue(obj);
-                if (obj2 != null) {
-                    newY = Convert.ToDouble(obj2);
+                rawValue = itemType.GetValue(obj);
+                if (rawValue != null) {
+                    newY = Convert.ToDouble(rawValue);
                     if (QUADETORConvert.IsNaNInfinityOrMaxMin(newY)) {
                         continue;
                     }

@@ -265,7 +265,7 @@ namespace ENVIS.Facade
                     break;
             }
             ZedGraph.PointPair point;
-            ZedGraph.PointPair point2 = null;
+            ZedGraph.PointPair prevPoint = null;
             // For data stored in descending X order, the scan runs backwards so it still moves
             // forward in time.
             if (x2 >= x1)
@@ -281,15 +281,15 @@ namespace ENVIS.Facade
 
                             for (int t = i - 1; t >= 0; t--)
                             {
-                                point2 = points[t];
-                                if (!Double.IsNaN(point2.Y) && !Double.IsInfinity(point2.Y))
+                                prevPoint = points[t];
+                                if (!Double.IsNaN(prevPoint.Y) && !Double.IsInfinity(prevPoint.Y))
                                 {
                                     ok = true;
                                     break;
                                 }
                             }
-                            if (ok && Math.Abs(point2.X - X) < Math.Abs(point.X - X))
-                                return point2;
+                            if (ok && Math.Abs(prevPoint.X - X) < Math.Abs(point.X - X))
+                                return prevPoint;
                             else
                                 return point;
                         }
@@ -309,15 +309,15 @@ namespace ENVIS.Facade
 
                             for (int t = i + 1; t < cnt; t++)
                             {
-                                point2 = points[t];
-                                if (!Double.IsNaN(point2.Y) && !Double.IsInfinity(point2.Y))
+                                prevPoint = points[t];
+                                if (!Double.IsNaN(prevPoint.Y) && !Double.IsInfinity(prevPoint.Y))
                                 {
                                     ok = true;
                                     break;
                                 }
                             }
-                            if (ok && Math.Abs(point2.X - X) < Math.Abs(point.X - X))
-                                return point2;
+                            if (ok && Math.Abs(prevPoint.X - X) < Math.Abs(point.X - X))
+                                return prevPoint;
                             else
                                 return point;
                         }

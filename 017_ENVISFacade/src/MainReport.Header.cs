@@ -239,11 +239,11 @@ namespace ENVIS.Facade
                         archDict[(SmpArchiveTypes)ARD.ArchNum].RecordCount += DA.count;
                         archDict[(SmpArchiveTypes)ARD.ArchNum].DateRange += new DateRange(DA.timeS, DA.timeE);
                         if(selArchives != null)
-                            foreach (var VARIABLE in selArchives)
+                            foreach (var selArch in selArchives)
                             {
-                                if ((byte)VARIABLE == ARD.ArchNum)
+                                if ((byte)selArch == ARD.ArchNum)
                                 {
-                                    archDict[VARIABLE].show = true;
+                                    archDict[selArch].show = true;
                                     DA.Show = true;
                                     arCount++;
                                     break;
@@ -298,17 +298,17 @@ namespace ENVIS.Facade
                 {
                     ArchiveInfo AI = new ArchiveInfo(0, null, GlobalTR.All);
                     listInfo.Add(AI);
-                    foreach (var VARIABLE in archDict.Values)
+                    foreach (var archInfo in archDict.Values)
                     {
                         // Every type with data adds to the "All" row, whether or not it was
                         // selected. Only selected types get their own row.
-                        if (VARIABLE.RecordCount > 0 && VARIABLE.DateRange != null)
+                        if (archInfo.RecordCount > 0 && archInfo.DateRange != null)
                         {
-                            AI.RecordCount += VARIABLE.RecordCount;
-                            AI.DateRange += VARIABLE.DateRange;
-                            if (VARIABLE.show)
+                            AI.RecordCount += archInfo.RecordCount;
+                            AI.DateRange += archInfo.DateRange;
+                            if (archInfo.show)
                             {
-                                listInfo.Add(VARIABLE);
+                                listInfo.Add(archInfo);
                             }
                         }
                     }
@@ -615,16 +615,16 @@ namespace ENVIS.Facade
 
                 IList<UniConfig> configs;
                 UniversalConfigs uComapre;
-                List<ConfigSummaryString.SummaryRow> list1 = new List<ConfigSummaryString.SummaryRow>();
+                List<ConfigSummaryString.SummaryRow> summaryRows = new List<ConfigSummaryString.SummaryRow>();
                 string sValue;
                 float startY;
                 UniDataStore ds = DS.DataStore;
-                foreach (var VARIABLE in list)
+                foreach (var measRec in list)
                 {
-                    var item = VARIABLE.identifyDB; 
+                    var item = measRec.identifyDB; 
                     if (item.IsUniArch)
                     {
-                        configs = ds.GetConfs(VARIABLE, range, Session1);
+                        configs = ds.GetConfs(measRec, range, Session1);
                         if (configs != null && configs.Count > 0)
                         {
                             foreach (var conf in configs)
@@ -636,25 +636,25 @@ namespace ENVIS.Facade
                                 report.Detail.Controls.Add(panel);
                                 startY = 0;
 
-                                panel.Controls.Add(Report_UT.CreateLabels(VARIABLE.MeasurementPath, conf.key.TimeLocal.ToString("F"), ref startY, null, false));
+                                panel.Controls.Add(Report_UT.CreateLabels(measRec.MeasurementPath, conf.key.TimeLocal.ToString("F"), ref startY, null, false));
 
                                 uComapre = new UniversalConfigs();
                                 uComapre.SetConfigDescription(new ByteArray(conf.Description.Data));
                                 uComapre.SetConfigData(new ByteArray(conf.Data.Data));
 
-                                // list1 is reused for each configuration, and null entries are
+                                // summaryRows is reused for each configuration, and null entries are
                                 // removed before the rows are counted.
-                                ConfigSummaryString.CreateList(list1, uComapre);
-                                list1.RemoveAll(ISNULL);
-                                arCount = list1.Count;
+                                ConfigSummaryString.CreateList(summaryRows, uComapre);
+                                summaryRows.RemoveAll(ISNULL);
+                                arCount = summaryRows.Count;
                                 recordCount = new Report_UT(arCount + 1, 2, 650, true, 0.21f, Report_UT.HeaderColor);
                                 recordCount.SetText(0, GlobalTR.Name, GlobalTR.Value);
                                 for (int i = 0; i < arCount; i++)
                                 {
                                     // The value strings use the HTML "&nbsp;", which is turned
                                     // into a real non-breaking space for the report text.
-                                    sValue = list1[i].cValue.Replace("&nbsp;", "\u00A0");
-                                    recordCount.SetText(i + 1, list1[i].cName, sValue);
+                                    sValue = summaryRows[i].cValue.Replace("&nbsp;", "\u00A0");
+                                    recordCount.SetText(i + 1, summaryRows[i].cName, sValue);
                                 }
                                 recordCount.Table.LocationFloat = new PointFloat(0, startY);
                                 startY += recordCount.Table.SizeF.Height + 10;
@@ -667,7 +667,7 @@ namespace ENVIS.Facade
                         panel = new XRPanel() { WidthF = 650, HeightF = 10, LocationF = new PointFloat(0, showY += 15) };
                         report.Detail.Controls.Add(panel);
                         startY = 0;
-                        panel.Controls.Add(Report_UT.CreateLabel(VARIABLE.MeasurementPath, TextAlignment.MiddleLeft, ref startY));
+                        panel.Controls.Add(Report_UT.CreateLabel(measRec.MeasurementPath, TextAlignment.MiddleLeft, ref startY));
 
                         label = Report_UT.CreateLabel(GlobalTR.NoConfigsFound, TextAlignment.MiddleLeft, ref startY);
                         label.BackColor = Report_UT.WarningColor;

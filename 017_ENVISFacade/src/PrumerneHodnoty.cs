@@ -2133,10 +2133,10 @@ namespace ENVIS.Facade
                     // 25-slot block.
                     for (int i = 1; i < 25; i++)
                     {
-                        int i2 = 1 << i - 1;
-                        PQ[(int)EPQValues.HARM + i].Add(((uint)sdb.HarmU1 & i2) == i2 ? PQ[(int)EPQValues.HARM + i].OKValue : PQ[(int)EPQValues.HARM + i].ErrValue, time);
-                        PQ[(int)EPQValues.HARM + 25 + i].Add(((uint)sdb.HarmU2 & i2) == i2 ? PQ[(int)EPQValues.HARM + 25 + i].OKValue : PQ[(int)EPQValues.HARM + 25 + i].ErrValue, time);
-                        PQ[(int)EPQValues.HARM + 50 + i].Add(((uint)sdb.HarmU3 & i2) == i2 ? PQ[(int)EPQValues.HARM + 50 + i].OKValue : PQ[(int)EPQValues.HARM + 50 + i].ErrValue, time);
+                        int harmBit = 1 << i - 1;
+                        PQ[(int)EPQValues.HARM + i].Add(((uint)sdb.HarmU1 & harmBit) == harmBit ? PQ[(int)EPQValues.HARM + i].OKValue : PQ[(int)EPQValues.HARM + i].ErrValue, time);
+                        PQ[(int)EPQValues.HARM + 25 + i].Add(((uint)sdb.HarmU2 & harmBit) == harmBit ? PQ[(int)EPQValues.HARM + 25 + i].OKValue : PQ[(int)EPQValues.HARM + 25 + i].ErrValue, time);
+                        PQ[(int)EPQValues.HARM + 50 + i].Add(((uint)sdb.HarmU3 & harmBit) == harmBit ? PQ[(int)EPQValues.HARM + 50 + i].OKValue : PQ[(int)EPQValues.HARM + 50 + i].ErrValue, time);
                     }
                 }
                 else if (d is SmpArchiveMainDB)

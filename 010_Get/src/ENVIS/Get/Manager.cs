@@ -954,9 +954,9 @@ namespace ENVIS.Get
 						}
 					}
 				}
-				catch (Exception ex3)
+				catch (Exception ex)
 				{
-                    log.Error(ex3);
+                    log.Error(ex);
 				}
 				bw.t.Status = Task.TaskStatus.Completed;
 			}
