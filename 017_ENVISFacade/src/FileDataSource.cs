@@ -770,9 +770,9 @@ namespace ENVIS.Facade
             // A given ident or record of another device class selects nothing.
             if (devClass != null)
             {
-                if (obj is SmpIdentifyDB && !((SmpIdentifyDB)obj as SmpIdentifyDB).Identifycation.isSameDeviceClass(devClass))
+                if (obj is SmpIdentifyDB && !((SmpIdentifyDB)obj).Identifycation.isSameDeviceClass(devClass))
                     return files.ToArray();
-                if (obj is SmpMeasNameDB && !((SmpMeasNameDB)obj as SmpMeasNameDB).identifyDB.Identifycation.isSameDeviceClass(devClass))
+                if (obj is SmpMeasNameDB && !((SmpMeasNameDB)obj).identifyDB.Identifycation.isSameDeviceClass(devClass))
                     return files.ToArray();
             }
 

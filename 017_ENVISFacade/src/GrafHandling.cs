@@ -699,7 +699,7 @@ namespace ENVIS.Facade
             }
             else
             {
-                this.LargeChange = (int)Lch;
+                this.LargeChange = Lch;
             }
             this.SmallChange = this.LargeChange;
         }

@@ -525,7 +525,7 @@ namespace ENVIS.Facade {
          setRange( Data.measName, Data.collectionNum );
 
          if ( grInfo.GraphType == 0 ) {
-            ( ( ZedGraph.GraphPane ) ZedGraf.MasterPane.PaneList[ ZedGraf.MasterPane.PaneList.Count - 1 ] ).XAxis.Title.Text = GlobalTR.Time + "(" + grInfo.minTime.ToLocalTime().ToString( "F" ) + " - " + grInfo.maxTime.ToLocalTime().ToString( "F" ) + ")";
+            ZedGraf.MasterPane.PaneList[ ZedGraf.MasterPane.PaneList.Count - 1 ].XAxis.Title.Text = GlobalTR.Time + "(" + grInfo.minTime.ToLocalTime().ToString( "F" ) + " - " + grInfo.maxTime.ToLocalTime().ToString( "F" ) + ")";
          }
          Hscroll.setHScroll( grInfo.minTime, grInfo.maxTime, grInfo.selMinTime, grInfo.selMaxTime );
 

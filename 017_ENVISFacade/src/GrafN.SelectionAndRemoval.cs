@@ -173,7 +173,7 @@ namespace ENVIS.Facade
                     }
                     for (int t = 0; t < curveDataIO.Count; t++)
                     {
-                        if ((object)curveDataIO[t] == cu.Tag)
+                        if (curveDataIO[t] == cu.Tag)
                             if (!string.IsNullOrEmpty(cu.Label.Text))
                             {
                                 ok = true;
@@ -394,14 +394,14 @@ namespace ENVIS.Facade
                         {
                             ((ZedGraph.BarItem)cu).Bar.Border.IsVisible = true;
                         }
-                        if (((ZedGraph.CurveItem)gp2.CurveList[grdata.selCurve]).Label.FontSpec != null)
-                            ((ZedGraph.CurveItem)gp2.CurveList[grdata.selCurve]).Label.FontSpec.IsBold = true;
+                        if (gp2.CurveList[grdata.selCurve].Label.FontSpec != null)
+                            gp2.CurveList[grdata.selCurve].Label.FontSpec.IsBold = true;
 
                         IOSelected = -1;
                         int cnt = curveDataIO.Count;
                         for (int i = 0; i < cnt; i++)
                         {
-                            if ((object)curveDataIO[i] == crvs[grdata.selCurve].Tag)
+                            if (curveDataIO[i] == crvs[grdata.selCurve].Tag)
                             {
                                 IOSelected = i;
                                 var ai = gp2.YAxisList["[IO]"];

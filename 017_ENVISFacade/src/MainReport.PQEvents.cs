@@ -446,7 +446,7 @@ namespace ENVIS.Facade
                                 over.AddSort(er);
                             }
                             // TimeSpan ticks are 100 ns, so 100000 ticks is 10 ms.
-                            if (T >= (long)100000) // Události delší než 10ms
+                            if (T >= 100000) // Události delší než 10ms
                             {
                                 // Only events outside the ±10 % band are counted in the table.
                                 if (Size > 1.1 || Size < .9)
@@ -454,21 +454,21 @@ namespace ENVIS.Facade
                                     // The duration class limits, in ticks, are 100 ms, 200 ms, 500
                                     // ms, 1 s, 3 s, 20 s, 1 min and 3 min. They match the column
                                     // headers of AddDISDIPTable.
-                                    if (T < (long)1000000)
+                                    if (T < 1000000)
                                         ind2 = 0;
-                                    else if (T < (long)2000000)
+                                    else if (T < 2000000)
                                         ind2 = 1;
-                                    else if (T < (long)5000000)
+                                    else if (T < 5000000)
                                         ind2 = 2;
-                                    else if (T < (long)10000000)
+                                    else if (T < 10000000)
                                         ind2 = 3;
-                                    else if (T < (long)30000000)
+                                    else if (T < 30000000)
                                         ind2 = 4;
-                                    else if (T < (long)200000000)
+                                    else if (T < 200000000)
                                         ind2 = 5;
-                                    else if (T < (long)600000000)
+                                    else if (T < 600000000)
                                         ind2 = 6;
-                                    else if (T < (long)1800000000)
+                                    else if (T < 1800000000)
                                         ind2 = 7;
                                     else ind2 = 8;
                                     // The depth classes match the row labels of AddDISDIPTable,
@@ -530,7 +530,7 @@ namespace ENVIS.Facade
                         }
                         ret = idata.Add(rec, null, null);
                     }
-                    if (row.Trvani.Ticks >= (long)100000) // Události delší než 10ms
+                    if (row.Trvani.Ticks >= 100000) // Události delší než 10ms
                     {
 
                         // MinMaxProc is a percentage of nominal, so the same ±10 % band and class
@@ -538,21 +538,21 @@ namespace ENVIS.Facade
                         if (row.MinMaxProc > 110 || row.MinMaxProc < 90)
                         {
                             T = row.Trvani.Ticks;
-                            if (T < (long)1000000)
+                            if (T < 1000000)
                                 ind2 = 0;
-                            else if (T < (long)2000000)
+                            else if (T < 2000000)
                                 ind2 = 1;
-                            else if (T < (long)5000000)
+                            else if (T < 5000000)
                                 ind2 = 2;
-                            else if (T < (long)10000000)
+                            else if (T < 10000000)
                                 ind2 = 3;
-                            else if (T < (long)30000000)
+                            else if (T < 30000000)
                                 ind2 = 4;
-                            else if (T < (long)200000000)
+                            else if (T < 200000000)
                                 ind2 = 5;
-                            else if (T < (long)600000000)
+                            else if (T < 600000000)
                                 ind2 = 6;
-                            else if (T < (long)1800000000)
+                            else if (T < 1800000000)
                                 ind2 = 7;
                             else ind2 = 8;
                             Size = row.MinMaxProc;

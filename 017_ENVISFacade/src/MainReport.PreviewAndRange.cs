@@ -351,7 +351,7 @@ namespace ENVIS.Facade
                 {
                     zoom = zoom.Remove(zoom.Length - 1);
                     int percent = int.Parse(zoom);
-                    printControl.ExecCommand(PrintingSystemCommand.Zoom, new object[] { ((float)(percent / 100f)) });
+                    printControl.ExecCommand(PrintingSystemCommand.Zoom, new object[] { percent / 100f });
                 }
                 else
                 {

@@ -2134,9 +2134,9 @@ namespace ENVIS.Facade
                     for (int i = 1; i < 25; i++)
                     {
                         int harmBit = 1 << i - 1;
-                        PQ[(int)EPQValues.HARM + i].Add(((uint)sdb.HarmU1 & harmBit) == harmBit ? PQ[(int)EPQValues.HARM + i].OKValue : PQ[(int)EPQValues.HARM + i].ErrValue, time);
-                        PQ[(int)EPQValues.HARM + 25 + i].Add(((uint)sdb.HarmU2 & harmBit) == harmBit ? PQ[(int)EPQValues.HARM + 25 + i].OKValue : PQ[(int)EPQValues.HARM + 25 + i].ErrValue, time);
-                        PQ[(int)EPQValues.HARM + 50 + i].Add(((uint)sdb.HarmU3 & harmBit) == harmBit ? PQ[(int)EPQValues.HARM + 50 + i].OKValue : PQ[(int)EPQValues.HARM + 50 + i].ErrValue, time);
+                        PQ[(int)EPQValues.HARM + i].Add((sdb.HarmU1 & harmBit) == harmBit ? PQ[(int)EPQValues.HARM + i].OKValue : PQ[(int)EPQValues.HARM + i].ErrValue, time);
+                        PQ[(int)EPQValues.HARM + 25 + i].Add((sdb.HarmU2 & harmBit) == harmBit ? PQ[(int)EPQValues.HARM + 25 + i].OKValue : PQ[(int)EPQValues.HARM + 25 + i].ErrValue, time);
+                        PQ[(int)EPQValues.HARM + 50 + i].Add((sdb.HarmU3 & harmBit) == harmBit ? PQ[(int)EPQValues.HARM + 50 + i].OKValue : PQ[(int)EPQValues.HARM + 50 + i].ErrValue, time);
                     }
                 }
                 else if (d is SmpArchiveMainDB)
