@@ -33,15 +33,15 @@ namespace ENVIS.Get
                 // dot-separated numbers where the fourth is the firmware version, e.g.
                 // name_1.2.3.450. Any parse error skips the version check entirely.
                 String sFileName = Path.GetFileNameWithoutExtension(file); // file name
-                int iLen = sFileName.LastIndexOf('_');
-                if (iLen != -1)
+                int underscorePos = sFileName.LastIndexOf('_');
+                if (underscorePos != -1)
                 {
-                    sFileName = sFileName.Substring(iLen + 1);
-                    string[] temp = sFileName.Split('.');
-                    int ver_kod = Convert.ToInt32(temp[0]);
-                    int core_code = Convert.ToInt32(temp[1]);
-                    int hw_code = Convert.ToInt32(temp[2]);
-                    int fw_ver_code = Convert.ToInt32(temp[3]);
+                    sFileName = sFileName.Substring(underscorePos + 1);
+                    string[] versionParts = sFileName.Split('.');
+                    int ver_kod = Convert.ToInt32(versionParts[0]);
+                    int core_code = Convert.ToInt32(versionParts[1]);
+                    int hw_code = Convert.ToInt32(versionParts[2]);
+                    int fw_ver_code = Convert.ToInt32(versionParts[3]);
                     
                     Console.WriteLine("Device FW: " + devM.ident.SoftwareVersion);
                     Console.WriteLine("File   FW: " + fw_ver_code);
@@ -64,7 +64,7 @@ namespace ENVIS.Get
 
             int cur = 0;
             byte[] BootData = new byte[1024+4];
-            int fwd = 0;
+            int tries = 0;
             try
             {
                 Console.WriteLine("Reset to upgrade nand");
@@ -107,7 +107,7 @@ namespace ENVIS.Get
                     {
                         wrong = 0;
 
-                        fwd = 0;
+                        tries = 0;
                         PripravBootData(cur, ref wd.FileData, ref BootData);
                         while (true)
                         {
@@ -160,15 +160,15 @@ namespace ENVIS.Get
                             // Each block gets at most 8 attempts. A missing reply waits 3.5 s on
                             // the first two tries, and from the third on the connection is dropped
                             // and rebuilt before the frame is resent.
-                            fwd++;
-                            if (fwd > 7)
+                            tries++;
+                            if (tries > 7)
                             {
                                 Console.WriteLine("Upgrade fail");
                                 return false;
                             }
                             if (sbd == null)
                             {
-                                if (fwd < 3)
+                                if (tries < 3)
                                     Thread.Sleep(3500);
                                 else
                                 {

@@ -672,7 +672,7 @@ namespace ENVIS.Facade
 			List<string> eventsProps = new List<string>();
 			List<string> rProps = new List<string>();
 			HashSet<string> properties = new HashSet<string>();
-			bool flag = true;
+			bool firstEventProp = true;
 			foreach (string p in props)
 			{
 				if (p != null)
@@ -687,9 +687,9 @@ namespace ENVIS.Facade
 						{
 							// The first event quantity also adds the fixed event columns (start
 							// time, duration, phase, type) ahead of it.
-							if (flag)
+							if (firstEventProp)
 							{
-								flag = false;
+								firstEventProp = false;
 								string s = "5\rTime_Start Time_C";
 								if (!properties.Contains(s))
 								{

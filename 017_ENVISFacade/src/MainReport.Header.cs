@@ -557,18 +557,18 @@ namespace ENVIS.Facade
                     DateTime EndTime = range.DateMax;
                     DateTime dt1 = StartTime.ToUniversalTime();
                     DateTime dt2;
-                    bool flag = true;
+                    bool firstSlice = true;
                     XRLabel GraphHeader = null;
 
                     while (dt1 < EndTime)
                     {
                         // The section heading is added once, and only if at least one slice
                         // exists.
-                        if (flag)
+                        if (firstSlice)
                         {
                             GraphHeader = Report_UT.CreateLabel(GlobalTR.ArchivesByIntervals, TextAlignment.MiddleLeft, ref showY);
                             rb.AddLabelBM(GraphHeader, abtBM);
-                            flag = false;
+                            firstSlice = false;
                         }
 
                         // AddInterval advances StartTime in local time. dt2 is the UTC end of this

@@ -193,9 +193,9 @@ namespace ENVIS.Export {
 			}
 			else if (e.UserState is DownloadProgressSummary)
 			{
-				var ff = e.UserState as DownloadProgressSummary;
+				var progress = e.UserState as DownloadProgressSummary;
 				ConsoleSetPos(0, line);
-				WriteLineToConsole(ff.OperationsCompleted.ToString() + "/" + ff.OperationCount.ToString());
+				WriteLineToConsole(progress.OperationsCompleted.ToString() + "/" + progress.OperationCount.ToString());
 			}
 		}
 
