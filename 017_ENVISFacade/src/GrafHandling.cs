@@ -82,11 +82,11 @@ namespace ENVIS.Facade
             {
                 Title = data[0].measName.RecordAndObject;
             }
-            GraphType = 0;
+            GraphType = GrafInfo.GR_TYPE.Normal;
             // Graphs that hold only PQ events are tagged type 1 and titled CBEMA.
             if (GrafN.IsPQEventsOnly(data))
             {
-                GraphType = 1;
+                GraphType = GrafInfo.GR_TYPE.CBEMA;
                 Title = Title == null ? "CBEMA" : "CBEMA - " + Title;
             }
         }
@@ -96,7 +96,7 @@ namespace ENVIS.Facade
             CurveList curves = graf.ZedGraf.GraphPane.CurveList;
             if (graf.grdata.Curve_X_Ax)
             {
-                bool hasVnom = graf.grInfo.GraphType == 1;
+                bool hasVnom = graf.grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA;
                 Data = new CurveData[curves.Count];
                 int j = 0;
                 // With GraphType 1, curve 0 is skipped; the local name suggests it is a

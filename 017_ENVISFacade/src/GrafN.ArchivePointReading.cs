@@ -151,7 +151,7 @@ namespace ENVIS.Facade
             double OldX, X, upd;
             // Event loading relies on colE already being positioned on its first element. The
             // do-while reads Current before MoveNext.
-            bool JaltaroDiscret = (int)grInfo.GraphType == 1;
+            bool isCbemaChart = grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA;
             do {
                 var arch = (colE.Current as UniArchiveBase);
                 col = arch.GetType();
@@ -219,11 +219,11 @@ namespace ENVIS.Facade
                             }
                             X = XDate.DateTimeToXLDate(rTime);
                             OldX = XDate.DateTimeToXLDate(stime);
-                            // Discrete mode plots duration in seconds against value relative to
+                            // The CBEMA chart plots duration in seconds against value relative to
                             // nominal. When Nom is 0 the ratio is infinite or NaN. Otherwise each
                             // event is a horizontal segment from start to end, followed by a NaN
                             // point so segments are not joined.
-                            if (JaltaroDiscret) {
+                            if (isCbemaChart) {
                                 upd = ct.TotalSeconds;
                                 if (upd > max.X) max.X = upd;
                                 if (val > max.Y) max.Y = val;
@@ -251,7 +251,7 @@ namespace ENVIS.Facade
                             }
                             X = XDate.DateTimeToXLDate(rTime);
                             OldX = XDate.DateTimeToXLDate(stime);
-                            if (JaltaroDiscret) {
+                            if (isCbemaChart) {
                                 upd = ct.TotalSeconds;
                                 if (upd > max.X) max.X = upd;
                                 if (val > max.Y) max.Y = val;

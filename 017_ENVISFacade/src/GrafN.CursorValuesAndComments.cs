@@ -515,7 +515,7 @@ namespace ENVIS.Facade
             DoAutoHide = false;
             // Graph type 1 uses its first three graph objects as overlays, and they are hidden in
             // the maximised view.
-            if (grInfo != null && grInfo.GraphType == 1 && ZedGraf.GraphPane.GraphObjList.Count > 2)
+            if (grInfo != null && grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA && ZedGraf.GraphPane.GraphObjList.Count > 2)
             {
                 ZedGraf.GraphPane.GraphObjList[0].IsVisible = false;
                 ZedGraf.GraphPane.GraphObjList[1].IsVisible = false;

@@ -96,7 +96,7 @@ namespace ENVIS.Facade
                 k.Kur2 = null;
                 showMainAndHarm(2);
             }
-            BLeft.Enabled = BRight.Enabled = k.Kur1 != null && grInfo.GraphType != 1;
+            BLeft.Enabled = BRight.Enabled = k.Kur1 != null && grInfo.GraphType != GrafInfo.GR_TYPE.CBEMA;
             ShowCursorsPanels();
             CursorsDraw();
         }
@@ -337,7 +337,7 @@ namespace ENVIS.Facade
 
         private void Graf_ZoomEvent(ZedGraphControl sender, ZoomState oldState, ZoomState newState)
         {
-            if (grInfo.GraphType == 1)
+            if (grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA)
                 LimitScaleCBEMA();
             else
                 LimitScale();
@@ -507,7 +507,7 @@ namespace ENVIS.Facade
             pb.Visible = false;
             CorrectIO();
             AxisChange();
-            if (grInfo.GraphType == 1)
+            if (grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA)
                 LimitScaleCBEMA();
             else
                 LimitScale();
@@ -674,7 +674,7 @@ namespace ENVIS.Facade
                 x.Min = min;
                 x.Max = maxX;
             }
-            if (grInfo.GraphType == 1)
+            if (grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA)
                 LimitScaleCBEMA();
             else
                 LimitScale();
@@ -701,7 +701,7 @@ namespace ENVIS.Facade
                     ax.Scale.MinAuto = ax.Scale.MaxAuto = true;
             }
             AxisChange();
-            if (grInfo.GraphType == 1)
+            if (grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA)
                 LimitScaleCBEMA();
             else
                 LimitScale();

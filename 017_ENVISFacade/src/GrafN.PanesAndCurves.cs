@@ -337,7 +337,7 @@ namespace ENVIS.Facade {
             return false;
          }
 
-         if ( grInfo.GraphType != 1 ) {
+         if ( grInfo.GraphType != GrafInfo.GR_TYPE.CBEMA ) {
             string newuserNAme = Data.jednotka;
             if ( log ) {
                newuserNAme = "LOG";
@@ -524,7 +524,7 @@ namespace ENVIS.Facade {
          }
          setRange( Data.measName, Data.collectionNum );
 
-         if ( grInfo.GraphType == 0 ) {
+         if ( grInfo.GraphType == GrafInfo.GR_TYPE.Normal ) {
             ZedGraf.MasterPane.PaneList[ ZedGraf.MasterPane.PaneList.Count - 1 ].XAxis.Title.Text = GlobalTR.Time + "(" + grInfo.minTime.ToLocalTime().ToString( "F" ) + " - " + grInfo.maxTime.ToLocalTime().ToString( "F" ) + ")";
          }
          Hscroll.setHScroll( grInfo.minTime, grInfo.maxTime, grInfo.selMinTime, grInfo.selMaxTime );
@@ -550,7 +550,7 @@ namespace ENVIS.Facade {
          }
          string ProstorovekKzazvu = this.ShowUnitInLegend ? Data.userName + "[" + Data.jednotka + "]" : Data.userName;
          CurveItem cou;
-         if ( grInfo.GraphType == 1 ) {
+         if ( grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA ) {
             cou = ZedGraf.GraphPane.AddCurve( Data.userName + "[%]", point, colora, SymbolType.Triangle );
             ( ( LineItem ) cou ).Symbol.Size = 5;
             ( ( LineItem ) cou ).Line.IsVisible = false;

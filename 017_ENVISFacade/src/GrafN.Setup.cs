@@ -181,7 +181,7 @@ namespace ENVIS.Facade
 
             // GraphType 1 is the voltage-tolerance chart: duration on a logarithmic X axis against
             // percent of nominal voltage. It has no preview item and no LOG menu.
-            if (grInfo.GraphType == 1)
+            if (grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA)
             {
                 ShowPrewievInMenu = false;
                 gp.XAxis.Title.Text = GlobalTR.Duration;
@@ -203,7 +203,7 @@ namespace ENVIS.Facade
                 CurveData curveData = grInfo.curves[0];
 
                 if (this.grInfo.title == null)
-                    this.grInfo.title = (grInfo.GraphType == 1 ? "CBEMA - " : "") + curveData.measName.RecordAndObject;
+                    this.grInfo.title = (grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA ? "CBEMA - " : "") + curveData.measName.RecordAndObject;
                 for (int i = 0; i < grInfo.curves.Count; i++)
                 {
                     curveData = grInfo.curves[i];
@@ -270,7 +270,7 @@ namespace ENVIS.Facade
             }
 
             AxisChange();
-            if (grInfo.GraphType == 1)
+            if (grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA)
             {
                 if (drawLoadMessage)
                 {
