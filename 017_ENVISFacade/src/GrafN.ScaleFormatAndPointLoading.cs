@@ -891,7 +891,7 @@ namespace ENVIS.Facade
             {
                 // Archive 19 holds the Max/Min curves; their first point can be earlier than the
                 // range minimum, so the scroll range is widened to take it in.
-                if (arch.ArchNum == 19)           //Max/Min archiv
+                if (arch.ArchNum == (byte)SmpArchiveTypes.MinMax)           //Max/Min archiv
                 {
                     DateTime newMin = grInfo.minTime;
                     foreach (var item in Curves)

@@ -302,7 +302,7 @@ namespace ENVIS.Facade {
 			// If several archives have number 6, the last one wins for both the description and
 			// the default date range.
 			for (int i = 0; i < drr.archive.Count; i++) {
-				if (drr.archive[i].ad.ArchNum == 6) {
+				if (drr.archive[i].ad.ArchNum == (byte)SmpArchiveTypes.Jaltaro) {
 					drr.ad = drr.archive[i].ad;
 					if (ReferenceEquals(dr, null)) { dr = new DateRange(drr.archive[i].timeS, drr.archive[i].timeE); }
 				}
