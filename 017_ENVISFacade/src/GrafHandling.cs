@@ -96,12 +96,12 @@ namespace ENVIS.Facade
             CurveList curves = graf.ZedGraf.GraphPane.CurveList;
             if (graf.grdata.Curve_X_Ax)
             {
-                bool hasVnom = graf.grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA;
+                bool hasRegionCurve = graf.grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA;
                 Data = new CurveData[curves.Count];
                 int j = 0;
-                // With GraphType 1, curve 0 is skipped; the local name suggests it is a
-                // nominal-voltage line and not data.
-                for (int i = hasVnom ? 1 : 0; i < curves.Count; i++)
+                // A CBEMA graph's curve 0 is the region outline that AddRegionCurve draws, not
+                // data, so it is skipped.
+                for (int i = hasRegionCurve ? 1 : 0; i < curves.Count; i++)
                 {
                     if (curves[i].YAxisIndex == 0 && curves[i].Label.IsVisible && curves[i].Tag is CurveData)
                     {

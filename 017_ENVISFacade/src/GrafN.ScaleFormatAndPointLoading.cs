@@ -708,8 +708,7 @@ namespace ENVIS.Facade
                     var velicinys2 = new List<string>(velicinys);
 
                     // Harmonic magnitude and phase are requested as pairs: if only one of a pair
-                    // is charted, the other is added to the aggregator's property list, presumably
-                    // because it is needed to aggregate the shown value.
+                    // is charted, the other is added to the aggregator's property list.
                     AddSupportProps(testH, velicinys2, "Harmonics/Ufh_U_1fh_C", "Harmonics/Ufh_φU_1fh_C");
                     AddSupportProps(testH, velicinys2, "Harmonics/Ufh_U_2fh_C", "Harmonics/Ufh_φU_2fh_C");
                     AddSupportProps(testH, velicinys2, "Harmonics/Ufh_U_3fh_C", "Harmonics/Ufh_φU_3fh_C");
