@@ -15,13 +15,13 @@ namespace ENVIS.Get
             // steps can load their libraries and write to the log.
             AssemblyResolve.AddResolve();
             AssemblyResolve.SetupLog4Net("e_get", VersionInformation.AssemblyVersion, false);
-            return Bottom(args);
+            return Run(args);
         }
         /// <summary>
         /// Returns the process exit code. The finally block flushes the log on every path,
         /// including the early returns for unknown options and help.
         /// </summary>
-        static int Bottom(string[] args)
+        static int Run(string[] args)
         {            
             try
             {
