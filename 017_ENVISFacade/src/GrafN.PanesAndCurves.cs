@@ -548,14 +548,14 @@ namespace ENVIS.Facade {
          } else {
             colora = Color.FromArgb( Data.colorDB );
          }
-         string ProstorovekKzazvu = this.ShowUnitInLegend ? Data.userName + "[" + Data.jednotka + "]" : Data.userName;
+         string legendName = this.ShowUnitInLegend ? Data.userName + "[" + Data.jednotka + "]" : Data.userName;
          CurveItem cou;
          if ( grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA ) {
             cou = ZedGraf.GraphPane.AddCurve( Data.userName + "[%]", point, colora, SymbolType.Triangle );
             ( ( LineItem ) cou ).Symbol.Size = 5;
             ( ( LineItem ) cou ).Line.IsVisible = false;
          } else if ( sma.archType == typeof( SmpArchivePQEventDB ) || Data.collectionNum == 5 ) {
-            cou = selGP.AddCurve( ProstorovekKzazvu, point, colora, SymbolType.TriangleDown );
+            cou = selGP.AddCurve( legendName, point, colora, SymbolType.TriangleDown );
             System.Drawing.Image im = UserIcons.Ico_HighVlotage.ToBitmap();
             LineItem lci = ( LineItem ) cou;
             lci.Line.IsVisible = true;
@@ -565,10 +565,10 @@ namespace ENVIS.Facade {
             lci.Symbol.Border.Width = 1;
             lci.Symbol.Fill = new Fill( im, WrapMode.Tile );
          } else if ( Data.collectionNum == 19 ) {
-            cou = selGP.AddCurve( ProstorovekKzazvu, point, colora, SymbolType.TriangleDown );
+            cou = selGP.AddCurve( legendName, point, colora, SymbolType.TriangleDown );
             // The symbol image is picked from the legend text: a label containing "max" gets the
             // max icon, any other label gets the min icon.
-            System.Drawing.Image im = ProstorovekKzazvu.Contains( "max" ) ? GrafIcons.Max : GrafIcons.Min;
+            System.Drawing.Image im = legendName.Contains( "max" ) ? GrafIcons.Max : GrafIcons.Min;
             LineItem lci = ( LineItem ) cou;
             lci.Line.IsVisible = true;
             lci.Line.Width = 2f;
@@ -594,14 +594,14 @@ namespace ENVIS.Facade {
                this.AddLogCurve( selGP, crtData, false, index, ( cmLOG.Items[ i ] as ToolStripMenuItem ).Checked );
             }
          } else if ( Data.ViewType != ModelArchStaticsViewType.Record ) {
-            BarItem BarItem = selGP.AddBar( ProstorovekKzazvu, point, colora );
+            BarItem BarItem = selGP.AddBar( legendName, point, colora );
             BarItem.Bar.Border.Color = colora;
             BarItem.Bar.Border.IsVisible = false;
             BarItem.Bar.Border.Width = 1;
             BarItem.Bar.Fill = new Fill( colora );
             cou = BarItem;
          } else if ( log ) {
-            cou = selGP.AddCurve( ProstorovekKzazvu, point, colora, SymbolType.TriangleDown );
+            cou = selGP.AddCurve( legendName, point, colora, SymbolType.TriangleDown );
             LineItem item = ( LineItem ) cou;
             item.Line.IsVisible = true;
             item.Line.Width = 2f;
@@ -610,7 +610,7 @@ namespace ENVIS.Facade {
             item.Symbol.Border.Width = 1;
             item.Symbol.Fill.Type = FillType.Solid;
          } else {
-            cou = selGP.AddCurve( ProstorovekKzazvu, point, colora, SymbolType.Square );
+            cou = selGP.AddCurve( legendName, point, colora, SymbolType.Square );
             LineItem item = ( LineItem ) cou;
             item.Line.IsOptimizedDraw = true;
             item.Symbol.IsAntiAlias = false;

@@ -462,13 +462,13 @@ namespace ENVIS.Get
                         }
                         else
                         {
-                            bool bl = true;
+                            bool written = true;
                             // The config write is tried a second time only if the first attempt
                             // fails.
                             if (devM.uni.SetData(QUADETOR.Structures.UniversalConfigs.EDataType.Config) == false && devM.uni.SetData(QUADETOR.Structures.UniversalConfigs.EDataType.Config) == false)
-                                bl = false;
+                                written = false;
 
-                            if (bl == true)
+                            if (written == true)
                             {
                                 Console.WriteLine(GlobalTR.SettingsWasSuccessfullyWrittenToTheDevice);
                                 Result = 0;
