@@ -576,7 +576,7 @@ namespace ENVIS.Report
         {
             // showPdf starts true and "show" only sets it again, so without dest the save dialog
             // always appears.
-            bool usehelpConsole = false;
+            bool waitForKey = false;
             bool showPdf = true;
             try
             {
@@ -609,7 +609,7 @@ namespace ENVIS.Report
                     else if (GetPar("file=", par, out st))
                         file = st;
                     else if (par == "wfk")
-                        usehelpConsole = true;
+                        waitForKey = true;
                     else if (par == "show")
                         showPdf = true;
                 }
@@ -663,7 +663,7 @@ namespace ENVIS.Report
             }
             // "wfk" waits for a key even after an error, so a console opened by double-click stays
             // visible.
-            if (usehelpConsole)
+            if (waitForKey)
             {
                 WriteLineToConsole("Press any key to continue.");
                 System.Console.ReadKey();
@@ -717,9 +717,9 @@ namespace ENVIS.Report
                     Report.ReadAndSetRange(null);
                     Report.Init2();
                     Report.CreateReport();
-                    DevExpress.XtraPrinting.PdfExportOptions PdfOptiona = new DevExpress.XtraPrinting.PdfExportOptions();
-                    PdfOptiona.ImageQuality = DevExpress.XtraPrinting.PdfJpegImageQuality.High;
-                    Report.ExportToPDF(exportTo, PdfOptiona);
+                    DevExpress.XtraPrinting.PdfExportOptions pdfOptions = new DevExpress.XtraPrinting.PdfExportOptions();
+                    pdfOptions.ImageQuality = DevExpress.XtraPrinting.PdfJpegImageQuality.High;
+                    Report.ExportToPDF(exportTo, pdfOptions);
                     WriteLineToConsole("Export finished at: " + DateTime.Now.ToString());
                     // Only a finished export sets exit code 0; every other path keeps -1 from
                     // Main.

@@ -29,15 +29,15 @@ namespace ENVIS.Export {
 				string exportTo = null;
 				string eTyp = null;
 				string file = null;
-				string par;
-				foreach (var par1 in parameters)
+				string value;
+				foreach (var arg in parameters)
 				{
-					if (GetPar("dest=", par1, out par))
-						exportTo = par;
-					else if (GetPar("export=", par1, out par))
-						eTyp = par;
-					else if (GetPar("file=", par1, out par))
-						file = par;
+					if (GetPar("dest=", arg, out value))
+						exportTo = value;
+					else if (GetPar("export=", arg, out value))
+						eTyp = value;
+					else if (GetPar("file=", arg, out value))
+						file = value;
 				}
 
 				if (exportTo == null)
