@@ -9,7 +9,7 @@ namespace ENVIS.Facade;
 
 public partial class MainReport : IDisposable
 {
-    #region s
+    #region Graph size
 
     /// <summary>
     /// Fixes the plot area's right edge at 649 report units, however wide the chart's left margin
