@@ -1616,7 +1616,7 @@ namespace ENVIS.Facade
 			DateTime endOfRangeL = DateTime.MinValue;
 			DateTime endOfRange = DateTime.MinValue;
 			DateTime curRL = DateTime.MinValue;
-			var uniArchFilest = wi.rootGroup;
+			var rootGroup = wi.rootGroup;
 			QUADETOR.Types.DownloadProgressSummary dp1 = null;
 			QUADETOR.Types.DownloadProgressSummary dp2 = null;
 			if (isDivByFile)
@@ -1644,9 +1644,9 @@ namespace ENVIS.Facade
 				var opManager = new BWOperationManager(bw);
 				// Only a group tree is selected, so a single native archive is written with the
 				// tree and no records.
-				if (rF.Count == 0 && wi.IExport == null && wi.FileType == EFileType.CEA && uniArchFilest != null)
+				if (rF.Count == 0 && wi.IExport == null && wi.FileType == EFileType.CEA && rootGroup != null)
 				{
-					if (ExportArchOrPlug(wi.IExport, name, wi, null, null, null, bw, session, range, opManager, divByArchs, ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, uniArchFilest, true))
+					if (ExportArchOrPlug(wi.IExport, name, wi, null, null, null, bw, session, range, opManager, divByArchs, ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, rootGroup, true))
 					{
 						return retRange;
 					}
@@ -1677,7 +1677,7 @@ namespace ENVIS.Facade
 								range = new DateRange(startTime, endTime);
 								startTime = endTime;
 								if (ExportArchOrPlug(wi.IExport, r.ConvertFilename(name, range, arch), wi, recs, archs, objs, bw, session, range, opManager, divByArchs,
-										ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, uniArchFilest, last && retRange == null && r == rF[rF.Count - 1] && uniArchFilest != null))
+										ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, rootGroup, last && retRange == null && r == rF[rF.Count - 1] && rootGroup != null))
 								{
 									return retRange;
 								}
@@ -1701,7 +1701,7 @@ namespace ENVIS.Facade
 						else
 						{
 							if (ExportArchOrPlug(wi.IExport, r.FileName, wi, recs, archs, objs, bw, session, range, opManager, divByArchs,
-									ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, uniArchFilest, retRange == null && r == rF[rF.Count - 1] && uniArchFilest != null) || bw.CancellationPending)
+									ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, rootGroup, retRange == null && r == rF[rF.Count - 1] && rootGroup != null) || bw.CancellationPending)
 							{
 								return retRange;
 							}

@@ -140,15 +140,15 @@ namespace ENVIS.Facade
                                 // A second click on the curve that is already selected toggles
                                 // between selecting the curve and selecting its Y axis. Either way
                                 // a drag to another panel is started.
-                                bool shoutADrag = grdata.selCurve == i && grdata.selPane == lastPane;
-                                if (shoutADrag) {
+                                bool reselected = grdata.selCurve == i && grdata.selPane == lastPane;
+                                if (reselected) {
                                     grdata.Curve_X_Ax = !grdata.Curve_X_Ax;
                                 } else
                                     grdata.Curve_X_Ax = false;
                                 grdata.selPane = lastPane;
                                 grdata.selCurve = i;
                                 SelectedRefresh();
-                                if (!shoutADrag) {
+                                if (!reselected) {
                                     if (grdata.KurzorPos.Count > 0)
                                         showMainAndHarm(0);
                                     ShowCursorsPanels();
