@@ -672,7 +672,7 @@ namespace ENVIS.Facade
 			List<string> eventsProps = new List<string>();
 			List<string> rProps = new List<string>();
 			HashSet<string> properties = new HashSet<string>();
-			bool flag = true;
+			bool firstEventProp = true;
 			foreach (string p in props)
 			{
 				if (p != null)
@@ -687,9 +687,9 @@ namespace ENVIS.Facade
 						{
 							// The first event quantity also adds the fixed event columns (start
 							// time, duration, phase, type) ahead of it.
-							if (flag)
+							if (firstEventProp)
 							{
-								flag = false;
+								firstEventProp = false;
 								string s = "5\rTime_Start Time_C";
 								if (!properties.Contains(s))
 								{
@@ -1616,7 +1616,7 @@ namespace ENVIS.Facade
 			DateTime endOfRangeL = DateTime.MinValue;
 			DateTime endOfRange = DateTime.MinValue;
 			DateTime curRL = DateTime.MinValue;
-			var uniArchFilest = wi.rootGroup;
+			var rootGroup = wi.rootGroup;
 			QUADETOR.Types.DownloadProgressSummary dp1 = null;
 			QUADETOR.Types.DownloadProgressSummary dp2 = null;
 			if (isDivByFile)
@@ -1644,9 +1644,9 @@ namespace ENVIS.Facade
 				var opManager = new BWOperationManager(bw);
 				// Only a group tree is selected, so a single native archive is written with the
 				// tree and no records.
-				if (rF.Count == 0 && wi.IExport == null && wi.FileType == EFileType.CEA && uniArchFilest != null)
+				if (rF.Count == 0 && wi.IExport == null && wi.FileType == EFileType.CEA && rootGroup != null)
 				{
-					if (ExportArchOrPlug(wi.IExport, name, wi, null, null, null, bw, session, range, opManager, divByArchs, ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, uniArchFilest, true))
+					if (ExportArchOrPlug(wi.IExport, name, wi, null, null, null, bw, session, range, opManager, divByArchs, ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, rootGroup, true))
 					{
 						return retRange;
 					}
@@ -1677,7 +1677,7 @@ namespace ENVIS.Facade
 								range = new DateRange(startTime, endTime);
 								startTime = endTime;
 								if (ExportArchOrPlug(wi.IExport, r.ConvertFilename(name, range, arch), wi, recs, archs, objs, bw, session, range, opManager, divByArchs,
-										ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, uniArchFilest, last && retRange == null && r == rF[rF.Count - 1] && uniArchFilest != null))
+										ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, rootGroup, last && retRange == null && r == rF[rF.Count - 1] && rootGroup != null))
 								{
 									return retRange;
 								}
@@ -1701,7 +1701,7 @@ namespace ENVIS.Facade
 						else
 						{
 							if (ExportArchOrPlug(wi.IExport, r.FileName, wi, recs, archs, objs, bw, session, range, opManager, divByArchs,
-									ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, uniArchFilest, retRange == null && r == rF[rF.Count - 1] && uniArchFilest != null) || bw.CancellationPending)
+									ref transactionStarted, ref Auto, ref retRange, ref auto, OnFileFinish, top, rootGroup, retRange == null && r == rF[rF.Count - 1] && rootGroup != null) || bw.CancellationPending)
 							{
 								return retRange;
 							}
@@ -3249,7 +3249,7 @@ namespace ENVIS.Facade
 					UniArchiveBase obj = iEn.Current as UniArchiveBase;
 					retVal = obj.GetDateRange();
 					int outO = 0;
-					UniArchiveBase obj2 = null;
+					UniArchiveBase selectedObj = null;
 					UniArchiveBase lastO = null;
 					List<UniTypeDescription.CopyPair> copyPairs = null;
 					do
@@ -3284,17 +3284,17 @@ namespace ENVIS.Facade
 								newArcDesc = ds.SaveArchiveDef(newArcDesc);
 								aggr = period != 0 && period < aggregation;
 								ua = new UniAppender(record, newArcDesc, archive.ArchNum, aggr ? aggregation : period, ds, DevExpress.Xpo.Session.DefaultSession, 0, true);
-								obj2 = Activator.CreateInstance(newType, DevExpress.Xpo.Session.DefaultSession) as UniArchiveBase;
-								obj2.Period = period;
+								selectedObj = Activator.CreateInstance(newType, DevExpress.Xpo.Session.DefaultSession) as UniArchiveBase;
+								selectedObj.Period = period;
 								var l1 = PropertyDescEx.GetProperties(type);
 								var l2 = PropertyDescEx.GetProperties(newType);
 								copyPairs = UniTypeDescription.CreateCopyPairs(l1, l2);
 							}
 
-							UniTypeDescription.Copy(obj, obj2, copyPairs);
+							UniTypeDescription.Copy(obj, selectedObj, copyPairs);
 							if (aggr)
 							{
-								lastO = arg.Add(obj2);
+								lastO = arg.Add(selectedObj);
 								if (lastO != null)
 								{
 									if (ratio)
@@ -3311,8 +3311,8 @@ namespace ENVIS.Facade
 							else
 							{
 								if (ratio)
-									Fx.Fix(obj2);
-								if (!ua.AddRow(obj2.toByteArray(), out AllRecordsSaved))
+									Fx.Fix(selectedObj);
+								if (!ua.AddRow(selectedObj.toByteArray(), out AllRecordsSaved))
 								{
 									dps.AddStoreError((uint)dps.OperationsCompleted);
 								}
@@ -3352,8 +3352,8 @@ namespace ENVIS.Facade
 							}
 						}
 					}
-					else if (obj2 != null)
-						retVal += obj2.GetDateRange();
+					else if (selectedObj != null)
+						retVal += selectedObj.GetDateRange();
 				}
 				worker.ReportProgress(0, dps);
 				if (ua != null)

@@ -82,11 +82,11 @@ namespace ENVIS.Facade
             {
                 Title = data[0].measName.RecordAndObject;
             }
-            GraphType = 0;
+            GraphType = GrafInfo.GR_TYPE.Normal;
             // Graphs that hold only PQ events are tagged type 1 and titled CBEMA.
             if (GrafN.IsPQEventsOnly(data))
             {
-                GraphType = 1;
+                GraphType = GrafInfo.GR_TYPE.CBEMA;
                 Title = Title == null ? "CBEMA" : "CBEMA - " + Title;
             }
         }
@@ -96,12 +96,12 @@ namespace ENVIS.Facade
             CurveList curves = graf.ZedGraf.GraphPane.CurveList;
             if (graf.grdata.Curve_X_Ax)
             {
-                bool hasVnom = graf.grInfo.GraphType == 1;
+                bool hasRegionCurve = graf.grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA;
                 Data = new CurveData[curves.Count];
                 int j = 0;
-                // With GraphType 1, curve 0 is skipped; the local name suggests it is a
-                // nominal-voltage line and not data.
-                for (int i = hasVnom ? 1 : 0; i < curves.Count; i++)
+                // A CBEMA graph's curve 0 is the region outline that AddRegionCurve draws, not
+                // data, so it is skipped.
+                for (int i = hasRegionCurve ? 1 : 0; i < curves.Count; i++)
                 {
                     if (curves[i].YAxisIndex == 0 && curves[i].Label.IsVisible && curves[i].Tag is CurveData)
                     {
@@ -699,7 +699,7 @@ namespace ENVIS.Facade
             }
             else
             {
-                this.LargeChange = (int)Lch;
+                this.LargeChange = Lch;
             }
             this.SmallChange = this.LargeChange;
         }

@@ -173,7 +173,7 @@ namespace ENVIS.Facade
                     }
                     for (int t = 0; t < curveDataIO.Count; t++)
                     {
-                        if ((object)curveDataIO[t] == cu.Tag)
+                        if (curveDataIO[t] == cu.Tag)
                             if (!string.IsNullOrEmpty(cu.Label.Text))
                             {
                                 ok = true;
@@ -265,7 +265,7 @@ namespace ENVIS.Facade
                     break;
             }
             ZedGraph.PointPair point;
-            ZedGraph.PointPair point2 = null;
+            ZedGraph.PointPair prevPoint = null;
             // For data stored in descending X order, the scan runs backwards so it still moves
             // forward in time.
             if (x2 >= x1)
@@ -281,15 +281,15 @@ namespace ENVIS.Facade
 
                             for (int t = i - 1; t >= 0; t--)
                             {
-                                point2 = points[t];
-                                if (!Double.IsNaN(point2.Y) && !Double.IsInfinity(point2.Y))
+                                prevPoint = points[t];
+                                if (!Double.IsNaN(prevPoint.Y) && !Double.IsInfinity(prevPoint.Y))
                                 {
                                     ok = true;
                                     break;
                                 }
                             }
-                            if (ok && Math.Abs(point2.X - X) < Math.Abs(point.X - X))
-                                return point2;
+                            if (ok && Math.Abs(prevPoint.X - X) < Math.Abs(point.X - X))
+                                return prevPoint;
                             else
                                 return point;
                         }
@@ -309,15 +309,15 @@ namespace ENVIS.Facade
 
                             for (int t = i + 1; t < cnt; t++)
                             {
-                                point2 = points[t];
-                                if (!Double.IsNaN(point2.Y) && !Double.IsInfinity(point2.Y))
+                                prevPoint = points[t];
+                                if (!Double.IsNaN(prevPoint.Y) && !Double.IsInfinity(prevPoint.Y))
                                 {
                                     ok = true;
                                     break;
                                 }
                             }
-                            if (ok && Math.Abs(point2.X - X) < Math.Abs(point.X - X))
-                                return point2;
+                            if (ok && Math.Abs(prevPoint.X - X) < Math.Abs(point.X - X))
+                                return prevPoint;
                             else
                                 return point;
                         }
@@ -394,14 +394,14 @@ namespace ENVIS.Facade
                         {
                             ((ZedGraph.BarItem)cu).Bar.Border.IsVisible = true;
                         }
-                        if (((ZedGraph.CurveItem)gp2.CurveList[grdata.selCurve]).Label.FontSpec != null)
-                            ((ZedGraph.CurveItem)gp2.CurveList[grdata.selCurve]).Label.FontSpec.IsBold = true;
+                        if (gp2.CurveList[grdata.selCurve].Label.FontSpec != null)
+                            gp2.CurveList[grdata.selCurve].Label.FontSpec.IsBold = true;
 
                         IOSelected = -1;
                         int cnt = curveDataIO.Count;
                         for (int i = 0; i < cnt; i++)
                         {
-                            if ((object)curveDataIO[i] == crvs[grdata.selCurve].Tag)
+                            if (curveDataIO[i] == crvs[grdata.selCurve].Tag)
                             {
                                 IOSelected = i;
                                 var ai = gp2.YAxisList["[IO]"];

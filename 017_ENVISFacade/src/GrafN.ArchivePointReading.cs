@@ -151,7 +151,7 @@ namespace ENVIS.Facade
             double OldX, X, upd;
             // Event loading relies on colE already being positioned on its first element. The
             // do-while reads Current before MoveNext.
-            bool JaltaroDiscret = (int)grInfo.GraphType == 1;
+            bool isCbemaChart = grInfo.GraphType == GrafInfo.GR_TYPE.CBEMA;
             do {
                 var arch = (colE.Current as UniArchiveBase);
                 col = arch.GetType();
@@ -219,11 +219,11 @@ namespace ENVIS.Facade
                             }
                             X = XDate.DateTimeToXLDate(rTime);
                             OldX = XDate.DateTimeToXLDate(stime);
-                            // Discrete mode plots duration in seconds against value relative to
+                            // The CBEMA chart plots duration in seconds against value relative to
                             // nominal. When Nom is 0 the ratio is infinite or NaN. Otherwise each
                             // event is a horizontal segment from start to end, followed by a NaN
                             // point so segments are not joined.
-                            if (JaltaroDiscret) {
+                            if (isCbemaChart) {
                                 upd = ct.TotalSeconds;
                                 if (upd > max.X) max.X = upd;
                                 if (val > max.Y) max.Y = val;
@@ -251,7 +251,7 @@ namespace ENVIS.Facade
                             }
                             X = XDate.DateTimeToXLDate(rTime);
                             OldX = XDate.DateTimeToXLDate(stime);
-                            if (JaltaroDiscret) {
+                            if (isCbemaChart) {
                                 upd = ct.TotalSeconds;
                                 if (upd > max.X) max.X = upd;
                                 if (val > max.Y) max.Y = val;
@@ -588,16 +588,16 @@ namespace ENVIS.Facade
             DateTime dBeg = DateTime.MinValue, dBeg2 = DateTime.MinValue, beginTime = DateTime.MinValue;
             DateTime dacT = DateTime.MinValue;
             oldTime = dBeg;
-            object obj2;
+            object rawValue;
             var itemType = Data.prop ?? PropertyDescEx.GetByName(Data.velicina, a1.archType);
             int cnt = xPcol.Count;
             // Finds the first record with a finite value to open the first bucket. The loop always
             // breaks on that record, so i is left pointing at it for the second loop.
             for (i = 0; i < cnt; i++) {
                 obj = xPcol.BaseIndexer(i);
-                obj2 = itemType.GetValue(obj);
-                if(obj2 != null) {
-                    oldY = Convert.ToDouble(obj2);
+                rawValue = itemType.GetValue(obj);
+                if(rawValue != null) {
+                    oldY = Convert.ToDouble(rawValue);
                 }
                 if (QUADETORConvert.IsNaNInfinityOrMaxMin(oldY)) {
                     continue;
@@ -629,9 +629,9 @@ namespace ENVIS.Facade
             for (i++; i < cnt; i++) {
                 obj = xPcol.BaseIndexer(i);
                 dacT = (DateTime)time.GetValue(obj);
-                obj2 = itemType.GetValue(obj);
-                if (obj2 != null) {
-                    newY = Convert.ToDouble(obj2);
+                rawValue = itemType.GetValue(obj);
+                if (rawValue != null) {
+                    newY = Convert.ToDouble(rawValue);
                     if (QUADETORConvert.IsNaNInfinityOrMaxMin(newY)) {
                         continue;
                     }
