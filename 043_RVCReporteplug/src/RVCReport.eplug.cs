@@ -58,8 +58,7 @@ namespace RVCReport.eplug
 				{
 					KeyValuePair<DateTime, RVCData> current = enumerator.Current;
 					cdata = current.Value;
-					// The self-assignment is redundant; cTime simply takes the first key.
-					cTime = (cTime = current.Key);
+					cTime = current.Key;
 					Max = cdata;
 					MaxT = cTime;
 					Stat = cdata;
