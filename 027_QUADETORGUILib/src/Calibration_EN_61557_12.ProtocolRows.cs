@@ -19,15 +19,15 @@ namespace QUADETOR.GUILib
       // path.
       this.cmk.fluke = Globls.TypKalibratoru == ETyp_Kalibratoru.MT5000;
       this.Stop = false;
-      bool @checked = this.cK.Checked;
-      float num1 = Zapamatuj.ToFloat(((Control) this.tUnom).Text);
-      float num2 = Zapamatuj.ToFloat(((Control) this.tInom).Text);
-      float num3 = Zapamatuj.ToFloat(((Control) this.tFnom).Text);
+      bool cKChecked = this.cK.Checked;
+      float unom = Zapamatuj.ToFloat(this.tUnom.Text);
+      float inom = Zapamatuj.ToFloat(this.tInom.Text);
+      float fnom = Zapamatuj.ToFloat(this.tFnom.Text);
       // Ik is the reciprocal of the turn count, and every calibrator current is multiplied by it.
       // Example: 10 turns gives Ik 0.1, so a 5 A point is output as 0.5 A.
-      Calibration_EN_61557_12.Ik = 1f / Zapamatuj.ToFloat(((Control) this.tIzavit).Text);
-      this.tim1 = (int) Zapamatuj.ToFloat(((Control) this.tT1).Text);
-      this.tim2 = (int) Zapamatuj.ToFloat(((Control) this.tT2).Text);
+      Calibration_EN_61557_12.Ik = 1f / Zapamatuj.ToFloat(this.tIzavit.Text);
+      this.tim1 = (int) Zapamatuj.ToFloat(this.tT1.Text);
+      this.tim2 = (int) Zapamatuj.ToFloat(this.tT2.Text);
       this.p4 = this.c4p.Checked;
       // The whole 300×100 grid is cleared so that no values remain from a previous run.
       for (int index1 = 0; index1 < 300; ++index1)
@@ -45,7 +45,7 @@ namespace QUADETOR.GUILib
       this.data[2][0] = "Seriove cislo";
       this.data[2][1] = this.devM.ident.DeviceNo.ToString();
       this.data[3][0] = "Teplota mistnosti";
-      this.data[3][1] = Zapamatuj.ToFloat(((Control) this.tTeplota).Text).ToString();
+      this.data[3][1] = Zapamatuj.ToFloat(this.tTeplota.Text).ToString();
       this.data[4][0] = "Datum mereni";
       this.data[4][1] = DateTime.Now.ToString();
       this.data[5][0] = "Cas mereni";
@@ -56,7 +56,7 @@ namespace QUADETOR.GUILib
       this.data[8][0] = "Verze FW";
       if (this.devM.uni != null)
       {
-        this.data[8][1] = this.devM.uni.GetValue<string>(1, "ProjectVersion", (object) "0") + "." + this.devM.uni.GetValue<int>(1, "SoftwareVersion", (object) 0).ToString();
+        this.data[8][1] = this.devM.uni.GetValue<string>(NemaRegistr.DEFAULT, "ProjectVersion", "0") + "." + this.devM.uni.GetValue<int>(NemaRegistr.DEFAULT, "SoftwareVersion", 0).ToString();
       }
       this.data[9][0] = "Verze bootloaderu";
       this.data[9][1] = this.devM.ident.BootloaderVersion.ToString();
@@ -127,16 +127,16 @@ namespace QUADETOR.GUILib
           this.data[this.Gy][0] = n;
           this.data[this.Gy][1] = v.ToString();
           this.data[this.Gy][3] = ((float) d.avg).ToString();
-          this.data[this.Gy][4] = ((float) d.max).ToString();
-          this.data[this.Gy][5] = ((float) d.min).ToString();
+          this.data[this.Gy][4] = d.max.ToString();
+          this.data[this.Gy][5] = d.min.ToString();
           this.data[this.Gy][6] = ((float) d.std).ToString();
           // Spreadsheet rows are 1-based, hence Gy+1. Column B holds the value, E the max and F
           // the min.
-          this.data[this.Gy][8] = string.Format("=E{0}-B{0}", (object) (this.Gy + 1));
-          this.data[this.Gy][9] = string.Format("=F{0}-B{0}", (object) (this.Gy + 1));
-          this.data[this.Gy][10] = string.Format("=IF(OR(ABS(I{0})>ABS(J{0});ABS(I{0})=ABS(J{0}));I{0};J{0})", (object) (this.Gy + 1));
+          this.data[this.Gy][8] = string.Format("=E{0}-B{0}", this.Gy + 1);
+          this.data[this.Gy][9] = string.Format("=F{0}-B{0}", this.Gy + 1);
+          this.data[this.Gy][10] = string.Format("=IF(OR(ABS(I{0})>ABS(J{0});ABS(I{0})=ABS(J{0}));I{0};J{0})", this.Gy + 1);
           // Example: B=230, E=230.5, F=229.8 gives I=0.5, J=-0.2, K=0.5 and L≈0.217 %.
-          this.data[this.Gy][11] = string.Format("=(K{0}/B{0})*100", (object) (this.Gy + 1));
+          this.data[this.Gy][11] = string.Format("=(K{0}/B{0})*100", this.Gy + 1);
           this.data[this.Gy][12] = "";
           this.data[this.Gy][13] = "";
           this.data[this.Gy][14] = "";
@@ -229,13 +229,13 @@ namespace QUADETOR.GUILib
           this.data[this.Gy][1] = v.ToString();
           this.data[this.Gy][2] = (index1 + 1).ToString();
           this.data[this.Gy][3] = ((float) hu[4, index1].avg).ToString();
-          this.data[this.Gy][4] = ((float) hu[4, index1].max).ToString();
-          this.data[this.Gy][5] = ((float) hu[4, index1].min).ToString();
+          this.data[this.Gy][4] = hu[4, index1].max.ToString();
+          this.data[this.Gy][5] = hu[4, index1].min.ToString();
           this.data[this.Gy][6] = ((float) hu[4, index1].std).ToString();
-          this.data[this.Gy][8] = string.Format("=E{0}-B{0}", (object) (this.Gy + 1));
-          this.data[this.Gy][9] = string.Format("=F{0}-B{0}", (object) (this.Gy + 1));
-          this.data[this.Gy][10] = string.Format("=IF(OR(ABS(I{0})>ABS(J{0});ABS(I{0})=ABS(J{0}));I{0};J{0})", (object) (this.Gy + 1));
-          this.data[this.Gy][11] = string.Format("=(K{0}/B{0})*100", (object) (this.Gy + 1));
+          this.data[this.Gy][8] = string.Format("=E{0}-B{0}", this.Gy + 1);
+          this.data[this.Gy][9] = string.Format("=F{0}-B{0}", this.Gy + 1);
+          this.data[this.Gy][10] = string.Format("=IF(OR(ABS(I{0})>ABS(J{0});ABS(I{0})=ABS(J{0}));I{0};J{0})", this.Gy + 1);
+          this.data[this.Gy][11] = string.Format("=(K{0}/B{0})*100", this.Gy + 1);
           this.data[this.Gy][12] = "";
           this.data[this.Gy][13] = poz[2];
           this.data[this.Gy][14] = poz[3];
@@ -259,44 +259,29 @@ namespace QUADETOR.GUILib
       this.data[this.Gy - 1][12] = ss[1];
       // A value that converts to zero keeps its original text. Any other value is rewritten
       // through float formatting.
-      if ((double) Zapamatuj.ToFloat(ss[2]) == 0.0)
+      if (Zapamatuj.ToFloat(ss[2]) == 0.0)
       {
-        Row[] data = this.data;
-        int index = this.Gy - 1;
-        data[index][13] = ss[2];
+        this.data[this.Gy - 1][13] = ss[2];
       }
       else
       {
-        Row[] data = this.data;
-        int index = this.Gy - 1;
-        string str = Zapamatuj.ToFloat(ss[2]).ToString();
-        data[index][13] = str;
+        this.data[this.Gy - 1][13] = Zapamatuj.ToFloat(ss[2]).ToString();
       }
-      if ((double) Zapamatuj.ToFloat(ss[3]) == 0.0)
+      if (Zapamatuj.ToFloat(ss[3]) == 0.0)
       {
-        Row[] data = this.data;
-        int index = this.Gy - 1;
-        data[index][14] = ss[3];
+        this.data[this.Gy - 1][14] = ss[3];
       }
       else
       {
-        Row[] data = this.data;
-        int index = this.Gy - 1;
-        string str = Zapamatuj.ToFloat(ss[3]).ToString();
-        data[index][14] = str;
+        this.data[this.Gy - 1][14] = Zapamatuj.ToFloat(ss[3]).ToString();
       }
-      if ((double) Zapamatuj.ToFloat(ss[4]) == 0.0)
+      if (Zapamatuj.ToFloat(ss[4]) == 0.0)
       {
-        Row[] data = this.data;
-        int index = this.Gy - 1;
-        data[index][15] = ss[4];
+        this.data[this.Gy - 1][15] = ss[4];
       }
       else
       {
-        Row[] data = this.data;
-        int index = this.Gy - 1;
-        string str = Zapamatuj.ToFloat(ss[4]).ToString();
-        data[index][15] = str;
+        this.data[this.Gy - 1][15] = Zapamatuj.ToFloat(ss[4]).ToString();
       }
       this.UpdateGrid();
     }

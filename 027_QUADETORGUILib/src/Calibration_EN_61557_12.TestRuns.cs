@@ -23,36 +23,36 @@ namespace QUADETOR.GUILib
 	{
 		public void Work()
 		{
-			bool value = cK.Checked;
-			float f = 1f;
-			float f2 = 1f;
-			int dm = 1;
-			float f3 = ((Control)tUnom).Text.ToFloat();
-			float num = ((Control)tInom).Text.ToFloat();
-			float f4 = ((Control)tFnom).Text.ToFloat();
+			bool cKChecked = cK.Checked;
+			float voltage = 1f;
+			float current = 1f;
+			int order = 1;
+			float unom = tUnom.Text.ToFloat();
+			float inom = tInom.Text.ToFloat();
+			float fnom = tFnom.Text.ToFloat();
 			// A zero turns ratio in tIzavit gives an infinite Ik under float division, not an
 			// exception.
-			Ik = 1f / ((Control)tIzavit).Text.ToFloat();
-			tim1 = (int)((Control)tT1).Text.ToFloat();
-			tim2 = (int)((Control)tT2).Text.ToFloat();
+			Ik = 1f / tIzavit.Text.ToFloat();
+			tim1 = (int)tT1.Text.ToFloat();
+			tim2 = (int)tT2.Text.ToFloat();
 			// The run starts from a calibrator with no harmonics set, so the fundamental test
 			// points are not distorted.
 			FlukeKalibrator.ClearHarmonics();
-			string text = devM.uni.GetValue<string>(NemaRegistr.DEFAULT, "ProjectVersion", "0");
-			text = text + "." + devM.uni.GetValue<int>(NemaRegistr.DEFAULT, "SoftwareVersion", 0);
+			string deviceText = devM.uni.GetValue<string>(NemaRegistr.DEFAULT, "ProjectVersion", "0");
+			deviceText = deviceText + "." + devM.uni.GetValue<int>(NemaRegistr.DEFAULT, "SoftwareVersion", 0);
 			// Firmware is shown as ProjectVersion.SoftwareVersion, in the same format as the Verze
 			// FW row of the grid header.
-			text = $"{devM.ident.IdentifyStringL}; v. č.:{devM.ident.DeviceNo}; fw:{text}";
+			deviceText = $"{devM.ident.IdentifyStringL}; v. č.:{devM.ident.DeviceNo}; fw:{deviceText}";
 			Report("");
 			ReportLN("");
 			ReportLN("Kalibrator", "Fluke 6100A SN:984958191");
 			ReportLN("Datum testu", DateTime.Now.ToString());
-			ReportLN("Teplota", ((int)((Control)tTeplota).Text.ToFloat()).ToString());
+			ReportLN("Teplota", ((int)tTeplota.Text.ToFloat()).ToString());
 			ReportLN("");
-			ReportLN("Pristroj", text);
+			ReportLN("Pristroj", deviceText);
 			ReportLN("Datum kalibrace", Const.basic.Cal_Date_Time.ToString());
 			ReportLN("");
-			ReportLN("Unom", ((Control)tUnom).Text, "", "Inom", ((Control)tInom).Text, "", "Fnom", ((Control)tFnom).Text);
+			ReportLN("Unom", tUnom.Text, "", "Inom", tInom.Text, "", "Fnom", tFnom.Text);
 			ReportLN("");
 			ReportLN("");
 			ReportLN("");
@@ -66,30 +66,30 @@ namespace QUADETOR.GUILib
 			ReportLN("Velicina", "Hodnota", "Order", "Avg", "Max", "Min", "Std", "", "U", "I", "Cos/Sin Fi", "", "Velicina", "Hodnota", "avg", "max", "min", "std", "", "L1 – Avg", "Max", "Min", "std", "L2 – Avg", "Max", "Min", "std", "L3 – Avg", "Max", "Min", "std", "L4 – Avg", "Max", "Min", "std", "", "T");
 			ReportLN("");
 			// Each of 45, 50 and 55 Hz is tested at 120% and 50% of Unom.
-			Add_F(50f, f3 * 1.2f, Measure: true);
-			Add_F(50f, f3 * 0.5f, Measure: true);
-			Add_F(45f, f3 * 1.2f, Measure: true);
-			Add_F(45f, f3 * 0.5f, Measure: true);
-			Add_F(55f, f3 * 1.2f, Measure: true);
-			Add_F(55f, f3 * 0.5f, Measure: true);
+			Add_F(50f, unom * 1.2f, Measure: true);
+			Add_F(50f, unom * 0.5f, Measure: true);
+			Add_F(45f, unom * 1.2f, Measure: true);
+			Add_F(45f, unom * 0.5f, Measure: true);
+			Add_F(55f, unom * 1.2f, Measure: true);
+			Add_F(55f, unom * 0.5f, Measure: true);
 			// The 42.5 and 57.5 Hz points pass the cK check box state instead of true.
-			Add_F(42.5f, f3 * 1f, value);
-			Add_F(57.5f, f3 * 1f, value);
+			Add_F(42.5f, unom * 1f, cKChecked);
+			Add_F(57.5f, unom * 1f, cKChecked);
 			ReportLN("");
 			// The 150% and 1% points pass the check box state, and the inner four pass true.
-			Add_U(f3 * 1.5f, value);
-			Add_U(f3 * 1.2f, Measure: true);
-			Add_U(f3 * 1f, Measure: true);
-			Add_U(f3 * 0.5f, Measure: true);
-			Add_U(f3 * 0.2f, Measure: true);
-			Add_U(f3 * 0.01f, value);
+			Add_U(unom * 1.5f, cKChecked);
+			Add_U(unom * 1.2f, Measure: true);
+			Add_U(unom * 1f, Measure: true);
+			Add_U(unom * 0.5f, Measure: true);
+			Add_U(unom * 0.2f, Measure: true);
+			Add_U(unom * 0.01f, cKChecked);
 			ReportLN("");
-			Add_I(f3, num * 1.5f, value);
-			Add_I(f3, num * 1.2f, Measure: true);
-			Add_I(f3, num * 1f, Measure: true);
-			Add_I(f3, num * 0.5f, Measure: true);
-			Add_I(f3, num * 0.1f, Measure: true);
-			Add_I(f3, num * 0.01f, value);
+			Add_I(unom, inom * 1.5f, cKChecked);
+			Add_I(unom, inom * 1.2f, Measure: true);
+			Add_I(unom, inom * 1f, Measure: true);
+			Add_I(unom, inom * 0.5f, Measure: true);
+			Add_I(unom, inom * 0.1f, Measure: true);
+			Add_I(unom, inom * 0.01f, cKChecked);
 			ReportLN("");
 			// With Inom = 5 A the currents are 6, 5, 0.5, 0.25, 0.1 and 0.05 A, each at 120% and
 			// 80% of Unom.
@@ -99,41 +99,41 @@ namespace QUADETOR.GUILib
 				{
 					if (i == 0)
 					{
-						f = f3 * 1.2f;
+						voltage = unom * 1.2f;
 					}
 					if (i == 1)
 					{
-						f = f3 * 0.8f;
+						voltage = unom * 0.8f;
 					}
 					if (j == 0)
 					{
-						f2 = num * 1.2f;
+						current = inom * 1.2f;
 					}
 					if (j == 1)
 					{
-						f2 = num * 1f;
+						current = inom * 1f;
 					}
 					if (j == 2)
 					{
-						f2 = num * 0.1f;
+						current = inom * 0.1f;
 					}
 					if (j == 3)
 					{
-						f2 = num * 0.05f;
+						current = inom * 0.05f;
 					}
 					if (j == 4)
 					{
-						f2 = num * 0.02f;
+						current = inom * 0.02f;
 					}
 					if (j == 5)
 					{
-						f2 = num * 0.01f;
+						current = inom * 0.01f;
 					}
-					Add_P(f, f2, 0f);
-					Add_P(f, f2, 60f);
+					Add_P(voltage, current, 0f);
+					Add_P(voltage, current, 60f);
 					// A phase of -36.86989° gives cos φ = 0.8, 60° gives 0.5 and 0° gives 1. This
 					// is 2 voltages × 6 currents × 3 angles = 36 points.
-					Add_P(f, f2, -36.86989f);
+					Add_P(voltage, current, -36.86989f);
 				}
 			}
 			ReportLN("");
@@ -143,44 +143,44 @@ namespace QUADETOR.GUILib
 				{
 					if (k == 0)
 					{
-						f = f3 * 1.2f;
+						voltage = unom * 1.2f;
 					}
 					if (k == 1)
 					{
-						f = f3 * 0.8f;
+						voltage = unom * 0.8f;
 					}
 					if (l == 0)
 					{
-						f2 = num * 1.2f;
+						current = inom * 1.2f;
 					}
 					if (l == 1)
 					{
-						f2 = num * 1f;
+						current = inom * 1f;
 					}
 					if (l == 2)
 					{
-						f2 = num * 0.1f;
+						current = inom * 0.1f;
 					}
 					if (l == 3)
 					{
-						f2 = num * 0.05f;
+						current = inom * 0.05f;
 					}
 					if (l == 4)
 					{
-						f2 = num * 0.02f;
+						current = inom * 0.02f;
 					}
 					if (l == 5)
 					{
-						f2 = num * 0.01f;
+						current = inom * 0.01f;
 					}
-					Add_Q(f, f2, 90f);
-					Add_Q(f, f2, -90f);
-					Add_Q(f, f2, 30f);
-					Add_Q(f, f2, -30f);
+					Add_Q(voltage, current, 90f);
+					Add_Q(voltage, current, -90f);
+					Add_Q(voltage, current, 30f);
+					Add_Q(voltage, current, -30f);
 					// sin(±14.47751°) = ±0.25 and sin(±30°) = ±0.5, so reactive power is checked
 					// at ±1, ±0.5 and ±0.25 of U·I. That makes 72 points.
-					Add_Q(f, f2, 14.47751f);
-					Add_Q(f, f2, -14.47751f);
+					Add_Q(voltage, current, 14.47751f);
+					Add_Q(voltage, current, -14.47751f);
 				}
 			}
 			ReportLN("");
@@ -191,141 +191,141 @@ namespace QUADETOR.GUILib
 				{
 					if (m == 0)
 					{
-						f = f3 * 1.2f;
+						voltage = unom * 1.2f;
 					}
 					if (m == 1)
 					{
-						f = f3 * 0.8f;
+						voltage = unom * 0.8f;
 					}
 					if (n == 0)
 					{
-						f2 = num * 1.2f;
+						current = inom * 1.2f;
 					}
 					if (n == 1)
 					{
-						f2 = num * 1f;
+						current = inom * 1f;
 					}
 					if (n == 2)
 					{
-						f2 = num * 0.1f;
+						current = inom * 0.1f;
 					}
 					if (n == 3)
 					{
-						f2 = num * 0.05f;
+						current = inom * 0.05f;
 					}
 					if (n == 4)
 					{
-						f2 = num * 0.02f;
+						current = inom * 0.02f;
 					}
-					Add_S(f, f2, 0f);
+					Add_S(voltage, current, 0f);
 				}
 			}
 			ReportLN("");
-			// The inner loop takes only num3 = 0 and 1, so currents are 120% and 10% of Inom, at
+			// The inner loop takes only iStep = 0 and 1, so currents are 120% and 10% of Inom, at
 			// 120% and 50% of Unom.
-			for (int num2 = 0; num2 < 2; num2++)
+			for (int uStep = 0; uStep < 2; uStep++)
 			{
-				for (int num3 = 0; num3 < 2; num3++)
+				for (int iStep = 0; iStep < 2; iStep++)
 				{
-					if (num2 == 0)
+					if (uStep == 0)
 					{
-						f = f3 * 1.2f;
+						voltage = unom * 1.2f;
 					}
-					if (num2 == 1)
+					if (uStep == 1)
 					{
-						f = f3 * 0.5f;
+						voltage = unom * 0.5f;
 					}
-					if (num3 == 0)
+					if (iStep == 0)
 					{
-						f2 = num * 1.2f;
+						current = inom * 1.2f;
 					}
-					if (num3 == 1)
+					if (iStep == 1)
 					{
-						f2 = num * 0.1f;
+						current = inom * 0.1f;
 					}
-					if (num3 == 2)
+					if (iStep == 2)
 					{
-						f2 = num * 0.1f;
+						current = inom * 0.1f;
 					}
-					if (num3 == 3)
+					if (iStep == 3)
 					{
-						f2 = num * 0.05f;
+						current = inom * 0.05f;
 					}
-					if (num3 == 4)
+					if (iStep == 4)
 					{
-						f2 = num * 0.02f;
+						current = inom * 0.02f;
 					}
-					if (num3 == 5)
+					if (iStep == 5)
 					{
-						f2 = num * 0.01f;
+						current = inom * 0.01f;
 					}
-					Add_PF(f, f2, 60f);
-					Add_PF(f, f2, -36.86989f);
+					Add_PF(voltage, current, 60f);
+					Add_PF(voltage, current, -36.86989f);
 				}
 			}
 			ReportLN("");
-			for (int num4 = 0; num4 < 5; num4++)
+			for (int hStep = 0; hStep < 5; hStep++)
 			{
-				if (num4 == 0)
+				if (hStep == 0)
 				{
-					dm = 3;
+					order = 3;
 				}
-				if (num4 == 1)
+				if (hStep == 1)
 				{
-					dm = 9;
+					order = 9;
 				}
-				if (num4 == 2)
+				if (hStep == 2)
 				{
-					dm = 19;
+					order = 19;
 				}
-				if (num4 == 3)
+				if (hStep == 3)
 				{
-					dm = 31;
+					order = 31;
 				}
-				if (num4 == 4)
+				if (hStep == 4)
 				{
-					dm = 49;
+					order = 49;
 				}
 				// With Unom = 230 V the harmonic amplitudes are 46, 23, 11.5, 6.9, 4.6 and 2.3 V,
 				// for each of orders 3, 9, 19, 31 and 49.
-				Add_HU(f3, f3 * 0.2f, dm);
-				Add_HU(f3, f3 * 0.1f, dm);
-				Add_HU(f3, f3 * 0.05f, dm);
-				Add_HU(f3, f3 * 0.03f, dm);
-				Add_HU(f3, f3 * 0.02f, dm);
-				Add_HU(f3, f3 * 0.01f, dm);
+				Add_HU(unom, unom * 0.2f, order);
+				Add_HU(unom, unom * 0.1f, order);
+				Add_HU(unom, unom * 0.05f, order);
+				Add_HU(unom, unom * 0.03f, order);
+				Add_HU(unom, unom * 0.02f, order);
+				Add_HU(unom, unom * 0.01f, order);
 			}
 			ReportLN("");
-			for (int num5 = 0; num5 < 5; num5++)
+			for (int hStep = 0; hStep < 5; hStep++)
 			{
-				if (num5 == 0)
+				if (hStep == 0)
 				{
-					dm = 3;
+					order = 3;
 				}
-				if (num5 == 1)
+				if (hStep == 1)
 				{
-					dm = 9;
+					order = 9;
 				}
-				if (num5 == 2)
+				if (hStep == 2)
 				{
-					dm = 19;
+					order = 19;
 				}
-				if (num5 == 3)
+				if (hStep == 3)
 				{
-					dm = 31;
+					order = 31;
 				}
-				if (num5 == 4)
+				if (hStep == 4)
 				{
-					dm = 49;
+					order = 49;
 				}
 				// The fundamental current is Inom/2 and each harmonic amplitude is a fraction of
 				// that. With Inom = 5 A the harmonic runs from 0.5 A down to 0.025 A.
-				Add_HI(f3, num / 2f, num / 2f * 0.2f, dm);
-				Add_HI(f3, num / 2f, num / 2f * 0.1f, dm);
-				Add_HI(f3, num / 2f, num / 2f * 0.05f, dm);
-				Add_HI(f3, num / 2f, num / 2f * 0.03f, dm);
-				Add_HI(f3, num / 2f, num / 2f * 0.02f, dm);
-				Add_HI(f3, num / 2f, num / 2f * 0.01f, dm);
+				Add_HI(unom, inom / 2f, inom / 2f * 0.2f, order);
+				Add_HI(unom, inom / 2f, inom / 2f * 0.1f, order);
+				Add_HI(unom, inom / 2f, inom / 2f * 0.05f, order);
+				Add_HI(unom, inom / 2f, inom / 2f * 0.03f, order);
+				Add_HI(unom, inom / 2f, inom / 2f * 0.02f, order);
+				Add_HI(unom, inom / 2f, inom / 2f * 0.01f, order);
 			}
 			// The calibrator is switched off only after every point has run.
 			CalibratorsBasic.Vypni();
