@@ -383,12 +383,12 @@ namespace QUADETOR.GUILib
 			// This selects which calibrator Work2 and Work2H switch off at the end.
 			cmk.fluke = CalibratorsBasic.Globls.TypKalibratoru == CalibratorsBasic.ETyp_Kalibratoru.Fluke6100a;
 			_ = cK.Checked;
-			((Control)tUnom).Text.ToFloat();
-			((Control)tInom).Text.ToFloat();
-			((Control)tFnom).Text.ToFloat();
-			Ik = 1f / ((Control)tIzavit).Text.ToFloat();
-			tim1 = (int)((Control)tT1).Text.ToFloat();
-			tim2 = (int)((Control)tT2).Text.ToFloat();
+			tUnom.Text.ToFloat();
+			tInom.Text.ToFloat();
+			tFnom.Text.ToFloat();
+			Ik = 1f / tIzavit.Text.ToFloat();
+			tim1 = (int)tT1.Text.ToFloat();
+			tim2 = (int)tT2.Text.ToFloat();
 			// p4 is read once per run and decides whether the fourth channel rows are filled.
 			p4 = c4p.Checked;
 			// This clears the whole 300 × 100 grid, so values from a previous run never remain in
@@ -407,7 +407,7 @@ namespace QUADETOR.GUILib
 			data[2][0] = "Seriove cislo";
 			data[2][1] = devM.ident.DeviceNo.ToString();
 			data[3][0] = "Teplota mistnosti";
-			data[3][1] = ((Control)tTeplota).Text.ToFloat().ToString();
+			data[3][1] = tTeplota.Text.ToFloat().ToString();
 			data[4][0] = "Datum mereni";
 			data[4][1] = DateTime.Now.ToString();
 			data[5][0] = "Cas mereni";
@@ -421,11 +421,11 @@ namespace QUADETOR.GUILib
 			data[9][1] = devM.ident.BootloaderVersion.ToString();
 			data[10][0] = "";
 			data[11][0] = "Unom";
-			data[11][1] = ((Control)tUnom).Text;
+			data[11][1] = tUnom.Text;
 			data[12][0] = "Inom";
-			data[12][1] = ((Control)tInom).Text;
+			data[12][1] = tInom.Text;
 			data[13][0] = "Fnom";
-			data[13][1] = ((Control)tFnom).Text;
+			data[13][1] = tFnom.Text;
 			data[14][0] = "";
 			data[15][0] = "Zpusob zapojeni";
 			data[16][0] = "MTN, nasobitel";
@@ -446,7 +446,7 @@ namespace QUADETOR.GUILib
 			// Order matters here. The input must be parsed and the grid cleared by Start_Init2
 			// before the labels below are written, or they would be erased.
 			SaveToRegister();
-			input.Set(((Control)m2).Text);
+			input.Set(m2.Text);
 			Start_Init2();
 			// Rows 26 to 38 line up with the rows AddValue writes for each point's set values.
 			data[26][0] = "f";
@@ -552,7 +552,7 @@ namespace QUADETOR.GUILib
 			data[126][0] = "Unb max";
 			data[127][0] = "Unb std";
 			grc1.RefreshDataSource();
-			((Control)grc1).Refresh();
+			grc1.Refresh();
 			((GridView)gv1).BestFitColumns();
 			Start2();
 		}
@@ -561,7 +561,7 @@ namespace QUADETOR.GUILib
 		{
 			if (TClist != null && TClist.IsAlive) return;
 			SaveToRegister();
-			input.SetH(((Control)m2).Text);
+			input.SetH(m2.Text);
 			Start_Init2();
 			// Rows 122 to 127 are cleared by Start_Init2 and stay empty in harmonic mode.
 			data[26][0] = "Unom";
@@ -661,7 +661,7 @@ namespace QUADETOR.GUILib
 			data[120][0] = "STD THDi";
 			data[121][0] = "";
 			grc1.RefreshDataSource();
-			((Control)grc1).Refresh();
+			grc1.Refresh();
 			((GridView)gv1).BestFitColumns();
 			Start2H();
 		}
@@ -672,12 +672,12 @@ namespace QUADETOR.GUILib
 		/// </summary>
 		private void bClear2_Click(object sender, EventArgs e)
 		{
-			((Control)m2).Text = "F\t50\r\nU1\t230\r\nU2\t230\r\nU3\t230\r\nFi1\t0\r\nFi2\t0\r\nFi3\t0\r\nI1\t1\r\nI2\t1\r\nI3\t1\r\nFi1\t0\r\nFi2\t0\r\nFi3\t0";
+			m2.Text = "F\t50\r\nU1\t230\r\nU2\t230\r\nU3\t230\r\nFi1\t0\r\nFi2\t0\r\nFi3\t0\r\nI1\t1\r\nI2\t1\r\nI3\t1\r\nFi1\t0\r\nFi2\t0\r\nFi3\t0";
 		}
 
 		private void bClearH2_Click(object sender, EventArgs e)
 		{
-			((Control)m2).Text = "Unom  230\r\nOrder 3\r\nAmp   10\r\nInom  5\r\nOrder 3\r\nAmp   0.5";
+			m2.Text = "Unom  230\r\nOrder 3\r\nAmp   10\r\nInom  5\r\nOrder 3\r\nAmp   0.5";
 		}
 
 		/// <summary>
