@@ -30,20 +30,20 @@ namespace QUADETOR.GUILib
 			
 			// The default centres the form on the primary working area. It relies on Width already
 			// set by InitializeComponent. Example: 1920 wide, form 640, gives 640.
-			int num = RegENVIS.Read("Configs\\EL", "Left", Screen.PrimaryScreen.WorkingArea.Width / 2 - base.Width / 2);
-			int num2 = RegENVIS.Read("Configs\\EL", "Top", Screen.PrimaryScreen.WorkingArea.Height / 2 - base.Height / 2);
+			int left = RegENVIS.Read("Configs\\EL", "Left", Screen.PrimaryScreen.WorkingArea.Width / 2 - base.Width / 2);
+			int top = RegENVIS.Read("Configs\\EL", "Top", Screen.PrimaryScreen.WorkingArea.Height / 2 - base.Height / 2);
 			// A saved position is kept only when at least 50 pixels of the form remain inside the
 			// area of all screens on each axis, so a position on another monitor stays valid.
 			Rectangle screens = SystemInformation.VirtualScreen;
-			if (num + (base.Width - 50) > screens.Left && num + 50 < screens.Right && num2 + (base.Height - 50) > screens.Top && num2 + 50 < screens.Bottom)
+			if (left + (base.Width - 50) > screens.Left && left + 50 < screens.Right && top + (base.Height - 50) > screens.Top && top + 50 < screens.Bottom)
 			{
-				base.Location = new Point(num, num2);
+				base.Location = new Point(left, top);
 			}
 			else
 			{
-				num = Screen.PrimaryScreen.WorkingArea.Width / 2 - base.Width / 2;
-				num2 = Screen.PrimaryScreen.WorkingArea.Height / 2 - base.Height / 2;
-				base.Location = new Point(num, num2);
+				left = Screen.PrimaryScreen.WorkingArea.Width / 2 - base.Width / 2;
+				top = Screen.PrimaryScreen.WorkingArea.Height / 2 - base.Height / 2;
+				base.Location = new Point(left, top);
 			}
 			this.StartElmeter(devM);
 		}

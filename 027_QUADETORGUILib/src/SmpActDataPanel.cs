@@ -511,14 +511,14 @@ namespace QUADETOR.GUILib
 				tsmRemembr.Checked = RegENVIS.Read("ActData", "LastPosition", 0) == 1;
 				if (tsmRemembr.Checked && File.Exists(LastPositionFile))
 				{
-					bool num = RegENVIS.Read("ActData", "Maximized", 0) == 1;
+					bool maximized = RegENVIS.Read("ActData", "Maximized", 0) == 1;
 					// 828 x 425 is the size used when no width or height has been saved.
-					int num2 = RegENVIS.Read("ActData", "Width", 828);
-					int num3 = RegENVIS.Read("ActData", "Height", 425);
+					int width = RegENVIS.Read("ActData", "Width", 828);
+					int height = RegENVIS.Read("ActData", "Height", 425);
 					// The hosting form is either the direct parent or four levels up. If Parent is
 					// null or a level in between is missing, the exception is swallowed and the
 					// saved layout is not restored.
-					if (num)
+					if (maximized)
 					{
 						if (base.Parent is Form)
 						{
@@ -531,11 +531,11 @@ namespace QUADETOR.GUILib
 					}
 					else if (base.Parent is Form)
 					{
-						(base.Parent as Form).Size = new Size(num2, num3);
+						(base.Parent as Form).Size = new Size(width, height);
 					}
 					else if (base.Parent.Parent.Parent.Parent is Form)
 					{
-						(base.Parent.Parent.Parent.Parent as Form).Size = new Size(num2, num3);
+						(base.Parent.Parent.Parent.Parent as Form).Size = new Size(width, height);
 					}
 					// The form is sized or maximized before the dock layout is restored, so the
 					// panels are laid out in the final window size.
@@ -713,27 +713,27 @@ namespace QUADETOR.GUILib
 				}
 				dataGridView6.Rows[3].Cells[5].Value = FloatFormat(ActDataC.dataNovar.deltaIC, 3, dataGridView6.Rows[3].Cells[4]);
 				dataGridView6.Rows[3].Cells[7].Value = FloatFormat(ActDataC.dataNovar.TC, 1);
-				float[][] array = new float[1][];
-				float[][] array2 = new float[1][];
-				float[][] data = null;
-				float[][] data2 = null;
-				float[][] data3 = null;
+				float[][] harmU = new float[1][];
+				float[][] harmI = new float[1][];
+				float[][] harmUhel = null;
+				float[][] interHarmU = null;
+				float[][] interHarmI = null;
 				bool[] colored = new bool[4] { true, true, true, false };
 				colored[0] = true;
 				// Each table row has 19 slots. Slot 0 is fixed at 100, the nine values go to the
 				// even slots 2 to 18, and the odd slots stay 0.
-				array[0] = new float[19];
-				array2[0] = new float[19];
-				// Har needs at least 18 entries. The first nine fill array and the next nine fill
-				// array2, for example Har[9] goes to array2 slot 2.
+				harmU[0] = new float[19];
+				harmI[0] = new float[19];
+				// Har needs at least 18 entries. The first nine fill harmU and the next nine fill
+				// harmI, for example Har[9] goes to harmI slot 2.
 				for (int i = 0; i < 9; i++)
 				{
-					array[0][i * 2 + 2] = FloatFormat2(calculateHarm(ActDataC.dataNovar.Har[i]), 1);
-					array2[0][i * 2 + 2] = FloatFormat2(calculateHarm(ActDataC.dataNovar.Har[i + 9]), 1);
+					harmU[0][i * 2 + 2] = FloatFormat2(calculateHarm(ActDataC.dataNovar.Har[i]), 1);
+					harmI[0][i * 2 + 2] = FloatFormat2(calculateHarm(ActDataC.dataNovar.Har[i + 9]), 1);
 				}
-				array[0][0] = FloatFormat2(100f, 0);
-				array2[0][0] = FloatFormat2(100f, 0);
-				harmonicsTable1.setData(array, array2, data, data2, data3, colored, null, barCheckEven.Checked, barCheckOdd.Checked, setBF: true);
+				harmU[0][0] = FloatFormat2(100f, 0);
+				harmI[0][0] = FloatFormat2(100f, 0);
+				harmonicsTable1.setData(harmU, harmI, harmUhel, interHarmU, interHarmI, colored, null, barCheckEven.Checked, barCheckOdd.Checked, setBF: true);
 				harmonicsTable1.colors = colors;
 				harmonicsTable1.BestFit();
 				// The cast truncates RegTime toward zero.
@@ -769,9 +769,9 @@ namespace QUADETOR.GUILib
 			{
 				for (int i = 0; i < 16; i++)
 				{
-					ushort num = (ushort)(1 << i);
-					NRCInput[i].CheckState = (((ActDataC.dataNRC.Inputs & num) == 0) ? CheckState.Unchecked : CheckState.Checked);
-					NRCOutput[i].CheckState = (((ActDataC.dataNRC.Outputs & num) == 0) ? CheckState.Unchecked : CheckState.Checked);
+					ushort bit = (ushort)(1 << i);
+					NRCInput[i].CheckState = (((ActDataC.dataNRC.Inputs & bit) == 0) ? CheckState.Unchecked : CheckState.Checked);
+					NRCOutput[i].CheckState = (((ActDataC.dataNRC.Outputs & bit) == 0) ? CheckState.Unchecked : CheckState.Checked);
 				}
 			}
 			catch (Exception)
