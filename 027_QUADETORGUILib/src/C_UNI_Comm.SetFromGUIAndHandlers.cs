@@ -91,17 +91,17 @@ namespace QUADETOR.GUILib
 
 					uni.SetValue<byte>(ic, "SNMPcfg", val4);
 					uni.SetValue<uint>(ic, "SNMP_Port", sSNMPport.Value);
-					var array = new byte[32];
-					QUADETORConvert.StringToBytes(tSNMPaddr1.Text, array);
+					var bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tSNMPaddr1.Text, bytes);
 					// The last byte is forced to zero so the 32-byte field always ends in a
 					// terminator, leaving at most 31 bytes of text.
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "SNMP_Adr1", array);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "SNMP_Adr1", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tSNMPaddr2.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "SNMP_Adr2", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tSNMPaddr2.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "SNMP_Adr2", bytes);
 				}
 
 				if (GMQTTP.Tag != null)
@@ -141,30 +141,30 @@ namespace QUADETOR.GUILib
 					uni.SetValue<byte>(ic, "E_Interval", c_Eint.SelectedIndex);
 					uni.SetValue<int>(ic, "E_InMinute", num_EMin.Value);
 					uni.SetValue<int>(ic, "E_InInterval", num_Eint.Value);
-					var array = new byte[32];
-					QUADETORConvert.StringToBytes(tServerAddr.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_SerAdr", array);
+					var bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tServerAddr.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_SerAdr", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tUserName.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_UserN", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tUserName.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_UserN", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tPassword.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_Passw", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tPassword.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_Passw", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tFromEmail.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_FromE", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tFromEmail.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_FromE", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tToEmail.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_ToE", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tToEmail.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_ToE", bytes);
 					uni.SetValue<int>(ic, "E_SerPort", num_EPort.Value);
 				}
 			}
@@ -352,16 +352,16 @@ namespace QUADETOR.GUILib
 				// Control is a disable mask. A bit is set when the interface is unchecked: ETH 1,
 				// USB 2, COM1 4, COM2 8. USB and COM2 unchecked gives 0xA. An item that is absent
 				// leaves its bit clear.
-				uint num = 0u;
+				uint disableMask = 0u;
 				if (cENABLED.Items["ETH"] != null && cENABLED.Items["ETH"].CheckState == CheckState.Unchecked)
-					num |= 1u;
+					disableMask |= 1u;
 				if (cENABLED.Items["USB"] != null && cENABLED.Items["USB"].CheckState == CheckState.Unchecked)
-					num |= 2u;
+					disableMask |= 2u;
 				if (cENABLED.Items["COM1"] != null && cENABLED.Items["COM1"].CheckState == CheckState.Unchecked)
-					num |= 4u;
+					disableMask |= 4u;
 				if (cENABLED.Items["COM2"] != null && cENABLED.Items["COM2"].CheckState == CheckState.Unchecked)
-					num |= 8u;
-				uni.SetValue<uint>(ic, "Control", num);
+					disableMask |= 8u;
+				uni.SetValue<uint>(ic, "Control", disableMask);
 			}
 		}
 
@@ -497,28 +497,28 @@ namespace QUADETOR.GUILib
 			}
 
 			// Progress is shown as a percentage of ticks. 10 of 51 shows "19 %".
-			var num = ES_Time * 100 / ES_Check_Time;
-			lESlStatus.Text = num + " %";
+			var percent = ES_Time * 100 / ES_Check_Time;
+			lESlStatus.Text = percent + " %";
 		}
 
 		private void ShowESresults(ESLocatorGet r)
 		{
-			var word = new Form();
+			var resultForm = new Form();
 			var text = "";
 			if (devM.deviceUrl.isTCP)
 				text = "tcp://" + devM.deviceUrl.IP;
-			var array = new string[3];
-			array[0] = uni.GetValue<ushort>(ic, "ES_Port_1", 0).ToString();
-			array[1] = uni.GetValue<ushort>(ic, "ES_Port_2", 0).ToString();
-			array[2] = uni.GetValue<ushort>(ic, "ES_Port_3", 0).ToString();
-			word.Text = "ES Locator: " + devM.deviceUrl.communicationChannel;
-			word.Visible = true;
-			word.Size = new Size(400, 200);
+			var esPorts = new string[3];
+			esPorts[0] = uni.GetValue<ushort>(ic, "ES_Port_1", 0).ToString();
+			esPorts[1] = uni.GetValue<ushort>(ic, "ES_Port_2", 0).ToString();
+			esPorts[2] = uni.GetValue<ushort>(ic, "ES_Port_3", 0).ToString();
+			resultForm.Text = "ES Locator: " + devM.deviceUrl.communicationChannel;
+			resultForm.Visible = true;
+			resultForm.Size = new Size(400, 200);
 			var listBox = new ListBox();
-			listBox.Parent = word;
+			listBox.Parent = resultForm;
 			listBox.Dock = DockStyle.Fill;
 			listBox.Visible = true;
-			word.Controls.Add(listBox);
+			resultForm.Controls.Add(listBox);
 			// Only the first three lines are listed. TableI[i] is the number of addresses found on
 			// line i, and each entry also shows that line's ES port.
 			for (var i = 0; i < r.TableI.Length; i++)
@@ -528,17 +528,17 @@ namespace QUADETOR.GUILib
 				for (var j = 0; j < r.TableI[i]; j++)
 				{
 					listBox.Items.Add("COM" + (i + 1) + " address " + r.Table[i, j] + "   ( " + text + ":" +
-						array[i] + "/" + r.Table[i, j] + " )");
+						esPorts[i] + "/" + r.Table[i, j] + " )");
 				}
 			}
 
 			if (listBox.Items.Count == 0)
 				listBox.Items.Add(GlobalTR.NoDeviceFound);
 			// The height is 20 px per entry plus 50, capped at 500.
-			word.Height = 50 + listBox.Items.Count * 20;
-			if (word.Height > 500)
-				word.Height = 500;
-			word.Show();
+			resultForm.Height = 50 + listBox.Items.Count * 20;
+			if (resultForm.Height > 500)
+				resultForm.Height = 500;
+			resultForm.Show();
 		}
 
 		private void cbProtocol_SelectedIndexChanged(object sender, EventArgs e)

@@ -187,9 +187,9 @@ namespace QUADETOR.GUILib
 			CLoseOnClose = true;
 			if (!string.IsNullOrEmpty(fileName))
 			{
-				bool flag = File.Exists(fileName);
-				linkLabel1.Visible = flag && !fileName.EndsWith(".bak");
-				llOpenFolder.Visible = flag;
+				bool fileExists = File.Exists(fileName);
+				linkLabel1.Visible = fileExists && !fileName.EndsWith(".bak");
+				llOpenFolder.Visible = fileExists;
 			}
 		}
 
@@ -260,14 +260,14 @@ namespace QUADETOR.GUILib
 				else if (downloadProgressSummary.TT_Enabled)
 				{
 					caption = downloadProgressSummary.Caption;
-					string text = "";
+					string additionText = "";
 					if (!string.IsNullOrEmpty(downloadProgressSummary.AdditionText))
 					{
-						text = downloadProgressSummary.AdditionText + "\n";
+						additionText = downloadProgressSummary.AdditionText + "\n";
 					}
 					labelControl1.Text = string.Format(GlobalTR.Num0Operation12Transfer3KbS, new object[4]
 					{
-						text,
+						additionText,
 						downloadProgressSummary.OperationsCompleted.ToString(),
 						downloadProgressSummary.OperationCount.ToString(),
 						downloadProgressSummary.TransferSpeed.ToString("0.#")
@@ -296,14 +296,14 @@ namespace QUADETOR.GUILib
 					// Store errors are counted separately. TotalBadRec 12 with 5 store errors
 					// shows 7 bad records.
 					int totalBadRec = downloadProgressSummary.TotalBadRec - downloadProgressSummary.TotalStoreErrors;
-					string text2 = "";
+					string additionText = "";
 					if (!string.IsNullOrEmpty(downloadProgressSummary.AdditionText))
 					{
-						text2 = downloadProgressSummary.AdditionText + "\n";
+						additionText = downloadProgressSummary.AdditionText + "\n";
 					}
 					labelControl1.Text = string.Format(GlobalTR.Num0Record12BadRecords34Transfer5KBS, new object[6]
 					{
-						text2,
+						additionText,
 						downloadProgressSummary.OperationsCompleted,
 						downloadProgressSummary.OperationCount,
 						(totalBadRec > 0) ? totalBadRec.ToString() : "",
@@ -322,18 +322,17 @@ namespace QUADETOR.GUILib
 						progressBarControl1.Visible = true;
 						marqueeProgressBarControl1.Visible = false;
 						int totalStoreErrors = downloadProgressSummary.TotalStoreErrors;
-						int num = downloadProgressSummary.TotalBadRec - downloadProgressSummary.TotalStoreErrors;
+						int totalBadRec = downloadProgressSummary.TotalBadRec - downloadProgressSummary.TotalStoreErrors;
 						labelControl1.ToolTip = ((totalStoreErrors > 0) ? (GlobalTR.BadRecords + ": " + downloadProgressSummary.StoreErrorToString(10) + "\r\n") : "");
-						if (num > 0)
+						if (totalBadRec > 0)
 						{
-							LabelControl obj = labelControl1;
-							obj.ToolTip = obj.ToolTip + GlobalTR.AlreadyAtDB + ": " + downloadProgressSummary.BadStructureToString(10);
+							labelControl1.ToolTip = labelControl1.ToolTip + GlobalTR.AlreadyAtDB + ": " + downloadProgressSummary.BadStructureToString(10);
 						}
 						labelControl1.Text = string.Format(GlobalTR.Record012Remain3, new object[4]
 						{
 							downloadProgressSummary.OperationsCompleted,
 							downloadProgressSummary.OperationCount,
-							((totalStoreErrors > 0) ? ("\n" + GlobalTR.BadRecords + ": " + totalStoreErrors) : "") + ((num > 0) ? ("\n" + GlobalTR.AlreadyAtDB + ": " + num) : ""),
+							((totalStoreErrors > 0) ? ("\n" + GlobalTR.BadRecords + ": " + totalStoreErrors) : "") + ((totalBadRec > 0) ? ("\n" + GlobalTR.AlreadyAtDB + ": " + totalBadRec) : ""),
 							downloadProgressSummary.RemainingTime
 						}) + ((downloadProgressSummary.TransferSpeed > 0f) ? ("\n" + GlobalTR.TransferSpeed + ": " + downloadProgressSummary.TransferSpeed + "kB/s") : "");
 						progressBarControl1.Properties.Maximum = (int)downloadProgressSummary.OperationCount;
@@ -371,9 +370,9 @@ namespace QUADETOR.GUILib
 			// every tick.
 			if (!string.IsNullOrEmpty(fileName))
 			{
-				bool flag = File.Exists(fileName);
-				linkLabel1.Visible = flag;
-				llOpenFolder.Visible = flag;
+				bool fileExists = File.Exists(fileName);
+				linkLabel1.Visible = fileExists;
+				llOpenFolder.Visible = fileExists;
 			}
 			countDown--;
 			simpleButton1.Text = GlobalTR.Close + $"({countDown / 60}:{countDown % 60:00})";
