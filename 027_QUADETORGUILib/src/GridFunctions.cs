@@ -1482,24 +1482,24 @@ namespace QUADETOR.GUILib
           List<List<String>> bands = new List<List<String>>();
           GridColumn[] colls = GetColumnsAndBand(view, ref bands);
           String delimiter = config.separator;
-          int count, num;
+          int count, col;
           foreach (List<String> strs in bands)
           {
             count = strs.Count - 1;
-            num = 0;
-            while (num < count)
-              sw.Write(StringX(strs[num++], 15, ' ') + delimiter);
-            if (num > 0)
-              sw.WriteLine(StringX(strs[num], 15, ' ') + delimiter);
+            col = 0;
+            while (col < count)
+              sw.Write(StringX(strs[col++], 15, ' ') + delimiter);
+            if (col > 0)
+              sw.WriteLine(StringX(strs[col], 15, ' ') + delimiter);
           }
 
           count = colls.Length - 1;
           //Write the headers
-          num = 0;
-          while (num < count)
-            sw.Write(StringX(colls[num++].Caption, 15, ' ') + delimiter);
-          if (num > 0)
-            sw.WriteLine(StringX(colls[num].Caption, 15, ' '));
+          col = 0;
+          while (col < count)
+            sw.Write(StringX(colls[col++].Caption, 15, ' ') + delimiter);
+          if (col > 0)
+            sw.WriteLine(StringX(colls[col].Caption, 15, ' '));
 
           //Write all the records
           int count2 = colls.Length - 1;
@@ -1507,9 +1507,9 @@ namespace QUADETOR.GUILib
           int i = 0;
           while (i < rowcount)
           {
-            num = 0;
-            while (num < count2) sw.Write(GetString(i, colls[num++]) + delimiter);
-            sw.WriteLine(GetString(i, colls[num]));
+            col = 0;
+            while (col < count2) sw.Write(GetString(i, colls[col++]) + delimiter);
+            sw.WriteLine(GetString(i, colls[col]));
             if (i % 30 == 0)
               bw.ReportProgress(i);
             i++;
@@ -1976,12 +1976,12 @@ namespace QUADETOR.GUILib
       }
 
       List<String> strs = new List<string>();
-      String str1 = null;
+      String bandString = null;
       foreach (GridBand b in view.Bands)
       {
-        str1 = GetHiddenBand(b, list);
-        if (str1 != null)
-          strs.Add(str1);
+        bandString = GetHiddenBand(b, list);
+        if (bandString != null)
+          strs.Add(bandString);
       }
 
       if (list.Count > 0)
@@ -1999,94 +1999,94 @@ namespace QUADETOR.GUILib
     /// </summary>
     static String GetHiddenBand(GridBand band, List<String> oldList)
     {
-      String str2 = null, str1 = null;
-      int count = oldList.Count, num;
-      String str = band.Name, str3;
-      List<String> list2 = new List<string>();
-      for (num = 0; num < count; num++)
+      String childResult = null, result = null;
+      int count = oldList.Count, index;
+      String name = band.Name, entry;
+      List<String> savedChildren = new List<string>();
+      for (index = 0; index < count; index++)
       {
-        str3 = oldList[num];
+        entry = oldList[index];
         // Only the first entry for this band is used. The break stops after it is removed, so the
         // loop never reads past the shortened list.
-        if (str3.StartsWith(str))
+        if (entry.StartsWith(name))
         {
-          if (str3.Length == str.Length)
+          if (entry.Length == name.Length)
           {
-            oldList.RemoveAt(num);
+            oldList.RemoveAt(index);
             break;
           }
-          if (str3.Length > str.Length + 1)
+          if (entry.Length > name.Length + 1)
           {
-            if (str3[str.Length] == '{')
+            if (entry[name.Length] == '{')
             {
-              list2 = SplitStr(str3.Substring(str.Length + 1, str3.Length - str.Length - 2));
-              oldList.RemoveAt(num);
+              savedChildren = SplitStr(entry.Substring(name.Length + 1, entry.Length - name.Length - 2));
+              oldList.RemoveAt(index);
               break;
             }
-            if (str3[str.Length] == 'h' && str3[str.Length + 1] == '{')
+            if (entry[name.Length] == 'h' && entry[name.Length + 1] == '{')
             {
-              list2 = SplitStr(str3.Substring(str.Length + 2, str3.Length - str.Length - 3));
-              oldList.RemoveAt(num);
+              savedChildren = SplitStr(entry.Substring(name.Length + 2, entry.Length - name.Length - 3));
+              oldList.RemoveAt(index);
               break;
             }
           }
         }
       }
 
-      // list2 is shared by all children. Each recursive call removes the entries it recognises,
+      // savedChildren is shared by all children. Each recursive call removes the entries it recognises,
       // and what remains is kept below.
-      foreach (GridBand gridBand2 in band.Children)
+      foreach (GridBand child in band.Children)
       {
-        if (str1 == null)
-          str1 = GetHiddenBand(gridBand2, list2);
+        if (result == null)
+          result = GetHiddenBand(child, savedChildren);
         else
         {
-          str2 = GetHiddenBand(gridBand2, list2);
-          if (str2 != null)
-            str1 = str1 + "|" + str2;
+          childResult = GetHiddenBand(child, savedChildren);
+          if (childResult != null)
+            result = result + "|" + childResult;
         }
       }
 
       foreach (GridColumn gridColumn in band.Columns)
       {
-        count = list2.Count;
-        str = gridColumn.Name;
-        num = 0;
-        while (num < count)
+        count = savedChildren.Count;
+        name = gridColumn.Name;
+        index = 0;
+        while (index < count)
         {
           // The column's saved entry is removed whether or not the column is hidden now. It is
           // written back only if the column is hidden, so a column shown again drops out of the
           // string.
-          if (str == list2[num])
+          if (name == savedChildren[index])
           {
-            list2.RemoveAt(num);
+            savedChildren.RemoveAt(index);
             break;
           }
-          num++;
+          index++;
         }
 
         if (!gridColumn.Visible)
-          str1 = str1 == null ? str : str1 + "|" + str;
+          result = result == null ? name : result + "|" + name;
       }
 
       // Saved names with no matching column or child band in the current view are kept. They stay
       // hidden when those columns appear again.
-      if (list2.Count > 0)
+      if (savedChildren.Count > 0)
       {
-        foreach (var str4 in list2)
-          str1 = str1 == null ? str4 : str1 + "|" + str4;
+        foreach (var leftover in savedChildren)
+          result = result == null ? leftover : result + "|" + leftover;
       }
 
       // A hidden band with no hidden contents is stored by bare name. A band that is visible with
       // nothing hidden produces null and is left out.
-      if (str1 == null)
+      if (result == null)
       {
         if (!band.Visible)
-          str1 = band.Name;
+          result = band.Name;
       }
       else
-        str1 = band.Name + (band.Visible ? "{" : "h{") + str1 + "}";
-      return str1;
+        result = band.Name + (band.Visible ? "{" : "h{") + result + "}";
+      return result;
     }
 
     static bool IsColumnVisible(BandedGridColumn column, ref List<string> list)
@@ -2205,7 +2205,7 @@ namespace QUADETOR.GUILib
       if (str == null)
         return null;
       List<String> strs = new List<string>();
-      String str2 = "";
+      String part = "";
       int bracket = 0;
       foreach (var ch in str)
       {
@@ -2213,8 +2213,8 @@ namespace QUADETOR.GUILib
         {
           if (bracket == 0)
           {
-            strs.Add(str2);
-            str2 = "";
+            strs.Add(part);
+            part = "";
             continue;
           }
         }
@@ -2222,9 +2222,9 @@ namespace QUADETOR.GUILib
           bracket++;
         else if (ch == '}')
           bracket--;
-        str2 += ch;
+        part += ch;
       }
-      strs.Add(str2);
+      strs.Add(part);
       return strs;
     }
     #endregion
