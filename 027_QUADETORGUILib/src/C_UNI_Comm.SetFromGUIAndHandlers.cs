@@ -452,9 +452,9 @@ namespace QUADETOR.GUILib
 				ES_Check_Time = (data.Stop - data.Start + 1) / 5 + 2;
 				timerES.Enabled = true;
 			}
-			catch (Exception obj)
+			catch (Exception ex)
 			{
-				log.Error(obj);
+				log.Error(ex);
 			}
 		}
 
@@ -488,9 +488,9 @@ namespace QUADETOR.GUILib
 					return;
 				}
 			}
-			catch (Exception obj)
+			catch (Exception ex)
 			{
-				log.Error(obj);
+				log.Error(ex);
 				timerES.Enabled = false;
 				lESlStatus.Text = "Error";
 				return;
@@ -592,9 +592,9 @@ namespace QUADETOR.GUILib
 						break;
 				}
 			}
-			catch (Exception obj)
+			catch (Exception ex)
 			{
-				log.Error(obj);
+				log.Error(ex);
 			}
 
 			GUI = false;

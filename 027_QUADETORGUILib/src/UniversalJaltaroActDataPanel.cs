@@ -365,9 +365,9 @@ namespace QUADETOR.GUILib
 			SimpleDelegate del = delegate
 			{
 				SaveFileDialog saveFileDialog = new SaveFileDialog();
-				var obj = data;
-				if (obj == null) return;
-				var name = obj.GetType().Name;
+				var elmeterData = data;
+				if (elmeterData == null) return;
+				var name = elmeterData.GetType().Name;
 				saveFileDialog.AddExtension = true;
 				saveFileDialog.DefaultExt = name;
 				// Uses the type name as the extension, for example "*.UniversalElmeterData".
@@ -379,7 +379,7 @@ namespace QUADETOR.GUILib
 					{
 						fs = saveFileDialog.OpenFile();
 						System.Xml.Serialization.XmlSerializer xs = new System.Xml.Serialization.XmlSerializer(typeof(UniversalElmeterData));
-						xs.Serialize(fs, obj);
+						xs.Serialize(fs, elmeterData);
 					}
 					catch (Exception ex)
 					{
@@ -408,7 +408,7 @@ namespace QUADETOR.GUILib
 			// Builds a sample source definition. Function 3 reads holding registers 0 to 13, and
 			// the four U32BE values (two registers each, hence the step of 2) are import totals
 			// for tariffs 0 to 3, scaled by 0.01.
-			UniversalElmeterData.DataSource obj = new UniversalElmeterData.DataSource();
+			UniversalElmeterData.DataSource dataSource = new UniversalElmeterData.DataSource();
 			var dg = new UniversalElmeterData.DataSource.DataGroup();
 			dg.StartAddr = 0;
 			dg.fnc = 3;
@@ -420,7 +420,7 @@ namespace QUADETOR.GUILib
 			dg.items.Add(new UniversalElmeterData.DataSource.Element(10, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 2, PropBuildDesc.EConversionType.u32_be));
 			dg.items.Add(new UniversalElmeterData.DataSource.Element(12, UniversalElmeterData.DataSource.EDestination.Tot_T, UniversalElmeterData.DataSource.EDestinationType.Import, 3, PropBuildDesc.EConversionType.u32_be));
 			
-			obj.list.Add(dg);
+			dataSource.list.Add(dg);
 
 			dg = new UniversalElmeterData.DataSource.DataGroup();
 			dg.StartAddr = 0;
@@ -430,13 +430,12 @@ namespace QUADETOR.GUILib
 			// DataType None means NactiData never reads this group.
 			dg.DataType = UniversalElmeterData.DataSource.EInformation.None;
 			dg.items.Add(new UniversalElmeterData.DataSource.Element(2, UniversalElmeterData.DataSource.EDestination.Time, UniversalElmeterData.DataSource.EDestinationType.None, 0, PropBuildDesc.EConversionType.u32_be));
-			obj.list.Add(dg);
-			obj.MeasureName = "KWZ";
-			obj.ObjectName = "KWZ";
-			obj.Name = "KWZ_3PHD";
+			dataSource.list.Add(dg);
+			dataSource.MeasureName = "KWZ";
+			dataSource.ObjectName = "KWZ";
+			dataSource.Name = "KWZ_3PHD";
 
 			SaveFileDialog saveFileDialog = new SaveFileDialog();
-			var objS = obj;
 			var name = "JaltaroDataSource";
 			saveFileDialog.AddExtension = true;
 			saveFileDialog.DefaultExt = name;
@@ -448,7 +447,7 @@ namespace QUADETOR.GUILib
 				{
 					fs = saveFileDialog.OpenFile();
 					System.Xml.Serialization.XmlSerializer xs = new System.Xml.Serialization.XmlSerializer(typeof(UniversalElmeterData.DataSource));
-					xs.Serialize(fs, objS);
+					xs.Serialize(fs, dataSource);
 				}
 				catch (Exception ex)
 				{

@@ -459,7 +459,7 @@ namespace QUADETOR.GUILib.TT.Reports
             if (source == null || source == "")
                 return 0;
 
-            int num = 1;
+            int lines = 1;
             // The last two characters are never inspected, so a trailing "\r\n" does not count as
             // an extra line. "a\r\nb" gives 2, and "a\r\n" gives 1. Null or empty text gives 0.
             int last = source.Length - 2;
@@ -467,10 +467,10 @@ namespace QUADETOR.GUILib.TT.Reports
             for (int i = 0; i < last; i++)
             {
                 if (source[i] == '\r')
-                    num++;
+                    lines++;
             }
 
-            return num;
+            return lines;
         }
         #region XRControl
 
