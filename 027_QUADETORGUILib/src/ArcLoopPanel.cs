@@ -39,15 +39,15 @@ namespace QUADETOR.GUILib
         /// the edit request.
         /// </summary>
         private int LoopID;
-        public delegat3 setMsg = null;
+        public MsgDelegate setMsg = null;
         private ResDevice ResDevLocal;
-        private delegate void delegat1();
-        private delegate void delegat2(List<XtraTabPage> tabs);
-        public delegate void delegat3(Msg Mes);
-        private delegate void delegat4(XtraTabPage tab);
-        private delegate void delegat5(QUADETOR.Types.ArchiveList arclist);
-        private delegate void delegat6(ResDevice Res);
-        private delegate void delegat7(string text);
+        private delegate void VoidDelegate();
+        private delegate void TabsDelegate(List<XtraTabPage> tabs);
+        public delegate void MsgDelegate(Msg Mes);
+        private delegate void TabDelegate(XtraTabPage tab);
+        private delegate void ArchiveListDelegate(QUADETOR.Types.ArchiveList arclist);
+        private delegate void ResDeviceDelegate(ResDevice Res);
+        private delegate void TextDelegate(string text);
         #endregion Private members
 
         #region Переводы
@@ -116,7 +116,7 @@ namespace QUADETOR.GUILib
 
 
         #region Конструкторы
-        public ArcLoopPanel(delegat3 setMsg, ToDBPanel.ConnectDBDelegate ConnectDB)
+        public ArcLoopPanel(MsgDelegate setMsg, ToDBPanel.ConnectDBDelegate ConnectDB)
             : this()
         {
             this.setMsg = setMsg;
@@ -137,7 +137,7 @@ namespace QUADETOR.GUILib
             // itself on the UI thread through Invoke before it touches controls.
             if (this.InvokeRequired)
             {
-                this.Invoke(new delegat2(RemoveAllTabsExceptList), Tabs);
+                this.Invoke(new TabsDelegate(RemoveAllTabsExceptList), Tabs);
             }
             else
             {
@@ -171,7 +171,7 @@ namespace QUADETOR.GUILib
         {
             if (LB_atype.InvokeRequired)
             {
-                LB_atype.Invoke(new delegat5(SetAvArchives), ArcList);
+                LB_atype.Invoke(new ArchiveListDelegate(SetAvArchives), ArcList);
                 return;
             }
             LB_atype.Items.Clear();
@@ -218,7 +218,7 @@ namespace QUADETOR.GUILib
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new delegat4(RemoveTab), tab);
+                this.Invoke(new TabDelegate(RemoveTab), tab);
                 return;
             }
             if (this.DownMethodTab.TabPages.Contains(tab))
@@ -228,7 +228,7 @@ namespace QUADETOR.GUILib
         {
             if (InvokeRequired)
             {
-                Invoke(new delegat2(AvailableTabs), availableTabs);
+                Invoke(new TabsDelegate(AvailableTabs), availableTabs);
                 return;
             }
             // This only records the list and selects its first page. The pages shown in
@@ -717,7 +717,7 @@ namespace QUADETOR.GUILib
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new delegat3(_SetPanel), Mes);
+                this.Invoke(new MsgDelegate(_SetPanel), Mes);
             }
             else
             {
@@ -1051,7 +1051,7 @@ namespace QUADETOR.GUILib
         {
             if (InvokeRequired)
             {
-                Invoke(new delegat7(SetResMes), mes);
+                Invoke(new TextDelegate(SetResMes), mes);
                 return;
             }
             teConfIdentifyMeasName.Text = mes;
@@ -1064,7 +1064,7 @@ namespace QUADETOR.GUILib
         {
             if (InvokeRequired)
             {
-                Invoke(new delegat7(SetResOb), ob);
+                Invoke(new TextDelegate(SetResOb), ob);
                 return;
             }
             teConfIdentifyObject.Text = ob;
@@ -1077,7 +1077,7 @@ namespace QUADETOR.GUILib
         {
             if (InvokeRequired)
             {
-                Invoke(new delegat6(FillREST), RES);
+                Invoke(new ResDeviceDelegate(FillREST), RES);
                 return;
             }
             if (RES == null)
