@@ -1,6 +1,6 @@
 namespace QUADETOR.GUILib
 {
-    // First designer half of C_IO_Item (InitializeComponent and its control fields); the other halves set the controls up.
+    // InitializeComponent of C_IO_Item and its control fields; the InitializeComponentPart methods set the controls up.
     public partial class C_IO_Item
     {
         private System.ComponentModel.IContainer components = null;

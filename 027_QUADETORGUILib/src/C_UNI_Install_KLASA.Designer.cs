@@ -6,8 +6,8 @@ using QUADETOR.Structures;
 
 namespace QUADETOR.GUILib
 {
-    // First half of C_UNI_Install_KLASA: its constructors, Initialize, the connection-type list and
-    // the control fields the other pieces use. The groups stand in a plain flow.
+    // C_UNI_Install_KLASA: its constructors, Initialize, the connection-type list and the control
+    // fields. The groups stand in a plain flow.
     public partial class C_UNI_Install_KLASA
     {
         private System.ComponentModel.IContainer components = null;
