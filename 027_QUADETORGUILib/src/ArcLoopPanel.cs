@@ -698,8 +698,7 @@ namespace QUADETOR.GUILib
             // Converts the repeat panel to one total in seconds. For example, 1 day 2 h 3 min 4 s
             // gives 86400 + 7200 + 180 + 4 = 93784. _SetPanel splits that total back into the same
             // four fields through a TimeSpan.
-            int ts = (int)this.repeatTimePanel.HoursUD.Value * Hours + (int)this.repeatTimePanel.MinutesUD.Value * Minutes + (int)this.repeatTimePanel.SecondsUD.Value + (int)this.repeatTimePanel.DaysUD.Value * Days;
-            return ts;
+            return (int)this.repeatTimePanel.HoursUD.Value * Hours + (int)this.repeatTimePanel.MinutesUD.Value * Minutes + (int)this.repeatTimePanel.SecondsUD.Value + (int)this.repeatTimePanel.DaysUD.Value * Days;
         }
         /// <summary>
         /// LoopID is stored on the calling thread. Filling the controls then runs on a new thread,

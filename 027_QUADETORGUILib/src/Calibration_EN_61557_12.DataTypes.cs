@@ -183,8 +183,7 @@ namespace QUADETOR.GUILib {
 				}
 				// Returns fiu1 - fi1, so after setting 30 with fiu1 = 0 it reads -30.
 				get {
-					float res = fiu1 - fi1;
-					return res;
+					return fiu1 - fi1;
 				}
 			}
 			public float H_Unom;

@@ -2624,8 +2624,7 @@ namespace QUADETOR.GUILib
 
 		private PointPairList NactiBodyCBEMA( CurveData Data, Session session, XPBaseCollection xPcol )
 		{
-			PointPairList list = new PointPairList();
-			return list;
+			return new PointPairList();
 		}
 
 		int getPhase( string str )
