@@ -507,12 +507,11 @@ namespace QUADETOR.GUILib
           if (ppa != null)
           {
             ind = false;
-            foreach (PropData pppp in ppa.PropD)
+            foreach (PropData propData in ppa.PropD)
             {
-              if(pppp != null)
+              if(propData != null)
               {
-                PropData dd = pppp;
-                if (dd.Parent.Arch == 200 || dd.Parent.Arch == 201)
+                if (propData.Parent.Arch == 200 || propData.Parent.Arch == 201)
                 {
                   ind = true;
                   break;
@@ -529,17 +528,16 @@ namespace QUADETOR.GUILib
         RepositoryItem ri = gridbandcol.View.GridControl.RepositoryItems[nn];
         if (ri == null)
         {
-          RepositoryItemCheckEdit rrr = new RepositoryItemCheckEdit();
-          rrr.Name = nn;
+          RepositoryItemCheckEdit checkEdit = new RepositoryItemCheckEdit();
+          checkEdit.Name = nn;
           // Null shows as the grayed state, and the grayed SVG is transparent, so null cells show
           // no mark.
-          rrr.AllowGrayed = true;
-          RepositoryItemCheckEdit rr = rrr;
+          checkEdit.AllowGrayed = true;
           if (!ind)
-            rr.CheckBoxOptions.Style = DevExpress.XtraEditors.Controls.CheckBoxStyle.SvgToggle1;
-          rr.CheckBoxOptions.SvgColorGrayed = Color.Transparent;
-          gridbandcol.View.GridControl.RepositoryItems.Add(rr);
-          ri = rr;
+            checkEdit.CheckBoxOptions.Style = DevExpress.XtraEditors.Controls.CheckBoxStyle.SvgToggle1;
+          checkEdit.CheckBoxOptions.SvgColorGrayed = Color.Transparent;
+          gridbandcol.View.GridControl.RepositoryItems.Add(checkEdit);
+          ri = checkEdit;
         }
         column.ColumnEdit = ri;
         column.UnboundType = DevExpress.Data.UnboundColumnType.Boolean;
