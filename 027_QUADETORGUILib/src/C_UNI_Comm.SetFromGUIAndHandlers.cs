@@ -207,7 +207,7 @@ namespace QUADETOR.GUILib
 			{
 				// This is a read-modify-write on the stored value, so bits for columns that are
 				// not visible, and the low byte when UsePSK is off, are kept.
-				var val7 = uni.GetValue<uint>(ic, "ENC_cfg", 0);
+				var encCfg = uni.GetValue<uint>(ic, "ENC_cfg", 0);
 				// Each protocol row owns one nibble: bit order ETH, USB, COM1, COM2. QUADETOR uses
 				// 0x100-0x800, Modbus 0x1000-0x8000, MQTT only 0x10000, Bootloader
 				// 0x100000-0x800000. For example, Modbus with ETH and COM1 gives 0x5000.
@@ -217,33 +217,33 @@ namespace QUADETOR.GUILib
 					if (colETH.Visible)
 					{
 						if (row.ETH)
-							val7 |= 0x100u;
+							encCfg |= 0x100u;
 						else
-							val7 &= ~0x100u;
+							encCfg &= ~0x100u;
 					}
 
 					if (colUSB.Visible)
 					{
 						if (row.USB)
-							val7 |= 0x200u;
+							encCfg |= 0x200u;
 						else
-							val7 &= ~0x200u;
+							encCfg &= ~0x200u;
 					}
 
 					if (colCOM1.Visible)
 					{
 						if (row.COM1)
-							val7 |= 0x400u;
+							encCfg |= 0x400u;
 						else
-							val7 &= ~0x400u;
+							encCfg &= ~0x400u;
 					}
 
 					if (colCOM2.Visible)
 					{
 						if (row.COM2)
-							val7 |= 0x800u;
+							encCfg |= 0x800u;
 						else
-							val7 &= ~0x800u;
+							encCfg &= ~0x800u;
 					}
 				}
 
@@ -253,33 +253,33 @@ namespace QUADETOR.GUILib
 					if (colETH.Visible)
 					{
 						if (row.ETH)
-							val7 |= 0x1000u;
+							encCfg |= 0x1000u;
 						else
-							val7 &= ~0x1000u;
+							encCfg &= ~0x1000u;
 					}
 
 					if (colUSB.Visible)
 					{
 						if (row.USB)
-							val7 |= 0x2000u;
+							encCfg |= 0x2000u;
 						else
-							val7 &= ~0x2000u;
+							encCfg &= ~0x2000u;
 					}
 
 					if (colCOM1.Visible)
 					{
 						if (row.COM1)
-							val7 |= 0x4000u;
+							encCfg |= 0x4000u;
 						else
-							val7 &= ~0x4000u;
+							encCfg &= ~0x4000u;
 					}
 
 					if (colCOM2.Visible)
 					{
 						if (row.COM2)
-							val7 |= 0x8000u;
+							encCfg |= 0x8000u;
 						else
-							val7 &= ~0x8000u;
+							encCfg &= ~0x8000u;
 					}
 				}
 
@@ -289,9 +289,9 @@ namespace QUADETOR.GUILib
 				if (row != null && colETH.Visible)
 				{
 					if (row.ETH)
-						val7 |= 0x10000u;
+						encCfg |= 0x10000u;
 					else
-						val7 &= ~0x10000u;
+						encCfg &= ~0x10000u;
 				}
 
 				row = dataTable.FirstOrDefault(a => a.Name == "Bootloader");
@@ -300,33 +300,33 @@ namespace QUADETOR.GUILib
 					if (colETH.Visible)
 					{
 						if (row.ETH)
-							val7 |= 0x100000u;
+							encCfg |= 0x100000u;
 						else
-							val7 &= ~0x100000u;
+							encCfg &= ~0x100000u;
 					}
 
 					if (colUSB.Visible)
 					{
 						if (row.USB)
-							val7 |= 0x200000u;
+							encCfg |= 0x200000u;
 						else
-							val7 &= ~0x200000u;
+							encCfg &= ~0x200000u;
 					}
 
 					if (colCOM1.Visible)
 					{
 						if (row.COM1)
-							val7 |= 0x400000u;
+							encCfg |= 0x400000u;
 						else
-							val7 &= ~0x400000u;
+							encCfg &= ~0x400000u;
 					}
 
 					if (colCOM2.Visible)
 					{
 						if (row.COM2)
-							val7 |= 0x800000u;
+							encCfg |= 0x800000u;
 						else
-							val7 &= ~0x800000u;
+							encCfg &= ~0x800000u;
 					}
 				}
 
@@ -335,16 +335,16 @@ namespace QUADETOR.GUILib
 					// When a PSK change is pending, the low byte is rebuilt. For removal it stays
 					// zero. For a new key it is set to 0x6F, and the key is stored only if it is
 					// exactly 32 bytes.
-					val7 &= ~0xFFu; //remove first PSK byte
+					encCfg &= ~0xFFu; //remove first PSK byte
 					if (!EmptyPSK)
 					{
-						val7 |= 0x6Fu;
+						encCfg |= 0x6Fu;
 						if (PSK != null && PSK.Length == 32)
 							uni.SetValue<byte[]>(ic, "ENC_psk", PSK);
 					}
 				}
 
-				uni.SetValue<uint>(ic, "ENC_cfg", val7);
+				uni.SetValue<uint>(ic, "ENC_cfg", encCfg);
 			}
 
 			if (GENABLE.Tag != null)
@@ -552,28 +552,28 @@ namespace QUADETOR.GUILib
 			try
 			{
 				var selectedIndex = (sender as ComboBoxEdit).SelectedIndex;
-				var sc = cbParity;
-				var sc2 = cbDataBits;
-				var sc3 = cbStopBits;
+				var parityBox = cbParity;
+				var dataBitsBox = cbDataBits;
+				var stopBitsBox = cbStopBits;
 				if (sender == cbProtocol)
 				{
-					sc = cbParity;
-					sc2 = cbDataBits;
-					sc3 = cbStopBits;
+					parityBox = cbParity;
+					dataBitsBox = cbDataBits;
+					stopBitsBox = cbStopBits;
 				}
 
 				if (sender == cbProtocol2)
 				{
-					sc = cbParity2;
-					sc2 = cbDataBits2;
-					sc3 = cbStopBits2;
+					parityBox = cbParity2;
+					dataBitsBox = cbDataBits2;
+					stopBitsBox = cbStopBits2;
 				}
 
 				if (sender == cbProtocol3)
 				{
-					sc = cbParity3;
-					sc2 = cbDataBits3;
-					sc3 = cbStopBits3;
+					parityBox = cbParity3;
+					dataBitsBox = cbDataBits3;
+					stopBitsBox = cbStopBits3;
 				}
 
 				// Preset 1 sets parity, data bits and stop bits all to index 0. Preset 2 sets
@@ -581,14 +581,14 @@ namespace QUADETOR.GUILib
 				switch (selectedIndex)
 				{
 					case 1:
-						sc.SelectedIndex = 0;
-						sc2.SelectedIndex = 0;
-						sc3.SelectedIndex = 0;
+						parityBox.SelectedIndex = 0;
+						dataBitsBox.SelectedIndex = 0;
+						stopBitsBox.SelectedIndex = 0;
 						break;
 					case 2:
-						sc.SelectedIndex = 1;
-						sc2.SelectedIndex = 1;
-						sc3.SelectedIndex = 0;
+						parityBox.SelectedIndex = 1;
+						dataBitsBox.SelectedIndex = 1;
+						stopBitsBox.SelectedIndex = 0;
 						break;
 				}
 			}
@@ -707,15 +707,11 @@ namespace QUADETOR.GUILib
 		{
 			if (c_EAuthentication.SelectedIndex == 0)
 			{
-				var visible = lPassword.Visible = tPassword.Visible = false;
-				var visible2 = tUserName.Visible = visible;
-				var visible3 = lUserName.Visible = visible2;
+				lUserName.Visible = tUserName.Visible = lPassword.Visible = tPassword.Visible = false;
 			}
 			else
 			{
-				var visible = lPassword.Visible = tPassword.Visible = true;
-				var visible2 = tUserName.Visible = visible;
-				var visible3 = lUserName.Visible = visible2;
+				lUserName.Visible = tUserName.Visible = lPassword.Visible = tPassword.Visible = true;
 			}
 		}
 
@@ -753,14 +749,8 @@ namespace QUADETOR.GUILib
 			encryptionForm.Setuid(cENCuid.Text, true);
 
 			// This centres the dialog over the panel.
-			var left = Left;
-			var width = Width;
-			var width2 = encryptionForm.Width;
-			encryptionForm.Left = left + width / 2 - width2 / 2;
-			var top = Top;
-			var height = Height;
-			var height2 = encryptionForm.Height;
-			encryptionForm.Top = top + height / 2 - height2 / 2;
+			encryptionForm.Left = Left + Width / 2 - encryptionForm.Width / 2;
+			encryptionForm.Top = Top + Height / 2 - encryptionForm.Height / 2;
 			encryptionForm.ShowDialog(this);
 
 			// Only a dialog result with UsePSK marks the panel as changed. EmptyPSK means the key
