@@ -272,11 +272,11 @@ namespace QUADETOR.GUILib {
                         // Needs at least 12 bytes. They are shown as six groups of two bytes each
                         // in hex, e.g. 12 34 AB CD ... gives "1234-ABCD-...". A shorter array
                         // throws and is logged, leaving "N/A".
-                        byte[] tmp2 = uni.GetValue<byte[]>(ic, "ENC_uid", 0);
+                        byte[] uid = uni.GetValue<byte[]>(ic, "ENC_uid", 0);
                         string s = "";
                         for (int i = 0; i < 6; i++) {
-                            s += Zapamatuj.DecToHex(tmp2[i * 2], 2);
-                            s += Zapamatuj.DecToHex(tmp2[i * 2 + 1], 2);
+                            s += Zapamatuj.DecToHex(uid[i * 2], 2);
+                            s += Zapamatuj.DecToHex(uid[i * 2 + 1], 2);
                             if (i != 5) {
                                 s += "-";
                             }
@@ -298,30 +298,30 @@ namespace QUADETOR.GUILib {
                         lENCpsk.Text = global::Resources.GlobalTR.KeyIsNotSet;
                     }
 
-                    Row tmp3 = dataTable.FirstOrDefault(a => a.Name == "QUADETOR");
-                    if (tmp3 != null) {
-                        tmp3.ETH = (cfg & 0x100) != 0;
-                        tmp3.USB = (cfg & 0x200) != 0;
-                        tmp3.COM1 = (cfg & 0x400) != 0;
-                        tmp3.COM2 = (cfg & 0x800) != 0;
+                    Row quadetorRow = dataTable.FirstOrDefault(a => a.Name == "QUADETOR");
+                    if (quadetorRow != null) {
+                        quadetorRow.ETH = (cfg & 0x100) != 0;
+                        quadetorRow.USB = (cfg & 0x200) != 0;
+                        quadetorRow.COM1 = (cfg & 0x400) != 0;
+                        quadetorRow.COM2 = (cfg & 0x800) != 0;
                     }
-                    Row tmp4 = dataTable.FirstOrDefault(a => a.Name == "Modbus");
-                    if (tmp4 != null) {
-                        tmp4.ETH = (cfg & 0x1000) != 0;
-                        tmp4.USB = (cfg & 0x2000) != 0;
-                        tmp4.COM1 = (cfg & 0x4000) != 0;
-                        tmp4.COM2 = (cfg & 0x8000) != 0;
+                    Row modbusRow = dataTable.FirstOrDefault(a => a.Name == "Modbus");
+                    if (modbusRow != null) {
+                        modbusRow.ETH = (cfg & 0x1000) != 0;
+                        modbusRow.USB = (cfg & 0x2000) != 0;
+                        modbusRow.COM1 = (cfg & 0x4000) != 0;
+                        modbusRow.COM2 = (cfg & 0x8000) != 0;
                     }
-                    Row tmp5 = dataTable.FirstOrDefault(a => a.Name == "MQTT");
-                    if (tmp5 != null) {
-                        tmp5.ETH = (cfg & 0x10000) != 0;
+                    Row mqttRow = dataTable.FirstOrDefault(a => a.Name == "MQTT");
+                    if (mqttRow != null) {
+                        mqttRow.ETH = (cfg & 0x10000) != 0;
                     }
-                    Row tmp6 = dataTable.FirstOrDefault(a => a.Name == "Bootloader");
-                    if (tmp6 != null) {
-                        tmp6.ETH = (cfg & 0x100000) != 0;
-                        tmp6.USB = (cfg & 0x200000) != 0;
-                        tmp6.COM1 = (cfg & 0x400000) != 0;
-                        tmp6.COM2 = (cfg & 0x800000) != 0;
+                    Row bootloaderRow = dataTable.FirstOrDefault(a => a.Name == "Bootloader");
+                    if (bootloaderRow != null) {
+                        bootloaderRow.ETH = (cfg & 0x100000) != 0;
+                        bootloaderRow.USB = (cfg & 0x200000) != 0;
+                        bootloaderRow.COM1 = (cfg & 0x400000) != 0;
+                        bootloaderRow.COM2 = (cfg & 0x800000) != 0;
                     }
 
                     // The rows were changed in place, so the grid has to be told to redraw them.
