@@ -31,7 +31,7 @@ namespace QUADETOR.GUILib
 			// GUI stays true while editors are set in code, so their change handlers return at
 			// once instead of writing back into the item.
 			GUI = true;
-			string s = ConvertActVtoString((int)((ushort)it.O_delay & 0xff));
+			string s = ConvertActVtoString((ushort)it.O_delay & 0xff);
 			SelectCbyString(cO_AO_V, s);
 			lAOunit1.Text = lAOunit2.Text = GetUnitByQuantity(s);
 			s = ConvertActPtoString((it.O_delay & 0xff00) >> 8);
@@ -58,7 +58,7 @@ namespace QUADETOR.GUILib
 			se4mA.Value = (decimal)((4 - it.AO[n].q) / it.AO[n].k);
 			se0mA.Value = (decimal)((0 - it.AO[n].q) / it.AO[n].k);
 			sedmA.Value = (decimal)it.AO[n].d;
-			float nom = GetNomByQuantity((int)((ushort)it.O_delay & 0xff));
+			float nom = GetNomByQuantity((ushort)it.O_delay & 0xff);
 			// A zero nominal hides the percentage labels rather than dividing by it.
 			if (nom == 0f)
 			{

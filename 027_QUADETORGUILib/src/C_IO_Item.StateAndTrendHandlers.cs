@@ -398,7 +398,7 @@ namespace QUADETOR.GUILib
             for (int i = 0; i < cRCMch2.Items.Count; i++)
             {
                 // Ch bits are indexed by each item's Value, not by its position in the list.
-                if (cRCMch2.Items[i].Enabled && cRCMch2.Items[i].CheckState==CheckState.Checked) it.RCM[id].Ch |= (int)(0x1<<(int)cRCMch2.Items[i].Value);
+                if (cRCMch2.Items[i].Enabled && cRCMch2.Items[i].CheckState==CheckState.Checked) it.RCM[id].Ch |= 0x1<<(int)cRCMch2.Items[i].Value;
             }
             it.RCM[id].lUP = (float)seRCMlUP2.Value / 1000;
             it.RCM[id].Hist = (float)seRCMhist2.Value / 1000;
@@ -536,7 +536,7 @@ namespace QUADETOR.GUILib
             string val = SelectedbyString(cO_AO_V);
             it.O_delay = ConvertActVtoString(val);
             lAOunit1.Text = lAOunit2.Text = GetUnitByQuantity(val);
-            float Nom = GetNomByQuantity((int)it.O_delay);
+            float Nom = GetNomByQuantity(it.O_delay);
 
             val = SelectedbyString(cO_AO_P);
             // O_delay packs the quantity code in the low byte, the phase code from bit 8 and, from

@@ -711,8 +711,8 @@ namespace QUADETOR.GUILib
 				// In absolute mode the value times the prefix multiplier is the source, and the
 				// percent is derived from it and rounded to 4 places. For example, 253 V against
 				// Nom 230 gives 110.
-				it.I_val = (float)(seValue.Value * (decimal)unitM.GetMul(cbUnit.SelectedItem));
-				it.I_his = (float)(seHysteresis.Value * (decimal)unitM.GetMul(cbUnitH.SelectedItem));
+				it.I_val = (float)(seValue.Value * unitM.GetMul(cbUnit.SelectedItem));
+				it.I_his = (float)(seHysteresis.Value * unitM.GetMul(cbUnitH.SelectedItem));
 				seValuePR.Value = Nom == 0 ? 0 : Convert.ToDecimal(QUADETORConvert.DoubleToString(it.I_val / Nom * 100, 4));
 				seHysteresisPR.Value = Nom == 0 ? 0 : Convert.ToDecimal(QUADETORConvert.DoubleToString(it.I_his / Nom * 100, 4));
 				cbUnit.Enabled = true;

@@ -25,7 +25,7 @@ namespace QUADETOR.GUILib
             // swallowed, and nothing changes.
             try
             {
-                ((this.Parent.Parent.Parent as SettingFormUNI) as SettingFormUNI).DisconnectOnSend = true;
+                (this.Parent.Parent.Parent as SettingFormUNI).DisconnectOnSend = true;
             }
             catch
             {

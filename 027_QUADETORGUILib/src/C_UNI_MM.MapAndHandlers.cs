@@ -465,7 +465,7 @@ namespace QUADETOR.GUILib
             vn.Unit = tRu.Text;
             vn.Convert = cs.GetConvertion(cRc.Text);
             vn.Fnc = (int)Zapamatuj.ToFloat(tRf.Text);
-            vn.Mul = (float)Zapamatuj.ToFloat(tRk.Text);
+            vn.Mul = Zapamatuj.ToFloat(tRk.Text);
 
             if (text != tRn.Text)//MemoEdit
                 tRn.Text = text;

@@ -111,9 +111,9 @@ public partial class Calibration_EN_61557_12 : XtraForm
 		// M.ActDataC already holds, without driving the calibrator.
 		if (M.ActDataC.VE[0] != null)
 		{
-			data[y][8] = ((float)M.ActDataC.VE[0].Max).ToString();
-			data[y][9] = ((float)M.ActDataC.VE[1].Max).ToString();
-			data[y][10] = ((float)M.ActDataC.VE[2].Max).ToString();
+			data[y][8] = M.ActDataC.VE[0].Max.ToString();
+			data[y][9] = M.ActDataC.VE[1].Max.ToString();
+			data[y][10] = M.ActDataC.VE[2].Max.ToString();
 			// Durations are read in milliseconds and shown in seconds, so 10000 becomes 10.
 			data[y][11] = ((float)(M.ActDataC.VE[0].Time / 1000f)).ToString();
 			data[y][12] = ((float)(M.ActDataC.VE[1].Time / 1000f)).ToString();

@@ -337,7 +337,7 @@ namespace QUADETOR.GUILib
 			// where a cell editor is open.
 			if (e.Control && e.KeyCode == Keys.A)
 			{
-				((ColumnView)gv1).SelectAll();
+				gv1.SelectAll();
 			}
 		}
 
@@ -345,7 +345,7 @@ namespace QUADETOR.GUILib
 		{
 			if (e.Control && e.KeyCode == Keys.A)
 			{
-				((ColumnView)gv1).SelectAll();
+				gv1.SelectAll();
 			}
 		}
 
@@ -553,7 +553,7 @@ namespace QUADETOR.GUILib
 			data[127][0] = "Unb std";
 			grc1.RefreshDataSource();
 			grc1.Refresh();
-			((GridView)gv1).BestFitColumns();
+			gv1.BestFitColumns();
 			Start2();
 		}
 
@@ -662,7 +662,7 @@ namespace QUADETOR.GUILib
 			data[121][0] = "";
 			grc1.RefreshDataSource();
 			grc1.Refresh();
-			((GridView)gv1).BestFitColumns();
+			gv1.BestFitColumns();
 			Start2H();
 		}
 

@@ -343,7 +343,7 @@ namespace QUADETOR.GUILib
                 columns[3].Width = newWidth1;
 
                 GF.Width_min = newWidth0 + (newWidth1 * 3);
-                pc.Width_max = (int)(GF.Width_min * 2);
+                pc.Width_max = GF.Width_min * 2;
 
                 // The height is measured on gvD for every demand grid, within a 1000 × 1000 area,
                 // after the layout above is set. It is right for gcDp and gcDm only while they

@@ -720,7 +720,7 @@ namespace QUADETOR.GUILib
 					// curveDataIO instead.
 					for (int j = 0; j < curveDataIO.Count; j++)
 					{
-						if ((object)curveDataIO[j] == curve.Tag && !string.IsNullOrEmpty(curve.Label.Text))
+						if (curveDataIO[j] == curve.Tag && !string.IsNullOrEmpty(curve.Label.Text))
 							found = true;
 					}
 					if (found)
@@ -788,7 +788,7 @@ namespace QUADETOR.GUILib
 				IOSelected = -1;
 				for (int i = 0; i < curveDataIO.Count; i++)
 				{
-					if ((object)curveDataIO[i] == curves[grdata.selCurve].Tag)
+					if (curveDataIO[i] == curves[grdata.selCurve].Tag)
 					{
 						IOSelected = i;
 						Axis ioAx = ZedGraf.GraphPane.YAxisList["[IO]"];
@@ -893,7 +893,7 @@ namespace QUADETOR.GUILib
 						position = curveDataIO.Count;
 						for (int i = 0; i < curveDataIO.Count; i++)
 						{
-							if ((object)curveDataIO[i] == data)
+							if (curveDataIO[i] == data)
 							{
 								position = i;
 								break;
@@ -1074,7 +1074,7 @@ namespace QUADETOR.GUILib
 								IOSelected = (int)(pos + 0.5);
 								for (int i = 0; i < ZedGraf.GraphPane.CurveList.Count; i++)
 								{
-									if ((object)curveDataIO[IOSelected] == ZedGraf.GraphPane.CurveList[i].Tag)
+									if (curveDataIO[IOSelected] == ZedGraf.GraphPane.CurveList[i].Tag)
 									{
 										grdata.selCurve = i;
 										break;
@@ -1103,7 +1103,7 @@ namespace QUADETOR.GUILib
 						}
 						// Right or middle press on the primary axis, unless it is LOG, starts a
 						// vertical pan.
-						if (found && nearest == (object)ZedGraf.GraphPane.YAxisList[0] && ZedGraf.GraphPane.YAxisList[0].Title.Text != "[LOG]")
+						if (found && nearest == ZedGraf.GraphPane.YAxisList[0] && ZedGraf.GraphPane.YAxisList[0].Title.Text != "[LOG]")
 						{
 							grdata.Curve_X_Ax = true;
 							SelectedRefresh();
@@ -1246,7 +1246,7 @@ namespace QUADETOR.GUILib
 					itemData = item.Tag as CurveData;
 					if (!item.Label.IsVisible && itemData != null)
 					{
-						if (((object)itemData == data && item != curve) || (itemData.jednotka == "LOG" && data.jednotka == "LOG" && data.measName == itemData.measName))
+						if ((itemData == data && item != curve) || (itemData.jednotka == "LOG" && data.jednotka == "LOG" && data.measName == itemData.measName))
 							result.Add(item);
 					}
 				}
@@ -2015,7 +2015,7 @@ namespace QUADETOR.GUILib
 			// The region view uses the single axis 0 and draws points only.
 			if (grInfo.GraphType == 1)
 			{
-				crv = (CurveItem)ZedGraf.GraphPane.AddCurve(Data.userName + "[%]", list, c, ZedGraph.SymbolType.XCross);
+				crv = ZedGraf.GraphPane.AddCurve(Data.userName + "[%]", list, c, ZedGraph.SymbolType.XCross);
 				((LineItem)crv).Symbol.Size = 5;
 				((LineItem)crv).Line.IsVisible = false;
 			}
@@ -2047,7 +2047,7 @@ namespace QUADETOR.GUILib
 			}
 			else
 			{
-				crv = (CurveItem)ZedGraf.GraphPane.AddCurve(Data.userName + "[" + Data.jednotka + "]", list, c, ZedGraph.SymbolType.VDash);
+				crv = ZedGraf.GraphPane.AddCurve(Data.userName + "[" + Data.jednotka + "]", list, c, ZedGraph.SymbolType.VDash);
 				((LineItem)crv).Line.IsOptimizedDraw = true;
 				((LineItem)crv).Symbol.IsAntiAlias = false;
 				((LineItem)crv).Symbol.Size = 2;
@@ -2059,7 +2059,7 @@ namespace QUADETOR.GUILib
 					((LineItem)crv).Symbol.Size = 5;
 					((LineItem)crv).Line.Width = 8;
 					crv.Label.IsVisible = false;
-					CurveItem cr = (CurveItem)ZedGraf.GraphPane.AddCurve(Data.userName + "[" + Data.jednotka + "]1", new PointPairList(), c, ZedGraph.SymbolType.None);
+					CurveItem cr = ZedGraf.GraphPane.AddCurve(Data.userName + "[" + Data.jednotka + "]1", new PointPairList(), c, ZedGraph.SymbolType.None);
 					cr.Label.FontSpec = new FontSpec();
 					cr.Label.IsVisible = false;
 					cr.YAxisIndex = index;
@@ -2452,7 +2452,7 @@ namespace QUADETOR.GUILib
 					if (newData.conf.arcConfig.RecInterval == -1)
 						intervalTickyPlus = 4200000L;
 					else
-						intervalTickyPlus = (long)((long)TimeSpan.TicksPerSecond * (long)newData.conf.arcConfig.RecInterval * 1.1 + 2000000);
+						intervalTickyPlus = (long)(TimeSpan.TicksPerSecond * (long)newData.conf.arcConfig.RecInterval * 1.1 + 2000000);
 
 					// Measured from the later of the old record's end time and key time, in either
 					// direction.

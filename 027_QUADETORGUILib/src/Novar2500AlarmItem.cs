@@ -304,7 +304,7 @@ namespace QUADETOR.GUILib
 			// of other rows are left as they are.
 			c.AlarmSig &= (uint)(~(1 << index));
 			c.AlarmAction &= (uint)(~(1 << index));
-			c.AlarmDependency &= unchecked((ulong)~((ulong)7 << (index * 3)));
+			c.AlarmDependency &= unchecked(~((ulong)7 << (index * 3)));
 			if (clbOutput.Items[1].CheckState == CheckState.Checked)
 				c.AlarmDependency |= ((ulong)1 << (index * 3));
 			if (clbOutput.Items[2].CheckState == CheckState.Checked)
@@ -332,7 +332,7 @@ namespace QUADETOR.GUILib
 			// GetValue, and SetValue then redraws texts and ticks from c.
 			c.AlarmSig &= (uint)(~(1 << index));
 			c.AlarmAction &= (uint)(~(1 << index));
-			c.AlarmDependency &= unchecked((ulong)~((ulong)7 << (index * 3)));
+			c.AlarmDependency &= unchecked(~((ulong)7 << (index * 3)));
 			if (clbOutput.Items[1].CheckState == CheckState.Checked)
 				c.AlarmDependency |= ((ulong)1 << (index * 3));
 			if (clbOutput.Items[2].CheckState == CheckState.Checked)

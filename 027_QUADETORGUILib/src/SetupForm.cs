@@ -41,7 +41,7 @@ namespace QUADETOR.GUILib
                     this.listLogins.Items.Add(login);
                 }
                 var res = session.ExecuteQuery("SELECT SERVERPROPERTY('MACHINENAME')");
-                this.MachineName = ((object[])res.ResultSet[0].Rows[0].Values)[0] as string;
+                this.MachineName = res.ResultSet[0].Rows[0].Values[0] as string;
                 GetDBProps();
                 SetDBPropsGUI();
                 oldAuthenticationMode = GetServerAuthentication();
@@ -86,7 +86,7 @@ namespace QUADETOR.GUILib
             try
             {
                 var res = session.ExecuteQuery("SELECT SERVERPROPERTY('InstanceName')");
-                string instName = Convert.ToString(((object[])res.ResultSet[0].Rows[0].Values)[0]);
+                string instName = Convert.ToString(res.ResultSet[0].Rows[0].Values[0]);
                 // The service name is "MSSQL$" followed by the instance name; the default instance
                 // (no instance name) runs as MSSQLSERVER.
                 return SMO.SmoHelper.RestartService(string.IsNullOrEmpty(instName) ? "MSSQLSERVER" : "MSSQL$" + instName, MachineName, 10);
@@ -113,13 +113,13 @@ namespace QUADETOR.GUILib
                 // Single quotes are doubled because the database name is placed inside a string
                 // literal.
                 var qu = session.ExecuteQuery($"SELECT is_auto_shrink_on, is_auto_create_stats_on, is_auto_update_stats_on, recovery_model_desc FROM sys.databases WHERE name='{DB?.Replace("'", "''")}'");
-                bool b = (bool)((object[])qu.ResultSet[0].Rows[0].Values)[0];
+                bool b = (bool)qu.ResultSet[0].Rows[0].Values[0];
                 oldDBAShrink = b ? 1 : 0;
-                b = (bool)((object[])qu.ResultSet[0].Rows[0].Values)[1];
+                b = (bool)qu.ResultSet[0].Rows[0].Values[1];
                 oldDBACreateStats = b ? 1 : 0;
-                b = (bool)((object[])qu.ResultSet[0].Rows[0].Values)[2];
+                b = (bool)qu.ResultSet[0].Rows[0].Values[2];
                 oldDBAUpdateStats = b ? 1 : 0;
-                string str = ((object[])qu.ResultSet[0].Rows[0].Values)[3] as string;
+                string str = qu.ResultSet[0].Rows[0].Values[3] as string;
                 // The index 0, 1 or 2 is used as cbDBRecovery.SelectedIndex. An unknown model
                 // becomes -1, which leaves the combo box with no selection.
                 switch (str)
@@ -206,7 +206,7 @@ namespace QUADETOR.GUILib
                 var res = session.ExecuteQuery(cmd);
                 // The UI treats 1 as Windows authentication and 2 as SQL authentication. Any error
                 // returns -1.
-                return (int)((object[])res.ResultSet[0].Rows[0].Values)[0];
+                return (int)res.ResultSet[0].Rows[0].Values[0];
             }
             catch (Exception ex)
             {
@@ -443,7 +443,7 @@ namespace QUADETOR.GUILib
                 return;
             }
             CheckedListBoxItem item = this.chkListRules.Items[e.Index];
-            if ((object)item == null)
+            if (item == null)
             {
                 return;
             }
@@ -868,7 +868,7 @@ namespace QUADETOR.GUILib
                 var row = gvTranslate.GetFocusedRow() as TrRow;
                 foreach (var val in trTable)
                 {
-                    if ((object)val != (object)row && value == val.Name)
+                    if (val != row && value == val.Name)
                     {
                         e.Valid = false;
                         e.ErrorText = GlobalTR.ThisNameAlreadyExists;

@@ -736,8 +736,7 @@ namespace QUADETOR.GUILib
 				harmonicsTable1.setData(harmU, harmI, harmUhel, interHarmU, interHarmI, colored, null, barCheckEven.Checked, barCheckOdd.Checked, setBF: true);
 				harmonicsTable1.colors = colors;
 				harmonicsTable1.BestFit();
-				// The cast truncates RegTime toward zero.
-				NovarRegulationStep.Position = (int)ActDataC.dataNovar.RegTime;
+				NovarRegulationStep.Position = ActDataC.dataNovar.RegTime;
 				NovarRelay[0].CheckState = (ActDataC.dataNovar.relayState1 ? CheckState.Checked : CheckState.Unchecked);
 				NovarRelay[1].CheckState = (ActDataC.dataNovar.relayState2 ? CheckState.Checked : CheckState.Unchecked);
 				NovarRelay[2].CheckState = (ActDataC.dataNovar.relayState3 ? CheckState.Checked : CheckState.Unchecked);

@@ -760,7 +760,7 @@ namespace QUADETOR.GUILib.TT
                         sumSwitchNumber += switchNo[i];
                         // On-time is divided by 3600 into whole units, e.g. 7200 → 2. The
                         // remainder is dropped.
-                        dataToGrid[i] = new StepRow(i, switchNo[i], false, (uint)(switchOnTime[i] / 3600), false);
+                        dataToGrid[i] = new StepRow(i, switchNo[i], false, switchOnTime[i] / 3600, false);
                         // When bit 3 (value 8) of Info is set, counts and times show "---",
                         // including on the sum row.
                         if ((ActDataC.PFC.Info & 8) != 0)
