@@ -145,7 +145,7 @@ namespace QUADETOR.GUILib {
                         cMQTTenabled.Checked = (uni.GetValue<byte>(ic, "MQTT_cfg", 0) & 1) != 0;
                         // A failure here is ignored and leaves the previous GUID text in place.
                         try {
-                            tGUID.Text = Zapamatuj.Base64Encode(uni.GetValue<byte[]>(1, "GUID", new byte[16]));
+                            tGUID.Text = Zapamatuj.Base64Encode(uni.GetValue<byte[]>(NemaRegistr.DEFAULT, "GUID", new byte[16]));
                         } catch (Exception) {
                             //Nothing
                         }
