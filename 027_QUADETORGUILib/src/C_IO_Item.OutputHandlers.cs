@@ -191,7 +191,7 @@ namespace QUADETOR.GUILib
 			}
 			// Unparsable text counts as zero bytes. l takes the parsed length, and d up to COM_DL
 			// is zero-filled past the data.
-			byte[] bytesN = Zapamatuj.StringToQuadetorLong(tO_CM_Val.Text, true) == null ? new byte[0] : ((ByteArray)Zapamatuj.StringToQuadetorLong(tO_CM_Val.Text, true)).bytes;
+			byte[] bytesN = Zapamatuj.StringToQuadetorLong(tO_CM_Val.Text, true) == null ? new byte[0] : Zapamatuj.StringToQuadetorLong(tO_CM_Val.Text, true).bytes;
 			it.CM[n].l = bytesN.Length;
 			for (int i = 0; i < it.CM[n].COM_DL; i++)
 			{
@@ -845,7 +845,7 @@ namespace QUADETOR.GUILib
 				if (clDS_flags.Items[i].CheckState == CheckState.Checked)
 				{
 					// I_delay is the OR of the Value of every checked item.
-					it.I_delay |= (int)((DevExpress.XtraEditors.Controls.ListBoxItem)clDS_flags.Items[i]).Value;
+					it.I_delay |= (int)clDS_flags.Items[i].Value;
 				}
 			}
 			it.UpdateButton();
@@ -861,11 +861,11 @@ namespace QUADETOR.GUILib
 				// With isVE3P every item's Value is included, checked or not.
 				if (isVE3P)
 				{
-					it.I_delay |= (int)((DevExpress.XtraEditors.Controls.ListBoxItem)clDS_events.Items[i]).Value;
+					it.I_delay |= (int)clDS_events.Items[i].Value;
 				}
 				else if (clDS_events.Items[i].CheckState == CheckState.Checked)
 				{
-					it.I_delay |= (int)((DevExpress.XtraEditors.Controls.ListBoxItem)clDS_events.Items[i]).Value;
+					it.I_delay |= (int)clDS_events.Items[i].Value;
 				}
 			}
 			it.UpdateButton();

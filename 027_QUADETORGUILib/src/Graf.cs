@@ -347,7 +347,7 @@ namespace QUADETOR.GUILib
 				bool found;
 				Graphics graph = this.ZedGraf.CreateGraphics();
 				try { found = this.ZedGraf.GraphPane.FindNearestObject((PointF)mousePt, graph, out objectFound, out index); }
-				finally { if (graph != null) ((IDisposable)graph).Dispose(); }
+				finally { if (graph != null) graph.Dispose(); }
 				if (found && objectFound is YAxis)
 				{
 					menuStrip.Items.Clear();

@@ -1031,7 +1031,7 @@ namespace QUADETOR.GUILib
             // throws.
             using (MemoryStream ms = new MemoryStream(data))
                 // load svg
-                return new SvgImage((Stream)ms);
+                return new SvgImage(ms);
         }
         /// <summary>
         /// Keeps a database login in the Windows Credential Manager under "ENVIS%server%user",
