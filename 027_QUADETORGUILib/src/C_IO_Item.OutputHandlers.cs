@@ -31,7 +31,7 @@ namespace QUADETOR.GUILib
 			// GUI stays true while editors are set in code, so their change handlers return at
 			// once instead of writing back into the item.
 			GUI = true;
-			string s = ConvertActVtoString((int)((ushort)it.O_delay & 0xff));
+			string s = ConvertActVtoString((ushort)it.O_delay & 0xff);
 			SelectCbyString(cO_AO_V, s);
 			lAOunit1.Text = lAOunit2.Text = GetUnitByQuantity(s);
 			s = ConvertActPtoString((it.O_delay & 0xff00) >> 8);
@@ -58,7 +58,7 @@ namespace QUADETOR.GUILib
 			se4mA.Value = (decimal)((4 - it.AO[n].q) / it.AO[n].k);
 			se0mA.Value = (decimal)((0 - it.AO[n].q) / it.AO[n].k);
 			sedmA.Value = (decimal)it.AO[n].d;
-			float nom = GetNomByQuantity((int)((ushort)it.O_delay & 0xff));
+			float nom = GetNomByQuantity((ushort)it.O_delay & 0xff);
 			// A zero nominal hides the percentage labels rather than dividing by it.
 			if (nom == 0f)
 			{
@@ -191,7 +191,7 @@ namespace QUADETOR.GUILib
 			}
 			// Unparsable text counts as zero bytes. l takes the parsed length, and d up to COM_DL
 			// is zero-filled past the data.
-			byte[] bytesN = Zapamatuj.StringToQuadetorLong(tO_CM_Val.Text, true) == null ? new byte[0] : ((ByteArray)Zapamatuj.StringToQuadetorLong(tO_CM_Val.Text, true)).bytes;
+			byte[] bytesN = Zapamatuj.StringToQuadetorLong(tO_CM_Val.Text, true) == null ? new byte[0] : Zapamatuj.StringToQuadetorLong(tO_CM_Val.Text, true).bytes;
 			it.CM[n].l = bytesN.Length;
 			for (int i = 0; i < it.CM[n].COM_DL; i++)
 			{
@@ -845,7 +845,7 @@ namespace QUADETOR.GUILib
 				if (clDS_flags.Items[i].CheckState == CheckState.Checked)
 				{
 					// I_delay is the OR of the Value of every checked item.
-					it.I_delay |= (int)((DevExpress.XtraEditors.Controls.ListBoxItem)clDS_flags.Items[i]).Value;
+					it.I_delay |= (int)clDS_flags.Items[i].Value;
 				}
 			}
 			it.UpdateButton();
@@ -861,11 +861,11 @@ namespace QUADETOR.GUILib
 				// With isVE3P every item's Value is included, checked or not.
 				if (isVE3P)
 				{
-					it.I_delay |= (int)((DevExpress.XtraEditors.Controls.ListBoxItem)clDS_events.Items[i]).Value;
+					it.I_delay |= (int)clDS_events.Items[i].Value;
 				}
 				else if (clDS_events.Items[i].CheckState == CheckState.Checked)
 				{
-					it.I_delay |= (int)((DevExpress.XtraEditors.Controls.ListBoxItem)clDS_events.Items[i]).Value;
+					it.I_delay |= (int)clDS_events.Items[i].Value;
 				}
 			}
 			it.UpdateButton();

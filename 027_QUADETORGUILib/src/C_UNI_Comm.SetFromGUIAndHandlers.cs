@@ -91,17 +91,17 @@ namespace QUADETOR.GUILib
 
 					uni.SetValue<byte>(ic, "SNMPcfg", val4);
 					uni.SetValue<uint>(ic, "SNMP_Port", sSNMPport.Value);
-					var array = new byte[32];
-					QUADETORConvert.StringToBytes(tSNMPaddr1.Text, array);
+					var bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tSNMPaddr1.Text, bytes);
 					// The last byte is forced to zero so the 32-byte field always ends in a
 					// terminator, leaving at most 31 bytes of text.
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "SNMP_Adr1", array);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "SNMP_Adr1", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tSNMPaddr2.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "SNMP_Adr2", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tSNMPaddr2.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "SNMP_Adr2", bytes);
 				}
 
 				if (GMQTTP.Tag != null)
@@ -141,30 +141,30 @@ namespace QUADETOR.GUILib
 					uni.SetValue<byte>(ic, "E_Interval", c_Eint.SelectedIndex);
 					uni.SetValue<int>(ic, "E_InMinute", num_EMin.Value);
 					uni.SetValue<int>(ic, "E_InInterval", num_Eint.Value);
-					var array = new byte[32];
-					QUADETORConvert.StringToBytes(tServerAddr.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_SerAdr", array);
+					var bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tServerAddr.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_SerAdr", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tUserName.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_UserN", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tUserName.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_UserN", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tPassword.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_Passw", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tPassword.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_Passw", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tFromEmail.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_FromE", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tFromEmail.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_FromE", bytes);
 
-					array = new byte[32];
-					QUADETORConvert.StringToBytes(tToEmail.Text, array);
-					array[31] = 0;
-					uni.SetValue<byte[]>(ic, "E_ToE", array);
+					bytes = new byte[32];
+					QUADETORConvert.StringToBytes(tToEmail.Text, bytes);
+					bytes[31] = 0;
+					uni.SetValue<byte[]>(ic, "E_ToE", bytes);
 					uni.SetValue<int>(ic, "E_SerPort", num_EPort.Value);
 				}
 			}
@@ -207,7 +207,7 @@ namespace QUADETOR.GUILib
 			{
 				// This is a read-modify-write on the stored value, so bits for columns that are
 				// not visible, and the low byte when UsePSK is off, are kept.
-				var val7 = uni.GetValue<uint>(ic, "ENC_cfg", 0);
+				var encCfg = uni.GetValue<uint>(ic, "ENC_cfg", 0);
 				// Each protocol row owns one nibble: bit order ETH, USB, COM1, COM2. QUADETOR uses
 				// 0x100-0x800, Modbus 0x1000-0x8000, MQTT only 0x10000, Bootloader
 				// 0x100000-0x800000. For example, Modbus with ETH and COM1 gives 0x5000.
@@ -217,33 +217,33 @@ namespace QUADETOR.GUILib
 					if (colETH.Visible)
 					{
 						if (row.ETH)
-							val7 |= 0x100u;
+							encCfg |= 0x100u;
 						else
-							val7 &= ~0x100u;
+							encCfg &= ~0x100u;
 					}
 
 					if (colUSB.Visible)
 					{
 						if (row.USB)
-							val7 |= 0x200u;
+							encCfg |= 0x200u;
 						else
-							val7 &= ~0x200u;
+							encCfg &= ~0x200u;
 					}
 
 					if (colCOM1.Visible)
 					{
 						if (row.COM1)
-							val7 |= 0x400u;
+							encCfg |= 0x400u;
 						else
-							val7 &= ~0x400u;
+							encCfg &= ~0x400u;
 					}
 
 					if (colCOM2.Visible)
 					{
 						if (row.COM2)
-							val7 |= 0x800u;
+							encCfg |= 0x800u;
 						else
-							val7 &= ~0x800u;
+							encCfg &= ~0x800u;
 					}
 				}
 
@@ -253,33 +253,33 @@ namespace QUADETOR.GUILib
 					if (colETH.Visible)
 					{
 						if (row.ETH)
-							val7 |= 0x1000u;
+							encCfg |= 0x1000u;
 						else
-							val7 &= ~0x1000u;
+							encCfg &= ~0x1000u;
 					}
 
 					if (colUSB.Visible)
 					{
 						if (row.USB)
-							val7 |= 0x2000u;
+							encCfg |= 0x2000u;
 						else
-							val7 &= ~0x2000u;
+							encCfg &= ~0x2000u;
 					}
 
 					if (colCOM1.Visible)
 					{
 						if (row.COM1)
-							val7 |= 0x4000u;
+							encCfg |= 0x4000u;
 						else
-							val7 &= ~0x4000u;
+							encCfg &= ~0x4000u;
 					}
 
 					if (colCOM2.Visible)
 					{
 						if (row.COM2)
-							val7 |= 0x8000u;
+							encCfg |= 0x8000u;
 						else
-							val7 &= ~0x8000u;
+							encCfg &= ~0x8000u;
 					}
 				}
 
@@ -289,9 +289,9 @@ namespace QUADETOR.GUILib
 				if (row != null && colETH.Visible)
 				{
 					if (row.ETH)
-						val7 |= 0x10000u;
+						encCfg |= 0x10000u;
 					else
-						val7 &= ~0x10000u;
+						encCfg &= ~0x10000u;
 				}
 
 				row = dataTable.FirstOrDefault(a => a.Name == "Bootloader");
@@ -300,33 +300,33 @@ namespace QUADETOR.GUILib
 					if (colETH.Visible)
 					{
 						if (row.ETH)
-							val7 |= 0x100000u;
+							encCfg |= 0x100000u;
 						else
-							val7 &= ~0x100000u;
+							encCfg &= ~0x100000u;
 					}
 
 					if (colUSB.Visible)
 					{
 						if (row.USB)
-							val7 |= 0x200000u;
+							encCfg |= 0x200000u;
 						else
-							val7 &= ~0x200000u;
+							encCfg &= ~0x200000u;
 					}
 
 					if (colCOM1.Visible)
 					{
 						if (row.COM1)
-							val7 |= 0x400000u;
+							encCfg |= 0x400000u;
 						else
-							val7 &= ~0x400000u;
+							encCfg &= ~0x400000u;
 					}
 
 					if (colCOM2.Visible)
 					{
 						if (row.COM2)
-							val7 |= 0x800000u;
+							encCfg |= 0x800000u;
 						else
-							val7 &= ~0x800000u;
+							encCfg &= ~0x800000u;
 					}
 				}
 
@@ -335,16 +335,16 @@ namespace QUADETOR.GUILib
 					// When a PSK change is pending, the low byte is rebuilt. For removal it stays
 					// zero. For a new key it is set to 0x6F, and the key is stored only if it is
 					// exactly 32 bytes.
-					val7 &= ~0xFFu; //remove first PSK byte
+					encCfg &= ~0xFFu; //remove first PSK byte
 					if (!EmptyPSK)
 					{
-						val7 |= 0x6Fu;
+						encCfg |= 0x6Fu;
 						if (PSK != null && PSK.Length == 32)
 							uni.SetValue<byte[]>(ic, "ENC_psk", PSK);
 					}
 				}
 
-				uni.SetValue<uint>(ic, "ENC_cfg", val7);
+				uni.SetValue<uint>(ic, "ENC_cfg", encCfg);
 			}
 
 			if (GENABLE.Tag != null)
@@ -352,16 +352,16 @@ namespace QUADETOR.GUILib
 				// Control is a disable mask. A bit is set when the interface is unchecked: ETH 1,
 				// USB 2, COM1 4, COM2 8. USB and COM2 unchecked gives 0xA. An item that is absent
 				// leaves its bit clear.
-				uint num = 0u;
+				uint disableMask = 0u;
 				if (cENABLED.Items["ETH"] != null && cENABLED.Items["ETH"].CheckState == CheckState.Unchecked)
-					num |= 1u;
+					disableMask |= 1u;
 				if (cENABLED.Items["USB"] != null && cENABLED.Items["USB"].CheckState == CheckState.Unchecked)
-					num |= 2u;
+					disableMask |= 2u;
 				if (cENABLED.Items["COM1"] != null && cENABLED.Items["COM1"].CheckState == CheckState.Unchecked)
-					num |= 4u;
+					disableMask |= 4u;
 				if (cENABLED.Items["COM2"] != null && cENABLED.Items["COM2"].CheckState == CheckState.Unchecked)
-					num |= 8u;
-				uni.SetValue<uint>(ic, "Control", num);
+					disableMask |= 8u;
+				uni.SetValue<uint>(ic, "Control", disableMask);
 			}
 		}
 
@@ -452,9 +452,9 @@ namespace QUADETOR.GUILib
 				ES_Check_Time = (data.Stop - data.Start + 1) / 5 + 2;
 				timerES.Enabled = true;
 			}
-			catch (Exception obj)
+			catch (Exception ex)
 			{
-				log.Error(obj);
+				log.Error(ex);
 			}
 		}
 
@@ -488,37 +488,37 @@ namespace QUADETOR.GUILib
 					return;
 				}
 			}
-			catch (Exception obj)
+			catch (Exception ex)
 			{
-				log.Error(obj);
+				log.Error(ex);
 				timerES.Enabled = false;
 				lESlStatus.Text = "Error";
 				return;
 			}
 
 			// Progress is shown as a percentage of ticks. 10 of 51 shows "19 %".
-			var num = ES_Time * 100 / ES_Check_Time;
-			lESlStatus.Text = num + " %";
+			var percent = ES_Time * 100 / ES_Check_Time;
+			lESlStatus.Text = percent + " %";
 		}
 
 		private void ShowESresults(ESLocatorGet r)
 		{
-			var word = new Form();
+			var resultForm = new Form();
 			var text = "";
 			if (devM.deviceUrl.isTCP)
 				text = "tcp://" + devM.deviceUrl.IP;
-			var array = new string[3];
-			array[0] = uni.GetValue<ushort>(ic, "ES_Port_1", 0).ToString();
-			array[1] = uni.GetValue<ushort>(ic, "ES_Port_2", 0).ToString();
-			array[2] = uni.GetValue<ushort>(ic, "ES_Port_3", 0).ToString();
-			word.Text = "ES Locator: " + devM.deviceUrl.communicationChannel;
-			word.Visible = true;
-			word.Size = new Size(400, 200);
+			var esPorts = new string[3];
+			esPorts[0] = uni.GetValue<ushort>(ic, "ES_Port_1", 0).ToString();
+			esPorts[1] = uni.GetValue<ushort>(ic, "ES_Port_2", 0).ToString();
+			esPorts[2] = uni.GetValue<ushort>(ic, "ES_Port_3", 0).ToString();
+			resultForm.Text = "ES Locator: " + devM.deviceUrl.communicationChannel;
+			resultForm.Visible = true;
+			resultForm.Size = new Size(400, 200);
 			var listBox = new ListBox();
-			listBox.Parent = word;
+			listBox.Parent = resultForm;
 			listBox.Dock = DockStyle.Fill;
 			listBox.Visible = true;
-			word.Controls.Add(listBox);
+			resultForm.Controls.Add(listBox);
 			// Only the first three lines are listed. TableI[i] is the number of addresses found on
 			// line i, and each entry also shows that line's ES port.
 			for (var i = 0; i < r.TableI.Length; i++)
@@ -528,17 +528,17 @@ namespace QUADETOR.GUILib
 				for (var j = 0; j < r.TableI[i]; j++)
 				{
 					listBox.Items.Add("COM" + (i + 1) + " address " + r.Table[i, j] + "   ( " + text + ":" +
-						array[i] + "/" + r.Table[i, j] + " )");
+						esPorts[i] + "/" + r.Table[i, j] + " )");
 				}
 			}
 
 			if (listBox.Items.Count == 0)
 				listBox.Items.Add(GlobalTR.NoDeviceFound);
 			// The height is 20 px per entry plus 50, capped at 500.
-			word.Height = 50 + listBox.Items.Count * 20;
-			if (word.Height > 500)
-				word.Height = 500;
-			word.Show();
+			resultForm.Height = 50 + listBox.Items.Count * 20;
+			if (resultForm.Height > 500)
+				resultForm.Height = 500;
+			resultForm.Show();
 		}
 
 		private void cbProtocol_SelectedIndexChanged(object sender, EventArgs e)
@@ -552,28 +552,28 @@ namespace QUADETOR.GUILib
 			try
 			{
 				var selectedIndex = (sender as ComboBoxEdit).SelectedIndex;
-				var sc = cbParity;
-				var sc2 = cbDataBits;
-				var sc3 = cbStopBits;
+				var parityBox = cbParity;
+				var dataBitsBox = cbDataBits;
+				var stopBitsBox = cbStopBits;
 				if (sender == cbProtocol)
 				{
-					sc = cbParity;
-					sc2 = cbDataBits;
-					sc3 = cbStopBits;
+					parityBox = cbParity;
+					dataBitsBox = cbDataBits;
+					stopBitsBox = cbStopBits;
 				}
 
 				if (sender == cbProtocol2)
 				{
-					sc = cbParity2;
-					sc2 = cbDataBits2;
-					sc3 = cbStopBits2;
+					parityBox = cbParity2;
+					dataBitsBox = cbDataBits2;
+					stopBitsBox = cbStopBits2;
 				}
 
 				if (sender == cbProtocol3)
 				{
-					sc = cbParity3;
-					sc2 = cbDataBits3;
-					sc3 = cbStopBits3;
+					parityBox = cbParity3;
+					dataBitsBox = cbDataBits3;
+					stopBitsBox = cbStopBits3;
 				}
 
 				// Preset 1 sets parity, data bits and stop bits all to index 0. Preset 2 sets
@@ -581,20 +581,20 @@ namespace QUADETOR.GUILib
 				switch (selectedIndex)
 				{
 					case 1:
-						sc.SelectedIndex = 0;
-						sc2.SelectedIndex = 0;
-						sc3.SelectedIndex = 0;
+						parityBox.SelectedIndex = 0;
+						dataBitsBox.SelectedIndex = 0;
+						stopBitsBox.SelectedIndex = 0;
 						break;
 					case 2:
-						sc.SelectedIndex = 1;
-						sc2.SelectedIndex = 1;
-						sc3.SelectedIndex = 0;
+						parityBox.SelectedIndex = 1;
+						dataBitsBox.SelectedIndex = 1;
+						stopBitsBox.SelectedIndex = 0;
 						break;
 				}
 			}
-			catch (Exception obj)
+			catch (Exception ex)
 			{
-				log.Error(obj);
+				log.Error(ex);
 			}
 
 			GUI = false;
@@ -707,15 +707,11 @@ namespace QUADETOR.GUILib
 		{
 			if (c_EAuthentication.SelectedIndex == 0)
 			{
-				var visible = lPassword.Visible = tPassword.Visible = false;
-				var visible2 = tUserName.Visible = visible;
-				var visible3 = lUserName.Visible = visible2;
+				lUserName.Visible = tUserName.Visible = lPassword.Visible = tPassword.Visible = false;
 			}
 			else
 			{
-				var visible = lPassword.Visible = tPassword.Visible = true;
-				var visible2 = tUserName.Visible = visible;
-				var visible3 = lUserName.Visible = visible2;
+				lUserName.Visible = tUserName.Visible = lPassword.Visible = tPassword.Visible = true;
 			}
 		}
 
@@ -753,14 +749,8 @@ namespace QUADETOR.GUILib
 			encryptionForm.Setuid(cENCuid.Text, true);
 
 			// This centres the dialog over the panel.
-			var left = Left;
-			var width = Width;
-			var width2 = encryptionForm.Width;
-			encryptionForm.Left = left + width / 2 - width2 / 2;
-			var top = Top;
-			var height = Height;
-			var height2 = encryptionForm.Height;
-			encryptionForm.Top = top + height / 2 - height2 / 2;
+			encryptionForm.Left = Left + Width / 2 - encryptionForm.Width / 2;
+			encryptionForm.Top = Top + Height / 2 - encryptionForm.Height / 2;
 			encryptionForm.ShowDialog(this);
 
 			// Only a dialog result with UsePSK marks the panel as changed. EmptyPSK means the key
