@@ -157,7 +157,7 @@ namespace DeviceStandIn
                 Written[0x28] = new SmpModemInitString().toByteArray().bytes;
                 if (!universal)
                 {
-                    // The classic download (014 DeviceInformation) also reads the outputs (0x30: four events, none
+                    // The classic download (ENVIS.Business DeviceInformation) also reads the outputs (0x30: four events, none
                     // set), the electricity meter (0x32: a 15-minute interval) and the PQ settings (0x52).
                     Written[0x30] = new byte[SmpOutputConfig.GetLength()];
                     Written[0x32] = new SmpElectricityMeterConfig { interval = 1 }.toByteArray().bytes;
@@ -230,7 +230,7 @@ namespace DeviceStandIn
             AddGroup(UniConfig, 4, "Communication");
             for (int n = 1; n <= 3; n++)
                 AddItem(UniConfig, "ES_Port_" + n, 4, UniversalConfigs.Etyp.ET_u16, 0, (ushort)(10000 + n));
-            // The identify answer's fields, which the configuration carries and the MQTT store (014 SaveConfigs) makes
+            // The identify answer's fields, which the configuration carries and the MQTT store (ENVIS.Business SaveConfigs) makes
             // the record's SmpIdentify from.
             AddGroup(UniConfig, IdentifyIc, "Identify");
             AddItem(UniConfig, "DeviceNo", IdentifyIc, UniversalConfigs.Etyp.ET_u16, 0, (ushort)Identify.DeviceNo);
@@ -251,13 +251,13 @@ namespace DeviceStandIn
             CreateArchiveDescription();
             CreateConfigPages();
 
-            // The electricity meter's phases and tariffs (the configuration's "Elmeter" group; 031 SmpActDataC and
-            // 014 ServiceBll.DownloadAct read Icnt/Tcnt there).
+            // The electricity meter's phases and tariffs (the configuration's "Elmeter" group; QUADETOR-Lib SmpActDataC and
+            // ENVIS.Business ServiceBll.DownloadAct read Icnt/Tcnt there).
             AddGroup(UniConfig, ElmeterIc, "Elmeter");
             AddItem(UniConfig, "Icnt", ElmeterIc, UniversalConfigs.Etyp.ET_u8, 0, (byte)ElmeterIcnt);
             AddItem(UniConfig, "Tcnt", ElmeterIc, UniversalConfigs.Etyp.ET_u8, 0, (byte)ElmeterTcnt);
 
-            // Actual values by the names the universal readers take them (014 ServiceBll.CreateRow, 031 SmpActDataC): group
+            // Actual values by the names the universal readers take them (ENVIS.Business ServiceBll.CreateRow, QUADETOR-Lib SmpActDataC): group
             // "Act" with the phase quantities as single values and the currents and powers as arrays (L1, L2, L3,
             // then the three-phase sum), group "El" with the energy counters (tariff by tariff, the phases side by side).
             UniAct = new UniversalConfigs();
@@ -268,7 +268,7 @@ namespace DeviceStandIn
                 AddItem(UniAct, n, 0, UniversalConfigs.Etyp.ET_floatArray, 4, new float[4]);
             AddGroup(UniAct, 1, "El");
             AddItem(UniAct, "Mode", 1, UniversalConfigs.Etyp.ET_u8, 0, (byte)0);
-            // When the counters were cleared (ms since 2000, as the device's other times; 031 SmpActDataC reads it).
+            // When the counters were cleared (ms since 2000, as the device's other times; QUADETOR-Lib SmpActDataC reads it).
             AddItem(UniAct, "TimeClear", 1, UniversalConfigs.Etyp.ET_u64, 0, QUADETORTime.timeToMiliseconds(CountersFrom));
             foreach (string n in new[] { "EPi", "EPe", "ELi", "ELe", "ECi", "ECe" })
                 AddItem(UniAct, n, 1, UniversalConfigs.Etyp.ET_floatArray, ElmeterIcnt * ElmeterTcnt, new float[ElmeterIcnt * ElmeterTcnt]);
@@ -549,7 +549,7 @@ namespace DeviceStandIn
         /// <summary>
         /// Main archive record i in the layout SmpArchiveMain reads: status byte 0, time (ms, BE),
         /// overflow, underflow, flags, IO, then U L1..L3 and I L1..L3 (u16 BE), then the CRC. The
-        /// values are in the scale the classic reader takes them (018 SmpArchiveMainUDB, SmpArchiveMainIDB):
+        /// values are in the scale the classic reader takes them (ENVIS.Model SmpArchiveMainUDB, SmpArchiveMainIDB):
         /// U = raw * MTN / 40 V, I = raw * MTP / 5000 A, with the install configuration's ratios.
         /// </summary>
         public ByteArray ClassicRecord(int index)

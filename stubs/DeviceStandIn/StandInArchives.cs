@@ -124,19 +124,19 @@ namespace DeviceStandIn
         public const float TrendRate = 50f;
 
         // The group and quantity names are those the program's readers look up: the voltage
-        // events report (038), EN 50160 (012), the events graph and export (017) take
-        // Type/Phase/Max/Time_Start Time and Time_Duration (s, as the event's start and end give it); the station export (045) U_U12, P_3P, S_3S, I_I1 and
-        // T/+A_+A...; the demand report (006) P_P1..P_3P, Q_Q1..Q_3Q and, from archive 14,
-        // Demand_3MD, Demand_MD1..3 with Demand_Time_*; EMC-LF (011) and EN 50160 (012) the PQ main archive's
+        // events report (PQEventsReport.eplug), EN 50160 (EN50160Report.eplug), the events graph and export (ENVIS.Facade) take
+        // Type/Phase/Max/Time_Start Time and Time_Duration (s, as the event's start and end give it); the station export (StationExport.eplug) U_U12, P_3P, S_3S, I_I1 and
+        // T/+A_+A...; the demand report (DemandReport.eplug) P_P1..P_3P, Q_Q1..Q_3Q and, from archive 14,
+        // Demand_3MD, Demand_MD1..3 with Demand_Time_*; EMC-LF (EMC_LFReport.eplug) and EN 50160 (EN50160Report.eplug) the PQ main archive's
         // Frequency_f, U_U1..3, Symmetrical Components_u2, Harmonics/THDU_THDU1..3,
-        // Flicker_Pst1..3, Flicker_Plt1..3; the COMTRADE export (003), the PQ trend/oscillogram
-        // report (039) and the oscillogram calculation (034) float-array channels with
-        // Time_Time of event, Sample Rate, Skip and Samples per Period; the power analysis (036 PowerCalc) and
+        // Flicker_Pst1..3, Flicker_Plt1..3; the COMTRADE export (COMTRADEExport.eplug), the PQ trend/oscillogram
+        // report (PQTrendOscilogramReport.eplug) and the oscillogram calculation (OscillogramCalculation.eplug) float-array channels with
+        // Time_Time of event, Sample Rate, Skip and Samples per Period; the power analysis (PowerReport.eplug PowerCalc) and
         // DashBoard's CSV the main archive's U_avg_U1, I_avg_I1, P_avg_P1, Q_avg_Q1, f_avg_f,
         // Harmonics/THDU_avg_THDU1, Harmonics/Ufh_U_1fh, Harmonics/Pfh_avg_Pfh1... Names that cannot be
         // served, as the description carries names in code page 1250 (QUADETORConvert.encoding): the RCM
         // report's I_avg_I\u0394n (no \u0394), the angles \u03c6U/\u03c6I of the three-phase power
-        // calculation (036 Power3PCalc, no \u03c6; so it has no data) and DashBoard's quadrant powers
+        // calculation (PowerReport.eplug Power3PCalc, no \u03c6; so it has no data) and DashBoard's quadrant powers
         // Q4Q_avg_Q1\u2160... (no Roman numerals).
         void CreateArchives()
         {
@@ -147,7 +147,7 @@ namespace DeviceStandIn
                 .Add("P", "W", F, "P1", "P2", "P3", "3P").Add("Q", "var", F, "Q1", "Q2", "Q3", "3Q").Add("S", "VA", F, "3S")
                 .Add("f", "Hz", F, "f")
                 // The same quantities as interval averages (U_avg_U1, P_avg_P1+...), THD and the fundamentals, as the power
-                // analysis (036) and DashBoard's CSV take them.
+                // analysis (PowerReport.eplug) and DashBoard's CSV take them.
                 .Add("U", "V", F, 1, "U1", "U2", "U3", "U12", "U23", "U31").Add("I", "A", F, 1, "I1", "I2", "I3")
                 .Add("P", "W", F, 1, "P1", "P2", "P3", "3P", "P1+", "P2+", "P3+", "3P+", "P1-", "P2-", "P3-", "3P-")
                 .Add("Q", "var", F, 1, "Q1", "Q2", "Q3", "3Q").Add("f", "Hz", F, 1, "f")
@@ -161,7 +161,7 @@ namespace DeviceStandIn
             Archives.Add(new StandInArchive { Type = EArchiveType.LOG, Name = "Log", Ic = 4, Interval = 3600 }
                 .Add("Log", "", U16, "Code"));
             // With the frequency counters (Frequency_Counters_Always...: 10 s values of the record) and the voltage harmonics
-            // 1..25 (Harmonics/Uh_U1_h,1...) the Dashboard's PQ main table (013 PanelDashboard PQMRow) takes.
+            // 1..25 (Harmonics/Uh_U1_h,1...) the Dashboard's PQ main table (ENVIS.App PanelDashboard PQMRow) takes.
             Archives.Add(new StandInArchive { Type = EArchiveType.PQMainArchive, Name = "MainPQ", Ic = 5, Interval = 600 }
                 .Add("Frequency", "Hz", F, "f").Add("U", "V", F, "U1", "U2", "U3").Add("Symmetrical Components", "%", F, "u2")
                 .Add("Harmonics/THDU", "%", F, "THDU1", "THDU2", "THDU3").Add("Flicker", "", F, "Pst1", "Pst2", "Pst3", "Plt1", "Plt2", "Plt3")
@@ -409,7 +409,7 @@ namespace DeviceStandIn
         /// <summary>
         /// Record i is taken i intervals after StartUtc; the electricity meter's on the marks of its
         /// interval (the quarter hours), where a meter reads its counters and the meter chart's bars
-        /// (017 GrafN) begin and end.
+        /// (ENVIS.Facade GrafN) begin and end.
         /// </summary>
         public DateTime RecordTime(StandInArchive a, int index)
         {

@@ -10,7 +10,7 @@ using QUADETOR.Structures;
 namespace DeviceStandIn
 {
     /// <summary>
-    /// The device's calibration, as the factory calibration form (016 TesterCalibrationForm) reaches it:
+    /// The device's calibration, as the factory calibration form (ENVIS.Daq TesterCalibrationForm) reaches it:
     /// constants read with 0x55 and written with 0x54 (DeviceManager.GetUniversalConstants / SetUniversalConstants:
     /// the UniversalConstants image behind the PIN), calibration steps written with 0x54 too (CalibrationData, the
     /// 53-byte step frame) and, once a step has put the device in calibration mode, measurement frames (step 200) as the

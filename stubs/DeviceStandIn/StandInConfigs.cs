@@ -1,4 +1,4 @@
-// Stand-in for one analyser's settings: the universal configuration groups the settings pages (027 C_UNI_*) read and write.
+// Stand-in for one analyser's settings: the universal configuration groups the settings pages (QUADETOR.GUILib C_UNI_*) read and write.
 using System;
 using QUADETOR.Structures;
 
@@ -8,7 +8,7 @@ namespace DeviceStandIn
     {
         /// <summary>
         /// Adds to the universal configuration the groups and items the settings pages look up by name
-        /// (027 SettingFormUNI and its C_UNI_* panels, 031 ConfigSummaryString), each with the type the
+        /// (QUADETOR.GUILib SettingFormUNI and its C_UNI_* panels, QUADETOR-Lib ConfigSummaryString), each with the type the
         /// page reads and writes it as, holding the settings of a plain three-phase analyser: direct
         /// voltage, current transformers 100/5 A, 230 V / 50 Hz, the EN 50160 limits, an RS-485 line and
         /// Ethernet on 127.0.0.1, no Modbus master values, one overvoltage rule switching relay 1.
@@ -92,7 +92,7 @@ namespace DeviceStandIn
             AddItem(uc, "FlickerTlong", ic, u16, 0, (ushort)12);
             AddItem(uc, "FlickerOffset", ic, u16, 0, (ushort)0);
 
-            // ModbusMaster (C_UNI_MM, 031 MM.Conf): enabled, no values read from slaves yet.
+            // ModbusMaster (C_UNI_MM, QUADETOR-Lib MM.Conf): enabled, no values read from slaves yet.
             // Its tables' capacities (the program names none: the stand-in's choice) and the tables by the names and
             // types MM.Conf reads and writes them: per value the message (msg_*) and its name and unit (val_*), per
             // message type its function, conversion and multiplier (cfg_*), per set its type, first value and name
@@ -194,7 +194,7 @@ namespace DeviceStandIn
                 CreateNovarPages();
 
             // Group 0 ("Device"): the settings pages the device offers, as slots GUI_0..GUI_19 holding a page number and
-            // GUI_<i>S its feature word (031 ConfigSummaryString HasConfig/GetGcByCon, 027 C_UNI_Export; a page reads
+            // GUI_<i>S its feature word (QUADETOR-Lib ConfigSummaryString HasConfig/GetGcByCon, QUADETOR.GUILib C_UNI_Export; a page reads
             // its word as n + "S" with n = "GUI_<i>"). Numbers: 10 Install, 3 Communication (word: 1 serial line, 8
             // Ethernet, 32/64 Ethernet to serial lines 1/2), 8 PowerQuality (word bit 0: flicker settings), 7
             // InputOutput, 4 Archive, 5 Elmeter, 9 Modules, 20 Notes (General's Notebook2), 16 the PFC ("Device"
@@ -211,7 +211,7 @@ namespace DeviceStandIn
         }
 
         /// <summary>
-        /// The Novar 2500's power-factor controller settings: group "Device" PFC_C_* as 031 NovPCType.UniToCon reads them
+        /// The Novar 2500's power-factor controller settings: group "Device" PFC_C_* as QUADETOR-Lib NovPCType.UniToCon reads them
         /// and ConToUni writes them back (C_UNI_PFC and its Novar2500* panels show them), and the Install group's voltage
         /// and current transformer ratios TU, TI (C_UNI_PFC): direct voltage, CT 100/5 A. Regulation to cos φ 0.95 (the
         /// second set 0.98; ReqPF in rad), 30 s switching delays, 20 s discharge; 18 capacitor steps (CLVal: per step

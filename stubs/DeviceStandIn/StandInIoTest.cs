@@ -6,7 +6,7 @@ using QUADETOR.Structures.SMP;
 namespace DeviceStandIn
 {
     /// <summary>
-    /// The I/O test of the factory calibration form (016 TesterCalibrationForm: Test_51_IO, the parallel page's IO job,
+    /// The I/O test of the factory calibration form (ENVIS.Daq TesterCalibrationForm: Test_51_IO, the parallel page's IO job,
     /// the OUT / LED buttons): set_calibration_step (0x59, PIN first) with a SimonI2KalibrationPhase of step 51 switches
     /// the outputs (Input[0], bit n-1 = On) and the LEDs (Input[1]); get_calibration_step (0x58) answers the step with
     /// the inputs in Values[0] (bit n-1 = In) and the outputs in Values[1].

@@ -94,7 +94,7 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
-        /// The power analysis (036, IEEE 1459) on a .cea e_get downloaded from the device stand-in: the main
+        /// The power analysis (PowerReport.eplug, IEEE 1459) on a .cea e_get downloaded from the device stand-in: the main
         /// archive carries the averages and fundamentals it takes, and its chapter over the whole file gives each
         /// phase's active power as the average of the file's values.
         /// </summary>
@@ -118,7 +118,7 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
-        /// EN 50160 (012) on a .cea e_get downloaded from the device stand-in (its events archive, an hour
+        /// EN 50160 (EN50160Report.eplug) on a .cea e_get downloaded from the device stand-in (its events archive, an hour
         /// long: a dip on L1, a swell on L2, a dip on L3, of 20-100 ms): the chapter over the whole file lists
         /// the three events in one table, each with its duration, phase and class, not "No events have been found".
         /// </summary>

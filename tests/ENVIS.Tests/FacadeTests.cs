@@ -178,7 +178,7 @@ namespace ENVIS.Tests
             {
                 var ds = new FileDataSource(cea);
                 Assert.True(ds.Init((BackgroundWorker)null));
-                // The order e_report (009) runs a report in: plug-ins, init, range, second init, build.
+                // The order e_report (ENVIS.Report) runs a report in: plug-ins, init, range, second init, build.
                 PluginCollection.LoadPlugins(typeof(IValueListFunction), typeof(IReportPlugin));
                 var report = new MainReport(new List<SmpMeasNameDB>(ds.GetRecords((SmpObjectDB)null)), ds, null, null);
                 report.Init();

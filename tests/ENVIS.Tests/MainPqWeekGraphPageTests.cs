@@ -13,7 +13,7 @@ using Xunit;
 namespace ENVIS.Tests.MainPqWeekGraphPage
 {
     /// <summary>
-    /// The weekly EN 50160 / EN 61000-2-4 voltage evaluation (014 PqWeek) that the 012 and 011
+    /// The weekly EN 50160 / EN 61000-2-4 voltage evaluation (ENVIS.Business PqWeek) that the EN50160Report.eplug and EMC_LFReport.eplug
     /// reports print, the dashboard's oscillogram graph range and the Input/Output setting page.
     /// </summary>
     public class MainPqWeekGraphPageTests

@@ -181,7 +181,7 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
-        /// The Modbus master's sets as its settings page (027 C_UNI_MM) stores and reads them back: two sets of
+        /// The Modbus master's sets as its settings page (QUADETOR.GUILib C_UNI_MM) stores and reads them back: two sets of
         /// one slave whose registers follow each other (set 1: registers 0 and 2, set 2: register 4, floats)
         /// come back as they were.
         /// </summary>

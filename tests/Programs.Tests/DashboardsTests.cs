@@ -19,8 +19,8 @@ namespace ENVIS.Tests.Dashboards
 {
     /// <summary>
     /// The dashboards' jobs against the device stand-in on loopback, through their own classes:
-    /// DashBoard (004) connects and downloads the archives into a .cea with its CSV beside it;
-    /// DashBoard3 (005) downloads per device and its CEA manager joins files into one.
+    /// DashBoard connects and downloads the archives into a .cea with its CSV beside it;
+    /// DashBoard3 downloads per device and its CEA manager joins files into one.
     /// </summary>
     public class DashboardsJobTests
     {

@@ -80,7 +80,7 @@ namespace ENVIS.Tests.OnlineClient
         }
 
         /// <summary>
-        /// Settings ▸ MQTT, Save twice with the service echoing MQTT_SETSETTING as 020 does: the panel keeps
+        /// Settings ▸ MQTT, Save twice with the service echoing MQTT_SETSETTING as ENVIS.Online does: the panel keeps
         /// its one GUID and the second Save sends it once.
         /// </summary>
         [Fact]

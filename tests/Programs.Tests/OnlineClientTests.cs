@@ -17,7 +17,7 @@ namespace ENVIS.Tests.OnlineClient
 {
     /// <summary>
     /// The online client's request/answer path over the queue stand-in (a private folder per test
-    /// class through MSMQ_STANDIN_DIR); the test plays the service's side as 020's MessageQueues does:
+    /// class through MSMQ_STANDIN_DIR); the test plays the service's side as ENVIS.Online's MessageQueues does:
     /// it reads the request from the service's queue and answers on the client's queue with the same head.
     /// </summary>
     public partial class OnlineClientQueueTests : IDisposable
@@ -197,7 +197,7 @@ namespace ENVIS.Tests.OnlineClient
                     using (var f = new Devices_Form())
                     {
                         f.Show();
-                        // The service's side: presence, version, device list, as 020's Work answers them.
+                        // The service's side: presence, version, device list, as ENVIS.Online's Work answers them.
                         var served = new List<string>();
                         var serving = new Thread(() =>
                         {

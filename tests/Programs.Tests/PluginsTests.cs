@@ -153,7 +153,7 @@ namespace ENVIS.Tests.Plugins
         public PluginsJobTests(PluginsStandInFile file) { this.file = file; }
 
         /// <summary>
-        /// Report plug-in (017 MainReport's order: SettingPanel, regKey, LoadSetting, Enabled,
+        /// Report plug-in (ENVIS.Facade MainReport's order: SettingPanel, regKey, LoadSetting, Enabled,
         /// CreateReport): EMC-LF on the PQ main archive gives its compliance page per day with the
         /// file's sample count and the share of phase-1 voltages inside 207 V..253 V (class 2).
         /// </summary>
@@ -183,7 +183,7 @@ namespace ENVIS.Tests.Plugins
         }
 
         /// <summary>
-        /// Export plug-in (017 Export's call: Export(file, config, archives, ...)): Station export
+        /// Export plug-in (ENVIS.Facade Export's call: Export(file, config, archives, ...)): Station export
         /// writes its .csv with the record's highest current and its time from the main archive.
         /// </summary>
         [Fact]
@@ -554,7 +554,7 @@ namespace ENVIS.Tests.Plugins
         }
 
         /// <summary>
-        /// Oscillogram calculation (IDataProcessing: its setting form, then Do, as 027's plug-in
+        /// Oscillogram calculation (IDataProcessing: its setting form, then Do, as QUADETOR.GUILib's plug-in
         /// menu hands it on): from an oscillogram archive it writes a new record "&lt;record&gt; calc"
         /// whose main archive holds each interval's RMS voltage and frequency.
         /// </summary>

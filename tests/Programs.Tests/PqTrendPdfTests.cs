@@ -11,7 +11,7 @@ using Xunit;
 namespace ENVIS.Tests.Plugins
 {
     /// <summary>
-    /// The PQ Trend &amp; Oscillogram report plug-in (039, a beta plug-in) in the main program: switched
+    /// The PQ Trend &amp; Oscillogram report plug-in (PQTrendOscilogramReport.eplug, a beta plug-in) in the main program: switched
     /// on in Setup ▸ Application setup ▸ Beta, and its chapter in a report exported to PDF, on the
     /// stand-in's file.
     /// </summary>
@@ -79,7 +79,7 @@ namespace ENVIS.Tests.Plugins
         }
 
         /// <summary>
-        /// A report of the title page and the PQ trend &amp; oscillogram chapter (017 MainReport as e_report
+        /// A report of the title page and the PQ trend &amp; oscillogram chapter (ENVIS.Facade MainReport as e_report
         /// runs it), exported to PDF: the chapter follows the title page, its heading stands first, and its pages
         /// draw its charts, the Trend charts among them.
         /// </summary>
