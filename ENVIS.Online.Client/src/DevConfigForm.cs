@@ -53,7 +53,7 @@ namespace Client
 			// blocks the caller until it finishes.
 			if (this.InvokeRequired)
 			{
-				this.Invoke(new delegat2(RemoveControls));
+				this.Invoke(new VoidDelegate(RemoveControls));
 				return;
 			}
 			if (this.Controls.Contains(PANEL_NovarConfig))
@@ -141,7 +141,7 @@ namespace Client
 		/// Delegates used only to pass these methods to Invoke.
 		/// </summary>
 		private delegate void delegat(Control ctrl);
-		private delegate void delegat2();
+		private delegate void VoidDelegate();
 
 		public void CreateSmpConfigPanel(SmpIdentify ident, SmpConfig cfg, SmpModemInitString modem,
 			DeviceUrl devurl, bool ReadOnly)
@@ -481,7 +481,7 @@ namespace Client
 		{
 			if (this.InvokeRequired)
 			{
-				this.Invoke(new delegat2(FailedToGetCfg));
+				this.Invoke(new VoidDelegate(FailedToGetCfg));
 				return;
 			}
 			RemoveControls();

@@ -79,10 +79,10 @@ namespace Client.Panels
         private void timer1_Tick(object sender, EventArgs e)
         {
         }
-        private delegate void delegat4();
-        private delegate void delegat5(string[] row);
-        private delegate void delegat6(List<string> str);
-        private delegate void delegat7(List<string[]> data, int row);
+        private delegate void VoidDelegate();
+        private delegate void RowDelegate(string[] row);
+        private delegate void StringListDelegate(List<string> str);
+        private delegate void RowsDelegate(List<string[]> data, int row);
 
 
 

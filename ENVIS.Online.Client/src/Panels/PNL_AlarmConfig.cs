@@ -239,7 +239,7 @@ namespace Client.Panels
 
         #region Error handling
         delegate void delegat();
-        delegate void delegat2(Boolean value);
+        delegate void BoolDelegate(Boolean value);
 
         private void ShowErrorLabel()
         {

@@ -149,8 +149,8 @@ namespace Client.Panels
 
         }
 
-        private delegate void delegat2(bool value);
-        private delegate void delegat4();
+        private delegate void BoolDelegate(bool value);
+        private delegate void VoidDelegate();
         /// <summary>
         /// Uses a blocking Invoke onto the UI thread. The empty BeginUpdate/EndUpdate pair makes
         /// the grid re-read its data source.
@@ -159,7 +159,7 @@ namespace Client.Panels
         {
             if (gridControl1.InvokeRequired)
             {
-                gridControl1.Invoke(new delegat4(refresh_UI));
+                gridControl1.Invoke(new VoidDelegate(refresh_UI));
             }
             else
             {

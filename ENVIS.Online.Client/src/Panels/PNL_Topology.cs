@@ -117,7 +117,7 @@ namespace Client.Panels
             if (this.InvokeRequired)
             {
                 // Invoke blocks the caller until the UI thread has run Fill.
-                this.Invoke(new delegat8(Fill), Mes);
+                this.Invoke(new MsgDelegate(Fill), Mes);
                 return;
             }
             foreach (Control ctrl in panelControl2.Controls)
@@ -167,7 +167,7 @@ namespace Client.Panels
                 return;
             if (this.InvokeRequired)
             {
-                this.Invoke(new delegat8(initFill), Mes);
+                this.Invoke(new MsgDelegate(initFill), Mes);
                 return;
             } 
 
@@ -501,6 +501,6 @@ namespace Client.Panels
             this.ResumeLayout(false);
         }
 
-        private delegate void delegat8(Msg Mes);
+        private delegate void MsgDelegate(Msg Mes);
     }
 }

@@ -144,11 +144,11 @@ namespace ENVIS.Online.Installer
             return false;
         }
 
-        delegate void delegat2();
+        delegate void VoidDelegate();
 
         private void SetBtnTime()
         {
-            if (BTN_close.InvokeRequired) BTN_close.Invoke(new delegat2(SetBtnTime));
+            if (BTN_close.InvokeRequired) BTN_close.Invoke(new VoidDelegate(SetBtnTime));
 
             else
             {
@@ -330,7 +330,7 @@ namespace ENVIS.Online.Installer
         private void ShowBtnAndStartCountdown()
         {
             if (this.InvokeRequired)
-                this.Invoke(new delegat2(ShowBtnAndStartCountdown));
+                this.Invoke(new VoidDelegate(ShowBtnAndStartCountdown));
             else
             {
                 BTN_close.Visible = true;

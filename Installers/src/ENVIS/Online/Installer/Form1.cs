@@ -140,7 +140,7 @@ namespace ENVIS.Online.Installer
             // safe.
             if (BTN_close.InvokeRequired)
             {
-                BTN_close.Invoke(new delegat2(this.SetBtnTime));
+                BTN_close.Invoke(new VoidDelegate(this.SetBtnTime));
                 return;
             }
             BTN_close.Text = String.Format("Close ({0})", timeout);
@@ -301,7 +301,7 @@ namespace ENVIS.Online.Installer
         {
             if (this.InvokeRequired)
             {
-                Invoke(new delegat2(this.ShowBtnAndStartCountdown));
+                Invoke(new VoidDelegate(this.ShowBtnAndStartCountdown));
                 return;
             }
             BTN_close.Visible = true;
@@ -392,7 +392,7 @@ namespace ENVIS.Online.Installer
 
         delegate void delegat(string text);
 
-        delegate void delegat2();
+        delegate void VoidDelegate();
 
         /// <summary>
         /// Called from the BackgroundWorker thread, so the list update is marshalled to the UI
