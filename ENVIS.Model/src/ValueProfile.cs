@@ -71,9 +71,9 @@ namespace ENVIS.Model
                 addHist = false;
                 if (item != null && item.Length >= 2)
                 {
-                    foreach (var incomingRow in mergedRows)
+                    foreach (var mergedRow in mergedRows)
                     {
-                        if (incomingRow.Length > 1 && incomingRow[0] == item[0])
+                        if (mergedRow.Length > 1 && mergedRow[0] == item[0])
                         {
                             addHist = true;
                             break;

@@ -187,15 +187,15 @@ namespace QUADETOR.Lib
                             // 14:05:09 gives 140509. All ones bits give NaN and 0 gives 0.
                             if (fieldInfo.FieldType.FullName == "System.Single")
                             {
-                                UInt32 rawMs = mfr.read_u32_BE();
+                                UInt32 rawSeconds = mfr.read_u32_BE();
                                 Single hhmmss = 0;
-                                if (rawMs == UInt32.MaxValue) { hhmmss = Single.NaN; }
-                                else if (rawMs == 0) { hhmmss = 0; }
+                                if (rawSeconds == UInt32.MaxValue) { hhmmss = Single.NaN; }
+                                else if (rawSeconds == 0) { hhmmss = 0; }
                                 else
                                 {
                                     // u32_ts counts seconds, changed to milliseconds here; u64_tms
                                     // below is already in milliseconds.
-                                    DateTime dateTime = QUADETOR.Types.QUADETORTime.milisecondsToTime((UInt64)rawMs * 1000);
+                                    DateTime dateTime = QUADETOR.Types.QUADETORTime.milisecondsToTime((UInt64)rawSeconds * 1000);
                                     hhmmss = (dateTime.Hour * 10000 + dateTime.Minute * 100 + dateTime.Second);
                                 }
                                 fieldInfo.SetValue(record, hhmmss);
