@@ -112,7 +112,6 @@ namespace Client.Panels
             if (pnL_AlarmConfig1.Visible)
             {
                 AlarmC_NEW alarmC = pnL_AlarmConfig1.AlarmConfig;
-                // The object cast compares references and skips any overloaded == on AlarmC_NEW.
                 if (alarmC == null || pnL_AlarmConfig1.isERR)
                     return;
                 QUADETOR.Remoting.Message.MsgBody MB = new QUADETOR.Remoting.Message.MsgBody();

@@ -1137,7 +1137,7 @@ namespace QUADETOR.Structures
             Edata,
             Cal,
             Limit,
-            // Named by the online service (020: recording switch, BSC actual data).
+            // Named by the online service (ENVIS.Online: recording switch, BSC actual data).
             AcqParam,
             BSC,
             // Named by the dashboard (DashBoard3) for the configuration; no message branch of their own
