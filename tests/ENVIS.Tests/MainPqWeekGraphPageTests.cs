@@ -23,7 +23,7 @@ namespace ENVIS.Tests.MainPqWeekGraphPage
         /// <summary>A .cea holding one SMQ analyser (universal archive archId) with rows of the given float quantities, stepMs apart from T0, each quantity at value; written through the model's own store.</summary>
         static string MainPqWeekGraphPageMakeCea(byte archId, uint stepMs, int rows, float value, params UniPropDesc[] props)
         {
-            string cea = Path.Combine(Path.GetTempPath(), "envis_mainleftovers_" + Guid.NewGuid().ToString("N") + ".cea");
+            string cea = Path.Combine(Path.GetTempPath(), "envis_pqweekgraph_" + Guid.NewGuid().ToString("N") + ".cea");
             DataLayerHelper.DefaultSessionInit();
             Session s = Session.DefaultSession;
             var rec = new SmpMeasNameDB("Plant/Feeder 1", new SmpIdentify { DeviceNo = 666, Identifycation = CIdentification.SMQ, SoftwareModules = 128 }, s);

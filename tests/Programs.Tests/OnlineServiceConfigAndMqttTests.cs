@@ -86,7 +86,7 @@ namespace ENVIS.Tests.OnlineService
             using (var broker = ENVIS.Tests.StandIns.StandInsMosquitto.Start())
             {
                 StandIn d = f.StartDevice();
-                string folder = Path.Combine(Path.GetTempPath(), "OnlineFollowUpMqtt_" + Guid.NewGuid().ToString("N"));
+                string folder = Path.Combine(Path.GetTempPath(), "OnlineServiceMqtt_" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(folder);
                 try
                 {
