@@ -70,8 +70,8 @@ namespace QUADETOR.Lib
         private IList<CabFileInfo>? fileInfo;
         private TINI? manifest;
 
-        private DateTime cat = DateTime.MinValue;
-        private DateTime prt = DateTime.MinValue;
+        private DateTime lastConsoleAppend = DateTime.MinValue;
+        private DateTime lastProgressReport = DateTime.MinValue;
 
         public UpgradeDevice()
         {
@@ -89,28 +89,28 @@ namespace QUADETOR.Lib
                 rd += n;
         }
 
-        private void pr()
+        private void ReportState()
         {
             _UpgradeState(new EventClass(dp));
         }
-        private void pa(int p)
+        private void ReportProgress(int p)
         {
             // Progress and append text are limited to one event per 500 ms each; updates inside
             // that window are dropped, not queued.
-            if((DateTime.Now - prt).TotalMilliseconds < 500)
+            if((DateTime.Now - lastProgressReport).TotalMilliseconds < 500)
                 return;
-            prt = DateTime.Now;
+            lastProgressReport = DateTime.Now;
             _UpgradeState(new EventClass(dp) { progress = p });
         }
-        private void cr(params string[] s)
+        private void ReportConsole(params string[] s)
         {
             _UpgradeState(new EventClass(dp) { ConsoleReport = true, ConsoleText = s });
         }
-        private void ca(string s)
+        private void AppendConsole(string s)
         {
-            if ((DateTime.Now - cat).TotalMilliseconds < 500)
+            if ((DateTime.Now - lastConsoleAppend).TotalMilliseconds < 500)
                 return;
-            cat = DateTime.Now;
+            lastConsoleAppend = DateTime.Now;
             _UpgradeState(new EventClass(dp) { ConsoleReport = true, ConsoleAppendText = s });
         }
 
@@ -123,7 +123,7 @@ namespace QUADETOR.Lib
                 {
                     if (cabId == -1)
                     {
-                        cr("Compatible frm not faund.");
+                        ReportConsole("Compatible frm not faund.");
                         return false;
                     }
                     Stream f = fileInfo![cabId].OpenRead();
@@ -164,14 +164,14 @@ namespace QUADETOR.Lib
                     }
                     else
                     {
-                        cr(Resources.GlobalTR.BadFile);
+                        ReportConsole(Resources.GlobalTR.BadFile);
                         return false;
                     }
                 }
                 if (FileData[20] == 1)
-                    cr(Resources.GlobalTR.DataInTheDeviceWillBeLost + " " + Resources.GlobalTR.PleaseCreateABackupBeforeContinuing);
+                    ReportConsole(Resources.GlobalTR.DataInTheDeviceWillBeLost + " " + Resources.GlobalTR.PleaseCreateABackupBeforeContinuing);
                 if (FileData[20] == 2)
-                    cr(Resources.GlobalTR.AllDataAndSettingsInTheDeviceWillBeLost + " " + Resources.GlobalTR.PleaseCreateABackupBeforeContinuing);
+                    ReportConsole(Resources.GlobalTR.AllDataAndSettingsInTheDeviceWillBeLost + " " + Resources.GlobalTR.PleaseCreateABackupBeforeContinuing);
                 // The file can force the upgrade itself, which overrides the caller's force flag
                 // set in Upgrade.
                 if (FileData[50] == 62)
@@ -191,13 +191,13 @@ namespace QUADETOR.Lib
         {
             dp.progress = 0;
             dp.progressS = "Checking File";
-            pr();
+            ReportState();
 
             if (!OpenFile())
             {
                 dp.Result = -1;
                 dp.progressS = Resources.GlobalTR.BadFile;
-                pr();
+                ReportState();
                 return false;
             }
 
@@ -230,18 +230,18 @@ namespace QUADETOR.Lib
                     // goes ahead.
                     if (devM.ident == null)
                     {
-                        cr(Resources.GlobalTR.NotIdentified);
+                        ReportConsole(Resources.GlobalTR.NotIdentified);
                         return true;
                     }
-                    cr(Resources.GlobalTR.DeviceFW + ":\t\t" + devM.ident.SoftwareVersion.ToString(), Resources.GlobalTR.FileFW + ":\t\t" + codever.ToString());
+                    ReportConsole(Resources.GlobalTR.DeviceFW + ":\t\t" + devM.ident.SoftwareVersion.ToString(), Resources.GlobalTR.FileFW + ":\t\t" + codever.ToString());
 
                     if (devM.ident.HardwareVersion < HW)
                     {
                         devM.Disconnect(false);
-                        cr(String.Format(Resources.GlobalTR.FWIsNotCompatibleWithHWVersionLowerThan0, HW) + " (" + Resources.GlobalTR.DeviceHWVersion + ": " + devM.ident.HardwareVersion.ToString() + ")", "Upgrade aborted.");
+                        ReportConsole(String.Format(Resources.GlobalTR.FWIsNotCompatibleWithHWVersionLowerThan0, HW) + " (" + Resources.GlobalTR.DeviceHWVersion + ": " + devM.ident.HardwareVersion.ToString() + ")", "Upgrade aborted.");
                         dp.progressS = String.Format(Resources.GlobalTR.FWIsNotCompatibleWithHWVersionLowerThan0, HW);
                         dp.Result = -2;
-                        pr();
+                        ReportState();
                         return false;
                     }
 
@@ -253,15 +253,15 @@ namespace QUADETOR.Lib
                         if (!force)
                         {
                             devM.Disconnect(false);
-                            cr(Resources.GlobalTR.DeviceHasNewerFWUpgradeAborted);
+                            ReportConsole(Resources.GlobalTR.DeviceHasNewerFWUpgradeAborted);
                             dp.progressS = Resources.GlobalTR.DeviceHasNewerFWUpgradeAborted;
                             dp.Result = 0;
-                            pr();
+                            ReportState();
                             return false;
                         }
                         else
                         {
-                            cr(Resources.GlobalTR.DeviceHasNewerFWUpgradeWasForced);
+                            ReportConsole(Resources.GlobalTR.DeviceHasNewerFWUpgradeWasForced);
                         }
                     }
 
@@ -276,7 +276,7 @@ namespace QUADETOR.Lib
 
             dp.progressS = Resources.GlobalTR.BadFile;
             dp.Result = -1;
-            pr();
+            ReportState();
             return false;
         }
 
@@ -288,10 +288,10 @@ namespace QUADETOR.Lib
 
             if (devM.uni == null)
             {
-                cr("Read config failed.", "Upgrade aborted.");
+                ReportConsole("Read config failed.", "Upgrade aborted.");
                 dp.progressS = "Read config failed.";
                 dp.Result = -9;
-                pr();
+                ReportState();
                 return false;
             }
 
@@ -314,10 +314,10 @@ namespace QUADETOR.Lib
             }
             if (mid == -1)
             {
-                cr("Wrong cab file content.", "Upgrade aborted.");
+                ReportConsole("Wrong cab file content.", "Upgrade aborted.");
                 dp.progressS = "Wrong cab file content.";
                 dp.Result = -9;
-                pr();
+                ReportState();
                 return false;
             }
 
@@ -353,10 +353,10 @@ namespace QUADETOR.Lib
 
             if (cabId == -1)
             {
-                cr(Resources.GlobalTR.FirmwareIsIncompatible, "Upgrade aborted.");
+                ReportConsole(Resources.GlobalTR.FirmwareIsIncompatible, "Upgrade aborted.");
                 dp.progressS = Resources.GlobalTR.FirmwareIsIncompatible;
                 dp.Result = -4;
-                pr();
+                ReportState();
                 return false;
             }
 
@@ -422,7 +422,7 @@ namespace QUADETOR.Lib
         {
             dp.progress = 0;
             dp.progressS = "Upgrade Started";
-            pr();
+            ReportState();
 
             SmpBootloaderVersion? bl;
             int cur = 0;
@@ -433,17 +433,17 @@ namespace QUADETOR.Lib
             try
             {
                 dp.progressS = "Reset To Upgrade NAND";
-                pr();
+                ReportState();
 
                 if (!devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND2))
                     devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND);
                 if (devM.devOp.Err == 8)
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.UserHasNotSufficientPermission);
+                    ReportConsole(Resources.GlobalTR.UserHasNotSufficientPermission);
                     dp.progressS = Resources.GlobalTR.UserHasNotSufficientPermission;
                     dp.Result = -10;
-                    pr();
+                    ReportState();
                     return false;
                 }
 
@@ -451,41 +451,41 @@ namespace QUADETOR.Lib
                 if ((bl == null) || (bl.state != (int)SmpBootloaderVersion.State.STATB_WAIT))
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.UpgradeFailed);
+                    ReportConsole(Resources.GlobalTR.UpgradeFailed);
                     dp.progressS = Resources.GlobalTR.UpgradeFailed;
                     dp.Result = -3;
-                    pr();
+                    ReportState();
                     return false;
                 }
 
-                cr(Resources.GlobalTR.SendHeader);
+                ReportConsole(Resources.GlobalTR.SendHeader);
                 dp.progressS = "Send Header";
-                pr();
+                ReportState();
                 PripravBootData(0, ref FileData, ref BootData);
                 BootRspData = GetBootloaderData(ref BootData);
                 bl = GetOdpoved();
                 if ((bl != null) && (bl.state == (int)SmpBootloaderVersion.State.WRONG_FILE))
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.FirmwareIsIncompatible);
+                    ReportConsole(Resources.GlobalTR.FirmwareIsIncompatible);
                     dp.progressS = Resources.GlobalTR.FirmwareIsIncompatible;
                     dp.Result = -4;
-                    pr();
+                    ReportState();
                     return false;
                 }
                 if ((bl == null) || (bl.state != (int)SmpBootloaderVersion.State.STATB_READY_FLASH))
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.UpgradeFailed);
+                    ReportConsole(Resources.GlobalTR.UpgradeFailed);
                     dp.progressS = Resources.GlobalTR.UpgradeFailed;
                     dp.Result = -3;
-                    pr();
+                    ReportState();
                     return false;
                 }
                 int error;
-                cr(Resources.GlobalTR.SendingFirmware);
+                ReportConsole(Resources.GlobalTR.SendingFirmware);
                 dp.progressS = "Sending Firmware";
-                pr();
+                ReportState();
                 cur = 1024;
 
                 // Block loop for the NAND path. Data blocks start at offset 1024 because the first
@@ -497,8 +497,8 @@ namespace QUADETOR.Lib
                     PripravBootData(cur, ref FileData, ref BootData);
                     for (; ; )
                     {
-                        ca((cur / 1024) + ",");
-                        pa((int)((float)cur / FileDelka * 100f));
+                        AppendConsole((cur / 1024) + ",");
+                        ReportProgress((int)((float)cur / FileDelka * 100f));
 
                         try
                         {
@@ -524,7 +524,7 @@ namespace QUADETOR.Lib
                                 // the file with the header counted.
                                 cur = (BootRspData.KodChyby2 + 1) * 1024;
                                 PripravBootData(cur, ref FileData, ref BootData);
-                                cr(Resources.GlobalTR.WrongSegment + ": " + (BootRspData.KodChyby2 + 1));
+                                ReportConsole(Resources.GlobalTR.WrongSegment + ": " + (BootRspData.KodChyby2 + 1));
                             }
                             else
                             {
@@ -533,16 +533,16 @@ namespace QUADETOR.Lib
                                 // ahead to match.
                                 error = 1;
                                 PripravBootData(cur + 1024, ref FileData, ref BootData);
-                                cr(Resources.GlobalTR.WrongSegment + ": " + ((cur + 1024) / 1024));
+                                ReportConsole(Resources.GlobalTR.WrongSegment + ": " + ((cur + 1024) / 1024));
                             }
                         }
 
                         if ((BootRspData != null) && BootRspData.Chyba && (BootRspData.KodChyby == 10))
                         {
-                            cr(Resources.GlobalTR.UpgradeFailed + " (" + Resources.GlobalTR.UpgradeFunctionExited + " - 10)");
+                            ReportConsole(Resources.GlobalTR.UpgradeFailed + " (" + Resources.GlobalTR.UpgradeFunctionExited + " - 10)");
                             dp.progressS = Resources.GlobalTR.UpgradeFailed;
                             dp.Result = -5;
-                            pr();
+                            ReportState();
                             return false;
                         }
                         // Every failed attempt counts, including the code-48 handling above, so a
@@ -550,10 +550,10 @@ namespace QUADETOR.Lib
                         chyba++;
                         if (chyba > 7)
                         {
-                            cr(Resources.GlobalTR.UpgradeFailed);
+                            ReportConsole(Resources.GlobalTR.UpgradeFailed);
                             dp.progressS = Resources.GlobalTR.UpgradeFailed;
                             dp.Result = -3;
-                            pr();
+                            ReportState();
                             return false;
                         }
 
@@ -566,13 +566,13 @@ namespace QUADETOR.Lib
                                 Thread.Sleep(3500);
                             else
                             {
-                                cr(Resources.GlobalTR.Disconnected);
+                                ReportConsole(Resources.GlobalTR.Disconnected);
                                 devM.Disconnect(false);
                                 try
                                 {
                                     Thread.Sleep(4000);
                                     devM.Connect(false, false);
-                                    cr(Resources.GlobalTR.Connected);
+                                    ReportConsole(Resources.GlobalTR.Connected);
                                     Thread.Sleep(2000);
                                 }
                                 catch { }
@@ -590,10 +590,10 @@ namespace QUADETOR.Lib
                 }
 
                 Thread.Sleep(1000);
-                cr("", Resources.GlobalTR.UpgradeEndSequence);
+                ReportConsole("", Resources.GlobalTR.UpgradeEndSequence);
                 dp.progress = 100;
                 dp.progressS = "Upgrade End Sequence";
-                pr();
+                ReportState();
 
                 BootRspData = devM.GetData<SmpBootloaderData>(new byte[] { });
                 bl = GetOdpoved();
@@ -606,13 +606,13 @@ namespace QUADETOR.Lib
                     {
                         devM.Disconnect(false);
                         dp.progressS = Resources.GlobalTR.CRCOKUpgradingSlavesWait30sec;
-                        pr();
-                        cr(dp.progressS);
+                        ReportState();
+                        ReportConsole(dp.progressS);
                         Thread.Sleep(35000);
                         devM.Disconnect(false);
                         dp.progressS = "Upgrade Successful";
-                        pr();
-                        cr(dp.progressS);
+                        ReportState();
+                        ReportConsole(dp.progressS);
 
                         dp.Result = 0;
                         return true;
@@ -621,37 +621,37 @@ namespace QUADETOR.Lib
                 if ((bl == null) || (bl.state != (int)SmpBootloaderVersion.State.STATB_SUCCESSFUL_LINK_WAIT))
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.CRCCheckFailed + ". " + Resources.GlobalTR.UnreliableNANDFlash + ".");
+                    ReportConsole(Resources.GlobalTR.CRCCheckFailed + ". " + Resources.GlobalTR.UnreliableNANDFlash + ".");
                     dp.progressS = Resources.GlobalTR.CRCCheckFailed;
                     dp.Result = -6;
-                    pr();
+                    ReportState();
                     return false;
                 }
-                cr(Resources.GlobalTR.UpgradeFWWriteFromNAND);
+                ReportConsole(Resources.GlobalTR.UpgradeFWWriteFromNAND);
                 dp.progressS = "Upgrade FW Write From NAND";
-                pr();
+                ReportState();
                 // The final reset copies the image from NAND into program memory, which is why 30
                 // s pass before reconnecting.
                 if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_UPGRADE_NAND_RESET))
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.Disconnected, Resources.GlobalTR.RestartingDevice + " 30s");
+                    ReportConsole(Resources.GlobalTR.Disconnected, Resources.GlobalTR.RestartingDevice + " 30s");
                     Thread.Sleep(30000);
 
                 }
                 else
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.UpgradeFailed);
+                    ReportConsole(Resources.GlobalTR.UpgradeFailed);
                     dp.progressS = Resources.GlobalTR.UpgradeFailed;
                     dp.Result = -5;
-                    pr();
+                    ReportState();
                     return false;
                 }
 
-                cr("Checking FW");
+                ReportConsole("Checking FW");
                 dp.progressS = "Checking FW";
-                pr();
+                ReportState();
                 SmpIdentify id = null!;
                 // The post-upgrade check runs only for serial or TCP links; UDP and REST links
                 // leave id null and end with code -7.
@@ -679,7 +679,7 @@ namespace QUADETOR.Lib
                 if (id == null)
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.PostUpgradeCheckFailed);
+                    ReportConsole(Resources.GlobalTR.PostUpgradeCheckFailed);
                     dp.Result = -7;
                     return false;
                 }
@@ -705,7 +705,7 @@ namespace QUADETOR.Lib
                         // Bootloader version is held in tenths: 23 shows as 2.3.
                         ss[4] = Resources.GlobalTR.BootloaderVersion + ":\t" + (id.BootloaderVersion / 10) + "." + (id.BootloaderVersion % 10);
 
-                        cr(ss);
+                        ReportConsole(ss);
                     }
                     else
                     {
@@ -716,21 +716,21 @@ namespace QUADETOR.Lib
                         ss[3] = Resources.GlobalTR.FirmwareVersion + ":\tX.X.X." + id.SoftwareVersion;
                         ss[4] = Resources.GlobalTR.BootloaderVersion + ":\t" + (id.BootloaderVersion / 10) + "." + (id.BootloaderVersion % 10);
 
-                        cr(ss);
+                        ReportConsole(ss);
                     }
 
                     dp.Result = 0;
                     dp.progressS = "Upgrade Successful";
-                    pr();
-                    cr(dp.progressS);
+                    ReportState();
+                    ReportConsole(dp.progressS);
                     return true;
                 }
 
                 devM.Disconnect(false);
-                cr(Resources.GlobalTR.UpgradeFailed, Resources.GlobalTR.Reason + ": " + Resources.GlobalTR.FirmwareVersionNotMatchWithFile);
+                ReportConsole(Resources.GlobalTR.UpgradeFailed, Resources.GlobalTR.Reason + ": " + Resources.GlobalTR.FirmwareVersionNotMatchWithFile);
                 dp.Result = -8;
                 dp.progressS = "Upgrade Failed";
-                pr();
+                ReportState();
                 return false;
             }
             catch (Exception e)
@@ -739,10 +739,10 @@ namespace QUADETOR.Lib
                 try
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.UpgradeFailed);
+                    ReportConsole(Resources.GlobalTR.UpgradeFailed);
                     dp.Result = -5;
                     dp.progressS = "Upgrade Failed";
-                    pr();
+                    ReportState();
                     return false;
                 }
                 catch (Exception ee)
@@ -752,10 +752,10 @@ namespace QUADETOR.Lib
 
             }
 
-            cr(Resources.GlobalTR.UpgradeFailed);
+            ReportConsole(Resources.GlobalTR.UpgradeFailed);
             dp.progressS = Resources.GlobalTR.UpgradeFailed;
             dp.Result = -5;
-            pr();
+            ReportState();
             return false;
         }
 
@@ -769,20 +769,20 @@ namespace QUADETOR.Lib
 
             dp.progress = 0;
             dp.progressS = "Upgrade Started";
-            pr();
+            ReportState();
             dp.progressS = "Reset To Upgrade Bootloader";
-            pr();
-            cr(dp.progressS);
+            ReportState();
+            ReportConsole(dp.progressS);
 
             if (devM.ResetCmd(SmpDevice.SmpResetCodes.RESET_TO_UPGRADE))
                 Thread.Sleep(6000);
             if (devM.devOp.Err == 8)
             {
                 devM.Disconnect(false);
-                cr(Resources.GlobalTR.UserHasNotSufficientPermission);
+                ReportConsole(Resources.GlobalTR.UserHasNotSufficientPermission);
                 dp.progressS = Resources.GlobalTR.UserHasNotSufficientPermission;
                 dp.Result = -10;
-                pr();
+                ReportState();
                 return;
             }
             Thread.Sleep(500);
@@ -799,7 +799,7 @@ namespace QUADETOR.Lib
                     devM.ChangeCOMspeed(cs, false, true);
                     devM.SetData(new SmpBootloaderChangeSpeed((uint)devM.OriginalCOMspeed));
                     devM.ChangeCOMspeed(devM.FindCOMspeed(false), false, true);
-                    cr(string.Format("Changed COM boudrate: {0}", devM.deviceUrl.BoundRate));
+                    ReportConsole(string.Format("Changed COM boudrate: {0}", devM.deviceUrl.BoundRate));
                 }
 
             }
@@ -808,16 +808,16 @@ namespace QUADETOR.Lib
             if (GetOdpoved() == null)
             {
                 devM.Disconnect(false);
-                cr(Resources.GlobalTR.UpgradeFailed);
+                ReportConsole(Resources.GlobalTR.UpgradeFailed);
                 dp.progressS = Resources.GlobalTR.UpgradeFailed;
                 dp.Result = -3;
-                pr();
+                ReportState();
                 return;
             }
 
             dp.progressS = Resources.GlobalTR.SendHeader;
-            pr();
-            cr(dp.progressS);
+            ReportState();
+            ReportConsole(dp.progressS);
             PripravBootData(0, ref FileData, ref BootData);
             BootRspData = GetBootloaderData(ref BootData);
 
@@ -825,10 +825,10 @@ namespace QUADETOR.Lib
             {
                 devM.Disconnect(false);
 
-                cr(Resources.GlobalTR.CommunicationError, Resources.GlobalTR.UpgradeFailed);
+                ReportConsole(Resources.GlobalTR.CommunicationError, Resources.GlobalTR.UpgradeFailed);
                 dp.progressS = Resources.GlobalTR.UpgradeFailed;
                 dp.Result = -3;
-                pr();
+                ReportState();
                 return;
             }
 
@@ -837,21 +837,21 @@ namespace QUADETOR.Lib
                 if (BootRspData.KodChyby == 5)
                 {
                     devM.Disconnect(false);
-                    cr(Resources.GlobalTR.FirmwareIsIncompatible);
+                    ReportConsole(Resources.GlobalTR.FirmwareIsIncompatible);
                     dp.progressS = Resources.GlobalTR.FirmwareIsIncompatible;
                     dp.Result = -4;
-                    pr();
+                    ReportState();
                     return;
                 }
                 devM.Disconnect(false);
-                cr(Resources.GlobalTR.CommunicationError, Resources.GlobalTR.UpgradeFailed);
+                ReportConsole(Resources.GlobalTR.CommunicationError, Resources.GlobalTR.UpgradeFailed);
                 dp.Result = -3;
-                pr();
+                ReportState();
                 return;
             }
             dp.progressS = "Erase memory";
-            pr();
-            cr(dp.progressS);
+            ReportState();
+            ReportConsole(dp.progressS);
             PripravBootData(1024, ref FileData, ref BootData);
 
             // Erasing can take a long time, so up to five requests are made, 10 s apart, before it
@@ -867,17 +867,17 @@ namespace QUADETOR.Lib
             if ((BootRspData == null))
             {
                 devM.Disconnect(false);
-                cr(Resources.GlobalTR.CommunicationError, Resources.GlobalTR.UpgradeFailed);
+                ReportConsole(Resources.GlobalTR.CommunicationError, Resources.GlobalTR.UpgradeFailed);
                 dp.progressS = Resources.GlobalTR.UpgradeFailed;
                 dp.Result = -3;
-                pr();
+                ReportState();
                 return;
             }
 
             int error;
             dp.progressS = Resources.GlobalTR.SendingFirmware;
-            pr();
-            cr(dp.progressS);
+            ReportState();
+            ReportConsole(dp.progressS);
             // In the flash path, block 1024 went out as the erase request, so data blocks start at
             // 2048.
             cur = 2048;
@@ -889,8 +889,8 @@ namespace QUADETOR.Lib
                 PripravBootData(cur, ref FileData, ref BootData);
                 for (; ; )
                 {
-                    ca((cur / 1024) + ",");
-                    pa((int)((float)cur / FileDelka * 100f));
+                    AppendConsole((cur / 1024) + ",");
+                    ReportProgress((int)((float)cur / FileDelka * 100f));
 
                     try
                     {
@@ -910,31 +910,31 @@ namespace QUADETOR.Lib
                             error = 2;
                             cur = (BootRspData.KodChyby2 + 1) * 1024;
                             PripravBootData(cur, ref FileData, ref BootData);
-                            cr(Resources.GlobalTR.WrongSegment + ": " + (BootRspData.KodChyby2 + 1));
+                            ReportConsole(Resources.GlobalTR.WrongSegment + ": " + (BootRspData.KodChyby2 + 1));
                         }
                         else
                         {
                             error = 1;
                             PripravBootData(cur + 1024, ref FileData, ref BootData);
-                            cr(Resources.GlobalTR.WrongSegment + ": " + ((cur + 1024) / 1024));
+                            ReportConsole(Resources.GlobalTR.WrongSegment + ": " + ((cur + 1024) / 1024));
                         }
                     }
 
                     if ((BootRspData != null) && BootRspData.Chyba && (BootRspData.KodChyby == 10))
                     {
-                        cr(Resources.GlobalTR.UpgradeFailed + " (" + Resources.GlobalTR.UpgradeFunctionExited + " - 10)");
+                        ReportConsole(Resources.GlobalTR.UpgradeFailed + " (" + Resources.GlobalTR.UpgradeFunctionExited + " - 10)");
                         dp.progressS = Resources.GlobalTR.UpgradeFailed;
                         dp.Result = -5;
-                        pr();
+                        ReportState();
                         return;
                     }
                     chyba++;
                     if (chyba > 7)
                     {
-                        cr(Resources.GlobalTR.UpgradeFailed);
+                        ReportConsole(Resources.GlobalTR.UpgradeFailed);
                         dp.progressS = Resources.GlobalTR.UpgradeFailed;
                         dp.Result = -3;
-                        pr();
+                        ReportState();
                         return;
                     }
 
@@ -944,14 +944,14 @@ namespace QUADETOR.Lib
                             Thread.Sleep(3500);
                         else
                         {
-                            cr(Resources.GlobalTR.Disconnected);
+                            ReportConsole(Resources.GlobalTR.Disconnected);
                             devM.Disconnect(false);
 
                             try
                             {
                                 Thread.Sleep(4000);
                                 devM.Connect(false, false);
-                                cr(Resources.GlobalTR.Connected);
+                                ReportConsole(Resources.GlobalTR.Connected);
                                 Thread.Sleep(2000);
                             }
                             catch { }
@@ -970,10 +970,10 @@ namespace QUADETOR.Lib
 
 
             Thread.Sleep(1000);
-            cr("", Resources.GlobalTR.UpgradeEndSequence);
+            ReportConsole("", Resources.GlobalTR.UpgradeEndSequence);
             dp.progress = 100;
             dp.progressS = "Upgrade End Sequence";
-            pr();
+            ReportState();
 
             Thread.Sleep(1000);
             BootRspData = devM.GetData<SmpBootloaderData>(new byte[] { });
@@ -1004,8 +1004,8 @@ namespace QUADETOR.Lib
             devM.Disconnect(false);
 
             dp.progressS = "Checking FW";
-            pr();
-            cr(dp.progressS);
+            ReportState();
+            ReportConsole(dp.progressS);
             SmpIdentify id = null!;
             for (int i = 0; i < 6; i++)
             {
@@ -1030,7 +1030,7 @@ namespace QUADETOR.Lib
             if (id == null)
             {
                 devM.Disconnect(false);
-                cr(Resources.GlobalTR.PostUpgradeCheckFailed);
+                ReportConsole(Resources.GlobalTR.PostUpgradeCheckFailed);
                 dp.Result = -7;
                 return;
             }
@@ -1052,7 +1052,7 @@ namespace QUADETOR.Lib
                     ss[3] = Resources.GlobalTR.FirmwareVersion + ":\tX.X.X." + id.SoftwareVersion;
                     ss[4] = Resources.GlobalTR.BootloaderVersion + ":\t" + (id.BootloaderVersion / 10) + "." + (id.BootloaderVersion % 10);
 
-                    cr(ss);
+                    ReportConsole(ss);
                 }
                 else
                 {
@@ -1063,20 +1063,20 @@ namespace QUADETOR.Lib
                     ss[3] = Resources.GlobalTR.FirmwareVersion + ":\tX.X.X." + id.SoftwareVersion;
                     ss[4] = Resources.GlobalTR.BootloaderVersion + ":\t" + (id.BootloaderVersion / 10) + "." + (id.BootloaderVersion % 10);
 
-                    cr(ss);
+                    ReportConsole(ss);
 
                 }
                 dp.Result = 0;
                 dp.progressS = "Upgrade Successful";
-                pr();
+                ReportState();
                 return;
             }
 
             devM.Disconnect(false);
-            cr(Resources.GlobalTR.UpgradeFailed, Resources.GlobalTR.Reason + ": " + Resources.GlobalTR.FirmwareVersionNotMatchWithFile);
+            ReportConsole(Resources.GlobalTR.UpgradeFailed, Resources.GlobalTR.Reason + ": " + Resources.GlobalTR.FirmwareVersionNotMatchWithFile);
             dp.Result = -8;
             dp.progressS = "Upgrade Failed";
-            pr();
+            ReportState();
         }
         public void Upgrade(DeviceManager devM, string file, bool useNand, bool force)
         {
