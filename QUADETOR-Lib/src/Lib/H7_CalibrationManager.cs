@@ -541,7 +541,7 @@ namespace QUADETOR.Lib
 
             // A value changes only if it differs by more than epsilon, so a device that is already
             // neutral does not need a write.
-            void bp(ref float target, float value, float epsilon = 1e-6f)
+            void SetIfDifferent(ref float target, float value, float epsilon = 1e-6f)
             {
                 if (Math.Abs(target - value) > epsilon)
                 {
@@ -561,15 +561,15 @@ namespace QUADETOR.Lib
                         if (step.Control.ActiveChannels(step.Control.Uphase, 4)
                             .Any(i => ch.isType(1, (uint)(i + 1), step.Control.Ugain)))
                         {
-                            bp(ref ch.k, 1);
-                            bp(ref ch.sm, 0);
-                            bp(ref ch.CPL, 0);
-                            bp(ref ch.CPM, 0);
-                            bp(ref ch.CPH, 0);
-                            bp(ref ch.CkM, 0);
-                            bp(ref ch.ss, 0);
-                            bp(ref ch.kFi, 0);
-                            bp(ref ch.Fi, 0);
+                            SetIfDifferent(ref ch.k, 1);
+                            SetIfDifferent(ref ch.sm, 0);
+                            SetIfDifferent(ref ch.CPL, 0);
+                            SetIfDifferent(ref ch.CPM, 0);
+                            SetIfDifferent(ref ch.CPH, 0);
+                            SetIfDifferent(ref ch.CkM, 0);
+                            SetIfDifferent(ref ch.ss, 0);
+                            SetIfDifferent(ref ch.kFi, 0);
+                            SetIfDifferent(ref ch.Fi, 0);
 
                         }
 
@@ -577,15 +577,15 @@ namespace QUADETOR.Lib
                         if (step.Control.ActiveChannels(step.Control.Iphase, 12)
                             .Any(i => ch.isType(2, (uint)(i + 1), step.Control.Igain)))
                         {
-                            bp(ref ch.k, 1);
-                            bp(ref ch.sm, 0);
-                            bp(ref ch.CPL, 0);
-                            bp(ref ch.CPM, 0);
-                            bp(ref ch.CPH, 0);
-                            bp(ref ch.CkM, 0);
-                            bp(ref ch.ss, 0);
-                            bp(ref ch.kFi, 0);
-                            bp(ref ch.Fi, 0);
+                            SetIfDifferent(ref ch.k, 1);
+                            SetIfDifferent(ref ch.sm, 0);
+                            SetIfDifferent(ref ch.CPL, 0);
+                            SetIfDifferent(ref ch.CPM, 0);
+                            SetIfDifferent(ref ch.CPH, 0);
+                            SetIfDifferent(ref ch.CkM, 0);
+                            SetIfDifferent(ref ch.ss, 0);
+                            SetIfDifferent(ref ch.kFi, 0);
+                            SetIfDifferent(ref ch.Fi, 0);
                         }
                     }
 

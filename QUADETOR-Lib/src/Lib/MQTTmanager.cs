@@ -202,7 +202,7 @@ namespace QUADETOR.Lib
                     // A reconnect is scheduled only while KeepConnected is true. Close clears that
                     // flag first, so a deliberate disconnect does not reconnect.
                     if (KeepConnected)
-                        vr();
+                        ReconnectAfterDelay();
                     return Task.CompletedTask;
                 };
                 mqttClient.ApplicationMessageReceivedAsync += (e) =>
@@ -284,7 +284,7 @@ namespace QUADETOR.Lib
             /// Waits 10 seconds and reconnects only if KeepConnected is still set, so a Close
             /// during the wait cancels the retry.
             /// </summary>
-            private async void vr()
+            private async void ReconnectAfterDelay()
             {
                 await Task.Delay(TimeSpan.FromSeconds(10));
                 if (KeepConnected)

@@ -1042,24 +1042,24 @@ namespace QUADETOR.Structures
 			{
 				List<SummaryItem> list = new List<SummaryItem>();
 				int ic = uni.GetConfIC("Modules");
-				void eg(string name, EArchiveType arch)
+				void AddArchiveSize(string name, EArchiveType arch)
 				{
 					int c = uni.GetValue<int>(ic, name, 1);
 					// Each archive size setting counts 2048-byte blocks. Example: 512 is shown as
 					// 1 MB.
 					Add(name, list, c * 2048f, ArchiveDescription.GetArchiveName(arch), unit: "B");
 				}
-				eg("F_MAIN", EArchiveType.MainArchive);
-				eg("F_EL", EArchiveType.JaltaroArchive);
-				eg("F_LOG", EArchiveType.LOG);
-				eg("F_PQEVENTS", EArchiveType.PQEvents);
-				eg("F_GO", EArchiveType.VLNYArchive);
-				eg("F_PQ", EArchiveType.PQMainArchive);
-				eg("F_MM", EArchiveType.MMArchive);
-				eg("F_HIST", EArchiveType.HistArchive);
-				eg("F_UNB", EArchiveType.UNBArchive);
-				eg("F_ELOG", EArchiveType.ELOGArchive);
-				eg("F_TREND", EArchiveType.TrendArchive);
+				AddArchiveSize("F_MAIN", EArchiveType.MainArchive);
+				AddArchiveSize("F_EL", EArchiveType.JaltaroArchive);
+				AddArchiveSize("F_LOG", EArchiveType.LOG);
+				AddArchiveSize("F_PQEVENTS", EArchiveType.PQEvents);
+				AddArchiveSize("F_GO", EArchiveType.VLNYArchive);
+				AddArchiveSize("F_PQ", EArchiveType.PQMainArchive);
+				AddArchiveSize("F_MM", EArchiveType.MMArchive);
+				AddArchiveSize("F_HIST", EArchiveType.HistArchive);
+				AddArchiveSize("F_UNB", EArchiveType.UNBArchive);
+				AddArchiveSize("F_ELOG", EArchiveType.ELOGArchive);
+				AddArchiveSize("F_TREND", EArchiveType.TrendArchive);
 				return new SummaryRow(GlobalTR.Memory, list, -4);
 			}
 			catch (Exception ex)

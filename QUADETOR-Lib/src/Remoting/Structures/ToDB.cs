@@ -275,14 +275,14 @@ namespace QUADETOR.Remoting.Structures
 
             public int GetHashCode(ToDB obj)
             {
-                int H(string s)
+                int HashOrConstant(string s)
                 {
                     if (s != null)
                         return s.GetHashCode();
                     else
                         return 12354683;
                 }
-                return H(obj.DBName) ^ H(obj.DBName) ^ H(obj.Password) ^ H(obj.SQLServerName) ^ H(obj.UserID);
+                return HashOrConstant(obj.DBName) ^ HashOrConstant(obj.DBName) ^ HashOrConstant(obj.Password) ^ HashOrConstant(obj.SQLServerName) ^ HashOrConstant(obj.UserID);
             }
         }
     }
