@@ -1636,13 +1636,13 @@ RorkDim+/VuEVuACIGjX+hf/dsMV3/T5KncqYcFNvn9t6ztEHYJlXDDJ79N/
                     int outerLen;
                     var ver = ReadDerLength(rawData, offset, out outerLen);
                     offset += outerLen;
-                    int tlbElementLength;
-                    var tlb = ReadDerElement(rawData, offset, out tlbElementLength);
-                    offset += tlbElementLength;
+                    int tbsElementLength;
+                    var tbsElement = ReadDerElement(rawData, offset, out tbsElementLength);
+                    offset += tbsElementLength;
 
 
                     int elementLength;
-                    var alb = ReadDerElement(rawData, offset, out elementLength);
+                    var signatureAlgorithm = ReadDerElement(rawData, offset, out elementLength);
                     offset += elementLength;
 
                     if (rawData[offset++] != 0x03)

@@ -450,7 +450,7 @@ namespace QUADETOR.Structures
 				// Builds the four port items for serial port i, stored with a 0-based suffix. The
 				// label is CN(i+1), or "COM i+1" when that is empty. The helper returns the label
 				// so the Modbus Master port index can be mapped back to it.
-				Func<int, string> kd = i =>
+				Func<int, string> addSerialPort = i =>
 				{
 					string s = (i + 1).ToString();
 					string name = uni.GetValue<string>(ic, "CN" + s);
@@ -492,9 +492,9 @@ namespace QUADETOR.Structures
 				// mmStr gets one entry for each enabled serial line, in this order. The COM_MM
 				// index is looked up against this shortened list, so an index past the end shows
 				// "E" plus the number.
-				if (Ser) mmStr.Add(kd(0));
-				if (Seria2) mmStr.Add(kd(1));
-				if (PLC) mmStr.Add(kd(2));
+				if (Ser) mmStr.Add(addSerialPort(0));
+				if (Seria2) mmStr.Add(addSerialPort(1));
+				if (PLC) mmStr.Add(addSerialPort(2));
 				int cnt = mmStr.Count;
 				if (MM) Add<byte>(uni, ic, "COM_MM", 0, list, Resources.GlobalTR.ModbusMaster, convert: a => (a < cnt) ? mmStr[a] : "E" + (int)a);
 				if (Eth)

@@ -137,12 +137,12 @@ namespace QUADETOR.Types.MM
                 int n1 = uni.GetConfIC("ModbusMaster");
                 if (n1 == -1)
                 { return null; }
-                Conf cxc = new Conf(uni, n1);
-                ContoSet cs = new ContoSet(cxc);
+                Conf conf = new Conf(uni, n1);
+                ContoSet cs = new ContoSet(conf);
                 // The empty sets are added before FromUni, and ConfToSet and SetToAset run after
                 // it, so the steps read the data in the order they are filled.
-                for (int i = 0; i < cxc.MTVT_CNT; i++) { cs.list.Add(new Set()); }
-                cxc.FromUni(uni);
+                for (int i = 0; i < conf.MTVT_CNT; i++) { cs.list.Add(new Set()); }
+                conf.FromUni(uni);
                 cs.ConfToSet();
                 cs.SetToAset();
                 ActData a = new ActData(cs);
@@ -187,18 +187,18 @@ namespace QUADETOR.Types.MM
                 { n1 = uni.GetConfIC("SlavesExt"); }
                 if (n1 == -1)
                 { return null; }
-                EMIdecoder cxc = new EMIdecoder();
-                cxc.GetFromUNI(uni);
-                bool bbb = false;
+                EMIdecoder decoder = new EMIdecoder();
+                decoder.GetFromUNI(uni);
+                bool anyInputEnabled = false;
                 // Only the first half of the decoded list (C / 2 entries) is scanned, here and in
                 // the main loop below.
-                for (int i = 0; i < cxc.C / 2; i++)
+                for (int i = 0; i < decoder.C / 2; i++)
                 {
                     // Bits 0x10 to 0x80 of Status each enable one of four inputs. A device with
                     // none of them set has nothing to list.
-                    if ((cxc.list[i].Status & 0xF0) != 0) { bbb = true; }
+                    if ((decoder.list[i].Status & 0xF0) != 0) { anyInputEnabled = true; }
                 }
-                if (!bbb) { return null; }
+                if (!anyInputEnabled) { return null; }
                 if (dict == null) { return null; }
 
                 // The "FF" key sets bEFF, which gates the average and harmonic quantities below.
@@ -213,31 +213,31 @@ namespace QUADETOR.Types.MM
                 ActData aa = new ActData();
                 // Starts at -4 so that the first enabled input gets offset 0 after the step of 4.
                 int cntAdr = -4;
-                for (int n = 0; n < cxc.C / 2; n++)
+                for (int n = 0; n < decoder.C / 2; n++)
                 {
-                    if ((cxc.list[n].Status & 0xF0) == 0) { continue; }
+                    if ((decoder.list[n].Status & 0xF0) == 0) { continue; }
                     // _3 needs input 4 enabled and its CT set to 5. The CT of 5 makes input 4 skip
                     // its own item, and _3 then adds I4 to the other inputs.
-                    bool _3 = ((cxc.list[n].Status & 0x80) != 0) && (cxc.list[n].install.CT[3] == 5);
+                    bool _3 = ((decoder.list[n].Status & 0x80) != 0) && (decoder.list[n].install.CT[3] == 5);
                     for (int n2 = 0; n2 < 4; n2++)
                     {
-                        if ((cxc.list[n].Status & (0x10 << n2)) == 0) { continue; }
+                        if ((decoder.list[n].Status & (0x10 << n2)) == 0) { continue; }
                         // The offset moves on for every enabled input, including the ones skipped
                         // just below. The enabled inputs therefore get 0, 4, 8 and 12 in turn.
                         cntAdr += 4;
                         // An input with CT 5 produces no item of its own but still uses up an
                         // address offset.
-                        if (cxc.list[n].install.CT[n2] == 5) { continue; }
-                        String ef = "";
+                        if (decoder.list[n].install.CT[n2] == 5) { continue; }
+                        String namePrefix = "";
                         bool[] pPhs = new bool[] { true, true, true };
                         int cntFI = 1;
                         // CT 1 splits the input into three single-phase items, one for each x.
-                        if (cxc.list[n].install.CT[n2] == 1) { cntFI = 3; }
+                        if (decoder.list[n].install.CT[n2] == 1) { cntFI = 3; }
                         for (int x = 0; x < cntFI; x++)
                         {
                             // Each item gets four fresh EMI_F entries, and only the entry for
                             // input n2 is filled.
-                            Item a = new Item("E" + (n + 1).ToString() + "." + 1, cxc.list[n].names[0]);
+                            Item a = new Item("E" + (n + 1).ToString() + "." + 1, decoder.list[n].names[0]);
                             a.emi = new EMI_F[4];
                             for (int i = 0; i < 4; i++) { a.emi[i] = new EMI_F(); }
                             EMI_F f = a.emi[n2];
@@ -249,27 +249,27 @@ namespace QUADETOR.Types.MM
                             if (_3)
                             {
                                 f.din = f.di;
-                                if ((n2 <= 0) && ((cxc.list[n].Status & 0x10) != 0)) { f.din += 4; }
-                                if ((n2 <= 1) && ((cxc.list[n].Status & 0x20) != 0)) { f.din += 4; }
-                                if ((n2 <= 2) && ((cxc.list[n].Status & 0x40) != 0)) { f.din += 4; }
+                                if ((n2 <= 0) && ((decoder.list[n].Status & 0x10) != 0)) { f.din += 4; }
+                                if ((n2 <= 1) && ((decoder.list[n].Status & 0x20) != 0)) { f.din += 4; }
+                                if ((n2 <= 2) && ((decoder.list[n].Status & 0x40) != 0)) { f.din += 4; }
                             }
-                            SmpIdentify ii = cxc.list[n].ident;
+                            SmpIdentify ii = decoder.list[n].ident;
                             // A device without an identity gets a newly created one, so every item
                             // clones a non-null identity.
-                            if (ii == null) { ii = cxc.CreateNewIdentForDevice(n); }
+                            if (ii == null) { ii = decoder.CreateNewIdentForDevice(n); }
 
 
                             // In single-phase mode the phase flags start cleared. A phase is set
                             // only when bit 0x01 of its polarity byte is set, and an item with no
                             // phase set is never added.
-                            if (cxc.list[n].install.CT[n2] == 1)
+                            if (decoder.list[n].install.CT[n2] == 1)
                             {
                                 f.bP[0] = f.bP[1] = f.bP[2] = false;
                                 pPhs[0] = pPhs[1] = pPhs[2] = false;
                                 f.b3 = false;
                                 // Polarity holds three bytes per input, so input n2 = 1 with x = 2
                                 // reads index 5.
-                                int ps = cxc.list[n].install.Polarity[n2 * 3 + x];
+                                int ps = decoder.list[n].install.Polarity[n2 * 3 + x];
                                 if ((ps & 0x01) == 0x01)
                                 {
                                     // Bits 0xC0 choose the phase: 0x40 gives phase 1, 0x80 gives
@@ -294,12 +294,12 @@ namespace QUADETOR.Types.MM
                                         f.bP[x] = pPhs[x] = true;
                                         f.PN[x] = (x + 1).ToString();
                                     }
-                                    ef = f.FN[x] = "";
+                                    namePrefix = f.FN[x] = "";
                                     // names[0] is the device name and names[1 + n2 * 3 + x] is the
                                     // per-phase name. If that is empty, the name falls back to
                                     // "F<input>.<phase>". For n2 = 1 and x = 2 it reads names[6],
                                     // or falls back to "<device>.F2.3".
-                                    a.SetName = string.IsNullOrEmpty(cxc.list[n].names[1 + n2 * 3 + x]) ? cxc.list[n].names[0] + "." + string.Format("F{0}.{1}", (n2 + 1), (x + 1)) : cxc.list[n].names[0] + "." + cxc.list[n].names[1 + n2 * 3 + x];
+                                    a.SetName = string.IsNullOrEmpty(decoder.list[n].names[1 + n2 * 3 + x]) ? decoder.list[n].names[0] + "." + string.Format("F{0}.{1}", (n2 + 1), (x + 1)) : decoder.list[n].names[0] + "." + decoder.list[n].names[1 + n2 * 3 + x];
                                     f.ident = ii.Clone();
                                     // The input number, counted from 1, is shifted left by 8, and
                                     // the phase number, counted from 1, by 13. For n2 = 1 and x =
@@ -310,10 +310,10 @@ namespace QUADETOR.Types.MM
                             }
                             else
                             {
-                                ef = f.FN[0] = f.FN[1] = f.FN[2] = "";
+                                namePrefix = f.FN[0] = f.FN[1] = f.FN[2] = "";
                                 // A three-phase input uses names[1 + n2 * 3], the first of its
                                 // three name slots, and falls back to "F<input>".
-                                a.SetName = string.IsNullOrEmpty(cxc.list[n].names[1 + n2 * 3]) ? cxc.list[n].names[0] + "." + string.Format("F{0}", (n2 + 1)) : cxc.list[n].names[0] + "." + cxc.list[n].names[1 + n2 * 3];
+                                a.SetName = string.IsNullOrEmpty(decoder.list[n].names[1 + n2 * 3]) ? decoder.list[n].names[0] + "." + string.Format("F{0}", (n2 + 1)) : decoder.list[n].names[0] + "." + decoder.list[n].names[1 + n2 * 3];
                                 f.ident = ii.Clone();
                                 // The phase field stays 0 for a three-phase input, so only the
                                 // input number (n2 + 1) << 8 is added.
@@ -330,320 +330,320 @@ namespace QUADETOR.Types.MM
                                 {
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "U_avg_U1"); a.listU.Add("V");
+                                        a.listQ.Add(namePrefix + "U_avg_U1"); a.listU.Add("V");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "U_avg_U2"); a.listU.Add("V");
+                                        a.listQ.Add(namePrefix + "U_avg_U2"); a.listU.Add("V");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "U_avg_U3"); a.listU.Add("V");
+                                        a.listQ.Add(namePrefix + "U_avg_U3"); a.listU.Add("V");
                                     }
                                     if (f.b3)
                                     {
-                                        a.listQ.Add(ef + "U_avg_U12"); a.listU.Add("V");
+                                        a.listQ.Add(namePrefix + "U_avg_U12"); a.listU.Add("V");
                                     }
                                     if (f.b3)
                                     {
-                                        a.listQ.Add(ef + "U_avg_U23"); a.listU.Add("V");
+                                        a.listQ.Add(namePrefix + "U_avg_U23"); a.listU.Add("V");
                                     }
                                     if (f.b3)
                                     {
-                                        a.listQ.Add(ef + "U_avg_U31"); a.listU.Add("V");
+                                        a.listQ.Add(namePrefix + "U_avg_U31"); a.listU.Add("V");
                                     }
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "I_avg_I1"); a.listU.Add("A");
+                                        a.listQ.Add(namePrefix + "I_avg_I1"); a.listU.Add("A");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "I_avg_I2"); a.listU.Add("A");
+                                        a.listQ.Add(namePrefix + "I_avg_I2"); a.listU.Add("A");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "I_avg_I3"); a.listU.Add("A");
+                                        a.listQ.Add(namePrefix + "I_avg_I3"); a.listU.Add("A");
                                     }
 
                                     // I4 is listed only for a CT 2 input of a device where _3
                                     // holds, and AddIn records that it was added.
-                                    if (_3 && cxc.list[n].install.CT[n2] == 2)
+                                    if (_3 && decoder.list[n].install.CT[n2] == 2)
                                     {
-                                        a.listQ.Add(ef + "I_avg_I4"); a.listU.Add("A");
+                                        a.listQ.Add(namePrefix + "I_avg_I4"); a.listU.Add("A");
                                         f.AddIn = true;
                                     }
 
                                     if (f.b3)
                                     {
-                                        a.listQ.Add(ef + "P_avg_3P"); a.listU.Add("W");
+                                        a.listQ.Add(namePrefix + "P_avg_3P"); a.listU.Add("W");
                                     }
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "P_avg_P1"); a.listU.Add("W");
+                                        a.listQ.Add(namePrefix + "P_avg_P1"); a.listU.Add("W");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "P_avg_P2"); a.listU.Add("W");
+                                        a.listQ.Add(namePrefix + "P_avg_P2"); a.listU.Add("W");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "P_avg_P3"); a.listU.Add("W");
+                                        a.listQ.Add(namePrefix + "P_avg_P3"); a.listU.Add("W");
                                     }
                                     if (f.b3)
                                     {
-                                        a.listQ.Add(ef + "Q_avg_3Q"); a.listU.Add("var");
+                                        a.listQ.Add(namePrefix + "Q_avg_3Q"); a.listU.Add("var");
                                     }
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "Q_avg_Q1"); a.listU.Add("var");
+                                        a.listQ.Add(namePrefix + "Q_avg_Q1"); a.listU.Add("var");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "Q_avg_Q2"); a.listU.Add("var");
+                                        a.listQ.Add(namePrefix + "Q_avg_Q2"); a.listU.Add("var");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "Q_avg_Q3"); a.listU.Add("var");
+                                        a.listQ.Add(namePrefix + "Q_avg_Q3"); a.listU.Add("var");
                                     }
                                     if (f.b3)
                                     {
-                                        a.listQ.Add(ef + "S_avg_3S"); a.listU.Add("VA");
+                                        a.listQ.Add(namePrefix + "S_avg_3S"); a.listU.Add("VA");
                                     }
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "S_avg_S1"); a.listU.Add("VA");
+                                        a.listQ.Add(namePrefix + "S_avg_S1"); a.listU.Add("VA");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "S_avg_S2"); a.listU.Add("VA");
+                                        a.listQ.Add(namePrefix + "S_avg_S2"); a.listU.Add("VA");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "S_avg_S3"); a.listU.Add("VA");
+                                        a.listQ.Add(namePrefix + "S_avg_S3"); a.listU.Add("VA");
                                     }
                                     if (f.b3)
                                     {
-                                        a.listQ.Add(ef + "PF_3PF"); a.listU.Add("");
+                                        a.listQ.Add(namePrefix + "PF_3PF"); a.listU.Add("");
                                     }
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "PF_PF1"); a.listU.Add("");
+                                        a.listQ.Add(namePrefix + "PF_PF1"); a.listU.Add("");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "PF_PF2"); a.listU.Add("");
+                                        a.listQ.Add(namePrefix + "PF_PF2"); a.listU.Add("");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "PF_PF3"); a.listU.Add("");
+                                        a.listQ.Add(namePrefix + "PF_PF3"); a.listU.Add("");
                                     }
 
                                     if (f.b3)
                                     {
-                                        a.listQ.Add(ef + "D_avg_3D"); a.listU.Add("VA");
+                                        a.listQ.Add(namePrefix + "D_avg_3D"); a.listU.Add("VA");
                                     }
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "D_avg_D1"); a.listU.Add("VA");
+                                        a.listQ.Add(namePrefix + "D_avg_D1"); a.listU.Add("VA");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "D_avg_D2"); a.listU.Add("VA");
+                                        a.listQ.Add(namePrefix + "D_avg_D2"); a.listU.Add("VA");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "D_avg_D3"); a.listU.Add("VA");
+                                        a.listQ.Add(namePrefix + "D_avg_D3"); a.listU.Add("VA");
                                     }
 
                                     // The frequency values and the phase order below are added
                                     // whatever phases are set.
-                                    a.listQ.Add(ef + "f_avg_f10s"); a.listU.Add("Hz");
-                                    a.listQ.Add(ef + "f_avg_f"); a.listU.Add("Hz");
+                                    a.listQ.Add(namePrefix + "f_avg_f10s"); a.listU.Add("Hz");
+                                    a.listQ.Add(namePrefix + "f_avg_f"); a.listU.Add("Hz");
 
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "DC/U_avg_U1dc"); a.listU.Add("V");
+                                        a.listQ.Add(namePrefix + "DC/U_avg_U1dc"); a.listU.Add("V");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "DC/U_avg_U2dc"); a.listU.Add("V");
+                                        a.listQ.Add(namePrefix + "DC/U_avg_U2dc"); a.listU.Add("V");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "DC/U_avg_U3dc"); a.listU.Add("V");
+                                        a.listQ.Add(namePrefix + "DC/U_avg_U3dc"); a.listU.Add("V");
                                     }
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "DC/I_avg_I1dc"); a.listU.Add("A");
+                                        a.listQ.Add(namePrefix + "DC/I_avg_I1dc"); a.listU.Add("A");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "DC/I_avg_I2dc"); a.listU.Add("A");
+                                        a.listQ.Add(namePrefix + "DC/I_avg_I2dc"); a.listU.Add("A");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "DC/I_avg_I3dc"); a.listU.Add("A");
-                                    }
-
-                                    if (pPhs[0])
-                                    {
-                                        a.listQ.Add(ef + "Harmonics/THDU_avg_THDU1"); a.listU.Add("%");
-                                    }
-                                    if (pPhs[1])
-                                    {
-                                        a.listQ.Add(ef + "Harmonics/THDU_avg_THDU2"); a.listU.Add("%");
-                                    }
-                                    if (pPhs[2])
-                                    {
-                                        a.listQ.Add(ef + "Harmonics/THDU_avg_THDU3"); a.listU.Add("%");
+                                        a.listQ.Add(namePrefix + "DC/I_avg_I3dc"); a.listU.Add("A");
                                     }
 
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "Harmonics/Ufh_U_1fh"); a.listU.Add("V");
-                                    }
-                                    if (pPhs[0])
-                                    {
-                                        a.listQ.Add(ef + "Harmonics/Ufh_φU_1fh"); a.listU.Add("°");
+                                        a.listQ.Add(namePrefix + "Harmonics/THDU_avg_THDU1"); a.listU.Add("%");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "Harmonics/Ufh_U_2fh"); a.listU.Add("V");
-                                    }
-                                    if (pPhs[1])
-                                    {
-                                        a.listQ.Add(ef + "Harmonics/Ufh_φU_2fh"); a.listU.Add("°");
+                                        a.listQ.Add(namePrefix + "Harmonics/THDU_avg_THDU2"); a.listU.Add("%");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "Harmonics/Ufh_U_3fh"); a.listU.Add("V");
-                                    }
-                                    if (pPhs[2])
-                                    {
-                                        a.listQ.Add(ef + "Harmonics/Ufh_φU_3fh"); a.listU.Add("°");
-                                    }
-
-                                    a.listQ.Add(ef + "Harmonics/Ufh_Phase Order"); a.listU.Add("");
-
-                                    if (pPhs[0])
-                                    {
-                                        a.listQ.Add(ef + "Harmonics/THDI_avg_THDI1"); a.listU.Add("%");
-                                    }
-                                    if (pPhs[1])
-                                    {
-                                        a.listQ.Add(ef + "Harmonics/THDI_avg_THDI2"); a.listU.Add("%");
-                                    }
-                                    if (pPhs[2])
-                                    {
-                                        a.listQ.Add(ef + "Harmonics/THDI_avg_THDI3"); a.listU.Add("%");
+                                        a.listQ.Add(namePrefix + "Harmonics/THDU_avg_THDU3"); a.listU.Add("%");
                                     }
 
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "Harmonics/Ifh_I_1fh"); a.listU.Add("A");
+                                        a.listQ.Add(namePrefix + "Harmonics/Ufh_U_1fh"); a.listU.Add("V");
                                     }
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add(ef + "Harmonics/Ifh_φI_1fh"); a.listU.Add("°");
+                                        a.listQ.Add(namePrefix + "Harmonics/Ufh_φU_1fh"); a.listU.Add("°");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "Harmonics/Ifh_I_2fh"); a.listU.Add("A");
+                                        a.listQ.Add(namePrefix + "Harmonics/Ufh_U_2fh"); a.listU.Add("V");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add(ef + "Harmonics/Ifh_φI_2fh"); a.listU.Add("°");
+                                        a.listQ.Add(namePrefix + "Harmonics/Ufh_φU_2fh"); a.listU.Add("°");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "Harmonics/Ifh_I_3fh"); a.listU.Add("A");
+                                        a.listQ.Add(namePrefix + "Harmonics/Ufh_U_3fh"); a.listU.Add("V");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add(ef + "Harmonics/Ifh_φI_3fh"); a.listU.Add("°");
+                                        a.listQ.Add(namePrefix + "Harmonics/Ufh_φU_3fh"); a.listU.Add("°");
+                                    }
+
+                                    a.listQ.Add(namePrefix + "Harmonics/Ufh_Phase Order"); a.listU.Add("");
+
+                                    if (pPhs[0])
+                                    {
+                                        a.listQ.Add(namePrefix + "Harmonics/THDI_avg_THDI1"); a.listU.Add("%");
+                                    }
+                                    if (pPhs[1])
+                                    {
+                                        a.listQ.Add(namePrefix + "Harmonics/THDI_avg_THDI2"); a.listU.Add("%");
+                                    }
+                                    if (pPhs[2])
+                                    {
+                                        a.listQ.Add(namePrefix + "Harmonics/THDI_avg_THDI3"); a.listU.Add("%");
+                                    }
+
+                                    if (pPhs[0])
+                                    {
+                                        a.listQ.Add(namePrefix + "Harmonics/Ifh_I_1fh"); a.listU.Add("A");
+                                    }
+                                    if (pPhs[0])
+                                    {
+                                        a.listQ.Add(namePrefix + "Harmonics/Ifh_φI_1fh"); a.listU.Add("°");
+                                    }
+                                    if (pPhs[1])
+                                    {
+                                        a.listQ.Add(namePrefix + "Harmonics/Ifh_I_2fh"); a.listU.Add("A");
+                                    }
+                                    if (pPhs[1])
+                                    {
+                                        a.listQ.Add(namePrefix + "Harmonics/Ifh_φI_2fh"); a.listU.Add("°");
+                                    }
+                                    if (pPhs[2])
+                                    {
+                                        a.listQ.Add(namePrefix + "Harmonics/Ifh_I_3fh"); a.listU.Add("A");
+                                    }
+                                    if (pPhs[2])
+                                    {
+                                        a.listQ.Add(namePrefix + "Harmonics/Ifh_φI_3fh"); a.listU.Add("°");
                                     }
 
                                     // The unbalance value is added once per item regardless of
                                     // phases.
-                                    a.listQ.Add(ef + "Symmetrical Components_Unba"); a.listU.Add("%");
+                                    a.listQ.Add(namePrefix + "Symmetrical Components_Unba"); a.listU.Add("%");
 
                                 }
 
                                 if (bFF)
                                 {
-                                    string eee = ef;
+                                    string totalPrefix = namePrefix;
                                     // In the three-phase total names, a '/' in the prefix becomes
                                     // '_'. The per-phase energy names below use the prefix
                                     // unchanged.
-                                    eee = eee.Replace('/', '_');
+                                    totalPrefix = totalPrefix.Replace('/', '_');
 
                                     if (f.b3)
                                     {
-                                        a.listQ.Add("EM_" + eee + "3EP+"); a.listU.Add("Wh");
+                                        a.listQ.Add("EM_" + totalPrefix + "3EP+"); a.listU.Add("Wh");
                                     }
                                     if (f.b3)
                                     {
-                                        a.listQ.Add("EM_" + eee + "3EP-"); a.listU.Add("Wh");
+                                        a.listQ.Add("EM_" + totalPrefix + "3EP-"); a.listU.Add("Wh");
                                     }
                                     if (f.b3)
                                     {
-                                        a.listQ.Add("EM_" + eee + "3EQL"); a.listU.Add("varh");
+                                        a.listQ.Add("EM_" + totalPrefix + "3EQL"); a.listU.Add("varh");
                                     }
                                     if (f.b3)
                                     {
-                                        a.listQ.Add("EM_" + eee + "3EQC"); a.listU.Add("varh");
+                                        a.listQ.Add("EM_" + totalPrefix + "3EQC"); a.listU.Add("varh");
                                     }
 
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 1_EP1+"); a.listU.Add("Wh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 1_EP1+"); a.listU.Add("Wh");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 2_EP2+"); a.listU.Add("Wh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 2_EP2+"); a.listU.Add("Wh");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 3_EP3+"); a.listU.Add("Wh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 3_EP3+"); a.listU.Add("Wh");
                                     }
 
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 1_EP1-"); a.listU.Add("Wh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 1_EP1-"); a.listU.Add("Wh");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 2_EP2-"); a.listU.Add("Wh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 2_EP2-"); a.listU.Add("Wh");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 3_EP3-"); a.listU.Add("Wh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 3_EP3-"); a.listU.Add("Wh");
                                     }
 
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 1_EQL1"); a.listU.Add("varh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 1_EQL1"); a.listU.Add("varh");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 2_EQL2"); a.listU.Add("varh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 2_EQL2"); a.listU.Add("varh");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 3_EQL3"); a.listU.Add("varh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 3_EQL3"); a.listU.Add("varh");
                                     }
 
                                     if (pPhs[0])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 1_EQC1"); a.listU.Add("varh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 1_EQC1"); a.listU.Add("varh");
                                     }
                                     if (pPhs[1])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 2_EQC2"); a.listU.Add("varh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 2_EQC2"); a.listU.Add("varh");
                                     }
                                     if (pPhs[2])
                                     {
-                                        a.listQ.Add("EM_" + ef + "Phase 3_EQC3"); a.listU.Add("varh");
+                                        a.listQ.Add("EM_" + namePrefix + "Phase 3_EQC3"); a.listU.Add("varh");
                                     }
 
                                 }
