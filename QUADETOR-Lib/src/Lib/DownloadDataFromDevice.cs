@@ -55,7 +55,7 @@ namespace QUADETOR.Lib
             Int32 val16 = 0;
             Int32 propRrgCnt = 0;
             Int32 propCnt = 0;
-            ByteArray mfr = null;
+            ByteArray modbusData = null;
             for (Int32 i = 0; i < propCount; i++)
             {
                 // Groups this property with the following ones whose addresses run on without a
@@ -67,11 +67,11 @@ namespace QUADETOR.Lib
 
                 try
                 {
-                    mfr = devM.devOp.GetModbusData(devM.deviceUrl, RegFnk, RegAdress, L);
+                    modbusData = devM.devOp.GetModbusData(devM.deviceUrl, RegFnk, RegAdress, L);
                     // When nothing comes back, each property in the block is filled with a marker
                     // value: Int32.MaxValue for 16-bit, NaN for 32/64-bit, DateTime.MinValue for
                     // time stamps. Readed stays false.
-                    if (mfr == null)
+                    if (modbusData == null)
                     {
                         for (Int32 k = 0; k < propCnt; k++)
                         {
@@ -121,13 +121,13 @@ namespace QUADETOR.Lib
                         fieldInfo = objType.GetField(MUDS.Props[i + k].PropName);
                         if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u16_be)
                         {
-                            val16 = mfr.read_u16_BE();
+                            val16 = modbusData.read_u16_BE();
                             fieldInfo.SetValue(record, Convert.ChangeType(val16, MUDS.Props[i + k].Type));
                             length++;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u16_nbe)
                         {
-                            val16 = mfr.read_u16();
+                            val16 = modbusData.read_u16();
                             fieldInfo.SetValue(record, Convert.ChangeType(val16, MUDS.Props[i + k].Type));
                             length++;
                         }
@@ -135,49 +135,49 @@ namespace QUADETOR.Lib
                         {
                             // 32 and 64-bit integers and doubles all pass through a double
                             // before conversion to the field type.
-                            val = (Double)mfr.read_u32_BE();
+                            val = (Double)modbusData.read_u32_BE();
                             fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u32_nbe)
                         {
-                            val = (Double)mfr.read_u32();
+                            val = (Double)modbusData.read_u32();
                             fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.float_be)
                         {
-                            val = (Single)mfr.read_float_BE();
+                            val = (Single)modbusData.read_float_BE();
                             fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.float_nbe)
                         {
-                            val = (Single)mfr.read_float();
+                            val = (Single)modbusData.read_float();
                             fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 2;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.double_be)
                         {
-                            val = (Double)mfr.read_double_BE();
+                            val = (Double)modbusData.read_double_BE();
                             fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.double_nbe)
                         {
-                            val = (Double)mfr.read_double();
+                            val = (Double)modbusData.read_double();
                             fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_be)
                         {
-                            val = (Double)mfr.read_u64_BE();
+                            val = (Double)modbusData.read_u64_BE();
                             fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_nbe)
                         {
-                            val = (Double)mfr.read_u64();
+                            val = (Double)modbusData.read_u64();
                             fieldInfo.SetValue(record, Convert.ChangeType(val, MUDS.Props[i + k].Type));
                             length += 4;
                         }
@@ -187,7 +187,7 @@ namespace QUADETOR.Lib
                             // 14:05:09 gives 140509. All ones bits give NaN and 0 gives 0.
                             if (fieldInfo.FieldType.FullName == "System.Single")
                             {
-                                UInt32 rawSeconds = mfr.read_u32_BE();
+                                UInt32 rawSeconds = modbusData.read_u32_BE();
                                 Single hhmmss = 0;
                                 if (rawSeconds == UInt32.MaxValue) { hhmmss = Single.NaN; }
                                 else if (rawSeconds == 0) { hhmmss = 0; }
@@ -201,14 +201,14 @@ namespace QUADETOR.Lib
                                 fieldInfo.SetValue(record, hhmmss);
                             }
                             else
-                                fieldInfo.SetValue(record, QUADETOR.Types.QUADETORTime.milisecondsToTime((UInt64)mfr.read_u32_BE() * 1000));
+                                fieldInfo.SetValue(record, QUADETOR.Types.QUADETORTime.milisecondsToTime((UInt64)modbusData.read_u32_BE() * 1000));
                             length += 4;
                         }
                         else if (MUDS.Props[i + k].convert == PropBuildDesc.EConversionType.u64_tms)
                         {
                             if (fieldInfo.FieldType.FullName == "System.Single")
                             {
-                                UInt64 rawMs = mfr.read_u64_BE();
+                                UInt64 rawMs = modbusData.read_u64_BE();
                                 Single hhmmss = 0;
                                 if (rawMs == UInt64.MaxValue) { hhmmss = Single.NaN; }
                                 else if (rawMs == 0) { hhmmss = 0; }
@@ -220,7 +220,7 @@ namespace QUADETOR.Lib
                                 fieldInfo.SetValue(record, hhmmss);
                             }
                             else
-                                fieldInfo.SetValue(record, QUADETOR.Types.QUADETORTime.milisecondsToTime(mfr.read_u64_BE()));
+                                fieldInfo.SetValue(record, QUADETOR.Types.QUADETORTime.milisecondsToTime(modbusData.read_u64_BE()));
                             length += 4;
                         }
                         MUDS.Props[i + k].Readed = true;
@@ -249,7 +249,7 @@ namespace QUADETOR.Lib
         {
             regCnt = 0;
             propsCnt = 1;
-            Int32 ccl = 0;
+            Int32 propRegCnt = 0;
             Int32 length = 0;
             UInt32 RegAdress = MUDS.Props[index].Adress;
             Int32 B = MUDS.Props.Count;
@@ -262,7 +262,7 @@ namespace QUADETOR.Lib
                     || MUDS.Props[i].convert == PropBuildDesc.EConversionType.u64_nbe
                     || MUDS.Props[i].convert == PropBuildDesc.EConversionType.u64_tms)
                 {
-                    ccl = 4;
+                    propRegCnt = 4;
                 }
                 else if (MUDS.Props[i].convert == PropBuildDesc.EConversionType.u32_be
                     || MUDS.Props[i].convert == PropBuildDesc.EConversionType.float_be
@@ -270,14 +270,14 @@ namespace QUADETOR.Lib
                     || MUDS.Props[i].convert == PropBuildDesc.EConversionType.float_nbe
                     || MUDS.Props[i].convert == PropBuildDesc.EConversionType.u32_ts)
                 {
-                    ccl = 2;
+                    propRegCnt = 2;
                 }
                 else
                 {
-                    ccl = 1;
+                    propRegCnt = 1;
                 }
-                length += ccl;
-                regCnt += ccl;
+                length += propRegCnt;
+                regCnt += propRegCnt;
                 if (i == B - 1
                     || (RegAdress + length) != MUDS.Props[i + 1].Adress
                     || MUDS.Props[i].Fnc != MUDS.Props[i + 1].Fnc)

@@ -120,11 +120,11 @@ namespace QUADETOR.Lib
                 // A device is saved only after more than 5 seconds without an update. With
                 // 5-second polling, a device last updated at t=0 is saved at some point between
                 // about t=5 and t=10 seconds.
-                List<StoreDevice> fdl = list.FindAll(sdd => sdd.NewItem && (DateTime.Now - sdd.time).TotalSeconds > 5);
-                if (fdl.Count == 0)
+                List<StoreDevice> dueDevices = list.FindAll(sdd => sdd.NewItem && (DateTime.Now - sdd.time).TotalSeconds > 5);
+                if (dueDevices.Count == 0)
                     continue;
 
-                foreach (StoreDevice sdd in fdl)
+                foreach (StoreDevice sdd in dueDevices)
                 {
                     // Cleared before saving, so each burst of updates is written once. The next
                     // AddDevice sets the flag again.
@@ -154,16 +154,16 @@ namespace QUADETOR.Lib
         /// </summary>
         public void AddDevice(UniversalPacketManager.Device device)
         {
-            StoreDevice fsdd;
+            StoreDevice found;
 
-            fsdd = list.Find(sdd => sdd.device.GUID == device.GUID);
-            if (fsdd == null)
+            found = list.Find(sdd => sdd.device.GUID == device.GUID);
+            if (found == null)
             {
                 list.Add(new StoreDevice(device));
             }
             else
             {
-                fsdd.Update(device);
+                found.Update(device);
             }
         }
 

@@ -606,23 +606,23 @@ namespace QUADETOR.Structures
 				if (Eth && enc != 0xffffffff)
 				{
 					string gP = Resources.GlobalTR.Encryption;
-					string gS = "QUADETOR.";
-					Add("ENC_cfg_9", list, (enc & 0x00000100) != 0, gS + "ETH", gP);
-					Add("ENC_cfg_10", list, (enc & 0x00000200) != 0, gS + "USB", gP);
-					Add("ENC_cfg_11", list, (enc & 0x00000400) != 0, gS + "COM1", gP);
-					Add("ENC_cfg_12", list, (enc & 0x00000800) != 0, gS + "COM2", gP);
-					gS = Resources.GlobalTR.Modbus + ".";
-					Add("ENC_cfg_13", list, (enc & 0x00001000) != 0, gS + "ETH", gP);
-					Add("ENC_cfg_14", list, (enc & 0x00002000) != 0, gS + "USB", gP);
-					Add("ENC_cfg_15", list, (enc & 0x00004000) != 0, gS + "COM1", gP);
-					Add("ENC_cfg_16", list, (enc & 0x00008000) != 0, gS + "COM2", gP);
-					gS = "MQTT.";
-					Add("ENC_cfg_17", list, (enc & 0x00010000) != 0, gS + "ETH", gP);
-					gS = Resources.GlobalTR.Bootloader + ".";
-					Add("ENC_cfg_21", list, (enc & 0x00100000) != 0, gS + "ETH", gP);
-					Add("ENC_cfg_22", list, (enc & 0x00200000) != 0, gS + "USB", gP);
-					Add("ENC_cfg_23", list, (enc & 0x00400000) != 0, gS + "COM1", gP);
-					Add("ENC_cfg_24", list, (enc & 0x00800000) != 0, gS + "COM2", gP);
+					string protocol = "QUADETOR.";
+					Add("ENC_cfg_9", list, (enc & 0x00000100) != 0, protocol + "ETH", gP);
+					Add("ENC_cfg_10", list, (enc & 0x00000200) != 0, protocol + "USB", gP);
+					Add("ENC_cfg_11", list, (enc & 0x00000400) != 0, protocol + "COM1", gP);
+					Add("ENC_cfg_12", list, (enc & 0x00000800) != 0, protocol + "COM2", gP);
+					protocol = Resources.GlobalTR.Modbus + ".";
+					Add("ENC_cfg_13", list, (enc & 0x00001000) != 0, protocol + "ETH", gP);
+					Add("ENC_cfg_14", list, (enc & 0x00002000) != 0, protocol + "USB", gP);
+					Add("ENC_cfg_15", list, (enc & 0x00004000) != 0, protocol + "COM1", gP);
+					Add("ENC_cfg_16", list, (enc & 0x00008000) != 0, protocol + "COM2", gP);
+					protocol = "MQTT.";
+					Add("ENC_cfg_17", list, (enc & 0x00010000) != 0, protocol + "ETH", gP);
+					protocol = Resources.GlobalTR.Bootloader + ".";
+					Add("ENC_cfg_21", list, (enc & 0x00100000) != 0, protocol + "ETH", gP);
+					Add("ENC_cfg_22", list, (enc & 0x00200000) != 0, protocol + "USB", gP);
+					Add("ENC_cfg_23", list, (enc & 0x00400000) != 0, protocol + "COM1", gP);
+					Add("ENC_cfg_24", list, (enc & 0x00800000) != 0, protocol + "COM2", gP);
 				}
 				return new SummaryRow(GlobalTR.Communication, list, ic);
 			}

@@ -808,10 +808,10 @@ namespace QUADETOR.Structures
             string s = unit;
             if (s == null)
                 return null;
-            int li = s.IndexOf('(');
-            int ji = s.IndexOf(')');
-            if (li >= 0 && ji > li)
-                s = s.Remove(li, ji - li + 1);
+            int openParen = s.IndexOf('(');
+            int closeParen = s.IndexOf(')');
+            if (openParen >= 0 && closeParen > openParen)
+                s = s.Remove(openParen, closeParen - openParen + 1);
             return s;
         }
         /// <summary>

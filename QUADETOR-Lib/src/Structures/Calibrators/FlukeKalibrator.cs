@@ -22,28 +22,28 @@ namespace QUADETOR.Structures.Calibrators
             for (int i = 0; i < ETHs.ETH.Count; i++)
             {
                 int port = 3040;
-                UdpClient nsd = new UdpClient();
+                UdpClient udp = new UdpClient();
                 // Binds each local interface's first unicast address to UDP port 3040. The
                 // broadcast then leaves through that adapter, and replies come back to it.
-                nsd.Client.Bind(new IPEndPoint(IPAddress.Parse(ETHs.ETH[i].unicast[0].IPs), port));
-                nsd.EnableBroadcast = true;
-                IPEndPoint stp = new IPEndPoint(0, 0);
+                udp.Client.Bind(new IPEndPoint(IPAddress.Parse(ETHs.ETH[i].unicast[0].IPs), port));
+                udp.EnableBroadcast = true;
+                IPEndPoint sender = new IPEndPoint(0, 0);
                 byte[] sendbytes = { 90, 0, 92, 55, 255, 255, 255, 255, 255, 255, 0, 0 };
                 // This broadcast is the discovery request. Only a reply of 76 or 152 bytes is
                 // taken as an instrument, and the sender's address becomes the target address.
-                nsd.Send(sendbytes, sendbytes.Length, new IPEndPoint(IPAddress.Broadcast, port));
+                udp.Send(sendbytes, sendbytes.Length, new IPEndPoint(IPAddress.Broadcast, port));
                 // Waits so that replies have time to arrive before Available is polled. If nothing
                 // is queued after 100 ms, this interface is given up.
                 Thread.Sleep(100);
-                while (nsd.Available > 0)
+                while (udp.Available > 0)
                 {
                     Thread.Sleep(100);
-                    byte[] dt = nsd.Receive(ref stp);
+                    byte[] dt = udp.Receive(ref sender);
                     int dl = dt.Length;
                     if (dl == 76 || dl == 152)
                     {
-                        adr = stp.Address.ToString();
-                        nsd.Close();
+                        adr = sender.Address.ToString();
+                        udp.Close();
                         break;
                     }
                 }
@@ -53,7 +53,7 @@ namespace QUADETOR.Structures.Calibrators
                     break;
                 }
 
-                nsd.Close();
+                udp.Close();
             }
 
             // If discovery finds nothing on any interface, a fixed address is tried instead.
