@@ -450,7 +450,7 @@ namespace QUADETOR.Structures
 				// Builds the four port items for serial port i, stored with a 0-based suffix. The
 				// label is CN(i+1), or "COM i+1" when that is empty. The helper returns the label
 				// so the Modbus Master port index can be mapped back to it.
-				Func<int, string> kd = i =>
+				Func<int, string> addSerialPort = i =>
 				{
 					string s = (i + 1).ToString();
 					string name = uni.GetValue<string>(ic, "CN" + s);
@@ -492,9 +492,9 @@ namespace QUADETOR.Structures
 				// mmStr gets one entry for each enabled serial line, in this order. The COM_MM
 				// index is looked up against this shortened list, so an index past the end shows
 				// "E" plus the number.
-				if (Ser) mmStr.Add(kd(0));
-				if (Seria2) mmStr.Add(kd(1));
-				if (PLC) mmStr.Add(kd(2));
+				if (Ser) mmStr.Add(addSerialPort(0));
+				if (Seria2) mmStr.Add(addSerialPort(1));
+				if (PLC) mmStr.Add(addSerialPort(2));
 				int cnt = mmStr.Count;
 				if (MM) Add<byte>(uni, ic, "COM_MM", 0, list, Resources.GlobalTR.ModbusMaster, convert: a => (a < cnt) ? mmStr[a] : "E" + (int)a);
 				if (Eth)
@@ -606,23 +606,23 @@ namespace QUADETOR.Structures
 				if (Eth && enc != 0xffffffff)
 				{
 					string gP = Resources.GlobalTR.Encryption;
-					string gS = "QUADETOR.";
-					Add("ENC_cfg_9", list, (enc & 0x00000100) != 0, gS + "ETH", gP);
-					Add("ENC_cfg_10", list, (enc & 0x00000200) != 0, gS + "USB", gP);
-					Add("ENC_cfg_11", list, (enc & 0x00000400) != 0, gS + "COM1", gP);
-					Add("ENC_cfg_12", list, (enc & 0x00000800) != 0, gS + "COM2", gP);
-					gS = Resources.GlobalTR.Modbus + ".";
-					Add("ENC_cfg_13", list, (enc & 0x00001000) != 0, gS + "ETH", gP);
-					Add("ENC_cfg_14", list, (enc & 0x00002000) != 0, gS + "USB", gP);
-					Add("ENC_cfg_15", list, (enc & 0x00004000) != 0, gS + "COM1", gP);
-					Add("ENC_cfg_16", list, (enc & 0x00008000) != 0, gS + "COM2", gP);
-					gS = "MQTT.";
-					Add("ENC_cfg_17", list, (enc & 0x00010000) != 0, gS + "ETH", gP);
-					gS = Resources.GlobalTR.Bootloader + ".";
-					Add("ENC_cfg_21", list, (enc & 0x00100000) != 0, gS + "ETH", gP);
-					Add("ENC_cfg_22", list, (enc & 0x00200000) != 0, gS + "USB", gP);
-					Add("ENC_cfg_23", list, (enc & 0x00400000) != 0, gS + "COM1", gP);
-					Add("ENC_cfg_24", list, (enc & 0x00800000) != 0, gS + "COM2", gP);
+					string protocol = "QUADETOR.";
+					Add("ENC_cfg_9", list, (enc & 0x00000100) != 0, protocol + "ETH", gP);
+					Add("ENC_cfg_10", list, (enc & 0x00000200) != 0, protocol + "USB", gP);
+					Add("ENC_cfg_11", list, (enc & 0x00000400) != 0, protocol + "COM1", gP);
+					Add("ENC_cfg_12", list, (enc & 0x00000800) != 0, protocol + "COM2", gP);
+					protocol = Resources.GlobalTR.Modbus + ".";
+					Add("ENC_cfg_13", list, (enc & 0x00001000) != 0, protocol + "ETH", gP);
+					Add("ENC_cfg_14", list, (enc & 0x00002000) != 0, protocol + "USB", gP);
+					Add("ENC_cfg_15", list, (enc & 0x00004000) != 0, protocol + "COM1", gP);
+					Add("ENC_cfg_16", list, (enc & 0x00008000) != 0, protocol + "COM2", gP);
+					protocol = "MQTT.";
+					Add("ENC_cfg_17", list, (enc & 0x00010000) != 0, protocol + "ETH", gP);
+					protocol = Resources.GlobalTR.Bootloader + ".";
+					Add("ENC_cfg_21", list, (enc & 0x00100000) != 0, protocol + "ETH", gP);
+					Add("ENC_cfg_22", list, (enc & 0x00200000) != 0, protocol + "USB", gP);
+					Add("ENC_cfg_23", list, (enc & 0x00400000) != 0, protocol + "COM1", gP);
+					Add("ENC_cfg_24", list, (enc & 0x00800000) != 0, protocol + "COM2", gP);
 				}
 				return new SummaryRow(GlobalTR.Communication, list, ic);
 			}
@@ -1042,24 +1042,24 @@ namespace QUADETOR.Structures
 			{
 				List<SummaryItem> list = new List<SummaryItem>();
 				int ic = uni.GetConfIC("Modules");
-				void eg(string name, EArchiveType arch)
+				void AddArchiveSize(string name, EArchiveType arch)
 				{
 					int c = uni.GetValue<int>(ic, name, 1);
 					// Each archive size setting counts 2048-byte blocks. Example: 512 is shown as
 					// 1 MB.
 					Add(name, list, c * 2048f, ArchiveDescription.GetArchiveName(arch), unit: "B");
 				}
-				eg("F_MAIN", EArchiveType.MainArchive);
-				eg("F_EL", EArchiveType.JaltaroArchive);
-				eg("F_LOG", EArchiveType.LOG);
-				eg("F_PQEVENTS", EArchiveType.PQEvents);
-				eg("F_GO", EArchiveType.VLNYArchive);
-				eg("F_PQ", EArchiveType.PQMainArchive);
-				eg("F_MM", EArchiveType.MMArchive);
-				eg("F_HIST", EArchiveType.HistArchive);
-				eg("F_UNB", EArchiveType.UNBArchive);
-				eg("F_ELOG", EArchiveType.ELOGArchive);
-				eg("F_TREND", EArchiveType.TrendArchive);
+				AddArchiveSize("F_MAIN", EArchiveType.MainArchive);
+				AddArchiveSize("F_EL", EArchiveType.JaltaroArchive);
+				AddArchiveSize("F_LOG", EArchiveType.LOG);
+				AddArchiveSize("F_PQEVENTS", EArchiveType.PQEvents);
+				AddArchiveSize("F_GO", EArchiveType.VLNYArchive);
+				AddArchiveSize("F_PQ", EArchiveType.PQMainArchive);
+				AddArchiveSize("F_MM", EArchiveType.MMArchive);
+				AddArchiveSize("F_HIST", EArchiveType.HistArchive);
+				AddArchiveSize("F_UNB", EArchiveType.UNBArchive);
+				AddArchiveSize("F_ELOG", EArchiveType.ELOGArchive);
+				AddArchiveSize("F_TREND", EArchiveType.TrendArchive);
 				return new SummaryRow(GlobalTR.Memory, list, -4);
 			}
 			catch (Exception ex)
