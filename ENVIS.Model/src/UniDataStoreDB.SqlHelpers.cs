@@ -26,7 +26,7 @@ namespace ENVIS.Model
         /// Guid.Empty becomes the SQL literal null, so an unset id is written as NULL and not as a
         /// zero guid.
         /// </summary>
-        internal static string gh(Guid g)
+        internal static string QuotedGuidOrNull(Guid g)
         {
             return g == Guid.Empty ? "null" : "'" + g + "'";
         }
