@@ -174,28 +174,28 @@ END ELSE SELECT @ux,@nt", cn, trn);
                 AddIntRangesCondition(Severity, "Severity", ref wb);
                 AddIntRangesCondition(Priority, "Priority", ref wb);
                 where = wb.where;
-                string cj = null, bk = null;
+                string filesJoin = null, fileLinkJoin = null;
                 if (file != null) {
-                    cj = "JOIN @files f ON f.RowTime=r.Time ";
-                    bk = "LEFT JOIN dbo.ENVDevLogFLink l ON l.RowTime=r.Time JOIN dbo.ENVDevLogFile f ON f.Id=l.FileId or f.RowTime=r.Time ";
+                    filesJoin = "JOIN @files f ON f.RowTime=r.Time ";
+                    fileLinkJoin = "LEFT JOIN dbo.ENVDevLogFLink l ON l.RowTime=r.Time JOIN dbo.ENVDevLogFile f ON f.Id=l.FileId or f.RowTime=r.Time ";
                     if (where != null) where += " and ";
                     where += "f.Name like @l";
                 }
-                string xy = null;
+                string rangeDeclarations = null;
                 if (range is ReportIntervalEnum ri) {
-                    xy = where == null ? "SELECT TOP 1 Time FROM dbo.ENVDevLog ORDER BY Time DESC" : "SELECT TOP 1 r.Time FROM dbo.ENVDevLog r JOIN dbo.ENVDevice d ON r.DeviceId=d.Id JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id " + bk + "WHERE " + where + " ORDER BY r.Time DESC";
-                    xy = "DECLARE @t datetime2=(" + xy + ");";
-                    if (ri == ReportIntervalEnum.Day) xy += "DECLARE @f datetime2=DATEADD(DAY, -1, @t);";
-                    else if (ri == ReportIntervalEnum.Week) xy += "DECLARE @f datetime2=DATEADD(WEEK, -1, @t);";
-                    else if (ri == ReportIntervalEnum.Month) xy += "DECLARE @f datetime2=DATEADD(MONTH, -1, @t);";
-                    else xy = null;
+                    rangeDeclarations = where == null ? "SELECT TOP 1 Time FROM dbo.ENVDevLog ORDER BY Time DESC" : "SELECT TOP 1 r.Time FROM dbo.ENVDevLog r JOIN dbo.ENVDevice d ON r.DeviceId=d.Id JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id " + fileLinkJoin + "WHERE " + where + " ORDER BY r.Time DESC";
+                    rangeDeclarations = "DECLARE @t datetime2=(" + rangeDeclarations + ");";
+                    if (ri == ReportIntervalEnum.Day) rangeDeclarations += "DECLARE @f datetime2=DATEADD(DAY, -1, @t);";
+                    else if (ri == ReportIntervalEnum.Week) rangeDeclarations += "DECLARE @f datetime2=DATEADD(WEEK, -1, @t);";
+                    else if (ri == ReportIntervalEnum.Month) rangeDeclarations += "DECLARE @f datetime2=DATEADD(MONTH, -1, @t);";
+                    else rangeDeclarations = null;
                 }
                 if (range is QUADETOR.Types.DateRange || range is ReportIntervalEnum) {
                     if (where != null) where += " and ";
                     where += "r.Time>@f and r.Time<=@t";
                 }
-                string com = where == null ? "SELECT Id,Login FROM dbo.ENVUser; SELECT Id,RowTime,Name FROM dbo.ENVDevLogFile UNION SELECT Id,b.RowTime,Name FROM dbo.ENVDevLogFile a JOIN dbo.ENVDevLogFLink b ON a.Id=b.FileId; SELECT Id,IdCPU,PropsType,DeviceType,SN,Data,SName,Name,Time,Archives,MAC FROM dbo.ENVDevice; SELECT Time,DeviceId,Text,UserId,Online,Severity,Priority,ZakazkyId FROM dbo.ENVDevLog ORDER BY Time ASC" : "SELECT Id,Login FROM dbo.ENVUser;\r\nDECLARE @files TABLE(Id uniqueidentifier,RowTime datetime2,Name nvarchar(256))\r\nINSERT INTO @files SELECT f.Id,RowTime,f.Name FROM dbo.ENVDevLogFile f JOIN dbo.ENVDevLog r ON f.RowTime=r.Time JOIN dbo.ENVDevice d ON r.DeviceId=d.Id LEFT JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id WHERE " + where + "\r\nINSERT INTO @files SELECT f.Id,fr.RowTime,f.Name FROM dbo.ENVDevLogFile f JOIN dbo.ENVDevLogFLink fr ON f.Id=fr.FileId JOIN dbo.ENVDevLog r ON fr.RowTime=r.Time JOIN dbo.ENVDevice d ON r.DeviceId=d.Id LEFT JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id WHERE " + where + "\r\nSELECT * FROM @files\r\nSELECT DISTINCT d.Id,IdCPU,PropsType,DeviceType,SN,d.Data,SName,d.Name,d.Time,Archives,MAC FROM dbo.ENVDevice d JOIN dbo.ENVDevLog r ON r.DeviceId=d.Id LEFT JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id " + cj + "WHERE " + where + "\r\nSELECT r.Time,DeviceId,Text,UserId,Online,Severity,Priority,ZakazkyId FROM dbo.ENVDevLog r JOIN dbo.ENVDevice d ON r.DeviceId=d.Id LEFT JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id " + cj + "WHERE " + where + " ORDER BY r.Time ASC";
-                using SqlCommand c = new SqlCommand(xy + com, cn, trn);
+                string com = where == null ? "SELECT Id,Login FROM dbo.ENVUser; SELECT Id,RowTime,Name FROM dbo.ENVDevLogFile UNION SELECT Id,b.RowTime,Name FROM dbo.ENVDevLogFile a JOIN dbo.ENVDevLogFLink b ON a.Id=b.FileId; SELECT Id,IdCPU,PropsType,DeviceType,SN,Data,SName,Name,Time,Archives,MAC FROM dbo.ENVDevice; SELECT Time,DeviceId,Text,UserId,Online,Severity,Priority,ZakazkyId FROM dbo.ENVDevLog ORDER BY Time ASC" : "SELECT Id,Login FROM dbo.ENVUser;\r\nDECLARE @files TABLE(Id uniqueidentifier,RowTime datetime2,Name nvarchar(256))\r\nINSERT INTO @files SELECT f.Id,RowTime,f.Name FROM dbo.ENVDevLogFile f JOIN dbo.ENVDevLog r ON f.RowTime=r.Time JOIN dbo.ENVDevice d ON r.DeviceId=d.Id LEFT JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id WHERE " + where + "\r\nINSERT INTO @files SELECT f.Id,fr.RowTime,f.Name FROM dbo.ENVDevLogFile f JOIN dbo.ENVDevLogFLink fr ON f.Id=fr.FileId JOIN dbo.ENVDevLog r ON fr.RowTime=r.Time JOIN dbo.ENVDevice d ON r.DeviceId=d.Id LEFT JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id WHERE " + where + "\r\nSELECT * FROM @files\r\nSELECT DISTINCT d.Id,IdCPU,PropsType,DeviceType,SN,d.Data,SName,d.Name,d.Time,Archives,MAC FROM dbo.ENVDevice d JOIN dbo.ENVDevLog r ON r.DeviceId=d.Id LEFT JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id " + filesJoin + "WHERE " + where + "\r\nSELECT r.Time,DeviceId,Text,UserId,Online,Severity,Priority,ZakazkyId FROM dbo.ENVDevLog r JOIN dbo.ENVDevice d ON r.DeviceId=d.Id LEFT JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id " + filesJoin + "WHERE " + where + " ORDER BY r.Time ASC";
+                using SqlCommand c = new SqlCommand(rangeDeclarations + com, cn, trn);
                 if (deviceName != null) c.Parameters.Add("@n", SqlDbType.NVarChar, 200).Value = deviceName;
                 if (user != Guid.Empty) c.Parameters.Add("@u", SqlDbType.UniqueIdentifier).Value = user;
                 if (range is QUADETOR.Types.DateRange dr) {
@@ -227,15 +227,15 @@ END ELSE SELECT @ux,@nt", cn, trn);
                 }
                 if (!r.NextResult()) return null;
                 var rs = new List<DeviceLogRow>();
-                var bs = new Dictionary<int, Zakazka>();
+                var newZakazky = new Dictionary<int, Zakazka>();
                 while (r.Read()) {
                     if (ds.TryGetValue(r.GetGuid(1), out var d)) {
                         Zakazka z;
                         if (r[7] is int zi) {
-                            if (!(zakazky is not null && zakazky.TryGetValue(zi, out z)) && !bs.TryGetValue(zi, out z)) {
+                            if (!(zakazky is not null && zakazky.TryGetValue(zi, out z)) && !newZakazky.TryGetValue(zi, out z)) {
                                 isNewZakazka = true;
                                 z = new Zakazka(zi, null, null);
-                                bs.Add(zi, z);
+                                newZakazky.Add(zi, z);
                             }
                         } else z = null;
 
@@ -287,7 +287,7 @@ END ELSE SELECT @ux,@nt", cn, trn);
             c.Parameters.Add("@o", SqlDbType.Int).Value = lastOrg;
             int l = lastZakazka, k = lastOrg;
             using var r = c.ExecuteReader();
-            var T = new Dictionary<int, ENVIS.Model.Organizace>();
+            var newOrganizace = new Dictionary<int, ENVIS.Model.Organizace>();
             while (r.Read()) {
                 k = (int)r[0];
                 Organizace.Add(k, new ENVIS.Model.Organizace(k, r[1] as string));
@@ -296,9 +296,9 @@ END ELSE SELECT @ux,@nt", cn, trn);
                 while (r.Read()) {
                     ENVIS.Model.Organizace o;
                     if (r[2] is int oi) {
-                        if (!Organizace.TryGetValue(oi, out o) && !T.TryGetValue(oi, out o)) {
+                        if (!Organizace.TryGetValue(oi, out o) && !newOrganizace.TryGetValue(oi, out o)) {
                             o = new ENVIS.Model.Organizace(oi, null);
-                            T.Add(oi, o);
+                            newOrganizace.Add(oi, o);
                         }
                     } else o = null;
                     l = (int)r[0];
