@@ -199,8 +199,8 @@ namespace ENVIS.Business
             {
                 // Rounds the time up to a whole multiple of RecorPeriod seconds, counted in 100 ns
                 // ticks (10,000,000 per second).
-                long ttt = RecorPeriod * 10000000L;
-                time = new DateTime(((time.Ticks + ttt - 1) / ttt) * ttt);
+                long periodTicks = RecorPeriod * 10000000L;
+                time = new DateTime(((time.Ticks + periodTicks - 1) / periodTicks) * periodTicks);
                 TimeSpan ts = this.status.LastRecTime - time;
                 // Counts whole periods back from the last record. Example: with a 60 s period and
                 // 300 s before LastRecTime, iDif is 5 and irec is CurRec - 6.

@@ -628,16 +628,16 @@ namespace ENVIS.Business
                                     // is labelled as, and ch-1 picks the slot within the
                                     // sub-meter's block of 4.
                                     ch--;
-                                    int xx = 3;
-                                    if (np == 0) xx = 3;
-                                    else if (np == 1) xx = 4;
-                                    else if (np == 2) xx = 5;
+                                    int currentPropIndex = 3;
+                                    if (np == 0) currentPropIndex = 3;
+                                    else if (np == 1) currentPropIndex = 4;
+                                    else if (np == 2) currentPropIndex = 5;
                                     if (ch == 0)
-                                        AddP(it, HarmonicDescription.Props[xx], idd * 4, new int[] { posIF[0], posIF[1], posIF[2], posIF[3], posIF[4] });
+                                        AddP(it, HarmonicDescription.Props[currentPropIndex], idd * 4, new int[] { posIF[0], posIF[1], posIF[2], posIF[3], posIF[4] });
                                     else if (ch == 1)
-                                        AddP(it, HarmonicDescription.Props[xx], idd * 4 + 1, new int[] { posIF[0], posIF[1], posIF[2], posIF[3], posIF[4] });
+                                        AddP(it, HarmonicDescription.Props[currentPropIndex], idd * 4 + 1, new int[] { posIF[0], posIF[1], posIF[2], posIF[3], posIF[4] });
                                     else if (ch == 2)
-                                        AddP(it, HarmonicDescription.Props[xx], idd * 4 + 2, new int[] { posIF[0], posIF[1], posIF[2], posIF[3], posIF[4] });
+                                        AddP(it, HarmonicDescription.Props[currentPropIndex], idd * 4 + 2, new int[] { posIF[0], posIF[1], posIF[2], posIF[3], posIF[4] });
                                 }
                             }
                             it.utd.CheckProps();
