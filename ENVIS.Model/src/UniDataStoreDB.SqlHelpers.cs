@@ -287,14 +287,14 @@ END";
             /// </summary>
             public List<DateRange> GetRanges(DateRange dr)
             {
-                var met = new List<DateRange>();
+                var ranges = new List<DateRange>();
                 var c = Times.Count;
 
                 if (dr == null)
                 {
                     for (int i = 0; i < c; i += 2)
                     {
-                        met.Add(new DateRange(Times[i], Times[i + 1]));
+                        ranges.Add(new DateRange(Times[i], Times[i + 1]));
                     }
                 }
                 else
@@ -308,11 +308,11 @@ END";
                         if (d1 < drmin || d0 > drmax) { continue; }
                         if (d0 < drmin) d0 = drmin;
                         if (d1 > drmax) d1 = drmax;
-                        met.Add(new DateRange(d0, d1));
+                        ranges.Add(new DateRange(d0, d1));
                     }
                 }
 
-                return met;
+                return ranges;
             }
         }
         class RecH
@@ -338,7 +338,7 @@ END";
                 intervals = intervals.RangesFuse();
                 string s = null;
                 int t, s0, s1;
-                var sup = new List<int>();
+                var inValues = new List<int>();
                 foreach (var v in intervals)
                 {
 
@@ -357,12 +357,12 @@ END";
                     t = s1 - s0;
                     // Ranges up to 3 values wide become single values in an IN list. For example,
                     // (1,1), (5,6) and (10,20) give "(x>=10 and x<=20) or x in (1,5,6)".
-                    if (t == 0) { sup.Add(s0); continue; }
-                    else if (t == 1) { sup.Add(s0); sup.Add(s1); continue; }
-                    else if (t == 2) { sup.Add(s0); sup.Add(s0 + 1); sup.Add(s1); continue; }
+                    if (t == 0) { inValues.Add(s0); continue; }
+                    else if (t == 1) { inValues.Add(s0); inValues.Add(s1); continue; }
+                    else if (t == 2) { inValues.Add(s0); inValues.Add(s0 + 1); inValues.Add(s1); continue; }
                     s += string.Format("({0}>={1} and {0}<={2}) or ", name, s0, s1);
                 }
-                if (sup.Count == 0)
+                if (inValues.Count == 0)
                 {
                     if (s != null)
                     {
@@ -370,13 +370,13 @@ END";
                         s = s.Remove(s.Length - 4);
                     }
                 }
-                else if (sup.Count == 1)
+                else if (inValues.Count == 1)
                 {
-                    s += string.Format("{0}={1}", name, sup[0]);
+                    s += string.Format("{0}={1}", name, inValues[0]);
                 }
                 else
                 {
-                    s += name + " in (" + string.Join(",", sup) + ")";
+                    s += name + " in (" + string.Join(",", inValues) + ")";
                 }
                 if (s != null)
                 {
