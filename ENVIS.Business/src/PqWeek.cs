@@ -647,8 +647,8 @@ namespace ENVIS.Business
           UniversalConfigs uc = confsUNI[nextCfgID - 1].ToUniversalConfigs();
           int icI = uc.GetConfIC("Install");
           float Fnom = uc.GetValue<float>(icI, "Fnom", 50);
-          bool mis = false;
-          curPQSet = uc.GetSMPPQSetting(ref mis);
+          bool flickerConfig = false;
+          curPQSet = uc.GetSMPPQSetting(ref flickerConfig);
           if (curPQSet == null) curPQSet = new SmpPqSettings();
           curPQSet.NomF = Fnom;
           if (PqSettingUser != null)
