@@ -1940,8 +1940,8 @@ namespace ENVIS.Model
 
         public static float CalculateUnb(short fi1, short fi2, short fi3, float val1, float val2, float val3, bool Fi, short fiU1)
         {
-            string ao = null;
-            return CalculateUnb(fi1, fi2, fi3, val1, val2, val3, Fi, fiU1, out ao);
+            string phaseOrder = null;
+            return CalculateUnb(fi1, fi2, fi3, val1, val2, val3, Fi, fiU1, out phaseOrder);
         }
 
         /// <summary>
