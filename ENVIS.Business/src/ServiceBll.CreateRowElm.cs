@@ -257,8 +257,8 @@ namespace ENVIS.Business
 			int cnt = name.Length;
 			// A name ending in a digit 1-8 followed by "fh", or containing a comma, is joined to
 			// the subgroup caption without a dot; every other name gets a "." separator.
-			string dd3 = ((cnt >= 3 && name[cnt - 3] >= '1' && name[cnt - 3] <= '8' && name[cnt - 2] == 'f' && name[cnt - 1] == 'h') || name.Contains(",")) ? "" : ".";
-			return feeder + QuantityDescriptAttribute.Translate(sgrp) + dd3 + QuantityDescriptAttribute.Translate(name);
+			string separator = ((cnt >= 3 && name[cnt - 3] >= '1' && name[cnt - 3] <= '8' && name[cnt - 2] == 'f' && name[cnt - 1] == 'h') || name.Contains(",")) ? "" : ".";
+			return feeder + QuantityDescriptAttribute.Translate(sgrp) + separator + QuantityDescriptAttribute.Translate(name);
 		}
 		/// <summary>
 		/// Returns the leading feeder tag of a group such as "F12/..." as "F12.", or null when the
