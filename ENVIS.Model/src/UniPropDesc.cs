@@ -688,18 +688,18 @@ namespace ENVIS.Model
             // This local shadows the len field; the field is still used for strings and arrays
             // through this.len.
             int len=0;
-            string lto;
+            string typeSuffix;
             bool valTyp = true; // value type if true else byte array type
 
             if (Type == typeof(Int64))
             {
-                lto = "s64";
+                typeSuffix = "s64";
                 len = 8;
                 retType = typeof(double);
             }
             else if (Type == typeof(UInt64))
             {
-                lto = "u64";
+                typeSuffix = "u64";
                 len = 8;
                 // Unsigned types keep their own return type when mul is 1 and only become floating
                 // point when scaling is needed.
@@ -707,13 +707,13 @@ namespace ENVIS.Model
             }
             else if (Type == typeof(Int32))
             {
-                lto = "s32";
+                typeSuffix = "s32";
                 len = 4;
                 retType = typeof(float);
             }
             else if (Type == typeof(UInt32))
             {
-                lto = "u32";
+                typeSuffix = "u32";
                 len = 4;
                 // Scaled timestamps use double, since float keeps only about 7 significant digits
                 // and would lose seconds.
@@ -721,19 +721,19 @@ namespace ENVIS.Model
             }
             else if (Type == typeof(Int16))
             {
-                lto = "s16";
+                typeSuffix = "s16";
                 len = 2;
                 retType = typeof(float);
             }
             else if (Type == typeof(UInt16))
             {
-                lto = "u16";
+                typeSuffix = "u16";
                 len = 2;
                 retType = mul == 1 ? typeof(ushort) : typeof(float);
             }
             else if (Type == typeof(SByte))
             {
-                lto = "s8";
+                typeSuffix = "s8";
                 len = 1;
                 retType = typeof(float);
                 // Single-byte and text values have no byte order, so BigEndian is forced off; this
@@ -742,39 +742,39 @@ namespace ENVIS.Model
             }
             else if (Type == typeof(Byte))
             {
-                lto = "u8";
+                typeSuffix = "u8";
                 len = 1;
                 retType = mul == 1 ? typeof(byte) : typeof(float);
                 BigEndian = false;
             }
             else if (Type == typeof(float))
             {
-                lto = "float";
+                typeSuffix = "float";
                 len = 4;
                 retType = typeof(float);
             }
             else if (Type == typeof(double))
             {
-                lto = "double";
+                typeSuffix = "double";
                 len = 8;
                 retType = typeof(double);
             }
             else if (Type == typeof(DateTime))
             {
-                lto = "DateTime";
+                typeSuffix = "DateTime";
                 len = 8;
                 retType = typeof(DateTime);
             }
             else if (Type == typeof(string))
             {
-                lto = "String";
+                typeSuffix = "String";
                 len = this.len;
                 retType = typeof(string);
                 BigEndian = false;
             }
             else if (Type == typeof(bool))
             {
-                lto = "bool";
+                typeSuffix = "bool";
                 len = 1;
                 retType = typeof(bool);
                 BigEndian = false;
@@ -783,28 +783,28 @@ namespace ENVIS.Model
             {
                 // Arrays are moved as raw bytes; valTyp false keeps "_BE" off the method names
                 // because byte order is handled by the element readers.
-                lto = "Bytes";
+                typeSuffix = "Bytes";
                 len = 4 * this.len;
                 retType = typeof(float);
                 valTyp = false;
             }
             else if (Type == typeof(double[]))
             {
-                lto = "Bytes";
+                typeSuffix = "Bytes";
                 len = 8 * this.len;
                 retType = typeof(double);
                 valTyp = false;
             }
             else if (Type == typeof(uint[]))
             {
-                lto = "Bytes";
+                typeSuffix = "Bytes";
                 len = 4 * this.len;
                 retType = typeof(float);
                 valTyp = false;
             }
             else if (Type == typeof(ushort[]))
             {
-                lto = "Bytes";
+                typeSuffix = "Bytes";
                 len = 2 * this.len;
                 retType = typeof(float);
                 valTyp = false;
@@ -813,28 +813,28 @@ namespace ENVIS.Model
             {
                 // Byte arrays leave valTyp true, but BigEndian is cleared, so no "_BE" suffix is
                 // added.
-                lto = "Bytes";
+                typeSuffix = "Bytes";
                 len = this.len;
                 retType = typeof(float);
                 BigEndian = false;
             }
             else if (Type == typeof(int[]))
             {
-                lto = "Bytes";
+                typeSuffix = "Bytes";
                 len = 4 * this.len;
                 retType = typeof(float);
                 valTyp = false;
             }
             else if (Type == typeof(short[]))
             {
-                lto = "Bytes";
+                typeSuffix = "Bytes";
                 len = 2 * this.len;
                 retType = typeof(float);
                 valTyp = false;
             }
             else if (Type == typeof(sbyte[]))
             {
-                lto = "Bytes";
+                typeSuffix = "Bytes";
                 len = this.len;
                 retType = typeof(float);
                 BigEndian = false;
@@ -846,10 +846,10 @@ namespace ENVIS.Model
             // Method names come out like "append_u32_BE" and "read_u32_BE"; they are looked up by
             // name, so a missing variant only shows up at use.
             if (BigEndian && valTyp)
-                lto += "_BE";
+                typeSuffix += "_BE";
 
-            appendStr = "append_" + lto;
-            readStr = "read_" + lto;
+            appendStr = "append_" + typeSuffix;
+            readStr = "read_" + typeSuffix;
 
             return len;
         }
