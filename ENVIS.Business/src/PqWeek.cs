@@ -582,9 +582,9 @@ namespace ENVIS.Business
     /// </summary>
     private void AddToRec(UniArchiveBase d)
     {
-      int GetPQ(PropertyDescEx ba)
+      int GetPQ(PropertyDescEx prop)
       {
-        object b = ba.GetValue(d);
+        object b = prop.GetValue(d);
         // A counter property may be stored as byte, uint or UInt16. Anything else goes to the
         // UInt16 unbox, which throws and aborts the whole run through the catch in CreateWSlist.
         if (b is byte)
