@@ -200,13 +200,13 @@ namespace ENVIS.Business {
 			/// </summary>
 			public void AddTask(ServiceBll.ArchiveDownloadTaskList TaskList, WorkerInput wi) {
 				try {
-					var dsss = TaskList.DStats as ENVIS.Model.DownloadStats;
-					if (dsss == null) {
+					var downloadStats = TaskList.DStats as ENVIS.Model.DownloadStats;
+					if (downloadStats == null) {
 						TaskList.AddTask(wi);
 						return;
 					}
 
-					if (dsss.status.Count == 0) {
+					if (downloadStats.status.Count == 0) {
 						TaskList.AddTask(wi);
 						return;
 					}
@@ -220,32 +220,32 @@ namespace ENVIS.Business {
 					int g = wsInt;
 					int StopAdd = (int)wStop;
 
-					for (int ij = 0; ij < dsss.status.Count; ij++) {
-						if (dsss.status[ij].reason == ENVIS.Model.Reason.notdefined) {
+					for (int ij = 0; ij < downloadStats.status.Count; ij++) {
+						if (downloadStats.status[ij].reason == ENVIS.Model.Reason.notdefined) {
 							continue;
 						}
-						if (dsss.status[ij].reason == ENVIS.Model.Reason.OK) {
+						if (downloadStats.status[ij].reason == ENVIS.Model.Reason.OK) {
 							continue;
 						}
-						if (dsss.status[ij].reason == ENVIS.Model.Reason.ArchiveRecordMissing) {
+						if (downloadStats.status[ij].reason == ENVIS.Model.Reason.ArchiveRecordMissing) {
 							continue;
 						}
 
-						int dsss_From = dsss.status[ij].From;
-						int dsss_To = dsss.status[ij].To;
+						int skipFrom = downloadStats.status[ij].From;
+						int skipTo = downloadStats.status[ij].To;
 
 						// g is the first address not yet covered. A skipped stretch that starts
 						// inside the range adds a task for the gap before it, then moves g past
 						// that stretch.
-						if (dsss_To >= g) {
-							if (dsss_From > StopAdd) {
+						if (skipTo >= g) {
+							if (skipFrom > StopAdd) {
 								break;
 							}
-							if (dsss_From > g) {
-								wit = new WorkerInput(wi, g, dsss_From - 1);
+							if (skipFrom > g) {
+								wit = new WorkerInput(wi, g, skipFrom - 1);
 								TaskList.AddTask(wit);
 							}
-							g = dsss_To + 1;
+							g = skipTo + 1;
 						}
 					}
 					// If nothing was skipped, the original task is added unchanged. Otherwise the
