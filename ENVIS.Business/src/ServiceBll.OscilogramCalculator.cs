@@ -134,11 +134,11 @@ namespace ENVIS.Business
                         if (fz >= 0)
                         {
                             fz = (fz - skip) % spp2 + skip;
-                            // errrz is the length the half-period split by this block would have;
+                            // halfPeriodLength is the length the half-period split by this block would have;
                             // if it is more than 5 samples away from spp2, the carried sums are
                             // dropped and counting starts again.
-                            int errrz = sampleCounter + fz - skip;
-                            if (errrz > spp2 + 5 || errrz < spp2 - 5)
+                            int halfPeriodLength = sampleCounter + fz - skip;
+                            if (halfPeriodLength > spp2 + 5 || halfPeriodLength < spp2 - 5)
                             {
                                 sampleCounter = 0; sum = 0; lastSampleCounter = 0; sumL = 0;
                             }
