@@ -118,18 +118,18 @@ namespace ENVIS.Model
 		/// <summary>The current row's Id,Type,Name,Result,Created,Modified,ModifiedS,CreatedBy,ModifiedBy,ModifiedSBy into c.</summary>
 		private static T ReadCfgInfo<T>(T c, Dictionary<Guid, User> users, SqlDataReader dr) where T : CfgInfo
 		{
-			User U(int i) => dr[i] is Guid g && users.TryGetValue(g, out var u) ? u : null;
-			DateTime D(int i) => dr[i] is DateTime d ? d : DateTime.MinValue;
+			User UserInColumn(int i) => dr[i] is Guid g && users.TryGetValue(g, out var u) ? u : null;
+			DateTime DateInColumn(int i) => dr[i] is DateTime d ? d : DateTime.MinValue;
 			c.Id = dr.GetGuid(0);
 			c.Type = (CfgTypeEnum)Convert.ToInt32(dr[1]);
 			c.Name = dr[2] as string;
 			c.Result = dr[3] is DBNull ? CfgResultEnum.eUnknown : (CfgResultEnum)Convert.ToInt32(dr[3]);
-			c.Created = D(4);
-			c.Modified = D(5);
-			c.ModifiedS = D(6);
-			c.CreatedBy = U(7);
-			c.ModifiedBy = U(8);
-			c.ModifiedSBy = U(9);
+			c.Created = DateInColumn(4);
+			c.Modified = DateInColumn(5);
+			c.ModifiedS = DateInColumn(6);
+			c.CreatedBy = UserInColumn(7);
+			c.ModifiedBy = UserInColumn(8);
+			c.ModifiedSBy = UserInColumn(9);
 			return c;
 		}
 
