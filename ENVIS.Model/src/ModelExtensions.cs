@@ -9,7 +9,7 @@ namespace ENVIS.Model
 	internal static class ModelExtensions
 	{
 		/// <summary>string.Format with the string as the format.</summary>
-		public static string F(this string format, params object[] args)
+		public static string FormatWith(this string format, params object[] args)
 		{
 			return string.Format(format, args);
 		}

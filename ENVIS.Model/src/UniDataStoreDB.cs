@@ -152,7 +152,7 @@ namespace ENVIS.Model {
 					// The next configuration time is the earliest key time after the requested
 					// time, or DateTime.MaxValue when there is none. The time is formatted to
 					// milliseconds inside the SQL text.
-					var nt = s.ExecuteScalar(@"SELECT TOP 1 [keyTime] FROM dbo.[UniConfig] WHERE keymeasName={0} and [keyTime]>'{1:yyyy-MM-dd HH':'mm':'ss.fff}' ORDER BY [keyTime]".F(rec.Id, time));
+					var nt = s.ExecuteScalar(@"SELECT TOP 1 [keyTime] FROM dbo.[UniConfig] WHERE keymeasName={0} and [keyTime]>'{1:yyyy-MM-dd HH':'mm':'ss.fff}' ORDER BY [keyTime]".FormatWith(rec.Id, time));
 					nextCfgTime = nt is DateTime dt ? dt : DateTime.MaxValue;
 					return tmp[0];
 				}
@@ -162,7 +162,7 @@ namespace ENVIS.Model {
 				if (tmp.Count > 0) {
 					// Here the returned entry starts after the requested time, so the next time is
 					// looked up after that entry's own time.
-					var nt = s.ExecuteScalar(@"SELECT TOP 1 [keyTime] FROM dbo.[UniConfig] WHERE keymeasName={0} and [keyTime]>'{1:yyyy-MM-dd HH':'mm':'ss.fff}' ORDER BY [keyTime]".F(rec.Id, tmp[0].key.Time));
+					var nt = s.ExecuteScalar(@"SELECT TOP 1 [keyTime] FROM dbo.[UniConfig] WHERE keymeasName={0} and [keyTime]>'{1:yyyy-MM-dd HH':'mm':'ss.fff}' ORDER BY [keyTime]".FormatWith(rec.Id, tmp[0].key.Time));
 					nextCfgTime = nt is DateTime dt ? dt : DateTime.MaxValue;
 					return tmp[0];
 				}
@@ -267,7 +267,7 @@ namespace ENVIS.Model {
 		public override void ClearStatus(SmpMeasNameDB rec) {
 			// Removes every status of this name; the binary rows they referenced remain until
 			// DeleteUnusedStatus runs.
-			rec.Session.ExecuteNonQuery(@"DELETE FROM dbo.[UniStatus] WHERE keymeasName={0};".F(rec.Id));
+			rec.Session.ExecuteNonQuery(@"DELETE FROM dbo.[UniStatus] WHERE keymeasName={0};".FormatWith(rec.Id));
 		}
 		public override void DeleteUnusedStatus(Session s) {
 			// The delete runs only when the table exists. It removes binary rows that no status
@@ -298,7 +298,7 @@ namespace ENVIS.Model {
 				// SUBSTRING is 1-based in SQL Server, so the zero-based offset gets 1 added.
 				// Closing brackets in the column and table names are doubled to keep them inside
 				// their brackets. WHERE is inserted verbatim.
-				object rd = s.ExecuteScalar(@"SELECT SUBSTRING([{0}],{1},{2}) FROM dbo.[{3}] WHERE {4}".F(COLNAME?.Replace("]", "]]"), dataIndex + 1, BufLen, TABLE?.Replace("]", "]]"), WHERE));
+				object rd = s.ExecuteScalar(@"SELECT SUBSTRING([{0}],{1},{2}) FROM dbo.[{3}] WHERE {4}".FormatWith(COLNAME?.Replace("]", "]]"), dataIndex + 1, BufLen, TABLE?.Replace("]", "]]"), WHERE));
 				if (!(rd is byte[]))
 					break;
 				reads = rd as byte[];
