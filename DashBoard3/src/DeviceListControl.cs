@@ -32,7 +32,7 @@ namespace DashBoard3
         /// thread, so the continuation after the await also runs there. Overlapping events each
         /// schedule their own restore.
         /// </summary>
-        private async void au()
+        private async void RestoreServerIconLater()
         {
             await System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(3));
             dbServer.ImageOptions.SvgImage = server_default;
@@ -291,7 +291,7 @@ namespace DashBoard3
                                 case MQTTmanager.EServerState.Connecting:
                                 case MQTTmanager.EServerState.Disconnected:
                                 case MQTTmanager.EServerState.Disconnecting:
-                                    // server_default is the icon au() returns to after a flash.
+                                    // server_default is the icon RestoreServerIconLater() returns to after a flash.
                                     server_default = server_off;
                                     dbServer.ImageOptions.SvgImage = server_off;
                                     break;
@@ -305,7 +305,7 @@ namespace DashBoard3
                         {
                             // Any event other than a state change flashes the activity icon.
                             dbServer.ImageOptions.SvgImage = server_com;
-                            au();
+                            RestoreServerIconLater();
                         }
                     }));
                     return;
@@ -328,7 +328,7 @@ namespace DashBoard3
                 else
                 {
                     dbServer.ImageOptions.SvgImage = server_com;
-                    au();
+                    RestoreServerIconLater();
                 }
 
                 };
@@ -597,16 +597,16 @@ namespace DashBoard3
             List<Device> ret = new List<Device>();
             if (pd == null)
                 foreach (DevExpress.XtraTreeList.Nodes.TreeListNode pn in td.GetNodes())
-                    Get(pn);
+                    CollectDevices(pn);
             else
                 foreach (DevExpress.XtraTreeList.Nodes.TreeListNode pn in td.GetNode(pd).Nodes)
-                    Get(pn);
+                    CollectDevices(pn);
             return ret;
 
-            void Get(DevExpress.XtraTreeList.Nodes.TreeListNode pn)
+            void CollectDevices(DevExpress.XtraTreeList.Nodes.TreeListNode pn)
             {
                 foreach (DevExpress.XtraTreeList.Nodes.TreeListNode cn in pn.Nodes)
-                    Get(cn);
+                    CollectDevices(cn);
                 Device cd = pn.Tag as Device;
                 if (cd == null) return;
                 if (cd.isNode) return;
