@@ -336,12 +336,12 @@ namespace QUADETOR.GUILib
             if (tl.Selection.Count < 2)
                 return;
 
-            if (GS)
+            if (ignoreSelectionChange)
                 return;
 
-            // GS makes tl_SelectionChanged return early while nodes are removed, so the panel is
+            // ignoreSelectionChange makes tl_SelectionChanged return early while nodes are removed, so the panel is
             // not rebuilt in the middle of the loop.
-            GS = true;
+            ignoreSelectionChange = true;
             tl.BeginUpdate();
 
             try
@@ -371,10 +371,10 @@ namespace QUADETOR.GUILib
             }
             catch { }
 
-            // EndUpdate and the GS reset sit outside the try, so the tree is released even when
+            // EndUpdate and the ignoreSelectionChange reset sit outside the try, so the tree is released even when
             // deletion throws.
             tl.EndUpdate();
-            GS = false;
+            ignoreSelectionChange = false;
         }//bMSdelete_Click
 
         private void bRnew_Click(object sender, EventArgs e)
@@ -637,7 +637,7 @@ namespace QUADETOR.GUILib
 
         private void tl_SelectionChanged(object sender, EventArgs e)
         {
-            if (GS)
+            if (ignoreSelectionChange)
                 return;
 
             Set set;
@@ -645,8 +645,8 @@ namespace QUADETOR.GUILib
 
             if (tl.Selection.Count > 1)
             {
-                // GS blocks re-entry, because each Selected = false raises SelectionChanged again.
-                GS = true;
+                // ignoreSelectionChange blocks re-entry, because each Selected = false raises SelectionChanged again.
+                ignoreSelectionChange = true;
                 try
                 {
                     for (int i = 0; i < tl.Selection.Count; i++)
@@ -669,7 +669,7 @@ namespace QUADETOR.GUILib
                     }
                 }
                 catch { }
-                GS = false;
+                ignoreSelectionChange = false;
             } //if (tl.Selection.Count > 1)
 
             // A multi-selection, or a focused node that is not selected, shows only the

@@ -23,7 +23,7 @@ namespace QUADETOR.GUILib
         public TreeListNode nSel;
         public Conf con;
         public ContoSet cs;
-        private bool GS = false;
+        private bool ignoreSelectionChange = false;
         private int ver104 = -1;
 
         private IContainer components;

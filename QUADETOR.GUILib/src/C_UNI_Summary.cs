@@ -81,7 +81,7 @@ namespace QUADETOR.GUILib
         /// <summary>
         /// Returns the tab page whose Tag is the int ic, or null when no page matches.
         /// </summary>
-        public XtraTabPage GP(int ic)
+        public XtraTabPage GetTabPage(int ic)
         {
             for (int a = 0; a < sForm.TabControl.TabPages.Count; a++)
             {
@@ -181,7 +181,7 @@ namespace QUADETOR.GUILib
             if (SR == null)
                 return;
 
-            sForm.TabControl.SelectedTabPage = GP(SR.ic);
+            sForm.TabControl.SelectedTabPage = GetTabPage(SR.ic);
         }
 
         private void GV1_CustomDrawRowIndicator(object sender, RowIndicatorCustomDrawEventArgs e)

@@ -17,7 +17,7 @@ namespace QUADETOR.GUILib
         /// <summary>
         /// Raises max to min so the range is never inverted; for example (5, 3) gives 5..5.
         /// </summary>
-        private void smm(SpinEdit   p, decimal min, decimal max)
+        private void SetSpinRange(SpinEdit   p, decimal min, decimal max)
         {
             if (max < min)
                 max = min;
@@ -47,21 +47,21 @@ namespace QUADETOR.GUILib
 
                 // Collapses every editor's range to exactly 0 before the configuration values are
                 // written into them.
-                smm(novar2500GSCSetpoint1.tX1, 0, 0);
-                smm(novar2500GSCSetpoint1.tX2, 0, 0);
-                smm(novar2500GSCSetpoint1.tX3, 0, 0);
-                smm(novar2500GSCSetpoint1.tX4, 0, 0);
-                smm(novar2500GSCSetpoint1.tY1, 0, 0);
-                smm(novar2500GSCSetpoint1.tY4, 0, 0);
-                smm(novar2500GSCSetpoint1.tTV, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint1.tX1, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint1.tX2, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint1.tX3, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint1.tX4, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint1.tY1, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint1.tY4, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint1.tTV, 0, 0);
 
-                smm(novar2500GSCSetpoint2.tX1, 0, 0);
-                smm(novar2500GSCSetpoint2.tX2, 0, 0);
-                smm(novar2500GSCSetpoint2.tX3, 0, 0);
-                smm(novar2500GSCSetpoint2.tX4, 0, 0);
-                smm(novar2500GSCSetpoint2.tY1, 0, 0);
-                smm(novar2500GSCSetpoint2.tY4, 0, 0);
-                smm(novar2500GSCSetpoint2.tTV, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint2.tX1, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint2.tX2, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint2.tX3, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint2.tX4, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint2.tY1, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint2.tY4, 0, 0);
+                SetSpinRange(novar2500GSCSetpoint2.tTV, 0, 0);
 
                 // GSC_Setpoint holds (X, Y) pairs: even indices are X and odd indices are Y.
                 // Tariff 2 starts at index 8. Y2 and Y3 are not shown.
@@ -81,8 +81,8 @@ namespace QUADETOR.GUILib
                 GuiHelper.setNumValueTT(novar2500GSCSetpoint2.tY4, cCType.GSC_Setpoint[15]);
                 GuiHelper.setNumValueTT(novar2500GSCSetpoint2.tTV, cCType.GSC_TargetVoltage[1]);
 
-                novar2500GSCSetpoint1.smm2();
-                novar2500GSCSetpoint2.smm2();
+                novar2500GSCSetpoint1.LimitBreakpointsAndRedraw();
+                novar2500GSCSetpoint2.LimitBreakpointsAndRedraw();
 
             }
             catch

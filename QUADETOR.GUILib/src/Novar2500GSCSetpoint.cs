@@ -56,7 +56,7 @@ namespace QUADETOR.GUILib
             s.EditValueChanged += delegate
             {
                 if (!GUIchange)
-                    smm2();
+                    LimitBreakpointsAndRedraw();
             };
             Controls.Add(l);
             Controls.Add(s);
@@ -75,7 +75,7 @@ namespace QUADETOR.GUILib
         /// Each breakpoint may move only between its neighbours (X1 &lt;= X2 &lt;= X3 &lt;= X4); then
         /// the curve is redrawn.
         /// </summary>
-        public void smm2()
+        public void LimitBreakpointsAndRedraw()
         {
             const decimal lim = 100000M;
             Range(tX1, -lim, tX2.Value);

@@ -196,7 +196,7 @@ namespace QUADETOR.GUILib.TT
         /// gives 2 rather than the 0 it would get from "1". "I4" and "IN" both give 3, and a name
         /// with no match gives -1.
         /// </summary>
-        internal int GetP(String name)
+        internal int GetPhaseIndex(String name)
         {
             if(name.StartsWith("3"))
                 return 8;

@@ -33,7 +33,7 @@ namespace QUADETOR.GUILib.TT
             InitializeComponent();
             InicializeADgrid();
         }
-        public void Int(DeviceManager devM)
+        public void Init(DeviceManager devM)
         {
             this.devM = devM;
         }
