@@ -748,13 +748,13 @@ namespace QUADETOR.GUILib {
 
             // Picks the nearest row: dY -1.3 gives 1 and -1.6 gives 2. The result is clamped to
             // 1..Count.
-            int iPrkr = (int)(0.5 - dY);
-            if (iPrkr > TXTLabels.Count)
-                iPrkr = TXTLabels.Count;
-            else if (iPrkr < 1)
-                iPrkr = 1;
+            int labelNumber = (int)(0.5 - dY);
+            if (labelNumber > TXTLabels.Count)
+                labelNumber = TXTLabels.Count;
+            else if (labelNumber < 1)
+                labelNumber = 1;
 
-            ys = TXTLabels[iPrkr - 1];
+            ys = TXTLabels[labelNumber - 1];
             if (!string.IsNullOrEmpty(ys))
                 return xs + " " + ys;
             else
@@ -769,19 +769,19 @@ namespace QUADETOR.GUILib {
                 // Only PPArch curves are taken. Their Y index is left as it was and is renumbered
                 // in FinishSummaryGraph.
                 if (toadd.Points is PPArch) {
-                    PPArch tax = toadd.Points as PPArch;
-                    SmpArchiveTypes atype = tax.arch;
+                    PPArch newPoints = toadd.Points as PPArch;
+                    SmpArchiveTypes atype = newPoints.arch;
                     bool done = true;
                     foreach (CurveItem ep in cl) {
                         if (ep.Points is PPArch) {
-                            PPArch alx = ep.Points as PPArch;
+                            PPArch existingPoints = ep.Points as PPArch;
                             // Curves merge by archive type and color, so each type keeps a single
                             // curve per color across all records; the NaN break keeps segments of
                             // different records from joining up.
-                            if (atype == alx.arch && ep.Color == toadd.Color) {
+                            if (atype == existingPoints.arch && ep.Color == toadd.Color) {
                                 done = false;
-                                alx.x.Add(double.NaN);
-                                alx.x.AddRange(tax.x);
+                                existingPoints.x.Add(double.NaN);
+                                existingPoints.x.AddRange(newPoints.x);
                                 break;
                             }
                         }

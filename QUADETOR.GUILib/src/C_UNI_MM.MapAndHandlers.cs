@@ -458,14 +458,14 @@ namespace QUADETOR.GUILib
             if (Getitem(nSel) == null)
                 return;
 
-            // Edits go only into the pending copy vn. The item itself changes only when bItemApply
-            // copies vn across.
-            vn.Name = text;
-            vn.Reg = (int)Zapamatuj.ToFloat(tRr.Text);
-            vn.Unit = tRu.Text;
-            vn.Convert = cs.GetConvertion(cRc.Text);
-            vn.Fnc = (int)Zapamatuj.ToFloat(tRf.Text);
-            vn.Mul = Zapamatuj.ToFloat(tRk.Text);
+            // Edits go only into the pending copy, pendingItem. The item itself changes only when bItemApply
+            // copies pendingItem across.
+            pendingItem.Name = text;
+            pendingItem.Reg = (int)Zapamatuj.ToFloat(tRr.Text);
+            pendingItem.Unit = tRu.Text;
+            pendingItem.Convert = cs.GetConvertion(cRc.Text);
+            pendingItem.Fnc = (int)Zapamatuj.ToFloat(tRf.Text);
+            pendingItem.Mul = Zapamatuj.ToFloat(tRk.Text);
 
             if (text != tRn.Text)//MemoEdit
                 tRn.Text = text;
@@ -483,13 +483,13 @@ namespace QUADETOR.GUILib
             if (item == null)
                 return;
 
-            // The name comes from tRn. MRn_ChangeEvent keeps tRn and vn.Name the same.
+            // The name comes from tRn. MRn_ChangeEvent keeps tRn and pendingItem.Name the same.
             item.Name = tRn.Text;
-            item.Reg = vn.Reg;
-            item.Unit = vn.Unit;
-            item.Convert = vn.Convert;
-            item.Fnc = vn.Fnc;
-            item.Mul = vn.Mul;
+            item.Reg = pendingItem.Reg;
+            item.Unit = pendingItem.Unit;
+            item.Convert = pendingItem.Convert;
+            item.Fnc = pendingItem.Fnc;
+            item.Mul = pendingItem.Mul;
             (item.n as TreeListNode).SetValue(tl.Columns[0], GetItemName(item));
             SetMapsName();
             SetUDPmessage();
@@ -716,7 +716,7 @@ namespace QUADETOR.GUILib
             {
                 gMaps.Visible = true;
                 // GUI stays true while the editors are filled, so their change handlers return
-                // early. Otherwise they would overwrite vn and enable Apply for an unchanged item.
+                // early. Otherwise they would overwrite pendingItem and enable Apply for an unchanged item.
                 GUI = true;
                 tSn.Text = set.Name;
                 tSid.Text = set.Id.ToString();
@@ -742,12 +742,12 @@ namespace QUADETOR.GUILib
                     cRc.Text = cs.GetConvertion(item.Convert);
                     tRf.Text = item.Fnc.ToString();
                     tRk.Text = item.Mul.ToString();
-                    vn.Name = item.Name;
-                    vn.Reg = item.Reg;
-                    vn.Unit = item.Unit;
-                    vn.Convert = item.Convert;
-                    vn.Fnc = item.Fnc;
-                    vn.Mul = item.Mul;
+                    pendingItem.Name = item.Name;
+                    pendingItem.Reg = item.Reg;
+                    pendingItem.Unit = item.Unit;
+                    pendingItem.Convert = item.Convert;
+                    pendingItem.Fnc = item.Fnc;
+                    pendingItem.Mul = item.Mul;
                     mRn.Set(tRn.Text, tRu.Text);
                     tItemResult.Text = string.Format("{0} @ {1} {2}", string.IsNullOrEmpty(tRn.Text) ? "N/A" : tRn.Text, (int)Zapamatuj.ToFloat(tRr.Text), cRc.Text);
                     bItemApply.Enabled = false;

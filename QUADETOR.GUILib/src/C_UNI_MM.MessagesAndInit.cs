@@ -494,7 +494,7 @@ namespace QUADETOR.GUILib
                 log.Error(ei);
             }
         }
-        private QUADETOR.Types.MM.Item vn = new QUADETOR.Types.MM.Item();
+        private QUADETOR.Types.MM.Item pendingItem = new QUADETOR.Types.MM.Item();
 
         public C_UNI_MM()
         {

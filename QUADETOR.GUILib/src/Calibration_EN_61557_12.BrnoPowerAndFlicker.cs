@@ -493,8 +493,8 @@ namespace QUADETOR.GUILib
                     Thread.Sleep(50);
                 }
                 m1.Text += "Flikr TEST start at " + DateTime.Now.ToString("F") + "\r\n";
-                SmpRTCTime dtcm = new SmpRTCTime {  deviceDateUTC = DateTime.UtcNow};
-                devM.SetData(dtcm);
+                SmpRTCTime rtcTime = new SmpRTCTime {  deviceDateUTC = DateTime.UtcNow};
+                devM.SetData(rtcTime);
                 // This sleep holds the calling thread for 10 minutes. The timer is only created
                 // and started after it ends.
                 Thread.Sleep(10 * 60 * 1000);

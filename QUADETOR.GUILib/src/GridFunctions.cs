@@ -2126,17 +2126,17 @@ namespace QUADETOR.GUILib
         }
 
         int j = bands.Count - 1;
-        String sss;
+        String bandName;
         int len;
         while (j >= 0)
         {
-          sss = bands[j];
-          len = sss.Length;
+          bandName = bands[j];
+          len = bandName.Length;
           foreach (String str in lst)
           {
             // StartsWith also matches longer names with the same prefix. Those are rejected below,
             // because the next character must be the end of the entry, '{', or "h{".
-            if (str.StartsWith(sss))
+            if (str.StartsWith(bandName))
             {
               if (j == 0)
               {

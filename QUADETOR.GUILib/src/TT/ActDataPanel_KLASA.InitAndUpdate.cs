@@ -120,10 +120,10 @@ namespace QUADETOR.GUILib.TT
             int n1 = devM.uni == null ? -1 : devM.uni.GetConfIC("ModbusMaster");
             if (n1 == -1)
                 return;
-            Conf cxc = new Conf(devM.uni, n1);
-            cs_mm = new ContoSet(cxc);
-            for (int i = 0; i < cxc.MTVT_CNT; i++) { cs_mm.list.Add(new Set()); }
-            cxc.FromUni(devM.uni);
+            Conf mmConf = new Conf(devM.uni, n1);
+            cs_mm = new ContoSet(mmConf);
+            for (int i = 0; i < mmConf.MTVT_CNT; i++) { cs_mm.list.Add(new Set()); }
+            mmConf.FromUni(devM.uni);
             cs_mm.ConfToSet();
             cs_mm.SetToAset();
             int rows = 3;
