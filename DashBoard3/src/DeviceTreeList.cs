@@ -608,8 +608,8 @@ namespace DashBoard3
                 }
 
                 //Перевіряємо посилання, які залишилися без приладу
-                List<Device> llck = ListD.FindAll(x => { return x.isLink == true && x.isNode == false; });
-                foreach (Device d in llck)
+                List<Device> linkDevices = ListD.FindAll(x => { return x.isLink == true && x.isNode == false; });
+                foreach (Device d in linkDevices)
                 {
                     // A link whose origin ID is missing from ListD gets a stub device carrying
                     // that same ID. The later IDo pass then resolves the link to the stub.
