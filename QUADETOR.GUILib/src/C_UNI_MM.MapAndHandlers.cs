@@ -336,12 +336,12 @@ namespace QUADETOR.GUILib
             if (tl.Selection.Count < 2)
                 return;
 
-            if (GS)
+            if (ignoreSelectionChange)
                 return;
 
-            // GS makes tl_SelectionChanged return early while nodes are removed, so the panel is
+            // ignoreSelectionChange makes tl_SelectionChanged return early while nodes are removed, so the panel is
             // not rebuilt in the middle of the loop.
-            GS = true;
+            ignoreSelectionChange = true;
             tl.BeginUpdate();
 
             try
@@ -371,10 +371,10 @@ namespace QUADETOR.GUILib
             }
             catch { }
 
-            // EndUpdate and the GS reset sit outside the try, so the tree is released even when
+            // EndUpdate and the ignoreSelectionChange reset sit outside the try, so the tree is released even when
             // deletion throws.
             tl.EndUpdate();
-            GS = false;
+            ignoreSelectionChange = false;
         }//bMSdelete_Click
 
         private void bRnew_Click(object sender, EventArgs e)
@@ -458,14 +458,14 @@ namespace QUADETOR.GUILib
             if (Getitem(nSel) == null)
                 return;
 
-            // Edits go only into the pending copy vn. The item itself changes only when bItemApply
-            // copies vn across.
-            vn.Name = text;
-            vn.Reg = (int)Zapamatuj.ToFloat(tRr.Text);
-            vn.Unit = tRu.Text;
-            vn.Convert = cs.GetConvertion(cRc.Text);
-            vn.Fnc = (int)Zapamatuj.ToFloat(tRf.Text);
-            vn.Mul = Zapamatuj.ToFloat(tRk.Text);
+            // Edits go only into the pending copy, pendingItem. The item itself changes only when bItemApply
+            // copies pendingItem across.
+            pendingItem.Name = text;
+            pendingItem.Reg = (int)Zapamatuj.ToFloat(tRr.Text);
+            pendingItem.Unit = tRu.Text;
+            pendingItem.Convert = cs.GetConvertion(cRc.Text);
+            pendingItem.Fnc = (int)Zapamatuj.ToFloat(tRf.Text);
+            pendingItem.Mul = Zapamatuj.ToFloat(tRk.Text);
 
             if (text != tRn.Text)//MemoEdit
                 tRn.Text = text;
@@ -483,13 +483,13 @@ namespace QUADETOR.GUILib
             if (item == null)
                 return;
 
-            // The name comes from tRn. MRn_ChangeEvent keeps tRn and vn.Name the same.
+            // The name comes from tRn. MRn_ChangeEvent keeps tRn and pendingItem.Name the same.
             item.Name = tRn.Text;
-            item.Reg = vn.Reg;
-            item.Unit = vn.Unit;
-            item.Convert = vn.Convert;
-            item.Fnc = vn.Fnc;
-            item.Mul = vn.Mul;
+            item.Reg = pendingItem.Reg;
+            item.Unit = pendingItem.Unit;
+            item.Convert = pendingItem.Convert;
+            item.Fnc = pendingItem.Fnc;
+            item.Mul = pendingItem.Mul;
             (item.n as TreeListNode).SetValue(tl.Columns[0], GetItemName(item));
             SetMapsName();
             SetUDPmessage();
@@ -637,7 +637,7 @@ namespace QUADETOR.GUILib
 
         private void tl_SelectionChanged(object sender, EventArgs e)
         {
-            if (GS)
+            if (ignoreSelectionChange)
                 return;
 
             Set set;
@@ -645,8 +645,8 @@ namespace QUADETOR.GUILib
 
             if (tl.Selection.Count > 1)
             {
-                // GS blocks re-entry, because each Selected = false raises SelectionChanged again.
-                GS = true;
+                // ignoreSelectionChange blocks re-entry, because each Selected = false raises SelectionChanged again.
+                ignoreSelectionChange = true;
                 try
                 {
                     for (int i = 0; i < tl.Selection.Count; i++)
@@ -669,7 +669,7 @@ namespace QUADETOR.GUILib
                     }
                 }
                 catch { }
-                GS = false;
+                ignoreSelectionChange = false;
             } //if (tl.Selection.Count > 1)
 
             // A multi-selection, or a focused node that is not selected, shows only the
@@ -716,7 +716,7 @@ namespace QUADETOR.GUILib
             {
                 gMaps.Visible = true;
                 // GUI stays true while the editors are filled, so their change handlers return
-                // early. Otherwise they would overwrite vn and enable Apply for an unchanged item.
+                // early. Otherwise they would overwrite pendingItem and enable Apply for an unchanged item.
                 GUI = true;
                 tSn.Text = set.Name;
                 tSid.Text = set.Id.ToString();
@@ -742,12 +742,12 @@ namespace QUADETOR.GUILib
                     cRc.Text = cs.GetConvertion(item.Convert);
                     tRf.Text = item.Fnc.ToString();
                     tRk.Text = item.Mul.ToString();
-                    vn.Name = item.Name;
-                    vn.Reg = item.Reg;
-                    vn.Unit = item.Unit;
-                    vn.Convert = item.Convert;
-                    vn.Fnc = item.Fnc;
-                    vn.Mul = item.Mul;
+                    pendingItem.Name = item.Name;
+                    pendingItem.Reg = item.Reg;
+                    pendingItem.Unit = item.Unit;
+                    pendingItem.Convert = item.Convert;
+                    pendingItem.Fnc = item.Fnc;
+                    pendingItem.Mul = item.Mul;
                     mRn.Set(tRn.Text, tRu.Text);
                     tItemResult.Text = string.Format("{0} @ {1} {2}", string.IsNullOrEmpty(tRn.Text) ? "N/A" : tRn.Text, (int)Zapamatuj.ToFloat(tRr.Text), cRc.Text);
                     bItemApply.Enabled = false;
