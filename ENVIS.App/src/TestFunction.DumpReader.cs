@@ -4,10 +4,10 @@ namespace ENVIS.App
 {
 	public partial class TestFunction
 	{
-		/// <summary>Reader over a binary dump, passed by reference to the field readers (fq, fr...).</summary>
-		private struct bq
+		/// <summary>Reader over a binary dump, passed by reference to the field readers (ReadGuidOrNull, ReadInt32OrNull...).</summary>
+		private struct DumpReader
 		{
-			public BinaryReader sw;
+			public BinaryReader Reader;
 		}
 	}
 }

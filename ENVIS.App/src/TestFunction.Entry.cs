@@ -1138,45 +1138,45 @@ namespace ENVIS.App
         public static int cnt = 0;
         private static DateTime curTime = new DateTime(2016, 10, 29, 16, 0, 0, 200);
         public static BackgroundWorker bwX = null;
-        private static object fq(ref bq a)
+        private static object ReadGuidOrNull(ref DumpReader dump)
         {
-            Guid tmp = new Guid(a.sw.ReadBytes(16));
+            Guid tmp = new Guid(dump.Reader.ReadBytes(16));
             // An all-zero GUID is read back as null.
             return tmp == Guid.Empty ? null : (object)tmp;
         }
-        private static object fr(ref bq a)
+        private static object ReadInt32OrNull(ref DumpReader dump)
         {
-            Int32 tmp = a.sw.ReadInt32();
+            Int32 tmp = dump.Reader.ReadInt32();
             // Zero is read back as null, so a real stored 0 cannot be told apart from null.
             return tmp != 0 ? (object)tmp : null;
         }
-        private static object ft(ref bq a)
+        private static object ReadUInt64OrNull(ref DumpReader dump)
         {
-            UInt64 tmp = a.sw.ReadUInt64();
+            UInt64 tmp = dump.Reader.ReadUInt64();
             // UInt64.MaxValue is read back as null.
             return tmp != UInt64.MaxValue ? (object)tmp : null;
         }
-        private static object fu(ref bq a)
+        private static object ReadLengthPrefixedBytes(ref DumpReader dump)
         {
             // A length prefix is read first; a negative length makes ReadBytes throw.
-            int l = a.sw.ReadInt32();
-            return a.sw.ReadBytes(l);
+            int l = dump.Reader.ReadInt32();
+            return dump.Reader.ReadBytes(l);
         }
-        private static object fv(ref bq a)
+        private static object ReadStringOrNull(ref DumpReader dump)
         {
-            String tmp = a.sw.ReadString();
+            String tmp = dump.Reader.ReadString();
             // The empty string is read back as null.
             return tmp != "" ? (Object)tmp : null;
         }
-        private static object fw(ref bq a)
+        private static object ReadDateTimeOrNull(ref DumpReader dump)
         {
             // Tick count zero gives DateTime.MinValue, which is read back as null.
-            DateTime tmp = new DateTime(a.sw.ReadInt64());
+            DateTime tmp = new DateTime(dump.Reader.ReadInt64());
             return tmp != DateTime.MinValue ? (object)tmp : null;
         }
-        private static object fx(ref bq a)
+        private static object ReadBooleanOrDBNull(ref DumpReader dump)
         {
-            int x = a.sw.ReadInt32();
+            int x = dump.Reader.ReadInt32();
             // Only 1 and 0 map to true and false; any other value gives DBNull rather than null.
             if (x == 1)
                 return true;
