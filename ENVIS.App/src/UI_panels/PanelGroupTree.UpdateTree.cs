@@ -119,36 +119,36 @@ namespace ENVIS.App.UI_panels
                     curUserGroups = uds.GetUserGroupsForUser(uID, session);
 
                     IntervalPanel.LimitByPermsAll(new IntervalPanel.FilterPerms(
-                        H("b026e94d-ed69-461a-9ac5-912031471e9f"),
-                        H("d1ad8c8c-e24a-4368-84e8-1688bff2d4d0"),
-                        H("9330f29a-7ac6-4419-9ed0-4903f11e2f2c"),
-                        H("d1ecf3bd-48b0-4875-92b4-3566d1004329"),
-                        H("3d8304de-3481-4bae-8936-fa06dbfd736e"),
-                        H("abf16351-42d8-48dc-9d06-aa74b23f7c12"),
-                        H("00652f0d-fe39-4014-861b-7e9653cddfc0"),
-                        H("9c3fdb4f-2c98-4327-a1a7-baa5663d6421"),
-                        H("6a9a3432-dd45-43d1-bafa-8e7c1ac46518"),
-                        H("20c30b52-898d-492e-b724-fc380414c178"),
-                        H("567bfac4-b63c-4206-8da9-07c4307e46a0"),
-                        H("95eadb80-2497-4574-b4e8-3b2f1c7abcf9"),
-                        H("7f63bccb-c6b8-4b95-9423-3c61233b7b25"),
-                        H("411f6998-8d05-45fb-8c1a-779c167041b7"),
-                        H("ff79df30-f162-4573-8b29-e65af3091078"),
-                        H("9f2efccb-d5bc-4cd1-b9db-7a2615c2337a"),
-                        H("b387fde7-4ecc-4809-b06f-fd972d32b523"),
-                        H("1b806224-c168-4e71-a3e5-c5edbad9d439"),
-                        H("cbf9be72-502d-45d0-8ec6-76b29c8f8916"))
+                        Permitted("b026e94d-ed69-461a-9ac5-912031471e9f"),
+                        Permitted("d1ad8c8c-e24a-4368-84e8-1688bff2d4d0"),
+                        Permitted("9330f29a-7ac6-4419-9ed0-4903f11e2f2c"),
+                        Permitted("d1ecf3bd-48b0-4875-92b4-3566d1004329"),
+                        Permitted("3d8304de-3481-4bae-8936-fa06dbfd736e"),
+                        Permitted("abf16351-42d8-48dc-9d06-aa74b23f7c12"),
+                        Permitted("00652f0d-fe39-4014-861b-7e9653cddfc0"),
+                        Permitted("9c3fdb4f-2c98-4327-a1a7-baa5663d6421"),
+                        Permitted("6a9a3432-dd45-43d1-bafa-8e7c1ac46518"),
+                        Permitted("20c30b52-898d-492e-b724-fc380414c178"),
+                        Permitted("567bfac4-b63c-4206-8da9-07c4307e46a0"),
+                        Permitted("95eadb80-2497-4574-b4e8-3b2f1c7abcf9"),
+                        Permitted("7f63bccb-c6b8-4b95-9423-3c61233b7b25"),
+                        Permitted("411f6998-8d05-45fb-8c1a-779c167041b7"),
+                        Permitted("ff79df30-f162-4573-8b29-e65af3091078"),
+                        Permitted("9f2efccb-d5bc-4cd1-b9db-7a2615c2337a"),
+                        Permitted("b387fde7-4ecc-4809-b06f-fd972d32b523"),
+                        Permitted("1b806224-c168-4e71-a3e5-c5edbad9d439"),
+                        Permitted("cbf9be72-502d-45d0-8ec6-76b29c8f8916"))
                         );
                     mainForm.SetInterval();
 
                     var denyReadPermID = new Guid("7dfbfb5e-ea79-4323-a6b6-b0bb7b7c80fc");
                     var roleAllow = GetRolesWithPermissions(denyReadPermID);
                     HashSet<Guid> defaultCfgs = null;
-                    // isx is true when no role holds the read permission, or when the user has no
+                    // noReadRole is true when no role holds the read permission, or when the user has no
                     // root roles matching one. In that case deny filtering and default configs are
                     // skipped, and every top-level group is built with deny set.
-                    bool isx = roleAllow == null || roleAllow.Count == 0 || rootRoleIDs == null || !rootRoleIDs.Intersect(roleAllow).Any();
-                    if (!isx)
+                    bool noReadRole = roleAllow == null || roleAllow.Count == 0 || rootRoleIDs == null || !rootRoleIDs.Intersect(roleAllow).Any();
+                    if (!noReadRole)
                     {
                         this.denyReadRoles = GetRolesWithPermissionsDeny(denyReadPermID);
                         // An empty deny set is treated as null, so later checks only need to test
@@ -168,11 +168,11 @@ namespace ENVIS.App.UI_panels
                         Dictionary<Guid, TreeListNode> used = new Dictionary<Guid, TreeListNode>();
                         foreach (var sg in root1.Subgroups)
                         {
-                            UpdateGroupNode(groups, sg, defaultCfgs, isx, used);
+                            UpdateGroupNode(groups, sg, defaultCfgs, noReadRole, used);
                         }
                     }
 
-                    if (!isx)
+                    if (!noReadRole)
                     {
                         UpdateCfgGroupNode(groups, root1, defaultCfgs);
                     }
@@ -204,7 +204,7 @@ namespace ENVIS.App.UI_panels
                 creatingTree = false;
             }
 
-            bool H(string uuid) => HasHomePermission(uuid);
+            bool Permitted(string uuid) => HasHomePermission(uuid);
 
             swtotal.Stop();
             log.Debug($"UpdateTreeIn {swtotal.Elapsed}, GetGroupInfos in {swGetGroupInfo.Elapsed}, RefreshByGroups in {swRefreshByGroups.Elapsed}");
