@@ -135,14 +135,14 @@ namespace ENVIS.Facade
         }
         private object Locker = new object();
 
-        private class Wi
+        private class WorkItem
         {
             public IInstrumentList obj;
             public ArchDescriptionDB arch;
             public CIdentification DeviceClass;
             public IAsyncTaskFinishedCallback callBack;
             public DateRange range;
-            public Wi(IInstrumentList obj, ArchDescriptionDB arch, CIdentification DeviceClass, IAsyncTaskFinishedCallback callBack)
+            public WorkItem(IInstrumentList obj, ArchDescriptionDB arch, CIdentification DeviceClass, IAsyncTaskFinishedCallback callBack)
             {
                 this.obj = obj;
                 this.arch = arch;
@@ -150,7 +150,7 @@ namespace ENVIS.Facade
                 this.callBack = callBack;
             }
 
-            public Wi(IInstrumentList obj, DateRange range, IAsyncTaskFinishedCallback callBack)
+            public WorkItem(IInstrumentList obj, DateRange range, IAsyncTaskFinishedCallback callBack)
             {
                 this.obj = obj;
                 this.range = range;
@@ -1300,7 +1300,7 @@ namespace ENVIS.Facade
             bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
             bw.DoWork += new DoWorkEventHandler(bw_DoWork);
 
-            bw.RunWorkerAsync(new Wi(obj, arch, devClass, callbackInstance));
+            bw.RunWorkerAsync(new WorkItem(obj, arch, devClass, callbackInstance));
 
             return new FileAsyncResult(null, bw);
         }
@@ -1312,7 +1312,7 @@ namespace ENVIS.Facade
         /// <param name="e"></param>
         private void bw_DoWork(object sender, DoWorkEventArgs e)
         {
-            Wi workItem = e.Argument as Wi;
+            WorkItem workItem = e.Argument as WorkItem;
             try
             {
                 if (this.uds != null)
@@ -1406,14 +1406,14 @@ namespace ENVIS.Facade
             BackgroundWorker bw = new BackgroundWorker();
             bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
             bw.DoWork += new DoWorkEventHandler(bwRemoveObject_DoWork);
-            bw.RunWorkerAsync(new Wi(obj, range, callbackInstance));
+            bw.RunWorkerAsync(new WorkItem(obj, range, callbackInstance));
 
             return new FileAsyncResult(null, bw);
         }
 
         private void bwRemoveObject_DoWork(object sender, DoWorkEventArgs e)
         {
-            Wi workItem = e.Argument as Wi;
+            WorkItem workItem = e.Argument as WorkItem;
             FileInfo file = null;
             bool entered = false;
             try

@@ -19,7 +19,7 @@ namespace ENVIS.Facade
     {
         public static readonly ILog Log = LogManager.GetLogger(typeof(Import));
 
-        private class Wi
+        private class WorkItem
         {
             public ZipInputStream zIS;
             public SmpConfigsDB configs;
@@ -31,7 +31,7 @@ namespace ENVIS.Facade
             public bool useUserNotebook;
             public string fileName;
 
-            public Wi(SmpIdentify ident, SmpConfigsDB configs, SmpNotebook notebook, byte archType, BinaryReader br, Session s)
+            public WorkItem(SmpIdentify ident, SmpConfigsDB configs, SmpNotebook notebook, byte archType, BinaryReader br, Session s)
             {
                 this.notebook = notebook;
                 this.ident = ident;
@@ -41,7 +41,7 @@ namespace ENVIS.Facade
                 this.s = s;
             }
 
-            public Wi(SmpIdentify ident, SmpConfigsDB configs, SmpNotebook notebook, byte archType, ZipInputStream zIS, Session s, string fileName, bool useUserNotebook)
+            public WorkItem(SmpIdentify ident, SmpConfigsDB configs, SmpNotebook notebook, byte archType, ZipInputStream zIS, Session s, string fileName, bool useUserNotebook)
                 : this(ident, configs, notebook, archType, null, s)
             {
                 this.zIS = zIS;
@@ -100,7 +100,7 @@ namespace ENVIS.Facade
                         bw = fp.bw;
                         // The reader and file stream now belong to the worker, which closes them
                         // in its finally block.
-                        bw.RunWorkerAsync(new Wi(ident, configs, notebook, archType, br, ss));
+                        bw.RunWorkerAsync(new WorkItem(ident, configs, notebook, archType, br, ss));
                         fp.Show();
                         fp.Refresh();
                     }
@@ -215,7 +215,7 @@ namespace ENVIS.Facade
                     // Only the zip path subscribes to completion; a single archive file has no
                     // next entry.
                     bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
-                    bw.RunWorkerAsync(new Wi(ident, configs, notebook, archType, zipStream, ss, fileName, useUserNotebook));
+                    bw.RunWorkerAsync(new WorkItem(ident, configs, notebook, archType, zipStream, ss, fileName, useUserNotebook));
                     fp.Show();
                     fp.Refresh();
                 }
@@ -258,7 +258,7 @@ namespace ENVIS.Facade
         /// </summary>
         void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (!e.Cancelled && e.Result is Wi wi)
+            if (!e.Cancelled && e.Result is WorkItem wi)
             {
                 readNextEntry(wi.zIS, wi.notebook, wi.fileName, wi.useUserNotebook);
             }
@@ -283,7 +283,7 @@ namespace ENVIS.Facade
 
         void bw_DoWork(object sender, DoWorkEventArgs e)
         {
-            Wi wi = e.Argument as Wi;
+            WorkItem wi = e.Argument as WorkItem;
             // The argument goes back as the result so the completed handler can pick up the zip
             // stream and settings for the next entry.
             e.Result = e.Argument;

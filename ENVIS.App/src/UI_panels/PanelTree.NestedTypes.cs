@@ -60,14 +60,14 @@ namespace ENVIS.App.UI_panels
 			}
 		}
 
-		private class Wi
+		private class WorkItem
 		{
 			public CurveData[] Curves;
 			public PluginInfo Plugin;
 
 			public CultureInfo cc;//добавлены локали , так как при интенсивной записи во время поиска возникают ошибки, связанные именно с локалью нормировщика.
 			public CultureInfo cUIc;
-			public Wi(CurveData[] Curves, PluginInfo Plugin)
+			public WorkItem(CurveData[] Curves, PluginInfo Plugin)
 			{
 				this.Plugin = Plugin;
 				this.Curves = Curves;

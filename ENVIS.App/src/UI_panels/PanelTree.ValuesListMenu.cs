@@ -784,7 +784,7 @@ namespace ENVIS.App.UI_panels
             frm.bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
             // The plug-in runs on the progress form's background worker. Errors come back as a
             // string result.
-            frm.bw.RunWorkerAsync(new Wi(cv, p));
+            frm.bw.RunWorkerAsync(new WorkItem(cv, p));
         }
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -795,17 +795,17 @@ namespace ENVIS.App.UI_panels
 
         private void bwHist_DoWork(object sender, DoWorkEventArgs e)
         {
-            Wi Wi = e.Argument as Wi;
+            WorkItem workItem = e.Argument as WorkItem;
             try
             {
-                // A worker thread does not take on the UI culture, so the cultures captured in Wi
+                // A worker thread does not take on the UI culture, so the cultures captured in workItem
                 // are applied to keep the plug-in's texts and number formats matching.
-                Thread.CurrentThread.CurrentCulture = Wi.cc;
-                Thread.CurrentThread.CurrentUICulture = Wi.cUIc;
+                Thread.CurrentThread.CurrentCulture = workItem.cc;
+                Thread.CurrentThread.CurrentUICulture = workItem.cUIc;
                 (sender as BackgroundWorker).ReportProgress(0, Resources.GlobalTR.Waiting);
                 BWOperationManager bW = new BWOperationManager(sender as BackgroundWorker);
                 SmpMeasNameDB x = mainForm.panelDataNavig.MeasureSelected;
-                CurveData[] cda = Wi.Curves;
+                CurveData[] cda = workItem.Curves;
                 List<ArchProps> arp = new List<ArchProps>();
                 byte nar;
                 ArchProps ar;
@@ -842,7 +842,7 @@ namespace ENVIS.App.UI_panels
                     }
                 }
 
-                (Wi.Plugin.Create() as ENVIS.Facade.IValueListFunction).Do(
+                (workItem.Plugin.Create() as ENVIS.Facade.IValueListFunction).Do(
                     x, selRange, arp, MainForm.dataSource, mainForm.dockManager1, bW,
                     null, true);
             }
@@ -852,7 +852,7 @@ namespace ENVIS.App.UI_panels
                 // The message is returned and not shown here, because the worker thread must not
                 // touch the UI. bw_RunWorkerCompleted shows it.
                 e.Result = string.Format(Resources.GlobalTR.Plugin0Failed,
-                (Wi == null || Wi.Plugin == null) ? null : "\"" + Wi.Plugin.Name + "\"");
+                (workItem == null || workItem.Plugin == null) ? null : "\"" + workItem.Plugin.Name + "\"");
             }
         }
 
