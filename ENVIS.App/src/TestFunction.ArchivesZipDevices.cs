@@ -381,7 +381,7 @@ namespace ENVIS.App {
 		private Exception AddCreateZip(byte[] data, string name, ZipFile zf) {
 			try {
 				// This only queues the entry. The stream is read when CommitUpdate runs.
-				zf.Add(new mDS(new MemoryStream(data)), name);
+				zf.Add(new StreamDataSource(new MemoryStream(data)), name);
 				return null;
 			} catch (Exception ex) {
 				return ex;

@@ -947,10 +947,10 @@ namespace ENVIS.App
             }
         }
 
-        public class mDS : IStaticDataSource
+        public class StreamDataSource : IStaticDataSource
         {
             Stream s;
-            public mDS(Stream s)
+            public StreamDataSource(Stream s)
             {
                 this.s = s;
             }
