@@ -56,12 +56,12 @@ namespace ENVIS.Daq
                     dm.uni.UpdateConfig(UniversalConfigs.EDataType.All);
                     QUADETOR.Structures.SMP.SmpActDataC dataSmpAct = new QUADETOR.Structures.SMP.SmpActDataC(dm);
                     dataSmpAct.configVersion = -1;
-                    var Tikuj = this.pt.ff.Tik;
+                    var Tikuj = this.pt.CalibrationForm.Tik;
                     float div1 = 1.0f, div2 = 1.0f;
 
                     // The point list comes from the input ini file. The same list objects collect
                     // the measured values and are reused for the report below.
-                    List<CprValues> rlv = pt.ff.ReadINIFile(pt.ff.tRVstupni.Text);
+                    List<CprValues> rlv = pt.CalibrationForm.ReadINIFile(pt.CalibrationForm.tRVstupni.Text);
                     CprValues rlvds = null;
                     for (int cy = 0; cy < rlv.Count; cy++)
                     {
@@ -72,7 +72,7 @@ namespace ENVIS.Daq
                         // neither an unbalance point nor carries an asymmetry (Nesym). With those
                         // calibrators, unbalance and asymmetric points are therefore skipped
                         // entirely.
-                        if ((pt.ff.cmk.basicCalib == false && pt.ff.cmk.fluke == false && pt.ff.cPphase.SelectedIndex != 1) || (rlvds.Val != CprValues.EVal.Unb && rlvds.Nesym == 0.0f))
+                        if ((pt.CalibrationForm.cmk.basicCalib == false && pt.CalibrationForm.cmk.fluke == false && pt.CalibrationForm.cPphase.SelectedIndex != 1) || (rlvds.Val != CprValues.EVal.Unb && rlvds.Nesym == 0.0f))
                         {
                             if (it.id == 0) pt.Report(rlvds.Akce);
                             switch (rlvds.Val)
@@ -117,7 +117,7 @@ namespace ENVIS.Daq
                             }
 
 
-                            if (pt.ff.bINItoPDF == false)
+                            if (pt.CalibrationForm.bINItoPDF == false)
                             {
                                 float u = rlvds.U;
                                 // The calibrator current is the nominal current divided by the
@@ -137,7 +137,7 @@ namespace ENVIS.Daq
                                     Wait(1, it);
                                     if (it.id == 0)
                                     {
-                                        if (pt.ff.cmk.fluke)
+                                        if (pt.CalibrationForm.cmk.fluke)
                                         {
                                             // Clears the harmonic lists before each point.
                                             // Otherwise harmonics from the previous point would be
@@ -265,7 +265,7 @@ namespace ENVIS.Daq
                                     Wait(1, it);
                                     if (it.id == 0)
                                     {
-                                        if (pt.ff.cmk.basicCalib)
+                                        if (pt.CalibrationForm.cmk.basicCalib)
                                         {
                                             // basicCalib receives a single symmetric point and
                                             // ignores the asymmetry in uerr/ierr.
@@ -278,7 +278,7 @@ namespace ENVIS.Daq
                                             // phase positions, so every current keeps the same
                                             // shift relative to its voltage.
                                             Mpoint mp = new Mpoint(rlvds.F, u, u + uerr, u - uerr, 0, 120, 240, i, i + ierr, i - ierr, 0 + rlvds.Fi, 120 + rlvds.Fi, 240 + rlvds.Fi);
-                                            pt.ff.cmk.Set(mp);
+                                            pt.CalibrationForm.cmk.Set(mp);
                                         }
                                         // Gives the output 2 s to settle before the first reading.
                                         Thread.Sleep(2000);
@@ -322,7 +322,7 @@ namespace ENVIS.Daq
                                 }
                                 // In single-phase mode, phase 1 is copied to phases 2 and 3. The
                                 // three-phase check then sees three equal phases.
-                                if (pt.ff.R1phase)
+                                if (pt.CalibrationForm.R1phase)
                                 {
 
                                     dataSmpAct.uLN[0 + 2] = dataSmpAct.uLN[0 + 1] = dataSmpAct.uLN[0];
@@ -343,7 +343,7 @@ namespace ENVIS.Daq
                                 }
 
 
-                                if (pt.ff.CheckMeasuredData(dataSmpAct, rlvds))
+                                if (pt.CalibrationForm.CheckMeasuredData(dataSmpAct, rlvds))
                                 {
                                     acceptdata = true;
                                 }
@@ -410,7 +410,7 @@ namespace ENVIS.Daq
                     // when it was actually driven, that is, not in ini-to-PDF mode.
                     Wait(5, it);
                     if (it.id == 0) pt.Report("Protokol Dokoncen");
-                    if (it.id == 0 && pt.ff.bINItoPDF == false)
+                    if (it.id == 0 && pt.CalibrationForm.bINItoPDF == false)
                     {
                         CalibratorsBasic.Vypni();
                     }
@@ -425,7 +425,7 @@ namespace ENVIS.Daq
                     CultureInfo currentCult = Thread.CurrentThread.CurrentUICulture;
                     try
                     {
-                        if (pt.ff.cProtokolJazyk.SelectedIndex == 1)
+                        if (pt.CalibrationForm.cProtokolJazyk.SelectedIndex == 1)
                         {
                             Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("cs-CZ");
                         }
@@ -452,7 +452,7 @@ namespace ENVIS.Daq
                         }
                         // Both the spaced and unspaced spellings are replaced, because the
                         // identify string may contain either.
-                        if (pt.ff.cbRChorvatsko.Checked)//Specialni protokol v chorvatstine
+                        if (pt.CalibrationForm.cbRChorvatsko.Checked)//Specialni protokol v chorvatstine
                         {
                             calibname = calibname.Replace("PA144", "ALVETEC-A");
                             calibname = calibname.Replace("PA 144", "ALVETEC-A");
@@ -473,7 +473,7 @@ namespace ENVIS.Daq
                         bool unbincalib = false;
                         // For these calibrators, unbalance points were never measured, so no
                         // unbalance table is produced for them.
-                        if (pt.ff.cmk.basicCalib || pt.ff.cmk.fluke || pt.ff.cPphase.SelectedIndex == 1)
+                        if (pt.CalibrationForm.cmk.basicCalib || pt.CalibrationForm.cmk.fluke || pt.CalibrationForm.cPphase.SelectedIndex == 1)
                             unbincalib = true;
 
                         // Tables are created only for kinds that have a point with U > 0. Current
@@ -514,25 +514,25 @@ namespace ENVIS.Daq
                         // device type. GetUniqueFileName gives each extension its own non-clashing
                         // name.
                         string prefixname = dm.ident.DeviceNo.ToString() + "_" + dm.ident.Identifycation.GetDeviceTypeString(true);
-                        string tc = this.pt.ff.tRVystupni.Text + "\\" + QUADETORConvert.CorrectFileName(dm.ident.Identifycation.GetDeviceTypeString(true), '_');
+                        string tc = this.pt.CalibrationForm.tRVystupni.Text + "\\" + QUADETORConvert.CorrectFileName(dm.ident.Identifycation.GetDeviceTypeString(true), '_');
                         string ext = QUADETOR.Lib.Zapamatuj.GetUniqueFileName(tc, prefixname, "ini");
                         MeasProtocol mpp = null;
                         // Normal mode first saves the results ini and the device settings, then
                         // builds the header from live data. In ini-to-PDF mode, the header comes
                         // from the loaded ini and no device data is saved.
-                        if (pt.ff.bINItoPDF == false)
+                        if (pt.CalibrationForm.bINItoPDF == false)
                         {
-                            pt.ff.CreateINIFile(ext, rlvd, calibname, DateTime.Now, this.pt.ff.tRTeplota.Text, stand0, this.pt.ff.tRMeril.Text);
+                            pt.CalibrationForm.CreateINIFile(ext, rlvd, calibname, DateTime.Now, this.pt.CalibrationForm.tRTeplota.Text, stand0, this.pt.CalibrationForm.tRMeril.Text);
                             // The settings file takes the constants' type name as its extension,
                             // or UNDEFINED when none is available.
                             ext = QUADETOR.Lib.Zapamatuj.GetUniqueFileName(tc, prefixname, uc == null ? "UNDEFINED" : uc.GetType().Name);
-                            pt.ff.SaveToFile(dm, uc, ext);
+                            pt.CalibrationForm.SaveToFile(dm, uc, ext);
 
 
 
                             ext = QUADETOR.Lib.Zapamatuj.GetUniqueFileName(tc, prefixname, "pdf");
 
-                            mpp = new MeasProtocol(calibname, DateTime.Now, this.pt.ff.tRTeplota.Text, stand0, this.pt.ff.tRMeril.Text);
+                            mpp = new MeasProtocol(calibname, DateTime.Now, this.pt.CalibrationForm.tRTeplota.Text, stand0, this.pt.CalibrationForm.tRMeril.Text);
 
                             if (dm.uni != null)
                             {
@@ -574,7 +574,7 @@ namespace ENVIS.Daq
                         else
                         {
                             ext = QUADETOR.Lib.Zapamatuj.GetUniqueFileName(tc, prefixname, "pdf");
-                            mpp = new MeasProtocol(pt.ff.dataini.MeasureName, pt.ff.dataini.Time, pt.ff.dataini.Temperature, pt.ff.dataini.CalibratorName, pt.ff.dataini.WorkerName);
+                            mpp = new MeasProtocol(pt.CalibrationForm.dataini.MeasureName, pt.CalibrationForm.dataini.Time, pt.CalibrationForm.dataini.Temperature, pt.CalibrationForm.dataini.CalibratorName, pt.CalibrationForm.dataini.WorkerName);
                         }
 
                         if (vyskytujese_u == true)
@@ -611,7 +611,7 @@ namespace ENVIS.Daq
                                         }
                                         if (uerrdone == false)
                                         {
-                                            if (pt.ff.R1phase)
+                                            if (pt.CalibrationForm.R1phase)
                                             {
                                                 tb.rows.Add(new MPTableRow("", rlvd[i].U, rlvd[i].ValuesU[0], float.NaN, float.NaN, rlvd[i].U - rlvd[i].LimitU, rlvd[i].U + rlvd[i].LimitU, "0.00", rlvd[i].Nesym > 0));
                                             }
@@ -668,7 +668,7 @@ namespace ENVIS.Daq
                                                 if (Math.Abs(rlvd[i].I) > 100.0) RoundS = "0.00";
                                                 if (Math.Abs(rlvd[i].I) > 1000.0) RoundS = "0.0";
 
-                                                if (pt.ff.R1phase)
+                                                if (pt.CalibrationForm.R1phase)
                                                 {
                                                     tb.rows.Add(new MPTableRow("", rlvd[i].I, rlvd[i].ValuesI[0], float.NaN, float.NaN, rlvd[i].I - rlvd[i].LimitI, rlvd[i].I + rlvd[i].LimitI, RoundS, rlvd[i].Nesym > 0));
                                                 }
@@ -703,7 +703,7 @@ namespace ENVIS.Daq
                                         {
                                             RoundS = "0";
                                         }
-                                        if (pt.ff.R1phase)
+                                        if (pt.CalibrationForm.R1phase)
                                         {
                                             tb.rows.Add(new MPTableRow("", def, rlvd[i].ValuesI[0], float.NaN, float.NaN, def - rlvd[i].LimitI, def + rlvd[i].LimitI, RoundS,rlvd[i].Nesym>0));
                                         }
@@ -734,7 +734,7 @@ namespace ENVIS.Daq
                                         {
                                             RoundS = "0";
                                         }
-                                        if (pt.ff.R1phase)
+                                        if (pt.CalibrationForm.R1phase)
                                         {
                                             tb.rows.Add(new MPTableRow("", def, rlvd[i].ValuesI[0], float.NaN, float.NaN, def - rlvd[i].LimitI, def + rlvd[i].LimitI, RoundS, rlvd[i].Nesym > 0));
                                         }
@@ -757,7 +757,7 @@ namespace ENVIS.Daq
                             {
                                 float krad = (float)(180.0 / Math.PI);
                                 float def = rlvd[i].Fi;
-                                if (pt.ff.R1phase)
+                                if (pt.CalibrationForm.R1phase)
                                 {
                                     tb.rows.Add(new MPTableRow("", def, rlvd[i].ValuesFi[0] * krad, float.NaN, float.NaN, def - rlvd[i].LimitFi, def + rlvd[i].LimitFi, "0.00", rlvd[i].Nesym > 0));
                                 }
@@ -785,14 +785,14 @@ namespace ENVIS.Daq
                                     {
                                         RoundS = "0";
                                     }
-                                    if (pt.ff.cmk.fluke)
+                                    if (pt.CalibrationForm.cmk.fluke)
                                     {
                                         // In fluke mode, five harmonic columns were measured. The
                                         // labels in he must stay in the same order as the SHarm
                                         // list.
                                         for (int c = 0; c < 5; c++)
                                         {
-                                            if (pt.ff.R1phase)
+                                            if (pt.CalibrationForm.R1phase)
                                             {
                                                 tb.rows.Add(new MPTableRow("", def, rlvd[i].ValuesH[0, c], float.NaN, float.NaN, def - deflim, def + deflim, RoundS, rlvd[i].Nesym > 0));
                                             }
@@ -815,7 +815,7 @@ namespace ENVIS.Daq
                                     {
                                         // Column 2 holds the 19th harmonic, the only one set in
                                         // this branch.
-                                        if (pt.ff.R1phase)
+                                        if (pt.CalibrationForm.R1phase)
                                         {
                                             tb.rows.Add(new MPTableRow("", def, rlvd[i].ValuesH[0, 2], float.NaN, float.NaN, def - deflim, def + deflim, RoundS, rlvd[i].Nesym > 0));
                                         }
@@ -845,11 +845,11 @@ namespace ENVIS.Daq
                                     {
                                         RoundS = "0";
                                     }
-                                    if (pt.ff.cmk.fluke)
+                                    if (pt.CalibrationForm.cmk.fluke)
                                     {
                                         for (int c = 0; c < 5; c++)
                                         {
-                                            if (pt.ff.R1phase)
+                                            if (pt.CalibrationForm.R1phase)
                                             {
                                                 tb.rows.Add(new MPTableRow("", def, rlvd[i].ValuesH[0, c], float.NaN, float.NaN, def - deflim, def + deflim, RoundS, rlvd[i].Nesym > 0));
                                             }
@@ -870,7 +870,7 @@ namespace ENVIS.Daq
                                     }
                                     else
                                     {
-                                        if (pt.ff.R1phase)
+                                        if (pt.CalibrationForm.R1phase)
                                         {
                                             tb.rows.Add(new MPTableRow("", def, rlvd[i].ValuesH[0, 2], float.NaN, float.NaN, def - deflim, def + deflim, RoundS, rlvd[i].Nesym > 0));
                                         }
@@ -901,7 +901,7 @@ namespace ENVIS.Daq
                 }
                 catch (Exception exc)
                 {
-                    if (it.id == 0 && pt.ff.bINItoPDF == false)
+                    if (it.id == 0 && pt.CalibrationForm.bINItoPDF == false)
                     {
                         try
                         {

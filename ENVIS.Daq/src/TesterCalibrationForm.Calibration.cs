@@ -837,7 +837,7 @@ namespace ENVIS.Daq
                 DeviceManager dm = it.devM;
                 string p1 = dm.ident == null ? "" : dm.ident.DeviceNo.ToString() + " ";
 
-                if (pt.ff.pcalT == EcalT.IO)
+                if (pt.CalibrationForm.pcalT == EcalT.IO)
                 {
                     // Outputs O1, O2 wired back to inputs I1, I2: each output alone must be read back on its input.
                     SimonI2KalibrationPhase Data = new SimonI2KalibrationPhase();
@@ -865,9 +865,9 @@ namespace ENVIS.Daq
                 }
                 if (it.id == 0)
                 {
-                    pt.ff.cmk.fluke = CalibratorsBasic.Globls.TypKalibratoru == CalibratorsBasic.ETyp_Kalibratoru.Fluke;
-                    pt.ff.cmk.basicCalib = pt.ff.cPcalib.SelectedIndex == 0;
-                    pt.ff.cmk.init = false;
+                    pt.CalibrationForm.cmk.fluke = CalibratorsBasic.Globls.TypKalibratoru == CalibratorsBasic.ETyp_Kalibratoru.Fluke;
+                    pt.CalibrationForm.cmk.basicCalib = pt.CalibrationForm.cPcalib.SelectedIndex == 0;
+                    pt.CalibrationForm.cmk.init = false;
                 }
                 const float F = 50f, U = 230f, I = 5f;
                 dm.SetData(new CalibrationData() { Krok = 200 });

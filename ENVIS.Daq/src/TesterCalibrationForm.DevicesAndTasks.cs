@@ -561,7 +561,7 @@ namespace ENVIS.Daq
             public bool result;
             public bool completed;
 
-            public TesterCalibrationForm ff
+            public TesterCalibrationForm CalibrationForm
             {
                 get { return f as TesterCalibrationForm; }
             }
@@ -835,7 +835,7 @@ namespace ENVIS.Daq
                 Wait(1, it);
                 if (!Stop && d.list[0] == it)
                 {
-                    pt.ff.cmk.Set(f, U, I);
+                    pt.CalibrationForm.cmk.Set(f, U, I);
                     System.Threading.Thread.Sleep(sleep);
                 }
                 Wait(100, it);
