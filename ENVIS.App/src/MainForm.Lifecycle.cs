@@ -714,27 +714,27 @@ namespace ENVIS.App
 			if (e.Control)
 				{
 				var str = e.KeyCode.ToString();
-				// The Ctrl-chord "DEBUG" is typed one letter at a time; pp counts the letters
+				// The Ctrl-chord "DEBUG" is typed one letter at a time; debugLettersTyped counts the letters
 				// matched so far and must stay below 5 so it can index the word. A
 				// single-character key name is needed because names like "Tab" or "F4" are longer
 				// and must not count as letters.
-				if (str != null && str.Length == 1 && "DEBUG"[pp] == str[0])
+				if (str != null && str.Length == 1 && "DEBUG"[debugLettersTyped] == str[0])
 					{
-					pp++;
+					debugLettersTyped++;
 					// After the fifth letter the debug menu flips between shown and hidden, and
-					// UniDataStore.IsDebug follows it; pp goes back to 0 so typing the word again
+					// UniDataStore.IsDebug follows it; debugLettersTyped goes back to 0 so typing the word again
 					// flips it back.
-					if (pp >= 5)
+					if (debugLettersTyped >= 5)
 						{
 						var vis = barSubItemDebug.Visibility != BarItemVisibility.Always;
 						barSubItemDebug.Visibility = vis ? BarItemVisibility.Always : BarItemVisibility.Never;
 						UniDataStore.IsDebug = vis;
-						pp = 0;
+						debugLettersTyped = 0;
 						}
 					}
 				else
 					{
-					pp = 0;
+					debugLettersTyped = 0;
 					}
 				switch (e.KeyCode)
 					{
@@ -750,7 +750,7 @@ namespace ENVIS.App
 				}
 			else
 				{
-				pp = 0;
+				debugLettersTyped = 0;
 				}
 			// The F5 to F10 report shortcuts are checked whether or not Ctrl is held, so Ctrl+F6
 			// opens the same report as F6.

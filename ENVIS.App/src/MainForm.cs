@@ -129,7 +129,7 @@ namespace ENVIS.App
         /// until something sets it.
         /// </summary>
         internal bool IsClosing = false;
-        private int pp;
+        private int debugLettersTyped;
         internal bool isGroups;
         /// <summary>
         /// The same threading rule as bwMain applies. PQProgress must be updated from
