@@ -416,12 +416,12 @@ namespace ENVIS.Facade
         private double min;
         private double max;
         private double div;
-        private double xx;
+        private double bucketX;
         private float ymin;
         private float ymax;
         private int cnt;
         private int curid;
-        private bool br;
+        private bool breakPending;
 
         public FloatYArrayListAgr(DateTime minT, DateTime maxT, int cnt)
         {
@@ -433,7 +433,7 @@ namespace ENVIS.Facade
             this.div = cnt / (max - min);
             this.cnt = cnt;
             curid = -1;
-            br = false;
+            breakPending = false;
         }
 
         public override void Add(double x, float y)
@@ -442,7 +442,7 @@ namespace ENVIS.Facade
             // emitted after the current bucket is flushed.
             if (QUADETORConvert.IsNaNInfinityOrMaxMin(x) || QUADETORConvert.IsNaNInfinityOrMaxMin(y))
             {
-                br = true;
+                breakPending = true;
                 return;
             }
 
@@ -453,12 +453,12 @@ namespace ENVIS.Facade
                 // pending and is not stored by Add.
                 if (curid >= 0)
                 {
-                    this.x.Add(xx);
+                    this.x.Add(bucketX);
                     this.y.Add(ymin);
                     ym.Add(ymax);
-                    if (br)
+                    if (breakPending)
                     {
-                        this.x.Add(xx);
+                        this.x.Add(bucketX);
 
                         this.y.Add(float.NegativeInfinity);
                         ym.Add(float.NegativeInfinity);
@@ -466,8 +466,8 @@ namespace ENVIS.Facade
 
                 }
 
-                br = false;
-                xx = x;
+                breakPending = false;
+                bucketX = x;
 
                 curid = id;
                 ymin = y;
