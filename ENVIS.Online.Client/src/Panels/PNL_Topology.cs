@@ -210,12 +210,12 @@ namespace Client.Panels
         #region drag&drop
         private void treeList1_MouseDown(object sender, MouseEventArgs e)
         {
-            DevExpress.XtraTreeList.TreeListHitInfo HI = treeList1.CalcHitInfo(e.Location);
+            DevExpress.XtraTreeList.TreeListHitInfo hitInfo = treeList1.CalcHitInfo(e.Location);
             // Only leaves can start a drag. A device with no quantities is also a leaf, but its
             // Tag is an AvailableDevice, so datadrag ends up null.
-            if (e.Button == MouseButtons.Left && HI != null && HI.Node != null && !HI.Node.HasChildren)
+            if (e.Button == MouseButtons.Left && hitInfo != null && hitInfo.Node != null && !hitInfo.Node.HasChildren)
             {
-                TreeListNode item = HI.Node;
+                TreeListNode item = hitInfo.Node;
                 mousedowntr = true;
                 datadrag = item.Tag as AlarmC_NEW;
                 treeList1.Cursor = Cursors.Hand;

@@ -1273,14 +1273,14 @@ namespace ENVIS.Online {
 			if (devMgr.DeviceConnected == null)
 				return;
 			if (devMgr.DeviceConnected.isDeviceType(EDeviceType.Meter_EREG_TP_Compact, EDeviceType.Meter_EREG_UT_Compact)) {
-				QUADETOR.Structures.Comar.SMCconfig AAA = devMgr .GetData<QUADETOR.Structures.Comar.SMCconfig>();
-				if (AAA != null) {
+				QUADETOR.Structures.Comar.SMCconfig smcConfig = devMgr .GetData<QUADETOR.Structures.Comar.SMCconfig>();
+				if (smcConfig != null) {
 					byte[] bytes = Zapamatuj.StringToQuadetorLong(smpNo.objekt).bytes;
-					for (int i = 0; i < AAA.Notebook.Length; i++)
-						AAA.Notebook[i] = 0;
-					for (int i = 0; i < Math.Min(AAA.Notebook.Length, bytes.Length); i++)
-						AAA.Notebook[i] = bytes[i];
-					devMgr.SetData(AAA);
+					for (int i = 0; i < smcConfig.Notebook.Length; i++)
+						smcConfig.Notebook[i] = 0;
+					for (int i = 0; i < Math.Min(smcConfig.Notebook.Length, bytes.Length); i++)
+						smcConfig.Notebook[i] = bytes[i];
+					devMgr.SetData(smcConfig);
 					Thread.Sleep(1500);
 				}
 			} else {

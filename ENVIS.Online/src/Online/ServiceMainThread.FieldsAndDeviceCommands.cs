@@ -48,7 +48,7 @@ namespace ENVIS.Online
         protected static readonly ILog ServiceLog =
             LogManager.GetLogger(typeof(ServiceMainThread));
 
-        private static object ZX = new object();
+        private static object syncRoot = new object();
 
         public ServiceMainThread()
         {
