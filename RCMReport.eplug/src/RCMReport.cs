@@ -363,8 +363,9 @@ namespace RCMReport.eplug
 
 
 
-            // TC gives the detailed multi-row view, and TCS gives one symbol cell per interval.
-            TableConstructor<RCMStats> tc = setting.DetailedSummary ? (TableConstructor<RCMStats>)new TC(error, warning, low, setting.Percent) : new TCS();
+            // DetailedTableConstructor gives the detailed multi-row view, and SymbolTableConstructor
+            // gives one symbol cell per interval.
+            TableConstructor<RCMStats> tc = setting.DetailedSummary ? (TableConstructor<RCMStats>)new DetailedTableConstructor(error, warning, low, setting.Percent) : new SymbolTableConstructor();
 
             float y = 0f;
             float yy = 0f;
@@ -381,7 +382,7 @@ namespace RCMReport.eplug
             int rowsForOnePage = addCaptionToEachPage ? 38 : 15;
 
             if (resSumTD.Rows.Count > 0)
-                AddTablePanel(xrt, resSumTD, ReportInterval.AllData, range, new TCS(), limitsTD, ref y, ref firstCaption, ref panel, ref yy);
+                AddTablePanel(xrt, resSumTD, ReportInterval.AllData, range, new SymbolTableConstructor(), limitsTD, ref y, ref firstCaption, ref panel, ref yy);
 
          
 
@@ -629,7 +630,7 @@ namespace RCMReport.eplug
 
 
 
-        class TC : TableConstructor<RCMStats>
+        class DetailedTableConstructor : TableConstructor<RCMStats>
         {
             int Digits;
 
@@ -638,7 +639,7 @@ namespace RCMReport.eplug
             bool low;
             bool percent;
 
-            public TC(bool error, bool warning, bool low, bool percent)
+            public DetailedTableConstructor(bool error, bool warning, bool low, bool percent)
             {
                 this.error = error;
                 this.warning = warning;
@@ -747,7 +748,7 @@ namespace RCMReport.eplug
 
         }
 
-        class TCS : TableConstructor<RCMStats>
+        class SymbolTableConstructor : TableConstructor<RCMStats>
         {
             public override void SetCells(XRTableRowCollection rows, int row, int col, RCMStats rcm)
             {
@@ -1550,7 +1551,7 @@ namespace RCMReport.eplug
             float yy = 0;
             XRPanel panel = AddPanel(xrt, ref y, ref yy);
 
-            TableConstructor<RCMStats> tc = new TCS();
+            TableConstructor<RCMStats> tc = new SymbolTableConstructor();
 
 
 
