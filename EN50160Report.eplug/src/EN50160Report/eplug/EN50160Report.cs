@@ -1122,7 +1122,7 @@ namespace EN50160Report.eplug
                 maxOver = 0;
             SortedList<EventRow> lstOverSr = null;
             SortedList<EventRow> lstUnderSr = null;
-            EventRow rrr;
+            EventRow eventRow;
             var archDescr = ArchDescriptionDB.CreateArchiveDescription(5, rec.identifyDB);
             if (archDescr == null)
                 return;
@@ -1233,7 +1233,7 @@ namespace EN50160Report.eplug
                             {
                                 if (lstUnder)
                                 {
-                                    rrr = new EventRow()
+                                    eventRow = new EventRow()
                                     {
                                         Duration = dur,
                                         Max = max,
@@ -1241,7 +1241,7 @@ namespace EN50160Report.eplug
                                         Phase = prpPhase.GetValue(a) as string,
                                         Typ = UniArchiveBase.GetVEType(ev),
                                     };
-                                    lstUnderSr.AddSort(rrr);
+                                    lstUnderSr.AddSort(eventRow);
                                 }
                                 else if (srtUnder)
                                     lstUnderSr.Total++;
@@ -1250,7 +1250,7 @@ namespace EN50160Report.eplug
                             {
                                 if (lstOver)
                                 {
-                                    rrr = new EventRow()
+                                    eventRow = new EventRow()
                                     {
                                         Duration = dur,
                                         Max = max,
@@ -1258,7 +1258,7 @@ namespace EN50160Report.eplug
                                         Phase = prpPhase.GetValue(a) as string,
                                         Typ = UniArchiveBase.GetVEType(ev),
                                     };
-                                    lstOverSr.AddSort(rrr);
+                                    lstOverSr.AddSort(eventRow);
                                 }
                                 else if (srtOver)
                                     lstOverSr.Total++;
@@ -1443,36 +1443,36 @@ namespace EN50160Report.eplug
         /// </summary>
         private void GetSumSet(TWeekStatus PQWeek)
         {
-            SmpPqSettings oo = null;
+            SmpPqSettings merged = null;
 
             foreach (SmpPqSettings so in PQWeek.pqSets)
             {
-                if (oo == null)
-                    oo = so;
+                if (merged == null)
+                    merged = so;
                 else
                 {
-                    SmpPqSettings nn = new SmpPqSettings();
-                    nn.f_allHighBand = (oo.f_allHighBand == so.f_allHighBand) ? oo.f_allHighBand : unchecked((ushort)0xFFFF);
-                    nn.f_allLowBand = (oo.f_allLowBand == so.f_allLowBand) ? oo.f_allLowBand : unchecked((ushort)0xFFFF);
-                    nn.f_mostHighBand = (oo.f_mostHighBand == so.f_mostHighBand) ? oo.f_mostHighBand : unchecked((ushort)0xFFFF);
-                    nn.f_mostLowBand = (oo.f_mostLowBand == so.f_mostLowBand) ? oo.f_mostLowBand : unchecked((ushort)0xFFFF);
-                    nn.Plt_mostLimit = (oo.Plt_mostLimit == so.Plt_mostLimit) ? oo.Plt_mostLimit : unchecked((ushort)0xFFFF);
-                    nn.Pst_mostLimit = (oo.Pst_mostLimit == so.Pst_mostLimit) ? oo.Pst_mostLimit : unchecked((ushort)0xFFFF);
-                    nn.THDU_Limit = (oo.THDU_Limit == so.THDU_Limit) ? oo.THDU_Limit : unchecked((ushort)0xFFFF);
-                    nn.U_allHighBand = (oo.U_allHighBand == so.U_allHighBand) ? oo.U_allHighBand : unchecked((ushort)0xFFFF);
-                    nn.U_allLowBand = (oo.U_allLowBand == so.U_allLowBand) ? oo.U_allLowBand : unchecked((ushort)0xFFFF);
-                    nn.U_mostHighBand = (oo.U_mostHighBand == so.U_mostHighBand) ? oo.U_mostHighBand : unchecked((ushort)0xFFFF);
-                    nn.U_mostLowBand = (oo.U_mostLowBand == so.U_mostLowBand) ? oo.U_mostLowBand : unchecked((ushort)0xFFFF);
-                    nn.UNB_U_allLimit = (oo.UNB_U_allLimit == so.UNB_U_allLimit) ? oo.UNB_U_allLimit : unchecked((ushort)0xFFFF);
-                    nn.UNB_U_mostLimit = (oo.UNB_U_mostLimit == so.UNB_U_mostLimit) ? oo.UNB_U_mostLimit : unchecked((ushort)0xFFFF);
-                    nn.NomF = (oo.NomF == so.NomF) ? oo.NomF : Single.NegativeInfinity;
-                    nn.harm_Limit = new ushort[64];
+                    SmpPqSettings combined = new SmpPqSettings();
+                    combined.f_allHighBand = (merged.f_allHighBand == so.f_allHighBand) ? merged.f_allHighBand : unchecked((ushort)0xFFFF);
+                    combined.f_allLowBand = (merged.f_allLowBand == so.f_allLowBand) ? merged.f_allLowBand : unchecked((ushort)0xFFFF);
+                    combined.f_mostHighBand = (merged.f_mostHighBand == so.f_mostHighBand) ? merged.f_mostHighBand : unchecked((ushort)0xFFFF);
+                    combined.f_mostLowBand = (merged.f_mostLowBand == so.f_mostLowBand) ? merged.f_mostLowBand : unchecked((ushort)0xFFFF);
+                    combined.Plt_mostLimit = (merged.Plt_mostLimit == so.Plt_mostLimit) ? merged.Plt_mostLimit : unchecked((ushort)0xFFFF);
+                    combined.Pst_mostLimit = (merged.Pst_mostLimit == so.Pst_mostLimit) ? merged.Pst_mostLimit : unchecked((ushort)0xFFFF);
+                    combined.THDU_Limit = (merged.THDU_Limit == so.THDU_Limit) ? merged.THDU_Limit : unchecked((ushort)0xFFFF);
+                    combined.U_allHighBand = (merged.U_allHighBand == so.U_allHighBand) ? merged.U_allHighBand : unchecked((ushort)0xFFFF);
+                    combined.U_allLowBand = (merged.U_allLowBand == so.U_allLowBand) ? merged.U_allLowBand : unchecked((ushort)0xFFFF);
+                    combined.U_mostHighBand = (merged.U_mostHighBand == so.U_mostHighBand) ? merged.U_mostHighBand : unchecked((ushort)0xFFFF);
+                    combined.U_mostLowBand = (merged.U_mostLowBand == so.U_mostLowBand) ? merged.U_mostLowBand : unchecked((ushort)0xFFFF);
+                    combined.UNB_U_allLimit = (merged.UNB_U_allLimit == so.UNB_U_allLimit) ? merged.UNB_U_allLimit : unchecked((ushort)0xFFFF);
+                    combined.UNB_U_mostLimit = (merged.UNB_U_mostLimit == so.UNB_U_mostLimit) ? merged.UNB_U_mostLimit : unchecked((ushort)0xFFFF);
+                    combined.NomF = (merged.NomF == so.NomF) ? merged.NomF : Single.NegativeInfinity;
+                    combined.harm_Limit = new ushort[64];
                     for (int i = 0; i < 64; i++)
-                        nn.harm_Limit[i] = (oo.harm_Limit[i] == so.harm_Limit[i]) ? oo.harm_Limit[i] : unchecked((ushort)0xFFFF);
-                    oo = nn;
+                        combined.harm_Limit[i] = (merged.harm_Limit[i] == so.harm_Limit[i]) ? merged.harm_Limit[i] : unchecked((ushort)0xFFFF);
+                    merged = combined;
                 }
             }
-            PQWeek.pqSet = oo;
+            PQWeek.pqSet = merged;
         }
         /// <summary>
         /// Starts a new panel 10 units below the previous one. yy restarts at 0 because positions
