@@ -19,7 +19,7 @@ namespace Client.Panels
         public int msgID;
         System.Windows.Forms.Timer timer2 = new System.Windows.Forms.Timer();
 
-        int tmr = 1;
+        int tickCount = 1;
 
         private SmpIdentify _ident = null;
         private int _DevID = 0;
@@ -202,21 +202,21 @@ namespace Client.Panels
         {
 
             // Ticks 1 to 10 fill the bar in steps of ten, reaching 100 on tick 10.
-            if (tmr <= 10)
+            if (tickCount <= 10)
             {
-                progressBar1.Value = tmr * 10;
+                progressBar1.Value = tickCount * 10;
             }
             // On the eleventh tick the countdown stops and one GETACTDATA request goes out. The
             // timer stays off until FillData gets the reply, so only one request is outstanding at
             // a time.
-            if (tmr >= 11)
+            if (tickCount >= 11)
             {
                 this.msgID = this.Main.queues.Send("GETACTDATA", _DevID);
                 // Reset to 0 so the increment below starts the next cycle at 1.
-                tmr = 0;
+                tickCount = 0;
                 timer2.Enabled = false;
             }
-            tmr++;
+            tickCount++;
         }
 
         private void trackBarControl1_EditValueChanged(object sender, System.EventArgs e)

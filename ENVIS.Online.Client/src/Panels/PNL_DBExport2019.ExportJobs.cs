@@ -446,7 +446,7 @@ namespace Client.Panels
             cbELMAgg.SelectedItem = new Period((int)_Setting.AgregationIntervalELM / 1000);
             cbPQMainAgg.SelectedItem = new Period((int)_Setting.AgregationIntervalPQ / 1000);
             cbEType.SelectedIndex = _Setting.EnergyAggType == QUADETOR.Types.EEnergyAggType.Profile ? 1 : 0;
-            t = _Setting.FileType;
+            fileType = _Setting.FileType;
             if (_Setting.InstrumentList)
             {
                 chk = new MyChkItem2019(GlobalTR.ObjectList);

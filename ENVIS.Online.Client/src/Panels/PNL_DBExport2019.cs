@@ -243,7 +243,7 @@ namespace Client.Panels
         /// </summary>
         ENVIS.Facade.IExportPlugin selExp;
         TypeOfObject selExpType;
-        QUADETOR.Types.EFileType t;
+        QUADETOR.Types.EFileType fileType;
         bool InstrumentList_DontUpdate;
         /// <summary>
         /// This and SelectedRecordsMname have different element types, SmpMeasNameDB and

@@ -50,14 +50,14 @@ namespace Client.Panels.Sched
 			l.Text = name;
 			l.Parent = ctr;
 
-			Control nmr = null;
-			int l1 = GetLocationByTime(TS, timescale, ref nmr);
+			Control hourCell = null;
+			int l1 = GetLocationByTime(TS, timescale, ref hourCell);
 			int right = 0;
 			l.Left = l1;
-			l.Start = nmr;
+			l.Start = hourCell;
 			// Position within the start hour cell, e.g. a cell at Left 300 and Width 40 at 14:30
 			// gives X 320 and 50 percent.
-			l.StartPercent = (float)(l.Left - nmr.Left) / (float)nmr.Width * 100;
+			l.StartPercent = (float)(l.Left - hourCell.Left) / (float)hourCell.Width * 100;
 
 			// The end crosses midnight, so the task is split into a bar after midnight and one
 			// before it.
@@ -75,34 +75,34 @@ namespace Client.Panels.Sched
 				l.Text = l.Text + "..";
 				l1b.Parent = ctr;
 
-				l1b.Left = GetLocationByTime(new TimeSpan(0, 0, 0), timescale, ref nmr);
+				l1b.Left = GetLocationByTime(new TimeSpan(0, 0, 0), timescale, ref hourCell);
 				
-				l1b.Start = nmr;
-				l1b.StartPercent = (float)(l1b.Left - nmr.Left) / (float)nmr.Width * 100;
+				l1b.Start = hourCell;
+				l1b.StartPercent = (float)(l1b.Left - hourCell.Left) / (float)hourCell.Width * 100;
 
-				l1b.Width = GetLocationByTime(TS + dur - new TimeSpan(24,0,0), timescale, ref nmr) - l1b.Left;
+				l1b.Width = GetLocationByTime(TS + dur - new TimeSpan(24,0,0), timescale, ref hourCell) - l1b.Left;
 
-				l1b.End = nmr;
-				l1b.EndPercent = (float)(l1b.Left + l1b.Width - nmr.Left) / (float)nmr.Width * 100;
+				l1b.End = hourCell;
+				l1b.EndPercent = (float)(l1b.Left + l1b.Width - hourCell.Left) / (float)hourCell.Width * 100;
 
 				(ctr as Panel).Controls.Add(l1b);
 				l1b.BringToFront();
 				l1b.Show();
 
 				//2. Create Label before midnight
-				right = GetLocationByTime(new TimeSpan(23,59,59), timescale, ref nmr);
+				right = GetLocationByTime(new TimeSpan(23,59,59), timescale, ref hourCell);
 				l.Width = right - l1;
 
-				l.End = nmr;
-				l.EndPercent = (float)(l.Left + l.Width - nmr.Left) / (float)nmr.Width * 100;
+				l.End = hourCell;
+				l.EndPercent = (float)(l.Left + l.Width - hourCell.Left) / (float)hourCell.Width * 100;
 			}
 			else
 			{
-				right = GetLocationByTime(dur + TS, timescale, ref nmr);
+				right = GetLocationByTime(dur + TS, timescale, ref hourCell);
 				l.Width = right - l1;
 
-				l.End = nmr;
-				l.EndPercent = (float)(l.Left + l.Width - nmr.Left) / (float)nmr.Width * 100;
+				l.End = hourCell;
+				l.EndPercent = (float)(l.Left + l.Width - hourCell.Left) / (float)hourCell.Width * 100;
 			}
 
 			(ctr as Panel).Controls.Add(l);
@@ -114,9 +114,9 @@ namespace Client.Panels.Sched
 		/// <summary>
 		/// Maps a time of day to an x offset on the time scale: the hour picks a cell of timescale,
 		/// which must be a PNL_TimeBase, and minutes take a share of its width. Seconds are
-		/// ignored. nmr returns the chosen cell, and a negative X is clamped to 0.
+		/// ignored. hourCell returns the chosen cell, and a negative X is clamped to 0.
 		/// </summary>
-		private int GetLocationByTime(TimeSpan TS, Control timescale, ref Control nmr)
+		private int GetLocationByTime(TimeSpan TS, Control timescale, ref Control hourCell)
 		{
 			Control returnctrl = null;
 
@@ -150,7 +150,7 @@ namespace Client.Panels.Sched
 
 			int X = returnctrl.Location.X + (returnctrl.Width * TS.Minutes / 60);
 
-			nmr = returnctrl;
+			hourCell = returnctrl;
 			if (X < 0) return 0; else
 			return X;
 		}
