@@ -38,9 +38,9 @@ namespace Filestream.Installer
 			{
 				ManagementScope scope =
 					new ManagementScope(@"\\" + svr.NetName + @"\root\Microsoft\SqlServer\ComputerManagement" + svr.VersionMajor);
-				bool i64 = is64BitOS();
+				bool is64bit = is64BitOS();
 				// Selects the 64-bit or 32-bit WMI provider to match the operating system.
-				scope.Options.Context.Add("__ProviderArchitecture", i64 ? 64 : 32);
+				scope.Options.Context.Add("__ProviderArchitecture", is64bit ? 64 : 32);
 				scope.Connect();
 
 				string serviceName = svr.ServiceName;
@@ -90,16 +90,16 @@ namespace Filestream.Installer
 				}
 				else if (ret == 0x80041008)
 				{
-					// i32 is true when the platform string ends in "x64". The message and exit
+					// svr64 is true when the platform string ends in "x64". The message and exit
 					// code depend on whether that differs from the operating system's bitness.
-					bool i32 = svr.Platform.EndsWith("x64");
-					if (i64 && !i32)
+					bool svr64 = svr.Platform.EndsWith("x64");
+					if (is64bit && !svr64)
 					{
 						ConsoleErrorWrite("32bit sql vs 64bit OS");
 						MessageBox.Show(string.Format(GlobalTR.YouCannotEnableFILESTREAMOnA0BitVersionOfSQLServerRunningOnA1BitOperatingSystem, 32, 64), GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						Environment.ExitCode = -4;
 					}
-					else if (!i64 && i32)
+					else if (!is64bit && svr64)
 					{
 						ConsoleErrorWrite("64bit sql vs 32bit OS");
 						MessageBox.Show(string.Format(GlobalTR.YouCannotEnableFILESTREAMOnA0BitVersionOfSQLServerRunningOnA1BitOperatingSystem, 64, 32), GlobalTR.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand);
