@@ -103,7 +103,7 @@ namespace DashBoard3
             }
             catch(Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
         }
 

@@ -687,8 +687,8 @@ namespace DashBoard3
             }
             catch (Exception ex)
             {
-                // Errors are handed to Zapamatuj.ex and not rethrown.
-                Zapamatuj.ex(ex);
+                // Errors are handed to Zapamatuj.LogException and not rethrown.
+                Zapamatuj.LogException(ex);
             }
         }
         #endregion

@@ -182,7 +182,7 @@ namespace ENVIS.Business
                 }
                 catch (Exception e)
                 {
-                    Zapamatuj.ex(e);
+                    Zapamatuj.LogException(e);
                 }
             }
 
@@ -261,7 +261,7 @@ namespace ENVIS.Business
                 }
                 catch (Exception e)
                 {
-                    Zapamatuj.ex(e);
+                    Zapamatuj.LogException(e);
                 }
             }
             string GetUniqueFileName(ZipFile z, string FileName)

@@ -856,7 +856,7 @@ public partial class ServiceBll
 			catch (Exception ex)
 			{
 				// Any failure is only logged, so some records may already have been saved.
-				Zapamatuj.ex(ex);
+				Zapamatuj.LogException(ex);
 			}
 		}
 	}

@@ -75,7 +75,7 @@ namespace ENVIS.Business
               }
             }
             catch (Exception ex) {
-              Zapamatuj.ex(ex);
+              Zapamatuj.LogException(ex);
             }
           }
         }

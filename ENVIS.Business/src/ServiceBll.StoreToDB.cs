@@ -367,7 +367,7 @@ namespace ENVIS.Business
 
                 }catch(Exception e)
                 {
-                    Zapamatuj.ex(e);
+                    Zapamatuj.LogException(e);
                     return null;
                 }
 
@@ -461,7 +461,7 @@ namespace ENVIS.Business
                         }
                     }catch(Exception e)
                     {
-                        Zapamatuj.ex(e);
+                        Zapamatuj.LogException(e);
 
                         return null;
                     }
@@ -548,7 +548,7 @@ namespace ENVIS.Business
                 }
                 catch (Exception e)
                 {
-                    Zapamatuj.ex(e);
+                    Zapamatuj.LogException(e);
 
                     return false;
                 }
@@ -782,7 +782,7 @@ namespace ENVIS.Business
                             _mName = (dowMan.RecPath as SmpMeasNameDB).Clone(BwSession, true);
                         }catch(Exception e)
                         {
-                            Zapamatuj.ex(e);
+                            Zapamatuj.LogException(e);
                             return null;
                         }
 
@@ -800,7 +800,7 @@ namespace ENVIS.Business
                     }
                     catch(Exception e)
                     {
-                        Zapamatuj.ex(e);
+                        Zapamatuj.LogException(e);
                         return null;
                     }
 

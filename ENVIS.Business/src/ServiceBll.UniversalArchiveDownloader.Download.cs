@@ -169,7 +169,7 @@ namespace ENVIS.Business {
 					return r;
 				}
 				catch (Exception ex) {
-					Zapamatuj.ex(ex);
+					Zapamatuj.LogException(ex);
 				}
 
 				return null;

@@ -542,7 +542,7 @@ namespace ENVIS.Business
                     }
                     catch(Exception ex)
                     {
-                        Zapamatuj.ex(ex);
+                        Zapamatuj.LogException(ex);
                     }
                     return false;
                 }
@@ -673,7 +673,7 @@ namespace ENVIS.Business
                     }
                     catch (Exception ex)
                     {
-                        Zapamatuj.ex(ex);
+                        Zapamatuj.LogException(ex);
                         return false;
                     }
 
@@ -807,7 +807,7 @@ namespace ENVIS.Business
                         }
                     }
                     catch(Exception ex)
-                    { QUADETOR.Lib.Zapamatuj.ex(ex); }
+                    { QUADETOR.Lib.Zapamatuj.LogException(ex); }
                     if (mName == null)
                         return false;
 

@@ -251,7 +251,7 @@ namespace ENVIS.Business
                 catch (Exception ex)
                 {
                     p.s = null;
-                    Zapamatuj.ex(ex);
+                    Zapamatuj.LogException(ex);
                 }
             }
 
@@ -517,7 +517,7 @@ namespace ENVIS.Business
 					catch (Exception)
 					{
 					}
-                    Zapamatuj.ex(e);
+                    Zapamatuj.LogException(e);
                 }
                 // This is cleanup code, the process will will continue executing in spite of this cleanup failing
                 try

@@ -87,7 +87,7 @@ namespace ENVIS.Daq
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
                 return null;
             }
         }

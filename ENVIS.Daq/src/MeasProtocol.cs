@@ -134,7 +134,7 @@ namespace ENVIS.Daq
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
             return false;
         }

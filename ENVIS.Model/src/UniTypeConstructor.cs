@@ -143,7 +143,7 @@
                 catch (Exception e)
                 {
                     ret = false;
-                    Zapamatuj.ex(e);
+                    Zapamatuj.LogException(e);
                 }
                 return ret;
             }

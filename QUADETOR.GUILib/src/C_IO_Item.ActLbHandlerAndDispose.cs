@@ -55,7 +55,7 @@ namespace QUADETOR.GUILib
                 }
                 catch (Exception ex)
                 {
-                    Zapamatuj.ex(ex);
+                    Zapamatuj.LogException(ex);
                 }
                 GUI = false;
                 it.UpdateButton();

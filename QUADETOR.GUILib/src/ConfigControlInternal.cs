@@ -123,7 +123,7 @@ namespace QUADETOR.GUILib
       }
       catch (Exception es)
       {
-        Zapamatuj.ex(es);
+        Zapamatuj.LogException(es);
       }
     }
     /// <summary>
@@ -541,7 +541,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
         }
 
@@ -573,7 +573,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
         }
 
@@ -627,7 +627,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
 
         }
@@ -646,7 +646,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
 
         }
@@ -665,7 +665,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
         }
 
@@ -705,7 +705,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
 
         }
@@ -763,7 +763,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
         }
 
@@ -787,7 +787,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
         }
 
@@ -842,7 +842,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
         }
 
@@ -858,7 +858,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
 
         }
@@ -875,7 +875,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
         }
 
@@ -934,7 +934,7 @@ namespace QUADETOR.GUILib
         }
         catch (Exception es)
         {
-          Zapamatuj.ex(es);
+          Zapamatuj.LogException(es);
         }
       }
 
@@ -958,7 +958,7 @@ namespace QUADETOR.GUILib
         }
         catch (Exception es)
         {
-          Zapamatuj.ex(es);
+          Zapamatuj.LogException(es);
         }
       }
 
@@ -981,7 +981,7 @@ namespace QUADETOR.GUILib
         }
         catch (Exception es)
         {
-          Zapamatuj.ex(es);
+          Zapamatuj.LogException(es);
         }
       }
 
@@ -995,7 +995,7 @@ namespace QUADETOR.GUILib
         }
         catch (Exception es)
         {
-          Zapamatuj.ex(es);
+          Zapamatuj.LogException(es);
         }
       }
 
@@ -1009,7 +1009,7 @@ namespace QUADETOR.GUILib
         }
         catch (Exception es)
         {
-          Zapamatuj.ex(es);
+          Zapamatuj.LogException(es);
         }
       }
 
@@ -1025,7 +1025,7 @@ namespace QUADETOR.GUILib
           }
           catch (Exception es)
           {
-            Zapamatuj.ex(es);
+            Zapamatuj.LogException(es);
           }
         }
       }
@@ -1130,7 +1130,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception es)
             {
-              Zapamatuj.ex(es);
+              Zapamatuj.LogException(es);
             }
           }
           if (n.style == UniversalConfigsManager.NodeStyle.ComboBox)
@@ -1149,7 +1149,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception es)
             {
-              Zapamatuj.ex(es);
+              Zapamatuj.LogException(es);
             }
           }
 

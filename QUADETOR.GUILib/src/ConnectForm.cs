@@ -41,7 +41,7 @@ namespace QUADETOR.GUILib
             if (!string.IsNullOrEmpty(last))
             {
                 try { panel.SetGuiByDeviceUrl(new DeviceUrl(last)); }
-                catch (Exception ex) { Zapamatuj.ex(ex); }
+                catch (Exception ex) { Zapamatuj.LogException(ex); }
             }
             LabelControl lUser = new LabelControl() { Text = GlobalTR.UserName + ":", Location = new Point(12, 106) };
             tUser = new TextEdit() { Location = new Point(110, 102), Width = 150 };

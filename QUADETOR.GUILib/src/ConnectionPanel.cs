@@ -160,7 +160,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
             if (!string.IsNullOrEmpty(sel))
                 cb_serialPorts.Text = sel;

@@ -44,7 +44,7 @@ namespace QUADETOR.GUILib
 			}
 			catch (Exception ex)
 			{
-				Zapamatuj.ex(ex);
+				Zapamatuj.LogException(ex);
 			}
 		}
 	}

@@ -84,7 +84,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
                 return null;
             }
         }
@@ -279,7 +279,7 @@ namespace QUADETOR.GUILib
                     }
                     catch (Exception ex)
                     {
-                        Zapamatuj.ex(ex);
+                        Zapamatuj.LogException(ex);
                         continue;
                     }
                     if (d == null || d.DateMin == DateTime.MinValue || d.DateMax == DateTime.MaxValue)

@@ -32,7 +32,7 @@ namespace QUADETOR.GUILib
                 return;
 
             // An exception stops the remaining steps, so later items keep their earlier values. It
-            // goes to Zapamatuj.ex and is not rethrown.
+            // goes to Zapamatuj.LogException and is not rethrown.
             try
             {
                 // Step items take a zero-based index, but labels count from one: the index is the
@@ -78,7 +78,7 @@ namespace QUADETOR.GUILib
             }
             catch (Exception ex)
             {
-                QUADETOR.Lib.Zapamatuj.ex(ex);
+                QUADETOR.Lib.Zapamatuj.LogException(ex);
             }
         }
 

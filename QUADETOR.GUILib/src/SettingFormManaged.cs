@@ -63,7 +63,7 @@ namespace QUADETOR.GUILib
                 }
                 catch (Exception ex)
                 {
-                    Zapamatuj.ex(ex);
+                    Zapamatuj.LogException(ex);
                 }
                 if (s != null)
                     AddStructure(s, true);

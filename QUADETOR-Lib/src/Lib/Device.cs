@@ -307,7 +307,7 @@ namespace QUADETOR.Lib
                     }
                 }
             } catch (Exception ex) {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
         }
 

@@ -470,7 +470,7 @@ namespace QUADETOR.Lib
             }
             catch(Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
             // A probe left open by an exception in the loop is closed here. Close may run twice
             // for the last probe, and its failure is ignored.
@@ -2149,7 +2149,7 @@ namespace QUADETOR.Lib
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
             return null;
         }
@@ -2181,7 +2181,7 @@ namespace QUADETOR.Lib
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
             return false;
         }

@@ -156,7 +156,7 @@ namespace QUADETOR.Lib
             }
             catch (Exception e)
             {
-                Zapamatuj.ex(e);
+                Zapamatuj.LogException(e);
                 return null;
             }
 

@@ -57,7 +57,7 @@ namespace QUADETOR.Lib
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
 
             return false;
@@ -84,7 +84,7 @@ namespace QUADETOR.Lib
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
 
             Started = false;

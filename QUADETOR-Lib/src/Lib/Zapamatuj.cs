@@ -24,7 +24,7 @@ namespace QUADETOR.Lib
         /// </summary>
         public static string[] Output;
 
-        public static void ex(Exception e)
+        public static void LogException(Exception e)
         {
             log.Error(e);
         }
@@ -47,7 +47,7 @@ namespace QUADETOR.Lib
             }
             catch (Exception e)
             {
-                ex(e);
+                LogException(e);
                 return defValue;
             }
         }
@@ -67,7 +67,7 @@ namespace QUADETOR.Lib
             }
             catch (Exception e)
             {
-                ex(e);
+                LogException(e);
             }
         }
 

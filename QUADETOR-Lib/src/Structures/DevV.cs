@@ -196,7 +196,7 @@ namespace QUADETOR.Structures
 
             catch (Exception err)
             {
-                QUADETOR.Lib.Zapamatuj.ex(err);
+                QUADETOR.Lib.Zapamatuj.LogException(err);
             }
         }
 

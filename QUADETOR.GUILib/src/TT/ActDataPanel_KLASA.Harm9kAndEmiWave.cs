@@ -74,7 +74,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception ex)
             {
-                QUADETOR.Lib.Zapamatuj.ex(ex);
+                QUADETOR.Lib.Zapamatuj.LogException(ex);
             }
         }
 

@@ -96,7 +96,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception e)
             {
-                Zapamatuj.ex(e);
+                Zapamatuj.LogException(e);
             }
         }
 
@@ -110,7 +110,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
         }
 

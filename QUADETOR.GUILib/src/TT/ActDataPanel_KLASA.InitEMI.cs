@@ -25,7 +25,7 @@ namespace QUADETOR.GUILib.TT
         /// <summary>
         /// Builds the three EMI grids (present values, energy counters, avg/max/min) and fills the
         /// waveform selector. Each grid has a label column plus four columns per connected module.
-        /// Any exception is passed to Zapamatuj.ex and swallowed, so a failure part-way leaves the
+        /// Any exception is passed to Zapamatuj.LogException and swallowed, so a failure part-way leaves the
         /// grids partly built.
         /// </summary>
         private void InitEMI()
@@ -594,7 +594,7 @@ namespace QUADETOR.GUILib.TT
             catch (Exception e)
             {
                 // The exception is only logged, and the grids keep whatever was built before it.
-                Zapamatuj.ex(e);
+                Zapamatuj.LogException(e);
             }
         }
 

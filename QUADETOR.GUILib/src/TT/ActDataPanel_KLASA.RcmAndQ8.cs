@@ -122,7 +122,7 @@ namespace QUADETOR.GUILib.TT
                 pcRCM.Recalculate();
                 
             }
-			catch (Exception ex) { Zapamatuj.ex(ex); }
+			catch (Exception ex) { Zapamatuj.LogException(ex); }
 		}
         /// <summary>
         /// Заполнение RCM сетки значениями - при каждом обновлении значений
@@ -185,7 +185,7 @@ namespace QUADETOR.GUILib.TT
                     }
                 }
             }
-			catch (Exception ex) { Zapamatuj.ex(ex); }
+			catch (Exception ex) { Zapamatuj.LogException(ex); }
 			}
 
 
@@ -456,7 +456,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
         }
 
@@ -664,7 +664,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception ex)
             { 
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
         }
 

@@ -319,7 +319,7 @@ namespace QUADETOR.GUILib.TT
                                 strbuf = QUADETORConvert.DoubleToString(ActDataC.AI[i], ActDataC.AI[i] >= 1 ? 3 : 6) + LcO_AIu[i];
                                 IO.SetValue(8, ttrow, strbuf);
                             }
-                            catch (Exception ex) { Zapamatuj.ex(ex); }
+                            catch (Exception ex) { Zapamatuj.LogException(ex); }
                             ttrow++;
                         }
                     }
@@ -340,7 +340,7 @@ namespace QUADETOR.GUILib.TT
                                 strbuf = Zapamatuj.FloatToString(ActDataC.AO[i], 3, ref prefix2) + " " + prefix2 + "[mA]";
                                 IO.SetValue(8, ttrow, strbuf);
                             }
-                            catch (Exception ex) { Zapamatuj.ex(ex); }
+                            catch (Exception ex) { Zapamatuj.LogException(ex); }
                             ttrow++;
                         }
                     }
@@ -397,7 +397,7 @@ namespace QUADETOR.GUILib.TT
                                     else strbuf += "$1";
                                     IO.SetValue(8, ttrow, strbuf);
                                 }
-                                catch (Exception ex) { Zapamatuj.ex(ex); }
+                                catch (Exception ex) { Zapamatuj.LogException(ex); }
                                 // Each hour meter always takes two rows, plus three more from IO
                                 // version 5 on. Rows advance even when the data arrays are null,
                                 // so rows below keep their place.
@@ -406,7 +406,7 @@ namespace QUADETOR.GUILib.TT
                                 {
                                     if (ActDataC.HMcnt != null) IO.SetValue(8, ttrow, ActDataC.HMcnt[i].ToString());
                                 }
-                                catch (Exception ex) { Zapamatuj.ex(ex); }
+                                catch (Exception ex) { Zapamatuj.LogException(ex); }
                                 ttrow++;
                                 if (IO_Version >= 5)
                                 {
@@ -496,7 +496,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
             #endregion
             #region ruzna data

@@ -74,7 +74,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception exc)
             {
-                Lib.Zapamatuj.ex(exc);
+                Lib.Zapamatuj.LogException(exc);
             }
         }
         //*****************************************************************************************************

@@ -64,7 +64,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception e)
             {
-                Zapamatuj.ex(e);
+                Zapamatuj.LogException(e);
             }
         }
 
@@ -81,7 +81,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception e)
             {
-                Zapamatuj.ex(e);
+                Zapamatuj.LogException(e);
             }
         }
 
@@ -563,7 +563,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception e)
             {
-                Zapamatuj.ex(e);
+                Zapamatuj.LogException(e);
             }
         }
 

@@ -61,7 +61,7 @@ namespace QUADETOR.GUILib.TT
             catch (Exception ex)
             {
                 // Errors are logged only. The panel may then remain partly built.
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
         }
 
@@ -81,7 +81,7 @@ namespace QUADETOR.GUILib.TT
             catch (Exception ex)
             {
                 // Errors are logged and swallowed, so one bad update does not stop the next.
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
         }
 
@@ -496,7 +496,7 @@ namespace QUADETOR.GUILib.TT
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
             }
         }
 

@@ -49,7 +49,7 @@ namespace QUADETOR.GUILib.TT
 			}
 			catch (Exception e)
 			{
-				Zapamatuj.ex(e);
+				Zapamatuj.LogException(e);
 			}
 		}
 
@@ -63,7 +63,7 @@ namespace QUADETOR.GUILib.TT
 			}
 			catch (Exception e)
 			{
-				Zapamatuj.ex(e);
+				Zapamatuj.LogException(e);
 			}
 		}
 		private void Init()
@@ -351,7 +351,7 @@ namespace QUADETOR.GUILib.TT
 				}
 				catch (Exception e)
 				{
-					Zapamatuj.ex(e);
+					Zapamatuj.LogException(e);
 				}
 				return 0x00FF;
 			}

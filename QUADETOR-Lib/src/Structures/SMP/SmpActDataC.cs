@@ -499,7 +499,7 @@ namespace QUADETOR.Structures.SMP
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
                 ok = false;
             }
             FunkcniKomunikace = ok;

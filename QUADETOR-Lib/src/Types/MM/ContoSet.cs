@@ -586,7 +586,7 @@ namespace QUADETOR.Types.MM
             }
             catch (Exception ex)
             {
-                Lib.Zapamatuj.ex(ex);
+                Lib.Zapamatuj.LogException(ex);
             }
             return null;
 
@@ -634,7 +634,7 @@ namespace QUADETOR.Types.MM
             }
             catch (Exception ex)
             {
-                Lib.Zapamatuj.ex(ex);
+                Lib.Zapamatuj.LogException(ex);
             }
         }
     }

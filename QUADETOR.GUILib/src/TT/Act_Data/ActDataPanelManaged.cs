@@ -159,7 +159,7 @@ namespace QUADETOR.GUILib.TT.Act_Data
                 }
                 catch (Exception ex)
                 {
-                    Zapamatuj.ex(ex);
+                    Zapamatuj.LogException(ex);
                 }
                 finally
                 {

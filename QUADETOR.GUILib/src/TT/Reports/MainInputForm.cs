@@ -140,7 +140,7 @@ namespace QUADETOR.GUILib.TT.Reports
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
                 return null;
             }
         }
@@ -161,7 +161,7 @@ namespace QUADETOR.GUILib.TT.Reports
             }
             catch (Exception ex)
             {
-                Zapamatuj.ex(ex);
+                Zapamatuj.LogException(ex);
                 return null;
             }
         }
@@ -263,7 +263,7 @@ namespace QUADETOR.GUILib.TT.Reports
                 }
                 catch (Exception ex)
                 {
-                    Zapamatuj.ex(ex);
+                    Zapamatuj.LogException(ex);
                 }
             }
             gridPercentil.DataSource = pqSet.PercentileSet;
