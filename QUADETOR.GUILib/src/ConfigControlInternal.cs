@@ -1235,7 +1235,7 @@ namespace QUADETOR.GUILib
     /// </summary>
     private void SetUri(AccordionControlElement an, string s)
     {
-      AccordionContextButton acb = an.ContextButtons[0];
+      AccordionContextButton acb = an.ContextButtons[0] as AccordionContextButton;
       if (string.IsNullOrEmpty(s))
       {
         if (acb.Caption.Length <= 4) acb.Width = 45;

@@ -471,7 +471,7 @@ namespace QUADETOR.GUILib.TT
         {
             // Unbound column with an empty field name, so the view shows only what
             // View_CustomColumnDisplayText supplies.
-            BandedGridColumn DGC = View.Columns.AddVisible("", Caption);
+            BandedGridColumn DGC = View.Columns.AddVisible("", Caption) as BandedGridColumn;
             DGC.OptionsColumn.AllowEdit = false;
             DGC.OptionsColumn.AllowSize = true;
             DGC.OptionsColumn.ReadOnly = true;
