@@ -38,11 +38,11 @@ namespace QUADETOR.GUILib
 			// The run starts from a calibrator with no harmonics set, so the fundamental test
 			// points are not distorted.
 			FlukeKalibrator.ClearHarmonics();
-			string deviceText = devM.uni.GetValue<string>(NemaRegistr.DEFAULT, "ProjectVersion", "0");
-			deviceText = deviceText + "." + devM.uni.GetValue<int>(NemaRegistr.DEFAULT, "SoftwareVersion", 0);
+			string firmware = devM.uni.GetValue<string>(NemaRegistr.DEFAULT, "ProjectVersion", "0");
+			firmware = firmware + "." + devM.uni.GetValue<int>(NemaRegistr.DEFAULT, "SoftwareVersion", 0);
 			// Firmware is shown as ProjectVersion.SoftwareVersion, in the same format as the Verze
 			// FW row of the grid header.
-			deviceText = $"{devM.ident.IdentifyStringL}; v. č.:{devM.ident.DeviceNo}; fw:{deviceText}";
+			string deviceText = $"{devM.ident.IdentifyStringL}; v. č.:{devM.ident.DeviceNo}; fw:{firmware}";
 			Report("");
 			ReportLN("");
 			ReportLN("Kalibrator", "Fluke 6100A SN:984958191");
