@@ -59,6 +59,7 @@ public class Setting : QUADETOR.GUILib.TT.Reports.PageSetup
                 QUADETOR.Lib.RegENVIS.writeBytes(key, "Quants", ms.ToArray());
             }
         }
+        base.Save(key);
     }
 
     public override void Load(string key)
