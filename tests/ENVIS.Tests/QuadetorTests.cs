@@ -209,5 +209,22 @@ namespace ENVIS.Tests
             Assert.Equal(new[] { "R0", "R2" }, cs.list[0].list.Select(x => x.Name));
             Assert.Equal(new[] { "R4" }, cs.list[1].list.Select(x => x.Name));
         }
+
+        /// <summary>
+        /// The Simon Plus calibration table: the sixteen calibration words (ending with kAnal and qAnal),
+        /// the calibration time and the MAC each keep their own bytes through a write and a read.
+        /// </summary>
+        [Fact]
+        public void SimonPlusConstants_RoundTripKeepsAnalogConstantsAndTime()
+        {
+            var time = new DateTime(2024, 3, 15, 10, 20, 30);
+            var c = new SimonPlusConstants { calIn_2 = 7, kAnal = 1234, qAnal = 567, TimeOfCalibration = time, MAC = 0x0102030405060708 };
+
+            var back = new SimonPlusConstants(c.toByteArray());
+
+            Assert.Equal(new ushort[] { 7, 1234, 567 }, new[] { back.calIn_2, back.kAnal, back.qAnal });
+            Assert.Equal(time, back.TimeOfCalibration);
+            Assert.Equal(0x0102030405060708UL, back.MAC);
+        }
     }
 }

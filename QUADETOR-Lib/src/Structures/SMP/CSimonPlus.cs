@@ -709,7 +709,7 @@ namespace QUADETOR.Structures.SMP
 		/// Byte offsets inside the 512-byte calibration table. The harmonic block starts at 254 and
 		/// holds 2 * 64 words, 256 bytes, so it ends at 510, exactly where the 2-byte CRC begins.
 		/// </summary>
-		const int DEVICE_TYPE_ADR = 20, DEVICE_HW_VERSION = 22, DEVICE_NR_ADR = 24, CAL_UI_ADR = 32, CAL_DATETIME_ADR = 60, CAL_MAC_ADR = 68, CAL_HARM_ADR = 254, TABLE_CRC_ADR = 510, CALIBR_TABLE_SIZE = 512;
+		const int DEVICE_TYPE_ADR = 20, DEVICE_HW_VERSION = 22, DEVICE_NR_ADR = 24, CAL_UI_ADR = 32, CAL_DATETIME_ADR = 64, CAL_MAC_ADR = 72, CAL_HARM_ADR = 254, TABLE_CRC_ADR = 510, CALIBR_TABLE_SIZE = 512;
 		const int SMP_PLUS_CODE = 0x34;
 
 		public SimonPlusConstants(ByteArray ba,
