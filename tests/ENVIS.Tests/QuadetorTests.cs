@@ -226,5 +226,16 @@ namespace ENVIS.Tests
             Assert.Equal(time, back.TimeOfCalibration);
             Assert.Equal(0x0102030405060708UL, back.MAC);
         }
+
+        /// <summary>
+        /// An output configuration read from the 3-byte null frame is written back as that frame.
+        /// </summary>
+        [Fact]
+        public void SmpOutputConfig_FromNullFrame_IsWrittenBack()
+        {
+            var cfg = new SmpOutputConfig(new ByteArray(3));
+
+            Assert.Equal(3, cfg.toByteArray().bytes.Length);
+        }
     }
 }

@@ -182,10 +182,12 @@ namespace QUADETOR.Structures.SMP
         /// <summary>
         /// The length is not fixed. It follows the array sizes, and null Udalost or Vystup entries
         /// contribute no bytes, so a round trip reproduces the input length only when all entries
-        /// are present.
+        /// are present. A config read from the 3-byte null frame is written back as that frame.
         /// </summary>
         public override ByteArray toByteArray()
         {
+            if (rkWh == null)
+                return new ByteArray(3);
             ByteArray retVal = new ByteArray(10);
             retVal.counter = 0;
             retVal.append_u16_BE(PulseOut);
