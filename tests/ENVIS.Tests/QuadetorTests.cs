@@ -237,5 +237,41 @@ namespace ENVIS.Tests
 
             Assert.Equal(3, cfg.toByteArray().bytes.Length);
         }
+
+        /// <summary>
+        /// An H7 calibration run whose only measurement the operator skips: its compute is skipped, and
+        /// what is written to flash is the channel's correction from before the run, not the neutral
+        /// values it was reset to for measuring.
+        /// </summary>
+        [Fact]
+        public void H7Calibration_SkippedStep_KeepsTheChannelsCorrection()
+        {
+            var ch = new H7_Channel();
+            ch.Clear();
+            ch.Type = H7_Channel.U | (1 << 8);
+            ch.k = 1.02f;
+            ch.sm = 0.5f;
+            var cm = new H7_CalibrationManager { chs = { ch } };
+            var measure = new H7_CalibrationManager.Cstep();
+            measure.Control.SetUserDialog("U", 0);
+            measure.Control.Measure = true;
+            measure.MeasuredValues.U = H7_CalibrationManager.CMeasuredValues.Init(230f);
+            measure.InitPhases();
+            var compute = new H7_CalibrationManager.Cstep();
+            compute.Control.Compute = true;
+            compute.Control.Steps.Add(measure);
+            compute.InitPhasesCompute(true, false, false);
+            var write = new H7_CalibrationManager.Cstep();
+            write.Control.WriteCalibration = write.Control.WriteCalibrationToFlash = true;
+            cm.list.AddRange(new[] { measure, compute, write });
+            cm.UserDialogEvent += s => cm.result.Skip = true;
+            float[] flashed = null;
+            cm.CalibrationWriteEvent += toFlash => { if (toFlash) flashed = new[] { ch.k, ch.sm }; return true; };
+
+            cm.Work();
+            cm.thread.Join();
+
+            Assert.Equal(new[] { 1.02f, 0.5f }, flashed);
+        }
     }
 }

@@ -14,6 +14,7 @@ namespace QUADETOR.Lib
         public List<Cstep> list = new List<Cstep>();
 
         public List<H7_Channel> chs = new List<H7_Channel>();
+        List<H7_Channel> chsBeforeReset = new List<H7_Channel>();
 
         public Cresult result = new Cresult();
         public Stopwatch sw = new Stopwatch();
@@ -495,7 +496,8 @@ namespace QUADETOR.Lib
             // Before measuring, every channel a compute step will calibrate is reset to neutral (k
             // = 1, all else 0) and written to device RAM. Readings are therefore raw and not
             // passed through old corrections. The write happens only if some value actually
-            // changed.
+            // changed. The values from before are kept for computes that cannot run.
+            chsBeforeReset = chs.Select(c => new H7_Channel(c)).ToList();
             if (ResetCalibrationTargets())
                 if (!WriteCalibration(false))
                 {
@@ -673,8 +675,8 @@ namespace QUADETOR.Lib
                     if (chs.Count > 0)
                     {
                         // Compute runs only when every referenced measurement has finished
-                        // averaging. A skipped or stopped measurement leaves the channel's
-                        // previous corrections in place.
+                        // averaging. A skipped or stopped measurement gives the channels the
+                        // reset made neutral their corrections from before the run again.
                         if (Control.Steps.All(s => s.MeasuredValues.IsCompleted))
                         {
                             if (Control.Steps.Count == 1)
@@ -921,6 +923,15 @@ namespace QUADETOR.Lib
                             }
 
 
+                        }
+                        else
+                        {
+                            for (int n = 0; n < chs.Count && n < chsBeforeReset.Count; n++)
+                            {
+                                if (Control.ActiveChannels(Control.Uphase, 4).Any(i => chs[n].isType(1, (uint)(i + 1), Control.Ugain))
+                                    || Control.ActiveChannels(Control.Iphase, 12).Any(i => chs[n].isType(2, (uint)(i + 1), Control.Igain)))
+                                    chs[n].CopyFrom(chsBeforeReset[n]);
+                            }
                         }
 
                     }
