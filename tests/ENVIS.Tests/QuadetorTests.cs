@@ -209,5 +209,69 @@ namespace ENVIS.Tests
             Assert.Equal(new[] { "R0", "R2" }, cs.list[0].list.Select(x => x.Name));
             Assert.Equal(new[] { "R4" }, cs.list[1].list.Select(x => x.Name));
         }
+
+        /// <summary>
+        /// The Simon Plus calibration table: the sixteen calibration words (ending with kAnal and qAnal),
+        /// the calibration time and the MAC each keep their own bytes through a write and a read.
+        /// </summary>
+        [Fact]
+        public void SimonPlusConstants_RoundTripKeepsAnalogConstantsAndTime()
+        {
+            var time = new DateTime(2024, 3, 15, 10, 20, 30);
+            var c = new SimonPlusConstants { calIn_2 = 7, kAnal = 1234, qAnal = 567, TimeOfCalibration = time, MAC = 0x0102030405060708 };
+
+            var back = new SimonPlusConstants(c.toByteArray());
+
+            Assert.Equal(new ushort[] { 7, 1234, 567 }, new[] { back.calIn_2, back.kAnal, back.qAnal });
+            Assert.Equal(time, back.TimeOfCalibration);
+            Assert.Equal(0x0102030405060708UL, back.MAC);
+        }
+
+        /// <summary>
+        /// An output configuration read from the 3-byte null frame is written back as that frame.
+        /// </summary>
+        [Fact]
+        public void SmpOutputConfig_FromNullFrame_IsWrittenBack()
+        {
+            var cfg = new SmpOutputConfig(new ByteArray(3));
+
+            Assert.Equal(3, cfg.toByteArray().bytes.Length);
+        }
+
+        /// <summary>
+        /// An H7 calibration run whose only measurement the operator skips: its compute is skipped, and
+        /// what is written to flash is the channel's correction from before the run, not the neutral
+        /// values it was reset to for measuring.
+        /// </summary>
+        [Fact]
+        public void H7Calibration_SkippedStep_KeepsTheChannelsCorrection()
+        {
+            var ch = new H7_Channel();
+            ch.Clear();
+            ch.Type = H7_Channel.U | (1 << 8);
+            ch.k = 1.02f;
+            ch.sm = 0.5f;
+            var cm = new H7_CalibrationManager { chs = { ch } };
+            var measure = new H7_CalibrationManager.Cstep();
+            measure.Control.SetUserDialog("U", 0);
+            measure.Control.Measure = true;
+            measure.MeasuredValues.U = H7_CalibrationManager.CMeasuredValues.Init(230f);
+            measure.InitPhases();
+            var compute = new H7_CalibrationManager.Cstep();
+            compute.Control.Compute = true;
+            compute.Control.Steps.Add(measure);
+            compute.InitPhasesCompute(true, false, false);
+            var write = new H7_CalibrationManager.Cstep();
+            write.Control.WriteCalibration = write.Control.WriteCalibrationToFlash = true;
+            cm.list.AddRange(new[] { measure, compute, write });
+            cm.UserDialogEvent += s => cm.result.Skip = true;
+            float[] flashed = null;
+            cm.CalibrationWriteEvent += toFlash => { if (toFlash) flashed = new[] { ch.k, ch.sm }; return true; };
+
+            cm.Work();
+            cm.thread.Join();
+
+            Assert.Equal(new[] { 1.02f, 0.5f }, flashed);
+        }
     }
 }
