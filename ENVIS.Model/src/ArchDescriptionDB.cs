@@ -200,9 +200,8 @@ namespace ENVIS.Model
 				switch ( (ushort)archNum )
 				{
 					case (ushort)SmpArchiveTypes.Main: return typeof( SmpArchiveMainDB );
-					case (ushort)SmpArchiveTypes.Log:
-					// Sprof shares the log record type on these devices.
-					case (ushort)SmpArchiveTypes.Sprof: return typeof( SmpArchiveLogDB );
+					case (ushort)SmpArchiveTypes.Log: return typeof( SmpArchiveLogDB );
+					case (ushort)SmpArchiveTypes.Sprof: return typeof( SmpArchiveSMProfileRecDB );
 					case (ushort)SmpArchiveTypes.PQEvent: return typeof( SmpArchivePQEventDB );
 					case (ushort)SmpArchiveTypes.Jaltaro: return typeof( SmpArchiveJaltaroDB );
 					default: return null;

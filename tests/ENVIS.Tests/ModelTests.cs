@@ -147,5 +147,15 @@ namespace ENVIS.Tests
             Assert.Equal(new byte[] { 50 }, back.Freq);
             Assert.Equal(t0, back.key.Time);
         }
+
+        /// <summary>
+        /// On an SMP-family device the S profile archive reads the profile records that
+        /// CreateArchive stores for it, not the log records.
+        /// </summary>
+        [Fact]
+        public void ArchiveType_SmpSprof_IsProfileRecord()
+        {
+            Assert.Equal(typeof(SmpArchiveSMProfileRecDB), ArchDescriptionDB.GetArchiveType((byte)SmpArchiveTypes.Sprof, CIdentification.SMQ));
+        }
     }
 }
