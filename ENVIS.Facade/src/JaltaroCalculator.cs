@@ -226,10 +226,9 @@ namespace ENVIS.Facade
                             }
                         }
                         PeriodO = per;
-                        // The active feeder count is taken again only when the period changes.
-                        // Before the first period is set, all 16 sets are read.
-                        lastSetIndex = v.conf.arcConfig.NumberOfActiveFeeders;
                     }
+                    // The active feeder count is taken again with each configuration.
+                    lastSetIndex = v.conf.arcConfig.NumberOfActiveFeeders;
                 }
                 setData = v.set;
                 // The offset has to be reset for every row, because each set moves it forward by

@@ -248,6 +248,36 @@ namespace ENVIS.Tests
             }
         }
 
+        /// <summary>Rows given as a list.</summary>
+        class ListRows : RowCollection
+        {
+            readonly List<QuadetorStructure> rows;
+            public ListRows(params QuadetorStructure[] r) { rows = r.ToList(); }
+            public override bool Descending => false;
+            public override int Count => rows.Count;
+            public override IEnumerator<QuadetorStructure> GetEnumerator() => rows.GetEnumerator();
+        }
+
+        /// <summary>
+        /// SIMON main rows whose configuration goes from one to two active feeders at the same
+        /// record period: the second feeder's set is read once it is active.
+        /// </summary>
+        [Fact]
+        public void JaltaroCalculator_FeederCountChange_SamePeriod_ReadsNewFeeder()
+        {
+            DataLayerHelper.DefaultSessionInit();
+            Session s = Session.DefaultSession;
+            SIMONArchiveMainDB Row(ushort feeders) => new SIMONArchiveMainDB(s)
+            {
+                conf = new SmpConfigsDB(s) { arcConfig = new SmpArcConfigDB(s) { NumberOfActiveFeeders = feeders, RecInterval = 60 } },
+                set = new[] { new SIMONSetDB(s), new SIMONSetDB(s) }
+            };
+            var calc = new JaltaroCalculator();
+            typeof(JaltaroCalculator).GetMethod("CalculateSimonPQ", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(calc, new object[] { new ListRows(Row(1), Row(2)), null, null });
+            Assert.Equal(new[] { true, true }, calc.SetsExist.Take(2));
+        }
+
         /// <summary>Keeps what the remove job reports when it finishes.</summary>
         class RemoveDone : IAsyncTaskFinishedCallback
         {
