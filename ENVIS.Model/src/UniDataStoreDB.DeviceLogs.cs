@@ -240,7 +240,7 @@ END ELSE SELECT @ux,@nt", cn, trn);
                         } else z = null;
 
                         DateTime dt = r.GetDateTime(0);
-                        string txtr = r.GetString(2);
+                        string txtr = r[2] as string;
                         bool? o = r[4] is bool b ? b : null;
                         byte sv = r[5] is byte sb ? sb : (byte)0, pt = r[6] is byte pb ? pb : (byte)0;
                         if (!us.TryGetValue(r.GetGuid(3), out var u)) u = null;
