@@ -391,8 +391,8 @@ namespace QUADETOR.GUILib
                     for (int a = 0; a < i; a++)
                     {
                         s += idx.ToString() + ":SET_" + (j + 1).ToString() + "_Name='" + n[a].ToString() + "' " + ((byte)n[a]).ToString() + "\r\n";
+                        idx++;
                     }
-                    idx++;
                     s += idx.ToString() + ":SET_" + (j + 1).ToString() + "_Name=0\r\n";
                     idx++;
                 }
@@ -463,8 +463,8 @@ namespace QUADETOR.GUILib
                     for (int a = 0; a < i; a++)
                     {
                         s += idx.ToString() + ":VAL_" + (j + 1).ToString() + "_Name='" + n[a].ToString() + "' " + ((byte)n[a]).ToString() + "\r\n";
+                        idx++;
                     }
-                    idx++;
                     s += idx.ToString() + ":VAL_" + (j + 1).ToString() + "_Name=0\r\n";
                     idx++;
                     n = it.Unit;
@@ -473,8 +473,8 @@ namespace QUADETOR.GUILib
                     for (int a = 0; a < i; a++)
                     {
                         s += idx.ToString() + ":VAL_" + (j + 1).ToString() + "_Unit='" + n[a].ToString() + "' " + ((byte)n[a]).ToString() + "\r\n";
+                        idx++;
                     }
-                    idx++;
                     s += idx.ToString() + ":VAL_" + (j + 1).ToString() + "_Unit=0\r\n";
                     idx++;
                     // The limit is checked only after a value's last byte, so a value is never

@@ -379,4 +379,27 @@ public class GuiLibTests
                 Assert.NotEqual("Completed", r.GetType().GetProperty("Action").GetValue(r));
         }
     }
+
+    /// <summary>
+    /// The Modbus master page's UDP set description listing (C_UNI_MM): a first set named "AB" lists its characters at
+    /// bytes 22 and 23 and the closing 0 at 24; the second set's number follows at 25.
+    /// </summary>
+    [Fact]
+    public void ModbusSetDescriptionGivesEachNameCharacterItsOwnByte() { ENVIS.Tests.WindowThread.Run(ModbusSetDescriptionGivesEachNameCharacterItsOwnByte_); }
+
+    void ModbusSetDescriptionGivesEachNameCharacterItsOwnByte_()
+    {
+        var uni = new DeviceStandIn.StandIn(0, DateTime.UtcNow).UniConfig;
+        using (var page = new C_UNI_MM(new DeviceManager { uni = uni }, uni, "GUI_0"))
+        {
+            page.Initialize(new List<AbstractSettingUniPanel> { page });
+            foreach (var set in page.cs.list) set.Name = "";
+            page.cs.list[0].Name = "AB";
+            typeof(C_UNI_MM).GetMethod("SetUDPmessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+
+            string text = Field<MemoEdit>(page, "mUDPdt").Text;
+            Assert.Contains("22:SET_1_Name='A' 65\r\n23:SET_1_Name='B' 66\r\n24:SET_1_Name=0\r\n25:SET_2_Number=1", text);
+        }
+    }
+
 }
