@@ -195,13 +195,10 @@ namespace QUADETOR.GUILib {
         }
 
         private void button2_Click(object sender, EventArgs e) {
-            // Zaloha must contain at least three '|' separators, or reading s[3] throws
-            // IndexOutOfRangeException.
+            // Each '|'-separated part of Zaloha goes to the clipboard in turn (a sweep's table has
+            // none, so it is the one part), and the whole text last.
             string[] s = Zaloha.Split('|');
-            Clipboard.SetText(s[0]);
-            Clipboard.SetText(s[1]);
-            Clipboard.SetText(s[2]);
-            Clipboard.SetText(s[3]);
+            foreach (string part in s) Clipboard.SetText(part);
             Clipboard.SetText(Zaloha);
         }
 

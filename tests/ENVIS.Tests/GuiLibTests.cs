@@ -402,4 +402,20 @@ public class GuiLibTests
         }
     }
 
+    /// <summary>
+    /// The Fluke panel's clipboard button (SmpActDataPanel) after a harmonic sweep, whose table holds no '|': the table
+    /// goes to the clipboard.
+    /// </summary>
+    [Fact]
+    public void FlukeClipboardButtonCopiesTheSweepTable() { ENVIS.Tests.WindowThread.Run(FlukeClipboardButtonCopiesTheSweepTable_); }
+
+    void FlukeClipboardButtonCopiesTheSweepTable_()
+    {
+        using (var panel = new SmpActDataPanel())
+        {
+            typeof(SmpActDataPanel).GetField("Zaloha", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, "0.12\t3.4\t");
+            typeof(SmpActDataPanel).GetMethod("button2_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { null, EventArgs.Empty });
+            Assert.Equal("0.12\t3.4\t", System.Windows.Forms.Clipboard.GetText());
+        }
+    }
 }
