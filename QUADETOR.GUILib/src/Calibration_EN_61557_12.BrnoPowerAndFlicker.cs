@@ -495,12 +495,11 @@ namespace QUADETOR.GUILib
                 m1.Text += "Flikr TEST start at " + DateTime.Now.ToString("F") + "\r\n";
                 SmpRTCTime rtcTime = new SmpRTCTime {  deviceDateUTC = DateTime.UtcNow};
                 devM.SetData(rtcTime);
-                // This sleep holds the calling thread for 10 minutes. The timer is only created
-                // and started after it ends.
-                Thread.Sleep(10 * 60 * 1000);
+                // The first 20 ticks (10 minutes) only count MeasStep up to 0, so the meter settles
+                // while the form stays usable and a second click aborts.
 
 
-                MeasStep = 0;
+                MeasStep = -20;
                 StartFlickerTimer(30000, new EventHandler(t_TickPinst));
                 return;
             }

@@ -11,6 +11,8 @@ namespace QUADETOR.GUILib
 
 		private void t_TickPinst(object sender, EventArgs e)
 		{
+			// Ticks while MeasStep < 0 are the settling wait: they only count up.
+			if (MeasStep < 0) { MeasStep++; return; }
 			// These defaults apply to 50 Hz at a nominal other than 120 V. The other cases replace
 			// them below.
 			double[] FlickRfr = { 0.5, 3.5, 8.8, 18.0, 21.5, 25.0, 28.0, 30.5, 33.333 };
