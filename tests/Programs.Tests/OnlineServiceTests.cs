@@ -199,5 +199,23 @@ namespace ENVIS.Tests.OnlineService
             SNMPLogic.instance.AddCounter32(data, 200);
             Assert.Equal(new byte[] { 0x02, 0x02, 0x00, 0xC8, 0x41, 0x02, 0x00, 0xC8 }, data.ToArray());
         }
+
+        /// <summary>The database-settings loop (DB.xml listing one database) runs again when started after a stop.</summary>
+        [Fact]
+        public void OnlineService_DBSettingsLoop_StartsAgainAfterStop()
+        {
+            string fn = f.Service.ConfigsFolderName + "DB.xml";
+            using (FileStream fs = File.Create(fn))
+                new XmlSerializer(typeof(List<ToDB>)).Serialize(fs, new List<ToDB> { new ToDB("127.0.0.1", "envis", "", "") });
+            var db = new DBSettings(f.Service);
+            File.Delete(fn);
+
+            db.StartRefreshLoop();
+            db.StopRefreshLoop();
+            db.StartRefreshLoop();
+
+            Assert.True(db.IsRunning);
+            db.StopRefreshLoop();
+        }
     }
 }

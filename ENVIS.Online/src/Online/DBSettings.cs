@@ -1463,10 +1463,11 @@ namespace ENVIS.Online
                 if (thr != null)
                 {
                     // Waits until the loop sees Stop, which can take up to one 5 second sleep plus
-                    // a running refresh, then resets the flag so a later start works.
+                    // a running refresh, then resets the flag and the thread so a later start works.
                     Stop = true;
                     while (thr.IsAlive) System.Threading.Thread.Sleep(100);
                     Stop = false;
+                    thr = null;
                 }
         }
 
