@@ -9,6 +9,7 @@ using ENVIS.Online;
 using QUADETOR.Communication;
 using QUADETOR.Remoting.Message;
 using QUADETOR.Remoting.Structures;
+using QUADETOR.Structures;
 using Xunit;
 
 namespace ENVIS.Tests.OnlineService
@@ -198,6 +199,23 @@ namespace ENVIS.Tests.OnlineService
             SNMPLogic.instance.AddInt32(data, 200);
             SNMPLogic.instance.AddCounter32(data, 200);
             Assert.Equal(new byte[] { 0x02, 0x02, 0x00, 0xC8, 0x41, 0x02, 0x00, 0xC8 }, data.ToArray());
+        }
+
+        /// <summary>GETTIME of a universal device gives the time zone of its General group (GMT+2 kept as 14), not its summer-time flag.</summary>
+        [Fact]
+        public void OnlineService_GetTime_GivesTheUniTimeZone()
+        {
+            int id = f.AddDevice(f.StartDevice());
+            UniversalConfigs uni = f.Service.DevList.GetDevMgr(id).uni;
+            int ic = uni.GetConfIC("General");
+            foreach (var item in new[] { Tuple.Create("TimeZone", (byte)14), Tuple.Create("SummerTime", (byte)1) })
+                uni.GetConfBeIC(ic).lDataInfo.Add(new UniversalConfigs.InfoData(item.Item1, (byte)ic, (byte)UniversalConfigs.Etyp.ET_u8, 0, 1) { val = item.Item2 });
+
+            f.Send("GETTIME", id);
+            Msg r = f.Receive("GETTIME");
+
+            Assert.NotNull(r);
+            Assert.Equal(14, r.bd.SmpConfig.TimeZone);
         }
 
         /// <summary>The database-settings loop (DB.xml listing one database) runs again when started after a stop.</summary>

@@ -779,7 +779,7 @@ namespace ENVIS.Online
                 // section instead of being read from the device.
                 smpConfig = new SmpConfig();
                 int iC = dev.uni.GetConfIC("General");
-                smpConfig.TimeZone = (byte)(12 + dev.uni.GetValue<byte>(iC, "SummerTime", 0));
+                smpConfig.TimeZone = dev.uni.GetValue<byte>(iC, "TimeZone", 12);
                 smpConfig.SummerTime = dev.uni.GetValue<byte>(iC, "SummerTime", 0);
             }
 
