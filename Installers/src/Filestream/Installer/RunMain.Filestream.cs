@@ -130,7 +130,7 @@ namespace Filestream.Installer
 				System.Diagnostics.ProcessStartInfo info =
 					new System.Diagnostics.ProcessStartInfo(
 						System.Windows.Forms.Application.ExecutablePath,
-						string.Format("-FS -A SERVER:\"{0}\" USER:\"{1}\" PASSWORD:\"{2}\" LEVEL:\"{3}\"", serverName, userName, password, level));
+						string.Format("-FS -A SERVER:\"{0}\" USER:\"{1}\" PASSWORD:\"{2}\" LEVEL:\"{3}\"", QuoteArg(serverName), QuoteArg(userName), QuoteArg(password), level));
 				// The "runas" verb needs shell execute.
 				info.UseShellExecute = true;
 				info.Verb = "runas";
@@ -160,6 +160,17 @@ namespace Filestream.Installer
 				{
 					Console.Error.WriteLine(eLastFSEnablerERR.ToString());
 				}
+			}
+
+			/// <summary>
+			/// Escapes a value for the quotes it stands in on the elevated copy's command line, which
+			/// splits its arguments by the Windows rules: a quote becomes \" and backslashes before a
+			/// quote or before the closing quote are doubled.
+			/// </summary>
+			private static string QuoteArg(string value)
+			{
+				return System.Text.RegularExpressions.Regex.Replace(value ?? string.Empty, @"(\\*)(""|\z)",
+					m => m.Groups[1].Value + m.Groups[1].Value + (m.Groups[2].Length > 0 ? "\\\"" : ""));
 			}
 
 			private static void EnableFilestreamOnServer(Server svr, int level)
