@@ -214,6 +214,21 @@ namespace ENVIS.Tests.MainApp
             finally { File.Delete(csv); }
         }
 
+        /// <summary>A worker panel's closeDockingVisualizers hides the dock manager's two dock-zone hints.</summary>
+        [Fact]
+        public void MainApp_WorkerPanelClosesDockingVisualizers()
+        {
+            using (var dm = new DevExpress.XtraBars.Docking.DockManager())
+            {
+                var hints = new[] { "PanelDockZoneVisualizer", "GlobalDockZoneVisualizer" }
+                    .Select(n => (DevExpress.XtraBars.Docking.VS2005StyleDockingVisualizer)typeof(DevExpress.XtraBars.Docking.DockManager).GetProperty(n, Any).GetValue(dm)).ToArray();
+                foreach (var h in hints)
+                    h.Show();
+                typeof(ENVIS.App.UI_panels.MyWorkerPanel).GetMethod("closeDockingVisualizers").Invoke(null, new object[] { dm });
+                Assert.All(hints, h => Assert.False(h.Visible));
+            }
+        }
+
         [Fact]
         public void MainApp_MessageBoxLongText_ShowsAllItsLines()
         {

@@ -24,9 +24,9 @@ namespace ENVIS.App.UI_panels
             uiPanel.BeginInvoke(d, new Object[] { param });
         }
 
-        public static void closeDockingVisualizers()
+        public static void closeDockingVisualizers(DockManager dm)
         {
-            closeDockingVisualizers();
+            MyTimerPanel.closeDockingVisualizers(dm);
         }
         
         /// <summary>
