@@ -565,12 +565,11 @@ namespace ENVIS.Business
             store.list = new List<UniversalArchiveDownloader.StoreList>();
             store.list.Add(_list);
             store.Finish();
-            // The original path is put back only for non-EMI rows; after an EMI row the cloned
-            // path stays on the download manager.
+            // The original path is put back after every named row, so later rows are named from
+            // and stored under it.
             if (!string.IsNullOrEmpty(measName))
             {
-                if (!EMI)
-                    dowMan.RecPath = save;
+                dowMan.RecPath = save;
             }
             return true;
         }

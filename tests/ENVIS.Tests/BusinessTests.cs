@@ -101,6 +101,34 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
+        /// A named row of an EMI meter stored during an actual-values download (DownloadActStore): the manager
+        /// keeps the record path it had, so the next rows are named from it and stored under it.
+        /// </summary>
+        [Fact]
+        public void DownloadActStore_NamedEmiRow_KeepsTheRecordPath()
+        {
+            Session session = Session.DefaultSession;
+            var devM = new DeviceManager(ServiceBll.serviceBll.quadetorDeviceOperation, EnvisBusiness.m_retisBll, ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
+            devM.ident = new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ };
+            devM.uni = new UniversalConfigs(devM);
+            devM.uniAct = new UniversalConfigs(devM);
+            var dowMan = new DownloadManager(devM, null, EZpusobStahovani.AllData, EDestinationStahovani.CallBack, 0);
+            dowMan.session = session;
+            var path = new SmpMeasNameDB("BusinessTests", devM.ident, session);
+            dowMan.RecPath = path;
+            var utd = new UniTypeDescription();
+            utd.Props.Add(new UniPropDesc(typeof(float), "U1", "V", "U", "avg"));
+            utd.CheckProps();
+            var row = (UniArchiveBase)Activator.CreateInstance(utd.Get(), session);
+            row.Time = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+            typeof(ServiceBll).GetMethod("DownloadActStore", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ServiceBll.serviceBll,
+                new object[] { dowMan, utd, row, TimeSpan.FromMinutes(1), QUADETOR.Types.EArchiveType.ACTUAL, "EMI 1", "E1 - BusinessTests", false, true, null });
+
+            Assert.Same(path, dowMan.RecPath);
+        }
+
+        /// <summary>
         /// StoreClass as the download uses it: records of one archive are stored, Finish writes
         /// them into a .cea data file, and the file reads back with the same records.
         /// </summary>
