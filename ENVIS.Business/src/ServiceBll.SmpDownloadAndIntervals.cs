@@ -459,9 +459,10 @@ namespace ENVIS.Business
         dm.Result = DownloadManager.EDownloadResul.UndefinedError;
         return;
       }
-      // This runs only on the normal path and replaces the result set above. If no archive was
-      // downloaded, even a skip reason becomes Error.
-      dm.Result = countArchiveDownloaded > 0 ? DownloadManager.EDownloadResul.Completed_OK : DownloadManager.EDownloadResul.UndefinedError;
+      // This runs only on the normal path. If no archive was downloaded, the result becomes
+      // Error, even after a skip; otherwise the result set above (success or the skip reason) stays.
+      if (countArchiveDownloaded == 0)
+        dm.Result = DownloadManager.EDownloadResul.UndefinedError;
     }
 
     /// <summary>

@@ -101,6 +101,61 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
+        /// A REST device download (DownloadAndSaveRESTArchive) whose skip request comes with the device's first
+        /// answer, while its one archive is read: the archive counts as downloaded and the result is the skip reason.
+        /// </summary>
+        [Fact]
+        public void RestDownload_SkipDuringTheArchive_ResultIsTheSkipReason()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            string dir = Path.Combine(Path.GetTempPath(), "envis_rest_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var http = new System.Net.HttpListener();
+            try
+            {
+                Session session = Session.DefaultSession;
+                var devM = new DeviceManager(ServiceBll.serviceBll.quadetorDeviceOperation, EnvisBusiness.m_retisBll, ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
+                devM.ident = new SmpIdentify { DeviceNo = 1, Identifycation = CIdentification.SMQ };
+                devM.identREST = new ResDevice { url = "http://127.0.0.1:" + port };
+                devM.identREST.arch.Add(new ResArchive { name = "Main", list = { new ResArchItem { name = "U1", Save = true } } });
+                var dowMan = new DownloadManager(devM, null, EZpusobStahovani.AllData, EDestinationStahovani.DataStoreFile, 0);
+                dowMan.identREST = devM.identREST;
+                dowMan.FileName = Path.Combine(dir, "rest.cea");
+                dowMan.session = session;
+                dowMan.RecPath = new SmpMeasNameDB("BusinessTests", devM.ident, session);
+                http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                http.Start();
+                // Every answer is an empty JSON object (no records); the first one comes with the skip request.
+                new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        for (;;)
+                        {
+                            var c = http.GetContext();
+                            dowMan.StopDownloadSkip = true;
+                            c.Response.OutputStream.Write(new[] { (byte)'{', (byte)'}' }, 0, 2);
+                            c.Response.Close();
+                        }
+                    }
+                    catch (Exception) { } // the listener was closed
+                }) { IsBackground = true }.Start();
+
+                ServiceBll.serviceBll.DownloadAndSaveRESTArchive(null, new System.ComponentModel.DoWorkEventArgs(dowMan));
+
+                Assert.Equal(DownloadManager.EDownloadResul.SkipedByUser, dowMan.Result);
+            }
+            finally
+            {
+                http.Close();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
         /// A named row of an EMI meter stored during an actual-values download (DownloadActStore): the manager
         /// keeps the record path it had, so the next rows are named from it and stored under it.
         /// </summary>
