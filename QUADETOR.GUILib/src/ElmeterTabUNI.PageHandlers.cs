@@ -750,7 +750,7 @@ namespace QUADETOR.GUILib
             tGG = ELT;
 
             pPosE = ELT.Time.ToLocalTime().ToString("F");
-            TSD = ELT.Time - ActDataC.EL.TimeClear;
+            TSD = ELT.Time - ELA.TimeClear;
             sbCel = true;
           }
         }

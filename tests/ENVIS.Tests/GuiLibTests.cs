@@ -403,6 +403,47 @@ public class GuiLibTests
     }
 
     /// <summary>
+    /// The electricity-meter tab (ElmeterTabUNI) after a reading without powers dropped the live counters (ActDataC.EL
+    /// null, as ActDataPanel_KLASA does): picking an archived end time in the To chooser shows the period from the
+    /// shown clear time to that record.
+    /// </summary>
+    [Fact]
+    public void ElectricityMeterArchivedEndWithoutLiveCountersShowsThePeriod()
+    {
+        DateTime start = DateTime.UtcNow.AddMinutes(-60);
+        var device = new DeviceStandIn.StandIn(0, new DateTime(start.Ticks - start.Ticks % (15 * TimeSpan.TicksPerMinute), DateTimeKind.Utc));
+        device.Start();
+        var devM = new DeviceManager(ENVIS.Business.ServiceBll.serviceBll.quadetorDeviceOperation, ENVIS.Business.EnvisBusiness.m_retisBll, ENVIS.Business.ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
+        try
+        {
+            devM.AssignDevice(new QUADETOR.Communication.DeviceUrl("tcp://127.0.0.1:" + device.Port + "/1"));
+            Assert.True(devM.Connect(false, false));
+            devM.IdentifyDevice(false, false);
+            var act = new SmpActDataC(devM);
+            act.UpdateData();
+            ENVIS.Tests.WindowThread.Run(() =>
+            {
+                using (var tab = new ElmeterTabUNI())
+                {
+                    tab.InitEL(devM, act);
+                    act.EL = null;
+                    var chooser = Field<TimeChooser2>(tab, "timeChooserQ4T");
+                    typeof(ElmeterTabUNI).GetMethod("timeChooserQ4F_ChangeValue", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tab, new object[] { chooser, EventArgs.Empty });
+
+                    string caption = Field<DevExpress.XtraNavBar.NavBarGroup>(tab, "nbQ4").Caption;
+                    Assert.Contains(tab.ELA.TimeClear.ToLocalTime().ToString("F"), caption);
+                    Assert.Contains(tab.ELT.Time.ToLocalTime().ToString("F"), caption);
+                }
+            });
+        }
+        finally
+        {
+            devM.Disconnect(false);
+            device.Stop();
+        }
+    }
+
+    /// <summary>
     /// The Fluke panel's clipboard button (SmpActDataPanel) after a harmonic sweep, whose table holds no '|': the table
     /// goes to the clipboard.
     /// </summary>
