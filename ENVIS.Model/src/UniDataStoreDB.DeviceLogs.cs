@@ -183,7 +183,7 @@ END ELSE SELECT @ux,@nt", cn, trn);
                 }
                 string rangeDeclarations = null;
                 if (range is ReportIntervalEnum ri) {
-                    rangeDeclarations = where == null ? "SELECT TOP 1 Time FROM dbo.ENVDevLog ORDER BY Time DESC" : "SELECT TOP 1 r.Time FROM dbo.ENVDevLog r JOIN dbo.ENVDevice d ON r.DeviceId=d.Id JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id " + fileLinkJoin + "WHERE " + where + " ORDER BY r.Time DESC";
+                    rangeDeclarations = where == null ? "SELECT TOP 1 Time FROM dbo.ENVDevLog ORDER BY Time DESC" : "SELECT TOP 1 r.Time FROM dbo.ENVDevLog r JOIN dbo.ENVDevice d ON r.DeviceId=d.Id LEFT JOIN dbo.ENVDevZakazky z ON r.ZakazkyId=z.Id " + fileLinkJoin + "WHERE " + where + " ORDER BY r.Time DESC";
                     rangeDeclarations = "DECLARE @t datetime2=(" + rangeDeclarations + ");";
                     if (ri == ReportIntervalEnum.Day) rangeDeclarations += "DECLARE @f datetime2=DATEADD(DAY, -1, @t);";
                     else if (ri == ReportIntervalEnum.Week) rangeDeclarations += "DECLARE @f datetime2=DATEADD(WEEK, -1, @t);";
