@@ -186,16 +186,25 @@ namespace ENVIS.Business
                         devM.UpdateuniAvgDict = false;
                     }
                     // With a dictionary, only the selected items are updated. Without one, the
-                    // whole "Act" block is read for each requested kind, and any failure stops the
-                    // download.
+                    // whole "Act" block is read for each requested kind. Either way any failure
+                    // stops the download.
                     if (devM.uniAvgDict != null)
                     {
-                        if (dowMan.Avg)
-                            cfg.UpdateConfig(UniversalConfigs.EDataType.AvgData, devM.uniAvgDict);
-                        if (dowMan.Max)
-                            devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MaxData, devM.uniAvgDict);
-                        if (dowMan.Min)
-                            devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MinData, devM.uniAvgDict);
+                        if (dowMan.Avg && !cfg.UpdateConfig(UniversalConfigs.EDataType.AvgData, devM.uniAvgDict))
+                        {
+                            dowMan.Result = EDownloadResul.UndefinedError;
+                            return;
+                        }
+                        if (dowMan.Max && !devM.uniMax.UpdateConfig(UniversalConfigs.EDataType.MaxData, devM.uniAvgDict))
+                        {
+                            dowMan.Result = EDownloadResul.UndefinedError;
+                            return;
+                        }
+                        if (dowMan.Min && !devM.uniMin.UpdateConfig(UniversalConfigs.EDataType.MinData, devM.uniAvgDict))
+                        {
+                            dowMan.Result = EDownloadResul.UndefinedError;
+                            return;
+                        }
                     }
                     else
                     {
@@ -317,7 +326,13 @@ namespace ENVIS.Business
                     // and "Harm" blocks are read in full, and the EMI list is built again against
                     // the missing dictionary.
                     if (devM.uniActDict != null)
-                        cfg.UpdateConfig(UniversalConfigs.EDataType.ActData, devM.uniActDict);
+                    {
+                        if (!cfg.UpdateConfig(UniversalConfigs.EDataType.ActData, devM.uniActDict))
+                        {
+                            dowMan.Result = EDownloadResul.UndefinedError;
+                            return;
+                        }
+                    }
                     else
                     {
                         config = cfg.GetConfIC("Act");
