@@ -1000,6 +1000,7 @@ namespace ENVIS.Business
                     {
                         e.Result = DownLoadInfo;
                         log.Fatal("Unhandled exception", exc);
+                        store.UkonciSoubor();
                         if (bw != null)
                         {
                             bw.ReportProgress(0, DownLoadInfo);
@@ -1022,7 +1023,8 @@ namespace ENVIS.Business
             }
             while (taskList.CurentTask != null && !canceled);
 
-            // The output is closed only on the normal path, after all tasks or after a cancel.
+            // The output is closed here after all tasks or after a cancel, and in the batch's catch
+            // above when a batch throws.
             store.UkonciSoubor();
             e.Result = DownLoadInfo;
             if (bw != null)
