@@ -505,6 +505,12 @@ namespace ENVIS.Business
                             typeof(SmyzIdentify),
                             0) as SmyzIdentify;
 
+                    if (noteBook == null || identify == null)
+                    {
+                        dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.NotConnected;
+                        return;
+                    }
+
                     SmpObjectDB objektDB = new SmpObjectDB(noteBook.objekt, session);
 
                     objektDB = (dMan.devM.envisBusiness as EnvisBusiness).AddObject(objektDB);
@@ -544,6 +550,12 @@ namespace ENVIS.Business
                         dMan.devM.deviceUrl.deviceAddress,
                         typeof(SmyzIdentify),
                         0) as SmyzIdentify;
+
+                    if (noteBook == null || identify == null)
+                    {
+                        dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.NotConnected;
+                        return;
+                    }
 
                     SmpObjectDB objektDB = new SmpObjectDB(noteBook.objekt, session);
 

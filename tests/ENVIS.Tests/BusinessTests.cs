@@ -184,6 +184,54 @@ namespace ENVIS.Tests
         }
 
         /// <summary>
+        /// An SMY/Z archive download to now (DownloadAndSaveSmyArchive, archive 0) from a device that answers its
+        /// status but not its notebook read: the download ends as not connected.
+        /// </summary>
+        [Fact]
+        public void SmyArchiveDownload_NotebookReadFails_EndsNotConnected()
+        {
+            var devM = new DeviceManager(ServiceBll.serviceBll.quadetorDeviceOperation, EnvisBusiness.m_retisBll, ServiceBll.serviceBll, null, null, "ENVIS.Tests", "1");
+            devM.deviceUrl = new QUADETOR.Communication.DeviceUrl();
+            devM.cm = new SmyStatusOnlyChannel();
+            var dMan = new DownloadManager(devM, null, EZpusobStahovani.TO_NOW, EDestinationStahovani.DataBase, 0);
+            dMan.session = Session.DefaultSession;
+
+            ServiceBll.serviceBll.DownloadAndSaveSmyArchive(null, new System.ComponentModel.DoWorkEventArgs(dMan));
+
+            Assert.Equal(DownloadManager.EDownloadResul.NotConnected, dMan.Result);
+        }
+
+        /// <summary>
+        /// A channel to an SMY/Z device that answers the status request (0x14) with a table of 10 records out of
+        /// 100 and leaves every other request unanswered.
+        /// </summary>
+        class SmyStatusOnlyChannel : QUADETOR.Communication.AbstractChannel
+        {
+            public override List<MessageQuadetorShort> communicate(MessageQuadetorShort request, CommunicationControl cmControl)
+            {
+                if (request.messageType != 0x14)
+                    return null;
+                var status = new QUADETOR.Structures.SMY_Z.SmyzStatus { MaxRecs = 100, NoRecs = 10, CurrRecNo = 10, RecInt = new byte[2],
+                    LastRecTime = new DateTime(2024, 1, 1, 1, 0, 0), StartRecTime = new DateTime(2024, 1, 1) };
+                return new List<MessageQuadetorShort> { MessageQuadetorShort.createQuadetorShortMessage(request.deviceAddress, 0x14, status.toByteArray()) };
+            }
+            public override List<MessageQuadetorLong> communicate(QUADETOR.Communication.DeviceUrl deviceUrl, MessageQuadetorLong request, CommunicationControl cmControl) { return null; }
+            public override List<MessageRaw> communicate(MessageRaw request, int sleep) { return null; }
+            public override List<MessageQuadetorLong> ANSpartial { get; set; }
+            public override bool isOpen { get { return true; } }
+            public override void open(EncryptionManager encryptM) { }
+            public override void close(EncryptionManager encryptM) { }
+            public override void setTimeOuts(int ms) { }
+            public override bool write(QUADETOR.Communication.DeviceUrl deviceUrl, MessageQuadetorLong request) { return false; }
+            public override ByteArray read(QUADETOR.Communication.DeviceUrl deviceUrl, int numberOfBytes) { return null; }
+            public override ByteArray readAllData(QUADETOR.Communication.DeviceUrl deviceUrl, bool WaitForData) { return null; }
+            public override IAsyncResult openAsync(EncryptionManager encryptM) { return null; }
+            public override event EventHandler<QUADETOR.Communication.DataSendReceivedEventArgs> Data_Sended { add { } remove { } }
+            public override event EventHandler<QUADETOR.Communication.DataSendReceivedEventArgs> Data_Received { add { } remove { } }
+            public override void CancelOperation() { }
+        }
+
+        /// <summary>
         /// StoreClass as the download uses it: records of one archive are stored, Finish writes
         /// them into a .cea data file, and the file reads back with the same records.
         /// </summary>
