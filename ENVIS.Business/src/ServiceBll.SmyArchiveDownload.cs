@@ -505,6 +505,12 @@ namespace ENVIS.Business
                             typeof(SmyzIdentify),
                             0) as SmyzIdentify;
 
+                    if (noteBook == null || identify == null)
+                    {
+                        dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.NotConnected;
+                        return;
+                    }
+
                     SmpObjectDB objektDB = new SmpObjectDB(noteBook.objekt, session);
 
                     objektDB = (dMan.devM.envisBusiness as EnvisBusiness).AddObject(objektDB);
@@ -544,6 +550,12 @@ namespace ENVIS.Business
                         dMan.devM.deviceUrl.deviceAddress,
                         typeof(SmyzIdentify),
                         0) as SmyzIdentify;
+
+                    if (noteBook == null || identify == null)
+                    {
+                        dMan.Result = QUADETOR.Lib.DownloadManager.EDownloadResul.NotConnected;
+                        return;
+                    }
 
                     SmpObjectDB objektDB = new SmpObjectDB(noteBook.objekt, session);
 
@@ -1000,6 +1012,7 @@ namespace ENVIS.Business
                     {
                         e.Result = DownLoadInfo;
                         log.Fatal("Unhandled exception", exc);
+                        store.UkonciSoubor();
                         if (bw != null)
                         {
                             bw.ReportProgress(0, DownLoadInfo);
@@ -1022,7 +1035,8 @@ namespace ENVIS.Business
             }
             while (taskList.CurentTask != null && !canceled);
 
-            // The output is closed only on the normal path, after all tasks or after a cancel.
+            // The output is closed here after all tasks or after a cancel, and in the batch's catch
+            // above when a batch throws.
             store.UkonciSoubor();
             e.Result = DownLoadInfo;
             if (bw != null)
