@@ -218,6 +218,20 @@ namespace ENVIS.Tests.OnlineService
             Assert.Equal(14, r.bd.SmpConfig.TimeZone);
         }
 
+        /// <summary>DEVICE_DISCONNECT stops the device's check, which would otherwise connect the device again.</summary>
+        [Fact]
+        public void OnlineService_Disconnect_StopsTheDeviceCheck()
+        {
+            int id = f.AddDevice(f.StartDevice());
+            f.Send("DEVMAINTENANCE_SET", id, new MsgBody { DeviceStatus = new DeviceStatus { Enabled = true, Period = 60 } });
+            Assert.NotNull(f.Receive("DEVMAINTENANCE_SET"));
+
+            f.Send("DEVICE_DISCONNECT", id, new MsgBody { ListInt = new List<int> { id } });
+            Assert.NotNull(f.Receive("DEVICE_DISCONNECT"));
+
+            Assert.False(f.Service.DevStatusTesting.isEnabled(id));
+        }
+
         /// <summary>The database-settings loop (DB.xml listing one database) runs again when started after a stop.</summary>
         [Fact]
         public void OnlineService_DBSettingsLoop_StartsAgainAfterStop()

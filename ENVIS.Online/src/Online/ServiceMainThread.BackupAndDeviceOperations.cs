@@ -755,8 +755,8 @@ namespace ENVIS.Online
 			if (AlrmList != null) AlrmList.DisableAll(DevID);
 			if (TimeSyncOps != null) TimeSyncOps.EnableDisable(DevID);
 			if (ArcPatching != null) ArcPatching.Stop(DevID);
-			if (Gadget != null)
-				if (DevStatusTesting != null) DevStatusTesting.EnableDisable(DevID, false);
+			// The gadgets plug-in has no stop for one device (its Stop() halts it for all devices).
+			if (DevStatusTesting != null) DevStatusTesting.EnableDisable(DevID, false);
 		}
 
 		public void RemoveAllOperations(int DevID)
