@@ -232,6 +232,20 @@ namespace ENVIS.Tests.OnlineService
             Assert.False(f.Service.DevStatusTesting.isEnabled(id));
         }
 
+        /// <summary>DEVICE_DISCONNECT leaves a disabled time sync of the device disabled.</summary>
+        [Fact]
+        public void OnlineService_Disconnect_KeepsADisabledTimeSyncDisabled()
+        {
+            int id = f.AddDevice(f.StartDevice());
+            f.Send("DEVMAINTENANCE_SET", id, new MsgBody { TimeSync = new TimeSync { RepTime = 24, Enabled = false } });
+            Assert.NotNull(f.Receive("DEVMAINTENANCE_SET"));
+
+            f.Send("DEVICE_DISCONNECT", id, new MsgBody { ListInt = new List<int> { id } });
+            Assert.NotNull(f.Receive("DEVICE_DISCONNECT"));
+
+            Assert.False(f.Service.TimeSyncOps.isEnabled(id));
+        }
+
         /// <summary>The database-settings loop (DB.xml listing one database) runs again when started after a stop.</summary>
         [Fact]
         public void OnlineService_DBSettingsLoop_StartsAgainAfterStop()

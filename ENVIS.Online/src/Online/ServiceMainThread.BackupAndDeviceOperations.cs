@@ -753,7 +753,7 @@ namespace ENVIS.Online
 		{
 			if (ArcList != null) ArcList.StopAll(DevID);
 			if (AlrmList != null) AlrmList.DisableAll(DevID);
-			if (TimeSyncOps != null) TimeSyncOps.EnableDisable(DevID);
+			if (TimeSyncOps != null) TimeSyncOps.Disable(DevID);
 			if (ArcPatching != null) ArcPatching.Stop(DevID);
 			// The gadgets plug-in has no stop for one device (its Stop() halts it for all devices).
 			if (DevStatusTesting != null) DevStatusTesting.EnableDisable(DevID, false);
