@@ -183,11 +183,11 @@ namespace ENVIS.Online
                         // logged by the catch below.
                         if (DateTime.UtcNow >= Rows.Max(a => a.statusRow.Time).AddMinutes(10))
                         {
-                            // Continues only if some row asks to be identified every time and has
-                            // never been identified yet, or asks for the first time only;
+                            // Continues only if some row asks to be identified the first time only
+                            // and has never been identified yet, or asks for it every time;
                             // otherwise the device is not contacted.
-                            if (Rows.Where(a => (a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.Repeatedly && a.statusRow.Time == DateTime.MinValue) ||
-                                a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.Once).ToArray().Length == 0) return;
+                            if (Rows.Where(a => (a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.Once && a.statusRow.Time == DateTime.MinValue) ||
+                                a.cfgRow.Repeat == ConnectionOnlineRow.RepeatUpdateE.Repeatedly).ToArray().Length == 0) return;
                             DeviceManager devM = new DeviceManager(ServiceFacade.serviceBll.deviceOperation, EnvisFacade.GetMRetisBll, ServiceFacade.serviceBll, EnvisFacade.Instance, null, "ENVIS", "2.5.24.17692");
 
                             devM.AssignDevice(deviceUrl);
