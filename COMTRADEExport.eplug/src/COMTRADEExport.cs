@@ -520,8 +520,7 @@ namespace COMTRADEExport.eplug
                         }
 
 
-                        // Only ASCII and Float32 data are written here. For other file types a
-                        // .cfg is produced, but the .dat file stays empty.
+                        // Each file type writes its records in its own layout.
                         if (ft == FileType.Ascii)
                         {
                             for (int sc_j = skip; sc_j < maxSize; sc_j++)
@@ -548,6 +547,30 @@ namespace COMTRADEExport.eplug
                                 }
 
                                 Writer.WriteNextRecordFloat32(binaryFS, schema, rc_at.AddTicks((long)(sc_j / Fs * 10000000)), vd, ++recordIndex, false, 0);
+                            }
+                        }
+                        else if (ft == FileType.Binary)
+                        {
+                            for (int sc_j = skip; sc_j < maxSize; sc_j++)
+                            {
+                                for (int sc_i = 0; sc_i < channelCount; sc_i++)
+                                {
+                                    vd[sc_i] = vf[sc_i][sc_j];
+                                }
+
+                                Writer.WriteNextRecordBinary(binaryFS, schema, rc_at.AddTicks((long)(sc_j / Fs * 10000000)), vd, ++recordIndex, false, 0);
+                            }
+                        }
+                        else if (ft == FileType.Binary32)
+                        {
+                            for (int sc_j = skip; sc_j < maxSize; sc_j++)
+                            {
+                                for (int sc_i = 0; sc_i < channelCount; sc_i++)
+                                {
+                                    vd[sc_i] = vf[sc_i][sc_j];
+                                }
+
+                                Writer.WriteNextRecordBinary32(binaryFS, schema, rc_at.AddTicks((long)(sc_j / Fs * 10000000)), vd, ++recordIndex, false, 0);
                             }
                         }
                         if (OM != null)

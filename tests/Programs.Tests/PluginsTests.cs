@@ -686,6 +686,40 @@ namespace ENVIS.Tests.Plugins
         }
 
         /// <summary>
+        /// The same with the Binary and Binary32 file types: the .dat holds one record per sample after the
+        /// skipped ones (sample number, microseconds from the row's time, value as a 16- or 32-bit integer).
+        /// </summary>
+        [Fact]
+        public void ComtradeExport_BinaryFileTypes_WriteSamples() { WindowThread.Run(ComtradeExportBinary_); }
+
+        void ComtradeExportBinary_()
+        {
+            string cea = MakeWaveCea();
+            string dir = Path.Combine(Path.GetTempPath(), "envis_plugins_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                var plug = PluginsHost.Create<IExportPlugin>("COMTRADE");
+                var setting = plug.CreatePanel().GetSetting();
+                foreach (var (type, size) in new[] { ("Binary", 2), ("Binary32", 4) })
+                {
+                    setting.GetType().GetField("FileType").SetValue(setting, Enum.Parse(setting.GetType().GetField("FileType").FieldType, type));
+                    bool tr = false;
+                    var auto = EFileOperation.Overwrite;
+                    Assert.NotNull(plug.Export(Path.Combine(dir, type + ".cfg"), new ExportConfig { PluginConfig = setting }, plug.SupportedArchives, null, new DateRange(T0.AddHours(-1), T0.AddHours(1)), null,
+                        new[] { rec }, ds, PluginsHost.Op(), ds.DefaultSession, ref tr, null, ref auto, false));
+                    byte[] dat = File.ReadAllBytes(Path.Combine(dir, type + "_" + T0.ToLocalTime().ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".dat"));
+                    var records = Enumerable.Range(0, dat.Length / (8 + size)).Select(r => r * (8 + size))
+                        .Select(o => BitConverter.ToUInt32(dat, o) + "," + BitConverter.ToUInt32(dat, o + 4) + "," + (size == 2 ? BitConverter.ToInt16(dat, o + 8) : BitConverter.ToInt32(dat, o + 8)));
+                    Assert.Equal(6 * (8 + size), dat.Length);
+                    Assert.Equal(new[] { "1,1000,1", "2,2000,2", "3,3000,3", "4,1001000,101", "5,1002000,102", "6,1003000,103" }, records);
+                }
+            }
+            finally { File.Delete(cea); Directory.Delete(dir, true); }
+        }
+
+        /// <summary>
         /// Reactive-power compensation: of all step combinations the one chosen leaves no phase
         /// overcompensated and the least reactive power; with every combination overcompensating,
         /// the least overcompensation (here no step).
