@@ -177,8 +177,9 @@ namespace OscillogramCalculation.eplug
                             cntP = 0;
                             cntS = 0;
 
-                            // Intervals below 20 ms emit one row per half-period block.
-                            if (Interval < 20)
+                            // Intervals below 20 ms emit one row per half-period block, unless
+                            // harmonics or THD are computed: their FFT needs a whole period.
+                            if (Interval < 20 && !chanels_active.Any(c => c.harmE))
                             {
                                 pshort = spp / 2;
                                 tAddInt = 1;
@@ -203,7 +204,7 @@ namespace OscillogramCalculation.eplug
                             // A new spp changes the block length and FFT size, so the output
                             // layout is rebuilt and written to a new appender. Any previous
                             // appender is finished first.
-                            appender = CreateArchive(chanels_active, ds, session, newRec_id, (uint)Interval, ref archType, pshort);
+                            appender = CreateArchive(chanels_active, ds, session, newRec_id, (uint)Interval, ref archType, spp);
                         }
 
                         lastT = sTime;
@@ -411,13 +412,13 @@ namespace OscillogramCalculation.eplug
         /// quantity across channels. SetProp must follow uTD.Get, because the accessors are looked
         /// up on the generated type.
         /// </summary>
-        UniAppender CreateArchive(ChanelCalculator[] chanels, IDataSource ds, object session, SmpMeasNameDB record, uint period, ref Type t, int pShort)
+        UniAppender CreateArchive(ChanelCalculator[] chanels, IDataSource ds, object session, SmpMeasNameDB record, uint period, ref Type t, int spp)
         {
             //sem vypocty
             UniTypeDescription uTD = new UniTypeDescription();
             var props = new List<PropDesc>();
             foreach (var ch in chanels)
-                ch.Set(pShort);
+                ch.Set(spp);
 
             foreach (var ch in chanels)
                 ch.AddPropDescRMSAvg(props);
@@ -502,7 +503,7 @@ namespace OscillogramCalculation.eplug
             int[] harmsO, harms;
             int cntHarms;
             bool harmMinMaxE, harmMinE, harmMaxE, harmAvgE, harmAngE, thdAvgE, thdMinE, thdMaxE, thdE;
-            bool harmE;
+            public bool harmE;
             Complex[] harmSum;
             float[] harmMin, harmMax;
             float thdSum, thdMin, thdMax;
@@ -673,7 +674,7 @@ namespace OscillogramCalculation.eplug
                     {
 
                         // Bin 1 is the fundamental only because each FFT block is exactly one
-                        // period (or half a period, when pshort = spp/2) of pshort samples.
+                        // period of spp samples.
                         Complex d1 = fftD[1];
                         float m1 = (float)Math.Sqrt(d1.Im * d1.Im + d1.Re * d1.Re);
 
@@ -1001,8 +1002,8 @@ namespace OscillogramCalculation.eplug
                 thdMin = float.MaxValue;
                 thdMax = float.MinValue;
 
-                // The filter parameters are derived from pshort × 50, which treats one FFT block
-                // as one period of a 50 Hz signal.
+                // The filter parameters are derived from spp × 50, the sample rate of a 50 Hz
+                // signal.
                 this.filter = new Butterword2F(70, spp * 50);
 
                 if (filter != null)
@@ -1027,7 +1028,7 @@ namespace OscillogramCalculation.eplug
                 if (harmE)
                 {
                     // The FFT length must equal pshort, because AddValue writes data[cntS] with
-                    // cntS < pshort.
+                    // cntS < pshort; with harmonics pshort is spp.
                     FT = new FourierTransformer(spp, FourierSign.Positive, FourierNormalization.None);
                     // Only bins below Nyquist (spp/2) are valid, so requested harmonic orders at
                     // or above it are dropped here and never appear in the archive layout.

@@ -638,6 +638,47 @@ namespace ENVIS.Tests.Plugins
         }
 
         /// <summary>
+        /// The same with an interval below 20 ms and THD: a 230 V 50 Hz voltage with a 3rd harmonic
+        /// of 10 % gives a THD of 10 % in every row (the harmonics are taken over a whole period).
+        /// </summary>
+        [Fact]
+        public void OscillogramCalculation_ShortIntervalWithThd_GivesThdOfWholePeriod() { WindowThread.Run(OscCalcShortThd_); }
+
+        void OscCalcShortThd_()
+        {
+            const int spp = 64, n = 10 * spp;
+            var props = new[] { new UniPropDesc(typeof(DateTime), "Time of event", "", "Time"), new UniPropDesc(typeof(float), "Sample Rate", "Hz", null),
+                new UniPropDesc(typeof(ushort), "Skip", "", null), new UniPropDesc(typeof(ushort), "Samples per Period", "", null),
+                new UniPropDesc(typeof(float[]), "U1", "V", "Wave", null, 1f, DataTypeEnum.Custom, 0, 0, n) };
+            string cea = MakeCea((byte)SmpArchiveTypes.RAW_UD, props, 2, 200, (ba, i) =>
+            {
+                ba.append_DateTime(T0);
+                ba.append_float(3200f);
+                ba.append_u16(0);
+                ba.append_u16(spp);
+                for (int k = 0; k < n; k++) ba.append_float((float)(325.27 * (Math.Sin(2 * Math.PI * k / spp) + 0.1 * Math.Sin(6 * Math.PI * k / spp))));
+            });
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                var plug = PluginsHost.Create<IDataProcessing>("Oscillogram Calculations");
+                using (var form = plug.CreateSetting(new List<SmpMeasNameDB> { rec }, new DateRange(T0.AddHours(-1), T0.AddHours(1)), new List<ArchDescriptionDB> { new ArchDescriptionDB((byte)SmpArchiveTypes.RAW_UD, rec.identifyDB) }, ds))
+                {
+                    form.Show();
+                    form.Controls.OfType<System.Windows.Forms.NumericUpDown>().Single().Value = 10;
+                    form.Controls.OfType<System.Windows.Forms.CheckBox>().Single(c => c.Text == "THD avg").Checked = true;
+                    form.Controls.OfType<System.Windows.Forms.Button>().First(b => b.DialogResult != System.Windows.Forms.DialogResult.Cancel).PerformClick();
+                    plug.Do(form, PluginsHost.Op());
+                }
+                var calc = ds.GetRecords((SmpObjectDB)null).Single(r => r.measName == rec.measName + " calc");
+                var thd = PluginsHost.Values(ds, calc, 0, "THDU_avg_THDU1_C");
+                Assert.NotEmpty(thd);
+                Assert.All(thd, v => Assert.Equal(10.0, v.Value, 1));
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
         /// COMTRADE export of a waveform archive (float[] channels with event time, sample rate and
         /// skip): one .cfg/.dat pair per event, named after its trigger time, the ASCII .dat holding
         /// one numbered, time-stamped record per sample after the skipped ones.
