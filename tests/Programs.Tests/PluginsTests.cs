@@ -638,6 +638,47 @@ namespace ENVIS.Tests.Plugins
         }
 
         /// <summary>
+        /// The same with an interval below 20 ms and THD: a 230 V 50 Hz voltage with a 3rd harmonic
+        /// of 10 % gives a THD of 10 % in every row (the harmonics are taken over a whole period).
+        /// </summary>
+        [Fact]
+        public void OscillogramCalculation_ShortIntervalWithThd_GivesThdOfWholePeriod() { WindowThread.Run(OscCalcShortThd_); }
+
+        void OscCalcShortThd_()
+        {
+            const int spp = 64, n = 10 * spp;
+            var props = new[] { new UniPropDesc(typeof(DateTime), "Time of event", "", "Time"), new UniPropDesc(typeof(float), "Sample Rate", "Hz", null),
+                new UniPropDesc(typeof(ushort), "Skip", "", null), new UniPropDesc(typeof(ushort), "Samples per Period", "", null),
+                new UniPropDesc(typeof(float[]), "U1", "V", "Wave", null, 1f, DataTypeEnum.Custom, 0, 0, n) };
+            string cea = MakeCea((byte)SmpArchiveTypes.RAW_UD, props, 2, 200, (ba, i) =>
+            {
+                ba.append_DateTime(T0);
+                ba.append_float(3200f);
+                ba.append_u16(0);
+                ba.append_u16(spp);
+                for (int k = 0; k < n; k++) ba.append_float((float)(325.27 * (Math.Sin(2 * Math.PI * k / spp) + 0.1 * Math.Sin(6 * Math.PI * k / spp))));
+            });
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                var plug = PluginsHost.Create<IDataProcessing>("Oscillogram Calculations");
+                using (var form = plug.CreateSetting(new List<SmpMeasNameDB> { rec }, new DateRange(T0.AddHours(-1), T0.AddHours(1)), new List<ArchDescriptionDB> { new ArchDescriptionDB((byte)SmpArchiveTypes.RAW_UD, rec.identifyDB) }, ds))
+                {
+                    form.Show();
+                    form.Controls.OfType<System.Windows.Forms.NumericUpDown>().Single().Value = 10;
+                    form.Controls.OfType<System.Windows.Forms.CheckBox>().Single(c => c.Text == "THD avg").Checked = true;
+                    form.Controls.OfType<System.Windows.Forms.Button>().First(b => b.DialogResult != System.Windows.Forms.DialogResult.Cancel).PerformClick();
+                    plug.Do(form, PluginsHost.Op());
+                }
+                var calc = ds.GetRecords((SmpObjectDB)null).Single(r => r.measName == rec.measName + " calc");
+                var thd = PluginsHost.Values(ds, calc, 0, "THDU_avg_THDU1_C");
+                Assert.NotEmpty(thd);
+                Assert.All(thd, v => Assert.Equal(10.0, v.Value, 1));
+            }
+            finally { File.Delete(cea); }
+        }
+
+        /// <summary>
         /// COMTRADE export of a waveform archive (float[] channels with event time, sample rate and
         /// skip): one .cfg/.dat pair per event, named after its trigger time, the ASCII .dat holding
         /// one numbered, time-stamped record per sample after the skipped ones.
@@ -681,6 +722,40 @@ namespace ENVIS.Tests.Plugins
                     new[] { rec }, ds, PluginsHost.Op(), ds.DefaultSession, ref tr, null, ref auto, false);
                 Assert.NotNull(done);
                 Assert.Equal(8, File.ReadAllLines(Path.Combine(dir, "noskip_" + T0.ToLocalTime().ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".dat")).Length);
+            }
+            finally { File.Delete(cea); Directory.Delete(dir, true); }
+        }
+
+        /// <summary>
+        /// The same with the Binary and Binary32 file types: the .dat holds one record per sample after the
+        /// skipped ones (sample number, microseconds from the row's time, value as a 16- or 32-bit integer).
+        /// </summary>
+        [Fact]
+        public void ComtradeExport_BinaryFileTypes_WriteSamples() { WindowThread.Run(ComtradeExportBinary_); }
+
+        void ComtradeExportBinary_()
+        {
+            string cea = MakeWaveCea();
+            string dir = Path.Combine(Path.GetTempPath(), "envis_plugins_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var ds = Open(cea, out SmpMeasNameDB rec);
+                var plug = PluginsHost.Create<IExportPlugin>("COMTRADE");
+                var setting = plug.CreatePanel().GetSetting();
+                foreach (var (type, size) in new[] { ("Binary", 2), ("Binary32", 4) })
+                {
+                    setting.GetType().GetField("FileType").SetValue(setting, Enum.Parse(setting.GetType().GetField("FileType").FieldType, type));
+                    bool tr = false;
+                    var auto = EFileOperation.Overwrite;
+                    Assert.NotNull(plug.Export(Path.Combine(dir, type + ".cfg"), new ExportConfig { PluginConfig = setting }, plug.SupportedArchives, null, new DateRange(T0.AddHours(-1), T0.AddHours(1)), null,
+                        new[] { rec }, ds, PluginsHost.Op(), ds.DefaultSession, ref tr, null, ref auto, false));
+                    byte[] dat = File.ReadAllBytes(Path.Combine(dir, type + "_" + T0.ToLocalTime().ToString("yyyy_MM_dd-HH_mm_ss_fff") + ".dat"));
+                    var records = Enumerable.Range(0, dat.Length / (8 + size)).Select(r => r * (8 + size))
+                        .Select(o => BitConverter.ToUInt32(dat, o) + "," + BitConverter.ToUInt32(dat, o + 4) + "," + (size == 2 ? BitConverter.ToInt16(dat, o + 8) : BitConverter.ToInt32(dat, o + 8)));
+                    Assert.Equal(6 * (8 + size), dat.Length);
+                    Assert.Equal(new[] { "1,1000,1", "2,2000,2", "3,3000,3", "4,1001000,101", "5,1002000,102", "6,1003000,103" }, records);
+                }
             }
             finally { File.Delete(cea); Directory.Delete(dir, true); }
         }
