@@ -1,12 +1,18 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using QUADETOR.Communication;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
+using QUADETOR.Structures.Calibrators;
 using QUADETOR.Structures.MBUS;
 using QUADETOR.Structures.Novar;
+using QUADETOR.Structures.PA33;
 using QUADETOR.Structures.SMP;
+using QUADETOR.Types;
 using Xunit;
 
 namespace ENVIS.Tests
@@ -272,6 +278,39 @@ namespace ENVIS.Tests
             cm.thread.Join();
 
             Assert.Equal(new[] { 1.02f, 0.5f }, flashed);
+        }
+
+        /// <summary>
+        /// A firmware file with the 105,22,18 header asking for hardware 5, whose byte 12 happens to be 'S'
+        /// (one of the three marks of the old format, not all of them): its header is read and the upgrade of a
+        /// device of hardware 2 is refused.
+        /// </summary>
+        [Fact]
+        public void FirmwareUpgrade_FileWithOneOldFormatMark_RefusedForOlderHardware()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "quadetor-fw-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                byte[] data = new byte[4096];
+                data[12] = (byte)'S';
+                data[61] = 105; data[62] = 22; data[63] = 18; data[64] = 1;
+                data[70] = 300 / 256; data[71] = 300 % 256;
+                data[75] = 5;
+                string file = Path.Combine(dir, "fw_1.0.0.300.frm");
+                File.WriteAllBytes(file, data);
+                var devM = new DeviceManager();
+                devM.ident = new SmpIdentify { DeviceNo = 666, SoftwareVersion = 500, HardwareVersion = 2, Identifycation = CIdentification.SMQ };
+
+                var up = new UpgradeDevice();
+                up.Upgrade(devM, file, false, false);
+
+                Assert.Equal(-2, up.dp.Result);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
     }
 }

@@ -147,10 +147,9 @@ namespace QUADETOR.Lib
                 HW = 0;
                 SVN = 0;
                 FileVersion = 0;
-                // The version fields below are read only when all three marker bytes differ from
-                // the listed values; any one match skips them and leaves HW, SVN and FileVersion
-                // at 0, so the version and hardware checks then have nothing to go on.
-                if ((FileData[12] != 'S') && (FileData[15] != 16) && (FileData[18] != 129))
+                // An old-format file carries all three marker bytes ('S', 16, 129); it has no
+                // version fields, so HW, SVN and FileVersion stay 0. Any other file must hold them.
+                if ((FileData[12] != 'S') || (FileData[15] != 16) || (FileData[18] != 129))
                 {
                     // FileVersion is taken only when the 105,22,18 signature is present. Without
                     // it FileVersion stays 0 and the file is rejected.
