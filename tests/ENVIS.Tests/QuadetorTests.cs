@@ -312,5 +312,27 @@ namespace ENVIS.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// The electricity meter's values as the device sends them (369 bytes) are written back by
+        /// toByteArray in the same layout: record address, counters, times and the average-power maxima.
+        /// </summary>
+        [Fact]
+        public void SmpJaltaroActData_WrittenBack_KeepsTheWholeLayout()
+        {
+            ulong t = QUADETORTime.timeToMiliseconds(new DateTime(2024, 3, 15, 10, 0, 0));
+            var ba = new ByteArray(369);
+            ba.append_u8(3);
+            for (int i = 0; i < 4; i++) ba.append_u16_BE((ushort)(100 + i));
+            for (int i = 0; i < 48; i++) ba.append_u32_BE((uint)(1000 * i + 1));
+            ba.append_u64_BE(t);
+            ba.append_u64_BE(t - 3600000);
+            for (int i = 0; i < 12; i++) { ba.append_float_BE(1.5f * i); ba.append_u64_BE(t - 1000 * (ulong)i); }
+            ba.append_u64_BE(t - 7200000);
+
+            var data = new SmpJaltaroActData(new ByteArray(ba.bytes));
+
+            Assert.Equal(ba.bytes, data.toByteArray().bytes);
+        }
     }
 }

@@ -383,12 +383,13 @@ namespace QUADETOR.Structures.SMP
         }
 
         /// <summary>
-        /// The write order follows the read order, from MTN through the counters and the two
-        /// leading timestamps, and then the PavgMax clear time.
+        /// The write order follows the read order, from recordAddress through the counters, the
+        /// two leading timestamps and the PavgMax entries, to the PavgMax clear time (369 bytes).
         /// </summary>
         public override ByteArray toByteArray()
         {
-            ByteArray data = new ByteArray(104);
+            ByteArray data = new ByteArray(369);
+            data.append_u8(recordAddress);
             data.append_u16_BE(MTN);
             data.append_u16_BE(MTNN);
             data.append_u16_BE(MTP);
@@ -443,6 +444,14 @@ namespace QUADETOR.Structures.SMP
             data.append_u32_BE(LM_CT[2]);
             data.append_u64_BE(QUADETORTime.timeToMiliseconds(Time));
             data.append_u64_BE(QUADETORTime.timeToMiliseconds(TimeClearJaltaro));
+            for (int p = 0; p < 4; p++)
+            {
+                for (int u = 0; u < 3; u++)
+                {
+                    data.append_float_BE(PavgMax[p][u].value);
+                    data.append_u64_BE(QUADETORTime.timeToMiliseconds(PavgMax[p][u].Time));
+                }
+            }
             data.append_u64_BE(QUADETORTime.timeToMiliseconds(TimeClearPavgMax));
             return data;
         }
