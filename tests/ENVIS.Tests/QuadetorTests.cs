@@ -334,5 +334,44 @@ namespace ENVIS.Tests
 
             Assert.Equal(ba.bytes, data.toByteArray().bytes);
         }
+
+        /// <summary>
+        /// The Meatest M133C behind its serial bridge in three-phase mode: SetValues sends the new
+        /// frequency (PACE:FREQ) with the amplitudes.
+        /// </summary>
+        [Fact]
+        public void MeatestBridge_ThreePhaseSetValues_SendsTheFrequency()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string sent;
+            try
+            {
+                var cm = new QUADETOR.Communication.TcpIpIO("127.0.0.1", (ushort)((IPEndPoint)listener.LocalEndpoint).Port);
+                cm.open(null);
+                using (TcpClient bridge = listener.AcceptTcpClient())
+                {
+                    MeatestNewKalibrator2.Globls.cm = cm;
+                    MeatestNewKalibrator2.Gvalues.Phase3 = true;
+                    try
+                    {
+                        MeatestNewKalibrator2.SetValues(60f, 230f, 5f);
+                    }
+                    finally
+                    {
+                        MeatestNewKalibrator2.Gvalues.Phase3 = false;
+                        MeatestNewKalibrator2.Globls.cm = null;
+                        cm.close(null);
+                    }
+                    sent = new StreamReader(bridge.GetStream(), Encoding.ASCII).ReadToEnd();
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+
+            Assert.Contains("PACE:FREQ 60\n", sent);
+        }
     }
 }

@@ -314,8 +314,9 @@ namespace QUADETOR.Structures.Calibrators {
         public static void SetByValues() {
             Comunicate("SYST:REM");  // kalibrator na vztek
             if (Gvalues.Phase3) {
-                // In three-phase mode frequency and phase are not sent; only the per-phase
+                // In three-phase mode the phase is not sent; the frequency and the per-phase
                 // voltage, current and current-enable commands are.
+                Comunicate("PACE:FREQ " + Gvalues.F.ToString(NumberFormatInfo.InvariantInfo));
                 Comunicate("PACE:VOLT2 " + Gvalues.U.ToString(NumberFormatInfo.InvariantInfo));
                 Comunicate("PACE:VOLT1 " + Gvalues.U.ToString(NumberFormatInfo.InvariantInfo));
                 Comunicate("PACE:VOLT3 " + Gvalues.U.ToString(NumberFormatInfo.InvariantInfo));

@@ -246,6 +246,7 @@ namespace QUADETOR.Structures.Calibrators
             SendCmd("SYST:REM");
             if (Gvalues.Phase3)
             {
+                SendCmd("PACE:FREQ " + Gvalues.F.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
                 SendCmd("PACE:VOLT2 " + Gvalues.U.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
                 SendCmd("PACE:VOLT1 " + Gvalues.U.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
                 SendCmd("PACE:VOLT3 " + Gvalues.U.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
