@@ -373,5 +373,25 @@ namespace ENVIS.Tests
 
             Assert.Contains("PACE:FREQ 60\n", sent);
         }
+
+        class IOitemOfPanel : PA33Config.IOitem { }
+
+        /// <summary>
+        /// A PA33 configuration of the database (PA33ConfigDB) saved as a PA33Config file while one IO item
+        /// holds an object of a type derived from IOitem: the item is converted and its values reach the file.
+        /// </summary>
+        [Fact]
+        public void StructureSavedAsBaseType_NestedPlainItemOfOtherType_IsWritten()
+        {
+            var cfg = new ENVIS.Model.PA33ConfigDB { IOA1 = new IOitemOfPanel { control = 2, valueC = 230 } };
+            var stream = new MemoryStream();
+
+            QuadetorStructure.saveStructureToStream(stream, cfg, typeof(PA33Config));
+
+            stream.Position = 0;
+            var back = (PA33Config)QuadetorStructure.loadStructureFromStream(stream, typeof(PA33Config));
+            Assert.Equal(2, back.IOA1.control);
+            Assert.Equal(230, back.IOA1.valueC);
+        }
     }
 }

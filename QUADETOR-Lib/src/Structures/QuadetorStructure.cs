@@ -147,10 +147,11 @@ namespace QUADETOR.Structures
         
             if (returnConstructor == null)
             {
-                // The parameterless constructor is only tried for XPObject sources; for any other
+                // The parameterless constructor is tried for XPObject sources and for plain
+                // (non-XPO) objects, such as a nested item of a structure; for an XPLiteObject
                 // source with no Session constructor, returnConstructor stays null and the Invoke
                 // below throws.
-                if (obj is XPObject)
+                if (obj is XPObject || !(obj is XPLiteObject))
                 {
                     returnConstructor = returnType.GetConstructor(new Type[] { });
                 }
