@@ -1,12 +1,18 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using QUADETOR.Communication;
 using QUADETOR.Lib;
 using QUADETOR.Structures;
+using QUADETOR.Structures.Calibrators;
 using QUADETOR.Structures.MBUS;
 using QUADETOR.Structures.Novar;
+using QUADETOR.Structures.PA33;
 using QUADETOR.Structures.SMP;
+using QUADETOR.Types;
 using Xunit;
 
 namespace ENVIS.Tests
@@ -272,6 +278,120 @@ namespace ENVIS.Tests
             cm.thread.Join();
 
             Assert.Equal(new[] { 1.02f, 0.5f }, flashed);
+        }
+
+        /// <summary>
+        /// A firmware file with the 105,22,18 header asking for hardware 5, whose byte 12 happens to be 'S'
+        /// (one of the three marks of the old format, not all of them): its header is read and the upgrade of a
+        /// device of hardware 2 is refused.
+        /// </summary>
+        [Fact]
+        public void FirmwareUpgrade_FileWithOneOldFormatMark_RefusedForOlderHardware()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "quadetor-fw-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                byte[] data = new byte[4096];
+                data[12] = (byte)'S';
+                data[61] = 105; data[62] = 22; data[63] = 18; data[64] = 1;
+                data[70] = 300 / 256; data[71] = 300 % 256;
+                data[75] = 5;
+                string file = Path.Combine(dir, "fw_1.0.0.300.frm");
+                File.WriteAllBytes(file, data);
+                var devM = new DeviceManager();
+                devM.ident = new SmpIdentify { DeviceNo = 666, SoftwareVersion = 500, HardwareVersion = 2, Identifycation = CIdentification.SMQ };
+
+                var up = new UpgradeDevice();
+                up.Upgrade(devM, file, false, false);
+
+                Assert.Equal(-2, up.dp.Result);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The electricity meter's values as the device sends them (369 bytes) are written back by
+        /// toByteArray in the same layout: record address, counters, times and the average-power maxima.
+        /// </summary>
+        [Fact]
+        public void SmpJaltaroActData_WrittenBack_KeepsTheWholeLayout()
+        {
+            ulong t = QUADETORTime.timeToMiliseconds(new DateTime(2024, 3, 15, 10, 0, 0));
+            var ba = new ByteArray(369);
+            ba.append_u8(3);
+            for (int i = 0; i < 4; i++) ba.append_u16_BE((ushort)(100 + i));
+            for (int i = 0; i < 48; i++) ba.append_u32_BE((uint)(1000 * i + 1));
+            ba.append_u64_BE(t);
+            ba.append_u64_BE(t - 3600000);
+            for (int i = 0; i < 12; i++) { ba.append_float_BE(1.5f * i); ba.append_u64_BE(t - 1000 * (ulong)i); }
+            ba.append_u64_BE(t - 7200000);
+
+            var data = new SmpJaltaroActData(new ByteArray(ba.bytes));
+
+            Assert.Equal(ba.bytes, data.toByteArray().bytes);
+        }
+
+        /// <summary>
+        /// The Meatest M133C behind its serial bridge in three-phase mode: SetValues sends the new
+        /// frequency (PACE:FREQ) with the amplitudes.
+        /// </summary>
+        [Fact]
+        public void MeatestBridge_ThreePhaseSetValues_SendsTheFrequency()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string sent;
+            try
+            {
+                var cm = new QUADETOR.Communication.TcpIpIO("127.0.0.1", (ushort)((IPEndPoint)listener.LocalEndpoint).Port);
+                cm.open(null);
+                using (TcpClient bridge = listener.AcceptTcpClient())
+                {
+                    MeatestNewKalibrator2.Globls.cm = cm;
+                    MeatestNewKalibrator2.Gvalues.Phase3 = true;
+                    try
+                    {
+                        MeatestNewKalibrator2.SetValues(60f, 230f, 5f);
+                    }
+                    finally
+                    {
+                        MeatestNewKalibrator2.Gvalues.Phase3 = false;
+                        MeatestNewKalibrator2.Globls.cm = null;
+                        cm.close(null);
+                    }
+                    sent = new StreamReader(bridge.GetStream(), Encoding.ASCII).ReadToEnd();
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+
+            Assert.Contains("PACE:FREQ 60\n", sent);
+        }
+
+        class IOitemOfPanel : PA33Config.IOitem { }
+
+        /// <summary>
+        /// A PA33 configuration of the database (PA33ConfigDB) saved as a PA33Config file while one IO item
+        /// holds an object of a type derived from IOitem: the item is converted and its values reach the file.
+        /// </summary>
+        [Fact]
+        public void StructureSavedAsBaseType_NestedPlainItemOfOtherType_IsWritten()
+        {
+            var cfg = new ENVIS.Model.PA33ConfigDB { IOA1 = new IOitemOfPanel { control = 2, valueC = 230 } };
+            var stream = new MemoryStream();
+
+            QuadetorStructure.saveStructureToStream(stream, cfg, typeof(PA33Config));
+
+            stream.Position = 0;
+            var back = (PA33Config)QuadetorStructure.loadStructureFromStream(stream, typeof(PA33Config));
+            Assert.Equal(2, back.IOA1.control);
+            Assert.Equal(230, back.IOA1.valueC);
         }
     }
 }
