@@ -161,10 +161,10 @@ namespace DashBoard3 {
                         int fileHwVer = 0;
                         int fileSVN = 0;
                         int iFRMVersion = 0;
-                        // The header is accepted only when all three bytes differ from these
-                        // values. Otherwise the else branch shows Incompatible File and disables
-                        // the upgrade.
-                        if (firstlineDecoded[12] != 83 && firstlineDecoded[15] != 16 && firstlineDecoded[18] != 129) {
+                        // The header is read unless it carries all three old-format marks
+                        // ('S', 16, 129). Such a file goes to the else branch, which shows
+                        // Incompatible File and disables the upgrade.
+                        if (firstlineDecoded[12] != 83 || firstlineDecoded[15] != 16 || firstlineDecoded[18] != 129) {
                             // Offset 64 is read as the file version only behind this fixed
                             // three-byte sequence at offsets 61 to 63. Without it the version
                             // stays 0 and the N/A path below runs.
