@@ -549,7 +549,7 @@ namespace COMTRADEExport.eplug
                                 Writer.WriteNextRecordFloat32(binaryFS, schema, rc_at.AddTicks((long)(sc_j / Fs * 10000000)), vd, ++recordIndex, false, 0);
                             }
                         }
-                        else if (ft == FileType.Binary)
+                        else if (ft == FileType.Binary || ft == FileType.Binary32)
                         {
                             for (int sc_j = skip; sc_j < maxSize; sc_j++)
                             {
@@ -558,19 +558,10 @@ namespace COMTRADEExport.eplug
                                     vd[sc_i] = vf[sc_i][sc_j];
                                 }
 
-                                Writer.WriteNextRecordBinary(binaryFS, schema, rc_at.AddTicks((long)(sc_j / Fs * 10000000)), vd, ++recordIndex, false, 0);
-                            }
-                        }
-                        else if (ft == FileType.Binary32)
-                        {
-                            for (int sc_j = skip; sc_j < maxSize; sc_j++)
-                            {
-                                for (int sc_i = 0; sc_i < channelCount; sc_i++)
-                                {
-                                    vd[sc_i] = vf[sc_i][sc_j];
-                                }
-
-                                Writer.WriteNextRecordBinary32(binaryFS, schema, rc_at.AddTicks((long)(sc_j / Fs * 10000000)), vd, ++recordIndex, false, 0);
+                                if (ft == FileType.Binary)
+                                    Writer.WriteNextRecordBinary(binaryFS, schema, rc_at.AddTicks((long)(sc_j / Fs * 10000000)), vd, ++recordIndex, false, 0);
+                                else
+                                    Writer.WriteNextRecordBinary32(binaryFS, schema, rc_at.AddTicks((long)(sc_j / Fs * 10000000)), vd, ++recordIndex, false, 0);
                             }
                         }
                         if (OM != null)
